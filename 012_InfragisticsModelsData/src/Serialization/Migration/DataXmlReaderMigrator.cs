@@ -1,0 +1,42 @@
+using System.Xml;
+namespace Infragistics.Models.Data.Serialization.Migration
+{
+	/// <summary>
+	/// Can migrate a serialized object using a <see cref="XmlReader"/>.
+	/// </summary>
+	public abstract class DataXmlReaderMigrator : IDataXmlReaderMigrator
+	{
+		/// <summary>
+		/// Creates a new <see cref="DataXmlReaderMigrator"/> from properties.
+		/// </summary>
+		/// <param name="typeName">A model type name. E.g. <c>Infragistics.Data.Cubes.IsoCube</c>.</param>
+		/// <param name="sourceVersion">Source serialization version.</param>
+		/// <param name="targetVersion">Target serialization version.</param>
+		protected DataXmlReaderMigrator(string typeName, string sourceVersion, string targetVersion)
+		{
+			// Fixed at construction and used by the manager exactly as for DOM migrators: keyed by
+			// TypeName and SourceVersion, and chained by TargetVersion.
+			this.TypeName = typeName;
+			this.SourceVersion = sourceVersion;
+			this.TargetVersion = targetVersion;
+		}
+
+		/// <summary>
+		/// Migrates a serialized XML document with a specific source version to a specific destination <see cref="IDataXmlMigrator.TargetVersion"/>.
+		/// </summary>
+		public abstract XmlReader Migrate(XmlReader source, IDataDocumentProvider provider);
+
+		/// <summary>
+		/// Returns the version of data produced by this migrator.
+		/// </summary>
+		public string TargetVersion { get; private set; }
+		/// <summary>
+		/// Returns the model type name handled by this migrator.
+		/// </summary>
+		public string TypeName { get; private set; }
+		/// <summary>
+		/// Returns the version of data that can be migrated using this migrator.
+		/// </summary>
+		public string SourceVersion { get; private set; }
+	}
+}

@@ -1,0 +1,9 @@
+using Xilium.CefGlue;
+using Infragistics.UX.Logging;
+
+namespace Infragistics.Prototypes.CEF
+{
+    public class BrowserProcessHandler : CefBrowserProcessHandler
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using Infragistics.Prototypes.Model.Design;
+using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Windows.ComponentModel.Controls;
+
+namespace Infragistics.Prototypes.Controls.Design.Metadata
+{
+    public class HotSpotMetadata : ViewElementMetadata<HotSpot>
+	{
+		public HotSpotMetadata(HotSpot control, IDesignManagerHelper helper)
+			: base(control, helper)
+		{ }
+
+		public override void LoadDefault(Model.Views.Control control, bool duringInteractiveCreation)
+		{
+			// Always passes false for duringInteractiveCreation, so hotspots get the same defaults
+			// whether drawn interactively or created another way.
+			base.LoadDefault(control, false);
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using Infragistics.Prototypes.Model.Primitives;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Models.Data;
+using Infragistics.Prototypes.Model.Design;
+
+namespace Infragistics.Prototypes.Controls.Design.Peers
+{
+	/// <summary>
+	/// A basic peer for a view element.
+	/// </summary>
+	public class ViewElementDesignPeer : IResizePeer
+	{
+        /// <summary>
+        /// The element whose bounds are rewritten on every resize; it is set once in the
+        /// constructor and never replaced.
+        /// </summary>
+        private readonly ViewElement _viewElement;
+        /// <summary>
+        /// Instantiates a new instance of the <see cref="ViewElementDesignPeer"/> class.
+        /// </summary>
+        /// <param name="viewElement"></param>
+        public ViewElementDesignPeer(ViewElement viewElement)
+        {
+            _viewElement = viewElement;
+        }
+
+        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds)
+        {
+            // Only the new bounds are applied; the old bounds are ignored, so the element always
+            // ends up exactly at the rectangle passed in.
+            BoundsHelper.SetBounds(_viewElement, newBounds);
+        }
+	}
+}

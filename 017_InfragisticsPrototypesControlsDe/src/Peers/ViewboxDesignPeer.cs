@@ -1,0 +1,30 @@
+using Infragistics.Prototypes.Model.Primitives;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Models.Data;
+using Infragistics.Prototypes.Model.Design;
+
+namespace Infragistics.Prototypes.Controls.Design.Peers
+{
+	/// <summary>
+	/// A design peer for the viewbox.
+	/// </summary>
+	public class ViewboxDesignPeer: IResizePeer
+	{
+        /// <summary>
+        /// Initializes an instance of the <see cref="ViewboxDesignPeer"/> class.
+        /// </summary>
+        /// <param name="viewbox"></param>
+        public ViewboxDesignPeer(Viewbox viewbox)
+        {
+        }
+
+        /// <summary>
+        /// The new bounds are not written back to the model here; the viewbox is expected to size
+        /// itself, so a call to this method leaves the element unchanged.
+        /// </summary>
+        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds)
+        {
+            // nothing here because this is automatically resized
+        }
+    }
+}

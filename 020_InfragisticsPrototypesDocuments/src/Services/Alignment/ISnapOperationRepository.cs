@@ -1,0 +1,1 @@
+namespace Infragistics.Prototypes.Documents.Services.Alignment{public interface ISnapOperationRepository{void StoreOperation(ISnap snap, SnapOperation operation);void StoreOperationBlock(ISnap snap, SnapOperationBlock operationBlock);}}

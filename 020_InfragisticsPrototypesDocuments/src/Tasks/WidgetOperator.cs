@@ -1,0 +1,1 @@
+namespace Infragistics.Prototypes.Documents.Tasks{public enum InteractiveOperation:byte{None=0,Move=1,ResizeLeft=2,ResizeRight=3,ResizeTop=4,ResizeBottom=5,ResizeTopLeft=6,ResizeBottomLeft=7,ResizeTopRight=8,ResizeBottomRight=9,MovePolylinePoint=10,MovePolylineBezierStart=11,MovePolylineBezierEnd=12,CreatePolylineBezierStart=13,CreatePolylineBezierEnd=14}}

@@ -1,0 +1,11 @@
+using Infragistics.Prototypes.Documents.Policies;
+
+namespace Infragistics.Prototypes.Documents.Views.Adorners.Policies
+{
+    /// <summary>
+    /// Adds nothing to ExplicitPolicy; only its distinct type sets it apart.
+    /// </summary>
+    public class ContainerAfterDropNotificationPolicy : ExplicitPolicy
+    {
+    }
+}

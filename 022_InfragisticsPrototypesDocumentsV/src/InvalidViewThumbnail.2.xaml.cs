@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace Infragistics.Prototypes.Documents.Views
+{
+    public partial class InvalidViewThumbnail : UserControl
+    {
+        public InvalidViewThumbnail()
+        {
+            // Loads the XAML-defined content; this control has no behaviour of its own.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Infragistics.Prototypes.Documents.Views.NavigationFlow.GraphSharp
+{
+    public enum AlgorithmConstraints
+    {
+        Must,
+        Automatic,
+        Skip
+    }
+}

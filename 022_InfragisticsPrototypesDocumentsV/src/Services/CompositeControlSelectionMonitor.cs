@@ -1,0 +1,75 @@
+namespace Infragistics.Prototypes.Documents.Views.Services
+{
+    using System;
+    using Infragistics.Designers;
+    using Infragistics.Designers.Selection;
+    using Infragistics.Designers.Services;
+    using Infragistics.Models.Data;
+    using Infragistics.Prototypes.Designers.Primitives;
+    using Infragistics.Prototypes.Model.PresentationMetrics;
+    using Infragistics.Prototypes.Model.Views;
+    using Infragistics.Prototypes.Model.Views.Controls;
+    using Infragistics.Prototypes.Model.Views.Interactions;
+    using Infragistics.Prototypes.Rendering.Services;
+
+    public partial class CompositeControlSelectionMonitor : IDisposable
+    {
+        #region Fields
+
+        private readonly ViewDesignerServices _services;
+
+        #endregion
+
+        #region Constructors
+
+        public CompositeControlSelectionMonitor(ViewDesignerServices services)
+        {
+            this._services = services;
+            // The selection services hold this monitor through the handler until Dispose detaches
+            // it.
+            this.SelectionServices.SelectionChanged += this.OnSelectionChanged;
+        }
+
+        private ISelectionServices SelectionServices
+        {
+            get
+            {
+                return this._services.SelectionServices;
+            }
+        }
+
+        private HighlightServices HighlightServices
+        {
+            get { return this._services.HighlightServices; }
+        }
+
+        /// <summary>
+        /// The editor is read from SceneEditorServices on each access, so it follows whichever
+        /// editor is current.
+        /// </summary>
+        private CompositeControlEditor Editor
+        {
+            get
+            {
+                return this._services.SceneEditorServices.CompositeControlEditor;
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        #region Public
+
+        public void Dispose()
+        {
+            // Dispose must run to release the subscription; a second call finds no handler to
+            // remove.
+            this.SelectionServices.SelectionChanged -= this.OnSelectionChanged;
+        }
+
+        #endregion
+
+        #endregion
+    }
+}

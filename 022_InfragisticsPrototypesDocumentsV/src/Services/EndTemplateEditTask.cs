@@ -1,0 +1,31 @@
+using Infragistics.Designers.Input;
+using Infragistics.Designers.Tools;
+using Infragistics.Models.Data;
+using Infragistics.Prototypes.Activation;
+using Infragistics.Prototypes.Input.Gestures;
+using Infragistics.Prototypes.Model.Designer.Schema;
+using Infragistics.Prototypes.Model.Designer.Views;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Services.Common;
+using Infragistics.Prototypes.UX.Model;
+
+namespace Infragistics.Prototypes.Documents.Views.Services
+{
+    public partial class EndTemplateEditTask : Tasks.BaseTask
+    {
+        /// <summary>
+        /// Kept so the handler can reach the template editor services.
+        /// </summary>
+        readonly ViewDesignerServices _services;
+
+        public EndTemplateEditTask(ViewDesignerServices services)
+        {
+            _services = services;
+            // Double-click ends template editing; EndEditTemplate is defined in the other part of
+            // this partial class.
+            SubscribeAndActivate(DoubleClickInput, EndEditTemplate);
+        }
+       
+    }
+}

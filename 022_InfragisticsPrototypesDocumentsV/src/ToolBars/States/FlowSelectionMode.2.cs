@@ -1,0 +1,21 @@
+namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
+{
+    /// <summary>
+    /// Represents a flow selection modes.
+    /// </summary>
+    public enum FlowSelectionMode
+    {
+        /// <summary>
+        /// Single selection.
+        /// </summary>
+        Single,
+        /// <summary>
+        /// Multiple selection.
+        /// </summary>
+        Multiple,
+        /// <summary>
+        /// Multiple selection with children.
+        /// </summary>
+        MultipleWithChildren,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Infragistics.Prototypes.Extensions.Commands
+{
+	public interface IBehavior
+	{
+		void Attach();
+		void Detach();
+	}
+}

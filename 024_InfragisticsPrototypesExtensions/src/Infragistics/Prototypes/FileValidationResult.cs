@@ -1,0 +1,14 @@
+namespace Infragistics.Prototypes
+{
+    /// <summary>
+    /// OK is last and has the value 4, so default(FileValidationResult) is ReservedWord.
+    /// </summary>
+    public enum FileValidationResult
+    {
+        ReservedWord,
+        InvalidChars,
+        Empty,
+        FilePathTooLong,
+        OK
+    }
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using Infragistics.Models.Data.Bindings;
+using Infragistics.Prototypes.Controls.Views.Bindings.Converters;
+using Infragistics.Prototypes.Model.Views.Controls;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
+
+namespace Infragistics.Prototypes.Formats.Balsamiq
+{
+    /// <summary>
+    /// Measures text by building an unparented TextBlock with the given font and reading its actual
+    /// size.
+    /// </summary>
+    public class CharacterWidthMapper
+    {
+        public Size Measure(string str, string family, FontStyle style, double size)
+        {
+            var size1 = new Size();
+            var textBlock = new TextBlock{ FontFamily = new System.Windows.Media.FontFamily(family), FontSize = size, FontStyle = new FontStyleConverter().Convert(style, null), Text = str};
+            size1.Height = textBlock.ActualHeight;
+            size1.Width = textBlock.ActualWidth;
+            return size1;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace Infragistics.Prototypes.Model.Views.Interactions
+{
+	/// <summary>
+	/// Carries the scene instance that a graph event concerns.
+	/// </summary>
+	public class SceneGraphEventArgs : EventArgs
+	{
+		private readonly SceneInstance _scene;
+
+		public SceneGraphEventArgs(SceneInstance scene)
+		{
+			_scene = scene;
+		}
+
+		public SceneInstance Scene { get { return _scene; } }
+	}
+}

@@ -1,0 +1,77 @@
+using System.CodeDom.Compiler;
+using System; 
+using System.ComponentModel;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Serialization;
+
+namespace Infragistics.Prototypes.Model.Views.Design
+{
+	/// <summary>
+	/// Provides design-time metadata affecting definition of an itemscontrol.
+	/// </summary>
+	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
+	public partial class ItemsControlDesignMetadata : DataObject
+	{
+	    
+		#region Constructor
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="ItemsControlDesignMetadata"/> class.
+		/// </summary>
+        public ItemsControlDesignMetadata()
+		{
+		}
+
+		#endregion // Constructor
+	
+		#region Public Instance Methods
+
+		/// <summary>
+		/// Gets or sets the general direction that the items flow.
+        /// </summary>
+		public ItemDirection Direction
+		{
+			get;
+            set;
+		}
+
+		/// <summary>
+		/// Gets the metadata about this object's type
+		/// </summary>
+		/// <returns>Type metadata</returns>
+		public override DataType GetDataType()
+		{
+			return DataTypeInstance;
+		}
+
+		#endregion // Public Instance Methods
+        
+        #region Overrides
+
+		#endregion // Overrides
+
+		#region Member Variables
+
+		private static readonly DataType _dataTypeInstance = new DataType(
+			"Infragistics.Prototypes.Model.Views.Design",
+			"ItemsControlDesignMetadata",
+			DataTypeKind.Internal,
+			typeof(ItemsControlDesignMetadata),
+			typeof(DataObject),
+			null,
+			t => new ItemsControlDesignMetadata(),
+            null,
+			null);
+        
+        #endregion // Member Variables
+
+		#region Public Members
+
+		/// <summary>
+		/// Gets a statically cached instance of the metadata about this type.
+		/// </summary>
+		public static readonly DataType DataTypeInstance = _dataTypeInstance;
+	    
+		#endregion // Public Members
+	}
+}

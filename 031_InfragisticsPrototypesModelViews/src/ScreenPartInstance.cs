@@ -1,0 +1,119 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics.CodeAnalysis;
+using System.Threading.Tasks;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Clone;
+using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Utils;
+using Infragistics.Prototypes.Model.Design;
+using Infragistics.Prototypes.Model.Engines;
+using Infragistics.Prototypes.Model.Errors;
+using Infragistics.Prototypes.Model.Events;
+using Infragistics.Prototypes.Model.Files;
+using Infragistics.Prototypes.Model.Platforms;
+using Infragistics.Prototypes.Model.Runtime;
+using Infragistics.Prototypes.Model.Views.Data;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Model.Tasks;
+using Infragistics.Prototypes.Model.Views.Templates;
+
+namespace Infragistics.Prototypes.Model.Views {
+	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
+	public partial class ScreenPartInstance : SharedControl {
+		bool _hasTemplate;
+
+		public static Func<DocRef, ScreenPart> PlatformTemplateLoader { get; set; }
+
+		internal override void TemplateReapplied() {
+			base.TemplateReapplied();
+			GoToDefaultScene();
+		}
+
+		protected override void CustomCopyFrom(DataObject source, CloneContext context) {
+			base.CustomCopyFrom(source, context);
+
+			var sourceInstance = (ScreenPartInstance)source;
+			this.Template = sourceInstance.Template;
+		}
+
+		protected override void ApplyTemplate(out ITemplateInstance templateInstance) {
+			_hasTemplate = CreateTemplate().TryApplyTemplate(this, out templateInstance);
+
+			GoToDefaultScene();
+		}
+
+		protected override IBindScope CreateBindScope() {
+			if (TemplateInstance == null) {
+				throw new InvalidOperationException(EX.TemplateNotApplied);
+			}
+			return new ScreenPartBindScope(this, Template.DefaultScene, Template.Scenes, TemplateInstance);
+		}
+
+		void GoToDefaultScene() {
+			if (_hasTemplate) {
+				SceneManager.GoTo(Template.DefaultScene.Id, Instance, false, true);
+			}
+		}
+
+		ScreenPartTemplate CreateTemplate() {
+			var screenPart = this.Template ?? LoadTemplate();
+			return new ScreenPartTemplate(screenPart);
+		}
+
+		ScreenPart LoadTemplate() {
+			ScreenPart template = null;
+			var viewHost = ViewHost.GetViewHost(this);
+			if (viewHost != null) {
+				var task = viewHost.LoadFile(TemplateReference);
+
+				task
+					.ContinueWith(
+						result => {
+							if (result.IsCompleted && !result.IsCanceled) {
+								template = (ScreenPart)result.Result;
+							}
+						},
+						TaskContinuationOptions.ExecuteSynchronously)
+					.Wait();
+			} else if (PlatformTemplateLoader != null) {
+				template = PlatformTemplateLoader(TemplateReference);
+			}
+
+			return template;
+		}
+
+		#region nested types
+		class ScreenPartTemplate {
+			readonly ScreenPart _screenPart;
+			readonly TemplateFactory _templateFactory;
+
+			public ScreenPartTemplate(ScreenPart screenPart) {
+				_screenPart = screenPart;
+				if (screenPart != null) {
+					_templateFactory = new TemplateFactory(screenPart);
+				}
+			}
+
+			public bool TryApplyTemplate(SharedControl sharedControl, out ITemplateInstance templateInstance) {
+				templateInstance = null;
+				if (_templateFactory == null) {
+					return false;
+				}
+
+				templateInstance = _templateFactory.CreateInstance(sharedControl);
+
+				var screenPartInstance = (ScreenPartInstance)sharedControl;
+				screenPartInstance.Template = _screenPart;
+
+				var instance = templateInstance.Value;
+
+				sharedControl.Instance = instance;
+
+				return true;
+			}
+		}
+		#endregion
+	}
+
+}

@@ -1,0 +1,170 @@
+using System.CodeDom.Compiler;
+using System.Diagnostics.CodeAnalysis;
+using System.Linq.Expressions;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Clone;
+using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Utils;
+using Infragistics.Prototypes.Model.Design;
+using Infragistics.Prototypes.Model.Engines;
+using Infragistics.Prototypes.Model.Errors;
+using Infragistics.Prototypes.Model.Events;
+using Infragistics.Prototypes.Model.Files;
+using Infragistics.Prototypes.Model.Platforms;
+using Infragistics.Prototypes.Model.Runtime;
+using Infragistics.Prototypes.Model.Views.Data;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Model.Tasks;
+using Infragistics.Prototypes.Model.Views.Operations;
+using Infragistics.Prototypes.Model.Views.Templates;
+using Infragistics.Prototypes.Model.Views.Platforms;
+
+namespace Infragistics.Prototypes.Model.Views {
+	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
+	public abstract partial class SharedControl : Infragistics.Prototypes.Model.Views.Control, IPublicRaiseEvent, IBindScopeRoot {
+		DataCollection<Operation> _customizations;
+		DataCollection<SceneCustomization> _sceneCustomizations;
+		ViewElement _instance;
+
+		public static readonly DataType DataTypeInstance = new DataType(
+			"Infragistics.Prototypes.Model.Views", 
+			"SharedControl", 
+			DataTypeKind.Normal, 
+			typeof(SharedControl), 
+			typeof(Infragistics.Prototypes.Model.Views.Control), 
+			null, 
+			DataObjectImpl.ThrowCreateInstanceNotSupported, 
+			LoadTypeMembers, 
+			null);
+		public static readonly DataProperty CustomizationsProperty = DataProperty.Create(
+			DataTypeInstance, 
+			"Customizations", 
+			typeof(DataCollection<Operation>), 
+			null, 
+			DataPropertyFlags.None
+		);
+
+
+
+		public static readonly DataProperty SceneCustomizationsProperty = DataProperty.Create(
+			DataTypeInstance, 
+			"SceneCustomizations", 
+			typeof(DataCollection<SceneCustomization>), 
+			null, 
+			DataPropertyFlags.None
+		);
+
+
+
+		public static readonly DataProperty InstanceProperty = DataProperty.Create(
+			DataTypeInstance, 
+			"Instance",  
+			typeof(ViewElement), 
+			null, 
+			DataPropertyFlags.IsDataObject | DataPropertyFlags.IsReference
+		);
+
+		private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection) {
+			collection.Capacity = 3;
+			collection.Add(CustomizationsProperty);
+			collection.Add(SceneCustomizationsProperty);
+			collection.Add(InstanceProperty);
+		}
+
+		public override DataType GetDataType() {
+			return DataTypeInstance;
+		}
+
+		protected override void WriteValues(IDataPropertyWriter writer) {
+			writer.WriteCollection(CustomizationsProperty, _customizations);
+			writer.WriteCollection(SceneCustomizationsProperty, _sceneCustomizations);
+			writer.WriteDataObject(InstanceProperty, _instance);
+
+			base.WriteValues(writer);
+		}
+
+		protected override object GetValue(DataProperty prop, bool createDefaultInstance) {
+			switch(prop.Name.Length) {
+				case 8: {
+					if(prop == InstanceProperty) {
+						return this.Instance;
+					}
+					break;
+				}
+				case 14: {
+					if(prop == CustomizationsProperty) {
+						return this.Customizations;
+					}
+					break;
+				}
+				case 19: {
+					if(prop == SceneCustomizationsProperty) {
+						return this.SceneCustomizations;
+					}
+					break;
+				}
+			}
+
+			return base.GetValue(prop, createDefaultInstance);
+		}
+
+		protected override void SetValue(DataProperty prop, object value) {
+			switch(prop.Name.Length) {
+				case 8: {
+					if(prop == InstanceProperty) {
+						this.Instance = (ViewElement)value;
+						return;
+					}
+					break;
+				}
+				case 14: {
+					if(prop == CustomizationsProperty) {
+						DataObjectImpl.ThrowCannotSetCollectionProperty("Customizations");
+						break;
+					}
+					break;
+				}
+				case 19: {
+					if(prop == SceneCustomizationsProperty) {
+						DataObjectImpl.ThrowCannotSetCollectionProperty("SceneCustomizations");
+						break;
+					}
+					break;
+				}
+			}
+
+			base.SetValue(prop, value);
+		}
+
+		public DataCollection<Operation> Customizations {
+			get {
+				if (_customizations == null) {
+					_customizations = new DataCollection<Operation>(this, CustomizationsProperty);
+					DataObjectImpl.NotifyCollectionCreated(this, CustomizationsProperty, _customizations);
+				}
+				return _customizations;
+			}
+		}
+
+		public DataCollection<SceneCustomization> SceneCustomizations {
+			get {
+				if (_sceneCustomizations == null) {
+					_sceneCustomizations = new DataCollection<SceneCustomization>(this, SceneCustomizationsProperty);
+					DataObjectImpl.NotifyCollectionCreated(this, SceneCustomizationsProperty, _sceneCustomizations);
+				}
+				return _sceneCustomizations;
+			}
+		}
+
+		public ViewElement Instance {
+			get { return _instance; }
+			set {
+				if (_instance != value) {
+					DataObjectImpl.SetDataObjectValue(this, InstanceProperty, value, null, ref _instance);
+				}
+			}
+		}
+
+
+	}
+}

@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using Infragistics.Models.Data;
+using Infragistics.Prototypes.Model.Views.Data;
+using Infragistics.Prototypes.Model.Views.Interactions;
+
+
+namespace Infragistics.Prototypes.Model.Views.Templates
+{
+	public static class Templates
+	{
+		public static SharedControl GetInstanceRoot( DataObject instanceObject )
+		{
+			DataContract.NotNull( instanceObject, "instanceObject" );
+
+			var sourceObjectOwner = TemplateInternals.GetSourceObject( instanceObject );
+			return sourceObjectOwner != null ? sourceObjectOwner.Root : null;
+		}
+
+		public static bool IsTemplatePart( DataObject obj, bool checkLastParent = false )
+		{
+			DataContract.NotNull( obj, "obj" );
+
+			// An object with an instance list is a template part; otherwise it counts as one when
+			// it sits under a Template that has a TemplateOwner.
+			if ( TemplateInternals.GetInstances( obj ) != null )
+				return true;
+
+			{
+				var template = obj as ViewElement;
+				while ( template != null )
+				{
+					if ( template is Template )
+					{
+						if ( ( ( Template )template ).TemplateOwner != null )
+							return true;
+					}
+
+					// With checkLastParent, a detached element keeps walking through its
+					// LastParent.
+					template = template.ParentElement ?? ( checkLastParent ? template.LastParent : null );
+				}
+			}
+
+			return false;
+		}
+
+		public static bool IsTemplateInstance( DataObject obj )
+		{
+			DataContract.NotNull( obj, "obj" );
+
+			return TemplateInternals.GetSourceObject( obj ) != null;
+		}
+
+		public static bool WasAddedByInstantiatedTemplate( DataObject obj )
+		{
+			DataContract.NotNull( obj, "obj" );
+
+			var instanceObjectOwner = TemplateInternals.GetSourceObject( obj );
+			// The recorded source decides: a copy whose source is a template part came from the
+			// template, otherwise from a customization.
+			return instanceObjectOwner != null && IsTemplatePart( instanceObjectOwner.Source );
+		}
+
+		public static bool WasAddedByCustomization( DataObject obj )
+		{
+			var instanceObjectOwner = TemplateInternals.GetSourceObject( obj );
+			return instanceObjectOwner != null && !IsTemplatePart( instanceObjectOwner.Source );
+		}
+
+		public static bool IsApplyingTemplateOver( DataObject obj )
+		{
+			DataContract.NotNull( obj, "obj" );
+
+			if ( !IsTemplateInstance( obj ) )
+				return false;
+
+			var element = obj as ViewElement;
+			if ( element != null )
+			{
+				// Only a view element inside a SharedControl can report true.
+				var control = element.GetFirstVisualParent<SharedControl>();
+				if ( control != null )
+					return control.IsApplyingTemplate;
+			}
+
+			return false;
+		}
+
+		public static T ToTemplateObject<T>( T instanceObject ) where T : DataObject
+		{
+			DataContract.NotNull( instanceObject, "instanceObject" );
+
+			var instanceObjectOwner = TemplateInternals.GetSourceObject( instanceObject );
+			if ( instanceObjectOwner != null )
+				return ( T )instanceObjectOwner.Source;
+
+			// Without a recorded source, only elements in a scene owned by a ScreenPart resolve,
+			// through their bind scope; anything else yields null.
+			var instanceElement = instanceObject as ViewElement;
+			if ( instanceElement != null )
+			{
+				ISceneInstance scene = instanceElement.GetOwnerScene( false );
+
+				if ( scene != null && scene.Owner is ScreenPart )
+				{
+					var bindScope = DataBindingResolver.GetBindScope( instanceElement, true );
+
+					return bindScope.ToViewObject( instanceObject );
+				}
+			}
+
+			return null;
+		}
+
+		public static IEnumerable<T> ToInstanceObject<T>( T templateObject ) where T : DataObject
+		{
+			return TemplateFactory.ToInstanceObject( templateObject );
+		}
+
+		public static T ToInstanceObject<T>( SharedControl parent, T templateObject ) where T : DataObject
+		{
+			DataContract.NotNull( parent, "parent" );
+			DataContract.NotNull( templateObject, "templateObject" );
+
+			// Null while the control has no instance.
+			if ( parent.Instance == null )
+				return null;
+
+			var bindScope = DataBindingResolver.GetBindScope( parent.Instance, true );
+
+			return bindScope.ToSceneObject( templateObject, null, true );
+		}
+	}
+}

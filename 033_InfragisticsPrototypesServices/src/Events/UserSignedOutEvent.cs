@@ -1,0 +1,10 @@
+using Infragistics.Prototypes.Extensions.Events;
+using System;
+
+namespace Infragistics.Prototypes.Services.Events
+{
+    /// <summary>
+    /// The payload is plain EventArgs, so subscribers get no user details.
+    /// </summary>
+    public class UserSignedOutEvent : CompositePresentationEvent<EventArgs> { }
+}

@@ -1,0 +1,14 @@
+using Infragistics.Models.Data;
+
+namespace Infragistics.Prototypes.Services
+{
+    /// <summary>
+    /// Holds the loaded data object and the IsNew flag from a load.
+    /// </summary>
+    public class LoadResult
+    {
+        public DataObject DataObject { get; set; }
+
+        public bool IsNew { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Infragistics.Prototypes.Services
+{
+    /// <summary>
+    /// Thumbnail size categories. Values are implicit, starting at Small = 0.
+    /// </summary>
+    public enum ThumbnailSize
+    {
+        /// <summary>
+        /// Smallest thumbnail category.
+        /// </summary>
+        Small,
+        Medium,
+        /// <summary>
+        /// The content's own size rather than a scaled one.
+        /// </summary>
+        Natural
+    }
+}

@@ -1,0 +1,118 @@
+using Infragistics.Prototypes.Activation;
+using Infragistics.Prototypes.Extensions;
+using Infragistics.UX.Logging;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace Infragistics.Prototypes.Services.Update
+{
+    public partial class UpdateCheckServices : IUpdateCheckServices
+    {
+        private readonly ILicenseManager _licenseManager;
+        private static readonly ILog _Log = LogFactory.GetLogger(typeof(UpdateCheckServices));
+        private UpdateCheckConfig _config;
+        private List<UpdateCheck> _updatesChecks;
+        private UpdateDownloadStatus _latestUpdateStatus;
+        private UpdateCheck _selectedCheck;
+
+        public UpdateCheckServices(ILicenseManager licenseManager)
+        {
+            _licenseManager = licenseManager;
+            _latestUpdateStatus = UpdateDownloadStatus.None;
+        }
+
+        public event EventHandler UpdateDownloadStarted;
+
+        public event EventHandler UpdateDownloadEnded;
+
+        public IApplicationUpdater ApplicationUpdater
+        {
+            get
+            {
+                if (_selectedCheck == null)
+                {
+                    return null;
+                }
+                return _selectedCheck.Updater;
+            }
+        }
+
+        public UpdateDownloadStatus LatestUpdateStatus
+        {
+            get
+            {
+                return _latestUpdateStatus;
+            }
+        }
+
+        public void Initialize(UpdateCheckConfig config, params UpdateCheckInfo[] updateInfo)
+        {
+            Infragistics.Models.Data.DataContract.Requires(updateInfo.Length > 0, "updateInfo.Length > 0");
+            Infragistics.Models.Data.DataContract.Requires(updateInfo.GroupBy(u => u.Id).Count() == updateInfo.Length, "updateInfo can't have repeated items");
+
+            _config = config;
+            _updatesChecks = updateInfo.Select((u, i) => new UpdateCheck(u.UpdateUrl, BuildTargetDllPath(u.Id), this.LoadApplicationUpdaterProperties, _licenseManager.CurrentIndigoVersion)).ToList();
+            for (int i = 0; i < _updatesChecks.Count - 1; i++)
+            {
+                _updatesChecks[i].SetNext(_updatesChecks[i + 1]);
+            }
+        }
+
+        public void CheckForUpdates(Action<int> statusChangeCallback, bool invokedFromStartup)
+        {
+            Infragistics.Models.Data.DataContract.Requires(_updatesChecks != null, "_updatesChecks != null");
+
+            if (!Directory.Exists(_config.UpdatesDownloadPath))
+            {
+                Directory.CreateDirectory(_config.UpdatesDownloadPath);
+            }
+
+            _selectedCheck = null;
+            _updatesChecks[0].CheckForUpdates((selectedCheck, result) =>
+                {
+                    _selectedCheck = selectedCheck;
+                    this.StoreLatestSuccessfulStatusUpdate(result);
+                    statusChangeCallback(result);
+                },
+                invokedFromStartup);
+        }
+
+        private void StoreLatestSuccessfulStatusUpdate(int newStatus)
+        {
+            switch ((UpdateDownloadStatus)newStatus)
+            {
+                case UpdateDownloadStatus.UpdateDownloaded:
+                case UpdateDownloadStatus.AutomaticUpdateDownloaded:
+                case UpdateDownloadStatus.NoUpdateAvailable:
+                    _latestUpdateStatus = (UpdateDownloadStatus)newStatus;
+                    break;
+            }
+        }
+
+        private string ConvertToLanguage(ProductLanguage productLanguaje)
+        {
+            switch (productLanguaje)
+            {
+                case ProductLanguage.Japanese:
+                    return "Jp";
+                case ProductLanguage.English:
+                    return "En";
+            }
+
+            return "Unkown";
+        }
+
+        private string BuildTargetDllPath(string checkId)
+        {
+            var id = string.IsNullOrEmpty(checkId) ? string.Empty : "." + checkId;
+            if (EnvironmentHelper.IsMac)
+            {
+                return Path.Combine(_config.UpdatesDownloadPath, string.Format("Infragistics.Prototypes.Updater{0}.dll", id));
+            }
+
+            return Path.Combine(_config.ApplicationBinariesPath, string.Format("Infragistics.Prototypes.Updater{0}.dll", id));
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Infragistics.Prototypes.Shell.ApplicationMenu
+{
+    public enum DesignType
+    { 
+        Screen, Storyboard, ScreenPart
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Windows.Input;
+
+namespace Infragistics.Designers.Tools
+{
+    /// <summary>
+    /// Contains information about the execution of a tool command.
+    /// </summary>
+    public class ExecutedToolEventArgs : EventArgs
+    {
+        #region Members
+
+        private readonly ICommand _command;
+        private readonly object _parameter;
+
+        #endregion // Members
+
+        #region Constructors
+
+        /// <summary>
+        /// command is required and parameter may be null. Only assembly code can create these
+        /// arguments.
+        /// </summary>
+        internal ExecutedToolEventArgs(ICommand command, object parameter)
+        {
+            // Checked here so Command is never null for handlers.
+            if (command == null)
+            {
+                throw new ArgumentNullException("command");
+            }
+            _command = command;
+            _parameter = parameter;
+        }
+
+        #endregion // Finish Constructors
+
+        #region Properties
+
+        /// <summary>
+        /// Gets the tool command.
+        /// </summary>
+        public ICommand Command
+        {
+            get { return _command; }
+        }
+
+        /// <summary>
+        /// Gets the parameter passed to the method.
+        /// </summary>
+        public object Parameter
+        {
+            get { return _parameter; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,74 @@
+using System.Globalization;
+
+namespace Infragistics
+{
+    /// <summary>
+    /// Pattern character "." is shown as the culture's decimal separator.
+    /// </summary>
+    internal class MaskLiteralDecimalSeparator : MaskBase
+    {
+        private const string MaskTemplateConstant = ".";
+        private const bool IsEditableConstant = false;
+        private const bool IsLiteralConstant = true;
+        private CultureInfo _culture;
+
+        public MaskLiteralDecimalSeparator()
+        {
+            InitializeCharList();
+        }
+
+        public override bool IsEditable
+        {
+            get { return IsEditableConstant; }
+        }
+
+        public override bool IsLiteral
+        {
+            get { return IsLiteralConstant; }
+        }
+
+        public override string MaskTemplate
+        {
+            get { return MaskTemplateConstant; }
+        }
+
+        /// <summary>
+        /// Setting a culture recomputes the separator. A null culture throws when NumberFormat is
+        /// read.
+        /// </summary>
+        public override CultureInfo CultureInfo
+        {
+            get
+            {
+                return _culture;
+            }
+            set
+            {
+                _culture = value;
+                SetValue();
+            }
+        }
+
+        /// <summary>
+        /// The "." that was matched is not stored. The text always comes from CultureInfo, which
+        /// must already be set.
+        /// </summary>
+        public override int ContainsMask(string mask)
+        {
+            int result = -1;
+            if (!string.IsNullOrEmpty(mask) && mask.IndexOf(MaskTemplate, System.StringComparison.CurrentCultureIgnoreCase) == 0)
+            {
+                result = TemplateLength;
+                SetValue();
+            }
+
+            return result;
+        }
+
+        private void SetValue()
+        {
+            // May differ from ".", e.g. a culture using "," shows "," in this position.
+            MaskTemplateValue = CultureInfo.NumberFormat.NumberDecimalSeparator;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Runtime.Serialization;
+
+namespace Infragistics.Reports
+{
+    /// <summary>
+    /// Defines a data contract representing an error with the general validation of a report.
+    /// </summary>
+	[DataContract]
+    public class GeneralValidationEngineError : EngineError
+	{
+        /// <summary>
+        /// Constructor for <see cref="GeneralValidationEngineError"/>.
+        /// </summary>
+        /// <param name="errorSeverity">The severity of this error.</param>
+        public GeneralValidationEngineError(ErrorSeverity errorSeverity)
+            : base(errorSeverity)
+        {
+            // The message is always the fixed validation text.
+            this.Message = SR.GeneralValidationErrorMsg;
+        }
+
+        /// <summary>
+        /// Constructor for <see cref="GeneralValidationEngineError"/>.
+        /// </summary>
+        /// <param name="exception">The exception that caused this error.</param>
+        /// <param name="errorSeverity">The severity of this error.</param>
+        public GeneralValidationEngineError(System.Exception exception, ErrorSeverity errorSeverity)
+            : base(exception, errorSeverity)
+        {
+            // The exception is kept by the base class, but the message is still the fixed text.
+            this.Message = SR.GeneralValidationErrorMsg;
+        }
+	}
+}

@@ -1,0 +1,12 @@
+namespace Infragistics.Prototypes.Activation
+{
+    /// <summary>
+    /// The shortcut constructor of UltraProductInfo always stores WinFormsComponent.
+    /// </summary>
+    public enum ProductType
+    {
+        WinFormsComponent,
+        WebFormsComponent,
+        WpfComponent
+    }
+}

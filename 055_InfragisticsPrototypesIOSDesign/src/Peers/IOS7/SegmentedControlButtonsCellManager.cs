@@ -1,0 +1,41 @@
+namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
+{
+    using System.ComponentModel;
+    using System.Windows;
+    using System.Windows.Controls;
+    using Infragistics.Prototypes.Controls;
+    using Infragistics.Prototypes.Controls.Design;
+    using Infragistics.Prototypes.Controls.Design.Editors;
+    using Infragistics.Prototypes.Controls.Design.Peers;
+    using Infragistics.Prototypes.Model.Views.Converters;
+    using Infragistics.Prototypes.IOS.Model;
+    using Infragistics.Prototypes.Model.Views.Controls;
+    using Infragistics.Prototypes.IOS.Model.Editors;
+
+    /// <summary>
+    /// IOS7 variant that differs only in its container type and the item type it creates.
+    /// </summary>
+    public class SegmentedControlButtonsCellManager : Peers.SegmentedControlButtonsCellManager
+    {
+        public SegmentedControlButtonsCellManager(Model.IOS7.SegmentedToggle control, IDesignManagerHelper helper, IControlDesignPeerFactory factory)
+            : base(control, helper, factory)
+        {
+        }
+
+
+        protected override ContainerList ContainerList
+        {
+            get
+            {
+                // This cast requires the control to be an IOS7 SegmentedControlButtons.
+                return ((Model.IOS7.SegmentedControlButtons)Control).Container;
+            }
+        }
+
+        protected override ButtonBarItem CreateItem()
+        {
+            // New segments use the IOS7 item type so they match the IOS7 control.
+            return new Model.IOS7.SegmentedToggleItem { Text = SR.NewItem };
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Codegen;
+
+namespace Infragistics.Prototypes.IOS.Model
+{
+    [ModelTypeEnum()]
+    [EnumValue(Value = "Left", Metadata1 = "Left")]
+    [EnumValue(Value = "Right", Metadata1 = "Right")]
+    public partial class NavigationButtonDirection : DataEnum
+    {
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+
+namespace Infragistics.Prototypes.Model.Design
+{
+    [Flags]
+    public enum ResizeDirections
+    {
+        None = 0,
+
+        /// <summary>
+        /// Single-bit flags: Right 1, Left 2, Top 4, Bottom 8; All is 15.
+        /// </summary>
+        Right = 1 << 0,
+
+        Left = 1 << 1,
+
+        Top = 1 << 2,
+
+        Bottom = 1 << 3,
+
+        Horizontal = Left | Right,
+
+        Vertical = Top | Bottom,
+
+        All = Top | Bottom | Left | Right
+    }
+}

@@ -1,0 +1,18 @@
+namespace Infragistics.Prototypes.Model
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
+    public enum DocumentType
+    {
+        Dummy = 0,
+
+        Page = 1,
+
+        ScreenPart,
+
+        Flow,
+
+        Shares,
+
+        Versions,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Infragistics.Prototypes.Model.Views
+{
+	/// <summary>
+	/// None is zero, so default(CopyInteractions) is None.
+	/// </summary>
+	public enum CopyInteractions
+	{
+		None = 0,
+		Navigations = 1,
+		All = 2
+	}
+}

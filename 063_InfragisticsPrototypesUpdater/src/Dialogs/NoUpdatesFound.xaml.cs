@@ -1,0 +1,52 @@
+namespace Infragistics.Prototypes.Updater.Dialogs
+{
+    using System;
+    using System.Windows;
+    using Infragistics.Prototypes.Updater.Controls;
+
+    public partial class NoUpdatesFound : ExtendedChildWindow
+    {
+        private static bool _IsInstanceOpen;
+
+        public NoUpdatesFound()
+        {
+            InitializeComponent();
+        }
+        
+        /// <summary>
+        /// Shows at most one instance; while one is open the callback runs at once, so it must not
+        /// be null in that case.
+        /// </summary>
+        public static void ShowDialog(Action callback)
+        {
+            if (!_IsInstanceOpen)
+            {
+                _IsInstanceOpen = true;
+                NoUpdatesFound dialog = new NoUpdatesFound();
+
+                if (callback != null)
+                {
+                    // The open flag is cleared only inside this handler, so with a null callback
+                    // it stays set and later calls never show the dialog again.
+                    dialog.Closing += (sender, args) =>
+                    {
+                        _IsInstanceOpen = false;
+                        callback();
+                    };
+                }
+
+                dialog.UpdateLayout();
+                dialog.Show();
+            }
+            else
+            {
+                callback();
+            }
+        }
+
+        public void OnOkayClick(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+    }
+}

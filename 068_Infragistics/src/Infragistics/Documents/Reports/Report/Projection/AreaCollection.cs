@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Infragistics.Documents.Reports.Report.Projection
+{
+    /// <summary>
+    /// Typed list of areas.
+    /// </summary>
+    internal class AreaCollection : List<Area>
+    {
+    }
+}

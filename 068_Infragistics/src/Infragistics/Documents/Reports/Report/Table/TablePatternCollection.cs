@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Infragistics.Documents.Reports.Report.Table
+{
+  /// <summary>
+  /// List of table patterns with no extra behaviour.
+  /// </summary>
+  class TablePatternCollection : List<TablePattern>
+  {
+  }
+}

@@ -1,0 +1,6 @@
+namespace System.Drawing
+{
+    public class Brush
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace System.Drawing.Drawing2D
+{
+    internal class GraphicsState
+    {
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using CALTADEX.Data;
+
+namespace CALTADEX.JSON
+{
+  /// <summary>
+  /// Importer setting for the arrival customer, holding a single string Value.
+  /// </summary>
+  public class TL_Data_ArrivalCustomerImporter : ISerializer
+  {
+    public void Serialize(Object Obj, JSONWriter Writer, ITypeResolver TypeResolver)
+    {
+      CALTADEX.Data.ArrivalCustomerImporter v = (CALTADEX.Data.ArrivalCustomerImporter)Obj;
+      Writer.OpenObject();
+      // A null Value is omitted rather than written as null.
+      if (v.Value != null)
+      {
+        Writer.WriteKey("Value");
+        Writer.WriteString(v.Value);
+      }
+      Writer.CloseObject();
+    }
+    /// <summary>
+    /// Any key other than Value is skipped.
+    /// </summary>
+    public Object Deserialize(JSONReader Reader, ITypeResolver TypeResolver)
+    {
+      CALTADEX.Data.ArrivalCustomerImporter v = new CALTADEX.Data.ArrivalCustomerImporter();
+      Reader.FindObject();
+      String key;
+      while ((key = Reader.GetNextKey()) != null)
+        switch (key)
+        {
+          case "Value":
+            v.Value = Reader.GetString();
+            break;
+          default:
+            Reader.SkipValue();
+            break;
+        }
+      return v;
+    }
+  }
+}

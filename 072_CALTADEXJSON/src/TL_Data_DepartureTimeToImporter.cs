@@ -1,0 +1,47 @@
+using System.Text;
+
+namespace CALTADEX.JSON
+{
+	/// <summary>
+	/// Writes and reads a DepartureTimeToImporter as an object with one optional string key,
+	/// "Value".
+	/// </summary>
+	public class TL_Data_DepartureTimeToImporter : ISerializer
+	{
+		public void Serialize(object Obj, JSONWriter Writer, ITypeResolver TypeResolver)
+		{
+			var InitObj = (CALTADEX.Data.DepartureTimeToImporter)Obj;
+			Writer.OpenObject();
+			// A null Value is left out, so the object is written empty.
+			if (InitObj.Value != null)
+			{
+				Writer.WriteKey("Value");
+				Writer.WriteString(InitObj.Value);
+			}
+			Writer.CloseObject();
+		}
+
+		public object Deserialize(JSONReader Reader, ITypeResolver TypeResolver)
+		{
+			var InitObj = new CALTADEX.Data.DepartureTimeToImporter();
+			Reader.FindObject();
+			string Key = Reader.GetNextKey();
+			while (Key != null)
+			{
+				switch (Key)
+				{
+					case "Value":
+						InitObj.Value = Reader.GetString();
+						break;
+					// Any other key is skipped so the reader stays on the next key.
+					default:
+						Reader.SkipValue();
+						break;
+				}
+
+				Key = Reader.GetNextKey();
+			}
+			return InitObj;
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using System.Windows.Controls;
+using CALTADEX.GUI;
+
+namespace CALTADEX.Storage
+{
+    /// <summary>
+    /// Список марок транспортных средств
+    /// </summary>
+    public partial class VehicleMarks : Page
+    {
+        public VehicleMarks()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// This list page has no handling when it is navigated to.
+        /// </summary>
+        protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
+        {
+            // Функция запускается при навигации по страницам
+        }
+    }
+}
