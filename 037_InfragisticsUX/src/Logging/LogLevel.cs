@@ -29,6 +29,22 @@ namespace Infragistics.UX.Logging
 	}
 
 	/// <summary>
+	/// Severity of a log entry, from the most severe to the most verbose; a logger enabled at one
+	/// level writes that level and every level before it.
+	/// </summary>
+	public enum LogLevel
+	{
+		Off,
+		Fatal,
+		Error,
+		Warn,
+		Info,
+		Debug,
+		Trace,
+		All,
+	}
+
+	/// <summary>
 	/// Logging contract each backend implements; message is a composite format string filled from
 	/// arguments.
 	/// </summary>
