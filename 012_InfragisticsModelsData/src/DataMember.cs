@@ -315,6 +315,22 @@ namespace Infragistics.Models.Data
       }
     }
 
+    /// <summary>
+    /// Reserves room for the metadata objects that will be added to this member.
+    /// </summary>
+    public void SetMetadataCapacity(int capacity)
+    {
+      DataObjectImpl.SetMetadataCapacity(this, capacity);
+    }
+
+    /// <summary>
+    /// Adds a metadata object to this member.
+    /// </summary>
+    public void AddMetadata(DataObject metadata)
+    {
+      DataObjectImpl.AddMetadata(this, metadata);
+    }
+
     internal bool HasMetadata
     {
       get { return _metadata != null && _metadata.Count > 0; }

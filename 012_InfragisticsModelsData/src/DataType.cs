@@ -62,7 +62,7 @@ namespace Infragistics.Models.Data
         /// <summary>
         /// Gets data property used to get or set the type kind.
         /// </summary>
-        public static readonly DataProperty KindProperty = DataProperty.Create(DataTypeInstance, "Kind", DataTypeKindDataType.Instance, DataTypeKind.PrimitiveType);
+        public static readonly DataProperty KindProperty = DataProperty.Create(DataTypeInstance, "Kind", typeof(DataTypeKind), DataTypeKind.PrimitiveType);
 
         /// <summary>
         /// Gets data property used to get or set the base type.
@@ -943,6 +943,22 @@ namespace Infragistics.Models.Data
             _createInstanceFunc = createInstanceFunc;
             _loadMembersAction = loadMembersAction;
             _serializer = serializer;
+        }
+
+        /// <summary>
+        /// Reserves room for the metadata objects that will be added to this type.
+        /// </summary>
+        public void SetMetadataCapacity(int capacity)
+        {
+            DataObjectImpl.SetMetadataCapacity(this, capacity);
+        }
+
+        /// <summary>
+        /// Adds a metadata object (for example a <see cref="Serialization.RootModelMetadata"/>) to this type.
+        /// </summary>
+        public void AddMetadata(DataObject metadata)
+        {
+            DataObjectImpl.AddMetadata(this, metadata);
         }
 
         internal void AddMetadata(DataType type, DataObject metadata)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Infragistics.Models.Collections;
 using System.Windows.Markup;
 using System.Reflection;
 using System.Linq;

@@ -4,7 +4,6 @@ namespace Infragistics.Models.Data
     using Infragistics.Models.Data.Serialization;
     using Infragistics.Models.Data.Bindings;
     using System.ComponentModel;
-    using Infragistics.Models.Data.Diff;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]    public abstract class DataEventCommand : DataObject, IDataEventCommand
     {

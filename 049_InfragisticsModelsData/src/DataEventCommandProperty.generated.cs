@@ -3,7 +3,6 @@ namespace Infragistics.Models.Data
     using System;
     using Infragistics.Models.Data.Serialization;
     using Infragistics.Models.Data.Bindings;
-    using Infragistics.Models.Data.Diff;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]    public class DataEventCommandProperty : DataProperty
     {

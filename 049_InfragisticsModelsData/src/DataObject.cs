@@ -312,6 +312,14 @@ namespace Infragistics.Models.Data {
 			return DataDependencyManager.HasBindingValue(property, _dependencies);
 		}
 
+		internal void SetValue<T>(DataProperty property, T value, Action<T, T> propertyChanged, ref T field) {
+			DataObjectImpl.SetValue(this, property, value, propertyChanged, ref field);
+		}
+
+		internal void NotifyValueWritten(DataProperty property) {
+			DataDependencyManager.NotifyValueWritten(property, _dependencies);
+		}
+
 		internal void RegisterCollectionDependency(DataCollectionDependencyHandler handler) {
 			DataDependencyManager.RegisterCollectionDependency(handler, ref _dependencies);
 		}

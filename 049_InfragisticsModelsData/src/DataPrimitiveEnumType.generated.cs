@@ -3,7 +3,6 @@ namespace Infragistics.Models.Data
     using System;
     using Infragistics.Models.Data.Serialization;
     using Infragistics.Models.Data.Bindings;
-    using Infragistics.Models.Data.Diff;
     using System.Reflection;
     using System.Globalization;
 

@@ -4,7 +4,6 @@ namespace Infragistics.Models.Data
     using Infragistics.Models.Data.Serialization;
     using Infragistics.Models.Data.Bindings;
     using System.ComponentModel;
-    using Infragistics.Models.Data.Diff;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]    public class DataProperty : DataMember
     {
@@ -391,7 +390,7 @@ namespace Infragistics.Models.Data
             string name,
             Type instanceType,
             object defaultValue, 
-            DataPropertyFlags flags)
+            DataPropertyFlags flags = DataPropertyFlags.None)
         {
             return new DataProperty(ownerDataType, name, instanceType, null, defaultValue, flags);
         }
@@ -418,7 +417,7 @@ namespace Infragistics.Models.Data
             string name,
             DataType dataType,
             object defaultValue, 
-            DataPropertyFlags flags)
+            DataPropertyFlags flags = DataPropertyFlags.None)
         {
             return new DataProperty(ownerDataType, name, dataType.InstanceType, dataType, defaultValue, flags);
         }

@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Models.Data.Bindings.Evaluation;
 using System.Runtime.CompilerServices;
-using Infragistics.Models.Misc;
 
 namespace Infragistics.Models.Data
 {

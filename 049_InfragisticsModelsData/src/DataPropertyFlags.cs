@@ -21,6 +21,13 @@ namespace Infragistics.Models.Data
 		NotUndoable = 0x00000200,
 		EventCommand = 0x00000400,
 		Hidden = 0x00000800,
-		Weak = 0x00001000
+		Weak = 0x00001000,
+		// Names that the generated model code gives some of the flags above.
+		Default = None,
+		ReadWrite = None,
+		Serializable = None,
+		IsExtension = Extension,
+		ExtensionProperty = Extension,
+		Transient = NotPersistent
 	}
 }

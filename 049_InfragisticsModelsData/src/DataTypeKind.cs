@@ -11,6 +11,16 @@ namespace Infragistics.Models.Data
 		CompositeType,
 		Enum,
 		Bindings,
-		ViewModel
+		ViewModel,
+		// Names that the generated model code gives the composite kind.
+		Object = CompositeType,
+		Class = CompositeType,
+		Normal = CompositeType,
+		Concrete = CompositeType,
+		DataObject = CompositeType,
+		Custom = CompositeType,
+		Standard = CompositeType,
+		Instance = CompositeType,
+		Entity = CompositeType
 	}
 }

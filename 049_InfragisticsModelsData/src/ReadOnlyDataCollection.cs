@@ -19,7 +19,7 @@ using System.Collections;
     /// while allowing its access through in read-only manner.
     /// </para>
     /// </remarks>
-    public class ReadOnlyDataCollection<T> : IDataCollection<T>
+    public class ReadOnlyDataCollection<T> : IDataCollection<T>, INotifyDataCollectionDependency
     {
         /// <summary>
         /// A live view: nothing is copied, so changes made to the wrapped collection show through

@@ -1,4 +1,5 @@
 using System;
+using Infragistics.Models.Data.Bindings.Evaluation;
 
 namespace Infragistics.Models.Data.Bindings
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using Infragistics.Models.Data.Bindings.Evaluation;
-using Infragistics.Models.Data.Misc;
 
 namespace Infragistics.Models.Data.Bindings
 {

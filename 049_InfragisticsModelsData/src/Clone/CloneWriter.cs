@@ -329,7 +329,7 @@ namespace Infragistics.Models.Data.Clone {
 
 				// Items are shared rather than cloned when the property is immutable or the item
 				// type is a non-Object primitive.
-				if ((property != null && this.ShallowCopy(property)) ||
+				if ((property != null && ShallowCopy(property)) ||
 					((srcColl.ItemType.IsPrimitiveType && srcColl.ItemType != DataBuiltInTypes.Object)))
 				{
 					// We can simply use AddRange.

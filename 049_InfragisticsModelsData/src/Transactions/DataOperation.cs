@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Infragistics.Models.Utilities;
 
 namespace Infragistics.Models.Data.Transactions
 {

@@ -1,6 +1,4 @@
 using System.Threading;
-using Infragistics.Models.Utilities;
-using Infragistics.Models.Validation;
 
 namespace Infragistics.Models.Data.Transactions
 {

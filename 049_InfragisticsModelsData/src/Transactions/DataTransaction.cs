@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Infragistics.Windows;
 
 namespace Infragistics.Models.Data.Transactions
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using Infragistics.Windows;
 using System.Collections.Generic;
-using Infragistics.Models.Utilities;
 
 namespace Infragistics.Models.Data.Transactions
 {

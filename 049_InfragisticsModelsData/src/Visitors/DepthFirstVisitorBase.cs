@@ -5,7 +5,7 @@ namespace Infragistics.Models.Data.Visitors
     /// then into its collection items. Skip stops below that object. A Return result ends the whole
     /// walk and becomes the value of Visit.
     /// </summary>
-    internal abstract class DepthFirstVisitorBase<TArgument>
+    public abstract class DepthFirstVisitorBase<TArgument>
     {
         readonly DepthFirstDataPropertyVisitor<TArgument> _dataPropertyVisitor;
 

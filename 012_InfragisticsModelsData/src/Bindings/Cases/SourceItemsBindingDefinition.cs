@@ -7,6 +7,26 @@ using Infragistics.Models.Data.Bindings.Evaluation;
 namespace Infragistics.Models.Data.Bindings.Cases
 {
     /// <summary>
+    /// Non-generic base, so that SourceItemsBinding can update the target list without knowing
+    /// the type arguments. The sorted methods serve the sorted definitions.
+    /// </summary>
+    internal abstract class SourceItemsBindingDefinition : DataBindingDefinition
+    {
+        public abstract void ClearTargetCollection(IList targetCollection, IDataUnbindable[][] itemBindings);
+        public abstract void RemoveItemInTargetCollection(IList targetCollection, int index, object sourceItem, IDataUnbindable[][] itemBindings);
+        public abstract void RemoveItemsInTargetCollection(IList targetCollection, int index, IList sourceItems, IDataUnbindable[][] itemBindings);
+        public abstract void CopyCollectionItems(IEnumerable sourceCollection, DataEvaluation evaluation, IList targetCollection, ref IDataUnbindable[][] itemBindings);
+        public abstract void AddItemInTargetCollection(IList targetCollection, DataEvaluation evaluation, int index, object sourceItem, ref IDataUnbindable[][] itemBindings);
+        public abstract void AddItemsInTargetCollection(IList targetCollection, DataEvaluation evaluation, int index, IEnumerable sourceItems, ref IDataUnbindable[][] itemBindings);
+        public abstract IDataCollection CreateSortedCollection();
+        public abstract void CopyCollectionItemsSorted(IEnumerable source, IDataCollection sortedSource, DataEvaluation evaluation, IList target, ref IDataUnbindable[][] itemBindings);
+        public abstract void AddItemSortedInTargetCollection(IEnumerable sourceCollection, IList targetCollection, DataEvaluation evaluation, int index, object sourceItem, IDataCollection sortedSource, ref IDataUnbindable[][] itemBindings);
+        public abstract void AddItemsSortedInTargetCollection(IEnumerable sourceCollection, IList targetCollection, DataEvaluation evaluation, int index, IEnumerable sourceItems, IDataCollection sortedSource, ref IDataUnbindable[][] itemBindings);
+        public abstract void RemoveItemSortedInTargetCollection(IEnumerable sourceCollection, IList targetCollection, int index, object sourceItem, IDataCollection sortedSource, IDataUnbindable[][] itemBindings);
+        public abstract void RemoveItemsSortedInTargetCollection(IEnumerable sourceCollection, IList targetCollection, int index, IList sourceItems, IDataCollection sortedSource, IDataUnbindable[][] itemBindings);
+    }
+
+    /// <summary>
     /// Keeps a target list in step with a source collection, converting each item and binding it.
     /// It also keeps a parallel array of per-item bindings, indexed like the target list, so
     /// removed items can be unbound.

@@ -101,6 +101,11 @@ namespace Infragistics.Models.Data.Adapters
         {
         }
 
+        public FromTypeAdapterFactory(Type adapterType, DependenciesFactory factory, Action<TTarget> init)
+            : base(typeof(TSource), typeof(TTarget), adapterType, factory, init == null ? (Action<object>) null : o => init((TTarget) o))
+        {
+        }
+
         public TTarget CreateAdapter(TSource adaptedObject)
         {
             // Uses "as", so a result that is not a TTarget comes back as null rather than
