@@ -75,7 +75,7 @@ namespace Infragistics.Prototypes.Shell.Win
 
         public string ResolveApplicationFolder()
         {
-            DirectoryInfo directory = new FileInfo(Process.GetCurrentProcess().MainModule.FileName).Directory;
+            DirectoryInfo directory = new FileInfo(Assembly.GetEntryAssembly().Location).Directory;
             if (directory == null)
             {
                 return string.Empty;

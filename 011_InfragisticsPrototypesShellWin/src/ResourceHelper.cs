@@ -28,7 +28,7 @@ namespace Infragistics.Prototypes.Shell.Win
         internal static Stream GetResourceStream(string resourceName)
         {
             var manifestResourceName = Assembly.GetExecutingAssembly().GetManifestResourceNames().FirstOrDefault(x => x.Contains(resourceName));
-            return Assembly.GetExecutingAssembly().GetManifestResourceStream(manifestResourceName);
+            return manifestResourceName == null ? null : Assembly.GetExecutingAssembly().GetManifestResourceStream(manifestResourceName);
         }
 
         static string GetText(this Stream input)

@@ -9,7 +9,7 @@ namespace Infragistics.Models.Presentation
         public static readonly DataType DataTypeInstance = new DataType(
                 "Infragistics.Models.Presentation",
                 "RenderInternals",
-                DataTypeKind.Message,
+                DataTypeKind.CompositeType,
                 typeof(RenderInternals),
                 typeof(DataObject),
                 null,
@@ -24,7 +24,7 @@ namespace Infragistics.Models.Presentation
         }
 
     		
-    		public static readonly DataProperty ElementBindingsExtensionProperty = DataProperty.Create(DataTypeInstance, "ElementBindings", typeof(object), null, DataPropertyFlags.Extension | DataPropertyFlags.Settable);
+    		public static readonly DataProperty ElementBindingsExtensionProperty = DataProperty.Create(DataTypeInstance, "ElementBindings", typeof(object), null, DataPropertyFlags.Extension);
     		
     		public static object GetElementBindings(DataObject obj)
     		{

@@ -11,7 +11,7 @@ namespace Infragistics.Models.Presentation
     		public static readonly DataType DataTypeInstance = new DataType(
                 "Infragistics.Models.Presentation",
                 "StylePartMetadata",
-                DataTypeKind.Message,
+                DataTypeKind.CompositeType,
                 typeof(StylePartMetadata),
                 typeof(DataObject),
                 null,

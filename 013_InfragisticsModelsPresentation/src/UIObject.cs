@@ -189,7 +189,7 @@ namespace Infragistics.Models.Presentation
                 if (!_uiObject.IsDisposed)
                 {
                     try { _uiObject.Attach(); }
-                    finally { _uiObject._context.FlushNotifications(); }
+                    finally { _uiObject._context.FlushNotifications(0); }
                     _owner.Unloaded += DetachOnUnload;
                 }
             }

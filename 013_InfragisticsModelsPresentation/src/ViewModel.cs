@@ -12,7 +12,7 @@ namespace Infragistics.Models.Presentation
         public static readonly DataType DataTypeInstance = new DataType(
                 "Infragistics.Models.Presentation",
                 "ViewModel",
-                DataTypeKind.Message,
+                DataTypeKind.CompositeType,
                 typeof(ViewModel),
                 typeof(DataObject),
                 null,

@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Extensions
 		/// <summary>
 		/// The type being converted to.
 		/// </summary>
-		public Type TargetType { get; set; }
+		public System.Type TargetType { get; set; }
 
 		/// <summary>
 		/// The value being converted.

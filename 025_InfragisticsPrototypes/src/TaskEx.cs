@@ -202,5 +202,40 @@ namespace Infragistics.Prototypes
             return completionSource.Task;
         }
         #endregion CompletedTask, CanceledTask
+
+        /// <summary>A task that has already failed with the exception.</summary>
+        public static Task FailedTask(Exception exception)
+        {
+            var completionSource = new TaskCompletionSource<object>();
+            completionSource.SetException(exception);
+            return completionSource.Task;
+        }
+
+        /// <summary>Runs the action on the thread pool.</summary>
+        public static Task Run(Action action)
+        {
+            return Task.Factory.StartNew(action, CancellationToken.None, TaskCreationOptions.DenyChildAttach, TaskScheduler.Default);
+        }
+
+        /// <summary>When the task ends, ends the completion source the same way.</summary>
+        public static void CopyResult<TResult>(Task<TResult> task, TaskCompletionSource<TResult> completionSource)
+        {
+            task.ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                    completionSource.TrySetException(t.Exception.InnerExceptions);
+                else if (t.IsCanceled)
+                    completionSource.TrySetCanceled();
+                else
+                    completionSource.TrySetResult(t.Result);
+            }, TaskContinuationOptions.ExecuteSynchronously);
+        }
+
+        /// <summary>Blocks until the task ends and returns its result; a failed task throws.</summary>
+        public static TResult WaitAndGet<TResult>(this Task<TResult> task)
+        {
+            task.Wait();
+            return task.Result;
+        }
     }
 }

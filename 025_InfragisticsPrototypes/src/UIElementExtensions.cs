@@ -86,7 +86,7 @@ namespace Infragistics.Prototypes
 		/// <param name="action"></param>
 		/// <param name="queueOnNextCycle">Dispatching to the UI thread is fairly expensive both in terms of performance and memory leaks. This means if we are only synchronizing an async call back we should always run
 		/// the dispatch events on the next cycle. This allows us to avoid memory leaks as the data wait blocks should not live through the UI thread</param>
-		public static void RunOnUi(Action action, bool queueOnNextCycle = false)
+		public static void RunOnUi(this Action action, bool queueOnNextCycle = false)
 		{
             // With no dispatcher the action runs inline on the calling thread. On the UI thread it
             // also runs inline unless queueOnNextCycle asks for deferral, so the action completes
@@ -170,7 +170,7 @@ namespace Infragistics.Prototypes
 			if (EnvironmentHelper.IsOutOfBrowser)
 			{
 				window = Application.Current.MainWindow;
-				root = window.Content;
+				root = (UIElement)window.Content;
 			}
 			else
 			{

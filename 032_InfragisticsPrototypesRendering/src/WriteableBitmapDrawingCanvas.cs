@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 
@@ -31,7 +32,7 @@ namespace Infragistics.Prototypes.Rendering
 
         public WriteableBitmapDrawingCanvas(int width, int height)
         {
-            this._bitmap = new WriteableBitmap(width, height);
+            this._bitmap = WriteableBitmap.Create(width, height);
         }
 
         private readonly Image _image;
@@ -65,7 +66,7 @@ namespace Infragistics.Prototypes.Rendering
             }
             else
             {
-                this._bitmap = new WriteableBitmap(width, height);
+                this._bitmap = WriteableBitmap.Create(width, height);
             }
 
             if (this._image != null)

@@ -153,7 +153,7 @@ namespace Infragistics.Prototypes.ThumbRender.Html
             var ratio = GetAspectRatio(originalSize, target);
             var adjustedSize = new System.Windows.Size(originalSize.Width * ratio, originalSize.Height * ratio);
 
-            return BitmapFactory.ConvertToPbgra32Format(source).Resize((int)adjustedSize.Width, (int)adjustedSize.Height, WriteableBitmapExtensions.Interpolation.Bilinear);
+            return BitmapFactory.ConvertToPbgra32Format(source).Resize((int)adjustedSize.Width, (int)adjustedSize.Height, System.Windows.Media.Imaging.WriteableBitmapExtensions.Interpolation.Bilinear);
         }
 
         /// <summary>

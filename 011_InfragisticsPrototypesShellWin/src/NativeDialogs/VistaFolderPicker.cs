@@ -17,3 +17,40 @@ namespace Infragistics.Prototypes.Shell.Win.NativeDialogs
         internal const string ProgressDialog = "F8383852-FCD3-11d1-A6B9-006097DF5BD4";
     }
 }
+
+namespace Infragistics.Prototypes.Shell.Win.NativeDialogs
+{
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Lets the user pick a folder; the description becomes the dialog's prompt.
+    /// </summary>
+    internal class VistaFolderPicker
+    {
+        public string Description { get; set; }
+
+        public bool UseDescriptionForTitle { get; set; }
+
+        public bool ShowNewFolderButton { get; set; }
+
+        public string SelectedPath { get; set; }
+
+        public DialogResult ShowDialog()
+        {
+            using (var dialog = new FolderBrowserDialog
+            {
+                Description = Description,
+                ShowNewFolderButton = ShowNewFolderButton,
+                SelectedPath = SelectedPath ?? string.Empty
+            })
+            {
+                DialogResult result = dialog.ShowDialog();
+                if (result == DialogResult.OK)
+                {
+                    SelectedPath = dialog.SelectedPath;
+                }
+                return result;
+            }
+        }
+    }
+}

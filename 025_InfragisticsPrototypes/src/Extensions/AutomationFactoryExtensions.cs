@@ -39,7 +39,7 @@ namespace Infragistics.Prototypes.Extensions
         /// Opens a folder.
         /// </summary>
         /// <param name="fullName">The folder to open.</param>
-        public static void OpenFolder(string fullName)
+        public static void OpenFolder(this string fullName)
         {
             // The path must exist, or GetAttributes throws.
             var isFolder = (File.GetAttributes(fullName) & FileAttributes.Directory) == FileAttributes.Directory;

@@ -149,7 +149,7 @@ namespace Infragistics.Prototypes.Extensions
 
         #region Convert
 
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public object Convert(object value, System.Type targetType, object parameter, CultureInfo culture)
         {
             var result = GetBoolValue(value, culture, this.ParseBoolString);
             if (result.HasValue)
@@ -175,7 +175,7 @@ namespace Infragistics.Prototypes.Extensions
 
         #region ConvertBack
 
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        public object ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture)
         {
             // OnTrue and OnFalse are not reversed. The incoming value itself goes through
             // Convert.ToBoolean.

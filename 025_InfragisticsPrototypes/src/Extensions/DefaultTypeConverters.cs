@@ -13,7 +13,7 @@ namespace Infragistics.Prototypes.Extensions
         /// false with value null for a null source, a failed parse, or any other type code. That
         /// includes string, and nullable types, whose type code is Object.
         /// </summary>
-        public static bool TryParse(Type type, string source, CultureInfo info, out object value)
+        public static bool TryParse(System.Type type, string source, CultureInfo info, out object value)
         {
             value = null;
             if (source == null)
@@ -21,7 +21,7 @@ namespace Infragistics.Prototypes.Extensions
                 return false;
             }
 
-            switch (Type.GetTypeCode(type))
+            switch (System.Type.GetTypeCode(type))
             {
                 case TypeCode.Boolean:
                     bool boolResult;

@@ -431,7 +431,7 @@ namespace Infragistics.Prototypes.Extensions
             return prop;
         }
 
-        private IEnumerable<object> GetOperands(bool coerce, object defaultValue = null, Type coerceType = null)
+        private IEnumerable<object> GetOperands(bool coerce, object defaultValue = null, System.Type coerceType = null)
         {
             int idx = 0;
             if (Operands != null)

@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.Extensions
 
         #region IValueConverter Members
 
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public object Convert(object value, System.Type targetType, object parameter, CultureInfo culture)
         {
             // A null ValueWhenNull means no override, so null input goes on to the map lookup.
             if (value == null && ValueWhenNull != null)
@@ -50,7 +50,7 @@ namespace Infragistics.Prototypes.Extensions
             }
 
             // The walk runs for any Type key, in either mode. Interfaces are never consulted.
-            var type = key as Type;
+            var type = key as System.Type;
             if (type != null)
             {
                 type = type.BaseType;
@@ -75,7 +75,7 @@ namespace Infragistics.Prototypes.Extensions
             return DefaultValue;
         }
 
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        public object ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture)
         {
             throw new NotSupportedException();
         }

@@ -251,6 +251,26 @@ namespace Infragistics.Prototypes.Extensions
         }
 
         /// <summary>
+        /// Returns an empty list when not hosted; otherwise the host returns space-separated
+        /// URL-encoded paths, decoded one by one.
+        /// </summary>
+        public static List<string> PickImages(bool multiselect)
+        {
+            List<string> result = new List<string>();
+            if (EnvironmentHelper.IsHosted)
+            {
+                // A null reply throws on Split, since only the hosted check guards the call.
+                string images = (string) TryHtmlPageInvoke("PickImages", multiselect ? "1" : "0");
+                string[] lst = images.Split(' ');
+                foreach(string fn in lst)
+                {
+                    result.Add(HttpUtility.UrlDecode(fn));
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
         /// Returns the host's result as a number, trimmed and parsed with the invariant culture, so
         /// " 42\n" gives 42. Returns -1 for an empty result or any failure, including a non-numeric
         /// one.
@@ -378,7 +398,7 @@ namespace Infragistics.Prototypes.Extensions
         /// </summary>
         private static void TryHtmlPageInvokeAsync(string name, params object[] args)
         {
-            Extensions.UIElementExtensions.RunOnUi(() =>
+            UIElementExtensions.RunOnUi(() =>
             {                               
                 if (!HtmlPage.IsEnabled)
                     return;

@@ -11,7 +11,7 @@ namespace Infragistics.Prototypes.Extensions
         /// <summary>
         /// Relative strings are accepted too. A malformed string makes the Uri constructor throw.
         /// </summary>
-        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var str = value as string;
             if (str == null)
@@ -20,7 +20,7 @@ namespace Infragistics.Prototypes.Extensions
                 return new Uri(str, UriKind.RelativeOrAbsolute);
         }
 
-        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // Any non-Uri value is round-tripped through ToString.
             if (value == null)

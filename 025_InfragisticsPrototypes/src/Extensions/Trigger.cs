@@ -29,7 +29,7 @@ namespace Infragistics.Prototypes.Extensions
 			"Handler",
 			BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.InvokeMethod | BindingFlags.ExactBinding,
 			null,
-			new Type[] { typeof(object), typeof(EventArgs), },
+			new System.Type[] { typeof(object), typeof(EventArgs), },
 			null
 		);
 

@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Extensions
         /// <summary>
         /// Not supported. Throws a NotSupportedException.
         /// </summary>
-        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             throw new NotSupportedException();
         }
@@ -27,7 +27,7 @@ namespace Infragistics.Prototypes.Extensions
         /// <summary>
         /// Returns a string value that is the parameterized value upper-cased.
         /// </summary>
-        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // A non-string value throws InvalidCastException. Null becomes an empty string.
             string valueStr = (string)value;

@@ -13,7 +13,7 @@ namespace Infragistics.Prototypes.Extensions
 	/// </summary>
 	public class VisibilityConverter : IValueConverter
 	{
-		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+		public object Convert(object value, System.Type targetType, object parameter, CultureInfo culture)
 		{
 			if (value == null)
 				return Visibility.Collapsed;
@@ -57,7 +57,7 @@ namespace Infragistics.Prototypes.Extensions
 			return Visibility.Visible;
 		}
 
-		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+		public object ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture)
 		{
 			// One-way only. Two-way bindings get null back.
 			return null;

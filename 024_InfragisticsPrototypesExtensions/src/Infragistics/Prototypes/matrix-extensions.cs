@@ -194,59 +194,6 @@ namespace Infragistics.Prototypes
             return match.Success && match.Index == 0 && match.Length == input.Length;
         }
     }
-    public static class ScrollViewerExtensions
-    {
-        /// <summary>
-        /// Scrolls so that an element outside the viewport lands about half a viewport from the
-        /// start. Any exception, for example from an element not connected to scrollViewer, is
-        /// swallowed.
-        /// </summary>
-        public static void ScrollIntoView(this ScrollViewer scrollViewer, FrameworkElement element)
-        {
-            try
-            {
-                if (element.IsInVisualTree(true))
-                {
-                    var transform = element.TransformToVisual(scrollViewer);
-                    var point = transform.Transform(new Point());
-
-                    var y = point.Y;
-                    if (y < 0 || y + element.ActualHeight > scrollViewer.ViewportHeight)
-                    {
-                        // y is relative to the visible area, so adding the current offset gives
-                        // the element's position in the content. For example, y=800 at offset 200
-                        // with viewport 400 gives 1000-200=800.
-                        var length = (y + scrollViewer.VerticalOffset);
-                        if (length > scrollViewer.ViewportHeight / 2)
-                            length -= scrollViewer.ViewportHeight / 2;
-                        else
-                            length = 0;
-
-                        // The tolerance skips scroll requests that would not visibly move,
-                        // avoiding redundant layout passes.
-                        if (Math.Abs(scrollViewer.VerticalOffset - length) > 0.001)
-                            scrollViewer.ScrollToVerticalOffset(length);
-                    }
-
-                    var x = point.X;
-                    if (x < 0 || x + element.ActualWidth > scrollViewer.ViewportWidth)
-                    {
-                        var length = (x + scrollViewer.HorizontalOffset);
-                        if (length > scrollViewer.ViewportWidth / 2)
-                            length -= scrollViewer.ViewportWidth / 2;
-                        else
-                            length = 0;
-
-                        if (Math.Abs(scrollViewer.HorizontalOffset - length) > 0.001)
-                            scrollViewer.ScrollToHorizontalOffset(length);
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
-    }
     public static class StreamExtensions
     {
         /// <summary>

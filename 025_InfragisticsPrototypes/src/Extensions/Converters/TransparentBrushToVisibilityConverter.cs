@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Extensions.Converters
         /// <summary>
         /// A null value or a non-solid brush yields Collapsed.
         /// </summary>
-        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             SolidColorBrush brushValue = value as SolidColorBrush;
             if (null != brushValue && brushValue.Color == Colors.Transparent)
@@ -27,7 +27,7 @@ namespace Infragistics.Prototypes.Extensions.Converters
         /// <summary>
         /// ConvertBack always returns null; no reverse mapping exists.
         /// </summary>
-        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             return null;
         }

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 
 namespace Infragistics.Prototypes.Extensions.Events {
+	using Expression = System.Linq.Expressions.Expression;
 	/// <summary>
 	/// Wraps a subscriber delegate. When keepReferenceAlive is false and the method is an instance
 	/// method, the subscriber's target is held only weakly, so subscribing does not keep it from

@@ -8,7 +8,7 @@ namespace Infragistics.Prototypes.Extensions.Events {
 	/// same instance.
 	/// </summary>
 	public class EventAggregator : IEventAggregator {
-		readonly Dictionary<Type, EventBase> _events = new Dictionary<Type, EventBase>();
+		readonly Dictionary<System.Type, EventBase> _events = new Dictionary<System.Type, EventBase>();
 
 
 		/// <summary>

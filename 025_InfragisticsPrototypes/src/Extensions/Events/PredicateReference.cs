@@ -4,6 +4,7 @@ using System.Reflection;
 
 namespace Infragistics.Prototypes.Extensions.Events
 {
+	using Expression = System.Linq.Expressions.Expression;
     /// <summary>
     /// This holds a predicate either strongly or through a weak reference to its target, so a
     /// subscriber that is no longer used can be collected.

@@ -1,0 +1,65 @@
+// Stands in for Silverlight's VisualTreeHelper members: FindElementsInHostCoordinates and GetOpenPopups.
+using System;
+using System.Windows;
+using System.Windows.Media;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Controls.Primitives;
+
+// Extension members in the global namespace, as a type's own members are: no using is needed to reach them.
+public static class VisualTreeHelperMembers
+{
+    extension(VisualTreeHelper)
+    {
+        /// <summary>The UIElements of <paramref name="subtree"/> under a point given relative to the root visual, topmost first, each hit followed by its ancestors.</summary>
+        public static IEnumerable<UIElement> FindElementsInHostCoordinates(Point intersectingPoint, UIElement subtree)
+        {
+            if (subtree == null) return Enumerable.Empty<UIElement>();
+            var local = Root(subtree).TransformToDescendant(subtree);
+            return Hits(subtree, new PointHitTestParameters(local == null ? intersectingPoint : local.Transform(intersectingPoint)));
+        }
+
+        public static IEnumerable<UIElement> FindElementsInHostCoordinates(Rect intersectingRect, UIElement subtree)
+        {
+            if (subtree == null) return Enumerable.Empty<UIElement>();
+            var local = Root(subtree).TransformToDescendant(subtree);
+            var rect = local == null ? intersectingRect : local.TransformBounds(intersectingRect);
+            return Hits(subtree, new GeometryHitTestParameters(new RectangleGeometry(rect)));
+        }
+
+        /// <summary>The popups that are open now (each popup shows in its own presentation source).</summary>
+        public static IEnumerable<Popup> GetOpenPopups()
+        {
+            return PresentationSource.CurrentSources.OfType<PresentationSource>()
+                .Select(s => s.RootVisual == null ? null : LogicalTreeHelper.GetParent(s.RootVisual) as Popup ?? VisualTreeHelper.GetParent(s.RootVisual) as Popup)
+                .Where(p => p != null && p.IsOpen).ToList();
+        }
+
+        public static IEnumerable<Popup> GetOpenPopups(Window window)
+        {
+            return VisualTreeHelper.GetOpenPopups();
+        }
+    }
+
+    private static Visual Root(Visual visual)
+    {
+        DependencyObject current = visual;
+        while (VisualTreeHelper.GetParent(current) is Visual parent) current = parent;
+        return (Visual)current;
+    }
+
+    private static IEnumerable<UIElement> Hits(UIElement subtree, HitTestParameters parameters)
+    {
+        var result = new List<UIElement>();
+        VisualTreeHelper.HitTest(subtree, null, hit =>
+        {
+            for (var current = hit.VisualHit; current != null; current = current == subtree ? null : VisualTreeHelper.GetParent(current))
+            {
+                var element = current as UIElement;
+                if (element != null && !result.Contains(element)) result.Add(element);
+            }
+            return HitTestResultBehavior.Continue;
+        }, parameters);
+        return result;
+    }
+}
