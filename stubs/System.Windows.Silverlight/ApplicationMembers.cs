@@ -1,8 +1,8 @@
 // Stands in for the Silverlight Application members that WPF's Application lacks (RootVisual, Host, out-of-browser state, UnhandledException).
 using System;
-using System.Windows;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Threading;
 

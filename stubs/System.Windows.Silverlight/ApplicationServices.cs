@@ -1,9 +1,9 @@
 // Stands in for Silverlight's application extension services: IApplicationService, ApplicationServiceContext and Application.ApplicationLifetimeObjects.
 using System;
-using System.Windows;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Windows;
 
 namespace System.Windows
 {

@@ -1,14 +1,14 @@
 // Stands in for Silverlight's image members: BitmapSource.SetSource(Stream) and the ImageOpened/ImageFailed events of BitmapImage and Image.
 using System;
-using System.Windows;
-using System.Windows.Media;
-using System.Windows.Media.Imaging;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace System.Windows.Media.Imaging
 {

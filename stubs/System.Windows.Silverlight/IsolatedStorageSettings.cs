@@ -1,9 +1,9 @@
 // Stands in for Silverlight's System.IO.IsolatedStorage.IsolatedStorageSettings (key/value settings kept in isolated storage).
 using System;
-using System.IO.IsolatedStorage;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.IsolatedStorage;
 using System.Runtime.Serialization;
 using System.Xml;
 

@@ -1,10 +1,10 @@
 // Stands in for Silverlight's VisualTreeHelper members: FindElementsInHostCoordinates and GetOpenPopups.
 using System;
-using System.Windows;
-using System.Windows.Media;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls.Primitives;
+using System.Windows.Media;
 
 // Extension members in the global namespace, as a type's own members are: no using is needed to reach them.
 public static class VisualTreeHelperMembers

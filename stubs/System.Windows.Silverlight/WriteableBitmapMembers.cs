@@ -1,9 +1,9 @@
 // Stands in for Silverlight's WriteableBitmap members: the Pixels array (premultiplied ARGB32), Render, Invalidate and its (width, height) and (element, transform) constructors.
 using System;
-using System.Windows;
-using System.Windows.Media.Imaging;
 using System.Runtime.CompilerServices;
+using System.Windows;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 // Extension members in the global namespace, as a type's own members are: no using is needed to reach them.
 public static class WriteableBitmapMembers
