@@ -7,7 +7,7 @@ namespace Infragistics.Prototypes.Updater.Extensions
 {
     public static class FileExtensions
     {
-        public static string GetCheckSum(FileInfo file)
+        public static string GetCheckSum(this FileInfo file)
         {
             using (FileStream fs = file.OpenRead())
             {

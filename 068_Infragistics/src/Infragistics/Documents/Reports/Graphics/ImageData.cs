@@ -73,9 +73,9 @@ namespace Infragistics.Documents.Reports.Graphics
 		private void FillAlphaChannel()
 		{
 			int idx = 0;
-			for (int i = 0; i < this._image.InternalBitmap.Pixels.Length; i++)
+			for (int i = 0; i < this.Width * this.Height; i++)
 			{
-				int color = this._image.InternalBitmap.Pixels[i];
+				int color = ((Bitmap)this._image).GetPixel(i % this.Width, i / this.Width).ToArgb();
 				byte a = (byte)((color >> 24) & 0xff);
 				byte r = (byte)((color >> 16) & 0xff);
 				byte g = (byte)((color >> 8) & 0xff);
@@ -85,7 +85,7 @@ namespace Infragistics.Documents.Reports.Graphics
 				// this runs only once, because the buffer is then cached.
 				int newCol = (r << 16) | (g << 8) | b;
 
-				this._image.InternalBitmap.Pixels[i] = newCol;
+				((Bitmap)this._image).SetPixel(i % this.Width, i / this.Width, System.Drawing.Color.FromArgb(newCol));
 				this.AlphaChannel[idx++] = a;
 			}
 		}
@@ -144,7 +144,7 @@ namespace Infragistics.Documents.Reports.Graphics
 				int pos = i * image.Width * 3;
 				for (int j = 0; j < image.Width; j++)
 				{
-					System.Drawing.Color color = image.GetPixel(j, i);
+					System.Drawing.Color color = ((Bitmap)image).GetPixel(j, i);
 
 					// Alpha is recorded here as well, overwriting the values FillAlphaChannel took
 					// from the same pixels.

@@ -163,7 +163,7 @@ namespace Infragistics.Documents.Reports.Graphics
 			// The first two stops only satisfy the constructor. The next line replaces them with
 			// the full completed blend.
 			System.Drawing.Drawing2D.LinearGradientBrush nativeBrush = new System.Drawing.Drawing2D.LinearGradientBrush(_rectangle.ToNative(),
-				_blend[0].Color.ToNative(), _blend[1].Color.ToNative(), 0);
+				_blend[0].Color.ToNative(), _blend[1].Color.ToNative(), 0f);
 
 			nativeBrush.InterpolationColors = _blend.Complete().ToNative();
             // The transform is applied after the colors, over the gradient bounds in _rectangle.

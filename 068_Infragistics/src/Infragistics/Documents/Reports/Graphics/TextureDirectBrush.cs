@@ -38,7 +38,7 @@ namespace Infragistics.Documents.Reports.Graphics
 			if (brush == null)
 				throw new ArgumentNullException("brush");
 
-			_image = new Graphics.Image(brush.Image);
+			_image = new Image(brush.Image);
 			_transform = new Matrix(brush.Transform);
 		}
 

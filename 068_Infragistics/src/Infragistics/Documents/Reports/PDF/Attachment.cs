@@ -18,14 +18,14 @@ namespace Infragistics.Documents.Reports.PDF
 		private string _name;
 		private string _mimeType;
 		private string _description;
-		private Stream _content;
+		private System.IO.Stream _content;
 		private FileSpecification _fs;
 
 		#endregion Private Members
 
 		#region Constructor
 
-		public Attachment(int index, string name, string mimeType, string description, Stream content)
+		public Attachment(int index, string name, string mimeType, string description, System.IO.Stream content)
 		{
 			if (name == null) throw new ArgumentNullException("name");
 			if (content == null) throw new ArgumentNullException("content");
@@ -119,7 +119,7 @@ namespace Infragistics.Documents.Reports.PDF
 			Encryptor encryptor = writer.Encryptor;
 			if ( encryptor != null )
 			{
-				SecurityMethod securityMethod = encryptor.Document.Cipher;
+				CipherType securityMethod = encryptor.Document.Cipher;
 				compressedContent.Position = 0;
 				compressedContent = Cipher.Encrypt( compressedContent, encryptor.Key, securityMethod );
 			}

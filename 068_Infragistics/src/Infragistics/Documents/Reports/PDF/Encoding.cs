@@ -75,9 +75,9 @@ namespace Infragistics.Documents.Reports.PDF
 
         public override void Write(Writer writer)
         {
-            writer.Write(m_id);
+            writer.Write(_id);
             writer.Write(" 0 obj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
 
             Infragistics.Documents.Reports.PDF.Atoms.Dictionary dict = new Infragistics.Documents.Reports.PDF.Atoms.Dictionary();
             dict.WrapBound = Bound.BracketBound;
@@ -104,9 +104,9 @@ namespace Infragistics.Documents.Reports.PDF
             }
 
             dict.Write(writer);
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
             writer.Write("endobj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
         }
 
         #region Instance variables

@@ -44,9 +44,9 @@ namespace Infragistics.Documents.Reports.PDF
 
 		public override void Write(Writer writer)
 		{
-			writer.Write(m_id);
+			writer.Write(_id);
 			writer.Write(" 0 obj");
-			writer.Write(Writer.Eol);
+			writer.Write(Constants.LF);
 
             Dictionary dict = new Dictionary();
             dict.WrapBound = Bound.BracketBound;
@@ -60,7 +60,7 @@ namespace Infragistics.Documents.Reports.PDF
             //provided in the Length entry of the encryption dictionary. The value of this key shall be a 
             //multiple of 8, with a range of 40 through 256.
 
-            if (m_document.Cipher == CipherType.Default)
+            if (_document.Cipher == CipherType.Default)
             {
                 // Revision 3 with version 2 selects the RC4 handler; any other cipher gets
                 // revision 4 and version 4 with a crypt filter.
@@ -117,14 +117,14 @@ namespace Infragistics.Documents.Reports.PDF
             uint mask = 0xFFFFF0C0;
             // Starting from 0xFFFFF0C0, bits 1-2 are clear, bits 7-8 and 13-32 are set, and each
             // permission ORs in its own bits; for example Print alone gives 0xFFFFF8C4.
-            if (m_document.Permissions.Print)
+            if (_document.Permissions.Print)
             {
                 mask |= 4; //Bit 3
                 mask |= 0x800; //Bit 12
             }
 
             // Modify also grants bit 6, so Add has no extra effect once Modify is set.
-            if (m_document.Permissions.Modify)
+            if (_document.Permissions.Modify)
             {
                 mask |= 8; //Bit 4
                 mask |= 32; //Bit 6
@@ -132,13 +132,13 @@ namespace Infragistics.Documents.Reports.PDF
                 mask |= 1024; //Bit 11
             }
 
-            if (m_document.Permissions.Copy)
+            if (_document.Permissions.Copy)
             {
                 mask |= 0x10; //Bit 5
                 mask |= 0x200; //Bit 10
             }
 
-            if (m_document.Permissions.Add)
+            if (_document.Permissions.Add)
             {
                 mask |= 0x20; //Bit 6
             }
@@ -157,9 +157,9 @@ namespace Infragistics.Documents.Reports.PDF
             }
 
             dict.Write(writer);
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
             writer.Write("endobj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
         }
 	}
 }

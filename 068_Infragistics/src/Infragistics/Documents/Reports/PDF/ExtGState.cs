@@ -32,9 +32,9 @@ namespace Infragistics.Documents.Reports.PDF
         #region Methods
         public override void Write(Writer writer)
         {
-            writer.Write(m_id);
+            writer.Write(_id);
             writer.Write(" 0 obj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
 
             Dictionary dict = new Dictionary();
             dict.WrapBound = Bound.BracketBound;
@@ -43,9 +43,9 @@ namespace Infragistics.Documents.Reports.PDF
             dict.Add(new Name("CA"), new Real(m_strokeOpacity));
             dict.Add(new Name("ca"), new Real(m_fillOpacity));
             dict.Write(writer);
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
             writer.Write("endobj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
         }
         #endregion
 

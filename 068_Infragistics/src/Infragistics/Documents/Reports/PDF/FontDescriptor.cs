@@ -64,9 +64,9 @@ namespace Infragistics.Documents.Reports.PDF
         #region Methods
         public override void Write(Writer writer)
         {
-            writer.Write(m_id);
+            writer.Write(_id);
             writer.Write(" 0 obj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
 
             Dictionary dict = new Dictionary();
             dict.WrapBound = Bound.BracketBound;
@@ -87,9 +87,9 @@ namespace Infragistics.Documents.Reports.PDF
             if (m_fontFile2 != null)
                 dict.Add(new Name("FontFile2"), new Reference(m_fontFile2));
             dict.Write(writer);
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
             writer.Write("endobj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
         }
         #endregion
 

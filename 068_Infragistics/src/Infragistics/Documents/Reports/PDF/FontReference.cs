@@ -75,9 +75,9 @@ namespace Infragistics.Documents.Reports.PDF
 
         public override void Write(Writer writer)
         {
-            writer.Write(m_id);
+            writer.Write(_id);
             writer.Write(" 0 obj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
             Dictionary dict = new Dictionary();
             dict.WrapBound = Bound.BracketBound;
             dict.Add(new Name("Type"), new Name("Font"));
@@ -129,9 +129,9 @@ namespace Infragistics.Documents.Reports.PDF
             }
 
             dict.Write(writer);
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
             writer.Write("endobj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
         }
         #endregion
 

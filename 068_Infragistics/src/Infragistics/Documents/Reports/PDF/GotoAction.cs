@@ -26,9 +26,9 @@ namespace Infragistics.Documents.Reports.PDF
         #region Methods
         public override void Write(Writer writer)
         {
-            writer.Write(m_id);
+            writer.Write(_id);
             writer.Write(" 0 obj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
             Dictionary dict = new Dictionary();
             dict.WrapBound = Bound.BracketBound;
             dict.Add(new Name("Type"), new Name("Action"));
@@ -36,9 +36,9 @@ namespace Infragistics.Documents.Reports.PDF
             // The destination is written in place in the action dictionary rather than referenced.
             dict.Add(new Name("D"), m_destination);
             dict.Write(writer);
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
             writer.Write("endobj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
         }
         #endregion
 

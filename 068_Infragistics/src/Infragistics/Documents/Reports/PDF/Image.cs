@@ -46,9 +46,9 @@ namespace Infragistics.Documents.Reports.PDF
 
         public override void Write(Writer writer)
         {
-            writer.Write(m_id);
+            writer.Write(_id);
             writer.Write(" 0 obj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
 
             Dictionary dict = new Dictionary();
             dict.WrapBound = Bound.BracketBound;
@@ -168,19 +168,19 @@ namespace Infragistics.Documents.Reports.PDF
 
             dict.Write(writer);
 
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
             writer.Write("stream");
-            writer.Write(Writer.Cr);
-            writer.Write(Writer.Eol); // Should be End Of Line here, see PDF_Reference_1-7 (page 139)
+            writer.Write(Constants.CR);
+            writer.Write(Constants.LF); // Should be End Of Line here, see PDF_Reference_1-7 (page 139)
             // Written unchecked so the stream bytes, already encrypted if needed, are not
             // processed a second time.
             writer.WriteUnchecked(stream.ToArray());
-            writer.Write(Writer.Cr);
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.CR);
+            writer.Write(Constants.LF);
             writer.Write("endstream");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
             writer.Write("endobj");
-            writer.Write(Writer.Eol);
+            writer.Write(Constants.LF);
         }
         #endregion
 

@@ -11,7 +11,6 @@ namespace Infragistics.Documents.Reports.PDF
 	using Infragistics.Documents.Reports.Graphics;
 	using Infragistics.Documents.Reports.PDF.Atoms;
 	using Infragistics.Documents.Reports.Report;
-	using Infragistics.Documents.Reports.Text;
 	using Infragistics.Documents.Reports.Utils;
 
 	/// <summary>
@@ -240,7 +239,7 @@ namespace Infragistics.Documents.Reports.PDF
 		/// <param name="name">Name of the attachment.</param>
 		/// <param name="mimeType">MIME type of the file. If this value is null, it will be calculated using the default calculator.</param>
 		/// <param name="description">Description of the attached file.</param>
-		public void AttachFile(Stream stream, string name, string mimeType, string description)
+		public void AttachFile(System.IO.Stream stream, string name, string mimeType, string description)
 		{
 			if (stream == null) throw new ArgumentNullException("stream");
 			if (name == null) throw new ArgumentNullException("name");
@@ -273,7 +272,7 @@ namespace Infragistics.Documents.Reports.PDF
 			VerifyEncryptionRights();
 
 			FileStream fs = new FileStream(fileName, FileMode.Create);
-			this.Generate((Stream)fs);
+			this.Generate((System.IO.Stream)fs);
 			fs.Close();
 		}
 
@@ -282,7 +281,7 @@ namespace Infragistics.Documents.Reports.PDF
 		/// </summary>
 		/// <param name="stream">The stream to publish to.</param>
 		[SecuritySafeCritical]
-		public void Generate(Stream stream)
+		public void Generate(System.IO.Stream stream)
 		{
 			if (stream == null) throw new ArgumentNullException("stream");
 
@@ -596,7 +595,7 @@ namespace Infragistics.Documents.Reports.PDF
 					LinearGradientDirectBrush linear = (LinearGradientDirectBrush)brush;
 					// The gradient axis runs along X at y = 0. Any rotation or skew comes from the
 					// brush transform.
-					Rectangle rect = new Rectangle(linear.Rectangle.X, 0, linear.Rectangle.Width, 0);
+					Infragistics.Documents.Reports.Graphics.Rectangle rect = new Infragistics.Documents.Reports.Graphics.Rectangle(linear.Rectangle.X, 0, linear.Rectangle.Width, 0);
 					AxialShading axial = new AxialShading(rect, linear.Blend.Complete());
 					Matrix t = new Matrix();
 					// The brush transform is applied first and then the page transform.
@@ -744,8 +743,8 @@ namespace Infragistics.Documents.Reports.PDF
 		/// <summary>
 		/// Created lazily on first use and shared by everything that compresses.
 		/// </summary>
-		internal FlateCompressor Compressor
-		{ get { if (this._compressor == null) this._compressor = new FlateCompressor(); return this._compressor; } }
+		internal Utils.FlateCompressor Compressor
+		{ get { if (this._compressor == null) this._compressor = new Utils.FlateCompressor(); return this._compressor; } }
 
 		internal PdfPageCollection Pages
 		{ get { return this._pages; } }
@@ -767,7 +766,7 @@ namespace Infragistics.Documents.Reports.PDF
 		private AttachmentCollection _attachments; private ViewerPreferences _vp; private Catalog _catalog;
 		private Signature _signature;
 
-		private FlateCompressor _compressor;
+		private Utils.FlateCompressor _compressor;
 		private FileBuffer _fb;
 		private CipherType _cipher = CipherType.Default;
 

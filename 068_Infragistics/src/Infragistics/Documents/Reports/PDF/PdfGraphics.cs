@@ -510,7 +510,7 @@ namespace Infragistics.Documents.Reports.PDF
 		/// bounds leave the previous resolution in place.
 		/// </summary>
 		private void BoundIndirectBrush(
-			Rectangle rectangle)
+			Graphics.Rectangle rectangle)
 		{
 			if (rectangle.Width <= 0.0F || rectangle.Height <= 0.0F)
 				return;
@@ -671,9 +671,9 @@ namespace Infragistics.Documents.Reports.PDF
 					// Italic glyphs lean past the advance width, so the brush bounds get an extra
 					// 15% of the line height. At a line height of 20 that adds 3 units.
 					if ((_pdfFont.Style & FontStyle.Italic) == FontStyle.Italic)
-						BoundIndirectBrush(new Rectangle(x, y, w + (_fontHeight * 0.15F), _fontHeight));
+						BoundIndirectBrush(new Graphics.Rectangle(x, y, w + (_fontHeight * 0.15F), _fontHeight));
 					else
-						BoundIndirectBrush(new Rectangle(x, y, w, _fontHeight));
+						BoundIndirectBrush(new Graphics.Rectangle(x, y, w, _fontHeight));
 				}
 
 				// Without a resolved colour or pattern the text is invisible. The run is discarded
@@ -949,7 +949,7 @@ namespace Infragistics.Documents.Reports.PDF
 			float newHeight = height * _matrix.M22;
 
 			// Uses the action set by StartHyperlink.
-			_page.AddAnnot(new Rectangle(newX, newY, newWidth, newHeight), _pdfAction);
+			_page.AddAnnot(new Graphics.Rectangle(newX, newY, newWidth, newHeight), _pdfAction);
 		}
 		public void ClipArc(
 			float x,

@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 
 using Infragistics.Documents.Reports.Utils;
-using Infragistics.Documents.Compression;
 
 namespace Infragistics.Documents.Reports.PDF
 {

@@ -1,3 +1,5 @@
+using Infragistics.Documents.Reports.Utils;
+
 namespace Infragistics.Documents.Reports.PDF
 {
 	// class ViewerPreferences

@@ -1,4 +1,5 @@
 using System;
+using Infragistics.Documents.Reports.Utils;
 using System.Collections.Generic;
 
 namespace Infragistics.Documents.Reports.PDF

@@ -10,7 +10,7 @@ namespace Infragistics.Documents.Reports.PDF
 	{
 		#region Member Variables
 
-		private Stream _stream;
+		private System.IO.Stream _stream;
 		private Int32 _counter;
 		private StreamFormat _format;
 		private bool _unicode;
@@ -19,7 +19,7 @@ namespace Infragistics.Documents.Reports.PDF
 
 		#region Constructor
 
-		public Writer( Stream stream )
+		public Writer( System.IO.Stream stream )
 		{
 			if ( stream == null ) throw new ArgumentNullException( "stream" );
 			this._stream = stream;
@@ -67,7 +67,7 @@ namespace Infragistics.Documents.Reports.PDF
 			}
 		}
 
-		public Stream Stream
+		public System.IO.Stream Stream
 		{
 			get
 			{
@@ -137,7 +137,7 @@ namespace Infragistics.Documents.Reports.PDF
 			}
 		}
 
-		public void Write( Stream stream )
+		public void Write( System.IO.Stream stream )
 		{
 			while ( true )
 			{
@@ -225,7 +225,7 @@ namespace Infragistics.Documents.Reports.PDF
 			}
 		}
 
-		public void WriteUnchecked( Stream stream )
+		public void WriteUnchecked( System.IO.Stream stream )
 		{
 			while ( true )
 			{

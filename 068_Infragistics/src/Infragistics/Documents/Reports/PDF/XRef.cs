@@ -1,4 +1,5 @@
 using System;
+using Infragistics.Documents.Reports.Utils;
 
 namespace Infragistics.Documents.Reports.PDF
 {

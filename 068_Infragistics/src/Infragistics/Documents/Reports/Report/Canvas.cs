@@ -984,7 +984,7 @@ namespace Infragistics.Documents.Reports.Report
 
 
 		// Public
-		public void DrawImage(Image image,
+		public void DrawImage(Graphics.Image image,
 							  float x, float y,
 							  float width, float height)
 		{
@@ -992,7 +992,7 @@ namespace Infragistics.Documents.Reports.Report
 		}
 
 		// Public
-		public void DrawImage(Image image,
+		public void DrawImage(Graphics.Image image,
 							  float x, float y,
 							  float width, float height,
 							  Color transparentColor)
@@ -1002,7 +1002,7 @@ namespace Infragistics.Documents.Reports.Report
 		
 
 		// Public
-		public void DrawImage(Image image,
+		public void DrawImage(Graphics.Image image,
 							  float x, float y,
 							  float width, float height,
 							  float alpha)
@@ -1011,7 +1011,7 @@ namespace Infragistics.Documents.Reports.Report
 		}
 
 		// Public
-		public void DrawImage(Image image,
+		public void DrawImage(Graphics.Image image,
 							  float x, float y,
 							  float width, float height,
 							  Color transparentColor,

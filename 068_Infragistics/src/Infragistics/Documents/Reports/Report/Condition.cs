@@ -463,7 +463,7 @@ namespace Infragistics.Documents.Reports.Report
         #region Methods
 
         #region Measure
-        internal override MeasureResult Measure(Projection.Composition composition, Graphics.IGraphics graphics, MeasureMode mode)
+        public override MeasureResult Measure(Projection.Composition composition, Graphics.IGraphics graphics, MeasureMode mode)
         {
             Projection.Composition content = null;
 
@@ -655,7 +655,7 @@ namespace Infragistics.Documents.Reports.Report
                 #endregion Measure
         #region Process
 
-        internal override void Process(Visitor visitor)
+        public override void Process(Visitor visitor)
         {
             visitor.Process(this);
             foreach (Element item in _content)
@@ -665,7 +665,7 @@ namespace Infragistics.Documents.Reports.Report
         #endregion Process
         #region Reset
 
-        internal override void Reset()
+        public override void Reset()
         {
             foreach (Element item in _content)
                 item.Reset();
@@ -684,7 +684,7 @@ namespace Infragistics.Documents.Reports.Report
 
         #region Type
 
-        internal override ElementType Type
+        public override ElementType Type
         {
             get
             {

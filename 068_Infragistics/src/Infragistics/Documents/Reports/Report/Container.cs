@@ -34,7 +34,7 @@ namespace Infragistics.Documents.Reports.Report
     private object parent;
     private ContentAlignment _alignment;
     private ConditionCollection _conditions;
-    private ElementCollection _content;
+    protected ElementCollection _content;
     private int _marker;
 
     public Container(Report report, string name)

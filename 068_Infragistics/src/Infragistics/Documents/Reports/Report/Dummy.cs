@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using Infragistics.Documents.Reports.Report.Projection;
 using Infragistics.Documents.Reports.Graphics;
-using Infragistics.Documents.Reports.Text;
 
 namespace Infragistics.Documents.Reports.Report
 {

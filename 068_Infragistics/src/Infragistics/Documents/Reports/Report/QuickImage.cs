@@ -15,7 +15,7 @@ namespace Infragistics.Documents.Reports.Report
 	{
         #region Member Variables
 
-        Image _value;
+        Graphics.Image _value;
 		Color _transparentColor;
 		float _alpha;
 		bool _stretch;
@@ -24,7 +24,7 @@ namespace Infragistics.Documents.Reports.Report
 
         #region Construction
 
-        internal QuickImage(Report report, Image value) : base(report)
+        internal QuickImage(Report report, Graphics.Image value) : base(report)
 		{
 			_value = value;
 			// Fully opaque by default. The Alpha setter keeps values in the range 0 to 1.
@@ -105,7 +105,7 @@ namespace Infragistics.Documents.Reports.Report
         /// <summary>
         /// Gets a <see cref="Graphics.Image"/> stored by this instance of image content block.
         /// </summary>
-        public Image Value
+        public Graphics.Image Value
 		{
 			get
 			{
@@ -164,7 +164,7 @@ namespace Infragistics.Documents.Reports.Report
 
         #region Type
 
-        internal override ElementType Type
+        public override ElementType Type
 		{
 			get
 			{
@@ -183,7 +183,7 @@ namespace Infragistics.Documents.Reports.Report
         /// width fills the scene. With Stretch off, it is the pixel width in points. The margins
         /// are added to it in both cases.
         /// </summary>
-        internal override Bounds GetBounds(Composition composition, IGraphics graphics)
+        public override Bounds GetBounds(Composition composition, IGraphics graphics)
 		{
 			float width;
 			float marginsWidth = (_margins != null) ? _margins.Left + _margins.Right : 0;
@@ -198,7 +198,7 @@ namespace Infragistics.Documents.Reports.Report
         #endregion GetBounds
         #region Measure
 
-        internal override MeasureResult Measure(Composition composition, IGraphics graphics, MeasureMode mode)
+        public override MeasureResult Measure(Composition composition, IGraphics graphics, MeasureMode mode)
 		{
 			ImageArea area = null;
 
@@ -358,7 +358,7 @@ namespace Infragistics.Documents.Reports.Report
         #endregion Measure
         #region Process
 
-        internal override void Process(Visitor visitor)
+        public override void Process(Visitor visitor)
 		{
 			visitor.Process(this);
 			visitor.Exit(this);

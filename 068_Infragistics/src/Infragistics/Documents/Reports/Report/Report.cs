@@ -23,6 +23,12 @@ namespace Infragistics.Documents.Reports.Report
     using Infragistics.Documents.Reports.TTF;
     using Infragistics.Documents.Reports.Utils;
     using Headings;
+    using Graphics = Infragistics.Documents.Reports.Graphics;
+    using Hyperlink = Infragistics.Documents.Reports.Report.Text.Hyperlink;
+    using Stream = System.IO.Stream;
+    using FontHashKey = Infragistics.Documents.Reports.TTF.FontHashKey;
+    using AttachmentCollection = Infragistics.Documents.Reports.Report.Attachments.AttachmentCollection;
+    using BookmarkCollection = Infragistics.Documents.Reports.Report.Bookmarks.BookmarkCollection;
     /// <summary>
     /// An object model for building, loading, saving, and publishing document reports.
     /// </summary>
@@ -410,7 +416,7 @@ namespace Infragistics.Documents.Reports.Report
             fs.Close();
             // The file's bytes are copied into memory, so the file is not held open after this
             // call.
-            _attachments.Add(new Attachment(name, mimeType, description, new MemoryStream(buffer)));
+            _attachments.Add(new Attachments.Attachment(name, mimeType, description, new MemoryStream(buffer)));
         }
 
         ///<summary>
@@ -426,7 +432,7 @@ namespace Infragistics.Documents.Reports.Report
             if (name == null) throw new ArgumentNullException("name");
             // The stream is stored as given and read only when publishing, so the caller must keep
             // it open until then.
-            _attachments.Add(new Attachment(name, mimeType, description, stream));
+            _attachments.Add(new Attachments.Attachment(name, mimeType, description, stream));
         }
 
         ///<summary>
@@ -483,7 +489,7 @@ namespace Infragistics.Documents.Reports.Report
 		public void Load( XmlTextReader reader )
 		{
             if (reader == null) throw new ArgumentNullException("reader");
-            Reader r = new Reader(this);
+            IO.XML.Reader r = new IO.XML.Reader(this);
             r.Read(reader);
         }
 
@@ -597,7 +603,7 @@ namespace Infragistics.Documents.Reports.Report
                         // Opens the attachments panel only when there is at least one attachment.
                         // A bookmarks outline can override this later.
                         if (_attachments.Count > 0) pdfDoc.DisplayMode = Infragistics.Documents.Reports.PDF.DisplayMode.Attachments;
-                        foreach (Attachment attachment in _attachments)
+                        foreach (Attachments.Attachment attachment in _attachments)
                         {
                             pdfDoc.AttachFile(attachment.Content, attachment.Name, attachment.MimeType, attachment.Description);
                         }
@@ -681,7 +687,7 @@ namespace Infragistics.Documents.Reports.Report
                         {
                             xpsDoc.Info.AddProperty(pair.Key, pair.Value);
                         }
-                        foreach (Attachment attachment in _attachments)
+                        foreach (Attachments.Attachment attachment in _attachments)
                         {
                             xpsDoc.AttachFile(attachment.Content, attachment.Name, attachment.MimeType);
                         }
@@ -788,7 +794,7 @@ namespace Infragistics.Documents.Reports.Report
 		public void Save( XmlTextWriter writer )
 		{
             if (writer == null) throw new ArgumentNullException("writer");
-            Writer w = new Writer(this);
+            IO.XML.Writer w = new IO.XML.Writer(this);
             w.Write(writer);
 		}
 

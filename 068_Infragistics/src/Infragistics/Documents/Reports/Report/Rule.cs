@@ -137,10 +137,10 @@ namespace Infragistics.Documents.Reports.Report
                         }
                         else
                         {
-                            Infragistics.Documents.Reports.Graphics.PropertyCollection pc = _panel.AttachedProperties[this];
-                            ra.Left += pc.GetValue<float>("Left", 0f);
-                            ra.Top += pc.GetValue<float>("Top", 0f);
-                            ra.RotationAngle = pc.GetValue<float>("Angle", 0f);
+                            PropertyCollection pc = _panel.AttachedProperties[this];
+                            ra.Left += pc.GetValue("Left", 0f);
+                            ra.Top += pc.GetValue("Top", 0f);
+                            ra.RotationAngle = pc.GetValue("Angle", 0f);
                         }
 
                         // Called after position and size are final so the scene reflects them.

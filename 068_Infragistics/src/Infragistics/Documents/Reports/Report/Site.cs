@@ -1,14 +1,10 @@
 using System;
 using System.Windows;
-using Infragistics.Documents.Reports.Report.Data;
-using Infragistics.Documents.Reports.Report.Textline;
 using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Utils;
-using Infragistics.Documents.Reports.Report.Grid.Columns;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.List;
-using Infragistics.Documents.Reports.Imaging;
 using System.Diagnostics;
 
 namespace Infragistics.Documents.Reports.Report
@@ -250,7 +246,7 @@ namespace Infragistics.Documents.Reports.Report
             // A negative remaining height is clamped to 0.
             if (maxHeight < 0)
                 maxHeight = 0;
-            MeasureResult result;
+            MeasureResult result = MeasureResult.Ok;
             // A state machine. Each case picks the next state and continues, or sets a result and
             // breaks out. _state persists between calls, so a measure resumes after a break.
             while (true)

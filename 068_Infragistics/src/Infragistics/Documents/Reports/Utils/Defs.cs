@@ -4,7 +4,7 @@ namespace Infragistics.Documents.Reports.Utils {
 /// <summary>
 /// Definitions
 /// </summary>
-public static class Defs {
+public static partial class Defs {
 
 	#region Ïîëÿ äàííûõ
 	/// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Infragistics.Compression;
+using System.IO.Compression;
 
 namespace Infragistics.Documents.Reports.Utils
 {

@@ -15,7 +15,7 @@ namespace Infragistics.Documents.Reports.XPS
         /// Without embedded data, every font is served from the bundled Verdana resource whatever
         /// its name. Any other name only prints a warning.
         /// </summary>
-        public static Font CreateFont(int index, int relationId, Graphics.Font font)
+        public static Font CreateFont(int index, int relationId, Reports.Graphics.Font font)
         {
             if (font.Data == null)
             {
@@ -24,7 +24,7 @@ namespace Infragistics.Documents.Reports.XPS
                 if (font.Name != "Verdana")
                     Console.WriteLine("WARNING!: The only supported font for XPS format in Silverlight is Verdana");
 
-                Stream fstream = Utilities.FromNameInternal("Verdana.bin").Stream;
+                Stream fstream = VerdanaStream();
 
                 if (fstream != null)
                 {
@@ -47,6 +47,12 @@ namespace Infragistics.Documents.Reports.XPS
 
             // Reached only when the Verdana resource has no stream.
             return null;
+        }
+
+        // Kept apart so that the resource lookup (a XAML-runtime type) is loaded only for fonts without data.
+        private static Stream VerdanaStream()
+        {
+            return Utilities.FromNameInternal("Verdana.bin").Stream;
         }
     }
 }

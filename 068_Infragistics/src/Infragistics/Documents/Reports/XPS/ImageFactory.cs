@@ -16,7 +16,7 @@ namespace Infragistics.Documents.Reports.XPS
         /// <summary>
         /// Every XPS image in this build is an ImageSilverlight.
         /// </summary>
-        public static Image Create(int index, int relationId, Graphics.Image image, Graphics.Color transparentColor)
+        public static Image Create(int index, int relationId, Reports.Graphics.Image image, Reports.Graphics.Color transparentColor)
         {
             return new ImageSilverlight(index, relationId, image, transparentColor);
         }
@@ -35,10 +35,10 @@ namespace Infragistics.Documents.Reports.XPS
         /// </summary>
         public class HashKey
         {
-            private Graphics.Image _image;
-            private Graphics.Color _transparentColor;
+            private Reports.Graphics.Image _image;
+            private Reports.Graphics.Color _transparentColor;
 
-            public HashKey(Graphics.Image image, Graphics.Color transparentColor)
+            public HashKey(Reports.Graphics.Image image, Reports.Graphics.Color transparentColor)
             {
                 if (image == null)
                     throw new ArgumentNullException("image");
@@ -47,7 +47,7 @@ namespace Infragistics.Documents.Reports.XPS
                 _transparentColor = transparentColor;
             }
 
-            public Graphics.Image Image
+            public Reports.Graphics.Image Image
             {
                 get
                 {
@@ -55,7 +55,7 @@ namespace Infragistics.Documents.Reports.XPS
                 }
             }
 
-            public Graphics.Color TransparentColor
+            public Reports.Graphics.Color TransparentColor
             {
                 get
                 {
@@ -106,13 +106,13 @@ namespace Infragistics.Documents.Reports.XPS
 
         private int _index;
         private int _relationId;
-        protected Graphics.Image _image;
-        private Graphics.Color _transparentColor;
+        protected Reports.Graphics.Image _image;
+        private Reports.Graphics.Color _transparentColor;
 
         /// <summary>
         /// An image is required. A null transparentColor means no colour is made transparent.
         /// </summary>
-        public Image(int index, int relationId, Graphics.Image image, Graphics.Color transparentColor)
+        public Image(int index, int relationId, Reports.Graphics.Image image, Reports.Graphics.Color transparentColor)
         {
             if (image == null)
                 throw new ArgumentNullException("image");
@@ -140,7 +140,7 @@ namespace Infragistics.Documents.Reports.XPS
             {
                 if (_image.Preferences.Compressor.Type == CompressorType.JPEG)
                 {
-                    System.Drawing.Imaging.ImageCodecInfo jpgEncoder = Graphics.Image.GetEncoderInfo("image/jpeg");
+                    System.Drawing.Imaging.ImageCodecInfo jpgEncoder = Reports.Graphics.Image.GetEncoderInfo("image/jpeg");
                     System.Drawing.Imaging.Encoder myEncoder = System.Drawing.Imaging.Encoder.Quality;
                     EncoderParameters myEncoderParameters = new EncoderParameters(1);
                     EncoderParameter myEncoderParameter = new EncoderParameter(myEncoder, ((JPEGCompressor)_image.Preferences.Compressor).Quality);
@@ -153,7 +153,7 @@ namespace Infragistics.Documents.Reports.XPS
                     // instead so the alpha survives into the PNG.
                     if (_image.AlphaChannel != null && _image.Preferences.Converter.Type == ConverterType.RGB)
                     {
-                        bitmap = new Graphics.ArgbImageConverter().ToNative(_image);
+                        bitmap = new Reports.Graphics.ArgbImageConverter().ToNative(_image);
                     }
 
                     // NOTE: according to speed tests BMP is fastest however in XPS is big problem with BMP => currently only PNG works.

@@ -8,7 +8,7 @@ namespace Infragistics.Documents.Reports.XPS
 {
     internal class ImageSilverlight : Image
     {
-        public ImageSilverlight(int index, int relationId, Graphics.Image image, Graphics.Color transparentColor)
+        public ImageSilverlight(int index, int relationId, Reports.Graphics.Image image, Reports.Graphics.Color transparentColor)
             : base(index, relationId, image, transparentColor)
         {
         }
@@ -50,13 +50,7 @@ namespace Infragistics.Documents.Reports.XPS
                         b = (byte)(b * 255 / a);
                     }
                     
-                    System.Windows.Media.Color decodedPixel = new System.Windows.Media.Color
-                    {
-                        A = a,
-                        B = b,
-                        G = g,
-                        R = r
-                    };
+                    Reports.Graphics.Color decodedPixel = new Reports.Graphics.Color(a, r, g, b);
                     eimg.SetPixel(x, y, decodedPixel);
                 }
             }

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Infragistics.Compression;
+using System.IO.Compression;
 using Infragistics.Documents.Reports.Utils;
 using System.Collections.Generic;
 

@@ -18,14 +18,14 @@ namespace Infragistics.Documents.Reports.XPS
 		private int[]								_indexes;
 		private List<Font>							_fonts;
 		private List<Image>							_images;
-		private Dictionary<Graphics.ShortFontHashKey, Font>	_fontHash;
+		private Dictionary<Reports.Graphics.ShortFontHashKey, Font>	_fontHash;
 		private Dictionary<Image.HashKey, Image>	_imageHash;
 		private Dictionary<Target.HashKey, Target>	_targetHash;
 		private XpsInfo								_info;
 		private XpsPageCollection					_pages;
 		private Bookmark							_bookmarks;
 		private AttachmentCollection				_attachments;
-		private Graphics.Image						_thumbnail;
+		private Reports.Graphics.Image						_thumbnail;
         private FileBuffer                          _fb;
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace Infragistics.Documents.Reports.XPS
 			_indexes = new int[3];
 			_fonts = new List<Font>(25);
 			_images = new List<Image>(25);
-			_fontHash = new Dictionary<Graphics.ShortFontHashKey,Font>(100);
+			_fontHash = new Dictionary<Reports.Graphics.ShortFontHashKey,Font>(100);
 			_imageHash = new Dictionary<Image.HashKey, Image>(100);
 			_targetHash = new Dictionary<Target.HashKey, Target>(100);
 			_info = new XpsInfo();
@@ -293,7 +293,7 @@ namespace Infragistics.Documents.Reports.XPS
 		/// Attaches a thumbnail image to the document
 		/// </summary>
 		/// <param name="image">The image that should be attached to the document.</param>
-		public void AttachThumbnail(Graphics.Image image)
+		public void AttachThumbnail(Reports.Graphics.Image image)
 		{
 			_thumbnail = image;
 		}
@@ -990,9 +990,9 @@ namespace Infragistics.Documents.Reports.XPS
         /// Returns one shared Font per short font hash key, so pages that use the same font share a
         /// single resource part.
         /// </summary>
-        internal Font GetFont(Graphics.Font font)
+        internal Font GetFont(Reports.Graphics.Font font)
 		{
-			Graphics.ShortFontHashKey hashKey = font.GetShortHashKey();
+			Reports.Graphics.ShortFontHashKey hashKey = font.GetShortHashKey();
 
 			if (_fontHash.ContainsKey(hashKey))
 			{
@@ -1029,7 +1029,7 @@ namespace Infragistics.Documents.Reports.XPS
 		/// Images are shared by the image and transparent color pair. The same image with a
 		/// different transparent color becomes a separate resource.
 		/// </summary>
-		internal Image GetImage(Graphics.Image image, Graphics.Color transparentColor)
+		internal Image GetImage(Reports.Graphics.Image image, Reports.Graphics.Color transparentColor)
 		{
 			Image.HashKey key = new Image.HashKey(image, transparentColor);
 

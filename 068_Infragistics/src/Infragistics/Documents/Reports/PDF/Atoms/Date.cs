@@ -84,7 +84,7 @@ namespace Infragistics.Documents.Reports.PDF.Atoms
 
 				// The stream is rewound so that encryption reads from the first byte.
 				stream.Position = 0;
-				Stream cipherStream = Cipher.Encrypt( stream, encryptor.Key, encryptor.Document.Cipher );
+				System.IO.Stream cipherStream = Cipher.Encrypt( stream, encryptor.Key, encryptor.Document.Cipher );
 				cipherStream.Position = 0;
 				writer.Write( cipherStream );
 

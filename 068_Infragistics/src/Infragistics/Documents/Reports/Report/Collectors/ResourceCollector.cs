@@ -6,7 +6,6 @@ namespace Infragistics.Documents.Reports.Report.Collectors
 
   using Infragistics.Documents.Reports.Report;
   using Infragistics.Documents.Reports.Report.Section;
-  using Infragistics.Documents.Reports.Report.Block;
   using Infragistics.Documents.Reports.Report.Text;
   using Infragistics.Documents.Reports.Report.Text.Atoms;
   using Infragistics.Documents.Reports.Report.Table;

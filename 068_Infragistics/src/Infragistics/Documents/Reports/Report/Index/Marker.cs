@@ -3,7 +3,6 @@ using System.Windows;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Projection;
 using Infragistics.Documents.Reports.Report.Projection.Index;
-using Infragistics.Documents.Reports.Text;
 
 namespace Infragistics.Documents.Reports.Report.Index
 {

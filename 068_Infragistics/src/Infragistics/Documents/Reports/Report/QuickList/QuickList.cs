@@ -49,7 +49,7 @@ namespace Infragistics.Documents.Reports.Report.QuickList
         /// area. Returns ContentBreak when part was placed and the rest must go on. Returns Ok when
         /// every item from _marker on has been placed.
         /// </summary>
-        internal override MeasureResult Measure(Composition composition, IGraphics graphics, MeasureMode mode)
+        public override MeasureResult Measure(Composition composition, IGraphics graphics, MeasureMode mode)
         {
             // The font is set before items measure, so that text metrics follow the list's font.
             graphics.Font = _font;
@@ -461,7 +461,7 @@ namespace Infragistics.Documents.Reports.Report.QuickList
         /// The visitor sees the list before its items and Exit after them, so it can nest item
         /// output inside the list.
         /// </summary>
-        internal override void Process(Visitor visitor)
+        public override void Process(Visitor visitor)
         {
             visitor.Process(this);
             foreach(QuickListItem item in _items)
@@ -477,7 +477,7 @@ namespace Infragistics.Documents.Reports.Report.QuickList
         /// Items are reset before the base Reset, so the next layout starts from the first item in
         /// a clean state.
         /// </summary>
-        internal override void Reset()
+        public override void Reset()
         {
             foreach(QuickListItem item in _items)
                 item.Reset();
@@ -623,7 +623,7 @@ namespace Infragistics.Documents.Reports.Report.QuickList
 
         #region Type
 
-        internal override ElementType Type
+        public override ElementType Type
         {
             get
             {

@@ -13,14 +13,14 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
 	{
 		#region Fields
 
-        Image _image;
+        Graphics.Image _image;
 		Color _transparentColor;
 		float _alpha;
 		IQuickTableRow parent;
 
 		#endregion
 
-		public ImageCell(Report report, Image image) : base(report)
+		public ImageCell(Report report, Graphics.Image image) : base(report)
         {
             this._image = image;
 			// Fully opaque by default; Alpha only accepts values from 0 to 1.
@@ -38,7 +38,7 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
 			}
 		}
 
-		public Image Image
+		public Graphics.Image Image
         {
             get { return this._image; }
         }
@@ -86,12 +86,12 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                 {
                     switch (this.AlignmentResolved.Vertical)
                     {
-                        case Alignment.Top:
+                        case Infragistics.Documents.Reports.Report.Alignment.Top:
                             break;
-                        case Alignment.Middle:
+                        case Infragistics.Documents.Reports.Report.Alignment.Middle:
                             ((ImageArea)area).OffsetY = (area.Scene.Height - (float)this._image.Height / (float)this._image.Width * area.Scene.Width) / 2f;
                             break;
-                        case Alignment.Bottom:
+                        case Infragistics.Documents.Reports.Report.Alignment.Bottom:
                             ((ImageArea)area).OffsetY = area.Scene.Height - (float)this._image.Height / (float)this._image.Width * area.Scene.Width;
                             break;
                     }

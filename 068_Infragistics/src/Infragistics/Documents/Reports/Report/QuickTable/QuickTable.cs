@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Projection;
-using Infragistics.Documents.Reports.Report.Styles;
 using Infragistics.Documents.Reports.Report.Text;
 
 namespace Infragistics.Documents.Reports.Report.QuickTable

@@ -92,7 +92,7 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
 			return cell;
 		}
 
-        public IImageCell AddCell(Image image)
+        public IImageCell AddCell(Graphics.Image image)
         {
             if (image == null)
                 throw new ArgumentNullException("image");

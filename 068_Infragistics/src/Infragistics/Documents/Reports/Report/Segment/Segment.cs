@@ -4,7 +4,6 @@ using System.Diagnostics;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Band;
 using Infragistics.Documents.Reports.Report.Flow;
-using Infragistics.Documents.Reports.Report.GraphBase;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.Index;
 using Infragistics.Documents.Reports.Report.List;
@@ -16,7 +15,6 @@ using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.TOC;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.Table;
 
 
 namespace Infragistics.Documents.Reports.Report.Segment

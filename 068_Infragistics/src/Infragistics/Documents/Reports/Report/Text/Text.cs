@@ -117,9 +117,9 @@ namespace Infragistics.Documents.Reports.Report.Text
 
             float ascent = 0.0f;
             float ascentOffset = 0.0f;
-            Image image = null;
+            Blocks.Image image = null;
 
-            foreach (Image i in images)
+            foreach (Blocks.Image i in images)
             {
                 image = i;
                 if (ascent < image.Height) ascent = image.Height;
@@ -134,7 +134,7 @@ namespace Infragistics.Documents.Reports.Report.Text
             }
             else
             {
-                foreach (Image i in images)
+                foreach (Blocks.Image i in images)
                 {
                     image = i;
                     float ofs = 0.0f;
@@ -159,7 +159,7 @@ namespace Infragistics.Documents.Reports.Report.Text
             if (line.Height < ascent) line.Height = ascent;
             if (line.Ascent + descent > line.Height) line.Height = line.Ascent + descent;
 
-            foreach (Image i in images)
+            foreach (Blocks.Image i in images)
             {
                 image = i;
                 switch (image.Alignment)
@@ -689,7 +689,7 @@ namespace Infragistics.Documents.Reports.Report.Text
                     // for them once the line is closed.
                     if (unit.Type == UnitType.Image)
                     {
-                        images.Add((Image)unit);
+                        images.Add((Blocks.Image)unit);
                     }
                     else
                     {
@@ -1075,7 +1075,7 @@ namespace Infragistics.Documents.Reports.Report.Text
                             }
                             else
                             {
-                                Image image = new Image(atomImage.Hyperlink, atomImage.Value, atomImage.Indents, atomImage.Alignment);
+                                Blocks.Image image = new Blocks.Image(atomImage.Hyperlink, atomImage.Value, atomImage.Indents, atomImage.Alignment);
                                 image.Width = atomImage.Size.Width + atomImage.Indents.Left + atomImage.Indents.Right;
                                 image.Height = atomImage.Size.Height + atomImage.Indents.Top + atomImage.Indents.Bottom;
                                 units.Add(image);

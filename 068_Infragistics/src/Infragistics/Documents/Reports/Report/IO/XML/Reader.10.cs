@@ -1,5 +1,7 @@
 namespace Infragistics.Documents.Reports.Report.IO.XML 
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	using System;
 	using System.IO;
 	using System.Xml;
@@ -12,8 +14,6 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
     using Infragistics.Documents.Reports.Report.QuickText;
     using Infragistics.Documents.Reports.Report.Section;
     using Infragistics.Documents.Reports.Report.Shapes;
-	using Infragistics.Documents.Reports.Report.Slice;
-	using Infragistics.Documents.Reports.Report.TabularData;
 	using Infragistics.Documents.Reports.Report.Text;
 	using Infragistics.Documents.Reports.Report.Tree;
 	using Infragistics.Documents.Reports.Utils;
@@ -419,7 +419,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                 // Writing left the stream at its end, so it is rewound first; without this the
                 // inflater would start at the end and read nothing.
                 deflated.Position = 0L;
-                deflated = FlateCompressor.Inflate(deflated);
+                deflated = Utils.FlateCompressor.Inflate(deflated);
             }
 			_resources.Add(id, deflated.ToArray());
 		}

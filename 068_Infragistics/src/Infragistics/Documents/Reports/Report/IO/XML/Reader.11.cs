@@ -2,35 +2,25 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 
-using Infragistics.Documents.Reports.Core;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Band;
-using Infragistics.Documents.Reports.Report.Canvas;
-using Infragistics.Documents.Reports.Report.Chain;
-using Infragistics.Documents.Reports.Report.Container;
 using Infragistics.Documents.Reports.Report.Flow;
 using Infragistics.Documents.Reports.Report.Grid;
-using Infragistics.Documents.Reports.Report.Group;
 using Infragistics.Documents.Reports.Report.Index;
 using Infragistics.Documents.Reports.Report.List;
-using Infragistics.Documents.Reports.Report.Page;
 using Infragistics.Documents.Reports.Report.QuickText;
-using Infragistics.Documents.Reports.Report.Rotator;
-using Infragistics.Documents.Reports.Report.Rule;
 using Infragistics.Documents.Reports.Report.Section;
 using Infragistics.Documents.Reports.Report.Segment;
-using Infragistics.Documents.Reports.Report.Shape;
-using Infragistics.Documents.Reports.Report.Site;
-using Infragistics.Documents.Reports.Report.Stretcher;
 using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.TOC;
 using Infragistics.Documents.Reports.Utils;
 
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 
 
 	internal partial class Reader
@@ -59,10 +49,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 
 			// Borders attribute
-			Reader.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
+			this.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
 
 			// Borders element
-			Reader.LoadBorders("Borders", "Borders", properties);
+			this.LoadBorders("Borders", "Borders", properties);
 
 
 			// Margins attribute
@@ -80,10 +70,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 
 			// Background attribute
-			Reader.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
+			this.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
 
 			// Background element
-			Reader.LoadBackground("Background", "Background", properties);
+			this.LoadBackground("Background", "Background", properties);
 
 
 			// An empty element has no end tag to wait for. Entering the loop would read past the
@@ -130,7 +120,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                         this.LoadAlignment("Alignment", "", properties);
                                         break;
                                     case 5: // Borders
-                                        Reader.LoadBorders("Borders", "", properties);
+                                        this.LoadBorders("Borders", "", properties);
                                         break;
                                     case 6: // Margins
                                         this.LoadMargins("Margins", "", properties);
@@ -139,7 +129,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                         this.LoadPaddings("Paddings", "", properties);
                                         break;
                                     case 8: // Background
-                                        Reader.LoadBackground("Background", "", properties);
+                                        this.LoadBackground("Background", "", properties);
                                         break;
                                     case 9: // QuickText
                                         // Content may be null when the attribute is absent. The
@@ -260,7 +250,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			ContentAlignment al = Reader.GetContentAlignment("Alignment", properties);
 
 			// Borders element
-			Borders bo = Reader.GetBorders("Borders", properties);
+			Borders bo = this.GetBorders("Borders", properties);
 
 			// Margins element
 			Margins mg = Reader.GetMargins("Margins", properties);
@@ -269,7 +259,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			Paddings pd = Reader.GetPaddings("Paddings", properties);
 
 			// Background element
-			Background bg = Reader.GetBackground("Background", properties);
+			Background bg = this.GetBackground("Background", properties);
 
 
 			// A null result means no source gave that property. The segment then keeps its
@@ -308,10 +298,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 
 			// Borders attribute
-			Reader.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
+			this.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
 
 			// Borders element
-			Reader.LoadBorders("Borders", "Borders", properties);
+			this.LoadBorders("Borders", "Borders", properties);
 
 
 			// Margins attribute
@@ -329,10 +319,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 
 			// Background attribute
-			Reader.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
+			this.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
 
 			// Background element
-			Reader.LoadBackground("Background", "Background", properties);
+			this.LoadBackground("Background", "Background", properties);
 
 
 			if (!this._reader.IsEmptyElement)
@@ -358,7 +348,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                         this.LoadAlignment("Alignment", "", properties);
                                         break;
                                     case 3: // Borders
-                                        Reader.LoadBorders("Borders", "", properties);
+                                        this.LoadBorders("Borders", "", properties);
                                         break;
                                     case 4: // Margins
                                         this.LoadMargins("Margins", "", properties);
@@ -367,7 +357,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                         this.LoadPaddings("Paddings", "", properties);
                                         break;
                                     case 6: // Background
-                                        Reader.LoadBackground("Background", "", properties);
+                                        this.LoadBackground("Background", "", properties);
                                         break;
                                     case 7: // QuickText
                                         this.LoadQuickText(footer.AddQuickText(this.GetAttribute("Content", null)));
@@ -457,7 +447,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			ContentAlignment al = Reader.GetContentAlignment("Alignment", properties);
 
 			// Borders element
-			Borders bo = Reader.GetBorders("Borders", properties);
+			Borders bo = this.GetBorders("Borders", properties);
 
 			// Margins element
 			Margins mg = Reader.GetMargins("Margins", properties);
@@ -466,7 +456,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			Paddings pd = Reader.GetPaddings("Paddings", properties);
 
 			// Background element
-			Background bg = Reader.GetBackground("Background", properties);
+			Background bg = this.GetBackground("Background", properties);
 
 
 			// Properties are set only when specified, so the footer's defaults stay in place
@@ -500,10 +490,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 
 			// Borders attribute 
-			Reader.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
+			this.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
 
 			// Borders element
-			Reader.LoadBorders("Borders", "Borders", properties);
+			this.LoadBorders("Borders", "Borders", properties);
 
 
 			// Margins attribute 
@@ -521,10 +511,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 
 			// Background attribute 
-			Reader.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
+			this.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
 
 			// Background element
-			Reader.LoadBackground("Background", "Background", properties);
+			this.LoadBackground("Background", "Background", properties);
 
 
 			// An empty header has no end tag, so the loop is skipped.
@@ -548,7 +538,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                         this.LoadAlignment("Alignment", "", properties);
                                         break;
                                     case 3: // Borders
-                                        Reader.LoadBorders("Borders", "", properties);
+                                        this.LoadBorders("Borders", "", properties);
                                         break;
                                     case 4: // Margins
                                         this.LoadMargins("Margins", "", properties);
@@ -557,7 +547,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                         this.LoadPaddings("Paddings", "", properties);
                                         break;
                                     case 6: // Background
-                                        Reader.LoadBackground("Background", "", properties);
+                                        this.LoadBackground("Background", "", properties);
                                         break;
                                     case 7: // QuickText
                                         this.LoadQuickText(header.AddQuickText(this.GetAttribute("Content", null)));
@@ -647,7 +637,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			ContentAlignment al = Reader.GetContentAlignment("Alignment", properties);
 
 			// Borders element
-			Borders bo = Reader.GetBorders("Borders", properties);
+			Borders bo = this.GetBorders("Borders", properties);
 
 			// Margins element
 			Margins mg = Reader.GetMargins("Margins", properties);
@@ -656,7 +646,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			Paddings pd = Reader.GetPaddings("Paddings", properties);
 
 			// Background element
-			Background bg = Reader.GetBackground("Background", properties);
+			Background bg = this.GetBackground("Background", properties);
 
 
 			// Properties missing from every source leave the header's current values untouched.
@@ -681,10 +671,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			PropertyCollection properties = new PropertyCollection();
 
 			// Borders attribute
-			Reader.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
+			this.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
 
 			// Borders element
-			Reader.LoadBorders("Borders", "Borders", properties);
+			this.LoadBorders("Borders", "Borders", properties);
 
 
 			// Margins attribute
@@ -702,10 +692,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 
 			// Background attribute
-			Reader.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
+			this.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
 
 			// Background element
-			Reader.LoadBackground("Background", "Background", properties);
+			this.LoadBackground("Background", "Background", properties);
 
 
 			// An empty site element has nothing inside and no end tag.
@@ -732,7 +722,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                         this.LoadSite(site.AddSite(this.GetAttribute("Left", 0f), this.GetAttribute("Top", 0f), this.GetAttribute("Angle", 0f)));
                                         break;
                                     case 2: // Borders
-                                        Reader.LoadBorders("Borders", "", properties);
+                                        this.LoadBorders("Borders", "", properties);
                                         break;
                                     case 3: // Margins
                                         this.LoadMargins("Margins", "", properties);
@@ -741,7 +731,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                         this.LoadPaddings("Paddings", "", properties);
                                         break;
                                     case 5: // Background
-                                        Reader.LoadBackground("Background", "", properties);
+                                        this.LoadBackground("Background", "", properties);
                                         break;
                                     case 6: // Text
                                         this.LoadText(site.AddText(this.GetAttribute("Left", 0f), this.GetAttribute("Top", 0f), this.GetAttribute("Angle", 0f)));
@@ -830,7 +820,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 
 			// Borders element
-			Borders bo = Reader.GetBorders("Borders", properties);
+			Borders bo = this.GetBorders("Borders", properties);
 
 			// Margins element
 			Margins mg = Reader.GetMargins("Margins", properties);
@@ -839,7 +829,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			Paddings pd = Reader.GetPaddings("Paddings", properties);
 
 			// Background element
-			Background bg = Reader.GetBackground("Background", properties);
+			Background bg = this.GetBackground("Background", properties);
 
 
 			// Null means the property was not given anywhere, and the site keeps its current

@@ -1,10 +1,7 @@
 using System;
 using System.Xml;
 using System.Resources;
-using Infragistics.Documents.Reports.Base;
 using Infragistics.Documents.Reports.Graphics;
-using Infragistics.Documents.Reports.Licensing;
-using Infragistics.Documents.Reports.Resources;
 using Infragistics.Documents.Reports.Utils;
 using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Table;
@@ -14,14 +11,13 @@ using Infragistics.Documents.Reports.Report.List;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.Band;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.Report.Chain;
-using Infragistics.Documents.Reports.Report.Canvas;
-using Infragistics.Documents.Reports.Report.Rotator;
 using Brush = Infragistics.Documents.Reports.Graphics.Brush;
 using Font = Infragistics.Documents.Reports.Graphics.Font;
 using Image = Infragistics.Documents.Reports.Graphics.Image;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     internal partial class Reader {
 
         /// <summary>

@@ -8,6 +8,9 @@ using Size = Infragistics.Documents.Reports.Graphics.Size;
 using Image = Infragistics.Documents.Reports.Graphics.Image;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML {    
+	using Indents = Infragistics.Documents.Reports.Report.Text.Indents;
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     #region Reader
 
     internal partial class Reader {

@@ -1,5 +1,7 @@
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     using System;
     using System.Globalization;
     using System.Xml;
@@ -8,25 +10,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
     using Infragistics.Documents.Reports.Utils;
     using Infragistics.Documents.Reports.Report.Table;
     using Infragistics.Documents.Reports.Graphics;
-    using Infragistics.Documents.Reports.Report.Canvas;
-    using Infragistics.Documents.Reports.Document;
     using Infragistics.Documents.Reports;
-    using Infragistics.Documents.Reports.Internal;
-    using Infragistics.Documents.Reports.Internal.Report;
-    using Infragistics.Documents.Reports.Internal.Report.Grid;
-    using Infragistics.Documents.Reports.Internal.Report.Rotator;
-    using Infragistics.Documents.Reports.Internal.Report.Tree;
-    using Infragistics.Documents.Reports.Internal.Report.List;
-    using Infragistics.Documents.Reports.Internal.Document;
     using Infragistics.Documents.Reports.Report;
     using Infragistics.Documents.Reports.Report.List;
-    using Infragistics.Documents.Reports.Report.Chain;
     using Infragistics.Documents.Reports.Report.Tree;
     using Infragistics.Documents.Reports.Report.Text;
     using Infragistics.Documents.Reports.Report.Section;
     using Infragistics.Documents.Reports.Report.Band;
-    using Infragistics.Documents.Reports.Report.Site;
-    using Infragistics.Documents.Reports.Report.Rotator;
     using Infragistics.Documents.Reports.Report.TOC;
     using Infragistics.Documents.Reports.Report.Index;
     using Infragistics.Documents.Reports.Report.Preferences.PDF;
@@ -225,9 +215,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     // element's attributes. Absent ones are passed as null splits
                                     // to the loaders.
                                     string              source    = GetAttribute("Source", null);
-                                    Graphics.ImageConverter   converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", null)));
-                                    Graphics.ImageCompressor  compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", null)));
-                                    Graphics.Image       image     = GetImage(source, converter, compressor);
+                                    Reports.Graphics.ImageConverter   converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", null)));
+                                    Reports.Graphics.ImageCompressor  compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", null)));
+                                    Reports.Graphics.Image       image     = GetImage(source, converter, compressor);
                                     IQuickImage quickImage = caption.AddQuickImage(image);
 
                                     LoadQuickImage(quickImage);
@@ -245,9 +235,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                 case 12:
                                 {
                                     string              source    = GetAttribute("Source", null);
-                                    Graphics.ImageConverter   converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", null)));
-                                    Graphics.ImageCompressor  compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", null)));
-                                    Graphics.Image       image     = GetImage(source, converter, compressor);
+                                    Reports.Graphics.ImageConverter   converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", null)));
+                                    Reports.Graphics.ImageCompressor  compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", null)));
+                                    Reports.Graphics.Image       image     = GetImage(source, converter, compressor);
                                     IImage          reportImage      = caption.AddImage(image);
                                     
                                     LoadImage(reportImage);
@@ -679,7 +669,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         /// </summary>
         private void LoadUnderlinedText(IText text, Infragistics.Documents.Reports.Report.Text.Style style, Infragistics.Documents.Reports.Report.Text.Hyperlink hyperlink)
         {
-            Graphics.Font          font  = style.Font;
+            Reports.Graphics.Font          font  = style.Font;
             Brush            brush = style.Brush;
 
             style = GetStyle(GetFont(font.Name, font.Size, font.Style | FontStyle.Underline, null), brush);
@@ -927,7 +917,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
         #region Section
 
-        private void UpdateProperties(Section.ISection section, PropertyCollection properties)
+        private void UpdateProperties(Infragistics.Documents.Reports.Report.Section.ISection section, PropertyCollection properties)
         {
             PageSize        pageSize    = GetPageSize("PageSize", properties);
             ContentAlignment  alignment = GetContentAlignment("PageAlignment", properties);

@@ -19,6 +19,9 @@ using Pen = Infragistics.Documents.Reports.Graphics.Pen;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Indents = Infragistics.Documents.Reports.Report.Text.Indents;
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     internal partial class Reader
     {
         /// <summary>
@@ -290,7 +293,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             stream.Position = 0;
             // Attachment content is stored deflated in the XML. Inflate returns a new stream, and
             // that stream is the one handed to the report.
-            stream = FlateCompressor.Inflate(stream);
+            stream = Utils.FlateCompressor.Inflate(stream);
 
             this._report.AttachFile(stream, name, mime_type, description);
         }

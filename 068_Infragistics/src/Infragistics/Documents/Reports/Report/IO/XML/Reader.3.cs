@@ -6,6 +6,8 @@ using Infragistics.Documents.Reports.Utils;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     internal partial class Reader
     {
         #region Texts
@@ -288,7 +290,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                     // Four values are told apart by the first one. A HatchStyle name gives a hatch
                     // (style, fore, back, sealed). Anything else gives start colour, end colour,
                     // angle and sealed.
-                    if (Enum.IsDefined(typeof(HatchStyle), values[0]))
+                    if (Enum.IsDefined(typeof(System.Drawing.Drawing2D.HatchStyle), values[0]))
                     {
                         properties.SetValue(category + "Type", "Hatch");
                         properties.SetValue(category + "Style", values[0]);

@@ -3,14 +3,12 @@ using System.Xml;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Infragistics.Documents.Reports.Graphics;
-using Infragistics.Documents.Reports.Layout;
 using Infragistics.Documents.Reports.Report.Flow;
 using Infragistics.Documents.Reports.Report.Shapes;
 using Infragistics.Documents.Reports.Report.Section;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Utils;
 using Infragistics.Documents.Reports.PDF;
-using ImageReader = Infragistics.Imaging.Image;
 #if!WPF
 using System.Windows.Media;
 #else
@@ -19,6 +17,8 @@ using Infragistics.Documents.Reports.Report.Preferences.PDF;
 
 
 namespace Infragistics.Documents.Reports.Report.IO.XML {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     internal partial class Reader {
 
 		#region Methods
@@ -524,7 +524,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
             PropertyCollection properties = new PropertyCollection();
 			LoadFont( "Font", "", properties );
 
-			Font font = GetFont( "Font", properties );
+			Reports.Graphics.Font font = GetFont( "Font", properties );
 			if(font != null) _linkedFonts.Add( id, font );
 		}
 

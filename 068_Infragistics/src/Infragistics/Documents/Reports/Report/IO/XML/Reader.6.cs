@@ -3,12 +3,13 @@ using System.Xml;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.Section;
 using Infragistics.Documents.Reports.Report.Text;
-using Infragistics.Documents.Reports.TOC;
 using Infragistics.Documents.Reports.Utils;
 using System.Collections.Generic;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     partial class Reader
     {
         /// <summary>

@@ -7,20 +7,17 @@ using Infragistics.Documents.Reports.Graphics;
 using  Infragistics.Documents.Reports.Report.Index;
 using Infragistics.Documents.Reports.Report.IO;
 using Infragistics.Documents.Reports.Report.Preferences.PDF;
-using Infragistics.Documents.Reports.Report.Preferences.PNG;
-using Infragistics.Documents.Reports.Report.Preferences.TIFF;
 using Infragistics.Documents.Reports.Report.Preferences.XPS;
 using Infragistics.Documents.Reports.Report.Section;
 using  Infragistics.Documents.Reports.Report.Shapes;
 using  Infragistics.Documents.Reports.Report.Text;
-using  Infragistics.Documents.Reports.Serialization;
-using Infragistics.Documents.Reports.SR;
-using Infragistics.Documents.Reports.Text;
 using Infragistics.Documents.Reports.Utils;
 using Infragistics.Documents.Reports.Report;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	internal partial class Reader
 	{
         private void LoadGroup(IGroup group)

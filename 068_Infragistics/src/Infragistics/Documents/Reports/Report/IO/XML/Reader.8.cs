@@ -14,10 +14,11 @@ using Infragistics.Documents.Reports.Report.Preferences;
 using Infragistics.Documents.Reports.Report.Preferences.PDF;
 using Infragistics.Documents.Reports.Utils;
 using Infragistics.Documents.Reports.Report.Index;
-using Infragistics.Documents.Reports.Report.Toc;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     internal partial class Reader
     {
         #region Methods

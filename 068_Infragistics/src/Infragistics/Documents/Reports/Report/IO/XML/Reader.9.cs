@@ -11,6 +11,8 @@ using System.Xml;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	internal partial class Reader
 	{
 		#region Methods

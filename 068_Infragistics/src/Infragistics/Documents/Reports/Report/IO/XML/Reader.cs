@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Xml;
-using Infragistics.Documents.Core;
-using Infragistics.Documents.Core.IO;
-using Infragistics.Documents.Core.Compression;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Flow;
 using Infragistics.Documents.Reports.Report.Grid;
@@ -14,17 +11,14 @@ using Infragistics.Documents.Reports.Report.Section;
 using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.Report.XPS;
 using Infragistics.Documents.Reports.Utils;
 using Image = Infragistics.Documents.Reports.Graphics.Image;
-using Infragistics.Documents.Reports.Document;
-using Infragistics.Documents.Reports.Report.Document;
-using Infragistics.Documents.Reports.Report.Document.Page;
-using Infragistics.Documents.Reports.Report.XPS.Document;
-using Infragistics.Documents.Reports.Report.XPS.Document.Page;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Indents = Infragistics.Documents.Reports.Report.Text.Indents;
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	internal partial class Reader
 	{
 		public Reader(Report report)
@@ -145,7 +139,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			return defaultValue;
 		}
 
-		private Color GetAttribute(string name, Color defaultValue)
+		// Generic so that a null default binds to the string overload: T cannot be inferred from null.
+		private T GetAttribute<T>(string name, T defaultValue) where T : Color
+		{
+			return (T)GetColorAttribute(name, defaultValue);
+		}
+
+		private Color GetColorAttribute(string name, Color defaultValue)
 		{
 			string value = _reader.GetAttribute(name);
 			if (value != null)
@@ -268,7 +268,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 						}
 					case BrushType.Hatch:
 						{
-							HatchStyle hatchStyle = (HatchStyle) Enum.Parse(typeof (HatchStyle),
+							System.Drawing.Drawing2D.HatchStyle hatchStyle = (System.Drawing.Drawing2D.HatchStyle) Enum.Parse(typeof (System.Drawing.Drawing2D.HatchStyle),
 																			properties.GetValue(category + "Style", "Cross"), false);
 							Color foreColor = properties.GetValue(category + "ForeColor", Colors.Black);
 							// BackColor defaults to black like ForeColor, so a hatch with only

@@ -46,12 +46,12 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		private FontCollector _lfc;
 		private StyleCollector _sc;
 		private PatternCollector _pc;
-		private FlateCompressor _compressor;
+		private Utils.FlateCompressor _compressor;
 
 		public				Writer(Report report)
 		{
 			_report = report;
-			_compressor = new FlateCompressor();
+			_compressor = new Utils.FlateCompressor();
 		}
 
 		/// <summary>
@@ -3014,7 +3014,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteEndElement();
 		}
 		
-		public	override	void		Exit(Line line)
+		public	override	void		Exit(Shapes.Line line)
 		{
 			_writer.WriteEndElement();
 		}
@@ -4995,7 +4995,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				SaveBrush("Brush", label.Brush, true);
 		}
 		
-		public	override	void		Process(Line line)
+		public	override	void		Process(Shapes.Line line)
 		{
 			_writer.WriteStartElement("Line");
 			SetAttribute("X1", line.X1);

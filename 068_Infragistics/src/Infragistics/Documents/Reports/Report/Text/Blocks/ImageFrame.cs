@@ -31,13 +31,13 @@ namespace Infragistics.Documents.Reports.Report.Text.Blocks
 		/// <summary>
 		/// The image value is stored as given and is not checked for null.
 		/// </summary>
-		public ImageFrame( Hyperlink hyperlink, Image value, Indents indents, FrameAlignment alignment ) : base( Text.DefaultStyle, hyperlink, indents, alignment )
+		public ImageFrame( Hyperlink hyperlink, Graphics.Image value, Indents indents, FrameAlignment alignment ) : base( Text.DefaultStyle, hyperlink, indents, alignment )
 		{
 			this._value = value;
 		}
 		
 		#region Value
-		public Image Value
+		public Graphics.Image Value
 		{
 			get
 			{
@@ -45,7 +45,7 @@ namespace Infragistics.Documents.Reports.Report.Text.Blocks
 			}
 		}
 
-		private Image _value;
+		private Graphics.Image _value;
 		#endregion
 	}
 }

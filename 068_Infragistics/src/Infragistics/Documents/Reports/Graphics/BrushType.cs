@@ -1,0 +1,14 @@
+namespace Infragistics.Documents.Reports.Graphics
+{
+	public enum BrushType
+	{
+		Hatch,
+		LinearGradient,
+		LinearGradientDirect,
+		RadialGradient,
+		RadialGradientDirect,
+		SolidColor,
+		Texture,
+		TextureDirect,
+	}
+}

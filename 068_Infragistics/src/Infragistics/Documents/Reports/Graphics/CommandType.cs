@@ -1,0 +1,10 @@
+namespace Infragistics.Documents.Reports.Graphics
+{
+	public enum CommandType
+	{
+		ClosePath,
+		CurveTo,
+		LineTo,
+		MoveTo,
+	}
+}

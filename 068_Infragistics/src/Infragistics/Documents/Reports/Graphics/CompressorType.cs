@@ -1,0 +1,8 @@
+namespace Infragistics.Documents.Reports.Graphics
+{
+	public enum CompressorType
+	{
+		Flate,
+		JPEG,
+	}
+}

@@ -1,0 +1,9 @@
+namespace Infragistics.Documents.Reports.Graphics
+{
+	public enum ConverterType
+	{
+		BW,
+		Grey,
+		RGB,
+	}
+}

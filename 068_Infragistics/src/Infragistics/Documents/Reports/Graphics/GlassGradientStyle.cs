@@ -1,0 +1,30 @@
+namespace Infragistics.Documents.Reports.Graphics
+{
+	public enum GlassGradientStyle
+	{
+		GlassBottom20,
+		GlassBottom20Bright,
+		GlassBottom37,
+		GlassBottom37Bright,
+		GlassBottom50,
+		GlassBottom50Bright,
+		GlassLeft20,
+		GlassLeft20Bright,
+		GlassLeft37,
+		GlassLeft37Bright,
+		GlassLeft50,
+		GlassLeft50Bright,
+		GlassRight20,
+		GlassRight20Bright,
+		GlassRight37,
+		GlassRight37Bright,
+		GlassRight50,
+		GlassRight50Bright,
+		GlassTop20,
+		GlassTop20Bright,
+		GlassTop37,
+		GlassTop37Bright,
+		GlassTop50,
+		GlassTop50Bright,
+	}
+}

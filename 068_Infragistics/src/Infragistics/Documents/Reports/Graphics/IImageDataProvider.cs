@@ -1,0 +1,8 @@
+
+namespace Infragistics.Documents.Reports.Graphics
+{
+	public interface IImageDataProvider
+	{
+		byte[] Data { get; }
+	}
+}

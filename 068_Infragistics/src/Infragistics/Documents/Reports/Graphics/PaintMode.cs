@@ -1,0 +1,14 @@
+namespace Infragistics.Documents.Reports.Graphics
+{
+	public enum PaintMode
+	{
+		Clip,
+		ClipPath,
+		Draw,
+		Fill,
+		FillStroke,
+		Paint,
+		PaintFill,
+		Stroke,
+	}
+}

@@ -1,0 +1,8 @@
+
+namespace Infragistics.Documents.Reports.PDF.Atoms
+{
+	internal interface IAtom
+	{
+		void Write(Writer writer);
+	}
+}

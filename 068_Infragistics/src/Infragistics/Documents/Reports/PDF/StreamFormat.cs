@@ -1,0 +1,9 @@
+namespace Infragistics.Documents.Reports.PDF
+{
+	public enum StreamFormat
+	{
+		Default,
+		Escape,
+		Hex,
+	}
+}

@@ -1,0 +1,9 @@
+
+namespace Infragistics.Documents.Reports.Report.Bookmarks
+{
+	public interface IBookmarks
+	{
+		IBookmarkLevel AddLevel();
+		IBookmarkLevel AddLevel(bool opened);
+	}
+}

@@ -1,0 +1,9 @@
+namespace Infragistics.Documents.Reports.Report
+{
+	public enum FileFormat
+	{
+		PDF,
+		PlainText,
+		XPS,
+	}
+}

@@ -1,0 +1,10 @@
+namespace Infragistics.Documents.Reports.Report
+{
+	public enum LeaderFormat
+	{
+		Dashes,
+		Dots,
+		Lines,
+		Spaces,
+	}
+}

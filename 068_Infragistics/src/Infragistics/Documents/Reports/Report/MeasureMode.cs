@@ -1,0 +1,9 @@
+namespace Infragistics.Documents.Reports.Report
+{
+	public enum MeasureMode
+	{
+		Normal,
+		Flush,
+		MasterFlush,
+	}
+}

@@ -1,0 +1,13 @@
+namespace Infragistics.Documents.Reports.Report
+{
+	public enum MeasureState
+	{
+		CheckOffset,
+		Create,
+		End,
+		Flush,
+		FreshBreak,
+		Layout,
+		Start,
+	}
+}

@@ -1,0 +1,11 @@
+namespace Infragistics.Documents.Reports.Report
+{
+	public enum PageNumberFormat
+	{
+		Decimal,
+		BigLetters,
+		BigRoman,
+		SmallLetters,
+		SmallRoman,
+	}
+}

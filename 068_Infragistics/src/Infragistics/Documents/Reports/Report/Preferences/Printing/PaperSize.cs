@@ -1,0 +1,7 @@
+namespace Infragistics.Documents.Reports.Report.Preferences.Printing
+{
+	public enum PaperSize
+	{
+		Default,
+	}
+}

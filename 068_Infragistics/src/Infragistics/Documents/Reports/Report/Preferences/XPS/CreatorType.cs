@@ -1,0 +1,10 @@
+namespace Infragistics.Documents.Reports.Report.Preferences.XPS
+{
+	public enum CreatorType
+	{
+		Author,
+		Company,
+		Creator,
+		Manager,
+	}
+}

@@ -1,0 +1,8 @@
+
+namespace Infragistics.Documents.Reports.Report.Preferences.XPS
+{
+	public interface IXpsPreferences
+	{
+		IXpsInfo Info { get; }
+	}
+}

@@ -1,0 +1,51 @@
+namespace Infragistics.Documents.Reports.Report.Projection.Canvas
+{
+	/// <summary>
+	/// The record codes of a canvas's drawing stream, as Canvas.Functions writes them.
+	/// </summary>
+	internal enum Instruction
+	{
+		SetFont = 1,
+		ResetFont = 2,
+		SetBrush = 3,
+		ResetBrush = 4,
+		SetPen = 5,
+		ResetPen = 6,
+		TextPosition = 7,
+		CharSpacing = 8,
+		AlternateFill = 9,
+		SaveClip = 10,
+		RestoreClip = 11,
+		SaveState = 12,
+		RestoreState = 13,
+		Transform = 14,
+		StartLink1 = 15,
+		StartLink2 = 16,
+		PauseLink = 17,
+		ResumeLink = 18,
+		EndLink = 19,
+		AddLink = 20,
+		DrawString = 21,
+		DrawSpacing = 22,
+		DrawRectangle = 23,
+		DrawRoundedRect = 24,
+		DrawLine = 25,
+		DrawLines = 26,
+		DrawPolygon = 27,
+		DrawEllipse = 28,
+		DrawArc = 29,
+		DrawPie = 30,
+		DrawChord = 31,
+		DrawCurve = 32,
+		DrawClosedCurve = 33,
+		DrawBezier = 34,
+		DrawBeziers = 35,
+		StartShape = 36,
+		MoveTo = 37,
+		LineTo = 38,
+		CurveTo = 39,
+		ClosePath = 40,
+		EndShape = 41,
+		DrawImage = 42,
+	}
+}

@@ -1,0 +1,9 @@
+namespace Infragistics.Documents.Reports.Report.Section
+{
+	public enum MasterRange
+	{
+		All,
+		Even,
+		Odd,
+	}
+}

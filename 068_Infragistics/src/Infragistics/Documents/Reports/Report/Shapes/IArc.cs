@@ -1,0 +1,22 @@
+using Infragistics.Documents.Reports.Graphics;
+
+namespace Infragistics.Documents.Reports.Report.Shapes
+{
+	public interface IArc
+	{
+		float Angle { get; set; }
+		float EndAngle { get; set; }
+		float Height { get; set; }
+		Pen Pen { get; set; }
+		float StartAngle { get; set; }
+		float Width { get; set; }
+		float X { get; set; }
+		float Y { get; set; }
+		Point GetCenter();
+		bool Measured { get; }
+		Report Report { get; }
+		ElementType Type { get; }
+		void Reset();
+		Size Measure();
+	}
+}

@@ -1,0 +1,11 @@
+namespace Infragistics.Documents.Reports.Report.Text
+{
+	public enum FontVariant
+	{
+		Normal,
+		AllCaps,
+		SmallCaps,
+		Subscript,
+		Superscript,
+	}
+}

@@ -1,0 +1,15 @@
+namespace Infragistics.Documents.Reports.Report
+{
+	public enum UnitType
+	{
+		EOL,
+		Frame,
+		Image,
+		Leader,
+		MixedWord,
+		Separator,
+		Space,
+		Target,
+		Word,
+	}
+}

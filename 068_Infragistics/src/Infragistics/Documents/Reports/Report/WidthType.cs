@@ -1,0 +1,10 @@
+namespace Infragistics.Documents.Reports.Report
+{
+	public enum WidthType
+	{
+		Auto,
+		Fixed,
+		Max,
+		Relative,
+	}
+}

@@ -1,0 +1,10 @@
+namespace Infragistics.Documents.Reports.Utils
+{
+	public enum ByteOrder
+	{
+		HighFirst,
+		HighOnly,
+		LowFirst,
+		LowOnly,
+	}
+}

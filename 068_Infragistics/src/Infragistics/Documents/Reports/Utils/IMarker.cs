@@ -1,0 +1,10 @@
+
+namespace Infragistics.Documents.Reports.Utils
+{
+	public interface IMarker
+	{
+		FileBuffer FileBuffer { get; }
+		long Position { get; }
+		long Size { get; }
+	}
+}

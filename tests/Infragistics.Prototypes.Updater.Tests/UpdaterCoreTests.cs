@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Infragistics.Prototypes.Updater;
+using Xunit;
+
+namespace Infragistics.Prototypes.Updater.Tests
+{
+    public class UpdaterCoreTests
+    {
+        private const string Feed = @"<rss>
+  <item>
+    <version>5.1.10</version>
+    <date>2026-03-01</date>
+    <releaseNotes disableDownload=""true"" primaryActionLink=""https://example.com/whatsnew""><Paragraph>Newest</Paragraph></releaseNotes>
+  </item>
+  <item>
+    <version>5.0.2</version>
+    <releaseNotes>Older</releaseNotes>
+  </item>
+  <item>
+    <version>5.1.2</version>
+    <releaseNotes>Newer</releaseNotes>
+  </item>
+</rss>";
+
+        [Fact]
+        public void FeedGivesTheNewerItemsNewestFirst()
+        {
+            var core = new UpdaterCore { CurrentVersion = new Version(5, 1, 0), LogError = (e, m) => { throw e; } };
+            List<UpdateItem> items = null;
+
+            core.ParseVersionInfoXml(new MemoryStream(Encoding.UTF8.GetBytes(Feed)), found => items = found.ToList());
+
+            Assert.Equal(new[] { "5.1.10", "5.1.2" }, items.Select(i => i.Version));
+            Assert.Same(items[0], core.LatestVersion);
+            Assert.True(items[0].DisabledDownload);
+            Assert.Equal("https://example.com/whatsnew", items[0].PrimaryActionLink);
+            Assert.Equal("<Paragraph>Newest</Paragraph>", items[0].ReleaseNotes);
+            Assert.Equal(new DateTime(2026, 3, 1), items[0].Date);
+            Assert.False(items[1].DisabledDownload);
+        }
+    }
+}
