@@ -8,8 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Infragistics.Models.PropertyEditor.EditControls;
-using Infragistics.Models.PropertyEditor.Internal;
-using Infragistics.Models.PropertyEditor.MetadataProcessors;
 using Infragistics.Models.PropertyEditor.PropertyAttributes;
 
 namespace Infragistics.Models.PropertyEditor

@@ -12,7 +12,7 @@ namespace Infragistics.Models.PropertyEditor
     /// Registry of editable-property metadata per editor key and declaring type, plus converters
     /// used to turn edited values into property types.
     /// </summary>
-    public class MetadataService
+    public class MetadataService : IMetadataService
     {
         /// <summary>
         /// Editor key, then declaring type, then property name. Later registrations for the same

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Reports.Client;
-using Res = Infragistics.Controls.Reports.RE;
 using Infragistics.Reports.Server;
 
 namespace Infragistics.Controls.Reports

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Infragistics.Reports.Client;
 using System.Reflection;
-using Res = Infragistics.Controls.Reports.RE;
 using Infragistics.Reports.Engine;
 
 namespace Infragistics.Controls.Reports

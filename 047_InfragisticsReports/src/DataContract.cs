@@ -11,7 +11,7 @@ namespace Infragistics.Reports
 	internal static class DataContract
 	{
 		[DebuggerStepThrough]
-		public static void NotNull([ValidatedNotNull] object value, string parameterName)
+		public static void NotNull([ValidatedNotNull] this object value, string parameterName)
 		{
 			if (value == null)
 				throw new ArgumentNullException(parameterName);

@@ -1,6 +1,4 @@
 using System;
-using Infragistics.Services.Report.Data;
-using Infragistics.Services.Report.Properties;
 using System.Runtime.Serialization;
 
 namespace Infragistics.Reports

@@ -69,6 +69,10 @@ namespace Infragistics.Controls.Editors
 
 		public event EventHandler<CancelEventArgs> DropDownClosing;
 
+		public event EventHandler DropDownOpened;
+
+		public event EventHandler DropDownClosed;
+
 		public Color? SelectedColor
 		{
 			get { return (Color?)GetValue(SelectedColorProperty); }
@@ -114,6 +118,9 @@ namespace Infragistics.Controls.Editors
 				return;
 			}
 			picker.DropDownPopup.IsOpen = open;
+			var done = open ? picker.DropDownOpened : picker.DropDownClosed;
+			if (done != null)
+				done(picker, EventArgs.Empty);
 		}
 	}
 }

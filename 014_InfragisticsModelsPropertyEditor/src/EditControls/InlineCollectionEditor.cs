@@ -315,7 +315,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         #region Static methods
 
 #pragma warning disable 612,618
-        private static Type GetInnerEditorExpectedTypeForObject(object dataContext, MetadataService metadataService)
+        private static Type GetInnerEditorExpectedTypeForObject(object dataContext, IMetadataService metadataService)
 #pragma warning restore 612,618
         {
             // The expected type is that of the editor control that would be created for

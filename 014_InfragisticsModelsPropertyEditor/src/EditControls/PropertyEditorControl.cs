@@ -475,15 +475,32 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         protected void RaiseEndEdit()
         {
             InsideEdit = false;
+            BeforeEndEdit();
 
             if (EndEdit != null)
             {
                 EndEdit(this, null);
             }
 
+            AfterEndEdit();
+
             // The baseline is refreshed after EndEdit handlers run, so they can still compare
             // against the value from before the edit.
             _originalValue = Value;
+        }
+
+        /// <summary>
+        /// Called before the <see cref="EndEdit" /> event is raised.
+        /// </summary>
+        protected virtual void BeforeEndEdit()
+        {
+        }
+
+        /// <summary>
+        /// Called after the <see cref="EndEdit" /> event is raised.
+        /// </summary>
+        protected virtual void AfterEndEdit()
+        {
         }
 
         /// <summary>

@@ -341,7 +341,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
 		private void CaptureImage( )
 		{
 			var root = (FrameworkElement)this.RootVisual;
-			_rootImageCapture = new WriteableBitmap( (int)root.ActualWidth, (int)root.ActualHeight );
+			_rootImageCapture = WriteableBitmap.Create( (int)root.ActualWidth, (int)root.ActualHeight );
 
 			_rootImageCapture.Render( root, null );
 			_rootImageCapture.Invalidate( );
@@ -395,7 +395,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
 			// giving 15*6 = 90 per side. The loops nest row, vertical repeat, column, horizontal
 			// repeat, so the list comes out in the same row-major order as Pixels, with exactly
 			// 8100 entries.
-			_magnifiedImage = new WriteableBitmap( 90, 90 );
+			_magnifiedImage = WriteableBitmap.Create( 90, 90 );
 			_pixelIndexes.Clear( );
 
 			for ( var rowOffset = -7 ; rowOffset <= 7 ; rowOffset++ )

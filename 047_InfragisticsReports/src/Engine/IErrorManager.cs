@@ -1,0 +1,16 @@
+namespace Infragistics.Reports.Engine
+{
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Collects the errors logged while a report is processed.
+    /// </summary>
+    public interface IErrorManager
+    {
+        void AddError(EngineError engineError);
+
+        IEnumerable<EngineError> Errors { get; }
+
+        bool ContainsFatalErrors { get; }
+    }
+}
