@@ -82,6 +82,34 @@ namespace Infragistics.Prototypes.Shell.Win
             return string.Empty;
         }
 
+        /// <summary>
+        /// Returns the picked image files as URL-encoded paths separated by single spaces, or an
+        /// empty string when the dialog is cancelled. multiselect is "1" or "0".
+        /// </summary>
+        public string PickImages(string multiselect)
+        {
+            try
+            {
+                using (var dialog = new OpenFileDialog
+                {
+                    Filter = "Images|*.png;*.jpg;*.jpeg;*.gif;*.bmp",
+                    Multiselect = multiselect == "1"
+                })
+                {
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                    {
+                        return string.Join(" ", Array.ConvertAll(dialog.FileNames, Uri.EscapeDataString));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                _Log.Warn(ex, "[Native Method][PickImages] failed");
+            }
+
+            return string.Empty;
+        }
+
         public void Restart(string updatedApplication)
         {
         }

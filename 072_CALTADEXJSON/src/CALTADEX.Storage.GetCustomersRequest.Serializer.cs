@@ -10,7 +10,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetCustomersRequest: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetCustomersRequest loc_obj = ((CALTADEX.Storage.GetCustomersRequest)(Obj));
             Writer.OpenObject();
@@ -35,7 +35,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetCustomersRequest loc_obj = new CALTADEX.Storage.GetCustomersRequest();
             Reader.FindObject();

@@ -9,7 +9,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetCustomersResponse__CustomerData: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetCustomersResponse.CustomerData loc_obj = ((CALTADEX.Storage.GetCustomersResponse.CustomerData)(Obj));
             Writer.OpenObject();
@@ -28,7 +28,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetCustomersResponse.CustomerData loc_obj = new CALTADEX.Storage.GetCustomersResponse.CustomerData();
             Reader.FindObject();

@@ -10,7 +10,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetDeliveryPointsRequest: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetDeliveryPointsRequest loc_obj = ((CALTADEX.Storage.GetDeliveryPointsRequest)(Obj));
             Writer.OpenObject();
@@ -41,7 +41,7 @@ namespace CALTADEX.JSON
         /// Keys may come in any order; each known key overwrites its field, so a repeated key keeps
         /// the last value.
         /// </summary>
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetDeliveryPointsRequest loc_obj = new CALTADEX.Storage.GetDeliveryPointsRequest();
             Reader.FindObject();

@@ -9,7 +9,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetDeliveryPointsResponse__DeliveryPointData: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetDeliveryPointsResponse.DeliveryPointData loc_obj = ((CALTADEX.Storage.GetDeliveryPointsResponse.DeliveryPointData)(Obj));
             Writer.OpenObject();
@@ -30,7 +30,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetDeliveryPointsResponse.DeliveryPointData loc_obj = new CALTADEX.Storage.GetDeliveryPointsResponse.DeliveryPointData();
             Reader.FindObject();

@@ -9,7 +9,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetDeliveryPointsResponse: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetDeliveryPointsResponse loc_obj = ((CALTADEX.Storage.GetDeliveryPointsResponse)(Obj));
             Writer.OpenObject();
@@ -37,7 +37,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetDeliveryPointsResponse loc_obj = new CALTADEX.Storage.GetDeliveryPointsResponse();
             Reader.FindObject();

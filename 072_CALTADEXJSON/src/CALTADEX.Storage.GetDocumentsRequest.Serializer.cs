@@ -10,7 +10,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetDocumentsRequest: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetDocumentsRequest loc_obj = ((CALTADEX.Storage.GetDocumentsRequest)(Obj));
             Writer.OpenObject();
@@ -39,7 +39,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetDocumentsRequest loc_obj = new CALTADEX.Storage.GetDocumentsRequest();
             Reader.FindObject();

@@ -9,7 +9,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetDocumentsResponse: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetDocumentsResponse loc_obj = ((CALTADEX.Storage.GetDocumentsResponse)(Obj));
             Writer.OpenObject();
@@ -43,7 +43,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetDocumentsResponse loc_obj = new CALTADEX.Storage.GetDocumentsResponse();
             Reader.FindObject();

@@ -9,7 +9,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetEntitiesRequest: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetEntitiesRequest loc_obj = ((CALTADEX.Storage.GetEntitiesRequest)(Obj));
             Writer.OpenObject();
@@ -50,7 +50,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetEntitiesRequest loc_obj = new CALTADEX.Storage.GetEntitiesRequest();
             Reader.FindObject();

@@ -9,7 +9,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetEntitiesResponse__EntityData: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetEntitiesResponse.EntityData loc_obj = ((CALTADEX.Storage.GetEntitiesResponse.EntityData)(Obj));
             Writer.OpenObject();
@@ -36,7 +36,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetEntitiesResponse.EntityData loc_obj = new CALTADEX.Storage.GetEntitiesResponse.EntityData();
             Reader.FindObject();

@@ -9,7 +9,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetEntitiesResponse: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetEntitiesResponse loc_obj = ((CALTADEX.Storage.GetEntitiesResponse)(Obj));
             Writer.OpenObject();
@@ -35,7 +35,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetEntitiesResponse loc_obj = new CALTADEX.Storage.GetEntitiesResponse();
             Reader.FindObject();

@@ -7,7 +7,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetJamAreasRequest: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetJamAreasRequest loc_obj = ((CALTADEX.Storage.GetJamAreasRequest)(Obj));
             Writer.OpenObject();
@@ -34,7 +34,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetJamAreasRequest loc_obj = new CALTADEX.Storage.GetJamAreasRequest();
             Reader.FindObject();

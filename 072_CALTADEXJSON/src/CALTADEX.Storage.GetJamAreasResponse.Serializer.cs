@@ -6,7 +6,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_GetJamAreasResponse: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetJamAreasResponse loc_obj = ((CALTADEX.Storage.GetJamAreasResponse)(Obj));
             Writer.OpenObject();
@@ -33,7 +33,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.GetJamAreasResponse loc_obj = new CALTADEX.Storage.GetJamAreasResponse();
             Reader.FindObject();

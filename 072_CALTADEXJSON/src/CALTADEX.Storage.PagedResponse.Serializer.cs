@@ -10,7 +10,7 @@ namespace CALTADEX.JSON
     public class TL_Storage_PagedResponse: CALTADEX.JSON.ISerializer
     {
 
-        public void Serialize(object Obj, CALTADEX.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public void Serialize(object Obj, CALTADEX.JSON.JSONWriter Writer, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.PagedResponse loc_obj = ((CALTADEX.Storage.PagedResponse)(Obj));
             Writer.OpenObject();
@@ -23,7 +23,7 @@ namespace CALTADEX.JSON
             Writer.CloseObject();
         }
 
-        public object Deserialize(CALTADEX.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
+        public object Deserialize(CALTADEX.JSON.JSONReader Reader, CALTADEX.JSON.ITypeResolver TypeResolver)
         {
             CALTADEX.Storage.PagedResponse loc_obj = new CALTADEX.Storage.PagedResponse();
             Reader.FindObject();

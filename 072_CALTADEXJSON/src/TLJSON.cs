@@ -1,5 +1,4 @@
 using System;
-using JSON;
 using CALTADEX.Data;
 
 namespace CALTADEX.JSON

@@ -3,11 +3,6 @@ using System.Windows;
 using CALTADEX;
 using CALTADEX.Data;
 using CALTADEX.Communication;
-using CALTADEX.Registrator.Data;
-using CALTADEX.Router.Data;
-using CALTADEX.Optimizer.Data;
-using CALTADEX.Geocoder.Data;
-using CALTADEX.Storage.Data;
 using CALTADEX.JSON;
 
 namespace CALTADEX.JSON

@@ -239,7 +239,7 @@ namespace CALTADEX.Client
 				RouteRef.CreateData();
 				// Cleared so the planned route holds exactly two points, origin first, then
 				// destination.
-				RouteRef.Data.PlannedRoute.Clear();
+				RouteRef.Obj.PlannedRoute.Clear();
 
 				CurrentRouteEditor = new DeliveryRouteEditor( RouteRef );
 

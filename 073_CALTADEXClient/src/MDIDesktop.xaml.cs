@@ -94,7 +94,7 @@ public partial class MDIDesktop:Page, IDesktop
 				// On failure the error is shown and loading is retried once the message is closed.
 				// This repeats until the load succeeds.
 				if(Ex!=null)
-					Desktop.ShowException(this,Ex,delegate(){LoadSettings();});
+					CALTADEX.GUI.Desktop.ShowException(this,Ex,delegate(){LoadSettings();});
 			});
 		});
 	}
@@ -257,7 +257,7 @@ public partial class MDIDesktop:Page, IDesktop
 
 		Tabs.AddPage(PrimaryPage,Page);
 		// Links the page to this desktop so the page can call back into it.
-		Desktop.SetCurrentDesktop(Page,this);
+		CALTADEX.GUI.Desktop.SetCurrentDesktop(Page,this);
 	}
 
 	void RemovePage(UIElement Page)
@@ -315,6 +315,11 @@ public partial class MDIDesktop:Page, IDesktop
 	public void Show(UIElement PrimaryPage, UIElement Page)
 	{
 		AddPage(PrimaryPage,Page);
+	}
+
+	public void ShowOnTop(UIElement PrimaryPage, UIElement Page)
+	{
+		AddPage(null,Page);
 	}
 
 	public void Show(UIElement PrimaryPage,UIElement Page,Action OnComplete)

@@ -174,7 +174,7 @@ namespace CALTADEX.Client
 
 			FindAddressDialog NewAddressForm = new FindAddressDialog();
 
-			Desktop.ShowModal(NewAddressForm, this, delegate ()
+			CALTADEX.GUI.Desktop.ShowModal(NewAddressForm, this, delegate ()
 			{
 				if (NewAddressForm.Address == null)
 					return;
@@ -272,7 +272,7 @@ namespace CALTADEX.Client
 
 			GetPointDialog NewPointForm = new GetPointDialog();
 
-			Desktop.ShowModal(NewPointForm, this, delegate ()
+			CALTADEX.GUI.Desktop.ShowModal(NewPointForm, this, delegate ()
 			{
 				if (NewPointForm.PointLocation == null)
 					return;

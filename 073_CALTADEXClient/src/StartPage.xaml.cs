@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using CALTADEX;
 using CALTADEX.GUI;
 using CALTADEX.Storage;
-using CALTADEX.Storage.Client;
 using System.Windows.Data;
 using CALTADEX.Maps;
 using CALTADEX.Data;

@@ -84,8 +84,8 @@ namespace CALTADEX.Client {
     public TestPage() {
       InitializeComponent();
       var s = new System.Text.StringBuilder();
-      s.AppendLine(App.Current.Host.Source.Host);
-      s.AppendLine(App.Current.Host.Source.Port.ToString());
+      s.AppendLine(global::Client.App.Current.Host.Source.Host);
+      s.AppendLine(global::Client.App.Current.Host.Source.Port.ToString());
     }
 
     protected override void OnNavigatedTo(NavigationEventArgs e) {

@@ -16,7 +16,7 @@ namespace CALTADEX.Communication
 	public class CommunicationRequest
 	{
         [NonSerialized]
-        public UIElement ExceptionsPanel;
+        public object ExceptionsPanel; // a UIElement; typed object so the contracts load with no UI runtime (headless tests)
 
         [NonSerialized]
         public String Url;
@@ -97,7 +97,7 @@ namespace CALTADEX.Communication
 			}
 			else
 			{
-				ExceptionsPanel.Dispatcher.BeginInvoke(delegate()
+				((UIElement)ExceptionsPanel).Dispatcher.BeginInvoke(delegate()
 				{
 					if (this.ExceptionGrid == null)
 					{
@@ -152,7 +152,7 @@ namespace CALTADEX.Communication
 			// Removes any overlay left by an earlier failure before this attempt starts.
 			if (ExceptionsPanel != null)
 			{
-				ExceptionsPanel.Dispatcher.BeginInvoke(delegate()
+				((UIElement)ExceptionsPanel).Dispatcher.BeginInvoke(delegate()
 				{
 					ExceptionPage PrevExPage = ExceptionGrid.FindChildOfType<ExceptionPage>();
 

@@ -34,6 +34,11 @@ public class ServiceArea : HierarchicalEntity
 		AllowedArea,
 		[EnumMember]
 		BannedArea,
+		// Names the storage screens use (the wire names stay those above).
+		Including = AllowedArea,
+		Excluding = BannedArea,
+		Country = AllowedArea,
+		Region = BannedArea,
 	}
 
 	[DatabaseField]

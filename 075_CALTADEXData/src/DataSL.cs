@@ -1,6 +1,5 @@
 namespace CALTADEX.Data
 {
-    using Ext;
     using System;
     using System.Runtime.Serialization;
     using System.Collections.Generic;
@@ -71,7 +70,12 @@ namespace CALTADEX.Data
             [EnumMember]
             Ascending,
             [EnumMember]
-            Descending
+            Descending,
+            // Names the storage screens use (the wire names stay those above).
+            ASC = Ascending,
+            Asc = Ascending,
+            Ascensing = Ascending,
+            DESC = Descending
         }
     }
 

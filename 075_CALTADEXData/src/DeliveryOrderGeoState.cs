@@ -15,6 +15,9 @@ namespace CALTADEX.Data
         PartialGeocoded,
 
         [EnumMember]
-        FullyGeocoded
+        FullyGeocoded,
+
+        // The name the storage screens use (the wire name stays FullyGeocoded).
+        Geocoded = FullyGeocoded
     }
 }

@@ -12,6 +12,12 @@ namespace CALTADEX.Data
         ReadyForPlanning,
 
         [EnumMember]
-        Cancelled
+        Cancelled,
+
+        // Names the storage screens use for the states above (the wire names stay those above).
+        Created = ReadyForPlanning,
+        NotDelivered = ReadyForPlanning,
+        Enabled = ReadyForPlanning,
+        Disabled = Cancelled
     }
 }

@@ -94,7 +94,10 @@ namespace CALTADEX.Data
             [EnumMember]
             EndsWith,
             [EnumMember]
-            DoesNotEndWith
+            DoesNotEndWith,
+            // Names the storage screens use (the wire names stay those above).
+            EqualTo = Equals,
+            Like = Contains
         }
         [DataMember]
         public Operators Operator;

@@ -158,7 +158,7 @@ namespace CALTADEX.Data
         /// call from another thread returns whatever is cached, which is null until a UI-thread
         /// call has happened.
         /// </summary>
-        static Brush _NormalLoadBrush;
+        static object _NormalLoadBrush; // a Brush; object so the type loads with no UI runtime
         Brush NormalLoadBrush
         {
             get
@@ -166,10 +166,10 @@ namespace CALTADEX.Data
                 if (Deployment.Current.Dispatcher.CheckAccess())
                     if (_NormalLoadBrush == null)
                         _NormalLoadBrush = new SolidColorBrush(Colors.Black);
-                return _NormalLoadBrush;
+                return (Brush)_NormalLoadBrush;
             }
         }
-        static Brush _OverloadBrush;
+        static object _OverloadBrush; // a Brush; object so the type loads with no UI runtime
         static Brush OverloadBrush
         {
             get
@@ -177,7 +177,7 @@ namespace CALTADEX.Data
                 if (Deployment.Current.Dispatcher.CheckAccess())
                     if (_OverloadBrush == null)
                         _OverloadBrush = new SolidColorBrush(Colors.Red);
-                return _OverloadBrush;
+                return (Brush)_OverloadBrush;
             }
         }
         /// <summary>
@@ -317,10 +317,11 @@ namespace CALTADEX.Data
             set;
         }
 
+        object _CurrentColor; // a Color; object so the type loads with no UI runtime
         public System.Windows.Media.Color CurrentColor
         {
-            get;
-            set;
+            get { return _CurrentColor == null ? default(System.Windows.Media.Color) : (System.Windows.Media.Color)_CurrentColor; }
+            set { _CurrentColor = value; }
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Windows.Media;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Data;
+using System.Windows.Input;
 
 namespace CALTADEX.GUI
 {

@@ -92,6 +92,11 @@ namespace CALTADEX.GUI
             Desktop.ShowException(FindSecondaryDesktopPage(CurrentLocation), Exception, OnComplete);
         }
 
+        public static void ShowException(this FrameworkElement CurrentLocation, Exception Exception)
+        {
+            ShowException(CurrentLocation, Exception, null);
+        }
+
         public static void ShowModal(this FrameworkElement CurrentLocation, Page Page, Action OnComplete)
         {
             FindDesktop(CurrentLocation).ShowModal(FindSecondaryDesktopPage(CurrentLocation), Page, OnComplete);

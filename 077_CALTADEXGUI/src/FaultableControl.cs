@@ -57,7 +57,7 @@ namespace CALTADEX.GUI
 				// real one.
 				if (OriginalContent == null)
 				{
-					OriginalContent = Content;
+					OriginalContent = (UIElement)Content;
 					Content = FB;
 				}
 				FB.Content = Exception.ToString();

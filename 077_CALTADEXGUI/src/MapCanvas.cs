@@ -28,7 +28,7 @@ namespace CALTADEX.GUI
 
         public void SetSize(int Width, int Height)
         {
-            MapImage = new WriteableBitmap(Width, Height);
+            MapImage = WriteableBitmap.Create(Width, Height);
         }
 
         public System.Windows.Media.Imaging.BitmapSource PictureSource

@@ -26,7 +26,7 @@ namespace CALTADEX.GUI
         {
             var Circle = new Ellipse() { Width = SpriteSize, Height = SpriteSize, Fill = Br };
             // Renders the ellipse once into a bitmap; Size is taken in pixels from that bitmap.
-            Image = new WriteableBitmap(Circle, new TranslateTransform());
+            Image = WriteableBitmap.Create(Circle, new TranslateTransform());
             Size = new Size(Image.PixelWidth, Image.PixelHeight);
         }
 

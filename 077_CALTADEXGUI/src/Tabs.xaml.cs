@@ -62,7 +62,7 @@ namespace CALTADEX.GUI
     {
       // All headers are rebuilt from the current pages, in the same order.
       this.HeadersPanel.Children.Clear();
-      foreach (var Page in this.Pages)
+      foreach (System.Windows.UIElement Page in this.Pages)
       {
         this.HeadersPanel.Children.Add(NewHeader(Page));
       }
@@ -338,15 +338,15 @@ namespace CALTADEX.GUI
 
     public void ActivatePage(System.Windows.UIElement ActivePage)
     {
-      foreach (var Page in this.Pages)
+      foreach (System.Windows.UIElement Page in this.Pages)
       {
         if (Page == ActivePage)
         {
           Page.Visibility = System.Windows.Visibility.Visible;
           // Only pages derived from Page are passed to the navigation helper on activation.
-          if (Page is System.Windows.Controls.Page)
+          if (Page is System.Windows.Navigation.NavigationPage)
           {
-            NavigationPageHelper.Navigate((System.Windows.Controls.Page)Page);
+            NavigationPageHelper.Navigate((System.Windows.Navigation.NavigationPage)Page);
           }
         }
         else

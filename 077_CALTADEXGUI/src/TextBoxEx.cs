@@ -151,13 +151,11 @@ namespace CALTADEX.GUI
         {
             base.OnTextInput(e);
         }
-        protected override void OnTextInputStart(TextCompositionEventArgs e)
+        protected virtual void OnTextInputStart(TextCompositionEventArgs e)
         {
-            base.OnTextInputStart(e);
         }
-        protected override void OnTextInputUpdate(TextCompositionEventArgs e)
+        protected virtual void OnTextInputUpdate(TextCompositionEventArgs e)
         {
-            base.OnTextInputUpdate(e);
         }
 
         /// <summary>

@@ -10,8 +10,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Infragistics.Controls.Interactions;
 using CALTADEX.Data;
-using CALTADEX.Data.GSA;
-using CALTADEX.Data.GSA.Presentation;
 using CALTADEX.GUI;
 
 namespace CALTADEX.Maps
@@ -192,7 +190,7 @@ namespace CALTADEX.Maps
                 VerticalAlignment = System.Windows.VerticalAlignment.Stretch,
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch
             };
-            Clip.SetToBounds(Panel, true);
+            CALTADEX.GUI.Clip.SetToBounds(Panel, true);
             Panel.Background = new SolidColorBrush(Color.FromArgb(255, 250, 250, 250));
 
             Panel.LayoutUpdated += new EventHandler(Panel_LayoutUpdated);

@@ -383,7 +383,7 @@ namespace CALTADEX.Maps
                 // read below are screen positions, not geographic ones.
                 MapProjection.GeoToScreen(Polygon.Points);
 
-                Polygon PolygonObject = new Polygon();
+                System.Windows.Shapes.Polygon PolygonObject = new System.Windows.Shapes.Polygon();
                 foreach (var P in Polygon.Points)
                 {
                     PolygonObject.Points.Add(new Point(P.X, P.Y));

@@ -10,6 +10,8 @@ namespace CALTADEX.Maps
     /// </summary>
     public class OSMProvider : WebMapsProvider
     {
+        /// <summary>Tile server base address (a setting: the client sets it from its "TileUrl" init parameter).</summary>
+        public static string TileUrl = "http://tile.openstreetmap.org/";
         // Уровни детализации
         private ZoomLevel[] УровниДетализации;
         
@@ -92,7 +94,7 @@ namespace CALTADEX.Maps
         public override Uri ПолучитьАдресЗагрузкиТайла(Tile Тайл)
         {
             // The address is zoom/column/row, with X as column and Y as row.
-            return new Uri("http://tile.openstreetmap.org/" +
+            return new Uri(TileUrl +
                 Тайл.ZoomLevelIndex.ToString() + "/" + Тайл.Col.ToString() + "/" + Тайл.Row.ToString() + ".png");
         }
         public override string GetTilePath(Tile Tile)

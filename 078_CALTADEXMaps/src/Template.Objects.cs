@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Media;
 using CALTADEX.Data;
-using CALTADEX.Data.GSA.Presentation;
 using System.Windows;
 using CALTADEX.GUI;
 

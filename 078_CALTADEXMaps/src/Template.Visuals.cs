@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 using System.Windows.Media;
 using CALTADEX.Data;
-using CALTADEX.Data.GSA.Presentation;
 using System.Windows;
 using CALTADEX.GUI;
 

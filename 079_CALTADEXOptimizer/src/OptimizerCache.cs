@@ -10,7 +10,6 @@ using System.Windows.Threading;
 
 using CALTADEX.Communication;
 using CALTADEX.Optimizer;
-using CALTADEX.Optimizer.Data;
 
 
 namespace CALTADEX.Optimizer

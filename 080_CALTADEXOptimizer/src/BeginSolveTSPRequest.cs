@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using CALTADEX.Communication;
-using CALTADEX.Distribution;
 
 namespace CALTADEX.Optimizer
 {

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using CALTADEX.Distribution;
 
 namespace CALTADEX.Optimizer
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using CALTADEX.Storage.Data;
 using CALTADEX.GUI;
 using CALTADEX.Maps;
 using System.Windows.Media;

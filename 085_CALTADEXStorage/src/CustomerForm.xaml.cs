@@ -8,7 +8,6 @@ using Wintellect.Sterling.Linq;
 
 using CALTADEX.Data;
 using CALTADEX.GUI;
-using CALTADEX.Data.Serialization;
 
 namespace CALTADEX.Storage
 {

@@ -246,7 +246,7 @@ namespace CALTADEX.Storage {
                 HorizontalOffset = Args.GetPosition(null).X, 
             };
             var El = RouteGrid.Columns[0].GetCellContent(DraggingPoint);
-            var Img = new WriteableBitmap(El, null);
+            var Img = WriteableBitmap.Create(El, null);
             Img.Render(El, new MatrixTransform());
             var Grd = new Grid { Opacity = 0.8, IsHitTestVisible = false };
             Grd.Children.Add(DragBack = new System.Windows.Shapes.Rectangle { 

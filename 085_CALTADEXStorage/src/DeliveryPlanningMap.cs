@@ -8,7 +8,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Infragistics.Controls.Grids;
 using Infragistics.Controls.Menus;
-using Infragistics.Controls.Reports;
 using Infragistics.Documents.Excel;
 using Infragistics.Controls.Editors;
 using CALTADEX.Data;
@@ -157,7 +156,7 @@ namespace CALTADEX.Storage
                     // and get no selectable marker.
                     if (Ref.Route != null)
                     {
-                        LightObjectsBuffer.Add(new MapControl.LightObject() { Location = Ref.Location, Sprite = Ref.Route.Sprite });
+                        LightObjectsBuffer.Add(new MapControl.LightObject() { Location = Ref.Location, Sprite = (Sprite)Ref.Route.Sprite });
                         continue;
                     }
                     // An existing marker is reused so the same order keeps one map object across

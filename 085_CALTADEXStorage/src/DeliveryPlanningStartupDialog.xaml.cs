@@ -8,7 +8,6 @@ using System.Windows.Media.Animation;
 using CALTADEX.GUI;
 using CALTADEX.Storage;
 using CALTADEX.Data;
-using CALTADEX.Data.Triplog;
 
 namespace CALTADEX.Storage
 {

@@ -14,7 +14,6 @@ using Infragistics.Controls.Grids.Primitives;
 using CALTADEX.Storage;
 using CALTADEX.Data;
 using CALTADEX.GUI;
-using CALTADEX.Utils;
 
 namespace CALTADEX.Storage
 {
@@ -158,7 +157,7 @@ namespace CALTADEX.Storage
             {
                 if (OnSelectionComplete != null)
                 {
-                    OnSelectionComplete(NewPoint.GetRef());
+                    OnSelectionComplete((GuidDataRef)NewPoint.GetRef());
                 }
             });
         }

@@ -9,15 +9,13 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using CALTADEX.Storage.Data;
 using CALTADEX.Data;
 using CALTADEX.GUI;
-using CALTADEX.Router.Client;
 using CALTADEX.Router;
 using CALTADEX.Optimizer;
-using CALTADEX.Optimizer.Client;
-using CALTADEX.Optimizer.Data;
 using CALTADEX.Maps;
+using GetRouteRequest = CALTADEX.Router.GetRouteRequest;
+using GetRouteResponse = CALTADEX.Router.GetRouteResponse;
 
 namespace CALTADEX.Storage
 {
@@ -509,6 +507,41 @@ namespace CALTADEX.Storage
         PRP.RemoveOrder(Order);
       }
       DR.Ref.RemoveOrder(Order);
+    }
+
+    /// <summary>
+    /// Asks the optimizer for the best order of this route's stops (one vehicle leaving from and
+    /// returning to the first stop) and rebuilds the route from its answer, as SetTSPRoute does.
+    /// OnComplete runs on the UI thread whether or not a route came back.
+    /// </summary>
+    public void Optimize(Action OnComplete)
+    {
+      if (PlannedRoute.Count < 2) { if (OnComplete != null) OnComplete(); return; }
+      SolveTSPRequest Request = new SolveTSPRequest() { APIKey = StorageCache.Current.APIKey };
+      Request.Statement.PlanningDate = DR.Date;
+      Request.Statement.Vehicles.Add(new TSPVehicle() { Id = Guid.NewGuid(), StartTime = DR.Date, StartLocation = PlannedRoute[0].Location, EndLocation = PlannedRoute[0].Location });
+      foreach (RouteOrderLine Line in DR.Orders)
+      {
+        TSPOrder Order = new TSPOrder();
+        Order.CopyFrom(Line.Order);
+        Request.Statement.Orders.Add(Order);
+      }
+      Request.Send((Response, Exception) =>
+      {
+        Deployment.Current.Dispatcher.BeginInvoke(delegate()
+        {
+          if (Exception == null && Response.Result != null && Response.Result.Routes.Count > 0)
+          {
+            DR.PlannedRoute.Clear();
+            DR.Orders.Clear();
+            SetTSPRoute(Response.Result.Routes[0]);
+            PlannedRoute.Clear();
+            foreach (PlannedRoutePoint P in DR.PlannedRoute) PlannedRoute.Add(P);
+            if (AutoSave) Save();
+          }
+          if (OnComplete != null) OnComplete();
+        });
+      });
     }
 
     /// <summary>

@@ -5,7 +5,6 @@ using System.Windows.Documents;
 using System.Windows.Media.Animation;
 using CALTADEX.Data;
 using CALTADEX.Maps;
-using CALTADEX.Storage.Data;
 
 namespace CALTADEX.Storage
 {

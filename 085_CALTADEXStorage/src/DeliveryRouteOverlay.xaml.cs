@@ -198,7 +198,7 @@ namespace CALTADEX.Storage
 			DragObject.HorizontalOffset = Args.GetPosition(null).X;
 
 			var Cell = RouteDataGrid.Columns[0].GetCellContent(DraggingPoint);
-			var Bitmap = new System.Windows.Media.Imaging.WriteableBitmap(Cell, null);
+			var Bitmap = System.Windows.Media.Imaging.WriteableBitmap.Create(Cell, null);
 			Bitmap.Render(Cell, new System.Windows.Media.MatrixTransform());
 
 			Grid Panel = new System.Windows.Controls.Grid();

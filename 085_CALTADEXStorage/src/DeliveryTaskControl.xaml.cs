@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using CALTADEX.Storage;
 using CALTADEX.Data;
 using CALTADEX.GUI;
-using CALTADEX.Utils;
 
 namespace CALTADEX.Storage
 {

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Controls.Primitives;
-using CALTADEX.Utils;
 using CALTADEX.Data;
 using CALTADEX.GUI;
 
@@ -80,7 +79,7 @@ namespace CALTADEX.Storage
          {
             if (OnComplete != null)
             {
-               OnComplete(NewTaskType.GetRef());
+               OnComplete((DeliveryTaskTypeRef)NewTaskType.GetRef());
             }
          });
       }

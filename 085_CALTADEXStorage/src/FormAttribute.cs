@@ -1,7 +1,6 @@
 using System;
 using CALTADEX.Data;
 using CALTADEX.GUI;
-using ComponentModel.Attributes;
 #if NETFX_CORE
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;

@@ -93,6 +93,10 @@ namespace CALTADEX.Storage
         {
             OpenForm(Ref, ParentElement, null, OnComplete);
         }
+        public static void OpenForm(this DataRef Ref, FrameworkElement ParentElement)
+        {
+            OpenForm(Ref, ParentElement, null, null);
+        }
         public static void OpenForm(this DataObj Obj, FrameworkElement ParentElement, Action OnComplete)
         {
             // Attaching the object as Data makes OpenForm take the direct path without fetching.

@@ -20,7 +20,6 @@ using Infragistics.Controls.Grids.Validation;
 using System.Windows.Input;
 using System.ComponentModel;
 using Infragistics.Controls.Grids.AutoGeneration;
-using CALTADEX.GUI.Styles;
 
 namespace CALTADEX.Storage
 {

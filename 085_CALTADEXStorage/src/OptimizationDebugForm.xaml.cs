@@ -13,7 +13,6 @@ using CALTADEX.JSON;
 
 using CALTADEX.Data;
 using CALTADEX.Optimizer;
-using CALTADEX.Data.Query;
 using CALTADEX.Communication;
 using CALTADEX.GUI;
 using CALTADEX.Maps;

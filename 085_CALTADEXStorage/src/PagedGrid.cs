@@ -286,6 +286,11 @@ namespace CALTADEX.Storage
             Col.SetValue(XamGridPatch.DescSortIndicatorVisibility, SortDir != null && (SortingField.SortingDirection)SortDir == SortingField.SortingDirection.DESC ? Visibility.Visible : Visibility.Collapsed);
         }
 
+        public void UpdateFromBegin()
+        {
+            Update(null);
+        }
+
         public void UpdateFromBegin(Action OnComplete)
         {
             Update(OnComplete);

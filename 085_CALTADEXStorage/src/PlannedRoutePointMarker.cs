@@ -14,7 +14,6 @@ using System.Windows.Shapes;
 
 using CALTADEX.Data;
 using CALTADEX.Maps;
-using CALTADEX.Utils;
 using CALTADEX.GUI;
 
 namespace CALTADEX.Storage

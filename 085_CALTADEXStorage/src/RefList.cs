@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Linq.Expressions;
 using System.Windows.Media;
-using GM = CALTADEX.GUI.Application;
 using CALTADEX.Data;
 using CALTADEX.GUI;
 using System.Windows.Data;

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using System.Reflection;
 using System.Windows.Data;
 using CALTADEX.GUI;
+using CALTADEX.Communication;
 using Serializer = CALTADEX.JSON.Serializer;
 using System.IO;
 using System.IO.IsolatedStorage;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using CALTADEX.GUI;
 using CALTADEX.Data;
-using CALTADEX.Storage.Admin;
 
 namespace CALTADEX.Storage
 {

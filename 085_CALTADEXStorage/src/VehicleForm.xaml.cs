@@ -4,7 +4,6 @@ using CALTADEX.GUI;
 using System.Windows;
 using Infragistics.Controls.Editors;
 using Infragistics.Controls.Menus;
-using CALTADEX.Storage.Admin;
 
 namespace CALTADEX.Storage
 {

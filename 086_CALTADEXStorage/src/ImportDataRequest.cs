@@ -7,7 +7,6 @@ namespace CALTADEX.Storage
 {	//	SL
 	using Data;
 	using System.ServiceModel; using System.Runtime.Serialization;
-	using Extensions;
 
 	[ DataContract] public class ImportDataRequest : StorageRequest
 	{	public void Send(Action<ImportDataResponse, Exception> OnComplete)

@@ -6,7 +6,6 @@ using CALTADEX.GUI;
 namespace CALTADEX.Storage
 {	//	SL
 	using Data;
-	using Extensions;
 
 	[ DataContract] public class ImportDataResponse : StorageResponse
 	{	[ DataMember] public List<Error> Errors = new List<Error>();

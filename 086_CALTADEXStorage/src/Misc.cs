@@ -9,7 +9,6 @@ namespace CALTADEX.Storage
 	using Data;
 
 	using GUI;
-	using Extensions;
 
 	using System.ServiceModel; using System.Runtime.Serialization;
 

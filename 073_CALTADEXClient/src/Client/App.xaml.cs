@@ -44,19 +44,14 @@ namespace Client
                 Порт = System.Windows.Application.Current.Host.Source.Port.ToString();
             }
 
-            // The optimizer always goes to a fixed server whatever the hosting host; only a
-            // localhost origin also forces port 80.
-            if (ServiceName == "optimizer")
+            // The optimizer, storage and registration server is a setting: the "ServiceHost" init
+            // parameter (host or host:port) of the hosting page, else the hosting page's host and port.
+            string ServiceHost;
+            if ((ServiceName == "optimizer" || ServiceName == "storage" || ServiceName == "reg") &&
+                System.Windows.Application.Current.Host.InitParams.TryGetValue("ServiceHost", out ServiceHost))
             {
-                if (ИмяСервера == "localhost")
-                {
-                    Порт = "80";
-                    ИмяСервера = "203.0.113.10";
-                }
-                else
-                {
-                    ИмяСервера = "203.0.113.10";
-                }
+                ИмяСервера = ServiceHost.Split(':')[0];
+                if (ServiceHost.Contains(":")) Порт = ServiceHost.Split(':')[1];
             }
 
             // When run from localhost the router is addressed on its own port 4700; on other hosts
@@ -68,17 +63,6 @@ namespace Client
                     Порт = "4700";
                 }
             }
-            // Storage and registration leave localhost for the fixed server on port 80, so local
-            // runs still reach real data.
-            if (ServiceName == "storage" || ServiceName == "reg")
-            {
-                if (ИмяСервера == "localhost")
-                {
-                    ИмяСервера = "203.0.113.10";
-                    Порт = "80";
-                }
-            }
-
             string ИмяБазы = "dl";
             // Any hosting URL containing "/test/" switches every service to the "tsrv" base
             // instead of "dl".
@@ -130,7 +114,7 @@ namespace Client
             CALTADEX.GUI.LocalizationManager.ChangeCulture(new CultureInfo("ru-RU"));
             WebRequest.RegisterPrefix("http://", System.Net.Browser.WebRequestCreator.ClientHttp);
             #region autoupdate startchecking
-            if (IsRunningOutOfBrowser)
+            if (this.IsRunningOutOfBrowser)
             {
                 Application.Current.MainWindow.WindowState = WindowState.Maximized;
                 // The handler is attached before the update check starts, so its completion is not
@@ -161,6 +145,8 @@ namespace Client
             });
             InitStorage();
             CALTADEX.Maps.MapControl.DefaultMapRenderingService = new CALTADEX.Maps.MapRenderingService();
+            string TileUrl;
+            if (this.Host.InitParams.TryGetValue("TileUrl", out TileUrl)) CALTADEX.Maps.OSMProvider.TileUrl = TileUrl;
             CALTADEX.Maps.OSMProvider WMP = new CALTADEX.Maps.OSMProvider();
             WMP.ИнициализироватьКарты();
             MapControl.DefaultMapRenderingService.Service = WMP;
@@ -169,7 +155,7 @@ namespace Client
             // Keeps the latest mouse arguments in a shared place for code that has no mouse event
             // of its own.
             ROOT.MouseMove += (Sender, Args) => CALTADEX.GUI.MouseHelper.LastEventArgs = Args;
-            RootVisual = ROOT;
+            this.RootVisual = ROOT;
 
             // Перехват кликов по кнопкам коллапсирования
             CALTADEX.GUI.Desktop.AttachAutoHidePopupsHandler();
