@@ -4,11 +4,9 @@ using System.Diagnostics.CodeAnalysis;
 using Infragistics.Designers.Features;
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Layers;
-using Infragistics.Designers.Rendering;
 using Infragistics.Designers.Services;
 using Infragistics.Designers.Tools;
 using Infragistics.Models.Data.Adapters;
-using Infragistics.Utility;
 
 namespace Infragistics.Designers
 {

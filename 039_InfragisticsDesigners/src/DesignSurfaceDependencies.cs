@@ -5,7 +5,6 @@ using Infragistics.Designers.Layers;
 using Infragistics.Designers.Services;
 using Infragistics.Designers.Tools;
 using Infragistics.Models.Data.Adapters;
-using Infragistics.Utility;
 
 namespace Infragistics.Designers
 {

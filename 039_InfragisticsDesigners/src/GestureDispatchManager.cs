@@ -9,7 +9,6 @@ using Infragistics.Designers.Layers;
 using Infragistics.Designers.Services;
 using Infragistics.Designers.Tools;
 using Infragistics.Models.Data;
-using Infragistics.Utility;
 using ToolsInputBinding = Infragistics.Designers.Tools.InputBinding;
 
 namespace Infragistics.Designers

@@ -12,6 +12,7 @@ namespace Infragistics.Designers
 	using Infragistics.Designers.Services;
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Transactions;
+	using DataObject = Infragistics.Models.Data.DataObject;
 
 	#endregion
 

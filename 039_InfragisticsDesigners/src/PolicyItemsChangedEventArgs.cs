@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.Models.Data;
-using Infragistics.Utility;
 
 namespace Infragistics.Designers
 {

@@ -53,6 +53,8 @@ namespace Infragistics.Designers
             get { return _undoManager.ActiveTransaction != null; }
         }
 
+        public bool IsUndoRedo { get; private set; }
+
         public IEnumerable<DataTask> GetUndoList()
         {
             return _undoManager.UndoStack.Reverse(); // reverse the order so it's in FIFO order
@@ -91,8 +93,16 @@ namespace Infragistics.Designers
                 throw new IndexOutOfRangeException();
 
             // Undo(2) with UndoCount 5 makes two single-step calls and leaves UndoCount 3.
-            for (int i = 0; i < times; i++)
-                _undoManager.Undo();
+            IsUndoRedo = true;
+            try
+            {
+                for (int i = 0; i < times; i++)
+                    _undoManager.Undo();
+            }
+            finally
+            {
+                IsUndoRedo = false;
+            }
         }
 
         public void Redo(int times)
@@ -101,8 +111,16 @@ namespace Infragistics.Designers
             if (times > RedoCount || times < 0)
                 throw new IndexOutOfRangeException();
 
-            for (int i = 0; i < times; i++)
-                _undoManager.Redo();
+            IsUndoRedo = true;
+            try
+            {
+                for (int i = 0; i < times; i++)
+                    _undoManager.Redo();
+            }
+            finally
+            {
+                IsUndoRedo = false;
+            }
         }
 
         public IDataTransaction BeginTransaction(string transactionName)

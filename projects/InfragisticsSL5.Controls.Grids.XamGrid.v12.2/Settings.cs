@@ -11,6 +11,8 @@ namespace Infragistics.Controls.Grids
 
 	public enum SummaryScope { ColumnLayout, ChildBand }
 
+	public enum SummaryRowLocation { None, Top, Bottom, TopAndBottom }
+
 	public enum SummaryExecution { PriorToFilteringAndPaging, AfterFilteringAndPaging }
 
 	public enum GroupByOperation { GroupByRows, MergeCells }
@@ -47,7 +49,7 @@ namespace Infragistics.Controls.Grids
 
 	public class SummaryRowSettings
 	{
-		public bool AllowSummaryRow { get; set; }
+		public SummaryRowLocation AllowSummaryRow { get; set; }
 
 		public SummaryScope SummaryScope { get; set; }
 

@@ -148,6 +148,11 @@ namespace Infragistics.Controls.Grids
 			InvalidateVisual();
 		}
 
+		public void EnterEditMode()
+		{
+			BeginEdit();
+		}
+
 		public void ScrollCellIntoView(CellBase cell)
 		{
 			if (cell != null)

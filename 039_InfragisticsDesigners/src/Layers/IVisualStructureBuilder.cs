@@ -88,6 +88,10 @@ namespace Infragistics.Designers.Layers
         /// <summary>
         /// Align the layer by moving and scaling.
         /// </summary>
-        ScaleTranslate = 2
+        ScaleTranslate = 2,
+        /// <summary>
+        /// The layer asks for no alignment of its own; AutomaticAlignedLayer handles it as it handles Scale.
+        /// </summary>
+        None = 3
     }
 }

@@ -100,5 +100,11 @@ namespace Infragistics.Designers.Services
         /// <param name="targetElement">The element to provide the transformation for.</param>
         /// <returns>The transformation to the element.</returns>
         GeneralTransform ElementToAdornerTransformation(UIElement targetElement);
+
+        /// <summary>
+        /// Gets the adorners whose visuals are at the specified host position, topmost first.
+        /// </summary>
+        /// <param name="hostPosition">The position relative to the host.</param>
+        System.Collections.Generic.IEnumerable<Infragistics.Designers.Features.IAdorner> GetAdornersAt(Point hostPosition);
     }
 }

@@ -27,6 +27,11 @@ namespace Infragistics.Designers.Services
 		bool IsTransactionInProgress { get; }
 
 		/// <summary>
+		/// Gets a value indicating whether an undo or a redo is running.
+		/// </summary>
+		bool IsUndoRedo { get; }
+
+		/// <summary>
 		/// Gets the currently active transaction.
 		/// </summary>
 		IDataTransaction ActiveTransaction { get; }

@@ -1,5 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Windows;
+using Infragistics.Designers.Features;
 using Infragistics.Designers.Layers;
 using System.Collections.Generic;
 using System.Windows.Media;
@@ -112,6 +113,22 @@ namespace Infragistics.Designers.Services
 		public GeneralTransform ElementToAdornerTransformation(UIElement targetElement)
 		{
 			return this._layerManager.ElementToAdornerTransformation( targetElement );
+		}
+
+		public IEnumerable<IAdorner> GetAdornersAt(Point hostPosition)
+		{
+			// The hit elements come topmost first and include the ancestors of each hit, so an
+			// adorner is found through the element that is its visual.
+			var layer = this._layerManager.AdornerLayer;
+			var adorners = new List<IAdorner>(layer.Adorners);
+			var result = new List<IAdorner>();
+			foreach (var element in VisualTreeHelper.FindElementsInHostCoordinates(hostPosition, layer.RootCanvas))
+			{
+				var adorner = adorners.Find(a => a.Visual == element);
+				if (adorner != null && !result.Contains(adorner))
+					result.Add(adorner);
+			}
+			return result;
 		}
 	}
 }

@@ -11,6 +11,7 @@ namespace Infragistics.Designers.Services
     using Infragistics.Designers.Layers;
     using Models.Data;
     using Models.Presentation;
+    using DataObject = Infragistics.Models.Data.DataObject;
 
     using UX.Logging;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using Infragistics.Designers.Input;
+using InputGesture = Infragistics.Designers.Input.InputGesture;
 
 namespace Infragistics.Designers.Tools
 {

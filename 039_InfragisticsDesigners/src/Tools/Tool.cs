@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Input;
-using Infragistics.Collections;
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using Infragistics.Collections;
 using Infragistics.Designers.Services;
 using Infragistics.Designers.Input;
-using Infragistics.Designers.Events;
 using System.Linq;
 
 namespace Infragistics.Designers.Tools

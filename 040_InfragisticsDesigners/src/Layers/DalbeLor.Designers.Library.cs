@@ -356,7 +356,7 @@ namespace Infragistics.Designers.Layers
         {
             // The size is truncated to whole pixels, so 100.7 x 50.2 gives a 100 x 50 bitmap. The
             // transform is applied to the root canvas while rendering.
-            var bitmap = new WriteableBitmap((Int32)size.Width, (Int32)size.Height);
+            var bitmap = WriteableBitmap.Create((Int32)size.Width, (Int32)size.Height);
             bitmap.Render(RootCanvas, transform);
             return bitmap;
         }

@@ -55,7 +55,7 @@ namespace Infragistics.Designers.Layers
         private void CheckCapturedExternally(object sender, InputGesture gesture)
         {
             // Only a press from a source other than the layer itself can start external capture.
-            if (gesture.Action == GestureAction.PressureDown &&
+            if (gesture.Action == GestureAction.LeftButtonDown &&
                 sender != _captureLayer)
             {
                 // The cast assumes every other sender is a FrameworkElement.
