@@ -68,6 +68,11 @@ namespace Infragistics.Models.Data
 			NotifyValueSet(obj, property, oldValue, value, propertyChanged);
 		}
 
+		public static void SetValue<T>(DataObject obj, DataProperty property, T value, ref T field)
+		{
+			SetValue(obj, property, value, null, ref field);
+		}
+
 		public static void SetValue<T>(DataObject obj, DataProperty property, T value, Action<T, T> propertyChanged, ref T? field)
 			where T : struct
 		{

@@ -66,6 +66,11 @@ namespace Infragistics.Models.Data
 			return _AssemblyCache.Values.ToArray();
 		}
 
+		public static void RegisterAssembly(Assembly assembly)
+		{
+			RegisterAssembly(assembly.GetName().Name, assembly);
+		}
+
 		public static void RegisterAssembly(string assemblyName, Assembly assembly)
 		{
 			lock (_AssemblyCache)

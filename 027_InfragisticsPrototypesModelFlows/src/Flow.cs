@@ -22,7 +22,7 @@ namespace Infragistics.Prototypes.Model.Flows
 
 		static Flow()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Flows", "Flow", DataTypeKind.User, typeof(global::Infragistics.Prototypes.Model.Flows.Flow), typeof(DataObject), null, t => { return new global::Infragistics.Prototypes.Model.Flows.Flow(); }, LoadTypeMembers, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Flows", "Flow", DataTypeKind.CompositeType, typeof(global::Infragistics.Prototypes.Model.Flows.Flow), typeof(DataObject), null, t => { return new global::Infragistics.Prototypes.Model.Flows.Flow(); }, LoadTypeMembers, null);
 			NameProperty = DataProperty.Create(DataTypeInstance, "Name", typeof(string), global::System.String.Empty, 0);
 			ItemsProperty = DataProperty.Create(DataTypeInstance, "Items", typeof(DataCollection<FlowItem>), null, 0);
 
@@ -231,6 +231,11 @@ namespace Infragistics.Prototypes.Model.Flows
 		DocumentType IDocument.DocumentType
 		{
 			get { return DocumentType.Flow; }
+		}
+
+		File IDocument.File
+		{
+			get { return this.FlowFile; }
 		}
 
 		public File FlowFile

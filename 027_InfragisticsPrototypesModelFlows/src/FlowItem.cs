@@ -1,12 +1,12 @@
 namespace Infragistics.Prototypes.Model.Flows
 {
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.Windows.Controls;
     using System.Windows.Ink;
     using System.Windows.Media.Animation;
     using Infragistics;
     using Infragistics.Models.Data;
-    using Infragistics.Prototypes.Models;
     using Infragistics.Prototypes.Model;
     using Infragistics.Models.Data.Serialization;
 

@@ -304,22 +304,22 @@ namespace Infragistics.Prototypes.Model.Flows
 		}
 
 		public static readonly DataType DataTypeInstance =
-			new DataType("Infragistics.Prototypes.Model.Flows", "StepInternals", DataTypeKind.Declared, typeof(StepInternals), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+			new DataType("Infragistics.Prototypes.Model.Flows", "StepInternals", DataTypeKind.CompositeType, typeof(StepInternals), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
 		/// <summary>
 		/// Identifies an extension property used internally by the designers.
 		/// </summary>
 		public static readonly DataProperty IsCommittedExtensionProperty =
-			DataProperty.Create(DataTypeInstance, "IsCommitted", typeof(bool), true, DataPropertyFlags.Extension | DataPropertyFlags.NonBrowsable | DataPropertyFlags.NonSerialized);
+			DataProperty.Create(DataTypeInstance, "IsCommitted", typeof(bool), true, DataPropertyFlags.Extension | DataPropertyFlags.Hidden | DataPropertyFlags.NotPersistent);
 		/// <summary>
 		/// Identifies an extension property used internally by the designers.
 		/// </summary>
 		public static readonly DataProperty BranchIsMarkedToInsertExtensionProperty =
-			DataProperty.Create(DataTypeInstance, "BranchIsMarkedToInsert", typeof(bool), false, DataPropertyFlags.Extension | DataPropertyFlags.NonBrowsable | DataPropertyFlags.NonSerialized);
+			DataProperty.Create(DataTypeInstance, "BranchIsMarkedToInsert", typeof(bool), false, DataPropertyFlags.Extension | DataPropertyFlags.Hidden | DataPropertyFlags.NotPersistent);
 		/// <summary>
 		/// Identifies an extension property used internally by the designers.
 		/// </summary>
 		public static readonly DataProperty IsTransparentExtensionProperty =
-			DataProperty.Create(DataTypeInstance, "IsTransparent", typeof(bool), false, DataPropertyFlags.Extension | DataPropertyFlags.NonBrowsable | DataPropertyFlags.NonSerialized);
+			DataProperty.Create(DataTypeInstance, "IsTransparent", typeof(bool), false, DataPropertyFlags.Extension | DataPropertyFlags.Hidden | DataPropertyFlags.NotPersistent);
 
 		private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
 		{

@@ -11,9 +11,9 @@ namespace Infragistics.Prototypes.Model.Flows
 	public partial class Step : FlowItem
 	{
 		public static readonly DataType DataTypeInstance =
-			new DataType("Infragistics.Prototypes.Model.Flows", "Step", DataTypeKind.Declared, typeof(Step), typeof(FlowItem), null, t => new Step(), LoadTypeMembers, null);
+			new DataType("Infragistics.Prototypes.Model.Flows", "Step", DataTypeKind.CompositeType, typeof(Step), typeof(FlowItem), null, t => new Step(), LoadTypeMembers, null);
 		public static readonly DataProperty ConnectorsProperty =
-			DataProperty.Create(DataTypeInstance, "Connectors", typeof(DataCollection<Connector>), null, DataPropertyFlags.NonBrowsable | DataPropertyFlags.NonSerialized | DataPropertyFlags.CreateDefaultInstance);
+			DataProperty.Create(DataTypeInstance, "Connectors", typeof(DataCollection<Connector>), null, DataPropertyFlags.Hidden | DataPropertyFlags.NotPersistent | DataPropertyFlags.None);
 		public static readonly DataProperty TitleProperty =
 			DataProperty.Create(DataTypeInstance, "Title", typeof(string), string.Empty, DataPropertyFlags.None);
 		public static readonly DataProperty TextProperty =
@@ -39,9 +39,9 @@ namespace Infragistics.Prototypes.Model.Flows
 		public static readonly DataProperty HeightProperty =
 			DataProperty.Create(DataTypeInstance, "Height", typeof(int), 0, DataPropertyFlags.None);
 		public static readonly DataProperty VisualHeightProperty =
-			DataProperty.Create(DataTypeInstance, "VisualHeight", typeof(int), 0, DataPropertyFlags.NonBrowsable | DataPropertyFlags.NonSerialized);
+			DataProperty.Create(DataTypeInstance, "VisualHeight", typeof(int), 0, DataPropertyFlags.Hidden | DataPropertyFlags.NotPersistent);
 		public static readonly DataProperty VisualWidthProperty =
-			DataProperty.Create(DataTypeInstance, "VisualWidth", typeof(int), 0, DataPropertyFlags.NonBrowsable | DataPropertyFlags.NonSerialized);
+			DataProperty.Create(DataTypeInstance, "VisualWidth", typeof(int), 0, DataPropertyFlags.Hidden | DataPropertyFlags.NotPersistent);
 		public static readonly DataProperty RecentlyAddedProperty =
 			DataProperty.Create(DataTypeInstance, "RecentlyAdded", typeof(bool), false, DataPropertyFlags.None);
 		public static readonly DataProperty UserDataProperty =
@@ -333,7 +333,7 @@ namespace Infragistics.Prototypes.Model.Flows
 				if (_connectors == null)
 				{
 					_connectors = new DataCollection<Connector>(this, ConnectorsProperty);
-					this.NotifyCollectionCreated(ConnectorsProperty, _connectors);
+					DataObjectImpl.NotifyCollectionCreated(this, ConnectorsProperty, _connectors);
 				}
 				return _connectors;
 			}
@@ -347,7 +347,7 @@ namespace Infragistics.Prototypes.Model.Flows
 				if (_title != value)
 				{
 					DataObjectImpl.ValidateStringValue(value, "Title");
-					this.SetValue<string>(TitleProperty, value, null, ref _title);
+					DataObjectImpl.SetValue<string>(this, TitleProperty, value, null, ref _title);
 				}
 			}
 		}
@@ -360,7 +360,7 @@ namespace Infragistics.Prototypes.Model.Flows
 				if (_text != value)
 				{
 					DataObjectImpl.ValidateStringValue(value, "Text");
-					this.SetValue<string>(TextProperty, value, null, ref _text);
+					DataObjectImpl.SetValue<string>(this, TextProperty, value, null, ref _text);
 				}
 			}
 		}
@@ -372,7 +372,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_contentView != value)
 				{
-					this.SetValue<DocRef>(ContentViewProperty, value, null, ref _contentView);
+					DataObjectImpl.SetValue<DocRef>(this, ContentViewProperty, value, null, ref _contentView);
 				}
 			}
 		}
@@ -385,7 +385,7 @@ namespace Infragistics.Prototypes.Model.Flows
 				if (_contentState != value)
 				{
 					DataObjectImpl.ValidateStringValue(value, "ContentState");
-					this.SetValue<string>(ContentStateProperty, value, null, ref _contentState);
+					DataObjectImpl.SetValue<string>(this, ContentStateProperty, value, null, ref _contentState);
 				}
 			}
 		}
@@ -398,7 +398,7 @@ namespace Infragistics.Prototypes.Model.Flows
 				if (_contentScene != value)
 				{
 					DataObjectImpl.ValidateStringValue(value, "ContentScene");
-					this.SetValue<string>(ContentSceneProperty, value, null, ref _contentScene);
+					DataObjectImpl.SetValue<string>(this, ContentSceneProperty, value, null, ref _contentScene);
 				}
 			}
 		}
@@ -410,7 +410,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_contentImage != value)
 				{
-					this.SetValue<DocRef>(ContentImageProperty, value, null, ref _contentImage);
+					DataObjectImpl.SetValue<DocRef>(this, ContentImageProperty, value, null, ref _contentImage);
 				}
 			}
 		}
@@ -422,7 +422,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_contentSceneHotSpotWidth != value)
 				{
-					this.SetValue<int>(ContentSceneHotSpotWidthProperty, value, null, ref _contentSceneHotSpotWidth);
+					DataObjectImpl.SetValue<int>(this, ContentSceneHotSpotWidthProperty, value, null, ref _contentSceneHotSpotWidth);
 				}
 			}
 		}
@@ -434,7 +434,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_contentSceneHotSpotHeight != value)
 				{
-					this.SetValue<int>(ContentSceneHotSpotHeightProperty, value, null, ref _contentSceneHotSpotHeight);
+					DataObjectImpl.SetValue<int>(this, ContentSceneHotSpotHeightProperty, value, null, ref _contentSceneHotSpotHeight);
 				}
 			}
 		}
@@ -446,7 +446,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_x != value)
 				{
-					this.SetValue<int>(XProperty, value, null, ref _x);
+					DataObjectImpl.SetValue<int>(this, XProperty, value, null, ref _x);
 				}
 			}
 		}
@@ -458,7 +458,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_y != value)
 				{
-					this.SetValue<int>(YProperty, value, null, ref _y);
+					DataObjectImpl.SetValue<int>(this, YProperty, value, null, ref _y);
 				}
 			}
 		}
@@ -470,7 +470,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_width != value)
 				{
-					this.SetValue<int>(WidthProperty, value, null, ref _width);
+					DataObjectImpl.SetValue<int>(this, WidthProperty, value, null, ref _width);
 				}
 			}
 		}
@@ -482,7 +482,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_height != value)
 				{
-					this.SetValue<int>(HeightProperty, value, null, ref _height);
+					DataObjectImpl.SetValue<int>(this, HeightProperty, value, null, ref _height);
 				}
 			}
 		}
@@ -494,7 +494,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_visualHeight != value)
 				{
-					this.SetValue<int>(VisualHeightProperty, value, null, ref _visualHeight);
+					DataObjectImpl.SetValue<int>(this, VisualHeightProperty, value, null, ref _visualHeight);
 				}
 			}
 		}
@@ -506,7 +506,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_visualWidth != value)
 				{
-					this.SetValue<int>(VisualWidthProperty, value, null, ref _visualWidth);
+					DataObjectImpl.SetValue<int>(this, VisualWidthProperty, value, null, ref _visualWidth);
 				}
 			}
 		}
@@ -518,7 +518,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_recentlyAdded != value)
 				{
-					this.SetValue<bool>(RecentlyAddedProperty, value, null, ref _recentlyAdded);
+					DataObjectImpl.SetValue<bool>(this, RecentlyAddedProperty, value, null, ref _recentlyAdded);
 				}
 			}
 		}
@@ -530,7 +530,7 @@ namespace Infragistics.Prototypes.Model.Flows
 			{
 				if (_userData != value)
 				{
-					this.SetDataObjectValue<DataObject>(UserDataProperty, value, null, ref _userData);
+					DataObjectImpl.SetDataObjectValue<DataObject>(this, UserDataProperty, value, null, ref _userData);
 				}
 			}
 		}

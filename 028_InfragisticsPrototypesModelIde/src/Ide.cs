@@ -18,7 +18,7 @@ namespace Infragistics.Prototypes.Model.Ide
 [System.CodeDom.Compiler.GeneratedCodeAttribute(@"Infragistics.Models.Data.Language", @"1.0.0.0")]
 public class OpenItem : DataObject, Infragistics.Models.Data.Transactions.IChangeCountTracker
 {
-	public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType(@"Infragistics.Prototypes.Model.Ide", @"OpenItem", Infragistics.Models.Data.DataTypeKind.Complex, typeof(OpenItem), typeof(Infragistics.Models.Data.DataObject), null, (t) => { return new OpenItem(); }, LoadTypeMembers, null);
+	public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType(@"Infragistics.Prototypes.Model.Ide", @"OpenItem", Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(OpenItem), typeof(Infragistics.Models.Data.DataObject), null, (t) => { return new OpenItem(); }, LoadTypeMembers, null);
 
 	#region Members
 
@@ -418,7 +418,7 @@ public OpenItem()
 [System.CodeDom.Compiler.GeneratedCodeAttribute(@"Infragistics.Models.Data.Language", @"1.0.0.0")]
 public class UserConfig : DataObject
 {
-	public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType(@"Infragistics.Prototypes.Model.Ide", @"UserConfig", Infragistics.Models.Data.DataTypeKind.Complex, typeof(UserConfig), typeof(Infragistics.Models.Data.DataObject), null, (t) => { return new UserConfig(); }, LoadTypeMembers, null);
+	public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType(@"Infragistics.Prototypes.Model.Ide", @"UserConfig", Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(UserConfig), typeof(Infragistics.Models.Data.DataObject), null, (t) => { return new UserConfig(); }, LoadTypeMembers, null);
 
 	#region Members
 
@@ -607,7 +607,7 @@ public UserConfig()
 [System.CodeDom.Compiler.GeneratedCodeAttribute(@"Infragistics.Models.Data.Language", @"1.0.0.0")]
 public class Workspace : DataObject
 {
-	public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType(@"Infragistics.Prototypes.Model.Ide", @"Workspace", Infragistics.Models.Data.DataTypeKind.Complex, typeof(Workspace), typeof(Infragistics.Models.Data.DataObject), null, (t) => { return new Workspace(); }, LoadTypeMembers, null);
+	public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType(@"Infragistics.Prototypes.Model.Ide", @"Workspace", Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(Workspace), typeof(Infragistics.Models.Data.DataObject), null, (t) => { return new Workspace(); }, LoadTypeMembers, null);
 
 	#region Members
 

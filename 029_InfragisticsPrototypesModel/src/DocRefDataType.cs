@@ -3,6 +3,7 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Expressions;
 using Infragistics.Prototypes.Model.Primitives;
+using Infragistics.Prototypes.Extensions;
 
 
 namespace Infragistics.Prototypes.Model
@@ -30,7 +31,7 @@ namespace Infragistics.Prototypes.Model
         /// </summary>
         public static DataProperty DocumentIdExtensionProperty =
             DataProperty.Create(Instance, "DocumentId", typeof(DocRef), null,
-                DataPropertyFlags.ReadWrite | DataPropertyFlags.OmitSerialization);
+                DataPropertyFlags.ReadWrite | DataPropertyFlags.NotPersistent);
 
         #endregion // Extension properties
 

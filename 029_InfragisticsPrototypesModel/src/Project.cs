@@ -36,8 +36,8 @@ namespace Infragistics.Prototypes.Model
 		static Project()
 		{
 			DataTypeInstance = new DataType("Infragistics.Prototypes.Model", Project.NewProjectPrefix, DataTypeKind.Object, typeof(Project), typeof(DataObject), null, (t) => { return new Project(); }, LoadTypeMembers, null);
-			NameProperty = DataProperty.Create(Project.DataTypeInstance, "Name", typeof(String), String.Empty, DataPropertyFlags.Public | DataPropertyFlags.Evaluated | DataPropertyFlags.ReadWrite);
-			FilesProperty = DataProperty.Create(Project.DataTypeInstance, "Files", typeof(DataCollection<Files.File>), null, DataPropertyFlags.Public | DataPropertyFlags.Value);
+			NameProperty = DataProperty.Create(Project.DataTypeInstance, "Name", typeof(String), String.Empty, DataPropertyFlags.None | DataPropertyFlags.Calculated | DataPropertyFlags.ReadWrite);
+			FilesProperty = DataProperty.Create(Project.DataTypeInstance, "Files", typeof(DataCollection<Files.File>), null, DataPropertyFlags.None | DataPropertyFlags.None);
 			SharesProperty = DataProperty.Create(Project.DataTypeInstance, "Shares", typeof(DataCollection<Files.File>), null, DataPropertyFlags.None);
 			IsForLooseFilesProperty = DataProperty.Create(Project.DataTypeInstance, "IsForLooseFiles", typeof(bool), false, DataPropertyFlags.None);
 			IsNewProperty = DataProperty.Create(Project.DataTypeInstance, "IsNew", typeof(bool), false, DataPropertyFlags.None);
@@ -212,7 +212,7 @@ namespace Infragistics.Prototypes.Model
 				if (this._files == null)
 				{
 					this._files = new DataCollection<Files.File>(this, Project.FilesProperty);
-					this.NotifyCollectionCreated(Project.FilesProperty, this._files);
+					DataObjectImpl.NotifyCollectionCreated(this, Project.FilesProperty, this._files);
 				}
 				return this._files;
 			}
@@ -224,7 +224,7 @@ namespace Infragistics.Prototypes.Model
 				if (this._shares == null)
 				{
 					this._shares = new DataCollection<Files.File>(this, Project.SharesProperty);
-					this.NotifyCollectionCreated(Project.SharesProperty, this._shares);
+					DataObjectImpl.NotifyCollectionCreated(this, Project.SharesProperty, this._shares);
 				}
 				return this._shares;
 			}
@@ -239,7 +239,7 @@ namespace Infragistics.Prototypes.Model
 			{
 				if (this._isForLooseFiles != value)
 				{
-					this.SetValue<bool>(Project.IsForLooseFilesProperty, value, null, ref this._isForLooseFiles);
+					DataObjectImpl.SetValue<bool>(this, Project.IsForLooseFilesProperty, value, null, ref this._isForLooseFiles);
 				}
 			}
 		}
@@ -253,7 +253,7 @@ namespace Infragistics.Prototypes.Model
 			{
 				if (this._isNew != value)
 				{
-					this.SetValue<bool>(Project.IsNewProperty, value, null, ref this._isNew);
+					DataObjectImpl.SetValue<bool>(this, Project.IsNewProperty, value, null, ref this._isNew);
 				}
 			}
 		}
@@ -267,7 +267,7 @@ namespace Infragistics.Prototypes.Model
 			{
 				if (this._homepageView != value)
 				{
-					this.SetValue<DocRef>(Project.HomepageViewProperty, value, null, ref this._homepageView);
+					DataObjectImpl.SetValue<DocRef>(this, Project.HomepageViewProperty, value, null, ref this._homepageView);
 				}
 			}
 		}
@@ -278,7 +278,7 @@ namespace Infragistics.Prototypes.Model
 				if (this._startScreens == null)
 				{
 					this._startScreens = new DataCollection<DocRef>(this, Project.StartScreensProperty);
-					this.NotifyCollectionCreated(Project.StartScreensProperty, this._startScreens);
+					DataObjectImpl.NotifyCollectionCreated(this, Project.StartScreensProperty, this._startScreens);
 				}
 				return this._startScreens;
 			}
@@ -293,7 +293,7 @@ namespace Infragistics.Prototypes.Model
 			{
 				if ((object)this._defaults != (object)value)
 				{
-					this.SetDataObjectValue<ProjectDefaults>(Project.DefaultsProperty, value, null, ref this._defaults);
+					DataObjectImpl.SetDataObjectValue<ProjectDefaults>(this, Project.DefaultsProperty, value, null, ref this._defaults);
 				}
 			}
 		}
@@ -308,7 +308,7 @@ namespace Infragistics.Prototypes.Model
 				if (this._indigoVersion != value)
 				{
 					DataObjectImpl.ValidateStringValue(value, "IndigoVersion");
-					this.SetValue<String>(Project.IndigoVersionProperty, value, null, ref this._indigoVersion);
+					DataObjectImpl.SetValue<String>(this, Project.IndigoVersionProperty, value, null, ref this._indigoVersion);
 				}
 			}
 		}

@@ -16,7 +16,7 @@ namespace Infragistics.Prototypes.Model
         public static readonly DataType DataTypeInstance = new DataType(
             "Infragistics.Prototypes.Model",
             "ProjectDefaults",
-            DataTypeKind.SealedStruct,
+            DataTypeKind.CompositeType,
             typeof(ProjectDefaults),
             typeof(DataObject),
             null,

@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.Model
         public static readonly DataType DataTypeInstance = new DataType(
             "Infragistics.Prototypes.Model",
             "ProjectPreferences",
-            DataTypeKind.SealedStruct,
+            DataTypeKind.CompositeType,
             typeof(ProjectPreferences),
             typeof(DataObject),
             null,

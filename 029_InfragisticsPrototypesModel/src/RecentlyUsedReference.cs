@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.Model
         public static readonly DataType DataTypeInstance = new DataType(
             "Infragistics.Prototypes.Model",
             "RecentlyUsedReference",
-            DataTypeKind.SealedStruct,
+            DataTypeKind.CompositeType,
             typeof(RecentlyUsedReference),
             typeof(DataObject),
             null,

@@ -99,7 +99,7 @@ namespace Infragistics.Prototypes.Model
 			{
 				if ((object)this._profile != (object)value)
 				{
-					this.SetDataObjectValue<Profile>(UserRoot.ProfileProperty, value, null, ref this._profile);
+					DataObjectImpl.SetDataObjectValue<Profile>(this, UserRoot.ProfileProperty, value, null, ref this._profile);
 				}
 			}
 		}
@@ -113,7 +113,7 @@ namespace Infragistics.Prototypes.Model
 			{
 				if (this._installationId != value)
 				{
-					this.SetValue<Guid>(UserRoot.InstallationIdProperty, value, null, ref this._installationId);
+					DataObjectImpl.SetValue<Guid>(this, UserRoot.InstallationIdProperty, value, null, ref this._installationId);
 				}
 			}
 		}
@@ -127,7 +127,7 @@ namespace Infragistics.Prototypes.Model
 			{
 				if (this._usedVersion1 != value)
 				{
-					this.SetValue<bool>(UserRoot.UsedVersion1Property, value, null, ref this._usedVersion1);
+					DataObjectImpl.SetValue<bool>(this, UserRoot.UsedVersion1Property, value, null, ref this._usedVersion1);
 				}
 			}
 		}

@@ -5,7 +5,6 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Data.Visitors;
-using Infragistics.Prototypes.Model.Data;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Views.Animations;
 using Infragistics.Prototypes.Model.Views.Data;

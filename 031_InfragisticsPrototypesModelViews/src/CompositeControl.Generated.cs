@@ -167,7 +167,7 @@ namespace Infragistics.Prototypes.Model.Views
 			typeof(int), // dataType
 			0, // defaultValue
 			DataPropertyFlags.IsExtension |
-			DataPropertyFlags.IsRequired ); // flags
+			DataPropertyFlags.None ); // flags
 
 		/// <summary>
 		/// A programmatic representation of the YExtension data property.
@@ -178,7 +178,7 @@ namespace Infragistics.Prototypes.Model.Views
 			typeof(int), // dataType
 			0, // defaultValue
 			DataPropertyFlags.IsExtension |
-			DataPropertyFlags.IsRequired ); // flags
+			DataPropertyFlags.None ); // flags
 
 		/// <summary>
 		/// A programmatic representation of the WidthExtension data property.
@@ -189,7 +189,7 @@ namespace Infragistics.Prototypes.Model.Views
 			typeof(double), // dataType
 			0d, // defaultValue
 			DataPropertyFlags.IsExtension |
-			DataPropertyFlags.IsRequired ); // flags
+			DataPropertyFlags.None ); // flags
 
 		/// <summary>
 		/// A programmatic representation of the HeightExtension data property.
@@ -200,7 +200,7 @@ namespace Infragistics.Prototypes.Model.Views
 			typeof(double), // dataType
 			0d, // defaultValue
 			DataPropertyFlags.IsExtension |
-			DataPropertyFlags.IsRequired ); // flags
+			DataPropertyFlags.None ); // flags
 
 		/// <summary>
 		/// A programmatic representation of the KeyExtension data property.

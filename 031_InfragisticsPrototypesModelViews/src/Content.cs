@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Media;
 using System.Windows;
-using Infragistics.Prototypes.Model.GridComponents;
-using MarkerType = Infragistics.Prototypes.Model.GridComponents.MarkerType;
 using Infragistics.Prototypes.Model.Design;
 
 namespace Infragistics.Prototypes.Model.Views
@@ -105,7 +103,7 @@ namespace Infragistics.Prototypes.Model.Views
 			BackgroundProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Background", global::Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Colors.White, 0);
 			StyleProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Style", typeof(global::System.String), System.String.Empty, 0);
 			ViewboxProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Viewbox", typeof(global::Infragistics.Prototypes.Model.Views.Viewbox), new Viewbox(), 0);
-			TemplatesProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Templates", typeof(global::Infragistics.Models.Data.DataCollection<global::Infragistics.Prototypes.Model.Views.Template>), null, global::Infragistics.Models.Data.DataPropertyFlags.ContainerContent);
+			TemplatesProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Templates", typeof(global::Infragistics.Models.Data.DataCollection<global::Infragistics.Prototypes.Model.Views.Template>), null, global::Infragistics.Models.Data.DataPropertyFlags.None);
 			SceneAppliedEvent = global::Infragistics.Models.Data.DataEvent.Create<Infragistics.Prototypes.Model.Views.SceneAppliedEventArgs>(DataTypeInstance, "SceneApplied");
 			DoSceneAppliedAction = new global::Infragistics.Models.Data.DataAction(DataTypeInstance, "DoSceneApplied", new System.Type[] {
 				typeof(string)

@@ -4,9 +4,6 @@ namespace Infragistics.Prototypes.Model.Views {
     using Infragistics.Models.Data.Serialization;
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Design;
-    using Infragistics.Prototypes.Model.Views.Interfaces;
-    using Infragistics.Prototypes.Model.Controls;
-    using Infragistics.UX.Interfaces;
     using Infragistics.UX.Logging;
     using System.CodeDom.Compiler;
     using Infragistics.Prototypes.Model.Views.Platforms;
@@ -33,7 +30,7 @@ namespace Infragistics.Prototypes.Model.Views {
     /// <summary>
     /// Data Type
     /// </summary>
-    public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Control", DataTypeKind.Type, typeof(Control), typeof(ViewElement), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+    public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Control", DataTypeKind.CompositeType, typeof(Control), typeof(ViewElement), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
     
     /// <summary>
     /// Style Property

@@ -84,7 +84,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Gets the property definition for the <see cref="DesignTimeParent"/> property extender.
 		/// </summary>
-        public static readonly DataProperty DesignTimeParentExtensionProperty = DataProperty.Create(DataTypeInstance, "DesignTimeParent", typeof(ViewElement), null, DataPropertyFlags.Metadata | DataPropertyFlags.Serializable);
+        public static readonly DataProperty DesignTimeParentExtensionProperty = DataProperty.Create(DataTypeInstance, "DesignTimeParent", typeof(ViewElement), null, DataPropertyFlags.None | DataPropertyFlags.Serializable);
 		/// <summary>
 		/// Gets the property definition for the <see cref="Locked"/> property extender.
 		/// </summary>

@@ -2,13 +2,11 @@ using Infragistics.Models.Data;
 using System;
 using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.Serialization;
 using Infragistics.Prototypes.Model.Views.Templates;
-using Infragistics.Prototypes.Model.Views.Templates.ControlTemplates;
 
 
 using System.CodeDom.Compiler;
-using EX = Infragistics.Prototypes.Model.Views.ExceptionMessages;
+using EX = Infragistics.Prototypes.Model.Views.EX;
 
 namespace Infragistics.Prototypes.Model.Views
 {
@@ -49,7 +47,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// This value can be passed to the <see cref="TypeCache.Get(DataType)"/> method to obtain the <see cref="ManagedObjectType"/> that allows for reflection-type operations on this type of object.
 		/// </para>
 		/// </remarks>
-		public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "CustomControl", DataTypeKind.Type, typeof(CustomControl), typeof(View), null, extype => new CustomControl(), null, null);
+		public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "CustomControl", DataTypeKind.CompositeType, typeof(CustomControl), typeof(View), null, extype => new CustomControl(), null, null);
 		#endregion //Public Static 
 
 		ViewElement ITemplate.Content

@@ -2,16 +2,13 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using System;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Renaming;
 using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.Serialization;
 using Infragistics.Prototypes.Model.Views.Templates;
-using Infragistics.Prototypes.Model.Views.Templates.ControlTemplates;
 
 
 using System.CodeDom.Compiler;
-using EX = Infragistics.Prototypes.Model.Views.ExceptionMessages;
+using EX = Infragistics.Prototypes.Model.Views.EX;
 
 namespace Infragistics.Prototypes.Model.Views
 {
@@ -50,7 +47,7 @@ namespace Infragistics.Prototypes.Model.Views
 		#region Static Constructor
 		static CustomControlInstance()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "CustomControlInstance", DataTypeKind.Type, typeof(CustomControlInstance), typeof(SharedControl), null, extype => new CustomControlInstance(), LoadTypeMembers, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "CustomControlInstance", DataTypeKind.CompositeType, typeof(CustomControlInstance), typeof(SharedControl), null, extype => new CustomControlInstance(), LoadTypeMembers, null);
 			TemplateReferenceProperty = DataProperty.Create(DataTypeInstance, "TemplateReference", DocRefDataType.Instance, null, DataPropertyFlags.None);
 			TemplateProperty = DataProperty.Create(DataTypeInstance, "Template", typeof(CustomControl), null, (DataPropertyFlags)2304);
 

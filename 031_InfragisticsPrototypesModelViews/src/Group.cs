@@ -6,12 +6,8 @@ namespace Infragistics.Prototypes.Model.Views
 	using System.CodeDom.Compiler;
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Serialization;
-	using Infragistics.Prototypes.Model.Data;
-	using Infragistics.Prototypes.Model.Data.Transactions;
 	using Infragistics.Prototypes.Model.Design;
 	using Infragistics.Prototypes.Model.Primitives;
-	using Infragistics.Prototypes.Model.Structure;
-	using Infragistics.Prototypes.Model.Framework;
 	using System.Linq;
 
     /// <summary>

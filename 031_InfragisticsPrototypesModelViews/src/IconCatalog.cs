@@ -10,16 +10,10 @@ namespace Infragistics.Prototypes.Model.Views
 	using System.Linq.Expressions;
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Serialization;
-	using Infragistics.Models.Data.Validation;
-	using Infragistics.Prototypes.Model.Data;
-	using Infragistics.Prototypes.Model.Data.Transactions;
 	using Infragistics.Prototypes.Model.Primitives;
-	using Infragistics.Prototypes.Model.Presentation;
-	using Infragistics.Prototypes.Model.Framework;
 	using Infragistics.Prototypes.Model.Design;
 	using Infragistics.Models;
 	using System.Reflection;
-    using Infragistics.Prototypes.Localization;
 
     /// <summary>
     /// Icon catalog.

@@ -10,16 +10,11 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using Infragistics.Prototypes.Model;
 using System.Windows.Media.Animation;
-using Infragistics.Controls.Menus;
-using Infragistics.Controls.Charts;
-using Infragistics.Controls.Primitives;
 using System.Windows.Controls.Primitives;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Models.Data.Visitors;
-using Infragistics.Models.Presentation.Visitors;
-using Infragistics.Shapes;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Controls;
@@ -27,7 +22,6 @@ using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes.Model.Views.Data.Commands;
-using Infragistics.Prototypes.Model.Views.Triggers;
 using System.CodeDom.Compiler;
 
 namespace Infragistics.Prototypes.Model.Views

@@ -69,9 +69,9 @@ namespace Infragistics.Prototypes.Model.Views
 			"Content", // name
 			typeof(Content), // dataType
 			null, // defaultValue
-			DataPropertyFlags.IsParent |
-			DataPropertyFlags.IsRequired |
-			DataPropertyFlags.CannotSetDirectly ); // flags
+			DataPropertyFlags.Parent |
+			DataPropertyFlags.None |
+			DataPropertyFlags.None ); // flags
 		#endregion // DataType Members
 
 		#region Static Constructor

@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// Represents the <see cref="DataType"/> instance associated with the <see cref="ResourceFile"/> type.
 		/// </summary>
 		public static readonly DataType DataTypeInstance = new DataType(
-			"Infragistics.Prototypes.Model.Views", "ResourceFile", DataTypeKind.Element, typeof(ResourceFile), typeof(DataObject), null,
+			"Infragistics.Prototypes.Model.Views", "ResourceFile", DataTypeKind.CompositeType, typeof(ResourceFile), typeof(DataObject), null,
 			t => new ResourceFile(), LoadTypeMembers);
 
 		#endregion //Types

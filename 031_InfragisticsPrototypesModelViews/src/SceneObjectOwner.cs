@@ -8,13 +8,9 @@ namespace Infragistics.Prototypes.Model.Views
     using global::Infragistics.Models.Data;
     using global::Infragistics.Models.Data.Serialization;
     using global::Infragistics.Models.Data.Visitors;
-    using global::Infragistics.Models.Data.Injection;
-    using global::Infragistics.Models.Data.Scripting;
-    using global::Infragistics.Models.Data.Extensions;
     using global::System.Linq;
     using global::System.ComponentModel;
 using global::Infragistics.Prototypes.Model.Views.Templates;
-using global::Infragistics.Prototypes.Model.Views.Serialization;
 using global::Infragistics.Prototypes.Extensions;
 using global::Infragistics.Prototypes.Model.Views.Interactions;
 
@@ -142,12 +138,12 @@ using global::Infragistics.Prototypes.Model.Views.Interactions;
         /// <summary>
         /// Defines the <see cref="DataProperty"/> for <see cref="Scene"/>.
         /// </summary>
-        public static readonly DataProperty SceneProperty = DataProperty.Create(DataTypeInstance, "Scene", typeof(global::Infragistics.Prototypes.Model.Views.Interactions.ISceneInstance), null, DataPropertyFlags.Serializable | DataPropertyFlags.CanWrite);
+        public static readonly DataProperty SceneProperty = DataProperty.Create(DataTypeInstance, "Scene", typeof(global::Infragistics.Prototypes.Model.Views.Interactions.ISceneInstance), null, DataPropertyFlags.Serializable | DataPropertyFlags.None);
 
         /// <summary>
         /// Defines the <see cref="DataProperty"/> for <see cref="Source"/>.
         /// </summary>
-        public static readonly DataProperty SourceProperty = DataProperty.Create(DataTypeInstance, "Source", typeof(DataObject), null, DataPropertyFlags.Serializable | DataPropertyFlags.CanWrite);
+        public static readonly DataProperty SourceProperty = DataProperty.Create(DataTypeInstance, "Source", typeof(DataObject), null, DataPropertyFlags.Serializable | DataPropertyFlags.None);
 
         #endregion // Data Property
 

@@ -4,20 +4,13 @@ using System.Linq.Expressions;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Utils;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Engines;
-using Infragistics.Prototypes.Model.Errors;
-using Infragistics.Prototypes.Model.Events;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Platforms;
-using Infragistics.Prototypes.Model.Runtime;
 using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Tasks;
 
 namespace Infragistics.Prototypes.Model.Views {
-	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	public partial class ScreenPart : View, ITemplate {
 
 		public static readonly DataType DataTypeInstance = new DataType(

@@ -3,13 +3,9 @@ using System.Diagnostics.CodeAnalysis;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Utils;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Events;
 using Infragistics.Prototypes.Model.Views.Data;
-using Infragistics.Prototypes.Model.Views.Datas;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.Operations.Internal;
 using Infragistics.Prototypes.Model.Views.Templates;
 
 namespace Infragistics.Prototypes.Model.Views {

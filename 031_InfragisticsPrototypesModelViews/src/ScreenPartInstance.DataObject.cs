@@ -5,22 +5,15 @@ using System.Linq.Expressions;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Utils;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Engines;
-using Infragistics.Prototypes.Model.Errors;
-using Infragistics.Prototypes.Model.Events;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Platforms;
-using Infragistics.Prototypes.Model.Runtime;
 using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Tasks;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Model.Views.Templates;
 
 namespace Infragistics.Prototypes.Model.Views {
-	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	public partial class ScreenPartInstance : SharedControl {
 		DocRef _templateReference;
 		ScreenPart _template;
@@ -53,7 +46,7 @@ namespace Infragistics.Prototypes.Model.Views {
 			"Template", 
 			typeof(ScreenPart), 
 			null, 
-			DataPropertyFlags.DoNotCopy | DataPropertyFlags.DoNotSerialize
+			DataPropertyFlags.NotCloneable | DataPropertyFlags.NotPersistent
 		);
 
 		static ScreenPartInstance() {

@@ -6,9 +6,6 @@ namespace Infragistics.Prototypes.Model.Views
     using global::Infragistics.Models.Data;
     using global::Infragistics.Models.Data.Serialization;
     using global::Infragistics.Models.Data.Visitors;
-    using global::Infragistics.Models.Data.Injection;
-    using global::Infragistics.Models.Data.Scripting;
-    using global::Infragistics.Models.Data.Extensions;
     using global::System.Linq;
 
     #endregion // Using directives

@@ -4,23 +4,16 @@ using System.Linq.Expressions;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Utils;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Engines;
-using Infragistics.Prototypes.Model.Errors;
-using Infragistics.Prototypes.Model.Events;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Platforms;
-using Infragistics.Prototypes.Model.Runtime;
 using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Tasks;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Model.Views.Templates;
 using Infragistics.Prototypes.Model.Views.Platforms;
 
 namespace Infragistics.Prototypes.Model.Views {
-	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	public abstract partial class SharedControl : Infragistics.Prototypes.Model.Views.Control, IPublicRaiseEvent, IBindScopeRoot {
 		DataCollection<Operation> _customizations;
 		DataCollection<SceneCustomization> _sceneCustomizations;
@@ -61,7 +54,7 @@ namespace Infragistics.Prototypes.Model.Views {
 			"Instance",  
 			typeof(ViewElement), 
 			null, 
-			DataPropertyFlags.IsDataObject | DataPropertyFlags.IsReference
+			DataPropertyFlags.None | DataPropertyFlags.NotSetParent
 		);
 
 		private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection) {

@@ -5,20 +5,11 @@ using System.Diagnostics.CodeAnalysis;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Utils;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Events;
 using Infragistics.Prototypes.Model.Views.Data;
-using Infragistics.Prototypes.Model.Views.Datas;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Operations;
-using Infragistics.Prototypes.Model.Views.Operations.Internal;
 using Infragistics.Prototypes.Model.Views.Templates;
-using Infragistics.Prototypes.Model.Engines;
-using Infragistics.Prototypes.Model.Errors;
-using Infragistics.Prototypes.Model.Runtime;
-using Infragistics.Prototypes.Model.Views.Operations.Core;
-using Infragistics.Prototypes.Model.Views.Out;
 using Infragistics.Prototypes.Model.Views.Platforms;
 
 namespace Infragistics.Prototypes.Model.Views {

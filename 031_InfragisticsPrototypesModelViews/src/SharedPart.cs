@@ -10,9 +10,6 @@ namespace Infragistics.Prototypes.Model.Views
     using global::Infragistics.Models.Data;
     using global::Infragistics.Models.Data.Serialization;
     using global::Infragistics.Models.Data.Visitors;
-    using global::Infragistics.Models.Data.Injection;
-    using global::Infragistics.Models.Data.Scripting;
-    using global::Infragistics.Models.Data.Extensions;
     using global::System.Runtime.CompilerServices;
     using global::System.ComponentModel;
 using global::Infragistics.Prototypes.Extensions;
@@ -20,7 +17,6 @@ using global::Infragistics.Prototypes.Model.Views.Data;
 using global::Infragistics.Prototypes.Model.Views.Interactions;
 using global::Infragistics.Prototypes.Model.Views.Templates;
 using global::Infragistics.Prototypes.Model.Design;
-using global::Infragistics.Prototypes.Model.Views.Serialization;
 
     #endregion // Using directives
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.UX.Interfaces.Injection;
 
 namespace Infragistics.Prototypes.Model.Views
 {
@@ -207,7 +206,7 @@ namespace Infragistics.Prototypes.Model.Views
 			"IsDesignMode", 
 			typeof(bool), 
 			false, 
-			DataPropertyFlags.Public);
+			DataPropertyFlags.None);
 
 		/// <summary>
 		/// DataProperty for DefaultStylePrefix.
@@ -216,7 +215,7 @@ namespace Infragistics.Prototypes.Model.Views
 			"DefaultStylePrefix", 
 			typeof(string), 
 			string.Empty, 
-			DataPropertyFlags.Public);
+			DataPropertyFlags.None);
 
 		/// <summary>
 		/// DataProperty for SecondaryDefaultStylePrefix.
@@ -225,7 +224,7 @@ namespace Infragistics.Prototypes.Model.Views
 			"SecondaryDefaultStylePrefix", 
 			typeof(string), 
 			string.Empty, 
-			DataPropertyFlags.Public);
+			DataPropertyFlags.None);
 
 		/// <summary>
 		/// DataProperty for PackPrefixes.
@@ -234,7 +233,7 @@ namespace Infragistics.Prototypes.Model.Views
 			"PackPrefixes", 
 			typeof(DataCollection<PackStylePrefix>), 
 			null, 
-			DataPropertyFlags.Public);
+			DataPropertyFlags.None);
 
 		/// <summary>
 		/// DataProperty for PackSecondaryPrefixes.
@@ -243,7 +242,7 @@ namespace Infragistics.Prototypes.Model.Views
 			"PackSecondaryPrefixes", 
 			typeof(DataCollection<PackStylePrefix>), 
 			null, 
-			DataPropertyFlags.Public);
+			DataPropertyFlags.None);
 
 		private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
 		{

@@ -3,9 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Views.Layouts;
 using Infragistics.Prototypes.Model.Views.Templates;
-using Infragistics.UX.Interfaces.Injection;
 
 namespace Infragistics.Prototypes.Model.Views
 {
@@ -224,7 +222,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if ((object)_content != (object)value)
 				{
-					this.SetDataObjectValue<Control>(ContentProperty, value, null, ref _content);
+					DataObjectImpl.SetDataObjectValue<Control>(this, ContentProperty, value, null, ref _content);
 				}
 			}
 		}
@@ -243,7 +241,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (_width != value)
 				{
-					this.SetValue<double>(WidthProperty, value, null, ref _width);
+					DataObjectImpl.SetValue<double>(this, WidthProperty, value, null, ref _width);
 				}
 			}
 		}
@@ -262,7 +260,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (_height != value)
 				{
-					this.SetValue<double>(HeightProperty, value, null, ref _height);
+					DataObjectImpl.SetValue<double>(this, HeightProperty, value, null, ref _height);
 				}
 			}
 		}

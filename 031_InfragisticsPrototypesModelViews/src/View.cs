@@ -8,7 +8,6 @@ using Infragistics.Models.Injection;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Views.Data;
-using Infragistics.Prototypes.Model.Views.Datas;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Platforms;
 
@@ -86,6 +85,8 @@ namespace Infragistics.Prototypes.Model.Views {
 		static void OnMainChangeThrowNotSupported(object sender, EventArgs e) {
 			throw new NotSupportedException(EX.MainSceneCannotBeModified);
 		}
+
+		Infragistics.Prototypes.Model.Files.File IDocument.File => Infragistics.Prototypes.Model.Files.File.GetSource(this);
 
 		protected virtual DocumentType GetDocumentType() {
 			return DocumentType.View;

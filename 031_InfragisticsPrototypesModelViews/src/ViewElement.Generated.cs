@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Model.Views {
 		/// </summary>
 		public static readonly DataType DataTypeInstance = new DataType(
 			"Infragistics.Prototypes.Model.Views", "ViewElement", 
-			DataTypeKind.NonDimensional, 
+			DataTypeKind.CompositeType, 
 			typeof(ViewElement), 
 			typeof(DataObject), 
 			null,
@@ -59,7 +59,7 @@ namespace Infragistics.Prototypes.Model.Views {
 		/// <summary>
 		/// Gets the definition of the DataProperty for the DataType.
 		/// </summary>
-		public static readonly DataProperty IdProperty = DataProperty.Create(DataTypeInstance, "Id", typeof(string), string.Empty, DataPropertyFlags.FieldReadonly);
+		public static readonly DataProperty IdProperty = DataProperty.Create(DataTypeInstance, "Id", typeof(string), string.Empty, DataPropertyFlags.ReadOnly);
 
 		/// <summary>
 		/// Gets or sets the value of the data property.
@@ -134,7 +134,7 @@ namespace Infragistics.Prototypes.Model.Views {
 		/// <summary>
 		/// Gets the definition of the DataProperty for the DataType.
 		/// </summary>
-		public static readonly DataProperty ParentElementProperty = DataProperty.Create(DataTypeInstance, "ParentElement", typeof(ViewElement), default(ViewElement), DataPropertyFlags.Readonly | DataPropertyFlags.ParentObject | DataPropertyFlags.IsParentObjectProperty);
+		public static readonly DataProperty ParentElementProperty = DataProperty.Create(DataTypeInstance, "ParentElement", typeof(ViewElement), default(ViewElement), DataPropertyFlags.ReadOnly | DataPropertyFlags.Parent | DataPropertyFlags.Parent);
 
 		/// <summary>
 		/// Gets the value of the data property.
@@ -150,7 +150,7 @@ namespace Infragistics.Prototypes.Model.Views {
 		/// <summary>
 		/// Gets the definition of the DataProperty for the DataType.
 		/// </summary>
-		public static readonly DataProperty ParentPropertyProperty = DataProperty.Create(DataTypeInstance, "ParentProperty", typeof(DataProperty), default(DataProperty), DataPropertyFlags.Readonly | DataPropertyFlags.IsParentPropertyProperty);
+		public static readonly DataProperty ParentPropertyProperty = DataProperty.Create(DataTypeInstance, "ParentProperty", typeof(DataProperty), default(DataProperty), DataPropertyFlags.ReadOnly | DataPropertyFlags.ParentProperty);
 
 		/// <summary>
 		/// Gets the value of the data property.

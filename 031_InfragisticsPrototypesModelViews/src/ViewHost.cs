@@ -19,7 +19,7 @@ namespace Infragistics.Prototypes.Model.Views
         /// <summary>
         /// Represents the runtime data type 'ViewHost'.
         /// </summary>
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "ViewHost", DataTypeKind.ValueType, typeof(ViewHost), typeof(ViewElement), null, t => new ViewHost(), LoadTypeMembers);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "ViewHost", DataTypeKind.CompositeType, typeof(ViewHost), typeof(ViewElement), null, t => new ViewHost(), LoadTypeMembers);
 
         /// <summary>
         /// View property.

@@ -20,7 +20,7 @@ namespace Infragistics.Prototypes.Model.Views
         /// <summary>
         /// Represents the runtime data type 'Viewbox'.
         /// </summary>
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Viewbox", DataTypeKind.ValueType, typeof(Viewbox), typeof(Control), null, t => new Viewbox(), LoadTypeMembers);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Viewbox", DataTypeKind.CompositeType, typeof(Viewbox), typeof(Control), null, t => new Viewbox(), LoadTypeMembers);
 
         /// <summary>
         /// Offset property.

@@ -29,7 +29,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <summary>
 		/// The field for the <see cref="Fill"/> property.
 		/// </summary>
-		private Infragistics.Prototypes.Model.Views.Primitives.Color _fill;
+		private System.Windows.Media.Color _fill;
 		/// <summary>
 		/// Defines the <see cref="Fill"/> property
 		/// </summary>
@@ -49,7 +49,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "ActivityIndicator", DataTypeKind.Class, typeof(ActivityIndicator), typeof(Control), null,
 				(DataType t) => new ActivityIndicator(),
 				(DataType type, DataCollection<DataMember> collection) => LoadTypeMembers(type, collection));
-			FillProperty = DataProperty.Create(DataTypeInstance, "Fill", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 144, 144, 144), DataPropertyFlags.None);
+			FillProperty = DataProperty.Create(DataTypeInstance, "Fill", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Color.FromArgb(255, 144, 144, 144), DataPropertyFlags.None);
 			((DataType)DataTypeInstance).SetMetadataCapacity(1);
 			ControlDesignMetadata DataTypeInstanceMetadataLocalVar = new ControlDesignMetadata();
 			DataTypeInstanceMetadataLocalVar.Width = 35D;
@@ -128,7 +128,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			int hash = prop.Name.Length;
 			if ((hash == 4 && (object)prop == (object)FillProperty))
 			{
-				this.Fill = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+				this.Fill = (System.Windows.Media.Color)value;
 				return;
 			}
 			base.SetValue(prop, value);
@@ -138,18 +138,18 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// </summary>
 		private void Initialize()
 		{
-			this.Fill = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 144, 144, 144);
+			this.Fill = System.Windows.Media.Color.FromArgb(255, 144, 144, 144);
 		}
 		/// <summary>
 		/// Gets or sets the color of the indicator.
 		/// </summary>
-		public Infragistics.Prototypes.Model.Views.Primitives.Color Fill
+		public System.Windows.Media.Color Fill
 		{
 			get { return this._fill; }
 			set
 			{
 				if (this._fill != value)
-					this.SetValue<Infragistics.Prototypes.Model.Views.Primitives.Color>(FillProperty, value, null, ref this._fill);
+					DataObjectImpl.SetValue<System.Windows.Media.Color>(this, FillProperty, value, null, ref this._fill);
 			}
 		}
 	}

@@ -91,35 +91,35 @@ namespace Infragistics.Prototypes.IOS.Model
         public static void LoadDefault(DataObject obj)
         {
             var view = (AdvancedSettings)obj;
-            view.CornerRadius = new Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(8);
-            view.BorderColor = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 175, 179, 186);
-            view.Background = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 247, 247, 247);
+            view.CornerRadius = new System.Windows.CornerRadius(8);
+            view.BorderColor = System.Windows.Media.Color.FromArgb(255, 175, 179, 186);
+            view.Background = System.Windows.Media.Color.FromArgb(255, 247, 247, 247);
 
             var container = new Container() { ClipToContainer = true };
-            var container_item1 = new ListItemContent() { Content = container, Color = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 175, 179, 186), Thickness = new Thickness(0, 1, 0, 0), Padding = default(Thickness) };
+            var container_item1 = new ListItemContent() { Content = container, Color = System.Windows.Media.Color.FromArgb(255, 175, 179, 186), Thickness = new Thickness(0, 1, 0, 0), Padding = default(Thickness) };
             Infragistics.Prototypes.Model.Views.Panel.LayoutExtensionProperty.SetValue(container_item1, (Layout)264);
             Infragistics.Prototypes.Model.Design.BoundsHelper.SetBounds(container_item1, Bounds.Create(0, 0, 0, 44, 0, 2147483647, 0, 2147483647, true, false));
 
             view.Template = new Template() { Content = container_item1 };
 
-            var label = new Label() { Text = SR.Setting, FontSize = 16, FontStyle = FontStyle.Bold, Foreground = Infragistics.Prototypes.Model.Views.Primitives.Colors.Black };
+            var label = new Label() { Text = SR.Setting, FontSize = 16, FontStyle = FontStyle.Bold, Foreground = System.Windows.Media.Colors.Black };
             Infragistics.Prototypes.Model.Design.BoundsHelper.SetBounds(label, Bounds.CreateAutoSize(46, 10));
             container.Add(label);
 
-            var label_item2 = new Label() { Text = SR.On, FontSize = 16, Align = Infragistics.Prototypes.Model.Views.Primitives.TextAlignment.Right, Foreground = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 56, 84, 135) };
+            var label_item2 = new Label() { Text = SR.On, FontSize = 16, Align = System.Windows.TextAlignment.Right, Foreground = System.Windows.Media.Color.FromArgb(255, 56, 84, 135) };
             Infragistics.Prototypes.Model.Design.BoundsHelper.SetBounds(label_item2, Bounds.Create(180, 10, 90, 22));
             container.Add(label_item2);
 
-            var icon = new Icon() { CatalogId = SR.GreaterThan, Color = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 123, 123, 123) };
+            var icon = new Icon() { CatalogId = SR.GreaterThan, Color = System.Windows.Media.Color.FromArgb(255, 123, 123, 123) };
             Infragistics.Prototypes.Model.Design.BoundsHelper.SetBounds(icon, Bounds.CreateAutoSize(277, 14, 15, 15));
             container.Add(icon);
 
-            var containerBox_item2 = new ContainerBox() { Background = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 87, 92, 101), Color = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 68, 73, 79), CornerRadius = new Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(4) };
+            var containerBox_item2 = new ContainerBox() { Background = System.Windows.Media.Color.FromArgb(255, 87, 92, 101), Color = System.Windows.Media.Color.FromArgb(255, 68, 73, 79), CornerRadius = new System.Windows.CornerRadius(4) };
             Infragistics.Prototypes.Model.Design.BoundsHelper.SetBounds(containerBox_item2, Bounds.Create(7, 7, 29, 29));
 
             containerBox_item2.Content = new Container() { ClipToContainer = true };
 
-            var icon_item2 = new Icon() { CatalogId = SR.Gears, Color = Infragistics.Prototypes.Model.Views.Primitives.Colors.White };
+            var icon_item2 = new Icon() { CatalogId = SR.Gears, Color = System.Windows.Media.Colors.White };
             Infragistics.Prototypes.Model.Design.BoundsHelper.SetBounds(icon_item2, Bounds.Create(5, 5, 17, 17));
             containerBox_item2.Content.Children.Add(icon_item2);
 
@@ -130,9 +130,9 @@ namespace Infragistics.Prototypes.IOS.Model
                     OperationFactory.Set(view, label, Label.TextProperty, SR.AirplaneMode),
                     OperationFactory.Set(view, icon_item2, Icon.CatalogIdProperty, SR.Airplane),
                     OperationFactory.Set(view, container_item1, ContainerBox.ThicknessProperty, new Thickness(0)),
-                    OperationFactory.Set(view, icon_item2, Icon.ColorProperty, Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 242, 151, 46)),
-                    OperationFactory.Set(view, containerBox_item2, ContainerBox.ColorProperty, Infragistics.Prototypes.Model.Views.Primitives.Colors.Black),
-                    OperationFactory.Set(view, containerBox_item2, ContainerBox.BackgroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Colors.Black),
+                    OperationFactory.Set(view, icon_item2, Icon.ColorProperty, System.Windows.Media.Color.FromArgb(255, 242, 151, 46)),
+                    OperationFactory.Set(view, containerBox_item2, ContainerBox.ColorProperty, System.Windows.Media.Colors.Black),
+                    OperationFactory.Set(view, containerBox_item2, ContainerBox.BackgroundProperty, System.Windows.Media.Colors.Black),
                     OperationFactory.Remove(null, label_item2.ParentContainer.Children, label_item2),
                     OperationFactory.Remove(null, icon.ParentContainer.Children, icon),
                 }

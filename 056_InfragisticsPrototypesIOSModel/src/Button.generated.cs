@@ -12,7 +12,7 @@ namespace Infragistics.Prototypes.IOS.Model {
         /// </summary>
         public static readonly Infragistics.Models.Data.DataProperty TextAlignmentProperty;
 
-        private Infragistics.Prototypes.Model.Views.Primitives.TextAlignment _textAlignment;
+        private System.Windows.TextAlignment _textAlignment;
         
         /// <summary>
         /// The cast throws InvalidCastException if dataObject is not this Button type or a subclass
@@ -32,20 +32,20 @@ namespace Infragistics.Prototypes.IOS.Model {
             return Infragistics.Prototypes.Model.Views.Controls.FontStyle.Italic;
         }
         
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForeground() {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(81)), ((byte)(102)), ((byte)(145)));
+        protected override System.Windows.Media.Color GetDefaultForeground() {
+            return System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(81)), ((byte)(102)), ((byte)(145)));
         }
         
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackground() {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(247)), ((byte)(247)), ((byte)(247)));
+        protected override System.Windows.Media.Color GetDefaultBackground() {
+            return System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(247)), ((byte)(247)), ((byte)(247)));
         }
         
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBorderColor() {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(171)), ((byte)(171)), ((byte)(171)));
+        protected override System.Windows.Media.Color GetDefaultBorderColor() {
+            return System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(171)), ((byte)(171)), ((byte)(171)));
         }
         
-        protected override Infragistics.Prototypes.Model.Views.Primitives.CornerRadius GetDefaultCornerRadius() {
-            return new Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(((double)(8)));
+        protected override System.Windows.CornerRadius GetDefaultCornerRadius() {
+            return new System.Windows.CornerRadius(((double)(8)));
         }
         
         static Button() {
@@ -53,7 +53,7 @@ namespace Infragistics.Prototypes.IOS.Model {
             DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.IOS.Model", "Button", Infragistics.Models.Data.DataTypeKind.Object, typeof(Button), typeof(Infragistics.Prototypes.Model.Views.Controls.Button), null, (t) => new Button(), LoadTypeMembers, null);
             // Must come after DataTypeInstance is assigned, because the property is created
             // against it. Its declared default of Center is the same value Initialize sets.
-            TextAlignmentProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "TextAlignment", Infragistics.Prototypes.Model.Views.Primitives.TextAlignmentDataType.Instance, Infragistics.Prototypes.Model.Views.Primitives.TextAlignment.Center, Infragistics.Models.Data.DataPropertyFlags.None);
+            TextAlignmentProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "TextAlignment", Infragistics.Prototypes.Model.Views.Primitives.TextAlignmentDataType.Instance, System.Windows.TextAlignment.Center, Infragistics.Models.Data.DataPropertyFlags.None);
             // The capacity of 1 matches the single AddMetadata call for the type.
             Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
             Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata meta0 = new Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata();
@@ -119,17 +119,17 @@ namespace Infragistics.Prototypes.IOS.Model {
                         && object.ReferenceEquals(prop, TextAlignmentProperty))) {
                 // Unboxing throws InvalidCastException for a value of another type and
                 // NullReferenceException for null.
-                this.TextAlignment = ((Infragistics.Prototypes.Model.Views.Primitives.TextAlignment)(value));
+                this.TextAlignment = ((System.Windows.TextAlignment)(value));
                 return;
             }
             base.SetValue(prop, value);
         }
         
         private void Initialize() {
-            this.TextAlignment = Infragistics.Prototypes.Model.Views.Primitives.TextAlignment.Center;
+            this.TextAlignment = System.Windows.TextAlignment.Center;
         }
         
-        public Infragistics.Prototypes.Model.Views.Primitives.TextAlignment TextAlignment {
+        public System.Windows.TextAlignment TextAlignment {
             get {
                 return this._textAlignment;
             }
@@ -137,7 +137,7 @@ namespace Infragistics.Prototypes.IOS.Model {
                 // DataObjectImpl.SetValue, which writes the field by ref, is called only when the
                 // value actually changes; assigning the current value does nothing.
                 if ((this._textAlignment != value)) {
-                    Infragistics.Models.Data.DataObjectImpl.SetValue<Infragistics.Prototypes.Model.Views.Primitives.TextAlignment>(this, TextAlignmentProperty, value, null, ref this._textAlignment);
+                    Infragistics.Models.Data.DataObjectImpl.SetValue<System.Windows.TextAlignment>(this, TextAlignmentProperty, value, null, ref this._textAlignment);
                 }
             }
         }

@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <summary>
 		/// This is the item key extension property.
 		/// </summary>
-		public static readonly DataProperty ItemKeyExtensionProperty = DataProperty.Create(DataTypeInstance, "ItemKey", typeof(string), string.Empty, DataPropertyFlags.Extender);
+		public static readonly DataProperty ItemKeyExtensionProperty = DataProperty.Create(DataTypeInstance, "ItemKey", typeof(string), string.Empty, DataPropertyFlags.Extension);
 		#endregion Fields
 		#region Properties
 		/// <summary>

@@ -159,7 +159,7 @@ namespace Infragistics.Prototypes.IOS.Model
             {
                 if (_content != value)
                 {
-                    this.SetDataObjectValue<Container>(ContentProperty, value, null, ref _content);
+                    DataObjectImpl.SetDataObjectValue<Container>(this, ContentProperty, value, null, ref _content);
                 }
             }
         }

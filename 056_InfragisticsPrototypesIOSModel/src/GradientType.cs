@@ -1,4 +1,3 @@
-using Infragistics.Models.Data.Codegen;
 using Infragistics.Models.Data;
 
 namespace Infragistics.Prototypes.IOS.Model

@@ -256,7 +256,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// </summary>
 		private void Initialize()
 		{
-			var initCornerRadius = new global::Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(0.0);
+			var initCornerRadius = new System.Windows.CornerRadius(0.0);
             Text = string.Empty;
             Background = this.GetDefaultBackground();
             this.GradientType = GradientType.Smooth;
@@ -265,7 +265,7 @@ namespace Infragistics.Prototypes.IOS.Model
 
         private static CornerRadius CreateCornerRadiusPropertyDefaultValue()
         {
-            var result = new global::Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(0);
+            var result = new System.Windows.CornerRadius(0);
             return result;
         }
 		#region Properties

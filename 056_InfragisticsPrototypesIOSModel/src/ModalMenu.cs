@@ -24,37 +24,37 @@ namespace Infragistics.Prototypes.IOS.Model
         /// <summary>
         /// Dependency property metadata for the <see cref="Overlay"/> property.
         /// </summary>
-        public static readonly DataProperty OverlayProperty = DataProperty.Create(DataTypeInstance, "Overlay", typeof(Rectangle), null, DataPropertyFlags.DataObject | DataPropertyFlags.Composite);
+        public static readonly DataProperty OverlayProperty = DataProperty.Create(DataTypeInstance, "Overlay", typeof(Rectangle), null, DataPropertyFlags.None | DataPropertyFlags.None);
 
         /// <summary>
         /// Dependency property metadata for the <see cref="ButtonsOverlay"/> property.
         /// </summary>
-        public static readonly DataProperty ButtonsOverlayProperty = DataProperty.Create(DataTypeInstance, "ButtonsOverlay", typeof(Rectangle), null, DataPropertyFlags.DataObject | DataPropertyFlags.Composite);
+        public static readonly DataProperty ButtonsOverlayProperty = DataProperty.Create(DataTypeInstance, "ButtonsOverlay", typeof(Rectangle), null, DataPropertyFlags.None | DataPropertyFlags.None);
 
         /// <summary>
         /// Dependency property metadata for the <see cref="Title"/> property.
         /// </summary>
-        public static readonly DataProperty TitleProperty = DataProperty.Create(DataTypeInstance, "Title", typeof(global::Infragistics.Prototypes.IOS.Model.Label), null, DataPropertyFlags.DataObject | DataPropertyFlags.Composite);
+        public static readonly DataProperty TitleProperty = DataProperty.Create(DataTypeInstance, "Title", typeof(global::Infragistics.Prototypes.IOS.Model.Label), null, DataPropertyFlags.None | DataPropertyFlags.None);
 
         /// <summary>
         /// Dependency property metadata for the <see cref="Delete"/> property.
         /// </summary>
-        public static readonly DataProperty DeleteProperty = DataProperty.Create(DataTypeInstance, "Delete", typeof(global::Infragistics.Prototypes.IOS.Model.ActionSheetButton), null, DataPropertyFlags.DataObject | DataPropertyFlags.Composite);
+        public static readonly DataProperty DeleteProperty = DataProperty.Create(DataTypeInstance, "Delete", typeof(global::Infragistics.Prototypes.IOS.Model.ActionSheetButton), null, DataPropertyFlags.None | DataPropertyFlags.None);
 
         /// <summary>
         /// Dependency property metadata for the <see cref="Cancel"/> property.
         /// </summary>
-        public static readonly DataProperty CancelProperty = DataProperty.Create(DataTypeInstance, "Cancel", typeof(global::Infragistics.Prototypes.IOS.Model.ActionSheetButton), null, DataPropertyFlags.DataObject | DataPropertyFlags.Composite);
+        public static readonly DataProperty CancelProperty = DataProperty.Create(DataTypeInstance, "Cancel", typeof(global::Infragistics.Prototypes.IOS.Model.ActionSheetButton), null, DataPropertyFlags.None | DataPropertyFlags.None);
 
         /// <summary>
         /// Dependency property metadata for the <see cref="Button1"/> property.
         /// </summary>
-        public static readonly DataProperty Button1Property = DataProperty.Create(DataTypeInstance, "Button1", typeof(global::Infragistics.Prototypes.IOS.Model.ActionSheetButton), null, DataPropertyFlags.DataObject | DataPropertyFlags.Composite);
+        public static readonly DataProperty Button1Property = DataProperty.Create(DataTypeInstance, "Button1", typeof(global::Infragistics.Prototypes.IOS.Model.ActionSheetButton), null, DataPropertyFlags.None | DataPropertyFlags.None);
 
         /// <summary>
         /// Dependency property metadata for the <see cref="Button2"/> property.
         /// </summary>
-        public static readonly DataProperty Button2Property = DataProperty.Create(DataTypeInstance, "Button2", typeof(global::Infragistics.Prototypes.IOS.Model.ActionSheetButton), null, DataPropertyFlags.DataObject | DataPropertyFlags.Composite);
+        public static readonly DataProperty Button2Property = DataProperty.Create(DataTypeInstance, "Button2", typeof(global::Infragistics.Prototypes.IOS.Model.ActionSheetButton), null, DataPropertyFlags.None | DataPropertyFlags.None);
 
         /// <summary>
         /// Dependency property metadata for the IsModalMenu extension property.
@@ -91,7 +91,7 @@ namespace Infragistics.Prototypes.IOS.Model
         static void LoadDefault(DataObject obj)
         {
             ModalMenu control = (ModalMenu)obj;
-            control.Title = new Label { Text=SR.Title, Foreground = global::Infragistics.Prototypes.Model.Views.Primitives.Colors.White, Align = global::Infragistics.Prototypes.Model.Views.Primitives.TextAlignment.Center };
+            control.Title = new Label { Text=SR.Title, Foreground = System.Windows.Media.Colors.White, Align = System.Windows.TextAlignment.Center };
             control.Overlay = new Rectangle { Background = Color.FromArgb(127, 0, 0, 0), Thickness = new Thickness(0) };
             control.ButtonsOverlay = new Rectangle { Background = Color.FromArgb(153, 0, 0, 0), Color = Color.FromArgb(204, 0, 0, 0), Thickness = new Thickness(0, 1, 0, 0) };
             control.Delete = new global::Infragistics.Prototypes.IOS.Model.ActionSheetButton();

@@ -1,5 +1,4 @@
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Codegen;
 
 namespace Infragistics.Prototypes.IOS.Model
 {

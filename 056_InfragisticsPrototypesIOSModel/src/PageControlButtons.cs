@@ -142,7 +142,7 @@ namespace Infragistics.Prototypes.IOS.Model
 	
 			if (name_length == 12 && prop == ButtonsColorProperty)
 			{
-				this.ButtonsColor = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+				this.ButtonsColor = (System.Windows.Media.Color)value;
 			}
 			else
 			{ base.SetValue(prop, value); }
@@ -158,15 +158,15 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// Identifies the ButtonsColor property.
 		/// </summary>
 		public static readonly DataProperty ButtonsColorProperty =
-			DataProperty.Create<PageControlButtons, Infragistics.Prototypes.Model.Views.Primitives.Color>(DataTypeInstance, "ButtonsColor", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance
+			DataProperty.Create<PageControlButtons, System.Windows.Media.Color>(DataTypeInstance, "ButtonsColor", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance
 				, obj => GetDefaultButtonsColorFor(obj));
 
-		private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultButtonsColorFor(PageControlButtons obj)
+		private static System.Windows.Media.Color GetDefaultButtonsColorFor(PageControlButtons obj)
 		{
 			return obj.GetDefaultButtonsColor();
 		}
 
-		private Infragistics.Prototypes.Model.Views.Primitives.Color _buttonsColor;
+		private System.Windows.Media.Color _buttonsColor;
 
 
 
@@ -178,7 +178,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <summary>
 		/// Gets or sets the value for the ButtonsColor property.
 		/// </summary>
-		public Infragistics.Prototypes.Model.Views.Primitives.Color ButtonsColor
+		public System.Windows.Media.Color ButtonsColor
 		{
 			get
 			{
@@ -188,7 +188,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			{
 				if (this._buttonsColor != value)
 				{
-					Infragistics.Models.Data.DataObjectImpl.SetValue<Infragistics.Prototypes.Model.Views.Primitives.Color>(this, ButtonsColorProperty, value, null, ref this._buttonsColor);
+					Infragistics.Models.Data.DataObjectImpl.SetValue<System.Windows.Media.Color>(this, ButtonsColorProperty, value, null, ref this._buttonsColor);
 				}
 			}
 		}
@@ -286,9 +286,9 @@ namespace Infragistics.Prototypes.IOS.Model
 			CompositeControl.CustomCopyFrom(source, this, context);
 		}
 
-		protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultButtonsColor()
+		protected virtual System.Windows.Media.Color GetDefaultButtonsColor()
 		{
-			return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 86, 94, 104);
+			return System.Windows.Media.Color.FromArgb(255, 86, 94, 104);
 		}
 
 		void IButtonBar.SelectItem(ButtonBarItem t)

@@ -42,12 +42,12 @@ namespace Infragistics.Prototypes.IOS.Model
 
 		#endregion // Ctor
 
-		protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForeground()
+		protected override System.Windows.Media.Color GetDefaultForeground()
 		{
 			return Color.FromArgb(255, 0, 0, 0);
 		}
 
-		protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBorder()
+		protected override System.Windows.Media.Color GetDefaultBorder()
 		{
 			return Color.FromArgb(255, 128, 128, 128);
 		}

@@ -18,13 +18,13 @@ namespace Infragistics.Prototypes.IOS.Model
         
         public static readonly global::Infragistics.Models.Data.DataProperty ShowPickerProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "ShowPicker", typeof(bool), false);
         
-        public static readonly global::Infragistics.Models.Data.DataProperty AlignProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Align", global::Infragistics.Prototypes.Model.Views.Primitives.TextAlignmentDataType.Instance, ((global::Infragistics.Prototypes.Model.Views.Primitives.TextAlignment)(1)));
+        public static readonly global::Infragistics.Models.Data.DataProperty AlignProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Align", global::Infragistics.Prototypes.Model.Views.Primitives.TextAlignmentDataType.Instance, ((System.Windows.TextAlignment)(1)));
         #endregion // Static Fields
 
         #region Instance Fields
         private bool _showPicker;
         
-        private global::Infragistics.Prototypes.Model.Views.Primitives.TextAlignment _align;
+        private System.Windows.TextAlignment _align;
         #endregion // Instance Fields
 
         #region Static Methods
@@ -135,7 +135,7 @@ namespace Infragistics.Prototypes.IOS.Model
             switch (prop.Name.Length) {
             case 5:
                 if ((prop == AlignProperty)) {
-                    this.Align = ((global::Infragistics.Prototypes.Model.Views.Primitives.TextAlignment)(value));
+                    this.Align = ((System.Windows.TextAlignment)(value));
                     return;
                 }
                 break;
@@ -152,7 +152,7 @@ namespace Infragistics.Prototypes.IOS.Model
 
         #region Private
         private void Initialize() {
-            this.Align = ((global::Infragistics.Prototypes.Model.Views.Primitives.TextAlignment)(1));
+            this.Align = ((System.Windows.TextAlignment)(1));
         }
         #endregion // Private
 
@@ -166,8 +166,8 @@ namespace Infragistics.Prototypes.IOS.Model
             return new global::Infragistics.Prototypes.Model.Views.Controls.ItemEventArgs(item);
         }
         
-        protected override global::Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForeground() {
-            return global::Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 62, 69, 87);
+        protected override System.Windows.Media.Color GetDefaultForeground() {
+            return System.Windows.Media.Color.FromArgb(255, 62, 69, 87);
         }
         
         protected override double GetDefaultFontSize() {
@@ -193,7 +193,7 @@ namespace Infragistics.Prototypes.IOS.Model
             }
         }
         
-        public global::Infragistics.Prototypes.Model.Views.Primitives.TextAlignment Align {
+        public System.Windows.TextAlignment Align {
             get {
                 return this._align;
             }
@@ -270,8 +270,8 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
             return 14;
         }
         
-        protected override global::Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForeground() {
-            return global::Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 88, 85, 85);
+        protected override System.Windows.Media.Color GetDefaultForeground() {
+            return System.Windows.Media.Color.FromArgb(255, 88, 85, 85);
         }
         
         protected override global::Infragistics.Prototypes.IOS.Model.PickerItem CreateItem() {

@@ -179,7 +179,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <summary>
 		/// Identifies the data member that represents a property.
 		/// </summary>
-		public static readonly Infragistics.Models.Data.DataProperty BackgroundProperty = Infragistics.Models.Data.DataProperty.Create<Popover, Infragistics.Prototypes.Model.Views.Primitives.Color>(
+		public static readonly Infragistics.Models.Data.DataProperty BackgroundProperty = Infragistics.Models.Data.DataProperty.Create<Popover, System.Windows.Media.Color>(
 			DataTypeInstance,
 			"Background",
 			Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance,
@@ -191,7 +191,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <summary>
 		/// The background of the control.
 		/// </summary>
-		public Infragistics.Prototypes.Model.Views.Primitives.Color Background
+		public System.Windows.Media.Color Background
 		{
 			get
 			{
@@ -201,7 +201,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			{
 				var oldValue = this._background;
 				if (oldValue != value)
-					Infragistics.Models.Data.DataObjectImpl.SetValue<Infragistics.Prototypes.Model.Views.Primitives.Color>(
+					Infragistics.Models.Data.DataObjectImpl.SetValue<System.Windows.Media.Color>(
 						this,
 						BackgroundProperty,
 						value,
@@ -210,7 +210,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			}
 		}
 
-		private Infragistics.Prototypes.Model.Views.Primitives.Color _background;
+		private System.Windows.Media.Color _background;
 
 		/// <summary>
 		/// Identifies the data member that represents a property.
@@ -496,7 +496,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			}
 			if (prop == BackgroundProperty)
 			{
-				this.Background = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+				this.Background = (System.Windows.Media.Color)value;
 				return;
 			}
 			if (prop == GradientTypeProperty)
@@ -520,7 +520,7 @@ namespace Infragistics.Prototypes.IOS.Model
 
 		#region Custom Logic
 
-		private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackgroundFor(Popover obj)
+		private static System.Windows.Media.Color GetDefaultBackgroundFor(Popover obj)
 		{
 			return obj.GetDefaultBackground();
 		}
@@ -530,9 +530,9 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <summary>
 		/// Gets the default background from an instance of this object.
 		/// </summary>
-		protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackground()
+		protected virtual System.Windows.Media.Color GetDefaultBackground()
 		{
-			return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 8, 21, 48);
+			return System.Windows.Media.Color.FromArgb(255, 8, 21, 48);
 		}
 		#endregion Methods
 
@@ -593,9 +593,9 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 		);
 		
 		
-		protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackground()
+		protected override System.Windows.Media.Color GetDefaultBackground()
 		{
-			return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 248, 248, 248);
+			return System.Windows.Media.Color.FromArgb(255, 248, 248, 248);
 		}
 
 		static Popover()
@@ -683,14 +683,14 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 		);
 		
 		
-		protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackground()
+		protected override System.Windows.Media.Color GetDefaultBackground()
 		{
-			return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 246, 246, 247);
+			return System.Windows.Media.Color.FromArgb(255, 246, 246, 247);
 		}
 
-		protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForeground()
+		protected override System.Windows.Media.Color GetDefaultForeground()
 		{
-			return Infragistics.Prototypes.Model.Views.Primitives.Colors.Black;
+			return System.Windows.Media.Colors.Black;
 		}
 
 		protected override double GetDefaultFontSize()

@@ -38,7 +38,7 @@ namespace Infragistics.Prototypes.IOS.Model
                 // Assigning the same instance skips SetDataObjectValue. The other part setters
                 // below follow the same rule.
                 if (this._toolbar1 != value)
-                    this.SetDataObjectValue<Toolbar>(ScopeBar.Toolbar1Property, value, null, ref _toolbar1);
+                    DataObjectImpl.SetDataObjectValue<Toolbar>(this, ScopeBar.Toolbar1Property, value, null, ref _toolbar1);
             }
         }
 
@@ -49,7 +49,7 @@ namespace Infragistics.Prototypes.IOS.Model
             set
             {
                 if (this._toolbar2 != value)
-                    this.SetDataObjectValue<Toolbar>(ScopeBar.Toolbar2Property, value, null, ref _toolbar2);
+                    DataObjectImpl.SetDataObjectValue<Toolbar>(this, ScopeBar.Toolbar2Property, value, null, ref _toolbar2);
             }
         }
 
@@ -60,7 +60,7 @@ namespace Infragistics.Prototypes.IOS.Model
             set
             {
                 if (this._searchBar != value)
-                    this.SetDataObjectValue<SearchBar>(ScopeBar.SearchBarProperty, value, null, ref _searchBar);
+                    DataObjectImpl.SetDataObjectValue<SearchBar>(this, ScopeBar.SearchBarProperty, value, null, ref _searchBar);
             }
         }
 
@@ -74,7 +74,7 @@ namespace Infragistics.Prototypes.IOS.Model
             set
             {
                 if (this._cancelButton != value)
-                    this.SetDataObjectValue<ActionButton>(ScopeBar.CancelButtonProperty, value, null, ref _cancelButton);
+                    DataObjectImpl.SetDataObjectValue<ActionButton>(this, ScopeBar.CancelButtonProperty, value, null, ref _cancelButton);
             }
         }
 
@@ -85,7 +85,7 @@ namespace Infragistics.Prototypes.IOS.Model
             set
             {
                 if (this._segmentedControl != value)
-                    this.SetDataObjectValue<SegmentedControl>(ScopeBar.SegmentedControlProperty, value, null, ref _segmentedControl);
+                    DataObjectImpl.SetDataObjectValue<SegmentedControl>(this, ScopeBar.SegmentedControlProperty, value, null, ref _segmentedControl);
             }
         }
 

@@ -20,7 +20,7 @@ namespace Infragistics.Prototypes.IOS.Model
 
 		static SegmentedControlContent()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "SegmentedControlContent", DataTypeKind.Instantiable, typeof(SegmentedControlContent), typeof(ContainerList), null, type => new SegmentedControlContent(), null, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "SegmentedControlContent", DataTypeKind.CompositeType, typeof(SegmentedControlContent), typeof(ContainerList), null, type => new SegmentedControlContent(), null, null);
 
 			DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			var metadata = new ContainerDesignMetadata();

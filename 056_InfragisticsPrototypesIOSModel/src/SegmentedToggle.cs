@@ -4,7 +4,6 @@ namespace Infragistics.Prototypes.IOS.Model
     using System.Collections.Generic;
     using System.Linq;
     using Infragistics.Models.Data;
-    using Infragistics.Common.Diagnostics;
     using Infragistics.Models.Injection;
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Models.Data.Serialization;
@@ -28,9 +27,9 @@ namespace Infragistics.Prototypes.IOS.Model
 		#endregion
 
 		#region Private Members
-		private Infragistics.Prototypes.Model.Views.Primitives.Color _background;
-		private Infragistics.Prototypes.Model.Views.Primitives.Color _selectedForeground;
-		private Infragistics.Prototypes.Model.Views.Primitives.Color _selectedBackground;
+		private System.Windows.Media.Color _background;
+		private System.Windows.Media.Color _selectedForeground;
+		private System.Windows.Media.Color _selectedBackground;
 		private GradientType _gradientType;
 		private SegmentedToggleContentType _contentType; 
 
@@ -108,7 +107,7 @@ namespace Infragistics.Prototypes.IOS.Model
         #endregion
 
         #region Properties
-        public Infragistics.Prototypes.Model.Views.Primitives.Color Background
+        public System.Windows.Media.Color Background
         {
             get { return _background; }
             set
@@ -120,7 +119,7 @@ namespace Infragistics.Prototypes.IOS.Model
             }
         }
 
-        public Infragistics.Prototypes.Model.Views.Primitives.Color SelectedForeground
+        public System.Windows.Media.Color SelectedForeground
         {
             get { return _selectedForeground; }
             set
@@ -132,7 +131,7 @@ namespace Infragistics.Prototypes.IOS.Model
             }
         }
 
-        public Infragistics.Prototypes.Model.Views.Primitives.Color SelectedBackground
+        public System.Windows.Media.Color SelectedBackground
         {
             get { return _selectedBackground; }
             set
@@ -327,7 +326,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		#region Default Initializers
 
 
-		protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForeground()
+		protected override System.Windows.Media.Color GetDefaultForeground()
 		{
             return Color.FromArgb(0xff, 0x75, 0x75, 0x75);
 		}
@@ -342,32 +341,32 @@ namespace Infragistics.Prototypes.IOS.Model
             return FontStyle.Bold;
         }
 
-		protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackground()
+		protected virtual System.Windows.Media.Color GetDefaultBackground()
 		{
             return Color.FromArgb(0xff, 0xbc, 0xbc, 0xbc);
 		}
 
-        protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedForeground()
+        protected virtual System.Windows.Media.Color GetDefaultSelectedForeground()
 		{
             return Color.FromArgb(0xff, 0xff, 0xff, 0xff);
 		}
 
-		protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedBackground()
+		protected virtual System.Windows.Media.Color GetDefaultSelectedBackground()
 		{
             return Color.FromArgb(0xff, 0x3a, 0x7b, 0xe3);
 		}
 
-        private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackgroundFor(SegmentedToggle obj)
+        private static System.Windows.Media.Color GetDefaultBackgroundFor(SegmentedToggle obj)
         {
             return obj.GetDefaultBackground();
         }
 
-        private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedForegroundFor(SegmentedToggle obj)
+        private static System.Windows.Media.Color GetDefaultSelectedForegroundFor(SegmentedToggle obj)
         {
             return obj.GetDefaultSelectedForeground();
         }
 
-        private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedBackgroundFor(SegmentedToggle obj)
+        private static System.Windows.Media.Color GetDefaultSelectedBackgroundFor(SegmentedToggle obj)
         {
             return obj.GetDefaultSelectedBackground();
         }

@@ -1,11 +1,8 @@
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Annotations;
 using Infragistics.Prototypes.Model.Views;
 using System.CodeDom.Compiler;
 using Infragistics.Models.Data;
-using Infragistics.Models.Binding;
 using Infragistics.Models.Injection;
-using Infragistics.Models.Security;
 
 namespace Infragistics.Prototypes.IOS.Model
 {	/// <summary>

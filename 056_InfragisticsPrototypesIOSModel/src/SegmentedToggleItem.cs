@@ -22,7 +22,7 @@ namespace Infragistics.Prototypes.IOS.Model
 
 		static SegmentedToggleItem()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "SegmentedToggleItem", DataTypeKind.Instantiable, typeof(SegmentedToggleItem), typeof(ButtonBarItem), null, type => new SegmentedToggleItem(), LoadTypeMembers, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "SegmentedToggleItem", DataTypeKind.CompositeType, typeof(SegmentedToggleItem), typeof(ButtonBarItem), null, type => new SegmentedToggleItem(), LoadTypeMembers, null);
 			IconProperty = DataProperty.Create(DataTypeInstance, "Icon", typeof(Icon), null, DataPropertyFlags.None);
 
 			DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);

@@ -28,7 +28,7 @@ namespace Infragistics.Prototypes.IOS.Model
 
 		static Slider()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "Slider", DataTypeKind.Instantiable, typeof(Slider), typeof(Infragistics.Prototypes.Model.Views.Controls.Slider), null, type => new Slider(), LoadTypeMembers, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "Slider", DataTypeKind.CompositeType, typeof(Slider), typeof(Infragistics.Prototypes.Model.Views.Controls.Slider), null, type => new Slider(), LoadTypeMembers, null);
 			DecreaseBackgroundProperty = DataProperty.Create<Slider, Primitives.Color>(DataTypeInstance, "DecreaseBackground", Primitives.ColorDataType.Instance, obj => GetDefaultDecreaseBackgroundFor(obj), DataPropertyFlags.None);
 			IncreaseBackgroundProperty = DataProperty.Create<Slider, Primitives.Color>(DataTypeInstance, "IncreaseBackground", Primitives.ColorDataType.Instance, obj => GetDefaultIncreaseBackgroundFor(obj), DataPropertyFlags.None);
 

@@ -27,7 +27,7 @@ namespace Infragistics.Prototypes.IOS.Model
         public static readonly DataType DataTypeInstance = new DataType(
             "Infragistics.Prototypes.IOS.Model",
             "Switch",
-            DataTypeKind.Structure,
+            DataTypeKind.CompositeType,
             typeof(Switch),
             typeof(Control),
             null,

@@ -26,7 +26,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		public static readonly DataType DataTypeInstance = new DataType(
 			"Infragistics.Prototypes.IOS.Model",
 				"Switch",
-				DataTypeKind.Referenced,
+				DataTypeKind.CompositeType,
 				typeof(Switch),
 				typeof(MVM.Views.Control),
 				null,
@@ -383,7 +383,7 @@ namespace Infragistics.Prototypes.IOS.Model
         #region Methods
         protected virtual MVP.Color GetDefaultOnBackground()
 		{
-			return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)0, (byte)127, (byte)234);
+			return System.Windows.Media.Color.FromArgb((byte)255, (byte)0, (byte)127, (byte)234);
 		}
 
 		private static MVP.Color GetDefaultOnBackgroundFor(Switch obj)

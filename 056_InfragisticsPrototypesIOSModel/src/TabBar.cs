@@ -21,22 +21,22 @@ namespace Infragistics.Prototypes.IOS.Model
         public static readonly DataProperty StripBackgroundProperty;
         public static readonly DataProperty ItemsModeProperty;
         public static readonly DataProperty StripHeightProperty;
-        private Infragistics.Prototypes.Model.Views.Primitives.Color _iconFill;
-        private Infragistics.Prototypes.Model.Views.Primitives.Color _selectedIconFill;
-        private Infragistics.Prototypes.Model.Views.Primitives.Color _selectedForeground;
+        private System.Windows.Media.Color _iconFill;
+        private System.Windows.Media.Color _selectedIconFill;
+        private System.Windows.Media.Color _selectedForeground;
         private GradientType _gradientType;
-        private Infragistics.Prototypes.Model.Views.Primitives.Color _stripBackground;
+        private System.Windows.Media.Color _stripBackground;
         private TabBarItemsMode _itemsMode;
         private StripHeight _stripHeight;
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackground()
+        protected override System.Windows.Media.Color GetDefaultBackground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent;
+            return System.Windows.Media.Colors.Transparent;
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForeground()
+        protected override System.Windows.Media.Color GetDefaultForeground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)155, (byte)155, (byte)155);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)155, (byte)155, (byte)155);
         }
 
         protected override double GetDefaultFontSize()
@@ -49,24 +49,24 @@ namespace Infragistics.Prototypes.IOS.Model
             return new TabItemEventArgs(item);
         }
 
-        protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultIconFill()
+        protected virtual System.Windows.Media.Color GetDefaultIconFill()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)90, (byte)90, (byte)90);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)90, (byte)90, (byte)90);
         }
 
-        protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedIconFill()
+        protected virtual System.Windows.Media.Color GetDefaultSelectedIconFill()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)41, (byte)138, (byte)226);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)41, (byte)138, (byte)226);
         }
 
-        protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedForeground()
+        protected virtual System.Windows.Media.Color GetDefaultSelectedForeground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Colors.White;
+            return System.Windows.Media.Colors.White;
         }
 
-        protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultStripBackground()
+        protected virtual System.Windows.Media.Color GetDefaultStripBackground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Colors.Black;
+            return System.Windows.Media.Colors.Black;
         }
 
         private static void LoadDefault(DataObject obj)
@@ -98,23 +98,23 @@ namespace Infragistics.Prototypes.IOS.Model
                 return new TabBar();
             }
             , FillTypeMembers);
-            IconFillProperty = DataProperty.Create<TabBar, Infragistics.Prototypes.Model.Views.Primitives.Color>(TabBar.DataTypeInstance, "IconFill", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, delegate(TabBar obj)
+            IconFillProperty = DataProperty.Create<TabBar, System.Windows.Media.Color>(TabBar.DataTypeInstance, "IconFill", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, delegate(TabBar obj)
             {
                 return TabBar.GetDefaultIconFillFor(obj);
             }
             );
-            SelectedIconFillProperty = DataProperty.Create<TabBar, Infragistics.Prototypes.Model.Views.Primitives.Color>(TabBar.DataTypeInstance, "SelectedIconFill", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, delegate(TabBar obj)
+            SelectedIconFillProperty = DataProperty.Create<TabBar, System.Windows.Media.Color>(TabBar.DataTypeInstance, "SelectedIconFill", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, delegate(TabBar obj)
             {
                 return TabBar.GetDefaultSelectedIconFillFor(obj);
             }
             );
-            SelectedForegroundProperty = DataProperty.Create<TabBar, Infragistics.Prototypes.Model.Views.Primitives.Color>(TabBar.DataTypeInstance, "SelectedForeground", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, delegate(TabBar obj)
+            SelectedForegroundProperty = DataProperty.Create<TabBar, System.Windows.Media.Color>(TabBar.DataTypeInstance, "SelectedForeground", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, delegate(TabBar obj)
             {
                 return TabBar.GetDefaultSelectedForegroundFor(obj);
             }
             );
             GradientTypeProperty = DataProperty.Create(TabBar.DataTypeInstance, "GradientType", Infragistics.Prototypes.IOS.Model.GradientTypeDataType.Instance, Infragistics.Prototypes.IOS.Model.GradientType.Smooth);
-            StripBackgroundProperty = DataProperty.Create<TabBar, Infragistics.Prototypes.Model.Views.Primitives.Color>(TabBar.DataTypeInstance, "StripBackground", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, delegate(TabBar obj)
+            StripBackgroundProperty = DataProperty.Create<TabBar, System.Windows.Media.Color>(TabBar.DataTypeInstance, "StripBackground", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, delegate(TabBar obj)
             {
                 return TabBar.GetDefaultStripBackgroundFor(obj);
             }
@@ -247,7 +247,7 @@ namespace Infragistics.Prototypes.IOS.Model
                 case 8:
                     if (prop == TabBar.IconFillProperty)
                     {
-                        this.IconFill = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+                        this.IconFill = (System.Windows.Media.Color)value;
                         return;
                     }
                     break;
@@ -275,21 +275,21 @@ namespace Infragistics.Prototypes.IOS.Model
                 case 15:
                     if (prop == TabBar.StripBackgroundProperty)
                     {
-                        this.StripBackground = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+                        this.StripBackground = (System.Windows.Media.Color)value;
                         return;
                     }
                     break;
                 case 16:
                     if (prop == TabBar.SelectedIconFillProperty)
                     {
-                        this.SelectedIconFill = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+                        this.SelectedIconFill = (System.Windows.Media.Color)value;
                         return;
                     }
                     break;
                 case 18:
                     if (prop == TabBar.SelectedForegroundProperty)
                     {
-                        this.SelectedForeground = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+                        this.SelectedForeground = (System.Windows.Media.Color)value;
                         return;
                     }
                     break;
@@ -297,12 +297,12 @@ namespace Infragistics.Prototypes.IOS.Model
             base.SetValue(prop, value);
         }
 
-        private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultIconFillFor(TabBar obj)
+        private static System.Windows.Media.Color GetDefaultIconFillFor(TabBar obj)
         {
             return obj.GetDefaultIconFill();
         }
 
-        public Infragistics.Prototypes.Model.Views.Primitives.Color IconFill
+        public System.Windows.Media.Color IconFill
         {
             get
             {
@@ -312,7 +312,7 @@ namespace Infragistics.Prototypes.IOS.Model
             {
                 if (this._iconFill != value)
                 {
-                    this.OnPropertyChanged(TabBar.IconFillProperty, value, delegate(Infragistics.Prototypes.Model.Views.Primitives.Color oldValue, Infragistics.Prototypes.Model.Views.Primitives.Color newValue)
+                    this.OnPropertyChanged(TabBar.IconFillProperty, value, delegate(System.Windows.Media.Color oldValue, System.Windows.Media.Color newValue)
                     {
                         this._iconFill = newValue;
                     }
@@ -321,12 +321,12 @@ namespace Infragistics.Prototypes.IOS.Model
             }
         }
 
-        private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedIconFillFor(TabBar obj)
+        private static System.Windows.Media.Color GetDefaultSelectedIconFillFor(TabBar obj)
         {
             return obj.GetDefaultSelectedIconFill();
         }
 
-        public Infragistics.Prototypes.Model.Views.Primitives.Color SelectedIconFill
+        public System.Windows.Media.Color SelectedIconFill
         {
             get
             {
@@ -336,7 +336,7 @@ namespace Infragistics.Prototypes.IOS.Model
             {
                 if (this._selectedIconFill != value)
                 {
-                    this.OnPropertyChanged(TabBar.SelectedIconFillProperty, value, delegate(Infragistics.Prototypes.Model.Views.Primitives.Color oldValue, Infragistics.Prototypes.Model.Views.Primitives.Color newValue)
+                    this.OnPropertyChanged(TabBar.SelectedIconFillProperty, value, delegate(System.Windows.Media.Color oldValue, System.Windows.Media.Color newValue)
                     {
                         this._selectedIconFill = newValue;
                     }
@@ -345,12 +345,12 @@ namespace Infragistics.Prototypes.IOS.Model
             }
         }
 
-        private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedForegroundFor(TabBar obj)
+        private static System.Windows.Media.Color GetDefaultSelectedForegroundFor(TabBar obj)
         {
             return obj.GetDefaultSelectedForeground();
         }
 
-        public Infragistics.Prototypes.Model.Views.Primitives.Color SelectedForeground
+        public System.Windows.Media.Color SelectedForeground
         {
             get
             {
@@ -360,7 +360,7 @@ namespace Infragistics.Prototypes.IOS.Model
             {
                 if (this._selectedForeground != value)
                 {
-                    this.OnPropertyChanged(TabBar.SelectedForegroundProperty, value, delegate(Infragistics.Prototypes.Model.Views.Primitives.Color oldValue, Infragistics.Prototypes.Model.Views.Primitives.Color newValue)
+                    this.OnPropertyChanged(TabBar.SelectedForegroundProperty, value, delegate(System.Windows.Media.Color oldValue, System.Windows.Media.Color newValue)
                     {
                         this._selectedForeground = newValue;
                     }
@@ -388,12 +388,12 @@ namespace Infragistics.Prototypes.IOS.Model
             }
         }
 
-        private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultStripBackgroundFor(TabBar obj)
+        private static System.Windows.Media.Color GetDefaultStripBackgroundFor(TabBar obj)
         {
             return obj.GetDefaultStripBackground();
         }
 
-        public Infragistics.Prototypes.Model.Views.Primitives.Color StripBackground
+        public System.Windows.Media.Color StripBackground
         {
             get
             {
@@ -403,7 +403,7 @@ namespace Infragistics.Prototypes.IOS.Model
             {
                 if (this._stripBackground != value)
                 {
-                    this.OnPropertyChanged(TabBar.StripBackgroundProperty, value, delegate(Infragistics.Prototypes.Model.Views.Primitives.Color oldValue, Infragistics.Prototypes.Model.Views.Primitives.Color newValue)
+                    this.OnPropertyChanged(TabBar.StripBackgroundProperty, value, delegate(System.Windows.Media.Color oldValue, System.Windows.Media.Color newValue)
                     {
                         this._stripBackground = newValue;
                     }

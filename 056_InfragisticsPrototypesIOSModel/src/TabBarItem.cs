@@ -41,7 +41,7 @@ namespace Infragistics.Prototypes.IOS.Model
             	DataTypeInstance = new DataType(
 		"Infragistics.Prototypes.IOS.Model", 
 		"TabBarItem", 
-		DataTypeKind.Base, 
+		DataTypeKind.CompositeType, 
 		typeof(TabBarItem), 
 		typeof(TabItem), 
 		null, 
@@ -171,7 +171,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
             	DataTypeInstance = new DataType(
 		"Infragistics.Prototypes.IOS.Model.IOS7", 
 		"TabBarItem", 
-		DataTypeKind.Base, 
+		DataTypeKind.CompositeType, 
 		typeof(TabBarItem), 
 		typeof(Infragistics.Prototypes.IOS.Model.TabBarItem), 
 		null, 

@@ -44,7 +44,7 @@ namespace Infragistics.Prototypes.IOS.Model
             	DataTypeInstance = new DataType(
 		"Infragistics.Prototypes.IOS.Model", 
 		"TextArea", 
-		DataTypeKind.Base, 
+		DataTypeKind.CompositeType, 
 		typeof(TextArea), 
 		typeof(TextBox), 
 		null, 
@@ -107,7 +107,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
             	DataTypeInstance = new DataType(
 		"Infragistics.Prototypes.IOS.Model.IOS7", 
 		"TextArea", 
-		DataTypeKind.Base, 
+		DataTypeKind.CompositeType, 
 		typeof(TextArea), 
 		typeof(Infragistics.Prototypes.IOS.Model.TextArea), 
 		null, 

@@ -44,7 +44,7 @@ namespace Infragistics.Prototypes.IOS.Model
             	DataTypeInstance = new DataType(
 		"Infragistics.Prototypes.IOS.Model", 
 		"TextField", 
-		DataTypeKind.Base, 
+		DataTypeKind.CompositeType, 
 		typeof(TextField), 
 		typeof(TextBox), 
 		null, 
@@ -107,7 +107,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
             	DataTypeInstance = new DataType(
 		"Infragistics.Prototypes.IOS.Model.IOS7", 
 		"TextField", 
-		DataTypeKind.Base, 
+		DataTypeKind.CompositeType, 
 		typeof(TextField), 
 		typeof(Infragistics.Prototypes.IOS.Model.TextField), 
 		null, 

@@ -63,7 +63,7 @@ namespace Infragistics.Prototypes.IOS.Model
             	DataTypeInstance = new DataType(
 		"Infragistics.Prototypes.IOS.Model", 
 		"Title", 
-		DataTypeKind.Base, 
+		DataTypeKind.CompositeType, 
 		typeof(Title), 
 		typeof(Label), 
 		null, 
@@ -127,7 +127,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
             	DataTypeInstance = new DataType(
 		"Infragistics.Prototypes.IOS.Model.IOS7", 
 		"Title", 
-		DataTypeKind.Base, 
+		DataTypeKind.CompositeType, 
 		typeof(Title), 
 		typeof(Infragistics.Prototypes.IOS.Model.Title), 
 		null, 

@@ -84,7 +84,7 @@ namespace Infragistics.Prototypes.IOS.Model
 
         protected virtual Color GetDefaultBackground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent;
+            return System.Windows.Media.Colors.Transparent;
         }
 
         #endregion Static
@@ -94,7 +94,7 @@ namespace Infragistics.Prototypes.IOS.Model
         /// <summary>
         /// Serves as a field for the <see cref="Background"/> property.
         /// </summary>
-        private Infragistics.Prototypes.Model.Views.Primitives.Color _background;
+        private System.Windows.Media.Color _background;
         /// <summary>
         /// Serves as a field for the <see cref="GradientType"/> property.
         /// </summary>
@@ -102,7 +102,7 @@ namespace Infragistics.Prototypes.IOS.Model
         /// <summary>
         /// Serves as a field for the <see cref="CornerRadius"/> property.
         /// </summary>
-        private Infragistics.Prototypes.Model.Views.Primitives.CornerRadius _cornerRadius;
+        private System.Windows.CornerRadius _cornerRadius;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Toolbar"/> class.
@@ -160,11 +160,11 @@ namespace Infragistics.Prototypes.IOS.Model
             switch (prop.Name.Length)
             {
                 case 10:
-                    if ((object)prop == (object)BackgroundProperty) { Background = (Infragistics.Prototypes.Model.Views.Primitives.Color)value; return; }
+                    if ((object)prop == (object)BackgroundProperty) { Background = (System.Windows.Media.Color)value; return; }
                     break;
                 case 12:
                     if ((object)prop == (object)GradientTypeProperty) { GradientType = (Infragistics.Prototypes.IOS.Model.GradientType)value; return; }
-                    if ((object)prop == (object)CornerRadiusProperty) { CornerRadius = (Infragistics.Prototypes.Model.Views.Primitives.CornerRadius)value; return; }
+                    if ((object)prop == (object)CornerRadiusProperty) { CornerRadius = (System.Windows.CornerRadius)value; return; }
                     break;
             }
             base.SetValue(prop, value);
@@ -179,14 +179,14 @@ namespace Infragistics.Prototypes.IOS.Model
         /// </summary>
         private void Initialize()
         {
-			Infragistics.Prototypes.Model.Views.Primitives.CornerRadius cornerRadBackground = new Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(0);
+			System.Windows.CornerRadius cornerRadBackground = new System.Windows.CornerRadius(0);
             this.Background = this.GetDefaultBackground();
             this.GradientType = Infragistics.Prototypes.IOS.Model.GradientType.Smooth;
             this.CornerRadius = cornerRadBackground;
         }
-        private static Infragistics.Prototypes.Model.Views.Primitives.CornerRadius CreateCornerRadiusPropertyDefaultValue()
+        private static System.Windows.CornerRadius CreateCornerRadiusPropertyDefaultValue()
 		{
-			Infragistics.Prototypes.Model.Views.Primitives.CornerRadius cornerRadius = new Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(0);
+			System.Windows.CornerRadius cornerRadius = new System.Windows.CornerRadius(0);
 			return cornerRadius;
 		}
 
@@ -203,7 +203,7 @@ namespace Infragistics.Prototypes.IOS.Model
             {
                 if(_background != value)
                 {
-                    DataObjectImpl.SetValue<Infragistics.Prototypes.Model.Views.Primitives.Color>(this, BackgroundProperty, value, null, ref _background);
+                    DataObjectImpl.SetValue<System.Windows.Media.Color>(this, BackgroundProperty, value, null, ref _background);
                 }
             }
         }
@@ -229,7 +229,7 @@ namespace Infragistics.Prototypes.IOS.Model
         /// <summary>
         /// Accesses the CornerRadius value.
         /// </summary>
-        public Infragistics.Prototypes.Model.Views.Primitives.CornerRadius CornerRadius 
+        public System.Windows.CornerRadius CornerRadius 
         { 
             get
             {
@@ -239,7 +239,7 @@ namespace Infragistics.Prototypes.IOS.Model
             {
                 if(_cornerRadius != value)
                 {
-                    DataObjectImpl.SetValue<Infragistics.Prototypes.Model.Views.Primitives.CornerRadius>(this, CornerRadiusProperty, value, null, ref _cornerRadius);
+                    DataObjectImpl.SetValue<System.Windows.CornerRadius>(this, CornerRadiusProperty, value, null, ref _cornerRadius);
                 }
             }
         }

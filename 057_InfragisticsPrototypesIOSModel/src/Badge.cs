@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Design;
-using Infragistics.Prototypes.Model.Bindings;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Design;

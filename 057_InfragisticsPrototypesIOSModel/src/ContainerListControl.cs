@@ -1,11 +1,7 @@
 using System;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Design;
-using Infragistics.Prototypes.Model.Bindings;
-using Infragistics.Prototypes.Model.Data;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Resources;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Design;
@@ -56,7 +52,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <summary>
 		/// Identifies the <see cref="ItemKeyExtensionProperty"/> <see cref="DataMemberExtension"/>.
 		/// </summary>
-		public static readonly DataProperty ItemKeyExtensionProperty = DataProperty.Create(DataTypeInstance, "ItemKey", typeof(string), string.Empty, DataPropertyFlags.Exclude);
+		public static readonly DataProperty ItemKeyExtensionProperty = DataProperty.Create(DataTypeInstance, "ItemKey", typeof(string), string.Empty, DataPropertyFlags.NotPersistent);
 
 		/// <summary>
 		/// ItemKeyExtensionProperty is a field initializer declared after DataTypeInstance, so

@@ -8,6 +8,7 @@ namespace Infragistics.Prototypes.IOS.Model
 	using Infragistics.Models.Data.Serialization;
 	using Infragistics.Prototypes.Model;
 	using System.Windows;
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using System.Windows.Media;
 	using Infragistics.Models.Injection;
 	using Infragistics.Prototypes.Model.Views.Design;
@@ -66,7 +67,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		#region Initialize Static Members
 		static Header()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "Header", DataTypeKind.Composed, typeof(Header), typeof(Text), null, (t) =>
+			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "Header", DataTypeKind.CompositeType, typeof(Header), typeof(Text), null, (t) =>
 			{
 				return new Header();
 			}, LoadTypeMembers, null);

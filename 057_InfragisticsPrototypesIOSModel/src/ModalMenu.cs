@@ -108,7 +108,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			DataTypeInstance = new Infragistics.Models.Data.DataType(
 				"Infragistics.Prototypes.IOS.Model", 
 				"ModalMenu",
-				Infragistics.Models.Data.DataTypeKind.Derived, 
+				Infragistics.Models.Data.DataTypeKind.CompositeType, 
 				typeof(ModalMenu), 
 				typeof(Infragistics.Prototypes.Model.Views.CompositeControl),
 				null, 
@@ -121,49 +121,49 @@ namespace Infragistics.Prototypes.IOS.Model
 				"Overlay",
 				typeof(Infragistics.Prototypes.Model.Views.Controls.Shapes.Rectangle),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.SerializeAttribute | Infragistics.Models.Data.DataPropertyFlags.SerializeElement);
+				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
 
 			ButtonsOverlayProperty = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"ButtonsOverlay",
 				typeof(Infragistics.Prototypes.Model.Views.Controls.Shapes.Rectangle),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.SerializeAttribute | Infragistics.Models.Data.DataPropertyFlags.SerializeElement);
+				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
 
 			TitleProperty = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"Title",
 				typeof(Infragistics.Prototypes.IOS.Model.Label),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.SerializeAttribute | Infragistics.Models.Data.DataPropertyFlags.SerializeElement);
+				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
 
 			DeleteProperty = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"Delete",
 				typeof(Infragistics.Prototypes.IOS.Model.ActionSheetButton),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.SerializeAttribute | Infragistics.Models.Data.DataPropertyFlags.SerializeElement);
+				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
 
 			CancelProperty = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"Cancel",
 				typeof(Infragistics.Prototypes.IOS.Model.ActionSheetButton),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.SerializeAttribute | Infragistics.Models.Data.DataPropertyFlags.SerializeElement);
+				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
 
 			Button1Property = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"Button1",
 				typeof(Infragistics.Prototypes.IOS.Model.ActionSheetButton),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.SerializeAttribute | Infragistics.Models.Data.DataPropertyFlags.SerializeElement);
+				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
 
 			Button2Property = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"Button2",
 				typeof(Infragistics.Prototypes.IOS.Model.ActionSheetButton),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.SerializeAttribute | Infragistics.Models.Data.DataPropertyFlags.SerializeElement);
+				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
 
 			IsModalMenuExtensionProperty = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,

@@ -106,7 +106,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			DataTypeInstance = new Infragistics.Models.Data.DataType(
 				"Infragistics.Prototypes.IOS.Model", 
 				"NavigationButton",
-				Infragistics.Models.Data.DataTypeKind.Derived, 
+				Infragistics.Models.Data.DataTypeKind.CompositeType, 
 				typeof(Infragistics.Prototypes.IOS.Model.NavigationButton), 
 				typeof(Infragistics.Prototypes.Model.Views.Controls.Button),
 				null, 

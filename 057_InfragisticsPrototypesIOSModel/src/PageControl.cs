@@ -3,13 +3,9 @@ using System.Collections.Generic;
 
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Data;
 using System.ComponentModel;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.IOS.Model.Editors;
-using Infragistics.Prototypes.Model.Controls;
-using Infragistics.Prototypes.Model.Views.PathEffects.Markers;
-using Infragistics.Prototypes.Model.Views.PathEffects;
 
 namespace Infragistics.Prototypes.IOS.Model
 {

@@ -7,7 +7,6 @@ using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.IOS.Model.Editors;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Design.AutoProperties;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Design;

@@ -18,7 +18,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		
 		static PageControlContent()
 		{
-			DataTypeInstance = new DataType( "Infragistics.Prototypes.IOS.Model", "PageControlContent",  DataTypeKind.InstantiableClass, typeof(  PageControlContent ),  typeof(ContainerList), null, new Func<Infragistics.Models.Data.DataType, object>( t => new PageControlContent() ), null, (Infragistics.Models.Data.Serialization.DataSerializer)null );
+			DataTypeInstance = new DataType( "Infragistics.Prototypes.IOS.Model", "PageControlContent",  DataTypeKind.CompositeType, typeof(  PageControlContent ),  typeof(ContainerList), null, new Func<Infragistics.Models.Data.DataType, object>( t => new PageControlContent() ), null, (Infragistics.Models.Data.Serialization.DataSerializer)null );
 			DataObjectImpl.SetMetadataCapacity( DataTypeInstance, 1 );
 
 			var metadata_0 = new ControlDesignMetadata()

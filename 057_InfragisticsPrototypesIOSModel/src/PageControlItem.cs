@@ -25,7 +25,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		
 		static PageControlItem()
 		{
-			DataTypeInstance = new DataType( "Infragistics.Prototypes.IOS.Model", "PageControlItem",  DataTypeKind.InstantiableClass, typeof(  PageControlItem ),  typeof(ButtonBarItem), null, new Func<Infragistics.Models.Data.DataType, object>( t => new PageControlItem() ), null, (Infragistics.Models.Data.Serialization.DataSerializer)null );
+			DataTypeInstance = new DataType( "Infragistics.Prototypes.IOS.Model", "PageControlItem",  DataTypeKind.CompositeType, typeof(  PageControlItem ),  typeof(ButtonBarItem), null, new Func<Infragistics.Models.Data.DataType, object>( t => new PageControlItem() ), null, (Infragistics.Models.Data.Serialization.DataSerializer)null );
 			DataObjectImpl.SetMetadataCapacity( DataTypeInstance, 1 );
 
 			var metadata_0 = new DesignMetadata()

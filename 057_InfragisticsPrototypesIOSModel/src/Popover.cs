@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows.Media;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Prototypes.Model.Behaviors.Transitions;
-using Infragistics.Prototypes.Model.Data.Sample;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Design;

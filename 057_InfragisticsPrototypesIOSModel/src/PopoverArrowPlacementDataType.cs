@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Data;
 
 namespace Infragistics.Prototypes.IOS.Model
 {

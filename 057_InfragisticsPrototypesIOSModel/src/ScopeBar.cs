@@ -3,12 +3,10 @@ using System;
 using System.Linq;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Data;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using Infragistics.Prototypes.Model.Design;
 using System.Windows.Media;
-using Infragistics.Prototypes.Model.Data.Providers;
 using Infragistics.Prototypes.IOS.Model.Editors;
 
 namespace Infragistics.Prototypes.IOS.Model
@@ -89,8 +87,8 @@ namespace Infragistics.Prototypes.IOS.Model
 					typeof(Infragistics.Prototypes.IOS.Model.Toolbar), null,
 					 (DataPropertyFlags)(((int)(
 					 DataPropertyFlags.ReadWrite | 
-					 DataPropertyFlags.ReadPossible | 
-					 DataPropertyFlags.WritePossible))))
+					 DataPropertyFlags.None | 
+					 DataPropertyFlags.None))))
 				;
 
 			Toolbar2Property =
@@ -99,8 +97,8 @@ namespace Infragistics.Prototypes.IOS.Model
 					typeof(Infragistics.Prototypes.IOS.Model.Toolbar), null,
 					 (DataPropertyFlags)(((int)(
 					 DataPropertyFlags.ReadWrite | 
-					 DataPropertyFlags.ReadPossible | 
-					 DataPropertyFlags.WritePossible))))
+					 DataPropertyFlags.None | 
+					 DataPropertyFlags.None))))
 				;
 
 			SearchBarProperty =
@@ -109,8 +107,8 @@ namespace Infragistics.Prototypes.IOS.Model
 					typeof(Infragistics.Prototypes.IOS.Model.SearchBar), null,
 					 (DataPropertyFlags)(((int)(
 					 DataPropertyFlags.ReadWrite | 
-					 DataPropertyFlags.ReadPossible | 
-					 DataPropertyFlags.WritePossible))))
+					 DataPropertyFlags.None | 
+					 DataPropertyFlags.None))))
 				;
 
 			CancelButtonProperty =
@@ -119,8 +117,8 @@ namespace Infragistics.Prototypes.IOS.Model
 					typeof(Infragistics.Prototypes.IOS.Model.ActionButton), null,
 					 (DataPropertyFlags)(((int)(
 					 DataPropertyFlags.ReadWrite | 
-					 DataPropertyFlags.ReadPossible | 
-					 DataPropertyFlags.WritePossible))))
+					 DataPropertyFlags.None | 
+					 DataPropertyFlags.None))))
 				;
 
 			SegmentedControlProperty =
@@ -129,8 +127,8 @@ namespace Infragistics.Prototypes.IOS.Model
 					typeof(Infragistics.Prototypes.IOS.Model.SegmentedControl), null,
 					 (DataPropertyFlags)(((int)(
 					 DataPropertyFlags.ReadWrite | 
-					 DataPropertyFlags.ReadPossible | 
-					 DataPropertyFlags.WritePossible))))
+					 DataPropertyFlags.None | 
+					 DataPropertyFlags.None))))
 				;
             Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 					Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata designMetadata2 = new Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata()

@@ -4,16 +4,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Data;
 using System.ComponentModel;
 using Infragistics.Prototypes.Model.Design;
 using System.Windows.Media;
-using Infragistics.Prototypes.Model.Controls;
-using Infragistics.Prototypes.Model.Data.Providers;
 using System.Windows.Media.Animation;
-using Infragistics.Prototypes.Model.Data.Providers.Binders.Clipboard;
 using Infragistics.Prototypes.Model.Views.Design;
-using Infragistics.Prototypes.Model.Views.Bindings;
 using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.IOS.Model

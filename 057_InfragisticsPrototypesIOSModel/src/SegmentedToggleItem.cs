@@ -2,9 +2,7 @@ using System.CodeDom.Compiler;
 using System.Windows.Media.Effects;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
-using Infragistics.Models.Data.Factory;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Prototypes.Model.Values;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
@@ -28,7 +26,7 @@ namespace Infragistics.Prototypes.IOS.Model
         static SegmentedToggleItem()
         {
             DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.IOS.Model", "SegmentedToggleItem",
-                Infragistics.Models.Data.DataTypeKind.Composite, typeof(SegmentedToggleItem), typeof(ButtonBarItem), null, (DataType t) => new SegmentedToggleItem(), LoadTypeMembers, null);
+                Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(SegmentedToggleItem), typeof(ButtonBarItem), null, (DataType t) => new SegmentedToggleItem(), LoadTypeMembers, null);
 
             IconProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Icon", typeof(Infragistics.Prototypes.Model.Views.Controls.Icon), null, Infragistics.Models.Data.DataPropertyFlags.None);
 

@@ -30,7 +30,7 @@ new 		public static readonly DataType DataTypeInstance;
 		{
 			// instantiate the data type that is used to 
 			// represent this control type
-			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "Settings", DataTypeKind.Control, typeof(Settings), typeof(List), null, (t) => new Settings(), null, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "Settings", DataTypeKind.CompositeType, typeof(Settings), typeof(List), null, (t) => new Settings(), null, null);
 			// set the metadata capacity to store all the 
 			// metadata for this control type
 			DataObjectImpl.SetMetadataCapacity(Settings.DataTypeInstance, 1);

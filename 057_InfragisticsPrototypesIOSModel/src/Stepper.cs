@@ -28,7 +28,7 @@ new 		public static readonly DataType DataTypeInstance;
 		{
 			// instantiate the data type that is used to represent this 
 			// control type
-			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "Stepper", DataTypeKind.Control, typeof(Stepper), typeof(Control), null, (t) => new Stepper(), LoadTypeMembers, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model", "Stepper", DataTypeKind.CompositeType, typeof(Stepper), typeof(Control), null, (t) => new Stepper(), LoadTypeMembers, null);
 			ValueProperty = DataProperty.Create(DataTypeInstance, "Value", typeof(int), 0, DataPropertyFlags.None);
 			MaximumProperty = DataProperty.Create(DataTypeInstance, "Maximum", typeof(int), 100, DataPropertyFlags.None);
 			MinimumProperty = DataProperty.Create(DataTypeInstance, "Minimum", typeof(int), 0, DataPropertyFlags.None);

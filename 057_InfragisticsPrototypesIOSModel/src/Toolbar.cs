@@ -43,7 +43,7 @@ namespace Infragistics.Prototypes.IOS.Model
             DataTypeInstance = new DataType(
                 "Infragistics.Prototypes.IOS.Model",
                 "Toolbar",
-                DataTypeKind.ReferenceType,
+                DataTypeKind.CompositeType,
                 typeof(Toolbar),
                 typeof(Infragistics.Prototypes.Model.Views.Control),
                 null,
@@ -52,9 +52,9 @@ namespace Infragistics.Prototypes.IOS.Model
             BackgroundProperty = DataProperty.Create<Toolbar, System.Windows.Media.Color>(DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, (Toolbar obj) =>
             {
                 return GetDefaultBackgroundFor(obj);
-            }, DataPropertyFlags.Standard);
-            GradientTypeProperty = DataProperty.Create(DataTypeInstance, "GradientType", GradientTypeDataType.Instance, GradientType.Smooth, DataPropertyFlags.Standard);
-            CornerRadiusProperty = DataProperty.Create(DataTypeInstance, "CornerRadius", Infragistics.Prototypes.Model.Views.Primitives.CornerRadiusDataType.Instance, CreateCornerRadiusPropertyDefaultValue(), DataPropertyFlags.Standard);
+            }, DataPropertyFlags.None);
+            GradientTypeProperty = DataProperty.Create(DataTypeInstance, "GradientType", GradientTypeDataType.Instance, GradientType.Smooth, DataPropertyFlags.None);
+            CornerRadiusProperty = DataProperty.Create(DataTypeInstance, "CornerRadius", Infragistics.Prototypes.Model.Views.Primitives.CornerRadiusDataType.Instance, CreateCornerRadiusPropertyDefaultValue(), DataPropertyFlags.None);
             DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
             var toolbarTypeMetadata = new Infragistics.Prototypes.Model.Views.Design.ThemedControlDesignMetadata()
             {

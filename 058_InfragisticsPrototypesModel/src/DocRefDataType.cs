@@ -111,6 +111,6 @@ namespace Infragistics.Prototypes.Model {
         /// <summary>
         /// Identifies a <see cref="DataProperty"/> for the <see cref="GetDocumentId"/> and <see cref="SetDocumentId"/> methods.
         /// </summary>
-        public static DataProperty DocumentIdExtensionProperty = DataProperty.Create(Instance, "DocumentId", typeof(DocRef), null, DataPropertyFlags.NotSerialized | DataPropertyFlags.Extension);
+        public static DataProperty DocumentIdExtensionProperty = DataProperty.Create(Instance, "DocumentId", typeof(DocRef), null, DataPropertyFlags.NotPersistent | DataPropertyFlags.Extension);
     }
 }

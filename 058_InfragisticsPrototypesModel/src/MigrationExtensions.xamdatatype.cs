@@ -28,8 +28,8 @@ namespace Infragistics.Prototypes.Model {
                 typeof(bool),
                 false,
                 DataPropertyFlags.ExtensionProperty | 
-                DataPropertyFlags.PropagateValue | 
-                DataPropertyFlags.IsPrivate);
+                DataPropertyFlags.None | 
+                DataPropertyFlags.Hidden);
 
         public MigrationExtensions() {
         }

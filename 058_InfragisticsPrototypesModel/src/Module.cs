@@ -1,8 +1,6 @@
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Adapters;
-using Infragistics.Models.Data.Management;
 using Infragistics.Models.Data.Serialization.Migration;
-using Infragistics.Models.Management;
 using Infragistics.Prototypes.Model.Migration;
 
 namespace Infragistics.Prototypes.Model

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Infragistics.Extensions;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Bindings.Analysis;
 using Infragistics.Models.Data.Bindings.Evaluation;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Prototypes.Extensions.Data;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.UX.IO;
 
@@ -338,15 +335,15 @@ namespace Infragistics.Prototypes.Model
             IdProperty = DataProperty.Create(DataTypeInstance, "Id", typeof(string), string.Empty,
                 DataPropertyFlags.None);
             NameProperty = DataProperty.Create(DataTypeInstance, "Name", typeof(string), string.Empty,
-                DataPropertyFlags.Computed | DataPropertyFlags.IgnoreChanges | DataPropertyFlags.Transient | DataPropertyFlags.Writable);
+                DataPropertyFlags.Calculated | DataPropertyFlags.NotUndoable | DataPropertyFlags.Transient | DataPropertyFlags.None);
             FilesProperty = DataProperty.Create(DataTypeInstance, "Files", typeof(DataCollection<File>), null,
-                DataPropertyFlags.IgnoreChanges | DataPropertyFlags.Aggregate);
+                DataPropertyFlags.NotUndoable | DataPropertyFlags.None);
             SharesProperty = DataProperty.Create(DataTypeInstance, "Shares", typeof(DataCollection<File>), null,
                 DataPropertyFlags.None);
             IsForLooseFilesProperty = DataProperty.Create(DataTypeInstance, "IsForLooseFiles", typeof(bool), false,
                 DataPropertyFlags.None);
             IsNewProperty = DataProperty.Create(DataTypeInstance, "IsNew", typeof(bool), false,
-                DataPropertyFlags.IgnoreChanges);
+                DataPropertyFlags.NotUndoable);
             HomepageViewProperty = DataProperty.Create(DataTypeInstance, "HomepageView", DocRefDataType.Instance, null,
                 DataPropertyFlags.None);
             StartScreensProperty = DataProperty.Create(DataTypeInstance, "StartScreens", typeof(DataCollection<DocRef>), null,

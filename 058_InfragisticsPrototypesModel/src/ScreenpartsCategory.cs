@@ -142,7 +142,7 @@ namespace Infragistics.Prototypes.Model
                 if (_name != value)
                 {
                     DataObjectImpl.ValidateStringValue(value, "Name");
-                    DataObjectImpl.SetValue(this, ScreenpartsCategory.NameProperty, value, (o, n) => { }, out _name);
+                    DataObjectImpl.SetValue(this, ScreenpartsCategory.NameProperty, value, (o, n) => { }, ref _name);
                 }
             }
         }

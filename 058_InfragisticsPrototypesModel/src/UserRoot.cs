@@ -24,7 +24,7 @@ namespace Infragistics.Prototypes.Model
 
 
 
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model", "UserRoot", DataTypeKind.Attachable, typeof(UserRoot), typeof(DataObject), null, t => new UserRoot(), (t, c) => LoadTypeMembers(t, c), null);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model", "UserRoot", DataTypeKind.CompositeType, typeof(UserRoot), typeof(DataObject), null, t => new UserRoot(), (t, c) => LoadTypeMembers(t, c), null);
 
 
         #endregion //Data Type

@@ -18,7 +18,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Represents the dynamic type for the <see cref="Infragistics.Prototypes.Model.Views.BorderedContent"/> type.
 		/// </summary>
-		public static readonly global::Infragistics.Models.Data.DataType DataTypeInstance = new global::Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views", "BorderedContent", global::Infragistics.Models.Data.DataTypeKind.Type, typeof(BorderedContent), typeof(global::Infragistics.Prototypes.Model.Views.Content), null, (type) => new BorderedContent(), LoadTypeMembers, null);
+		public static readonly global::Infragistics.Models.Data.DataType DataTypeInstance = new global::Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views", "BorderedContent", global::Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(BorderedContent), typeof(global::Infragistics.Prototypes.Model.Views.Content), null, (type) => new BorderedContent(), LoadTypeMembers, null);
 
 		#region Bubble Property Definitions
 
@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Represents the <see cref="Infragistics.Prototypes.Model.Views.BorderedContent.BorderColor"/> property.
 		/// </summary>
-		public static readonly global::Infragistics.Models.Data.DataProperty BorderColorProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "BorderColor", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, global::Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 102, 102, 102));
+		public static readonly global::Infragistics.Models.Data.DataProperty BorderColorProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "BorderColor", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Color.FromArgb(255, 102, 102, 102));
 
 		/// <summary>
 		/// Represents the <see cref="Infragistics.Prototypes.Model.Views.BorderedContent.Padding"/> property.
@@ -55,10 +55,10 @@ namespace Infragistics.Prototypes.Model.Views
 		/// Backing fields for the five properties. They are read directly by the getters and
 		/// WriteValues, and written only through DataObjectImpl.SetValue in the setters.
 		/// </summary>
-		private global::Infragistics.Prototypes.Model.Views.Primitives.Thickness _borderThickness;
-		private global::Infragistics.Prototypes.Model.Views.Primitives.Color _borderColor;
-		private global::Infragistics.Prototypes.Model.Views.Primitives.Thickness _padding;
-		private global::Infragistics.Prototypes.Model.Views.Primitives.CornerRadius _cornerRadius;
+		private System.Windows.Thickness _borderThickness;
+		private System.Windows.Media.Color _borderColor;
+		private System.Windows.Thickness _padding;
+		private System.Windows.CornerRadius _cornerRadius;
 		private double _opacity;
 
 		#endregion
@@ -208,7 +208,7 @@ namespace Infragistics.Prototypes.Model.Views
 				case 7:
 					if (prop == global::Infragistics.Prototypes.Model.Views.BorderedContent.PaddingProperty)
 					{
-						Padding = (global::Infragistics.Prototypes.Model.Views.Primitives.Thickness) value;
+						Padding = (System.Windows.Thickness) value;
 						return;
 					}
 					if (prop == global::Infragistics.Prototypes.Model.Views.BorderedContent.OpacityProperty)
@@ -222,21 +222,21 @@ namespace Infragistics.Prototypes.Model.Views
 				case 11:
 					if (prop == global::Infragistics.Prototypes.Model.Views.BorderedContent.BorderColorProperty)
 					{
-						BorderColor = (global::Infragistics.Prototypes.Model.Views.Primitives.Color) value;
+						BorderColor = (System.Windows.Media.Color) value;
 						return;
 					}
 					break;
 				case 12:
 					if (prop == global::Infragistics.Prototypes.Model.Views.BorderedContent.CornerRadiusProperty)
 					{
-						CornerRadius = (global::Infragistics.Prototypes.Model.Views.Primitives.CornerRadius) value;
+						CornerRadius = (System.Windows.CornerRadius) value;
 						return;
 					}
 					break;
 				case 15:
 					if (prop == global::Infragistics.Prototypes.Model.Views.BorderedContent.BorderThicknessProperty)
 					{
-						BorderThickness = (global::Infragistics.Prototypes.Model.Views.Primitives.Thickness) value;
+						BorderThickness = (System.Windows.Thickness) value;
 						return;
 					}
 					break;
@@ -257,14 +257,14 @@ namespace Infragistics.Prototypes.Model.Views
 		/// </summary>
 		private void Initialize()
 		{
-			Infragistics.Prototypes.Model.Views.Primitives.Thickness defaultValueBorderThickness = new Infragistics.Prototypes.Model.Views.Primitives.Thickness(0.0);
-			Infragistics.Prototypes.Model.Views.Primitives.Thickness defaultValuePadding = new Infragistics.Prototypes.Model.Views.Primitives.Thickness(0.0);
-			Infragistics.Prototypes.Model.Views.Primitives.CornerRadius defaultValueCornerRadius = new Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(0.0);
+			System.Windows.Thickness defaultValueBorderThickness = new System.Windows.Thickness(0.0);
+			System.Windows.Thickness defaultValuePadding = new System.Windows.Thickness(0.0);
+			System.Windows.CornerRadius defaultValueCornerRadius = new System.Windows.CornerRadius(0.0);
 
 			BorderThickness = defaultValueBorderThickness;
 			// Alpha 255 is fully opaque, with red, green and blue all 102. Same value as the
 			// BorderColorProperty default.
-			BorderColor = global::Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 102, 102, 102);
+			BorderColor = System.Windows.Media.Color.FromArgb(255, 102, 102, 102);
 			Padding = defaultValuePadding;
 			CornerRadius = defaultValueCornerRadius;
 			Opacity = 1.0;
@@ -274,21 +274,21 @@ namespace Infragistics.Prototypes.Model.Views
 		/// Called once, during static field initialisation, to supply the registered default for
 		/// BorderThicknessProperty.
 		/// </summary>
-		private static Infragistics.Prototypes.Model.Views.Primitives.Thickness CreateBorderThicknessPropertyDefaultValue()
+		private static System.Windows.Thickness CreateBorderThicknessPropertyDefaultValue()
 		{
-			Infragistics.Prototypes.Model.Views.Primitives.Thickness defaultValue = new Infragistics.Prototypes.Model.Views.Primitives.Thickness(0.0);
+			System.Windows.Thickness defaultValue = new System.Windows.Thickness(0.0);
 			return defaultValue;
 		}
 		
-		private static Infragistics.Prototypes.Model.Views.Primitives.Thickness CreatePaddingPropertyDefaultValue()
+		private static System.Windows.Thickness CreatePaddingPropertyDefaultValue()
 		{
-			Infragistics.Prototypes.Model.Views.Primitives.Thickness defaultValue = new Infragistics.Prototypes.Model.Views.Primitives.Thickness(0.0);
+			System.Windows.Thickness defaultValue = new System.Windows.Thickness(0.0);
 			return defaultValue;
 		}
 		
-		private static Infragistics.Prototypes.Model.Views.Primitives.CornerRadius CreateCornerRadiusPropertyDefaultValue()
+		private static System.Windows.CornerRadius CreateCornerRadiusPropertyDefaultValue()
 		{
-			Infragistics.Prototypes.Model.Views.Primitives.CornerRadius defaultValue = new Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(0.0);
+			System.Windows.CornerRadius defaultValue = new System.Windows.CornerRadius(0.0);
 			return defaultValue;
 		}
 		
@@ -299,7 +299,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Sets and retrieves the thickness of the outer border.
 		/// </summary>
-		public global::Infragistics.Prototypes.Model.Views.Primitives.Thickness BorderThickness
+		public System.Windows.Thickness BorderThickness
 		{
 			get { return _borderThickness; }
 			set
@@ -316,7 +316,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Sets and retrieves the color of the border.
 		/// </summary>
-		public global::Infragistics.Prototypes.Model.Views.Primitives.Color BorderColor
+		public System.Windows.Media.Color BorderColor
 		{
 			get { return _borderColor; }
 			set
@@ -331,7 +331,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Sets and retrieves the padding.
 		/// </summary>
-		public global::Infragistics.Prototypes.Model.Views.Primitives.Thickness Padding
+		public System.Windows.Thickness Padding
 		{
 			get { return _padding; }
 			set
@@ -346,7 +346,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Sets and retrieves the corner radius of the border.
 		/// </summary>
-		public global::Infragistics.Prototypes.Model.Views.Primitives.CornerRadius CornerRadius
+		public System.Windows.CornerRadius CornerRadius
 		{
 			get { return _cornerRadius; }
 			set

@@ -16,7 +16,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Represents the dynamic type for the <see cref="Infragistics.Prototypes.Model.Views.CompositeControl"/> type.
 		/// </summary>
-		public static readonly global::Infragistics.Models.Data.DataType DataTypeInstance = new global::Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views", "CompositeControl", global::Infragistics.Models.Data.DataTypeKind.Type, typeof(CompositeControl), typeof(global::Infragistics.Prototypes.Model.Views.Control), null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+		public static readonly global::Infragistics.Models.Data.DataType DataTypeInstance = new global::Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views", "CompositeControl", global::Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(CompositeControl), typeof(global::Infragistics.Prototypes.Model.Views.Control), null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
 
 		#region Bubble Property Definitions
 
@@ -32,27 +32,27 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Represents the horizontal position extension.
 		/// </summary>
-		public static readonly global::Infragistics.Models.Data.DataProperty XExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "X", typeof(int), 0, global::Infragistics.Models.Data.DataPropertyFlags.Bubble | global::Infragistics.Models.Data.DataPropertyFlags.Attribute | global::Infragistics.Models.Data.DataPropertyFlags.Property);
+		public static readonly global::Infragistics.Models.Data.DataProperty XExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "X", typeof(int), 0, global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.None);
 
 		/// <summary>
 		/// Represents the vertical position extension.
 		/// </summary>
-		public static readonly global::Infragistics.Models.Data.DataProperty YExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Y", typeof(int), 0, global::Infragistics.Models.Data.DataPropertyFlags.Bubble | global::Infragistics.Models.Data.DataPropertyFlags.Attribute | global::Infragistics.Models.Data.DataPropertyFlags.Property);
+		public static readonly global::Infragistics.Models.Data.DataProperty YExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Y", typeof(int), 0, global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.None);
 
 		/// <summary>
 		/// Represents the width extension.
 		/// </summary>
-		public static readonly global::Infragistics.Models.Data.DataProperty WidthExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Width", typeof(double), 0.0, global::Infragistics.Models.Data.DataPropertyFlags.Bubble | global::Infragistics.Models.Data.DataPropertyFlags.Attribute | global::Infragistics.Models.Data.DataPropertyFlags.Property);
+		public static readonly global::Infragistics.Models.Data.DataProperty WidthExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Width", typeof(double), 0.0, global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.None);
 
 		/// <summary>
 		/// Represents the height extension.
 		/// </summary>
-		public static readonly global::Infragistics.Models.Data.DataProperty HeightExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Height", typeof(double), 0.0, global::Infragistics.Models.Data.DataPropertyFlags.Bubble | global::Infragistics.Models.Data.DataPropertyFlags.Attribute | global::Infragistics.Models.Data.DataPropertyFlags.Property);
+		public static readonly global::Infragistics.Models.Data.DataProperty HeightExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Height", typeof(double), 0.0, global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.None);
 
 		/// <summary>
 		/// Represents the key extension.
 		/// </summary>
-		public static readonly global::Infragistics.Models.Data.DataProperty KeyExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Key", typeof(string), string.Empty, global::Infragistics.Models.Data.DataPropertyFlags.Bubble);
+		public static readonly global::Infragistics.Models.Data.DataProperty KeyExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Key", typeof(string), string.Empty, global::Infragistics.Models.Data.DataPropertyFlags.None);
 
 		#endregion
 

@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.Model.Views
 			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Container", DataTypeKind.Class, typeof(Container), typeof(Panel), (Type[])null, new Func<DataType, object>(t => new Container()), new Action<DataType, DataCollection<DataMember>>(LoadTypeMembers), (DataSerializer)null);
 			LayoutProperty = DataProperty.Create(DataTypeInstance, "Layout", LayoutDataType.Instance, Layout.Stretch, DataPropertyFlags.None);
 			ClipToContainerProperty = DataProperty.Create(DataTypeInstance, "ClipToContainer", typeof(bool), false, DataPropertyFlags.None);
-			BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", ColorDataType.Instance, default(Color), DataPropertyFlags.AffectsRender);
+			BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", ColorDataType.Instance, default(Color), DataPropertyFlags.None);
 
 			DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			DesignMetadata design = new DesignMetadata();

@@ -26,7 +26,7 @@ namespace Infragistics.Prototypes.Model.Views
         /// type information for the <see cref="Content"/> class. This type information
         /// contains definitions of members and metadata for the type.
         /// </summary>
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Content", DataTypeKind.Component, typeof(Content), typeof(ViewElement), null, t => new Content(), LoadTypeMembers);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Content", DataTypeKind.CompositeType, typeof(Content), typeof(ViewElement), null, t => new Content(), LoadTypeMembers);
         #endregion // Type
 
         #region Members
@@ -109,7 +109,7 @@ namespace Infragistics.Prototypes.Model.Views
         /// that derive from <see cref="Content"/>. Members are part of a type's metadata
         /// and are somewhat similar to properties in a CLR type.
         /// </summary>
-        public static readonly DataProperty LayoutGridProperty = DataProperty.Create(DataTypeInstance, "LayoutGrid", typeof(LayoutGrid), new LayoutGrid(), DataPropertyFlags.Abstract | DataPropertyFlags.AlwaysDefaultInstance);
+        public static readonly DataProperty LayoutGridProperty = DataProperty.Create(DataTypeInstance, "LayoutGrid", typeof(LayoutGrid), new LayoutGrid(), DataPropertyFlags.None | DataPropertyFlags.None);
 
         /// <summary>
         /// Instance of a <see cref="T:DataEvent"/> object that represents an
@@ -471,7 +471,7 @@ namespace Infragistics.Prototypes.Model.Views
 				// pattern.
 				if (_width != value)
 				{
-					this.SetValue<int>(WidthProperty, value, ref _width);
+					DataObjectImpl.SetValue<int>(this, WidthProperty, value, ref _width);
 				}
 			}
         }
@@ -489,7 +489,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (_height != value)
 				{
-					this.SetValue<int>(HeightProperty, value, ref _height);
+					DataObjectImpl.SetValue<int>(this, HeightProperty, value, ref _height);
 				}
 			}
         }
@@ -507,7 +507,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (_autoHeight != value)
 				{
-					this.SetValue<bool>(AutoHeightProperty, value, ref _autoHeight);
+					DataObjectImpl.SetValue<bool>(this, AutoHeightProperty, value, ref _autoHeight);
 				}
 			}
         }
@@ -525,7 +525,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (_autoWidth != value)
 				{
-					this.SetValue<bool>(AutoWidthProperty, value, ref _autoWidth);
+					DataObjectImpl.SetValue<bool>(this, AutoWidthProperty, value, ref _autoWidth);
 				}
 			}
         }
@@ -563,7 +563,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (_background != value)
 				{
-					this.SetValue<Color>(BackgroundProperty, value, ref _background);
+					DataObjectImpl.SetValue<Color>(this, BackgroundProperty, value, ref _background);
 				}
 			}
         }
@@ -584,7 +584,7 @@ namespace Infragistics.Prototypes.Model.Views
 				if (_style != value)
 				{
 					DataObjectImpl.ValidateStringValue(value, "Style");
-					this.SetValue<string>(StyleProperty, value, ref _style);
+					DataObjectImpl.SetValue<string>(this, StyleProperty, value, ref _style);
 				}
 			}
         }
@@ -604,7 +604,7 @@ namespace Infragistics.Prototypes.Model.Views
 				// current one still replaces it. GuidesInfo and LayoutGrid behave the same way.
 				if (!object.ReferenceEquals(_viewbox, value))
 				{
-					this.SetDataObjectValue<Viewbox>(ViewboxProperty, value, ref _viewbox);
+					DataObjectImpl.SetDataObjectValue<Viewbox>(this, ViewboxProperty, value, ref _viewbox);
 				}
 			}
         }
@@ -622,7 +622,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (!object.ReferenceEquals(_guidesInfo, value))
 				{
-					this.SetDataObjectValue<GuidesInfo>(GuidesInfoProperty, value, ref _guidesInfo);
+					DataObjectImpl.SetDataObjectValue<GuidesInfo>(this, GuidesInfoProperty, value, ref _guidesInfo);
 				}
 			}
         }
@@ -640,7 +640,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (!object.ReferenceEquals(_layoutGrid, value))
 				{
-					this.SetDataObjectValue<LayoutGrid>(LayoutGridProperty, value, ref _layoutGrid);
+					DataObjectImpl.SetDataObjectValue<LayoutGrid>(this, LayoutGridProperty, value, ref _layoutGrid);
 				}
 			}
         }

@@ -124,12 +124,12 @@ namespace Infragistics.Prototypes.Model.Views
             }
         }
         public static readonly DataType DataTypeInstance = new DataType(
-          "Infragistics.Prototypes.Model.Views", "SceneObjectOwner", DataTypeKind.Built, typeof(SceneObjectOwner), typeof(DataObject),
+          "Infragistics.Prototypes.Model.Views", "SceneObjectOwner", DataTypeKind.CompositeType, typeof(SceneObjectOwner), typeof(DataObject),
           null, t => new SceneObjectOwner(), LoadTypeMembers, null
         );
-        public static readonly DataProperty KeyFrameProperty = DataProperty.Create(DataTypeInstance, "KeyFrame", typeof(IKeyFrameInstance), (IKeyFrameInstance)null, DataPropertyFlags.ReadOnly | DataPropertyFlags.DataObject);
-        public static readonly DataProperty SourceProperty = DataProperty.Create(DataTypeInstance, "Source", typeof(DataObject), (DataObject)null, DataPropertyFlags.ReadOnly | DataPropertyFlags.DataObject);
-        public static readonly DataProperty OperationProperty = DataProperty.Create(DataTypeInstance, "Operation", typeof(Operation), (Operation)null, DataPropertyFlags.ReadOnly | DataPropertyFlags.DataObject);
+        public static readonly DataProperty KeyFrameProperty = DataProperty.Create(DataTypeInstance, "KeyFrame", typeof(IKeyFrameInstance), (IKeyFrameInstance)null, DataPropertyFlags.ReadOnly | DataPropertyFlags.None);
+        public static readonly DataProperty SourceProperty = DataProperty.Create(DataTypeInstance, "Source", typeof(DataObject), (DataObject)null, DataPropertyFlags.ReadOnly | DataPropertyFlags.None);
+        public static readonly DataProperty OperationProperty = DataProperty.Create(DataTypeInstance, "Operation", typeof(Operation), (Operation)null, DataPropertyFlags.ReadOnly | DataPropertyFlags.None);
     }
 
     [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
@@ -155,7 +155,7 @@ namespace Infragistics.Prototypes.Model.Views
     public class SharedPart : SharedControl, ISharedPart
     {
         public static readonly DataType DataTypeInstance = new DataType(
-          "Infragistics.Prototypes.Model.Views", "SharedPart", DataTypeKind.Built, typeof(SharedPart), typeof(SharedControl),
+          "Infragistics.Prototypes.Model.Views", "SharedPart", DataTypeKind.CompositeType, typeof(SharedPart), typeof(SharedControl),
           null, t => new SharedPart(), LoadTypeMembers, null
         );
         public static readonly DataProperty TemplateProperty = DataProperty.Create(DataTypeInstance, "Template", typeof(string), string.Empty, DataPropertyFlags.None);

@@ -1,9 +1,9 @@
+using Infragistics.Prototypes.Model.Views.Controls;
 using System.CodeDom.Compiler;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Infragistics.Prototypes.Model.Views.Utilities;
 
 namespace Infragistics.Prototypes.Model.Views
 {
@@ -53,7 +53,6 @@ namespace Infragistics.Prototypes.Model.Views
         #endregion
     }
 
-    [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
     public partial class Guide
     {
         #region Constructors

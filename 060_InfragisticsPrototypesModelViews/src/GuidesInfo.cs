@@ -3,7 +3,6 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Design;
-using Infragistics.Prototypes.Model.Views.Utilities;
 
 namespace Infragistics.Prototypes.Model.Views
 {
@@ -37,7 +36,6 @@ namespace Infragistics.Prototypes.Model.Views
         #endregion
     }
 
-    [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
     public partial class GuidesInfo
     {
         #region Constructors

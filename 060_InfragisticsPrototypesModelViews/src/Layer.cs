@@ -18,7 +18,7 @@ namespace Infragistics.Prototypes.Model.Views
 		static Layer()
 		{
 			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Layer", DataTypeKind.Class, typeof(Layer), typeof(Container), (Type[])null, new Func<DataType, object>(t => new Layer()), new Action<DataType, DataCollection<DataMember>>(LoadTypeMembers), (DataSerializer)null);
-			ContentProperty = DataProperty.Create(DataTypeInstance, "Content", typeof(Content), null, DataPropertyFlags.Parent | DataPropertyFlags.AffectsRender | DataPropertyFlags.ReadOnly);
+			ContentProperty = DataProperty.Create(DataTypeInstance, "Content", typeof(Content), null, DataPropertyFlags.Parent | DataPropertyFlags.None | DataPropertyFlags.ReadOnly);
 
 			DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			DesignMetadata design = new DesignMetadata();

@@ -1,6 +1,5 @@
 using System.CodeDom.Compiler;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Design;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Design;
 
@@ -14,7 +13,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Provides access to the DataType for this type.
 		/// </summary>
-		public new static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "LayoutGrid", DataTypeKind.ValueObject, typeof(LayoutGrid), typeof(ViewElement), null, (t) => new LayoutGrid(), LoadTypeMembers, null);
+		public new static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "LayoutGrid", DataTypeKind.CompositeType, typeof(LayoutGrid), typeof(ViewElement), null, (t) => new LayoutGrid(), LoadTypeMembers, null);
 
 		#region Strongly typed getters on containing types.
 		public Content Content {

@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.Model.Views
         // <summary>
         // DataType of the PackStylePrefix type.
         // </summary>
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "PackStylePrefix", DataTypeKind.Model, typeof(PackStylePrefix), typeof(DataObject), null, (t) => new PackStylePrefix(), LoadTypeMembers);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "PackStylePrefix", DataTypeKind.CompositeType, typeof(PackStylePrefix), typeof(DataObject), null, (t) => new PackStylePrefix(), LoadTypeMembers);
         // <summary>
         // Property for Namespace.
         // </summary>
@@ -133,7 +133,7 @@ namespace Infragistics.Prototypes.Model.Views
                 {
                     DataObjectImpl.ValidateStringValue(value, "Namespace");
                     // No change callback is needed, since nothing else depends on this value.
-                    this.SetValue<String>(NamespaceProperty, value, null, ref this._namespace);
+                    DataObjectImpl.SetValue<String>(this, NamespaceProperty, value, null, ref this._namespace);
                 }
             }
         }
@@ -151,7 +151,7 @@ namespace Infragistics.Prototypes.Model.Views
                 if (this._stylePrefix != value)
                 {
                     DataObjectImpl.ValidateStringValue(value, "StylePrefix");
-                    this.SetValue<String>(StylePrefixProperty, value, null, ref this._stylePrefix);
+                    DataObjectImpl.SetValue<String>(this, StylePrefixProperty, value, null, ref this._stylePrefix);
                 }
             }
         }

@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.Model.Views
         // <summary>
         // DataType of the Page type.
         // </summary>
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Page", DataTypeKind.Model, typeof(Page), typeof(View), null, (t) => new Page());
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Page", DataTypeKind.CompositeType, typeof(Page), typeof(View), null, (t) => new Page());
         protected override global::Infragistics.Prototypes.Model.Views.IBindScope CreateBindScope()
         {
             // Each page binds against a scope built from itself.

@@ -23,8 +23,8 @@ namespace Infragistics.Prototypes.Model.Views {
 		{
 			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Panel", DataTypeKind.Class, typeof(Panel), typeof(Control), (Type[])null, new Func<DataType, object>(DataObjectImpl.ThrowCreateInstanceNotSupported), new Action<DataType, DataCollection<DataMember>>(LoadTypeMembers), (DataSerializer)null);
 			ChildrenProperty = DataProperty.Create(DataTypeInstance, "Children", typeof(DataCollection<Control>), null, DataPropertyFlags.None);
-			BoundsExtensionProperty = DataProperty.Create(DataTypeInstance, "Bounds", BoundsDataType.Instance, Bounds.CreateAutoSize(0, 0, 0, 0), DataPropertyFlags.Attached);
-			LayoutExtensionProperty = DataProperty.Create(DataTypeInstance, "Layout", LayoutDataType.Instance, Layout.None, DataPropertyFlags.Attached);
+			BoundsExtensionProperty = DataProperty.Create(DataTypeInstance, "Bounds", BoundsDataType.Instance, Bounds.CreateAutoSize(0, 0, 0, 0), DataPropertyFlags.Extension);
+			LayoutExtensionProperty = DataProperty.Create(DataTypeInstance, "Layout", LayoutDataType.Instance, Layout.None, DataPropertyFlags.Extension);
 
 			DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			SerializationMetadata serialization = new SerializationMetadata();

@@ -148,7 +148,7 @@ namespace Infragistics.Prototypes.Model.Views
 		{
 			DataTypeInstance = new DataType( "Infragistics.Prototypes.Model.Views", "ScreenPartInstance", DataTypeKind.Class, typeof( ScreenPartInstance ), typeof( SharedControl ), null, t => new ScreenPartInstance( ), LoadTypeMembers, null );
 			TemplateReferenceProperty = DataProperty.Create( DataTypeInstance, "TemplateReference", DocRefDataType.Instance, null, DataPropertyFlags.None );
-			NameWithoutExtensionProperty = DataProperty.Create( DataTypeInstance, "NameWithoutExtension", typeof( string ), string.Empty, DataPropertyFlags.ReadOnly | DataPropertyFlags.Calculated | DataPropertyFlags.NotSerialized | DataPropertyFlags.NotCloned );
+			NameWithoutExtensionProperty = DataProperty.Create( DataTypeInstance, "NameWithoutExtension", typeof( string ), string.Empty, DataPropertyFlags.ReadOnly | DataPropertyFlags.Calculated | DataPropertyFlags.NotPersistent | DataPropertyFlags.NotCloneable );
 			DataObjectImpl.SetMetadataCapacity( DataTypeInstance, 1 );
 
 			var metadata = new ContainerDesignMetadata( );

@@ -361,9 +361,9 @@ namespace Infragistics.Prototypes.Model.Views {
             CustomizationsProperty = DataProperty.Create(DataTypeInstance, "Customizations", typeof(DataCollection<Operation>), null, DataPropertyFlags.None);
             SceneCustomizationsProperty = DataProperty.Create(DataTypeInstance, "SceneCustomizations", typeof(DataCollection<SceneCustomization>), null, DataPropertyFlags.None);
             InstanceProperty = DataProperty.Create(DataTypeInstance, "Instance", typeof(ViewElement), null,
-                DataPropertyFlags.Transient | DataPropertyFlags.NoUndo);
+                DataPropertyFlags.Transient | DataPropertyFlags.NotUndoable);
             NestedInsideItselfProperty = DataProperty.Create(DataTypeInstance, "NestedInsideItself", typeof(bool), false,
-                DataPropertyFlags.Transient | DataPropertyFlags.NoUndo | DataPropertyFlags.ReadOnly);
+                DataPropertyFlags.Transient | DataPropertyFlags.NotUndoable | DataPropertyFlags.ReadOnly);
             StateProperty = DataProperty.Create(DataTypeInstance, "State", typeof(string), string.Empty, DataPropertyFlags.None);
             DataObjectImpl.SetMetadataCapacity(StateProperty, 1);
             DataObjectImpl.AddMetadata(StateProperty, new SetMetadata() { MergeOldValue = false, Order = SetOrder.First });

@@ -15,7 +15,7 @@ public class Template : Control, ITemplate
     /// <summary>
     /// A <see cref="DataType"/> instance that represents metadata about a Template.
     /// </summary>
-    public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Template", DataTypeKind.Element, typeof(Template), typeof(Control), null, t => new Template(), LoadTypeMembers, null);
+    public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "Template", DataTypeKind.CompositeType, typeof(Template), typeof(Control), null, t => new Template(), LoadTypeMembers, null);
 
     /// <summary>
     /// A <see cref="DataProperty"/> instance that represents metadata about the Content property.
@@ -25,12 +25,12 @@ public class Template : Control, ITemplate
     /// <summary>
     /// A <see cref="DataProperty"/> instance that represents metadata about the Width property.
     /// </summary>
-    public static readonly DataProperty WidthProperty = DataProperty.Create(DataTypeInstance, "Width", typeof(double), (double)(0d), DataPropertyFlags.SelfTrackingNonInpheritable | DataPropertyFlags.IsAttribute | DataPropertyFlags.InstanceRouteDependent);
+    public static readonly DataProperty WidthProperty = DataProperty.Create(DataTypeInstance, "Width", typeof(double), (double)(0d), DataPropertyFlags.None | DataPropertyFlags.None | DataPropertyFlags.None);
 
     /// <summary>
     /// A <see cref="DataProperty"/> instance that represents metadata about the Height property.
     /// </summary>
-    public static readonly DataProperty HeightProperty = DataProperty.Create(DataTypeInstance, "Height", typeof(double), (double)(0d), DataPropertyFlags.SelfTrackingNonInpheritable | DataPropertyFlags.IsAttribute | DataPropertyFlags.InstanceRouteDependent);
+    public static readonly DataProperty HeightProperty = DataProperty.Create(DataTypeInstance, "Height", typeof(double), (double)(0d), DataPropertyFlags.None | DataPropertyFlags.None | DataPropertyFlags.None);
 
     #region Member Variables
 

@@ -20,7 +20,7 @@ public static class StyleConverterSettings
     /// <summary>
     /// A <see cref="DataType"/> that represents the extended properties associated to StyleConverterSettings.
     /// </summary>
-    public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "StyleConverterSettings", DataTypeKind.Element, typeof(StyleConverterSettings), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+    public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "StyleConverterSettings", DataTypeKind.CompositeType, typeof(StyleConverterSettings), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
 
     /// <summary>
     /// A <see cref="DataProperty"/> that represents the DefaultStylePrefix extended property.

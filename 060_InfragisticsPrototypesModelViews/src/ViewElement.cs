@@ -17,12 +17,12 @@ public class ViewElement : DataObject, ICustomCloneable
   /// <summary>
   /// Provides access to the runtime type for objects of this class.
   /// </summary>
-  public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "ViewElement", DataTypeKind.Reference, typeof(ViewElement), typeof(DataObject), null, (t) => new ViewElement(), LoadTypeMembers, null);
+  public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "ViewElement", DataTypeKind.CompositeType, typeof(ViewElement), typeof(DataObject), null, (t) => new ViewElement(), LoadTypeMembers, null);
 
   /// <summary>
   /// Identifies the Id data member.
   /// </summary>
-  public static readonly DataProperty IdProperty = DataProperty.Create(DataTypeInstance, "Id", typeof(string), string.Empty, DataPropertyFlags.IsKeyOrIndex);
+  public static readonly DataProperty IdProperty = DataProperty.Create(DataTypeInstance, "Id", typeof(string), string.Empty, DataPropertyFlags.None);
 
   /// <summary>
   /// Identifies the Name data member.

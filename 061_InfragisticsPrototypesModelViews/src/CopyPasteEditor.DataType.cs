@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Infragistics.Collections;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Primitives;
@@ -54,7 +53,7 @@ namespace Infragistics.Prototypes.Model.Views
         /// Static fields initialize in textual order, so this instance exists before the property
         /// fields below pass it to DataProperty.Create. Instances of the type cannot be created.
         /// </summary>
-        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views", "CopyPasteEditorInternals", Infragistics.Models.Data.DataTypeKind.Extension, typeof(CopyPasteEditorInternals), typeof(Infragistics.Models.Data.DataObject), (System.Type[])null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, (Infragistics.Models.Data.Serialization.DataSerializer)null); // CopyPasteEditorInternals
+        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views", "CopyPasteEditorInternals", Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(CopyPasteEditorInternals), typeof(Infragistics.Models.Data.DataObject), (System.Type[])null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, (Infragistics.Models.Data.Serialization.DataSerializer)null); // CopyPasteEditorInternals
 
         private static void LoadTypeMembers(Infragistics.Models.Data.DataType type, Infragistics.Models.Data.DataCollection<Infragistics.Models.Data.DataMember> collection)
         {
@@ -71,7 +70,7 @@ namespace Infragistics.Prototypes.Model.Views
 
         public static readonly Infragistics.Models.Data.DataProperty PositionExtensionProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Position", Primitives.PositionDataType.Instance,
             default(Position),
-            (Infragistics.Models.Data.DataPropertyFlags.ExtensionList | Infragistics.Models.Data.DataPropertyFlags.Local | Infragistics.Models.Data.DataPropertyFlags.NotPersisted));
+            (Infragistics.Models.Data.DataPropertyFlags.Extension | Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.NotPersistent));
 
         #endregion // Position
 
@@ -79,7 +78,7 @@ namespace Infragistics.Prototypes.Model.Views
 
         public static readonly Infragistics.Models.Data.DataProperty WasCutExtensionProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "WasCut", typeof(bool),
             false,
-            (Infragistics.Models.Data.DataPropertyFlags.ExtensionList | Infragistics.Models.Data.DataPropertyFlags.Local | Infragistics.Models.Data.DataPropertyFlags.NotPersisted));
+            (Infragistics.Models.Data.DataPropertyFlags.Extension | Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.NotPersistent));
 
         #endregion // WasCut
 

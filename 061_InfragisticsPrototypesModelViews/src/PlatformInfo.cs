@@ -4,7 +4,6 @@ using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Platforms;
-using Infragistics.UX.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

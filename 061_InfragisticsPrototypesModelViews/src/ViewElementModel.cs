@@ -1,11 +1,6 @@
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Dynamics;
-using Infragistics.Models.Language;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Expressions;
-using Infragistics.Prototypes.Model.Interactions;
-using Infragistics.Prototypes.Model.Keywords;
-using Infragistics.Prototypes.Model.PropertyDetail;
 using Infragistics.Prototypes.Model.Views.Operations;
 using System;
 
@@ -88,7 +83,7 @@ namespace Infragistics.Prototypes.Model.Views
         /// text, then ControlNameFunc, then ControlName, then the data type name. Without metadata
         /// the type name is used.
         /// </summary>
-        private static string GetDefaultDescription( ViewElement element, Design.DesignMetadata metadata )
+        private static string GetDefaultDescription( ViewElement element, Infragistics.Prototypes.Model.Design.DesignMetadata metadata )
         {
             var dataType = element.GetDataType();
             if ( metadata != null )
@@ -121,7 +116,7 @@ namespace Infragistics.Prototypes.Model.Views
             return dataType.Name;
         }
 
-        private static string GetElementDescription( ViewElement element, Design.DesignMetadata metadata )
+        private static string GetElementDescription( ViewElement element, Infragistics.Prototypes.Model.Design.DesignMetadata metadata )
         {
             // A non-empty Name always takes precedence over any text or type name.
             if ( !string.IsNullOrEmpty( element.Name ) )

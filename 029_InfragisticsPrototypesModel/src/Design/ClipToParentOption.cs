@@ -1,7 +1,6 @@
 using System.Dynamic;
 using Infragistics.Models.Data;
 using Infragistics.Models.Injection;
-using Infragistics.Prototypes.Model.Services;
 #pragma warning disable 1591
 
 namespace Infragistics.Prototypes.Model.Design

@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.Model.Design
       public static readonly new global::Infragistics.Models.Data.DataType DataTypeInstance =                              new global::Infragistics.Models.Data.DataType(
                                        "Infragistics.Prototypes.Model.Design",
                                        "DesignMetadata",
-                                       global::Infragistics.Models.Data.DataTypeKind.Reference,
+                                       global::Infragistics.Models.Data.DataTypeKind.CompositeType,
                                        typeof(global::Infragistics.Prototypes.Model.Design.DesignMetadata),
                                        typeof(global::Infragistics.Models.Data.DataObject),
                                        null,
@@ -47,7 +47,7 @@ namespace Infragistics.Prototypes.Model.Design
          global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "ClipToParent",
             global::Infragistics.Prototypes.Model.Design.ClipToParentOptionDataType.Instance,
             global::Infragistics.Prototypes.Model.Design.ClipToParentOption.None,
-            global::Infragistics.Models.Data.DataPropertyFlags.ReadWrite | global::Infragistics.Models.Data.DataPropertyFlags.OmitSerialization);
+            global::Infragistics.Models.Data.DataPropertyFlags.ReadWrite | global::Infragistics.Models.Data.DataPropertyFlags.NotPersistent);
 
       #endregion //Extension properties
 

@@ -16,7 +16,7 @@ namespace Infragistics.Prototypes.Model.Expressions
        public static readonly DataType DataTypeInstance = new DataType(
                                        "Infragistics.Prototypes.Model.Expressions",
                                        "DataObjectExpressionExtensions",
-                                       DataTypeKind.Reference,
+                                       DataTypeKind.CompositeType,
                                        typeof(DataObjectExpressionExtensions),
                                        typeof(DataObject),
                                        null,

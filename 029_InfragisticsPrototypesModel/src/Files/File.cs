@@ -766,8 +766,8 @@ namespace Infragistics.Prototypes.Model.Files
         public static readonly DataProperty IsRecoveredProperty = DataProperty.Create(DataTypeInstance, "IsRecovered", typeof(bool), false, DataPropertyFlags.None);
         public static readonly DataProperty RecoverFileSaveDateProperty = DataProperty.Create(DataTypeInstance, "RecoverFileSaveDate", typeof(DateTime), DateTime.MinValue, DataPropertyFlags.None);
         public static readonly DataProperty ContentProperty = DataProperty.Create(DataTypeInstance, "Content", DocRefDataType.Instance, null, DataPropertyFlags.None);
-        public static readonly DataProperty ParentProperty = DataProperty.Create(DataTypeInstance, "Parent", typeof(IFileContainer), null, DataPropertyFlags.IsParent | DataPropertyFlags.NotSerialized | DataPropertyFlags.NotNavigable);
-        public static readonly DataProperty SourceExtensionProperty = DataProperty.Create(DataTypeInstance, "Source", typeof(File), null, DataPropertyFlags.IsReference | DataPropertyFlags.IsAttached | DataPropertyFlags.IsExtension);
+        public static readonly DataProperty ParentProperty = DataProperty.Create(DataTypeInstance, "Parent", typeof(IFileContainer), null, DataPropertyFlags.Parent | DataPropertyFlags.NotPersistent | DataPropertyFlags.Hidden);
+        public static readonly DataProperty SourceExtensionProperty = DataProperty.Create(DataTypeInstance, "Source", typeof(File), null, DataPropertyFlags.NotSetParent | DataPropertyFlags.Extension | DataPropertyFlags.IsExtension);
 
         #endregion // Metadata
     }

@@ -289,9 +289,9 @@ static ChangePropertyOperation()
         DataObjectImpl.ThrowCreateInstanceNotSupported, 
         LoadTypeMembers);
 
-    ViewNewValueProperty = DataProperty.Create(DataTypeInstance, "ViewNewValue", typeof(object), null, DataPropertyFlags.IsIdentity | DataPropertyFlags.Json);
-    SceneOldValueProperty = DataProperty.Create(DataTypeInstance, "SceneOldValue", typeof(object), null, DataPropertyFlags.IsIdentity | DataPropertyFlags.Json);
-    SceneNewValueProperty = DataProperty.Create(DataTypeInstance, "SceneNewValue", typeof(object), null, DataPropertyFlags.IsIdentity | DataPropertyFlags.Json);
+    ViewNewValueProperty = DataProperty.Create(DataTypeInstance, "ViewNewValue", typeof(object), null, DataPropertyFlags.None | DataPropertyFlags.None);
+    SceneOldValueProperty = DataProperty.Create(DataTypeInstance, "SceneOldValue", typeof(object), null, DataPropertyFlags.None | DataPropertyFlags.None);
+    SceneNewValueProperty = DataProperty.Create(DataTypeInstance, "SceneNewValue", typeof(object), null, DataPropertyFlags.None | DataPropertyFlags.None);
 }
 
 } // ChangePropertyOperation

@@ -20,7 +20,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
         public static readonly new global::Infragistics.Models.Data.DataType DataTypeInstance = new global::Infragistics.Models.Data.DataType(
         ownerNamespace: @"Infragistics.Prototypes.Model.Views.Interactions.Operations",
         localName: @"CollectionOperation",
-        kind: global::Infragistics.Models.Data.DataTypeKind.Abstract,
+        kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType,
         systemType: typeof(CollectionOperation<TOperation, TAppliedOperation>),
         baseType: typeof(Infragistics.Prototypes.Model.Views.Interactions.Operations.EditorOperation<Infragistics.Models.Data.DataObject, TOperation, TAppliedOperation>),
         openGenArgsTypes: new global::System.Type[]{typeof(TOperation), typeof(TAppliedOperation)},
@@ -35,12 +35,12 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
         public static readonly DataProperty ViewCollectionProperty = DataProperty.Create(DataTypeInstance, "ViewCollection", 
             typeof(IDataCollection),
             null,
-            DataPropertyFlags.StandardCollection | DataPropertyFlags.DoNotCopyValue | DataPropertyFlags.DoNotClone | DataPropertyFlags.InternalProperty);
+            DataPropertyFlags.None | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotCloneable | DataPropertyFlags.Hidden);
         
         public static readonly DataProperty SceneCollectionProperty = DataProperty.Create(DataTypeInstance, "SceneCollection", 
             typeof(IDataCollection),
             null,
-            DataPropertyFlags.StandardCollection | DataPropertyFlags.DoNotCopyValue | DataPropertyFlags.DoNotClone | DataPropertyFlags.InternalProperty);
+            DataPropertyFlags.None | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotCloneable | DataPropertyFlags.Hidden);
         
         /// <summary>
         /// Rollback raises value-changed notifications on the referenced element, so views bound to
@@ -49,7 +49,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
         public static readonly DataProperty BeforeSceneElementProperty = DataProperty.Create(DataTypeInstance, "BeforeSceneElement", 
             typeof(Infragistics.Prototypes.Model.Views.ViewElement),
             null,
-            DataPropertyFlags.RaiseValueChangedOfReferredObjectsOnRollback | DataPropertyFlags.InternalProperty);
+            DataPropertyFlags.None | DataPropertyFlags.Hidden);
         
         /// <summary>
         /// Index defaults to 0.

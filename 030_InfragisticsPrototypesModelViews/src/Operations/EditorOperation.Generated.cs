@@ -16,7 +16,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
         public static readonly global::Infragistics.Models.Data.DataType DataTypeInstance = new global::Infragistics.Models.Data.DataType(
         ownerNamespace: @"Infragistics.Prototypes.Model.Views.Interactions.Operations",
         localName: @"EditorOperation",
-        kind: global::Infragistics.Models.Data.DataTypeKind.Abstract,
+        kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType,
         systemType: typeof(EditorOperation<TTarget, TOperation, TAppliedOperation>),
         baseType: typeof(global::Infragistics.Models.Data.DataObject),
         openGenArgsTypes: new global::System.Type[]{typeof(TTarget), typeof(TOperation), typeof(TAppliedOperation)},

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Model.Coordinates;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
@@ -26,7 +25,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
         public static readonly DataType DataTypeInstance = new DataType(
             "Infragistics.Prototypes.Model.Views.Interactions.Operations",
             "MoveOperation",
-            DataTypeKind.Value,
+            DataTypeKind.CompositeType,
             typeof(MoveOperation),
             typeof(EditorOperation<ViewElement, Move, AppliedMove>),
             null,
@@ -39,7 +38,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             "NewViewPanel",
             typeof(IDataCollection),
             null,
-            DataPropertyFlags.Dependent | DataPropertyFlags.DataObject);
+            DataPropertyFlags.None | DataPropertyFlags.None);
 
         public static readonly DataProperty NewBoundsProperty = DataProperty.Create(
             DataTypeInstance,
@@ -67,21 +66,21 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             "BeforeSceneControl",
             typeof(ViewElement),
             null,
-            DataPropertyFlags.Dependent | DataPropertyFlags.DataObject);
+            DataPropertyFlags.None | DataPropertyFlags.None);
 
         public static readonly DataProperty OldBeforeSceneControlProperty = DataProperty.Create(
             DataTypeInstance,
             "OldBeforeSceneControl",
             typeof(ViewElement),
             null,
-            DataPropertyFlags.Dependent | DataPropertyFlags.DataObject);
+            DataPropertyFlags.None | DataPropertyFlags.None);
 
         public static readonly DataProperty NewScenePanelProperty = DataProperty.Create(
             DataTypeInstance,
             "NewScenePanel",
             typeof(IDataCollection),
             null,
-            DataPropertyFlags.Dependent | DataPropertyFlags.DataObject);
+            DataPropertyFlags.None | DataPropertyFlags.None);
 
         private static void LoadTypeMembers(
             DataType type,
@@ -992,7 +991,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             {
                 if (this._newViewPanel != value)
                 {
-                    this.SetValue<IDataCollection>(NewViewPanelProperty, value, null, ref this._newViewPanel);
+                    DataObjectImpl.SetValue<IDataCollection>(this, NewViewPanelProperty, value, null, ref this._newViewPanel);
                 }
             }
         }
@@ -1007,7 +1006,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             {
                 if (this._newBounds != value)
                 {
-                    this.SetValue<Bounds>(NewBoundsProperty, value, null, ref this._newBounds);
+                    DataObjectImpl.SetValue<Bounds>(this, NewBoundsProperty, value, null, ref this._newBounds);
                 }
             }
         }
@@ -1022,7 +1021,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             {
                 if (this._newIndex != value)
                 {
-                    this.SetValue<int>(NewIndexProperty, value, null, ref this._newIndex);
+                    DataObjectImpl.SetValue<int>(this, NewIndexProperty, value, null, ref this._newIndex);
                 }
             }
         }
@@ -1037,7 +1036,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             {
                 if (this._oldIndex != value)
                 {
-                    this.SetValue<int>(OldIndexProperty, value, null, ref this._oldIndex);
+                    DataObjectImpl.SetValue<int>(this, OldIndexProperty, value, null, ref this._oldIndex);
                 }
             }
         }
@@ -1052,7 +1051,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             {
                 if (this._beforeSceneControl != value)
                 {
-                    this.SetDataObjectValue<ViewElement>(BeforeSceneControlProperty, value, null, ref this._beforeSceneControl);
+                    DataObjectImpl.SetDataObjectValue<ViewElement>(this, BeforeSceneControlProperty, value, null, ref this._beforeSceneControl);
                 }
             }
         }
@@ -1067,7 +1066,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             {
                 if (this._oldBeforeSceneControl != value)
                 {
-                    this.SetDataObjectValue<ViewElement>(OldBeforeSceneControlProperty, value, null, ref this._oldBeforeSceneControl);
+                    DataObjectImpl.SetDataObjectValue<ViewElement>(this, OldBeforeSceneControlProperty, value, null, ref this._oldBeforeSceneControl);
                 }
             }
         }
@@ -1082,7 +1081,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             {
                 if (this._newScenePanel != value)
                 {
-                    this.SetValue<IDataCollection>(NewScenePanelProperty, value, null, ref this._newScenePanel);
+                    DataObjectImpl.SetValue<IDataCollection>(this, NewScenePanelProperty, value, null, ref this._newScenePanel);
                 }
             }
         }

@@ -11,7 +11,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
         /// Represents the data type for the type. It provides access to the globally defined properties, 
         /// contains the definition of the type's members and establishes other metadata about the type.
         /// </summary>
-        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Interactions.Operations", "RemoveOperation", Infragistics.Models.Data.DataTypeKind.Model, typeof(global::Infragistics.Prototypes.Model.Views.Interactions.Operations.RemoveOperation), typeof(global::Infragistics.Prototypes.Model.Views.Interactions.Operations.CollectionOperation<global::Infragistics.Prototypes.Model.Views.Operations.Remove, global::Infragistics.Prototypes.Model.Views.Operations.AppliedRemove>), null, (t) =>
+        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Interactions.Operations", "RemoveOperation", Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(global::Infragistics.Prototypes.Model.Views.Interactions.Operations.RemoveOperation), typeof(global::Infragistics.Prototypes.Model.Views.Interactions.Operations.CollectionOperation<global::Infragistics.Prototypes.Model.Views.Operations.Remove, global::Infragistics.Prototypes.Model.Views.Operations.AppliedRemove>), null, (t) =>
             {
                 // Factory used when an instance is created from its data type; it goes through the
                 // parameterless constructor, so RemovedItem stays at its default until values are
@@ -124,7 +124,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
         /// <summary>
         /// Represents the RemovedItem property, which identifies the item that should be removed from the specified collection.
         /// </summary>
-        public static readonly Infragistics.Models.Data.DataProperty RemovedItemProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "RemovedItem", typeof(object), default(object), DataPropertyFlags.Default | DataPropertyFlags.DefaultValue | DataPropertyFlags.NotNullable);
+        public static readonly Infragistics.Models.Data.DataProperty RemovedItemProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "RemovedItem", typeof(object), default(object), DataPropertyFlags.Default | DataPropertyFlags.None | DataPropertyFlags.None);
 
  
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Model.Presentation.Items;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Animations.PropertyAnimation;
 using Infragistics.Prototypes.Model.Views.Design;
@@ -383,12 +382,12 @@ namespace Infragistics.Prototypes.Model.Views.Animations
         /// Extension type: ThrowCreateInstanceNotSupported keeps instances from being created; it
         /// only holds the extension property.
         /// </summary>
-        public static readonly global::Infragistics.Models.Data.DataType DataTypeInstance = new global::Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Animations", "AnimationInternals", global::Infragistics.Models.Data.DataTypeKind.ExtensionType, typeof(global::Infragistics.Prototypes.Model.Views.Animations.AnimationInternals), typeof(global::Infragistics.Models.Data.DataObject), null, global::Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+        public static readonly global::Infragistics.Models.Data.DataType DataTypeInstance = new global::Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Animations", "AnimationInternals", global::Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(global::Infragistics.Prototypes.Model.Views.Animations.AnimationInternals), typeof(global::Infragistics.Models.Data.DataObject), null, global::Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
         
         /// <summary>
         /// Flagged as a view extension property, storing the manager on any DataObject.
         /// </summary>
-        public static readonly global::Infragistics.Models.Data.DataProperty AnimationManagerExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "AnimationManager", typeof(object), null, global::Infragistics.Models.Data.DataPropertyFlags.View | global::Infragistics.Models.Data.DataPropertyFlags.ExtensionProperty);
+        public static readonly global::Infragistics.Models.Data.DataProperty AnimationManagerExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "AnimationManager", typeof(object), null, global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.ExtensionProperty);
 
         static void LoadTypeMembers(Infragistics.Models.Data.DataType type, Infragistics.Models.Data.DataCollection<Infragistics.Models.Data.DataMember> collection)
         {

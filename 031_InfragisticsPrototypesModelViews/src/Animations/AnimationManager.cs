@@ -2,7 +2,6 @@ namespace Infragistics.Prototypes.Model.Views.Animations {
     using System;
     using System.Collections.Generic;
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.CodeGen;
     using Infragistics.Models.Presentation;
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Views.Animations.PropertyAnimation;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Media;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Prototypes.Extensions.Windows.Media;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Primitives;
 

@@ -1,10 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Ink;
-using Infragistics.Prototypes.Model.CommandInterfaces;
-using Infragistics.Prototypes.Model.CommandModels;
 using System.Windows.Media.Animation;
-using Infragistics.Prototypes.Model.MaterialDesignComponents;
 using System.Windows.Shapes;
 using Infragistics.Prototypes.Model.Design;
 

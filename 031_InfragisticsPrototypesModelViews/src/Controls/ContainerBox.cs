@@ -50,7 +50,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         {
             ContainerBox.DataTypeInstance = new Infragistics.Models.Data.DataType(
                 "Infragistics.Prototypes.Model.Views.Controls", "ContainerBox",
-                Infragistics.Models.Data.DataTypeKind.ObjectType, typeof(ContainerBox), typeof(Control),
+                Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(ContainerBox), typeof(Control),
                 null,
                 t => { return new ContainerBox(); },
                 ContainerBox.LoadTypeMembers,
@@ -82,7 +82,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 Infragistics.Models.Data.DataPropertyFlags.None);
             ContainerBox.ContentProperty = Infragistics.Models.Data.DataProperty.Create(
                 ContainerBox.DataTypeInstance,
-                "Content", typeof(Infragistics.Prototypes.Model.Views.Controls.Container),
+                "Content", typeof(Infragistics.Prototypes.Model.Views.Container),
                 ContainerBox.CreateContentPropertyDefaultValue(),
                 Infragistics.Models.Data.DataPropertyFlags.None);
             Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(
@@ -224,7 +224,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                     }
                     if (object.ReferenceEquals(prop, ContainerBox.ContentProperty))
                     {
-                        this.Content = (Infragistics.Prototypes.Model.Views.Controls.Container)value;
+                        this.Content = (Infragistics.Prototypes.Model.Views.Container)value;
                         return;
                     }
                     break;
@@ -331,9 +331,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
         #region Content
 
-        private Infragistics.Prototypes.Model.Views.Controls.Container _content;
+        private Infragistics.Prototypes.Model.Views.Container _content;
 
-        public Infragistics.Prototypes.Model.Views.Controls.Container Content
+        public Infragistics.Prototypes.Model.Views.Container Content
         {
             get
             {
@@ -542,7 +542,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         {
             ListItemContent.DataTypeInstance = new Infragistics.Models.Data.DataType(
                 "Infragistics.Prototypes.Model.Views.Controls", "ListItemContent",
-                Infragistics.Models.Data.DataTypeKind.ObjectType, typeof(ListItemContent), typeof(ContainerBox),
+                Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(ListItemContent), typeof(ContainerBox),
                 null,
                 t => { return new ListItemContent(); },
                 null,

@@ -10,9 +10,9 @@ using Infragistics.Prototypes.Model.Views.Primitives;
 namespace Infragistics.Prototypes.Model.Views.Controls
 {
     [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public class ContextMenu : Infragistics.Prototypes.Model.Views.Controls.Control
+    public class ContextMenu : Infragistics.Prototypes.Model.Views.Control
     {
-        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "ContextMenu", Infragistics.Models.Data.DataTypeKind.Object, typeof(Infragistics.Prototypes.Model.Views.Controls.ContextMenu), typeof(Infragistics.Prototypes.Model.Views.Controls.Control), null, (t) => new ContextMenu(), LoadTypeMembers, null);
+        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "ContextMenu", Infragistics.Models.Data.DataTypeKind.Object, typeof(Infragistics.Prototypes.Model.Views.Controls.ContextMenu), typeof(Infragistics.Prototypes.Model.Views.Control), null, (t) => new ContextMenu(), LoadTypeMembers, null);
         public static readonly Infragistics.Models.Data.DataProperty ColorProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Color", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, Colors.White, Infragistics.Models.Data.DataPropertyFlags.None);
 
         private System.Windows.Media.Color _color;

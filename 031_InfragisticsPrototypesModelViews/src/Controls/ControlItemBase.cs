@@ -7,14 +7,14 @@ using Infragistics.Prototypes.Model.Design;
 namespace Infragistics.Prototypes.Model.Views.Controls
 {
     [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public abstract class ControlItemBase : Infragistics.Prototypes.Model.Views.Controls.ItemBase, Infragistics.Prototypes.Model.Views.Controls.IContentItem, Infragistics.Prototypes.Model.Views.Controls.IItem, Infragistics.Prototypes.Model.Views.ISharedPart
+    public abstract class ControlItemBase : Infragistics.Prototypes.Model.Views.Controls.ItemBase, Infragistics.Prototypes.Model.Views.IContentItem, Infragistics.Prototypes.Model.Views.IItem, Infragistics.Prototypes.Model.Views.ISharedPart
     {
         public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "ControlItemBase", Infragistics.Models.Data.DataTypeKind.Object, typeof(Infragistics.Prototypes.Model.Views.Controls.ControlItemBase), typeof(Infragistics.Prototypes.Model.Views.Controls.ItemBase), null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
-        public static readonly Infragistics.Models.Data.DataProperty ContentProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Content", typeof(Infragistics.Prototypes.Model.Views.Controls.Control), null, Infragistics.Models.Data.DataPropertyFlags.None);
+        public static readonly Infragistics.Models.Data.DataProperty ContentProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Content", typeof(Infragistics.Prototypes.Model.Views.Control), null, Infragistics.Models.Data.DataPropertyFlags.None);
 
-        private Infragistics.Prototypes.Model.Views.Controls.Control _content;
+        private Infragistics.Prototypes.Model.Views.Control _content;
 
-        Infragistics.Prototypes.Model.Views.Controls.Control Infragistics.Prototypes.Model.Views.Controls.IContentItem.Content
+        Infragistics.Prototypes.Model.Views.Control Infragistics.Prototypes.Model.Views.IContentItem.Content
         {
             get
             {
@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             }
         }
 
-        Infragistics.Prototypes.Model.Views.Controls.Control Infragistics.Prototypes.Model.Views.ISharedPart.Control
+        Infragistics.Prototypes.Model.Views.Control Infragistics.Prototypes.Model.Views.ISharedPart.Control
         {
             get
             {
@@ -66,7 +66,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             }
         }
 
-        Infragistics.Prototypes.Model.Views.Controls.Control Infragistics.Prototypes.Model.Views.ISharedPart.Instance
+        Infragistics.Prototypes.Model.Views.Control Infragistics.Prototypes.Model.Views.ISharedPart.Instance
         {
             get
             {
@@ -80,18 +80,18 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             }
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Controls.Control UnwrapChild()
+        protected override Infragistics.Prototypes.Model.Views.Control UnwrapChild()
         {
             Infragistics.Prototypes.Model.Views.SharedPart sharedPart = this.Content as Infragistics.Prototypes.Model.Views.SharedPart;
             if (!object.ReferenceEquals(sharedPart, null))
             {
-                return ((Infragistics.Prototypes.Model.Views.Controls.Control)(sharedPart.Instance));
+                return ((Infragistics.Prototypes.Model.Views.Control)(sharedPart.Instance));
             }
 
             return this.Content;
         }
 
-        protected virtual Infragistics.Prototypes.Model.Views.Controls.Control GetContent()
+        protected virtual Infragistics.Prototypes.Model.Views.Control GetContent()
         {
             return this.UnwrapChild();
         }
@@ -154,7 +154,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 case 7:
                     if (object.ReferenceEquals(prop, ContentProperty))
                     {
-                        this.Content = ((Infragistics.Prototypes.Model.Views.Controls.Control)(value));
+                        this.Content = ((Infragistics.Prototypes.Model.Views.Control)(value));
                         return;
                     }
 
@@ -164,7 +164,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             base.SetValue(prop, value);
         }
 
-        public Infragistics.Prototypes.Model.Views.Controls.Control Content
+        public Infragistics.Prototypes.Model.Views.Control Content
         {
             get
             {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Collections.Generic;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Infragistics.Prototypes.Model.Editor;
 using Infragistics.Models.Data;
 
 namespace Infragistics.Prototypes.Model.Views.Controls

@@ -363,7 +363,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			Expander.DataTypeInstance, 
 			"Content", 
 			typeof(Container), 
-			new Infragistics.Prototypes.Model.Views.Controls.Container(), 
+			new Infragistics.Prototypes.Model.Views.Container(), 
 			DataPropertyFlags.None);
 
 		/// <summary>

@@ -5,14 +5,8 @@ using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Entities;
-using Infragistics.Prototypes.Model.Entities.Navigation;
-using Infragistics.Prototypes.Model.Entities.Presentation;
-using Infragistics.Prototypes.Model.Entities.Presentation.Layout;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Views.Expectations;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.Layout;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
 {

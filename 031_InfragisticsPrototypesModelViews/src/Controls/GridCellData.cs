@@ -5,15 +5,7 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Entities;
-using Infragistics.Prototypes.Model.Entities.Animation;
-using Infragistics.Prototypes.Model.Entities.Navigation;
-using Infragistics.Prototypes.Model.Entities.Presentation;
-using Infragistics.Prototypes.Model.Entities.Presentation.Layout;
-using Infragistics.Prototypes.Model.Views.Adapters;
-using Infragistics.Prototypes.Model.Views.Expectations;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.Layout;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
 {
@@ -21,7 +13,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 	/// Represents shared cell data stored in a header or row grid data projection.
 	/// </summary>
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public class GridCellData : Control, IVirtualized
+	public class GridCellData : Control, Infragistics.Models.Data.IVirtualized
 	{
 		#region Private Members
 

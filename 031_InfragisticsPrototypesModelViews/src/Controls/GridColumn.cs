@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.IO;
 
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Serialization;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
 {
@@ -132,7 +131,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         {
             DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "GridColumn", Infragistics.Models.Data.DataTypeKind.Instance, typeof(GridColumn), typeof(Control), null, t => new GridColumn(), LoadTypeMembers, null);
             ColumnIdProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "ColumnId", typeof(string), string.Empty, Infragistics.Models.Data.DataPropertyFlags.Default);
-            HeaderProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Header", typeof(string), string.Empty, Infragistics.Models.Data.DataPropertyFlags.Expression | Infragistics.Models.Data.DataPropertyFlags.ReadWrite | Infragistics.Models.Data.DataPropertyFlags.Bindable);
+            HeaderProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Header", typeof(string), string.Empty, Infragistics.Models.Data.DataPropertyFlags.Calculated | Infragistics.Models.Data.DataPropertyFlags.ReadWrite | Infragistics.Models.Data.DataPropertyFlags.None);
             TypeProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Type", GridColumnTypeDataType.Instance, 0, Infragistics.Models.Data.DataPropertyFlags.Default);
             WidthProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Width", typeof(int), 0, Infragistics.Models.Data.DataPropertyFlags.Default);
             AllowSortingProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "AllowSorting", typeof(bool), true, Infragistics.Models.Data.DataPropertyFlags.Default);

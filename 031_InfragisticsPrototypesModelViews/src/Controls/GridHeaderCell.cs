@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Serialization;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
 {

@@ -67,11 +67,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 (DataType t) => new GridHeaderRow(), 
                 LoadTypeMembers,
 null);
-            ForegroundProperty = DataProperty.Create(DataTypeInstance, "Foreground", Primitives.ColorDataType.Instance, default(global::System.Windows.Media.Color), DataPropertyFlags.Static);
-            FontSizeProperty = DataProperty.Create(DataTypeInstance, "FontSize", typeof(double), 0d, DataPropertyFlags.Static);
-            FontFamilyProperty = DataProperty.Create(DataTypeInstance, "FontFamily", typeof(string), "Open Sans", DataPropertyFlags.Static);
-            FontStyleProperty = DataProperty.Create(DataTypeInstance, "FontStyle", FontStyleDataType.Instance, 0, DataPropertyFlags.Static);
-            TextAlignmentProperty = DataProperty.Create(DataTypeInstance, "TextAlignment", Primitives.TextAlignmentDataType.Instance, (global::System.Windows.TextAlignment)(0), DataPropertyFlags.Static);
+            ForegroundProperty = DataProperty.Create(DataTypeInstance, "Foreground", Primitives.ColorDataType.Instance, default(global::System.Windows.Media.Color), DataPropertyFlags.None);
+            FontSizeProperty = DataProperty.Create(DataTypeInstance, "FontSize", typeof(double), 0d, DataPropertyFlags.None);
+            FontFamilyProperty = DataProperty.Create(DataTypeInstance, "FontFamily", typeof(string), "Open Sans", DataPropertyFlags.None);
+            FontStyleProperty = DataProperty.Create(DataTypeInstance, "FontStyle", FontStyleDataType.Instance, 0, DataPropertyFlags.None);
+            TextAlignmentProperty = DataProperty.Create(DataTypeInstance, "TextAlignment", Primitives.TextAlignmentDataType.Instance, (global::System.Windows.TextAlignment)(0), DataPropertyFlags.None);
             DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
             Infragistics.Prototypes.Model.Design.DesignMetadata type_metadata1 = new Infragistics.Prototypes.Model.Design.DesignMetadata();
             type_metadata1.DisplayInToolbox = false;

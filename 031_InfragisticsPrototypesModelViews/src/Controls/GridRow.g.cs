@@ -60,10 +60,10 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 (DataType t) => new GridRow(), 
                 LoadTypeMembers,
 null);
-            CellsProperty = DataProperty.Create(DataTypeInstance, "Cells", typeof(DataCollection<GridCell>), null, (DataPropertyFlags)(DataPropertyFlags.Static | DataPropertyFlags.IsChildContainer | DataPropertyFlags.IgnoreInDesignerSerialization));
-            HeightProperty = DataProperty.Create(DataTypeInstance, "Height", typeof(int), 0, DataPropertyFlags.Static);
-            BackgroundProperty = DataProperty.Create<GridRow, global::System.Windows.Media.Color>(DataTypeInstance, "Background", Primitives.ColorDataType.Instance, (GridRow obj) => GetDefaultBackgroundFor(obj), DataPropertyFlags.Static);
-            DataProperty = DataProperty.Create(DataTypeInstance, "Data", typeof(DataCollection<GridCellData>), null, DataPropertyFlags.Static);
+            CellsProperty = DataProperty.Create(DataTypeInstance, "Cells", typeof(DataCollection<GridCell>), null, (DataPropertyFlags)(DataPropertyFlags.None | DataPropertyFlags.None | DataPropertyFlags.NotPersistent));
+            HeightProperty = DataProperty.Create(DataTypeInstance, "Height", typeof(int), 0, DataPropertyFlags.None);
+            BackgroundProperty = DataProperty.Create<GridRow, global::System.Windows.Media.Color>(DataTypeInstance, "Background", Primitives.ColorDataType.Instance, (GridRow obj) => GetDefaultBackgroundFor(obj), DataPropertyFlags.None);
+            DataProperty = DataProperty.Create(DataTypeInstance, "Data", typeof(DataCollection<GridCellData>), null, DataPropertyFlags.None);
             DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
             Infragistics.Prototypes.Model.Design.DesignMetadata type_metadata1 = new Infragistics.Prototypes.Model.Design.DesignMetadata();
             type_metadata1.DisplayInToolbox = false;

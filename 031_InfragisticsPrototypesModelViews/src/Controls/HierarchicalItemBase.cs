@@ -100,7 +100,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// </summary>
 		static HierarchicalItemBase()
         {
-            DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "HierarchicalItemBase", Infragistics.Models.Data.DataTypeKind.Complex, typeof(HierarchicalItemBase<TChildItem>), typeof(ItemBase), new System.Type[] {typeof(TChildItem)}, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers);
+            DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "HierarchicalItemBase", Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(HierarchicalItemBase<TChildItem>), typeof(ItemBase), new System.Type[] {typeof(TChildItem)}, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers);
             ChildrenProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Children", typeof(Infragistics.Models.Data.DataCollection<TChildItem>), null);
         }
         #endregion

@@ -9,9 +9,10 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 	using Infragistics.Models.Data.Serialization;
 	using Infragistics.Prototypes.Model.Primitives;
 	using System.Windows;
+	using DataObject = Infragistics.Models.Data.DataObject;
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public class Icon : Infragistics.Prototypes.Model.Views.Controls.Control
+	public class Icon : Infragistics.Prototypes.Model.Views.Control
 	{
 		
 		#region Static DataObject type accessor
@@ -31,7 +32,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		static Icon()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "Icon", DataTypeKind.Class, typeof(Icon), typeof(Infragistics.Prototypes.Model.Views.Controls.Control), null,
+			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "Icon", DataTypeKind.Class, typeof(Icon), typeof(Infragistics.Prototypes.Model.Views.Control), null,
 				(t) => new Icon(), LoadTypeMembers);
 			
 			PathProperty = DataProperty.Create(DataTypeInstance,

@@ -7,6 +7,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Serialization;
 	using System.Windows;
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using System.ComponentModel;
 	using System.IO;
 	using System.Linq;
@@ -16,7 +17,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 	/// Represents an image control.
 	/// </summary>
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public class Image : Infragistics.Prototypes.Model.Views.Controls.Control, Infragistics.Prototypes.Model.Views.Controls.IFileViewerControl
+	public class Image : Infragistics.Prototypes.Model.Views.Control, Infragistics.Prototypes.Model.Views.IFileViewerControl
 	{
 		#region Static DataObject type accessor
 
@@ -35,7 +36,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		static Image()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "Image", DataTypeKind.Class, typeof(Image), typeof(Infragistics.Prototypes.Model.Views.Controls.Control), null,
+			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "Image", DataTypeKind.Class, typeof(Image), typeof(Infragistics.Prototypes.Model.Views.Control), null,
 				(t) => new Image(), LoadTypeMembers);
 			
 			SourceFileProperty = DataProperty.Create(DataTypeInstance,
@@ -45,8 +46,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 				"SourcePath", DocRefDataType.Instance, null);
 			
 			NameWithoutExtensionProperty = DataProperty.Create(DataTypeInstance,
-				"NameWithoutExtension", typeof(string), string.Empty, DataPropertyFlags.CalculatedValue
-				| DataPropertyFlags.TransactionIndependent);
+				"NameWithoutExtension", typeof(string), string.Empty, DataPropertyFlags.Calculated
+				| DataPropertyFlags.NotUndoable);
 			
 			DataObjectImpl.SetMetadataCapacity(Image.DataTypeInstance, 2);
 			Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata typeControlDesignMD = new Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata() 

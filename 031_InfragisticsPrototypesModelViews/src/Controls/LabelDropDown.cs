@@ -2,7 +2,6 @@ using System;
 using System.Windows.Media;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Utilities;
 using Infragistics.Prototypes.Model.Views.Primitives;
 
 namespace Infragistics.Prototypes.Model.Views.Controls

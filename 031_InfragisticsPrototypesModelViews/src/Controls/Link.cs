@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Media;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Utilities;
 using Infragistics.Prototypes.Model.Views.Design;
 
 namespace Infragistics.Prototypes.Model.Views.Controls

@@ -111,7 +111,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			name: "Template",
 			propertyType: typeof(Template),
 			defaultValue: CreateDefaultTemplate(),
-			flags: DataPropertyFlags.NonNull
+			flags: DataPropertyFlags.None
 		);
 
 		/// <summary>

@@ -33,7 +33,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         {
             MapMock.DataTypeInstance = new Infragistics.Models.Data.DataType(
                 "Infragistics.Prototypes.Model.Views.Controls", "MapMock",
-                Infragistics.Models.Data.DataTypeKind.ObjectType, typeof(MapMock), typeof(MockBase),
+                Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(MapMock), typeof(MockBase),
                 null,
                 t => { return new MapMock(); },
                 null,

@@ -3,14 +3,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
-using Infragistics.Prototypes.Model.CommandInterfaces;
-using Infragistics.Prototypes.Model.CommandModels;
-using Infragistics.Prototypes.Model.MaterialDesignComponents;
 using System.ComponentModel;
 using System.Windows.Controls.Primitives;
 using Infragistics.Prototypes.Model.Design;
 using System.Windows.Media.Animation;
-using MarkerType = Infragistics.Prototypes.Model.GridComponents.MarkerType;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
 {
@@ -18,7 +14,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 	/// Base class for the mock control models.
 	/// </summary>
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public abstract class MockBase : Infragistics.Prototypes.Model.Views.Controls.Control
+	public abstract class MockBase : Infragistics.Prototypes.Model.Views.Control
 	{
 		private string _mockType;
 		
@@ -51,7 +47,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		
 		static MockBase()
 		{
-			DataTypeInstance = new global::Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "MockBase", global::Infragistics.Models.Data.DataTypeKind.Class, typeof(global::Infragistics.Prototypes.Model.Views.Controls.MockBase), typeof(global::Infragistics.Prototypes.Model.Views.Controls.Control), null, global::Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, (t, collection) => LoadTypeMembers(t, collection), null);
+			DataTypeInstance = new global::Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "MockBase", global::Infragistics.Models.Data.DataTypeKind.Class, typeof(global::Infragistics.Prototypes.Model.Views.Controls.MockBase), typeof(global::Infragistics.Prototypes.Model.Views.Control), null, global::Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, (t, collection) => LoadTypeMembers(t, collection), null);
 			MockTypeProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "MockType", typeof(global::System.String), string.Empty, 0);
 			global::Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			global::Infragistics.Models.Data.DataObjectImpl.AddMetadata(DataTypeInstance, new global::Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata()

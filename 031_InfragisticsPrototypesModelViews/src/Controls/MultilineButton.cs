@@ -35,7 +35,7 @@ public class MultilineButton : Control {
 	/// <summary>
 	/// Singleton Type definition instance for this class.
 	/// </summary>
-	public static readonly DataType DataTypeInstance = new DataType(@"Infragistics.Prototypes.Model.Views.Controls", @"MultilineButton", DataTypeKind.ClrObject, typeof(MultilineButton), typeof(Control), 
+	public static readonly DataType DataTypeInstance = new DataType(@"Infragistics.Prototypes.Model.Views.Controls", @"MultilineButton", DataTypeKind.CompositeType, typeof(MultilineButton), typeof(Control), 
 		null, 
 		(DataType t) => { return new MultilineButton(); }, LoadTypeMembers, null);
 	#endregion // DataType

@@ -1,18 +1,13 @@
-using Infragistics.Collections;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Esper;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Design;
-using Infragistics.Prototypes.Model.Views.Keyword;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Infragistics.Utility;
 using System;
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Media;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
 {

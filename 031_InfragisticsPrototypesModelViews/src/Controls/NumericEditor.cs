@@ -34,7 +34,7 @@ public class NumericEditor : Control {
 	/// <summary>
 	/// Singleton Type definition instance for this class.
 	/// </summary>
-	public static readonly DataType DataTypeInstance = new DataType(@"Infragistics.Prototypes.Model.Views.Controls", @"NumericEditor", DataTypeKind.ClrObject, typeof(NumericEditor), typeof(Control), 
+	public static readonly DataType DataTypeInstance = new DataType(@"Infragistics.Prototypes.Model.Views.Controls", @"NumericEditor", DataTypeKind.CompositeType, typeof(NumericEditor), typeof(Control), 
 		null, 
 		(DataType t) => { return new NumericEditor(); }, LoadTypeMembers, null);
 	#endregion // DataType

@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Validation;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Primitives;
 using System.Windows.Media;
@@ -46,7 +45,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
 		static ProgressBar()
 		{
-			DataTypeInstance = new DataType( "Infragistics.Prototypes.Model.Views.Controls", "ProgressBar", DataTypeKind.Data, typeof( ProgressBar ), typeof( Control ), null, (t) => { return new ProgressBar(); }, LoadTypeMembers );
+			DataTypeInstance = new DataType( "Infragistics.Prototypes.Model.Views.Controls", "ProgressBar", DataTypeKind.CompositeType, typeof( ProgressBar ), typeof( Control ), null, (t) => { return new ProgressBar(); }, LoadTypeMembers );
 
 			ForegroundProperty	= (DataProperty)DataProperty.Create	( DataTypeInstance, "Foreground", ColorDataType.Instance, Color.FromArgb( (Byte)255, (Byte)133, (Byte)133, (Byte)133 ), DataPropertyFlags.None );
 			BackgroundProperty	= (DataProperty)DataProperty.Create	( DataTypeInstance, "Background", ColorDataType.Instance, (ProgressBar obj)=>{ return GetDefaultBackgroundFor(obj); }, DataPropertyFlags.None );
@@ -190,7 +189,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if ( _foreground != value )
 				{
-					this.SetValue<Color>( ForegroundProperty, value, null, ref _foreground );
+					DataObjectImpl.SetValue<Color>(this,  ForegroundProperty, value, null, ref _foreground );
 				}
 			}
 		}
@@ -207,7 +206,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if ( _background != value )
 				{
-					this.SetValue<Color>( BackgroundProperty, value, null, ref _background );
+					DataObjectImpl.SetValue<Color>(this,  BackgroundProperty, value, null, ref _background );
 				}
 			}
 		}
@@ -224,7 +223,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if ( _isIndeterminate != value )
 				{
-					this.SetValue<Boolean>( IsIndeterminateProperty, value, null, ref _isIndeterminate );
+					DataObjectImpl.SetValue<Boolean>(this,  IsIndeterminateProperty, value, null, ref _isIndeterminate );
 				}
 			}
 		}
@@ -242,7 +241,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if ( _value != value )
 				{
-					this.SetValue<Double>( ValueProperty, value, null, ref _value );
+					DataObjectImpl.SetValue<Double>(this,  ValueProperty, value, null, ref _value );
 				}
 			}
 		}

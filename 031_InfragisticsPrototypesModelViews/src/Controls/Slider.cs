@@ -2,7 +2,6 @@ using System;
 using System.CodeDom.Compiler;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Validation;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Primitives;
@@ -48,7 +47,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
 		static Slider()
 		{
-			DataTypeInstance = new DataType( "Infragistics.Prototypes.Model.Views.Controls", "Slider", DataTypeKind.Data, typeof( Slider ), typeof( Control ), null, (t) => { return new Slider(); }, LoadTypeMembers );
+			DataTypeInstance = new DataType( "Infragistics.Prototypes.Model.Views.Controls", "Slider", DataTypeKind.CompositeType, typeof( Slider ), typeof( Control ), null, (t) => { return new Slider(); }, LoadTypeMembers );
 
 			BackgroundProperty	= DataProperty.Create	( DataTypeInstance, "Background"		, ColorDataType.Instance	, Colors.Transparent	, DataPropertyFlags.None );
 			MaxValueProperty	= DataProperty.Create	( DataTypeInstance, "MaxValue"			, typeof(Double)			, 100.0D				, DataPropertyFlags.None );
@@ -192,7 +191,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if ( _background != value )
 				{
-					this.SetValue<Color>( BackgroundProperty, value, null, ref _background );
+					DataObjectImpl.SetValue<Color>(this,  BackgroundProperty, value, null, ref _background );
 				}
 			}
 		}
@@ -206,7 +205,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if ( _maxValue != value )
 				{
-					this.SetValue<Double>( MaxValueProperty, value, null, ref _maxValue );
+					DataObjectImpl.SetValue<Double>(this,  MaxValueProperty, value, null, ref _maxValue );
 				}
 			}
 		}
@@ -220,7 +219,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if ( _minValue != value )
 				{
-					this.SetValue<Double>( MinValueProperty, value, null, ref _minValue );
+					DataObjectImpl.SetValue<Double>(this,  MinValueProperty, value, null, ref _minValue );
 				}
 			}
 		}
@@ -234,7 +233,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if ( _value != value )
 				{
-					this.SetValue<Double>( ValueProperty, value, null, ref _value );
+					DataObjectImpl.SetValue<Double>(this,  ValueProperty, value, null, ref _value );
 				}
 			}
 		}
@@ -248,7 +247,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if ( _trackBackground != value )
 				{
-					this.SetValue<Color>( TrackBackgroundProperty, value, null, ref _trackBackground );
+					DataObjectImpl.SetValue<Color>(this,  TrackBackgroundProperty, value, null, ref _trackBackground );
 				}
 			}
 		}
@@ -262,7 +261,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if ( _thumbBackground != value )
 				{
-					this.SetValue<Color>( ThumbBackgroundProperty, value, null, ref _thumbBackground );
+					DataObjectImpl.SetValue<Color>(this,  ThumbBackgroundProperty, value, null, ref _thumbBackground );
 				}
 			}
 		}

@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         {
             Text.DataTypeInstance = new Infragistics.Models.Data.DataType(
                 "Infragistics.Prototypes.Model.Views.Controls", "Text",
-                DataTypeKind.ObjectType, typeof(Text), typeof(Control),
+                DataTypeKind.CompositeType, typeof(Text), typeof(Control),
                 null,
                 Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported,
                 Text.LoadTypeMembers,

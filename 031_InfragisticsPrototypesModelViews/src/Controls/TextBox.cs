@@ -95,7 +95,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls {
         }
 
         static TextBox() {
-            DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "TextBox", DataTypeKind.ObjectModel, typeof(TextBox), typeof(Text), null, (t) => new TextBox(), LoadTypeMembers, null);
+            DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "TextBox", DataTypeKind.CompositeType, typeof(TextBox), typeof(Text), null, (t) => new TextBox(), LoadTypeMembers, null);
             TextProperty = DataProperty.Create(DataTypeInstance, "Text", typeof(string), string.Empty);
             WatermarkTextProperty = DataProperty.Create(DataTypeInstance, "WatermarkText", typeof(string), string.Empty);
             BorderProperty = DataProperty.Create<TextBox, Color>(DataTypeInstance, "Border", ColorDataType.Instance, (obj) => GetDefaultBorderFor(obj));

@@ -2,6 +2,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 {
     using System;
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.Windows.Controls;
     using Infragistics.Prototypes.Model.Views.Design;
     using Infragistics.Models.Data;

@@ -5,7 +5,6 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Design;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
 {

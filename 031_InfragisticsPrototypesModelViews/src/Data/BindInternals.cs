@@ -5,9 +5,7 @@ using System.Runtime.Serialization;
 using System.Windows;
 using Infragistics.Prototypes.Model;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Runtime;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Validation;
 
 
 
@@ -22,7 +20,7 @@ namespace Infragistics.Prototypes.Model.Views.Data {
         public static readonly DataType DataTypeInstance = new DataType(
             @"Infragistics.Prototypes.Model.Views.Data", 
             @"BindInternals", 
-            DataTypeKind.Abstract, 
+            DataTypeKind.CompositeType, 
             typeof(BindInternals), 
             typeof(DataObject), 
             null, 
@@ -34,7 +32,7 @@ namespace Infragistics.Prototypes.Model.Views.Data {
         /// Internal extension property, so it can be attached to any DataObject. ControlConverter
         /// copies extension properties as they are onto converted objects.
         /// </summary>
-        public static readonly DataProperty BindScopeExtensionProperty = DataProperty.Create(DataTypeInstance, "BindScope", typeof(Infragistics.Prototypes.Model.Views.Data.IBindScope), null, DataPropertyFlags.ExtensionProperty | DataPropertyFlags.Internal);
+        public static readonly DataProperty BindScopeExtensionProperty = DataProperty.Create(DataTypeInstance, "BindScope", typeof(Infragistics.Prototypes.Model.Views.Data.IBindScope), null, DataPropertyFlags.ExtensionProperty | DataPropertyFlags.Hidden);
 
         public static Infragistics.Prototypes.Model.Views.Data.IBindScope GetBindScope(DataObject obj) {
             return (Infragistics.Prototypes.Model.Views.Data.IBindScope)BindScopeExtensionProperty.GetValue(obj);

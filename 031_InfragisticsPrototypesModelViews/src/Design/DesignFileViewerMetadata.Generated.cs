@@ -55,7 +55,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 		private static readonly DataType _dataTypeInstance = new DataType(
 			"Infragistics.Prototypes.Model.Views.Design",
 			"DesignFileViewerMetadata",
-			DataTypeKind.Internal,
+			DataTypeKind.CompositeType,
 			typeof(DesignFileViewerMetadata),
 			typeof(DataObject),
 			null,

@@ -55,7 +55,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 		private static readonly DataType _dataTypeInstance = new DataType(
 			"Infragistics.Prototypes.Model.Views.Design",
 			"ItemsControlDesignMetadata",
-			DataTypeKind.Internal,
+			DataTypeKind.CompositeType,
 			typeof(ItemsControlDesignMetadata),
 			typeof(DataObject),
 			null,

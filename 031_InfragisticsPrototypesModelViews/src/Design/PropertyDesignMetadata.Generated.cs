@@ -150,7 +150,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 		private static readonly DataType _dataTypeInstance = new DataType(
 			"Infragistics.Prototypes.Model.Views.Design",
 			"PropertyDesignMetadata",
-			DataTypeKind.Internal,
+			DataTypeKind.CompositeType,
 			typeof(PropertyDesignMetadata),
 			typeof(DataObject),
 			null,

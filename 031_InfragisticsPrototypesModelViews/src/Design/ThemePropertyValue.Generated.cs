@@ -121,7 +121,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 		private static readonly DataType _dataTypeInstance = new DataType(
 			"Infragistics.Prototypes.Model.Views.Design",
 			"ThemePropertyValue",
-			DataTypeKind.Internal,
+			DataTypeKind.CompositeType,
 			typeof(ThemePropertyValue),
 			typeof(DataObject),
 			null,
@@ -161,7 +161,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 			{
 				if (_property != value)
 				{
-					this.SetDataObjectValue<DataProperty>(PropertyProperty, value, null, ref _property);
+					DataObjectImpl.SetDataObjectValue<DataProperty>(this, PropertyProperty, value, null, ref _property);
 				}
 			}
 		}
@@ -179,7 +179,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 				if (_value != value)
 				{
 					DataObjectImpl.ValidateStringValue(value, "Value");
-					this.SetValue<String>(ValueProperty, value, null, ref _value);
+					DataObjectImpl.SetValue<String>(this, ValueProperty, value, null, ref _value);
 				}
 			}
 		}

@@ -118,7 +118,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 		private static readonly DataType _dataTypeInstance = new DataType(
 			"Infragistics.Prototypes.Model.Views.Design",
 			"ThemedControlDesignMetadata",
-			DataTypeKind.Internal,
+			DataTypeKind.CompositeType,
 			typeof(ThemedControlDesignMetadata),
 			typeof(ControlDesignMetadata),
 			null,
@@ -174,7 +174,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 			{
 				if (_defaultBlue != value)
 				{
-					this.SetValue<bool>(DefaultBlueProperty, value, null, ref _defaultBlue);
+					DataObjectImpl.SetValue<bool>(this, DefaultBlueProperty, value, null, ref _defaultBlue);
 				}
 			}
 		}

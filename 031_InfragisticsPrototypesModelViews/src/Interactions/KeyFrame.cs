@@ -3,7 +3,6 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
     using System.CodeDom.Compiler; 
     using Infragistics.Models.Data; 
     using Infragistics.Models.Data.Serialization; 
-    using Infragistics.Models.Data.Validation; 
     using System.IO; 
     using System.Linq; 
     using System.ComponentModel;
@@ -73,12 +72,12 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
             DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Interactions", "KeyFrame", DataTypeKind.Entity, typeof(KeyFrame), typeof(Infragistics.Prototypes.Model.Views.ViewElement), null, (t) => { return new KeyFrame(); }, LoadTypeMembers);
 
             
-            SceneProperty = DataProperty.Create(DataTypeInstance, "Scene", typeof(Scene), null, DataPropertyFlags.Parent | DataPropertyFlags.ChangeEvents | DataPropertyFlags.Serializable);
+            SceneProperty = DataProperty.Create(DataTypeInstance, "Scene", typeof(Scene), null, DataPropertyFlags.Parent | DataPropertyFlags.None | DataPropertyFlags.Serializable);
             OperationsProperty = DataProperty.Create(DataTypeInstance, "Operations", typeof(DataCollection<Infragistics.Prototypes.Model.Views.Operations.Operation>));
             ResizedGroupsProperty = DataProperty.Create(DataTypeInstance, "ResizedGroups", typeof(DataCollection<string>));
             DurationProperty = DataProperty.Create(DataTypeInstance, "Duration", typeof(int), 0);
-            StartProperty = DataProperty.Create(DataTypeInstance, "Start", typeof(int), 0, DataPropertyFlags.IsReadOnly | DataPropertyFlags.ChangeEvents | DataPropertyFlags.Serializable);
-            EndProperty = DataProperty.Create(DataTypeInstance, "End", typeof(int), 0, DataPropertyFlags.IsReadOnly | DataPropertyFlags.ChangeEvents | DataPropertyFlags.Serializable);
+            StartProperty = DataProperty.Create(DataTypeInstance, "Start", typeof(int), 0, DataPropertyFlags.ReadOnly | DataPropertyFlags.None | DataPropertyFlags.Serializable);
+            EndProperty = DataProperty.Create(DataTypeInstance, "End", typeof(int), 0, DataPropertyFlags.ReadOnly | DataPropertyFlags.None | DataPropertyFlags.Serializable);
             DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
             SerializationMetadata serializationMetadata1 = new SerializationMetadata();
             serializationMetadata1.Content = KeyFrame.OperationsProperty;

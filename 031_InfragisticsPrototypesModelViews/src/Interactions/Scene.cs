@@ -3,7 +3,6 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
     using System.CodeDom.Compiler; 
     using Infragistics.Models.Data; 
     using Infragistics.Models.Data.Serialization; 
-    using Infragistics.Models.Data.Validation; 
     using System.Collections.Generic; 
     using System.IO; 
     using System.Linq; 

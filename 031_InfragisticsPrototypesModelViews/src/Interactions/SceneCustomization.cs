@@ -17,14 +17,14 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
     	#region SceneCustomization
 
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Interactions", "SceneCustomization", DataTypeKind.Collection, typeof(global::Infragistics.Prototypes.Model.Views.Interactions.SceneCustomization), typeof(DataObject), null, t => new SceneCustomization(), (t, c) => LoadTypeMembers(t, c), null);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Interactions", "SceneCustomization", DataTypeKind.CompositeType, typeof(global::Infragistics.Prototypes.Model.Views.Interactions.SceneCustomization), typeof(DataObject), null, t => new SceneCustomization(), (t, c) => LoadTypeMembers(t, c), null);
 
         #endregion // SceneCustomization
 
         // Data Members
 
         // ParentControl
-        public static readonly DataProperty ParentControlProperty = DataProperty.Create(DataTypeInstance, "ParentControl", typeof(global::Infragistics.Prototypes.Model.Views.SharedControl), null, DataPropertyFlags.IsInitOnly | DataPropertyFlags.Aggregation | DataPropertyFlags.Child);
+        public static readonly DataProperty ParentControlProperty = DataProperty.Create(DataTypeInstance, "ParentControl", typeof(global::Infragistics.Prototypes.Model.Views.SharedControl), null, DataPropertyFlags.ReadOnly | DataPropertyFlags.None | DataPropertyFlags.None);
 
         // Customizes
         public static readonly DataProperty CustomizesProperty = DataProperty.Create(DataTypeInstance, "Customizes", typeof(string), string.Empty, DataPropertyFlags.None);

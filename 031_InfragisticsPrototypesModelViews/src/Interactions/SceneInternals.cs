@@ -17,7 +17,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
     	#region SceneInternals
 
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Interactions", "SceneInternals", DataTypeKind.Collection, typeof(global::Infragistics.Prototypes.Model.Views.Interactions.SceneInternals), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, (t, c) => LoadTypeMembers(t, c), null);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Interactions", "SceneInternals", DataTypeKind.CompositeType, typeof(global::Infragistics.Prototypes.Model.Views.Interactions.SceneInternals), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, (t, c) => LoadTypeMembers(t, c), null);
 
         #endregion // SceneInternals
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Data.Commands;
-using Infragistics.Prototypes.Model.Views.Interactions.Tweening;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Models.Data;
 

@@ -1,9 +1,7 @@
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Operations;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Serialization;
 using Infragistics.Prototypes.Model.Views.Animations;
 namespace Infragistics.Prototypes.Model.Views.Operations
 {

@@ -1,7 +1,5 @@
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Prototypes.Model.Operations;
-using Infragistics.Prototypes.Model.Serialization;
 using Infragistics.Prototypes.Model.Views.Animations;
 namespace Infragistics.Prototypes.Model.Views.Operations
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Operations;
-using Infragistics.Prototypes.Model.Serialization;
 using Infragistics.Prototypes.Model.Views.Animations;
 namespace Infragistics.Prototypes.Model.Views.Operations
 {

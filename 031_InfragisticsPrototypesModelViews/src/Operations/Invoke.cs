@@ -1,7 +1,7 @@
 using Infragistics.Models.Data;
 using System.CodeDom.Compiler;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Prototypes.Model.Serialization; using Infragistics.Prototypes.Model.Views.Animations;
+using Infragistics.Prototypes.Model.Views.Animations;
 namespace Infragistics.Prototypes.Model.Views.Operations
 {
     /// <summary>

@@ -4,7 +4,7 @@ using System.CodeDom.Compiler;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Serialization; using Infragistics.Prototypes.Model.Views.Animations;
+using Infragistics.Prototypes.Model.Views.Animations;
 using Infragistics.Prototypes.Model.Views.Primitives;
 namespace Infragistics.Prototypes.Model.Views.Operations
 {

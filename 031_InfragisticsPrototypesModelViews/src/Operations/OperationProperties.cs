@@ -175,8 +175,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                 "ParentElement",
                 typeof(global::Infragistics.Prototypes.Model.Views.ViewElement),
                 null,
-                global::Infragistics.Models.Data.DataPropertyFlags.Parental |
-                    global::Infragistics.Models.Data.DataPropertyFlags.ClonedByReference |
+                global::Infragistics.Models.Data.DataPropertyFlags.Parent |
+                    global::Infragistics.Models.Data.DataPropertyFlags.NotSetParent |
                     global::Infragistics.Models.Data.DataPropertyFlags.Hidden
                 );
 
@@ -189,8 +189,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                 "ParentProperty",
                 typeof(global::Infragistics.Models.Data.DataProperty),
                 null,
-                global::Infragistics.Models.Data.DataPropertyFlags.Guarded |
-                    global::Infragistics.Models.Data.DataPropertyFlags.Parental
+                global::Infragistics.Models.Data.DataPropertyFlags.None |
+                    global::Infragistics.Models.Data.DataPropertyFlags.Parent
                 );
 
         /// <summary>
@@ -202,8 +202,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                 "Description",
                 typeof(string),
                 string.Empty,
-                global::Infragistics.Models.Data.DataPropertyFlags.Recursive |
-                    global::Infragistics.Models.Data.DataPropertyFlags.ClonedByReference
+                global::Infragistics.Models.Data.DataPropertyFlags.None |
+                    global::Infragistics.Models.Data.DataPropertyFlags.NotSetParent
                 );
 
         /// <summary>
@@ -215,8 +215,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                 "CanDefineDuration",
                 typeof(bool),
                 false,
-                global::Infragistics.Models.Data.DataPropertyFlags.Recursive |
-                    global::Infragistics.Models.Data.DataPropertyFlags.ClonedByReference
+                global::Infragistics.Models.Data.DataPropertyFlags.None |
+                    global::Infragistics.Models.Data.DataPropertyFlags.NotSetParent
                 );
 
         /// <summary>
@@ -228,8 +228,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                 "DependsOnIds",
                 typeof(string[]),
                 null,
-                global::Infragistics.Models.Data.DataPropertyFlags.Recursive |
-                    global::Infragistics.Models.Data.DataPropertyFlags.ClonedByReference
+                global::Infragistics.Models.Data.DataPropertyFlags.None |
+                    global::Infragistics.Models.Data.DataPropertyFlags.NotSetParent
                 );
 
         /// <summary>

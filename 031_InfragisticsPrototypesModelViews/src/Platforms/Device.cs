@@ -4,7 +4,6 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using System.ComponentModel;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Text;
 using Infragistics.Prototypes.Model.Platforms;
 
 namespace Infragistics.Prototypes.Model.Views.Platforms

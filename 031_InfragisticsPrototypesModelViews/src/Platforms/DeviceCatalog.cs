@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Text;
 
 namespace Infragistics.Prototypes.Model.Views.Platforms
 {

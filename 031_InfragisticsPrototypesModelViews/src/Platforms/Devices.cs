@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Infragistics.Prototypes.Model.Layout;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Text;
 
 namespace Infragistics.Prototypes.Model.Views.Platforms
 {

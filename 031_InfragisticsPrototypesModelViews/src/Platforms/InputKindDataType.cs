@@ -2,7 +2,6 @@ using System.Linq;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Text;
 using Infragistics.Prototypes.Model.Platforms;
 namespace Infragistics.Prototypes.Model.Views.Platforms
 {

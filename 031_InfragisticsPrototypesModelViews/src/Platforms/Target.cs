@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.CodeDom.Compiler;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Presentation.Metadata;
 
 
 namespace Infragistics.Prototypes.Model.Views.Platforms {

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Visitors;
-using Infragistics.Models.Data.Visitors.Pipeline;
 using Infragistics.Models;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;

@@ -1,9 +1,7 @@
 using System.ComponentModel;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Views.Layouts;
 using Infragistics.Prototypes.Model.Views.Templates;
-using Infragistics.UX.Interfaces.Injection;
 
 namespace Infragistics.Prototypes.Model.Views.Templates
 {
@@ -157,7 +155,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 			{
 			    if ((object)_source != (object)value)
                 {
-				    this.SetDataObjectValue<DataObject>(SourceProperty, value, null, ref _source);
+				    DataObjectImpl.SetDataObjectValue<DataObject>(this, SourceProperty, value, null, ref _source);
                 }
 			}
 		}
@@ -175,7 +173,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 			{
 			    if ((object)_root != (object)value)
                 {
-				    this.SetDataObjectValue<SharedControl>(RootProperty, value, null, ref _root);
+				    DataObjectImpl.SetDataObjectValue<SharedControl>(this, RootProperty, value, null, ref _root);
                 }
 			}
 		}

@@ -7,7 +7,6 @@ using Infragistics.Models.Data.Clone;
 using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Operations;
-using Infragistics.Prototypes.Model.Views.Scenes;
 
 namespace Infragistics.Prototypes.Model.Views.Templates
 {

@@ -27,7 +27,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
             new DataType(
                 @"Infragistics.Prototypes.Model.Views.Templates",
                 @"TemplateInternals",
-                DataTypeKind.ExtensionHost,
+                DataTypeKind.CompositeType,
                 typeof(TemplateInternals),
                 typeof(DataObject),
                 null,
@@ -44,7 +44,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
                 "Instances",
                 typeof(object),
                 null,
-                DataPropertyFlags.Static | DataPropertyFlags.ReadOnly );
+                DataPropertyFlags.None | DataPropertyFlags.ReadOnly );
         //----------------------------------------------------------------
         public static object GetInstances( DataObject obj )
         {
@@ -65,7 +65,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
                 "AppliedCustomizations",
                 typeof(DataCollection<IAppliedOperation>),
                 null,
-                DataPropertyFlags.Static | DataPropertyFlags.ReadOnly | DataPropertyFlags.Lazy );
+                DataPropertyFlags.None | DataPropertyFlags.ReadOnly | DataPropertyFlags.None );
         //----------------------------------------------------------------
         public static DataCollection<IAppliedOperation> GetAppliedCustomizations( DataObject obj )
         {
@@ -86,7 +86,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
                 "Customizations",
                 typeof(DataCollection<IAppliedOperation>),
                 null,
-                DataPropertyFlags.Static | DataPropertyFlags.ReadOnly | DataPropertyFlags.Lazy );
+                DataPropertyFlags.None | DataPropertyFlags.ReadOnly | DataPropertyFlags.None );
         //----------------------------------------------------------------
         public static DataCollection<IAppliedOperation> GetCustomizations( DataObject obj )
         {
@@ -107,7 +107,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
                 "SourceObject",
                 typeof(InstanceObjectOwner),
                 null,
-                DataPropertyFlags.Static | DataPropertyFlags.Lazy );
+                DataPropertyFlags.None | DataPropertyFlags.None );
         //----------------------------------------------------------------
         public static InstanceObjectOwner GetSourceObject( DataObject obj )
         {

@@ -41,8 +41,8 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7 {
                 item1.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, ((double)(14)));
                 // Opaque red (A=255, R=255, G=0, B=0), the same colour GetDefaultBackground
                 // returns.
-                item1.Add(Infragistics.Prototypes.Model.Views.Controls.Button.BackgroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(0)), ((byte)(0))));
-                item1.Add(Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Colors.White);
+                item1.Add(Infragistics.Prototypes.Model.Views.Controls.Button.BackgroundProperty, System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(0)), ((byte)(0))));
+                item1.Add(Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, System.Windows.Media.Colors.White);
                 item1.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, Infragistics.Prototypes.Model.Views.Controls.FontStyle.Bold);
                 // Name and TypeProperty come from the same GetTypeName call, so a placed badge's
                 // type matches the Name that GetResourceKey and GetTypeDescription search on.
@@ -62,8 +62,8 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7 {
                 item3.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontFamilyProperty, ThemeDefaultValues.FontFamily);
                 item3.Add(Infragistics.Prototypes.Model.Views.Controls.Button.TextProperty, "!");
                 item3.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, ((double)(14)));
-                item3.Add(Infragistics.Prototypes.Model.Views.Controls.Button.BackgroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(0)), ((byte)(0))));
-                item3.Add(Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Colors.White);
+                item3.Add(Infragistics.Prototypes.Model.Views.Controls.Button.BackgroundProperty, System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(0)), ((byte)(0))));
+                item3.Add(Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, System.Windows.Media.Colors.White);
                 item3.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, Infragistics.Prototypes.Model.Views.Controls.FontStyle.Bold);
                 item3.Add(TypeProperty, GetTypeName(Badge.BadgeType.BigExclamationMark));
                 item11.ValueAssignments = item3;
@@ -81,8 +81,8 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7 {
                 // The small presets differ from the large ones only in font size (11 instead of
                 // 14) and template key.
                 item5.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, ((double)(11)));
-                item5.Add(Infragistics.Prototypes.Model.Views.Controls.Button.BackgroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(0)), ((byte)(0))));
-                item5.Add(Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Colors.White);
+                item5.Add(Infragistics.Prototypes.Model.Views.Controls.Button.BackgroundProperty, System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(0)), ((byte)(0))));
+                item5.Add(Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, System.Windows.Media.Colors.White);
                 item5.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, Infragistics.Prototypes.Model.Views.Controls.FontStyle.Bold);
                 item5.Add(TypeProperty, GetTypeName(Badge.BadgeType.SmallNumber));
                 item12.ValueAssignments = item5;
@@ -98,8 +98,8 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7 {
                 item7.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontFamilyProperty, ThemeDefaultValues.FontFamily);
                 item7.Add(Infragistics.Prototypes.Model.Views.Controls.Button.TextProperty, "!");
                 item7.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, ((double)(11)));
-                item7.Add(Infragistics.Prototypes.Model.Views.Controls.Button.BackgroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(0)), ((byte)(0))));
-                item7.Add(Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Colors.White);
+                item7.Add(Infragistics.Prototypes.Model.Views.Controls.Button.BackgroundProperty, System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(0)), ((byte)(0))));
+                item7.Add(Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, System.Windows.Media.Colors.White);
                 item7.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, Infragistics.Prototypes.Model.Views.Controls.FontStyle.Bold);
                 item7.Add(TypeProperty, GetTypeName(Badge.BadgeType.SmallExclamationMark));
                 item13.ValueAssignments = item7;
@@ -117,8 +117,8 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7 {
                 item9.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, ((double)(16)));
                 // Unlike the four red presets, this one has its own background colour, size 16 and
                 // italic text.
-                item9.Add(Infragistics.Prototypes.Model.Views.Controls.Button.BackgroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(141)), ((byte)(153)), ((byte)(177))));
-                item9.Add(Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Infragistics.Prototypes.Model.Views.Primitives.Colors.White);
+                item9.Add(Infragistics.Prototypes.Model.Views.Controls.Button.BackgroundProperty, System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(141)), ((byte)(153)), ((byte)(177))));
+                item9.Add(Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, System.Windows.Media.Colors.White);
                 item9.Add(Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, Infragistics.Prototypes.Model.Views.Controls.FontStyle.Italic);
                 item9.Add(TypeProperty, GetTypeName(Badge.BadgeType.TableView));
                 item14.ValueAssignments = item9;
@@ -157,8 +157,8 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7 {
         /// <summary>
         /// These three defaults (red, 14, bold) match the Big Number preset.
         /// </summary>
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackground() {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(0)), ((byte)(0)));
+        protected override System.Windows.Media.Color GetDefaultBackground() {
+            return System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(0)), ((byte)(0)));
         }
         
         protected override double GetDefaultFontSize() {

@@ -24,12 +24,12 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7 {
         /// Overrides only the defaults that differ from the rounded button. Border colour is still
         /// inherited.
         /// </summary>
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForeground() {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(0)), ((byte)(122)), ((byte)(255)));
+        protected override System.Windows.Media.Color GetDefaultForeground() {
+            return System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(0)), ((byte)(122)), ((byte)(255)));
         }
         
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackground() {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(255)), ((byte)(255)));
+        protected override System.Windows.Media.Color GetDefaultBackground() {
+            return System.Windows.Media.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(255)), ((byte)(255)));
         }
         
         protected override Infragistics.Prototypes.Model.Views.Controls.FontStyle GetDefaultFontStyle() {
@@ -40,12 +40,12 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7 {
         /// Zero corner radius and zero border thickness remove the base button's 8-unit rounding
         /// and its border.
         /// </summary>
-        protected override Infragistics.Prototypes.Model.Views.Primitives.CornerRadius GetDefaultCornerRadius() {
-            return new Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(((double)(0)));
+        protected override System.Windows.CornerRadius GetDefaultCornerRadius() {
+            return new System.Windows.CornerRadius(((double)(0)));
         }
         
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Thickness GetDefaultBorderThickness() {
-            return new Infragistics.Prototypes.Model.Views.Primitives.Thickness(((double)(0)));
+        protected override System.Windows.Thickness GetDefaultBorderThickness() {
+            return new System.Windows.Thickness(((double)(0)));
         }
         
         protected override double GetDefaultFontSize() {

@@ -43,7 +43,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 		#endregion // Ctor
 
 
-		protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBorder()
+		protected override System.Windows.Media.Color GetDefaultBorder()
 		{
 			return Color.FromArgb(255, 213, 213, 213);
 		}

@@ -28,7 +28,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 
 		static SegmentedControlButtons()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model.IOS7", "SegmentedControlButtons", DataTypeKind.Instantiable, typeof(SegmentedControlButtons), typeof(SegmentedToggle), null, type => new SegmentedControlButtons(), null, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model.IOS7", "SegmentedControlButtons", DataTypeKind.CompositeType, typeof(SegmentedControlButtons), typeof(SegmentedToggle), null, type => new SegmentedControlButtons(), null, null);
 
 			DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			var metadata = new ControlDesignMetadata();

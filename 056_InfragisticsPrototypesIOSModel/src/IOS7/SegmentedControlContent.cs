@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 
 		static SegmentedControlContent()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model.IOS7", "SegmentedControlContent", DataTypeKind.Instantiable, typeof(SegmentedControlContent), typeof(Infragistics.Prototypes.IOS.Model.SegmentedControlContent), null, type => new SegmentedControlContent(), null, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model.IOS7", "SegmentedControlContent", DataTypeKind.CompositeType, typeof(SegmentedControlContent), typeof(Infragistics.Prototypes.IOS.Model.SegmentedControlContent), null, type => new SegmentedControlContent(), null, null);
 
 			DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			var metadata = new ContainerDesignMetadata();

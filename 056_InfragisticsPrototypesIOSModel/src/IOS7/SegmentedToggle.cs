@@ -89,12 +89,12 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
  
 		#region Default Initializers			
 
-		protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedBackground()
+		protected override System.Windows.Media.Color GetDefaultSelectedBackground()
 		{
             return Color.FromArgb(0xff, 0x00, 0x7a, 0xff);
 		}
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBackground()
+        protected override System.Windows.Media.Color GetDefaultBackground()
         {
             return Colors.White; 
         }

@@ -21,7 +21,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 
 		static SegmentedToggleItem()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model.IOS7", "SegmentedToggleItem", DataTypeKind.Instantiable, typeof(SegmentedToggleItem), typeof(Infragistics.Prototypes.IOS.Model.SegmentedToggleItem), null, type => new SegmentedToggleItem(), null, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model.IOS7", "SegmentedToggleItem", DataTypeKind.CompositeType, typeof(SegmentedToggleItem), typeof(Infragistics.Prototypes.IOS.Model.SegmentedToggleItem), null, type => new SegmentedToggleItem(), null, null);
 
 			DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			var metadata = new DesignMetadata();

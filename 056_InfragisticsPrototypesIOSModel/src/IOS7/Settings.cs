@@ -25,7 +25,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 
 		static Settings()
 		{
-			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model.IOS7", "Settings", DataTypeKind.Instantiable, typeof(Settings), typeof(List), null, type => new Settings(), null, null);
+			DataTypeInstance = new DataType("Infragistics.Prototypes.IOS.Model.IOS7", "Settings", DataTypeKind.CompositeType, typeof(Settings), typeof(List), null, type => new Settings(), null, null);
 
 			DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			var metadata = new ControlDesignMetadata();

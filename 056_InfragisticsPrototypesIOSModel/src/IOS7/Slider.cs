@@ -25,7 +25,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 		public static readonly DataType DataTypeInstance = new DataType(
 			"Infragistics.Prototypes.IOS.Model.IOS7",
 			"Slider",
-			DataTypeKind.Referenced,
+			DataTypeKind.CompositeType,
 			typeof(Slider),
 			typeof(Infragistics.Prototypes.IOS.Model.Slider),
 			null,
@@ -89,20 +89,20 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
             #endregion
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultThumbBackground()
+        protected override System.Windows.Media.Color GetDefaultThumbBackground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Colors.White;
+            return System.Windows.Media.Colors.White;
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultDecreaseBackground()
+        protected override System.Windows.Media.Color GetDefaultDecreaseBackground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)0, (byte)122, (byte)255);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)0, (byte)122, (byte)255);
             //#007AFF
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultIncreaseBackground()
+        protected override System.Windows.Media.Color GetDefaultIncreaseBackground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)182, (byte)182, (byte)182);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)182, (byte)182, (byte)182);
             //#B6B6B6
         }
     }

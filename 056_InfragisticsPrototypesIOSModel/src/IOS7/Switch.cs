@@ -26,7 +26,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 		public static readonly DataType DataTypeInstance = new DataType(
 			"Infragistics.Prototypes.IOS.Model.IOS7",
 			"Switch",
-			DataTypeKind.Referenced,
+			DataTypeKind.CompositeType,
 			typeof(Switch),
 			typeof(Infragistics.Prototypes.IOS.Model.Switch),
 			null,
@@ -89,7 +89,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
         }
         protected override MVP.Color GetDefaultOnBackground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)76, (byte)217, (byte)100);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)76, (byte)217, (byte)100);
         }
     }
 }

@@ -15,9 +15,9 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
         public const string SecondaryIcon = "iOS 7 Ellipsis";
         public static readonly DataType DataTypeInstance;
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForeground()
+        protected override System.Windows.Media.Color GetDefaultForeground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)146, (byte)146, (byte)146);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)146, (byte)146, (byte)146);
         }
 
         protected override double GetDefaultFontSize()
@@ -25,24 +25,24 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
             return 11d;
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultIconFill()
+        protected override System.Windows.Media.Color GetDefaultIconFill()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)146, (byte)146, (byte)146);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)146, (byte)146, (byte)146);
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedIconFill()
+        protected override System.Windows.Media.Color GetDefaultSelectedIconFill()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)0, (byte)122, (byte)255);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)0, (byte)122, (byte)255);
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultSelectedForeground()
+        protected override System.Windows.Media.Color GetDefaultSelectedForeground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)0, (byte)122, (byte)255);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)0, (byte)122, (byte)255);
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultStripBackground()
+        protected override System.Windows.Media.Color GetDefaultStripBackground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb((byte)255, (byte)247, (byte)247, (byte)247);
+            return System.Windows.Media.Color.FromArgb((byte)255, (byte)247, (byte)247, (byte)247);
         }
 
         private static void LoadDefault(DataObject obj)

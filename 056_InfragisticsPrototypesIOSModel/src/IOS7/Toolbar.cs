@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 
         protected override Color GetDefaultBackground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 246, 246, 247);
+            return System.Windows.Media.Color.FromArgb(255, 246, 246, 247);
         }
 
         #endregion Static

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Visitors;
-using Infragistics.Prototypes.Model.Data;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Converter;
 using ControlConverter = Infragistics.Prototypes.Model.Views.Converter.ControlConverter;

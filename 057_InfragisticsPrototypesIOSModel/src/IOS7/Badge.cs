@@ -273,7 +273,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 		}
 		static Badge()
 		{
-			DataTypeInstance = new global::Infragistics.Models.Data.DataType(ns: "Infragistics.Prototypes.IOS.Model.IOS7", name: "Badge", kind: global::Infragistics.Models.Data.DataTypeKind.CLRObject, dataObjectType: typeof(Badge), extendedType: typeof(Infragistics.Prototypes.IOS.Model.Badge), baseTypes: null, activator: (t) => new Badge(), factory: null, serializer: null);
+			DataTypeInstance = new global::Infragistics.Models.Data.DataType(ns: "Infragistics.Prototypes.IOS.Model.IOS7", name: "Badge", kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType, dataObjectType: typeof(Badge), extendedType: typeof(Infragistics.Prototypes.IOS.Model.Badge), baseTypes: null, activator: (t) => new Badge(), factory: null, serializer: null);
 			global::Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata controldesignmetadata = new Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata()
 			{

@@ -4,9 +4,6 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 	using System.Collections.Generic;
 	using System.Linq;
 	using Infragistics.Models.Data;
-	using Infragistics.Models.ComponentModel;
-	using Infragistics.Models.ComponentModel.Resources;
-	using Infragistics.Models.Data.Comparisons;
 	using Infragistics.Models.Data.Serialization;
 	
 	#region IconButton

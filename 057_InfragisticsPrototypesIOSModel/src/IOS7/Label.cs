@@ -2,9 +2,6 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 {
 	using System;
 	using Infragistics.Models.Data;
-	using Infragistics.Models.ComponentModel;
-	using Infragistics.Models.ComponentModel.Resources;
-	using Infragistics.Models.Data.Comparisons;
 	using Infragistics.Models.Data.Serialization;
 	
 	#region Label

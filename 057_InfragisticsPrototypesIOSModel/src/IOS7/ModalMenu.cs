@@ -48,7 +48,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 			DataTypeInstance = new Infragistics.Models.Data.DataType(
 				"Infragistics.Prototypes.IOS.Model.IOS7", 
 				"ModalMenu",
-				Infragistics.Models.Data.DataTypeKind.Derived, 
+				Infragistics.Models.Data.DataTypeKind.CompositeType, 
 				typeof(Infragistics.Prototypes.IOS.Model.IOS7.ModalMenu), 
 				typeof(Infragistics.Prototypes.IOS.Model.ModalMenu),
 				null, 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
-using Infragistics.Models.Data.Design;
 using Infragistics.Prototypes.IOS.Model.Editors;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views;

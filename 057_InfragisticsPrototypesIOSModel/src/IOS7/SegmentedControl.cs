@@ -8,7 +8,6 @@ using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Infragistics.Models.Design;
 
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.IOS.Model.Editors;

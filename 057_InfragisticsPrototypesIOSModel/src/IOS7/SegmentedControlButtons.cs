@@ -13,7 +13,7 @@ using Infragistics.Prototypes.Model.Views.Operations;
 using System.Windows;
 using System.Windows.Media;
 using Colors = System.Windows.Media.Colors;
-using Point = Infragistics.Prototypes.Model.Views.Controls.Shapes.Point;
+using Point = System.Windows.Point;
 using Polygon = Infragistics.Prototypes.Model.Views.Controls.Shapes.Polygon;
 using Polyline = Infragistics.Prototypes.Model.Views.Controls.Shapes.Polyline;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
@@ -194,7 +194,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
         {
 
             DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.IOS.Model.IOS7", "SegmentedControlButtons",
-                Infragistics.Models.Data.DataTypeKind.Composite, typeof(SegmentedControlButtons), typeof(SegmentedToggle), null, (DataType t) => new SegmentedControlButtons(), null, null);
+                Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(SegmentedControlButtons), typeof(SegmentedToggle), null, (DataType t) => new SegmentedControlButtons(), null, null);
 	
             Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 

@@ -2,7 +2,6 @@ using System.CodeDom.Compiler;
 using System.Windows.Media.Effects;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
-using Infragistics.Prototypes.Model.Values;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
@@ -24,7 +23,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
         static SegmentedToggleItem()
         {
             DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.IOS.Model.IOS7", "SegmentedToggleItem",
-                Infragistics.Models.Data.DataTypeKind.Composite, typeof(SegmentedToggleItem), typeof(Infragistics.Prototypes.IOS.Model.SegmentedToggleItem), null, (DataType t) => new SegmentedToggleItem(), null, null);
+                Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(SegmentedToggleItem), typeof(Infragistics.Prototypes.IOS.Model.SegmentedToggleItem), null, (DataType t) => new SegmentedToggleItem(), null, null);
 
             Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 

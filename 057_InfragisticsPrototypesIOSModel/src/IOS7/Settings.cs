@@ -2,13 +2,10 @@ using System;
 using System.CodeDom.Compiler;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
-using Infragistics.Models.Data.Factory;
-using Infragistics.Models.Data.QueryEvaluation;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Values;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Controls.Shapes;
@@ -19,7 +16,7 @@ using System.Windows.Media.Effects;
 using System.Collections.Generic;
 using System.Windows;
 using Colors = System.Windows.Media.Colors;
-using Point = Infragistics.Prototypes.Model.Views.Controls.Shapes.Point;
+using Point = System.Windows.Point;
 using Polygon = Infragistics.Prototypes.Model.Views.Controls.Shapes.Polygon;
 using Polyline = Infragistics.Prototypes.Model.Views.Controls.Shapes.Polyline;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
@@ -39,7 +36,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
         static Settings()
         {
             DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.IOS.Model.IOS7", "Settings",
-                Infragistics.Models.Data.DataTypeKind.Composite, typeof(Settings), typeof(List), null, (DataType t) => new Settings(), null, null);
+                Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(Settings), typeof(List), null, (DataType t) => new Settings(), null, null);
 
             Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 

@@ -25,7 +25,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
             DataTypeInstance = new DataType(
                 "Infragistics.Prototypes.IOS.Model.IOS7",
                 "Toolbar",
-                DataTypeKind.ReferenceType,
+                DataTypeKind.CompositeType,
                 typeof(Toolbar),
                 typeof(Infragistics.Prototypes.IOS.Model.Toolbar),
                 null,

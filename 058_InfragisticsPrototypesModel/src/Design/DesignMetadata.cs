@@ -602,7 +602,7 @@ namespace Infragistics.Prototypes.Model.Design {
         /// <summary>
         /// Identifies a <see cref="DataProperty"/> for the <see cref="GetIsDropSupported"/> and <see cref="SetIsDropSupported"/> methods.
         /// </summary>
-        public static readonly DataProperty IsDropSupportedExtensionProperty = DataProperty.Create(DataTypeInstance, "IsDropSupported", typeof(Optional<bool>), Optional<bool>.Default, DataPropertyFlags.Const | DataPropertyFlags.Extension);
+        public static readonly DataProperty IsDropSupportedExtensionProperty = DataProperty.Create(DataTypeInstance, "IsDropSupported", typeof(Optional<bool>), Optional<bool>.Default, DataPropertyFlags.ReadOnly | DataPropertyFlags.Extension);
         
         /// <summary>
         /// Identifies a <see cref="DataProperty"/> for the <see cref="GetIgnore"/> and <see cref="SetIgnore"/> methods.
@@ -612,16 +612,16 @@ namespace Infragistics.Prototypes.Model.Design {
         /// <summary>
         /// Identifies a <see cref="DataProperty"/> for the <see cref="GetHasDisabledParent"/> and <see cref="SetHasDisabledParent"/> methods.
         /// </summary>
-        public static readonly DataProperty HasDisabledParentExtensionProperty = DataProperty.Create(DataTypeInstance, "HasDisabledParent", typeof(bool), false, DataPropertyFlags.NotSerialized | DataPropertyFlags.Extension);
+        public static readonly DataProperty HasDisabledParentExtensionProperty = DataProperty.Create(DataTypeInstance, "HasDisabledParent", typeof(bool), false, DataPropertyFlags.NotPersistent | DataPropertyFlags.Extension);
         
         /// <summary>
         /// Identifies a <see cref="DataProperty"/> for the <see cref="GetParentScreenPartInstanceIsEnabled"/> and <see cref="SetParentScreenPartInstanceIsEnabled"/> methods.
         /// </summary>
-        public static readonly DataProperty ParentScreenPartInstanceIsEnabledExtensionProperty = DataProperty.Create(DataTypeInstance, "ParentScreenPartInstanceIsEnabled", typeof(bool), true, DataPropertyFlags.NotSerialized | DataPropertyFlags.Extension);
+        public static readonly DataProperty ParentScreenPartInstanceIsEnabledExtensionProperty = DataProperty.Create(DataTypeInstance, "ParentScreenPartInstanceIsEnabled", typeof(bool), true, DataPropertyFlags.NotPersistent | DataPropertyFlags.Extension);
         
         /// <summary>
         /// Identifies a <see cref="DataProperty"/> for the <see cref="GetZIndex"/> and <see cref="SetZIndex"/> methods.
         /// </summary>
-        public static readonly DataProperty ZIndexExtensionProperty = DataProperty.Create(DataTypeInstance, "ZIndex", typeof(int), 0, DataPropertyFlags.NotSerialized | DataPropertyFlags.Extension);
+        public static readonly DataProperty ZIndexExtensionProperty = DataProperty.Create(DataTypeInstance, "ZIndex", typeof(int), 0, DataPropertyFlags.NotPersistent | DataPropertyFlags.Extension);
     }
 }

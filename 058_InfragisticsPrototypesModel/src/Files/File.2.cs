@@ -64,12 +64,12 @@ namespace Infragistics.Prototypes.Model.Files
         /// <summary>
         /// Identifies the <see cref="Parent"/> dependency property.
         /// </summary>
-        public static readonly DataProperty ParentProperty = DataProperty.Create(File.DataTypeInstance, "Parent", typeof(global::Infragistics.Prototypes.Model.Files.IFileContainer), null, DataPropertyFlags.Internal | DataPropertyFlags.Reference | DataPropertyFlags.LiveBindable);
+        public static readonly DataProperty ParentProperty = DataProperty.Create(File.DataTypeInstance, "Parent", typeof(global::Infragistics.Prototypes.Model.Files.IFileContainer), null, DataPropertyFlags.Parent | DataPropertyFlags.Hidden);
 
         /// <summary>
         /// Identifies the Source attached extension property.
         /// </summary>
-        public static readonly DataProperty SourceExtensionProperty = DataProperty.Create(File.DataTypeInstance, "Source", typeof(global::Infragistics.Prototypes.Model.Files.File), null, DataPropertyFlags.Internal | DataPropertyFlags.AttachedExtension);
+        public static readonly DataProperty SourceExtensionProperty = DataProperty.Create(File.DataTypeInstance, "Source", typeof(global::Infragistics.Prototypes.Model.Files.File), null, DataPropertyFlags.Hidden | DataPropertyFlags.Extension);
 
         private DateTime _created;
         private string _name;

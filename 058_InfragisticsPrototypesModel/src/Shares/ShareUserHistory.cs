@@ -209,9 +209,9 @@ namespace Infragistics.Prototypes.Model.Shares
             @"Parent",
             typeof(global::Infragistics.Prototypes.Model.Shares.ShareHistory),
             null,
-            (	 global::Infragistics.Models.Data.DataPropertyFlags.OwnerReference | 
+            (	 global::Infragistics.Models.Data.DataPropertyFlags.NotSetParent | 
 	 global::Infragistics.Models.Data.DataPropertyFlags.ReadOnly | 
-	 global::Infragistics.Models.Data.DataPropertyFlags.NonSerialized
+	 global::Infragistics.Models.Data.DataPropertyFlags.NotPersistent
 	));
 
         #endregion // Fields

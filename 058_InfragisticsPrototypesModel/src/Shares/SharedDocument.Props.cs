@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.Model.Shares
 				if (_title != value)
 				{
 					DataObjectImpl.ValidateStringValue(value, "Title");
-					DataObjectImpl.SetValue(this, SharedDocument.TitleProperty, value, (o, n) => { }, out _title);
+					DataObjectImpl.SetValue(this, SharedDocument.TitleProperty, value, (o, n) => { }, ref _title);
 				}
 			}
 		}
@@ -41,7 +41,7 @@ namespace Infragistics.Prototypes.Model.Shares
 				// default.
 				if (_path != value)
 				{
-					DataObjectImpl.SetValue(this, SharedDocument.PathProperty, value, (o, n) => { }, out _path);
+					DataObjectImpl.SetValue(this, SharedDocument.PathProperty, value, (o, n) => { }, ref _path);
 				}
 			}
 		}

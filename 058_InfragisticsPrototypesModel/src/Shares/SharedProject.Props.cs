@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.Model.Shares
 					// Validation runs before the field is assigned, so if it throws, _name keeps
 					// its old value.
 					DataObjectImpl.ValidateStringValue(value, "Name");
-					DataObjectImpl.SetValue(this, SharedProject.NameProperty, value, (o, n) => { }, out _name);
+					DataObjectImpl.SetValue(this, SharedProject.NameProperty, value, (o, n) => { }, ref _name);
 				}
 			}
 		}
@@ -47,7 +47,7 @@ namespace Infragistics.Prototypes.Model.Shares
 				// StartScreen has no validation; null is allowed and is the declared default.
 				if (_startScreen != value)
 				{
-					DataObjectImpl.SetValue(this, SharedProject.StartScreenProperty, value, (o, n) => { }, out _startScreen);
+					DataObjectImpl.SetValue(this, SharedProject.StartScreenProperty, value, (o, n) => { }, ref _startScreen);
 				}
 			}
 		}
@@ -64,7 +64,7 @@ namespace Infragistics.Prototypes.Model.Shares
 				if (_version != value)
 				{
 					DataObjectImpl.ValidateStringValue(value, "Version");
-					DataObjectImpl.SetValue(this, SharedProject.VersionProperty, value, (o, n) => { }, out _version);
+					DataObjectImpl.SetValue(this, SharedProject.VersionProperty, value, (o, n) => { }, ref _version);
 				}
 			}
 		}
@@ -82,7 +82,7 @@ namespace Infragistics.Prototypes.Model.Shares
 				if (_majorVersion != value)
 				{
 					DataObjectImpl.ValidateStringValue(value, "MajorVersion");
-					DataObjectImpl.SetValue(this, SharedProject.MajorVersionProperty, value, (o, n) => { }, out _majorVersion);
+					DataObjectImpl.SetValue(this, SharedProject.MajorVersionProperty, value, (o, n) => { }, ref _majorVersion);
 				}
 			}
 		}
@@ -100,7 +100,7 @@ namespace Infragistics.Prototypes.Model.Shares
 				{
 					// Options and Toc go through SetDataObjectValue, unlike the string and DocRef
 					// properties, and are written as nested data objects.
-					DataObjectImpl.SetDataObjectValue(this, SharedProject.OptionsProperty, value, (o, n) => { }, out _options);
+					DataObjectImpl.SetDataObjectValue(this, SharedProject.OptionsProperty, value, (o, n) => { }, ref _options);
 				}
 			}
 		}
@@ -116,7 +116,7 @@ namespace Infragistics.Prototypes.Model.Shares
 			{
 				if (_toc != value)
 				{
-					DataObjectImpl.SetDataObjectValue(this, SharedProject.TocProperty, value, (o, n) => { }, out _toc);
+					DataObjectImpl.SetDataObjectValue(this, SharedProject.TocProperty, value, (o, n) => { }, ref _toc);
 				}
 			}
 		}

@@ -116,7 +116,7 @@ namespace Infragistics.Prototypes.Model.Shares
 
 
 
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Shares", "TocEntry", DataTypeKind.Attachable, typeof(TocEntry), typeof(DataObject), null, t => new TocEntry(), (t, c) => LoadTypeMembers(t, c), null);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Shares", "TocEntry", DataTypeKind.CompositeType, typeof(TocEntry), typeof(DataObject), null, t => new TocEntry(), (t, c) => LoadTypeMembers(t, c), null);
 
 
         #endregion //Data Type

@@ -108,7 +108,7 @@ namespace Infragistics.Prototypes.Model.Shares
 
 
 
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Shares", "TocEntryTarget", DataTypeKind.Attachable, typeof(TocEntryTarget), typeof(DataObject), null, t => new TocEntryTarget(), (t, c) => LoadTypeMembers(t, c), null);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Shares", "TocEntryTarget", DataTypeKind.CompositeType, typeof(TocEntryTarget), typeof(DataObject), null, t => new TocEntryTarget(), (t, c) => LoadTypeMembers(t, c), null);
 
 
         #endregion //Data Type

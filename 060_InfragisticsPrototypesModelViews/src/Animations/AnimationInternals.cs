@@ -51,10 +51,10 @@ namespace Infragistics.Prototypes.Model.Views.Animations
 		/// </summary>
 		static AnimationInternals()
 		{
-			AnimationInternals.DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Animations", "AnimationInternals", DataTypeKind.Internal, typeof(Infragistics.Prototypes.Model.Views.Animations.AnimationInternals), typeof(Infragistics.Models.Data.DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+			AnimationInternals.DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Animations", "AnimationInternals", DataTypeKind.CompositeType, typeof(Infragistics.Prototypes.Model.Views.Animations.AnimationInternals), typeof(Infragistics.Models.Data.DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
 			// Typed as object, so any manager value can be stored. The flags mark it as an
 			// extension property that is not logged.
-			AnimationInternals.AnimationManagerExtensionProperty = DataProperty.Create(AnimationInternals.DataTypeInstance, "AnimationManager", typeof(object), null, DataPropertyFlags.ExtensionProperty | DataPropertyFlags.NotLoggedProperty);
+			AnimationInternals.AnimationManagerExtensionProperty = DataProperty.Create(AnimationInternals.DataTypeInstance, "AnimationManager", typeof(object), null, DataPropertyFlags.ExtensionProperty | DataPropertyFlags.None);
 		}
 	}
 }

@@ -39,7 +39,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			  DataTypeInstance,
 			  "Background",
 			  Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance,
-			  Infragistics.Prototypes.Model.Views.Primitives.Colors.White );
+			  System.Windows.Media.Colors.White );
 
 		private Color _background;
 		#endregion // Background
@@ -159,7 +159,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		#region Initialize
 		private void Initialize()
 		{
-			this.Background = Infragistics.Prototypes.Model.Views.Primitives.Colors.White;
+			this.Background = System.Windows.Media.Colors.White;
 			this.SelectedDate = DateTime.Now;
 		}
 		#endregion // Initialize

@@ -4,6 +4,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     using System;
     using System.ComponentModel;
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.Windows.Controls;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;
@@ -43,12 +44,12 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// The member definition for the Background property.
         /// </summary>
-        public static readonly Infragistics.Models.Data.DataProperty BackgroundProperty = Infragistics.Models.Data.DataProperty.Create(ComboBox.DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, Infragistics.Prototypes.Model.Views.Primitives.Colors.White);
+        public static readonly Infragistics.Models.Data.DataProperty BackgroundProperty = Infragistics.Models.Data.DataProperty.Create(ComboBox.DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Colors.White);
 
         /// <summary>
         /// The member definition for the BorderColor property.
         /// </summary>
-        public static readonly Infragistics.Models.Data.DataProperty BorderColorProperty = Infragistics.Models.Data.DataProperty.Create(ComboBox.DataTypeInstance, "BorderColor", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 185, 185, 185));
+        public static readonly Infragistics.Models.Data.DataProperty BorderColorProperty = Infragistics.Models.Data.DataProperty.Create(ComboBox.DataTypeInstance, "BorderColor", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Color.FromArgb(255, 185, 185, 185));
         #endregion //Static Fields
 
         #region Instance Fields
@@ -119,7 +120,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// Gets/Sets Background
         /// </summary>
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-        public Infragistics.Prototypes.Model.Views.Primitives.Color Background
+        public System.Windows.Media.Color Background
         {
             get
             {
@@ -138,7 +139,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// Gets/Sets BorderColor
         /// </summary>
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-        public Infragistics.Prototypes.Model.Views.Primitives.Color BorderColor
+        public System.Windows.Media.Color BorderColor
         {
             get
             {
@@ -301,14 +302,14 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 case 10:
                     if (prop == ComboBox.BackgroundProperty)
                     {
-                        this.Background = ((Infragistics.Prototypes.Model.Views.Primitives.Color)(value));
+                        this.Background = ((System.Windows.Media.Color)(value));
                         return;
                     }
                     break;
                 case 11:
                     if (prop == ComboBox.BorderColorProperty)
                     {
-                        this.BorderColor = ((Infragistics.Prototypes.Model.Views.Primitives.Color)(value));
+                        this.BorderColor = ((System.Windows.Media.Color)(value));
                         return;
                     }
                     break;
@@ -323,8 +324,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         private void Initialize()
         {
             this.Hint = string.Empty;
-            this.Background = Infragistics.Prototypes.Model.Views.Primitives.Colors.White;
-            this.BorderColor = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 185, 185, 185);
+            this.Background = System.Windows.Media.Colors.White;
+            this.BorderColor = System.Windows.Media.Color.FromArgb(255, 185, 185, 185);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 {
     using System;
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.Windows.Controls;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;
@@ -14,7 +15,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     /// A menu that has right click selection capabilites.
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public class ContextMenu : Infragistics.Prototypes.Model.Views.Controls.Control
+    public class ContextMenu : Infragistics.Prototypes.Model.Views.Control
     {
         #region Static Fields
 
@@ -25,7 +26,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "ContextMenu",
             Infragistics.Models.Data.DataTypeKind.Class,
             typeof(Infragistics.Prototypes.Model.Views.Controls.ContextMenu),
-            typeof(Infragistics.Prototypes.Model.Views.Controls.Control)
+            typeof(Infragistics.Prototypes.Model.Views.Control)
             ,null
             ,t => { return new Infragistics.Prototypes.Model.Views.Controls.ContextMenu(); }
             ,LoadTypeMembers
@@ -33,7 +34,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// The member definition for the Color property.
         /// </summary>
-        public static readonly Infragistics.Models.Data.DataProperty ColorProperty = Infragistics.Models.Data.DataProperty.Create(ContextMenu.DataTypeInstance, "Color", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, Infragistics.Prototypes.Model.Views.Primitives.Colors.White);
+        public static readonly Infragistics.Models.Data.DataProperty ColorProperty = Infragistics.Models.Data.DataProperty.Create(ContextMenu.DataTypeInstance, "Color", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Colors.White);
         #endregion //Static Fields
 
         #region Instance Fields
@@ -50,7 +51,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// Gets/Sets Color
         /// </summary>
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-        public Infragistics.Prototypes.Model.Views.Primitives.Color Color
+        public System.Windows.Media.Color Color
         {
             get
             {
@@ -158,7 +159,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 case 5:
                     if (prop == ContextMenu.ColorProperty)
                     {
-                        this.Color = ((Infragistics.Prototypes.Model.Views.Primitives.Color)(value));
+                        this.Color = ((System.Windows.Media.Color)(value));
                         return;
                     }
                     break;
@@ -172,7 +173,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
         private void Initialize()
         {
-            this.Color = Infragistics.Prototypes.Model.Views.Primitives.Colors.White;
+            this.Color = System.Windows.Media.Colors.White;
         }
     }
 }

@@ -2,6 +2,7 @@
 namespace Infragistics.Prototypes.Model.Views.Controls
 {
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.Windows.Controls;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;
@@ -32,7 +33,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// The member definition for the Content property.
         /// </summary>
-        public static readonly Infragistics.Models.Data.DataProperty ContentProperty = Infragistics.Models.Data.DataProperty.Create(ControlItemBase.DataTypeInstance, "Content", typeof(Infragistics.Prototypes.Model.Views.Controls.Control));
+        public static readonly Infragistics.Models.Data.DataProperty ContentProperty = Infragistics.Models.Data.DataProperty.Create(ControlItemBase.DataTypeInstance, "Content", typeof(Infragistics.Prototypes.Model.Views.Control));
         #endregion //Static Fields
         #region Instance Fields
 
@@ -48,7 +49,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// Gets/Sets Content
         /// </summary>
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-        public Infragistics.Prototypes.Model.Views.Controls.Control Content
+        public Infragistics.Prototypes.Model.Views.Control Content
         {
             get
             {
@@ -155,7 +156,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 case 7:
                     if (prop == ControlItemBase.ContentProperty)
                     {
-                        this.Content = ((Infragistics.Prototypes.Model.Views.Controls.Control)(value));
+                        this.Content = ((Infragistics.Prototypes.Model.Views.Control)(value));
                         return;
                     }
                     break;

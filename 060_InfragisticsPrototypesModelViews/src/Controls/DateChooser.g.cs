@@ -4,6 +4,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     using System;
     using System.ComponentModel;
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.Windows.Controls;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;
@@ -32,7 +33,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// The member definition for the Background property.
         /// </summary>
-        public static readonly Infragistics.Models.Data.DataProperty BackgroundProperty = Infragistics.Models.Data.DataProperty.Create(DateChooser.DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, Infragistics.Prototypes.Model.Views.Primitives.Colors.White);
+        public static readonly Infragistics.Models.Data.DataProperty BackgroundProperty = Infragistics.Models.Data.DataProperty.Create(DateChooser.DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Colors.White);
 
         /// <summary>
         /// The member definition for the SelectedDate property.
@@ -59,7 +60,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// Gets/Sets Background
         /// </summary>
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-        public Infragistics.Prototypes.Model.Views.Primitives.Color Background
+        public System.Windows.Media.Color Background
         {
             get
             {
@@ -198,7 +199,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 case 10:
                     if (prop == DateChooser.BackgroundProperty)
                     {
-                        this.Background = ((Infragistics.Prototypes.Model.Views.Primitives.Color)(value));
+                        this.Background = ((System.Windows.Media.Color)(value));
                         return;
                     }
                     break;
@@ -219,7 +220,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
         private void Initialize()
         {
-            this.Background = Infragistics.Prototypes.Model.Views.Primitives.Colors.White;
+            this.Background = System.Windows.Media.Colors.White;
             this.SelectedDate = System.DateTime.Now;
         }
     }

@@ -5,6 +5,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     using System.Collections;
     using System.Collections.Generic;
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.Windows.Controls;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;

@@ -36,7 +36,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// <see cref="DataProperty"/> for the <see cref="GridColumn.Header"/> property.
         /// </summary>
-        public static readonly DataProperty HeaderProperty = DataProperty.Create(DataTypeInstance, "Header", typeof(string), string.Empty, DataPropertyFlags.ReadWrite | DataPropertyFlags.Shared);
+        public static readonly DataProperty HeaderProperty = DataProperty.Create(DataTypeInstance, "Header", typeof(string), string.Empty, DataPropertyFlags.ReadWrite | DataPropertyFlags.None);
 
         /// <summary>
         /// <see cref="DataProperty"/> for the <see cref="GridColumn.Type"/> property.

@@ -33,7 +33,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			new DataType(
 				typeof(GridHeaderRow).Namespace, 
 				"GridHeaderRow", 
-				DataTypeKind.Element, 
+				DataTypeKind.CompositeType, 
 				typeof(GridHeaderRow), 
 				typeof(GridRow), 
 				null, 

@@ -35,7 +35,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			new DataType(
 				typeof(GridRow).Namespace, 
 				"GridRow", 
-				DataTypeKind.Element, 
+				DataTypeKind.CompositeType, 
 				typeof(GridRow), 
 				typeof(Control), 
 				null, 
@@ -52,7 +52,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 				"Cells",
 				typeof(DataCollection<GridCell>),
 				null,
-				DataPropertyFlags.Internal | DataPropertyFlags.ProvidesContent | DataPropertyFlags.ReadOnlyCollection);
+				DataPropertyFlags.Hidden | DataPropertyFlags.None | DataPropertyFlags.ReadOnly);
 		
 		/// <summary>
 		/// Identifies the <see cref="Height"/> data property. This field is read-only.

@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 	{
 		private string _path;
 		private bool _isSelected;
-		private Infragistics.Prototypes.Model.Views.Primitives.Color _color;
+		private System.Windows.Media.Color _color;
 		private string _catalogId;
 
 		/// <summary>
@@ -251,7 +251,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// <summary>
 		/// Gets or sets the Color.
 		/// </summary>
-		public Infragistics.Prototypes.Model.Views.Primitives.Color Color
+		public System.Windows.Media.Color Color
 		{
 			get
 			{

@@ -36,7 +36,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// <summary>
 		/// Represents the metadata for the <see cref="Image.NameWithoutExtension"/> data property.
 		/// </summary>
-		public static readonly DataProperty NameWithoutExtensionProperty = DataProperty.Create(Image.DataTypeInstance, "NameWithoutExtension", typeof(string), string.Empty, DataPropertyFlags.DefaultValueEquivalentEnabled|DataPropertyFlags.CacheValueEnabled|DataPropertyFlags.ReadOnlyOrCalculated);
+		public static readonly DataProperty NameWithoutExtensionProperty = DataProperty.Create(Image.DataTypeInstance, "NameWithoutExtension", typeof(string), string.Empty, DataPropertyFlags.None|DataPropertyFlags.None|DataPropertyFlags.Calculated);
 
 		/// <summary>
 		/// Represents the metadata for the <see cref="Image.Uri"/> data property.

@@ -33,7 +33,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// The <see cref="Infragistics.Models.Data.DataType"/> instance for the <see cref="ItemsControl"/> type.
         /// </summary>
-        public new static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "ItemsControl", Infragistics.Models.Data.DataTypeKind.Custom, typeof( ItemsControl<TItem, TItemEventArgs> ), typeof( Infragistics.Prototypes.Model.Views.Controls.Control ), new System.Type[] { typeof( TItem ), typeof( TItemEventArgs ) }, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+        public new static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "ItemsControl", Infragistics.Models.Data.DataTypeKind.Custom, typeof( ItemsControl<TItem, TItemEventArgs> ), typeof( Infragistics.Prototypes.Model.Views.Control ), new System.Type[] { typeof( TItem ), typeof( TItemEventArgs ) }, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
 
         /// <summary>
         /// The <see cref="Infragistics.Models.Data.DataProperty`2"/> instance for the <see cref="Items" /> property of the <see cref="ItemsControl`2"/> type.
@@ -308,7 +308,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Creates and returns the item to wrap the specified child instance.
         /// </summary>
-        protected virtual TItem CreateChildWrapper(Infragistics.Prototypes.Model.Views.Controls.Control child)
+        protected virtual TItem CreateChildWrapper(Infragistics.Prototypes.Model.Views.Control child)
         {
             return child as TItem;
         }
@@ -316,7 +316,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Retrieves the contained item for the specified child.
         /// </summary>
-        protected virtual TItem GetChildItem(Infragistics.Prototypes.Model.Views.Controls.Control child)
+        protected virtual TItem GetChildItem(Infragistics.Prototypes.Model.Views.Control child)
         {
             return child as TItem;
         }

@@ -52,7 +52,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         #region Member Variables
         
         private System.String _text;
-        private Infragistics.Prototypes.Model.Views.Primitives.TextAlignment _align;
+        private System.Windows.TextAlignment _align;
         
         #endregion Member Variables
         
@@ -122,7 +122,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                     if (prop == TextProperty) { this.Text = (System.String)value; return; }
                     break;
                 case 5:
-                    if (prop == AlignProperty) { this.Align = (Infragistics.Prototypes.Model.Views.Primitives.TextAlignment)value; return; }
+                    if (prop == AlignProperty) { this.Align = (System.Windows.TextAlignment)value; return; }
                     break;
             }
             
@@ -136,7 +136,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         private void Initialize()
         {
             this.Text = string.Empty;
-            this.Align = Infragistics.Prototypes.Model.Views.Primitives.TextAlignment.Left;
+            this.Align = System.Windows.TextAlignment.Left;
         }
         
         #endregion Public Methods
@@ -165,7 +165,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Gets or sets the value of the Align property.
         /// </summary>
-        public Infragistics.Prototypes.Model.Views.Primitives.TextAlignment Align
+        public System.Windows.TextAlignment Align
         {
             get
             {

@@ -20,14 +20,14 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     using Infragistics.Prototypes.Model.Xaml;
     
     [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public partial class LabelDropDown : Infragistics.Prototypes.Model.Views.Controls.Control
+    public partial class LabelDropDown : Infragistics.Prototypes.Model.Views.Control
     {
         #region Type
         
         /// <summary>
         /// Gets the unique instance of the LabelDropDown type.
         /// </summary>
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "LabelDropDown", DataTypeKind.Normal, typeof(Infragistics.Prototypes.Model.Views.Controls.LabelDropDown), typeof(Infragistics.Prototypes.Model.Views.Controls.Control), null, t => new Infragistics.Prototypes.Model.Views.Controls.LabelDropDown(), LoadTypeMembers);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "LabelDropDown", DataTypeKind.Normal, typeof(Infragistics.Prototypes.Model.Views.Controls.LabelDropDown), typeof(Infragistics.Prototypes.Model.Views.Control), null, t => new Infragistics.Prototypes.Model.Views.Controls.LabelDropDown(), LoadTypeMembers);
         
         #endregion Type
         
@@ -63,7 +63,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Gets the Foreground DataProperty.
         /// </summary>
-        public static readonly DataProperty ForegroundProperty = DataProperty.Create(DataTypeInstance, "Foreground", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, Infragistics.Prototypes.Model.Views.Primitives.Colors.Black);
+        public static readonly DataProperty ForegroundProperty = DataProperty.Create(DataTypeInstance, "Foreground", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Colors.Black);
         
         #endregion ForegroundProperty
         
@@ -107,8 +107,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         
         private System.String _text;
         private System.Boolean _autoSize;
-        private Infragistics.Prototypes.Model.Views.Primitives.TextAlignment _align;
-        private Infragistics.Prototypes.Model.Views.Primitives.Color _foreground;
+        private System.Windows.TextAlignment _align;
+        private System.Windows.Media.Color _foreground;
         private System.Double _fontSize;
         private System.String _fontFamily;
         private Infragistics.Prototypes.Model.Views.Controls.FontStyle _fontStyle;
@@ -216,7 +216,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                     if (prop == TextProperty) { this.Text = (System.String)value; return; }
                     break;
                 case 5:
-                    if (prop == AlignProperty) { this.Align = (Infragistics.Prototypes.Model.Views.Primitives.TextAlignment)value; return; }
+                    if (prop == AlignProperty) { this.Align = (System.Windows.TextAlignment)value; return; }
                     break;
                 case 8:
                     if (prop == AutoSizeProperty) { this.AutoSize = (System.Boolean)value; return; }
@@ -227,7 +227,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                     if (prop == FontStyleProperty) { this.FontStyle = (Infragistics.Prototypes.Model.Views.Controls.FontStyle)value; return; }
                     break;
                 case 10:
-                    if (prop == ForegroundProperty) { this.Foreground = (Infragistics.Prototypes.Model.Views.Primitives.Color)value; return; }
+                    if (prop == ForegroundProperty) { this.Foreground = (System.Windows.Media.Color)value; return; }
                     if (prop == FontFamilyProperty) { this.FontFamily = (System.String)value; return; }
                     break;
             }
@@ -243,8 +243,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         {
             this.Text = string.Empty;
             this.AutoSize = true;
-            this.Align = Infragistics.Prototypes.Model.Views.Primitives.TextAlignment.Left;
-            this.Foreground = Infragistics.Prototypes.Model.Views.Primitives.Colors.Black;
+            this.Align = System.Windows.TextAlignment.Left;
+            this.Foreground = System.Windows.Media.Colors.Black;
             this.FontSize = 11;
             this.FontFamily = "Arial";
         }
@@ -293,7 +293,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Gets or sets the value of the Align property.
         /// </summary>
-        public Infragistics.Prototypes.Model.Views.Primitives.TextAlignment Align
+        public System.Windows.TextAlignment Align
         {
             get
             {
@@ -311,7 +311,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Gets or sets the value of the Foreground property.
         /// </summary>
-        public Infragistics.Prototypes.Model.Views.Primitives.Color Foreground
+        public System.Windows.Media.Color Foreground
         {
             get
             {

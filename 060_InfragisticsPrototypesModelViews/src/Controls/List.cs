@@ -77,7 +77,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", ColorDataType.Instance, Colors.White, DataPropertyFlags.None);
             ThicknessProperty = DataProperty.Create(DataTypeInstance, "Thickness", ThicknessDataType.Instance, CreateThicknessPropertyDefaultValue(), DataPropertyFlags.None);
             CornerRadiusProperty = DataProperty.Create(DataTypeInstance, "CornerRadius", CornerRadiusDataType.Instance, CreateCornerRadiusPropertyDefaultValue(), DataPropertyFlags.None);
-            TemplateProperty = DataProperty.Create(DataTypeInstance, "Template", typeof(Template), CreateDefaultTemplate(), DataPropertyFlags.DesignTimeNoReuse);
+            TemplateProperty = DataProperty.Create(DataTypeInstance, "Template", typeof(Template), CreateDefaultTemplate(), DataPropertyFlags.None);
             ItemDoubleClickEvent = DataEvent.Create<ListItemEventArgs>(DataTypeInstance, "ItemDoubleClick");
             DoItemDoubleClickAction = new DataAction(
                 DataTypeInstance, // declaring type

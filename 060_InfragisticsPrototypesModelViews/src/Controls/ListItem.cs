@@ -131,9 +131,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Gets the Padding for the ListItem
         /// </summary>
-        public Infragistics.Prototypes.Model.Views.Primitives.Thickness Padding
+        public System.Windows.Thickness Padding
         {
-            get { return new Infragistics.Prototypes.Model.Views.Primitives.Thickness(); }
+            get { return new System.Windows.Thickness(); }
         }
 
         protected override Bounds GetControlBounds()

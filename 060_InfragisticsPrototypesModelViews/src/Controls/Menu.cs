@@ -57,7 +57,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         public static readonly DataProperty BackgroundProperty = DataProperty.Create(
             DataTypeInstance, "Background",
             Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance,
-            Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent,
+            System.Windows.Media.Colors.Transparent,
             DataPropertyFlags.None);
 
         public Menu()
@@ -135,7 +135,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
         private void Initialize()
         {
-            this.Background = Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent;
+            this.Background = System.Windows.Media.Colors.Transparent;
         }
 
         #endregion

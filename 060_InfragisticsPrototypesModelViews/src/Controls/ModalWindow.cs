@@ -41,7 +41,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			"ModalWindow",
 			DataTypeKind.Object,
 			typeof(ModalWindow),
-			typeof(Infragistics.Prototypes.Model.Views.Controls.Control),
+			typeof(Infragistics.Prototypes.Model.Views.Control),
 			null,
 			(t) => new ModalWindow(),
 			LoadTypeMembers,
@@ -50,7 +50,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         public static readonly DataProperty ColorProperty = DataProperty.Create(
             DataTypeInstance, "Color",
             Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance,
-            Infragistics.Prototypes.Model.Views.Primitives.Colors.White,
+            System.Windows.Media.Colors.White,
             DataPropertyFlags.None);
 
 		static ModalWindow()
@@ -120,7 +120,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
         private void Initialize()
         {
-            this.Color = Infragistics.Prototypes.Model.Views.Primitives.Colors.White;
+            this.Color = System.Windows.Media.Colors.White;
         }
 
         #endregion

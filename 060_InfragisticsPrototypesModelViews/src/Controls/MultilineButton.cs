@@ -79,7 +79,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         
         static MultilineButton()
         {
-            DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "MultilineButton", DataTypeKind.Structural, typeof(MultilineButton), typeof(Control), null, ((Func<DataType, Object>)((t) => { return new MultilineButton(); })), new Action<DataType, DataCollection<DataMember>>(LoadTypeMembers), null);
+            DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "MultilineButton", DataTypeKind.CompositeType, typeof(MultilineButton), typeof(Control), null, ((Func<DataType, Object>)((t) => { return new MultilineButton(); })), new Action<DataType, DataCollection<DataMember>>(LoadTypeMembers), null);
             TitleProperty = DataProperty.Create(DataTypeInstance, "Title", typeof(String), String.Empty, DataPropertyFlags.None);
             TitleForegroundProperty = DataProperty.Create(DataTypeInstance, "TitleForeground", ColorDataType.Instance, (Color.FromArgb(255, 40, 40, 40)), DataPropertyFlags.None);
             TitleFontSizeProperty = DataProperty.Create(DataTypeInstance, "TitleFontSize", typeof(Double), 15.0, DataPropertyFlags.None);

@@ -47,7 +47,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			  DataTypeInstance,
 			  "Border",
 			  Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance,
-			  Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 204, 204, 204) );
+			  System.Windows.Media.Color.FromArgb(255, 204, 204, 204) );
 
 		private Color _border;
 		#endregion // Border
@@ -56,7 +56,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			  DataTypeInstance,
 			  "Background",
 			  Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance,
-			  Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 255, 255, 198) );
+			  System.Windows.Media.Color.FromArgb(255, 255, 255, 198) );
 
 		private Color _background;
 		#endregion // Background
@@ -65,7 +65,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			  DataTypeInstance,
 			  "Align",
 			  Infragistics.Prototypes.Model.Views.Primitives.TextAlignmentDataType.Instance,
-			  Infragistics.Prototypes.Model.Views.Primitives.TextAlignment.Left );
+			  System.Windows.TextAlignment.Left );
 
 		private TextAlignment _align;
 		#endregion // Align
@@ -215,9 +215,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		private void Initialize()
 		{
 			this.Text = string.Empty;
-			this.Border = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 204, 204, 204);
-			this.Background = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 255, 255, 198);
-			this.Align = Infragistics.Prototypes.Model.Views.Primitives.TextAlignment.Left;
+			this.Border = System.Windows.Media.Color.FromArgb(255, 204, 204, 204);
+			this.Background = System.Windows.Media.Color.FromArgb(255, 255, 255, 198);
+			this.Align = System.Windows.TextAlignment.Left;
 		}
 		#endregion // Initialize
 

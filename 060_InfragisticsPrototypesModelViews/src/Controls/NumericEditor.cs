@@ -121,7 +121,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// Returns the value of the property from the instance.
 		/// </summary>
 		/// <param name="prop">An instance of <see cref="DataProperty"/>.</param>
-		/// <param name="createDefaultInstance">Used with sub-object properties. When true returns a new object instance for non-initialized non-<see cref="DataPropertyFlags.PersistAsReference"/> object properties.</param>
+		/// <param name="createDefaultInstance">Used with sub-object properties. When true returns a new object instance for non-initialized non-<see cref="DataPropertyFlags.NotSetParent"/> object properties.</param>
 		protected override object GetValue( DataProperty prop, bool createDefaultInstance )
 		{
 			switch ( prop.Name.Length )
@@ -180,7 +180,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 	
 			
 
-			Color = Infragistics.Prototypes.Model.Views.Primitives.Colors.White; 
+			Color = System.Windows.Media.Colors.White; 
 		}
 	
 		#endregion // Initialize
@@ -194,7 +194,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
 
 		/// <summary>
-		/// Gets or sets the <see cref="Infragistics.Prototypes.Model.Views.Primitives.Color"/> value for the property.
+		/// Gets or sets the <see cref="System.Windows.Media.Color"/> value for the property.
 		/// </summary>
 		public Color Color
 		{

@@ -138,7 +138,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// Returns the value of the property from the instance.
 		/// </summary>
 		/// <param name="prop">An instance of <see cref="DataProperty"/>.</param>
-		/// <param name="createDefaultInstance">Used with sub-object properties. When true returns a new object instance for non-initialized non-<see cref="DataPropertyFlags.PersistAsReference"/> object properties.</param>
+		/// <param name="createDefaultInstance">Used with sub-object properties. When true returns a new object instance for non-initialized non-<see cref="DataPropertyFlags.NotSetParent"/> object properties.</param>
 		protected override object GetValue( DataProperty prop, bool createDefaultInstance )
 		{
 			switch ( prop.Name.Length )

@@ -3,6 +3,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 {
     using System.ComponentModel;
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.Windows.Controls;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;
@@ -14,7 +15,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     /// A class placed on top of the page content to display content that is a task/context-specific.
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public class Overlay : Infragistics.Prototypes.Model.Views.Controls.Container
+    public class Overlay : Infragistics.Prototypes.Model.Views.Container
     {
         #region Static Fields
 
@@ -25,7 +26,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "Overlay",
             Infragistics.Models.Data.DataTypeKind.Class,
             typeof(Infragistics.Prototypes.Model.Views.Controls.Overlay),
-            typeof(Infragistics.Prototypes.Model.Views.Controls.Container)
+            typeof(Infragistics.Prototypes.Model.Views.Container)
             ,null
             ,t => { return new Infragistics.Prototypes.Model.Views.Controls.Overlay(); }
             ,null

@@ -87,7 +87,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// The instance of <see cref="DataType"/> that represents this type.
         /// </summary>
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "PasswordBox", DataTypeKind.User, typeof(PasswordBox), typeof(Infragistics.Prototypes.Model.Views.Controls.Text), null, (t) => new PasswordBox(), LoadTypeMembers, null);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "PasswordBox", DataTypeKind.CompositeType, typeof(PasswordBox), typeof(Infragistics.Prototypes.Model.Views.Controls.Text), null, (t) => new PasswordBox(), LoadTypeMembers, null);
     #endregion Type
     #region Properties
     #region InstanceProperties
@@ -102,11 +102,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Represents the Border instance property.
         /// </summary>
-        public static readonly DataProperty BorderProperty = DataProperty.Create<PasswordBox, Infragistics.Prototypes.Model.Views.Primitives.Color>(DataTypeInstance, "Border", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, (obj) => GetDefaultBorderFor(obj));
+        public static readonly DataProperty BorderProperty = DataProperty.Create<PasswordBox, System.Windows.Media.Color>(DataTypeInstance, "Border", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, (obj) => GetDefaultBorderFor(obj));
         /// <summary>
         /// Represents the Background instance property.
         /// </summary>
-        public static readonly DataProperty BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, Infragistics.Prototypes.Model.Views.Primitives.Colors.White);
+        public static readonly DataProperty BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Colors.White);
     #endregion InstanceProperties
     #endregion Properties
     #region Events
@@ -253,16 +253,16 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     #region Fields
         private string _password;
         private string _watermarkText;
-        private Infragistics.Prototypes.Model.Views.Primitives.Color _border;
-        private Infragistics.Prototypes.Model.Views.Primitives.Color _background;
+        private System.Windows.Media.Color _border;
+        private System.Windows.Media.Color _background;
     #endregion Fields
     #region Methods
         /// <summary>
         /// Overridden by derived clases this should return the associated border color.
         /// </summary>
-        protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBorder()
+        protected virtual System.Windows.Media.Color GetDefaultBorder()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 185, 185, 185);
+            return System.Windows.Media.Color.FromArgb(255, 185, 185, 185);
         }
     #region Initialization
         private void Initialize()
@@ -270,7 +270,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             Password = string.Empty;
             WatermarkText = string.Empty;
             Border = GetDefaultBorder();
-            Background = Infragistics.Prototypes.Model.Views.Primitives.Colors.White;
+            Background = System.Windows.Media.Colors.White;
         }
     #endregion Initialization
     #region Serialization
@@ -334,7 +334,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 case 6:
                     if ((object)prop == BorderProperty)
                     {
-                        Border = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+                        Border = (System.Windows.Media.Color)value;
                         return;
                     }
                     break;
@@ -348,7 +348,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 case 10:
                     if ((object)prop == BackgroundProperty)
                     {
-                        Background = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+                        Background = (System.Windows.Media.Color)value;
                         return;
                     }
                     break;
@@ -367,7 +367,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     #endregion Methods
     #region Coercion
     #region Default
-        private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultBorderFor(Infragistics.Prototypes.Model.Views.Controls.PasswordBox obj)
+        private static System.Windows.Media.Color GetDefaultBorderFor(Infragistics.Prototypes.Model.Views.Controls.PasswordBox obj)
         { return obj.GetDefaultBorder(); }
     #endregion Default
     #endregion Coercion
@@ -425,7 +425,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Gets/sets the value for the Border instance property.
         /// </summary>
-        public Infragistics.Prototypes.Model.Views.Primitives.Color Border
+        public System.Windows.Media.Color Border
         {
             get
             {
@@ -435,14 +435,14 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if (_border != value)
                 {
-                    DataObjectImpl.SetValue<Infragistics.Prototypes.Model.Views.Primitives.Color>(this, BorderProperty, value, null, ref _border);
+                    DataObjectImpl.SetValue<System.Windows.Media.Color>(this, BorderProperty, value, null, ref _border);
                 }
             }
         }
         /// <summary>
         /// Gets/sets the value for the Background instance property.
         /// </summary>
-        public Infragistics.Prototypes.Model.Views.Primitives.Color Background
+        public System.Windows.Media.Color Background
         {
             get
             {
@@ -452,7 +452,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if (_background != value)
                 {
-                    DataObjectImpl.SetValue<Infragistics.Prototypes.Model.Views.Primitives.Color>(this, BackgroundProperty, value, null, ref _background);
+                    DataObjectImpl.SetValue<System.Windows.Media.Color>(this, BackgroundProperty, value, null, ref _background);
                 }
             }
         }

@@ -242,7 +242,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if ((this._foreground != value))
                 {
-                    this.SetValue<Color>(ForegroundProperty, value, null, ref this._foreground);
+                    DataObjectImpl.SetValue<Color>(this, ForegroundProperty, value, null, ref this._foreground);
                 }
             }
         }
@@ -260,7 +260,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if ((this._background != value))
                 {
-                    this.SetValue<Color>(BackgroundProperty, value, null, ref this._background);
+                    DataObjectImpl.SetValue<Color>(this, BackgroundProperty, value, null, ref this._background);
                 }
             }
         }
@@ -278,7 +278,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if ((this._isIndeterminate != value))
                 {
-                    this.SetValue<bool>(IsIndeterminateProperty, value, null, ref this._isIndeterminate);
+                    DataObjectImpl.SetValue<bool>(this, IsIndeterminateProperty, value, null, ref this._isIndeterminate);
                 }
             }
         }
@@ -296,7 +296,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if ((this._value != value))
                 {
-                    this.SetValue<double>(ValueProperty, value, null, ref this._value);
+                    DataObjectImpl.SetValue<double>(this, ValueProperty, value, null, ref this._value);
                 }
             }
         }

@@ -87,7 +87,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                         {
                             return new Slider();
                         }, LoadTypeMembers, null);
-            BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent, DataPropertyFlags.None);
+            BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Colors.Transparent, DataPropertyFlags.None);
             MaxValueProperty = DataProperty.Create(DataTypeInstance, "MaxValue", typeof(double), 100D, DataPropertyFlags.None);
             MinValueProperty = DataProperty.Create(DataTypeInstance, "MinValue", typeof(double), 0D, DataPropertyFlags.None);
             ValueProperty = DataProperty.Create(DataTypeInstance, "Value", typeof(double), 50D, DataPropertyFlags.None);
@@ -273,7 +273,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         
         private void Initialize()
         {
-            this.Background = Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent;
+            this.Background = System.Windows.Media.Colors.Transparent;
             this.MaxValue = 100D;
             this.MinValue = 0D;
             this.Value = 50D;
@@ -294,7 +294,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if ((this._background != value))
                 {
-                    this.SetValue<Color>(BackgroundProperty, value, null, ref this._background);
+                    DataObjectImpl.SetValue<Color>(this, BackgroundProperty, value, null, ref this._background);
                 }
             }
         }
@@ -312,7 +312,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if ((this._maxValue != value))
                 {
-                    this.SetValue<double>(MaxValueProperty, value, null, ref this._maxValue);
+                    DataObjectImpl.SetValue<double>(this, MaxValueProperty, value, null, ref this._maxValue);
                 }
             }
         }
@@ -330,7 +330,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if ((this._minValue != value))
                 {
-                    this.SetValue<double>(MinValueProperty, value, null, ref this._minValue);
+                    DataObjectImpl.SetValue<double>(this, MinValueProperty, value, null, ref this._minValue);
                 }
             }
         }
@@ -348,7 +348,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if ((this._value != value))
                 {
-                    this.SetValue<double>(ValueProperty, value, null, ref this._value);
+                    DataObjectImpl.SetValue<double>(this, ValueProperty, value, null, ref this._value);
                 }
             }
         }
@@ -366,7 +366,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if ((this._trackBackground != value))
                 {
-                    this.SetValue<Color>(TrackBackgroundProperty, value, null, ref this._trackBackground);
+                    DataObjectImpl.SetValue<Color>(this, TrackBackgroundProperty, value, null, ref this._trackBackground);
                 }
             }
         }
@@ -384,7 +384,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 if ((this._thumbBackground != value))
                 {
-                    this.SetValue<Color>(ThumbBackgroundProperty, value, null, ref this._thumbBackground);
+                    DataObjectImpl.SetValue<Color>(this, ThumbBackgroundProperty, value, null, ref this._thumbBackground);
                 }
             }
         }

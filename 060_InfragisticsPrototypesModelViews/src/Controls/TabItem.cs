@@ -5,11 +5,8 @@ using Infragistics.Models;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Views.Data;
-using Infragistics.Prototypes.Model.Views.Diagnostics;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Infragistics.Prototypes.Model.Views.Layouts;
 using Infragistics.Prototypes.Model.Views.Design;
-using Infragistics.Prototypes.Model.Views.Styles;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
 {
@@ -33,7 +30,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			// the name of the type
 			"TabItem", 
 			// the kind of the type
-			DataTypeKind.Dynamic, 
+			DataTypeKind.CompositeType, 
 			// the CLR type of the .NET class associated with this DataType
 			typeof(TabItem)
 				, 

@@ -6,7 +6,6 @@ using Infragistics.Models.Injection;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Infragistics.UX.Interfaces;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
 {

@@ -37,7 +37,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// The <see cref="Infragistics.Models.Data.DataProperty`2"/> instance for the <see cref="Foreground" /> property of the <see cref="TextItemsControl`2"/> type.
         /// </summary>
         /// <seealso cref="Foreground" />
-        public static readonly Infragistics.Models.Data.DataProperty ForegroundProperty = Infragistics.Models.Data.DataProperty.Create<TextItemsControl<TItem, TItemEventArgs>, Infragistics.Prototypes.Model.Views.Primitives.Color>(DataTypeInstance, "Foreground", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, obj => GetDefaultForegroundFor(obj), Infragistics.Models.Data.DataPropertyFlags.None);
+        public static readonly Infragistics.Models.Data.DataProperty ForegroundProperty = Infragistics.Models.Data.DataProperty.Create<TextItemsControl<TItem, TItemEventArgs>, System.Windows.Media.Color>(DataTypeInstance, "Foreground", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, obj => GetDefaultForegroundFor(obj), Infragistics.Models.Data.DataPropertyFlags.None);
 
         /// <summary>
         /// The <see cref="Infragistics.Models.Data.DataProperty`2"/> instance for the <see cref="FontSize" /> property of the <see cref="TextItemsControl`2"/> type.
@@ -60,7 +60,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
         #region Member Variables
 
-        private Infragistics.Prototypes.Model.Views.Primitives.Color _foreground;
+        private System.Windows.Media.Color _foreground;
         private double _fontSize;
         private string _fontFamily;
         private Infragistics.Prototypes.Model.Views.Controls.FontStyle _fontStyle;
@@ -98,13 +98,13 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// Gets or sets the foreground color of child items in the control.
         /// </summary>
         /// <seealso cref="ForegroundProperty"/>
-        public Infragistics.Prototypes.Model.Views.Primitives.Color Foreground
+        public System.Windows.Media.Color Foreground
         {
             get { return _foreground; }
             set
             {
                 if (_foreground != value)
-                    DataObjectImpl.SetValue<Infragistics.Prototypes.Model.Views.Primitives.Color>(this, ForegroundProperty, value, null, ref _foreground);
+                    DataObjectImpl.SetValue<System.Windows.Media.Color>(this, ForegroundProperty, value, null, ref _foreground);
             }
         }
 
@@ -215,7 +215,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 case 9:
                     if ((object)prop == (object)FontStyleProperty) { FontStyle = (Infragistics.Prototypes.Model.Views.Controls.FontStyle)value; return; } break;
                 case 10:
-                    if ((object)prop == (object)ForegroundProperty) { Foreground = (Infragistics.Prototypes.Model.Views.Primitives.Color)value; return; }
+                    if ((object)prop == (object)ForegroundProperty) { Foreground = (System.Windows.Media.Color)value; return; }
                     if ((object)prop == (object)FontFamilyProperty) { FontFamily = (string)value; return; } break;
             }
             base.SetValue(prop, value);
@@ -224,7 +224,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
         #region Private Methods
 
-        private static Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForegroundFor(TextItemsControl<TItem, TItemEventArgs> obj)
+        private static System.Windows.Media.Color GetDefaultForegroundFor(TextItemsControl<TItem, TItemEventArgs> obj)
         {
             return obj.GetDefaultForeground();
         }
@@ -254,9 +254,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// Returns the default foreground color when none is specified.
         /// </summary>
         /// <returns></returns>
-        protected virtual Infragistics.Prototypes.Model.Views.Primitives.Color GetDefaultForeground()
+        protected virtual System.Windows.Media.Color GetDefaultForeground()
         {
-            return Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 40, 40, 40);
+            return System.Windows.Media.Color.FromArgb(255, 40, 40, 40);
         }
 
         /// <summary>

@@ -1,19 +1,9 @@
 using System;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Design;
-using Infragistics.Prototypes.Model.Views.Resources;
-using Infragistics.Prototypes.Model.Views.Interfaces;
-using Infragistics.Prototypes.Model.Views.Styles;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Infragistics.Prototypes.Model.Views.Actions;
-using Infragistics.Prototypes.Model.Views.Events;
-using Infragistics.Prototypes.Model.Views.Properties;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Injection.Types;
-using Infragistics.Models.Data.Injection.Composers;
-using Infragistics.Models.Data.Injection.Pipelines;
-using Infragistics.Models.Data.Injection.Projections;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
 {
@@ -21,7 +11,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     /// Represents a video playing control.
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute( "Infragistics.Models.Data.Language", "1.0.0.0" )]
-    public class VideoPlayer : Infragistics.Prototypes.Model.Views.Controls.Control
+    public class VideoPlayer : Infragistics.Prototypes.Model.Views.Control
     {
 
         #region Type Declarations
@@ -29,7 +19,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// The <see cref="Infragistics.Models.Data.DataType"/> instance for the <see cref="VideoPlayer"/> type.
         /// </summary>
-        public new static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "VideoPlayer", Infragistics.Models.Data.DataTypeKind.Custom, typeof( VideoPlayer ), typeof( Infragistics.Prototypes.Model.Views.Controls.Control ), null, t => new VideoPlayer(), LoadTypeMembers, null);
+        public new static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls", "VideoPlayer", Infragistics.Models.Data.DataTypeKind.Custom, typeof( VideoPlayer ), typeof( Infragistics.Prototypes.Model.Views.Control ), null, t => new VideoPlayer(), LoadTypeMembers, null);
 
         /// <summary>
         /// The <see cref="Infragistics.Models.Data.DataProperty`2"/> instance for the <see cref="VideoUrl" /> property of the <see cref="VideoPlayer"/> type.

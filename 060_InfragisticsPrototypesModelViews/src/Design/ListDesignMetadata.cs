@@ -2,7 +2,6 @@ using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Design;
 using Infragistics.Prototypes.Model.Design;
 
 namespace Infragistics.Prototypes.Model.Views.Design
@@ -15,7 +14,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 		public static readonly DataType DataTypeInstance = new DataType(
 			"Infragistics.Prototypes.Model.Views.Design", 
 			"ListDesignMetadata", 
-			DataTypeKind.ValueObject, 
+			DataTypeKind.CompositeType, 
 			typeof(ListDesignMetadata), 
 			typeof(ContainerDesignMetadata), 
 			null, 
@@ -42,7 +41,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 
 		#region Extension Members
 		#region TemplateEditModeExtensionProperty
-		public static readonly DataProperty TemplateEditModeExtensionProperty = DataProperty.Create(DataTypeInstance, "TemplateEditMode", typeof(bool),  (bool)false, (DataPropertyFlags)(DataPropertyFlags.None |DataPropertyFlags.ScalarValue |DataPropertyFlags.Extended));
+		public static readonly DataProperty TemplateEditModeExtensionProperty = DataProperty.Create(DataTypeInstance, "TemplateEditMode", typeof(bool),  (bool)false, (DataPropertyFlags)(DataPropertyFlags.None |DataPropertyFlags.None |DataPropertyFlags.Extension));
 
 		public static bool GetTemplateEditMode(DataObject obj)
 		{

@@ -38,7 +38,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 			"ParentControl", 
 			typeof(SharedControl), 
 			null, 
-			DataPropertyFlags.ReadOnly | DataPropertyFlags.TrackChanges | DataPropertyFlags.XmlSerializableAttribute
+			DataPropertyFlags.ReadOnly | DataPropertyFlags.None | DataPropertyFlags.None
 			);
 		
 		/// <summary>

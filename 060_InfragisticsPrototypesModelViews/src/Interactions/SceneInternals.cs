@@ -32,7 +32,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 			"SceneManager", 
 			typeof(object), 
 			null /* defaultValue */, 
-			DataPropertyFlags.Nullable | DataPropertyFlags.ExtensionPropertyAttribute
+			DataPropertyFlags.None | DataPropertyFlags.Extension
 			);
 		
 		/// <summary>

@@ -1,3 +1,4 @@
+using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Operations;
 
 namespace Infragistics.Prototypes.Model.Views.Interactions

@@ -24,7 +24,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations {
 			DataTypeInstance = new DataType(
 				"Infragistics.Prototypes.Model.Views.Operations",
 				"Add",
-				DataTypeKind.NotifyObject,
+				DataTypeKind.CompositeType,
 				typeof(Add),
 				typeof(ChangeOperation),
 				null,

@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
         // <summary>
         // DataType of the Set type.
         // </summary>
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Operations", "Set", DataTypeKind.Model, typeof(Set), typeof(ChangeOperation), null, (t) => new Set(), LoadTypeMembers);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Operations", "Set", DataTypeKind.CompositeType, typeof(Set), typeof(ChangeOperation), null, (t) => new Set(), LoadTypeMembers);
         // <summary>
         // Property for Property.
         // </summary>
@@ -417,7 +417,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                 // Change callbacks run only when the reference differs.
                 if (_property != value)
                 {
-                    this.SetDataObjectValue<Infragistics.Models.Data.DataProperty>(PropertyProperty, value, this.OnPropertyPropertyChanged, ref _property);
+                    DataObjectImpl.SetDataObjectValue<Infragistics.Models.Data.DataProperty>(this, PropertyProperty, value, this.OnPropertyPropertyChanged, ref _property);
                 }
             }
         }

@@ -1,3 +1,4 @@
+using Infragistics.Prototypes.Model.Views.Data;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,7 +7,6 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Properties;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Operations;
 

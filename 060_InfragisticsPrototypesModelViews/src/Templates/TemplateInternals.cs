@@ -57,7 +57,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 		/// This must stay above the property descriptors, because static field initializers run in
 		/// textual order and DataProperty.Create uses it. The type itself cannot be instantiated.
 		/// </summary>
-		public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Templates", "TemplateInternals", DataTypeKind.ExtensionProperties, typeof(TemplateInternals), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, TemplateInternals.LoadTypeMembers, null);
+		public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Templates", "TemplateInternals", DataTypeKind.CompositeType, typeof(TemplateInternals), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, TemplateInternals.LoadTypeMembers, null);
 		#endregion //DataType
 		#endregion //Type Descriptor
 

@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             Content content = box.OwnerContent;
             if (content != null)
             {
-                return BootstrapContainerModel.GetFormFactor(new Infragistics.Prototypes.Model.Views.Primitives.Size(content.Width, content.Height));
+                return BootstrapContainerModel.GetFormFactor(new System.Windows.Size(content.Width, content.Height));
             }
             // Returns 0, the first form factor, when the box has no owner content. The row and
             // column overloads return Xs when no box is found at all.

@@ -1,6 +1,5 @@
 using Infragistics.Models.Data.Adapters;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Definitions;
 
 namespace Infragistics.Prototypes.Model.Views.Editors
 {

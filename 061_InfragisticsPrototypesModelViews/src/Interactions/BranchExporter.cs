@@ -4,7 +4,6 @@ using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Infragistics.Prototypes.Model.Views.SamplingHelpers;
 using Infragistics.Prototypes.Model.Views.Templates;
 using System;
 using System.Collections.Generic;

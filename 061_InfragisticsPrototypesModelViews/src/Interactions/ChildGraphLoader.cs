@@ -1,5 +1,3 @@
-using Infragistics.Prototypes.Model.Views.DocRefs;
-using Infragistics.Prototypes.Model.Views.SamplingHelpers;
 using Infragistics.Prototypes.Model.Views.Templates;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Infragistics.Prototypes.Model.Views.Data;
 using System.Collections.Generic;
 
 using Infragistics.Models.Data;

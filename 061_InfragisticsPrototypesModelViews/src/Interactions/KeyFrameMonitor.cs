@@ -3,7 +3,6 @@ using Infragistics.Prototypes.Model.Views.Operations;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using Infragistics.Prototypes.Model.Views.Scenes;
 
 
 namespace Infragistics.Prototypes.Model.Views.Interactions

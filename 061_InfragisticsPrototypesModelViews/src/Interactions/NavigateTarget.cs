@@ -1,5 +1,4 @@
 using Infragistics.Prototypes.Model.Views.Data.Commands;
-using Infragistics.Prototypes.Model.Scenes;
 
 
 namespace Infragistics.Prototypes.Model.Views.Interactions

@@ -1,3 +1,4 @@
+using Infragistics.Prototypes.Model.Views.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,13 +6,10 @@ using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.Prototypes.Model.Views.Operations;
-using Infragistics.Prototypes.Model.Views.Services;
 using Infragistics.Models.Data.Visitors;
 using System.Collections.Generic;
 using System.Linq;
-using Infragistics.Prototypes.Extensions.Portable;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Actions;
 
 
 namespace Infragistics.Prototypes.Model.Views.Interactions {
@@ -641,7 +638,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
         /// Every ViewElement inside the added item counts, under its qualified id and its template
         /// wildcard ids.
         /// </summary>
-        public void RemoveDependentOperations(Operations.Add add, KeyFrame keyFrame) {
+        public void RemoveDependentOperations(Views.Operations.Add add, KeyFrame keyFrame) {
             DataContract.NotNull(add, "add");
             DataContract.NotNull(keyFrame, "keyFrame");
             var element = add.Item as ViewElement;

@@ -1,9 +1,9 @@
+using Infragistics.Prototypes.Model.Views.Data;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Mobile;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.Models.Data.Visitors;
@@ -616,7 +616,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
             public IBindScope BindScope => throw new NotSupportedException();
 
-            public IEnumerable<Operations.IAppliedOperation> AppliedOperations
+            public IEnumerable<Views.Operations.IAppliedOperation> AppliedOperations
             {
                 get { throw new NotSupportedException(); }
             }
@@ -648,7 +648,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 throw new NotSupportedException();
             }
 
-            public void AddAppliedOperation(Operations.IAppliedOperation operation)
+            public void AddAppliedOperation(Views.Operations.IAppliedOperation operation)
             {
                 throw new NotSupportedException();
             }

@@ -14,8 +14,6 @@ using Infragistics.Prototypes.Model.Views.Templates;
 using Infragistics.Prototypes.Model.Views.Interactions.Operations;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Models.Injection;
-using Infragistics.Prototypes.Extensions.Portable;
-using Infragistics.Prototypes.Model.Views.Internal;
 
 namespace Infragistics.Prototypes.Model.Views.Interactions
 {

@@ -1,6 +1,5 @@
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Transactions;
-using Infragistics.Models.Language;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.UX.Logging;
 using System;

@@ -1,4 +1,3 @@
-using Infragistics.Models.Language;
 
 namespace Infragistics.Prototypes.Model.Views.Interactions
 {

@@ -1,3 +1,4 @@
+using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Visitors;

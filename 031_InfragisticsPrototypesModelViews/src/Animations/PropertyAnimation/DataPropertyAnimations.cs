@@ -1,7 +1,6 @@
 namespace Infragistics.Prototypes.Model.Views.Animations.PropertyAnimation {
     using System;
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.CodeGen;
     using Infragistics.Prototypes.Model.Views.Operations;
 
     internal abstract class DataPropertyAnimation<T> : ActivePropertyAnimation<T> {

@@ -6,7 +6,6 @@ using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Operations;
-using Infragistics.Prototypes.Model.Views.TopLevel;
 
 namespace Infragistics.Prototypes.Model.Views.Animations.PropertyAnimation
 {

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Conversion;
 using Infragistics.Prototypes.Model.Views.Design;
 
 
@@ -49,7 +48,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         {
             DataTypeInstance = new DataType(
                 "Infragistics.Prototypes.Model.Views.Controls.Shapes", "CubicBezierSegment", 
-                DataTypeKind.Reference, typeof(CubicBezierSegment), typeof(Segment), 
+                DataTypeKind.CompositeType, typeof(CubicBezierSegment), typeof(Segment), 
                 null,
                 t => new CubicBezierSegment(), 
                 LoadTypeMembers

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Conversion;
 using Infragistics.Prototypes.Model.Views.Design;
 
 
@@ -43,7 +42,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         {
             DataTypeInstance = new DataType(
                 "Infragistics.Prototypes.Model.Views.Controls.Shapes", "Ellipse", 
-                DataTypeKind.Reference, typeof(Ellipse), typeof(Shape), 
+                DataTypeKind.CompositeType, typeof(Ellipse), typeof(Shape), 
                 null,
                 t => new Ellipse(), 
                 LoadTypeMembers

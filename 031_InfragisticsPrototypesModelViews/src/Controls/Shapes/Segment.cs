@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Conversion;
 using Infragistics.Prototypes.Model.Views.Design;
 
 
@@ -43,7 +42,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         {
             DataTypeInstance = new DataType(
                 "Infragistics.Prototypes.Model.Views.Controls.Shapes", "Segment", 
-                DataTypeKind.Reference, typeof(Segment), typeof(ViewElement), 
+                DataTypeKind.CompositeType, typeof(Segment), typeof(ViewElement), 
                 null,
                 t => new Segment(), 
                 LoadTypeMembers

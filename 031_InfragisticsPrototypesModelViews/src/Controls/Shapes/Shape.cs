@@ -49,7 +49,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         /// </summary>
         static Shape()
         {
-            DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls.Shapes", "Shape", Infragistics.Models.Data.DataTypeKind.Complex, typeof(Shape), typeof(Control), null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers);
+            DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views.Controls.Shapes", "Shape", Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(Shape), typeof(Control), null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers);
             ColorProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Color", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Color.FromArgb(255, 102, 102, 102), Infragistics.Models.Data.DataPropertyFlags.None);
             BackgroundProperty = Infragistics.Models.Data.DataProperty.Create<Shape, System.Windows.Media.Color>(DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, (Shape obj) => GetDefaultBackgroundFor(obj), Infragistics.Models.Data.DataPropertyFlags.None);
             Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(ColorProperty, 1);

@@ -4,7 +4,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Prototypes.Model.Data.Commands;
 using Infragistics.Prototypes.Model.Views.Interactions;
 
 

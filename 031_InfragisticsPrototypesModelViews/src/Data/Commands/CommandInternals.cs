@@ -4,7 +4,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Prototypes.Model.Data.Commands;
 
 
 
@@ -37,7 +36,7 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         /// </remarks>
         /// <seealso cref="CommandInternals.GetAppliedWhiles"/>
         /// <seealso cref="CommandInternals.SetAppliedWhiles"/>
-        public static readonly DataProperty AppliedWhilesExtensionProperty = DataProperty.Create(DataTypeInstance, "AppliedWhiles", typeof(object), null, DataPropertyFlags.ExtensionProperty | DataPropertyFlags.NotSerializable);
+        public static readonly DataProperty AppliedWhilesExtensionProperty = DataProperty.Create(DataTypeInstance, "AppliedWhiles", typeof(object), null, DataPropertyFlags.ExtensionProperty | DataPropertyFlags.NotPersistent);
 
 
 

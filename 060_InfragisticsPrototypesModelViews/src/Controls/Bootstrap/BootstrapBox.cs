@@ -13,7 +13,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 	/// Defines a rectangular shape which can be filled and also contain children.
 	/// </summary>
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public class BootstrapBox : Control, IItemsControl<Rows.Row>, IContainer
+	public class BootstrapBox : Control, IItemsControl<Row>, IContainer
 	{
 		/// <summary>
 		/// Returns a data type encompassing <see cref="BootstrapBox"/>.
@@ -51,24 +51,24 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// </summary>
 		public static readonly DataProperty PaddingProperty;
 
-		private Infragistics.Prototypes.Model.Views.Primitives.Color _color;
+		private System.Windows.Media.Color _color;
 
-		private Infragistics.Prototypes.Model.Views.Primitives.Color _background;
+		private System.Windows.Media.Color _background;
 
-		private Infragistics.Prototypes.Model.Views.Primitives.Thickness _thickness;
+		private System.Windows.Thickness _thickness;
 
-		private Infragistics.Prototypes.Model.Views.Primitives.CornerRadius _cornerRadius;
+		private System.Windows.CornerRadius _cornerRadius;
 
 		private BootstrapContainer _content;
 
-		private Infragistics.Prototypes.Model.Views.Primitives.Thickness _padding;
+		private System.Windows.Thickness _padding;
 
 
 
 		/// <summary>
 		/// Gets/sets the color of the border.
 		/// </summary>
-		public Infragistics.Prototypes.Model.Views.Primitives.Color Color
+		public System.Windows.Media.Color Color
 		{
 			get
 			{
@@ -84,7 +84,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// <summary>
 		/// Gets/sets the color of the background.
 		/// </summary>
-		public Infragistics.Prototypes.Model.Views.Primitives.Color Background
+		public System.Windows.Media.Color Background
 		{
 			get
 			{
@@ -100,7 +100,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// <summary>
 		/// Gets/sets the thickness of the border.
 		/// </summary>
-		public Infragistics.Prototypes.Model.Views.Primitives.Thickness Thickness
+		public System.Windows.Thickness Thickness
 		{
 			get
 			{
@@ -116,7 +116,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// <summary>
 		/// Gets/sets the radius values of the corner rounding effects.
 		/// </summary>
-		public Infragistics.Prototypes.Model.Views.Primitives.CornerRadius CornerRadius
+		public System.Windows.CornerRadius CornerRadius
 		{
 			get
 			{
@@ -148,7 +148,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// <summary>
 		/// Gets/sets the thickness values of the padding effect inside of the border.
 		/// </summary>
-		public Infragistics.Prototypes.Model.Views.Primitives.Thickness Padding
+		public System.Windows.Thickness Padding
 		{
 			get
 			{
@@ -248,16 +248,16 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		{
 			DataTypeInstance = new DataType(
 				"Infragistics.Prototypes.Model.Views.Controls.Bootstrap", "BootstrapBox",
-				DataTypeKind.ClassOrInterface, typeof(Infragistics.Prototypes.Model.Views.Controls.Bootstrap.BootstrapBox),
+				DataTypeKind.CompositeType, typeof(Infragistics.Prototypes.Model.Views.Controls.Bootstrap.BootstrapBox),
 				typeof(Control), null, t => new BootstrapBox(), LoadTypeMembers, null );
 
 			ColorProperty = DataProperty.Create(DataTypeInstance, "Color",
 				Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance,
-				Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 102, 102, 102), DataPropertyFlags.None );
+				System.Windows.Media.Color.FromArgb(255, 102, 102, 102), DataPropertyFlags.None );
 
 			BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background",
 				Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance,
-				Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent, DataPropertyFlags.None );
+				System.Windows.Media.Colors.Transparent, DataPropertyFlags.None );
 
 			ThicknessProperty = DataProperty.Create(DataTypeInstance, "Thickness",
 				Infragistics.Prototypes.Model.Views.Primitives.ThicknessDataType.Instance,
@@ -439,7 +439,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 				case 5:
 					if (prop == ColorProperty)
 					{
-						this.Color = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+						this.Color = (System.Windows.Media.Color)value;
 						return;
 					}
 					break;
@@ -451,28 +451,28 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 					}
 					if (prop == PaddingProperty)
 					{
-						this.Padding = (Infragistics.Prototypes.Model.Views.Primitives.Thickness)value;
+						this.Padding = (System.Windows.Thickness)value;
 						return;
 					}
 					break;
 				case 9:
 					if (prop == ThicknessProperty)
 					{
-						this.Thickness = (Infragistics.Prototypes.Model.Views.Primitives.Thickness)value;
+						this.Thickness = (System.Windows.Thickness)value;
 						return;
 					}
 					break;
 				case 10:
 					if (prop == BackgroundProperty)
 					{
-						this.Background = (Infragistics.Prototypes.Model.Views.Primitives.Color)value;
+						this.Background = (System.Windows.Media.Color)value;
 						return;
 					}
 					break;
 				case 12:
 					if (prop == CornerRadiusProperty)
 					{
-						this.CornerRadius = (Infragistics.Prototypes.Model.Views.Primitives.CornerRadius)value;
+						this.CornerRadius = (System.Windows.CornerRadius)value;
 						return;
 					}
 					break;
@@ -487,13 +487,13 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// </summary>
 		private void Initialize()
 		{
-			Infragistics.Prototypes.Model.Views.Primitives.Thickness _defaultThickness = new Infragistics.Prototypes.Model.Views.Primitives.Thickness(0);
-			Infragistics.Prototypes.Model.Views.Primitives.CornerRadius _defaultRadius = new Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(0);
-			Infragistics.Prototypes.Model.Views.Primitives.Thickness _defaultPadding = new Infragistics.Prototypes.Model.Views.Primitives.Thickness(0, 0, 0, 0);
+			System.Windows.Thickness _defaultThickness = new System.Windows.Thickness(0);
+			System.Windows.CornerRadius _defaultRadius = new System.Windows.CornerRadius(0);
+			System.Windows.Thickness _defaultPadding = new System.Windows.Thickness(0, 0, 0, 0);
 
 
-			this.Color = Infragistics.Prototypes.Model.Views.Primitives.Color.FromArgb(255, 102, 102, 102);
-			this.Background = Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent;
+			this.Color = System.Windows.Media.Color.FromArgb(255, 102, 102, 102);
+			this.Background = System.Windows.Media.Colors.Transparent;
 			this.Thickness = _defaultThickness;
 			this.CornerRadius = _defaultRadius;
 			this.Padding = _defaultPadding;
@@ -506,9 +506,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// <remarks>
 		/// <para>Returns thickness of individual sides of a rectangle (border and/or bounding box values).</para>
 		/// </remarks>
-		private static Infragistics.Prototypes.Model.Views.Primitives.Thickness CreateThicknessPropertyDefaultValue()
+		private static System.Windows.Thickness CreateThicknessPropertyDefaultValue()
 		{
-			Infragistics.Prototypes.Model.Views.Primitives.Thickness value = new Infragistics.Prototypes.Model.Views.Primitives.Thickness(0);
+			System.Windows.Thickness value = new System.Windows.Thickness(0);
 			return value;
 		}
 
@@ -519,9 +519,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// <remarks>
 		/// <para>Returns x and y radii of an ellipse that is used to round the corners.</para>
 		/// </remarks>
-		private static Infragistics.Prototypes.Model.Views.Primitives.CornerRadius CreateCornerRadiusPropertyDefaultValue()
+		private static System.Windows.CornerRadius CreateCornerRadiusPropertyDefaultValue()
 		{
-			Infragistics.Prototypes.Model.Views.Primitives.CornerRadius value = new Infragistics.Prototypes.Model.Views.Primitives.CornerRadius(0);
+			System.Windows.CornerRadius value = new System.Windows.CornerRadius(0);
 			return value;
 		}
 
@@ -532,9 +532,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// <remarks>
 		/// <para>Returns thickness values for the internal padding of the object.</para>
 		/// </remarks>
-		private static Infragistics.Prototypes.Model.Views.Primitives.Thickness CreatePaddingPropertyDefaultValue()
+		private static System.Windows.Thickness CreatePaddingPropertyDefaultValue()
 		{
-			Infragistics.Prototypes.Model.Views.Primitives.Thickness value = new Infragistics.Prototypes.Model.Views.Primitives.Thickness(0, 0, 0, 0);
+			System.Windows.Thickness value = new System.Windows.Thickness(0, 0, 0, 0);
 			return value;
 		}
 	}

@@ -177,7 +177,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 			this.Padding = defPaddingValue;
 		}
 
-		private static Prototypes.Model.Views.Primitives.Thickness CreatePaddingPropertyDefaultValue()
+		private static System.Windows.Thickness CreatePaddingPropertyDefaultValue()
 		{
 			Prototypes.Model.Views.Primitives.Thickness sharedPropertyInstance = new Prototypes.Model.Views.Primitives.Thickness(0, 0, 0, 15);
 

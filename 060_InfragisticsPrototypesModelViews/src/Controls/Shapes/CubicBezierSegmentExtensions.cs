@@ -1,4 +1,3 @@
-using Infragistics.Prototypes.Model.Views.Media;
 
 
 namespace Infragistics.Prototypes.Model.Views.Controls.Shapes

@@ -2,6 +2,7 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
 {
     using System;
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.CodeDom.Compiler;
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Serialization;

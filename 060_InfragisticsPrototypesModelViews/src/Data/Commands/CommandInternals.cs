@@ -24,6 +24,6 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
 		}
 
 		public static readonly DataType DataTypeInstance = new DataType( "Infragistics.Prototypes.Model.Views.Data.Commands", "CommandInternals", DataTypeKind.Class, typeof( CommandInternals ), typeof( DataObject ), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null );
-		public static readonly DataProperty AppliedWhilesExtensionProperty = DataProperty.Create( DataTypeInstance, "AppliedWhiles", typeof( object ), null, DataPropertyFlags.Attached | DataPropertyFlags.Transient );
+		public static readonly DataProperty AppliedWhilesExtensionProperty = DataProperty.Create( DataTypeInstance, "AppliedWhiles", typeof( object ), null, DataPropertyFlags.Extension | DataPropertyFlags.Transient );
     }
 }

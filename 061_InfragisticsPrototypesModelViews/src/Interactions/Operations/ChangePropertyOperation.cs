@@ -45,9 +45,9 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
 				LoadTypeMembers,
 				null);
 
-			ViewNewValueProperty = DataProperty.Create(DataTypeInstance, "ViewNewValue", typeof(object), null, DataPropertyFlags.Serializable | DataPropertyFlags.ObjectValue);
-			SceneOldValueProperty = DataProperty.Create(DataTypeInstance, "SceneOldValue", typeof(object), null, DataPropertyFlags.Serializable | DataPropertyFlags.ObjectValue);
-			SceneNewValueProperty = DataProperty.Create(DataTypeInstance, "SceneNewValue", typeof(object), null, DataPropertyFlags.Serializable | DataPropertyFlags.ObjectValue);
+			ViewNewValueProperty = DataProperty.Create(DataTypeInstance, "ViewNewValue", typeof(object), null, DataPropertyFlags.Serializable | DataPropertyFlags.None);
+			SceneOldValueProperty = DataProperty.Create(DataTypeInstance, "SceneOldValue", typeof(object), null, DataPropertyFlags.Serializable | DataPropertyFlags.None);
+			SceneNewValueProperty = DataProperty.Create(DataTypeInstance, "SceneNewValue", typeof(object), null, DataPropertyFlags.Serializable | DataPropertyFlags.None);
 		}
 
 		/// <summary>

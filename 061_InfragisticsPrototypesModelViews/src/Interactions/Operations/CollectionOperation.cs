@@ -1,4 +1,3 @@
-using Infragistics.Prototypes.Model.Views.Scenes;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
@@ -85,11 +84,11 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
                 null);
 
             ViewCollectionProperty = DataProperty.Create(DataTypeInstance, "ViewCollection", typeof(IDataCollection), null,
-                DataPropertyFlags.ReadOnly | DataPropertyFlags.Reference | DataPropertyFlags.Transient);
+                DataPropertyFlags.ReadOnly | DataPropertyFlags.NotSetParent | DataPropertyFlags.Transient);
             SceneCollectionProperty = DataProperty.Create(DataTypeInstance, "SceneCollection", typeof(IDataCollection), null,
-                DataPropertyFlags.ReadOnly | DataPropertyFlags.Reference | DataPropertyFlags.Transient);
+                DataPropertyFlags.ReadOnly | DataPropertyFlags.NotSetParent | DataPropertyFlags.Transient);
             BeforeSceneElementProperty = DataProperty.Create(DataTypeInstance, "BeforeSceneElement", typeof(ViewElement), null,
-                DataPropertyFlags.Reference | DataPropertyFlags.Transient);
+                DataPropertyFlags.NotSetParent | DataPropertyFlags.Transient);
             IndexProperty = DataProperty.Create(DataTypeInstance, "Index", typeof(int), 0, DataPropertyFlags.None);
         }
 

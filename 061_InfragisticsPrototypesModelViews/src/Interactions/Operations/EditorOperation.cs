@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Views.Operations;
-using Infragistics.Prototypes.Model.Scenes;
 
 
 namespace Infragistics.Prototypes.Model.Views.Interactions.Operations

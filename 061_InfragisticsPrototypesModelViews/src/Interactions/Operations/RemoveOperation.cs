@@ -17,7 +17,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
         
         public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Interactions.Operations", "RemoveOperation", DataTypeKind.Class, typeof(RemoveOperation), typeof(CollectionOperation<Remove, AppliedRemove>), null, new Func<DataType, object>(t => new RemoveOperation()), new Action<DataType, DataCollection<DataMember>>(LoadTypeMembers), null);
         
-        public static readonly DataProperty RemovedItemProperty = DataProperty.Create(DataTypeInstance, "RemovedItem", typeof(object), null, DataPropertyFlags.Reference | DataPropertyFlags.Serialized);
+        public static readonly DataProperty RemovedItemProperty = DataProperty.Create(DataTypeInstance, "RemovedItem", typeof(object), null, DataPropertyFlags.NotSetParent | DataPropertyFlags.None);
         
         public RemoveOperation()
         {

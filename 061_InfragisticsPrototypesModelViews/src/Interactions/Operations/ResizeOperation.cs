@@ -1,7 +1,6 @@
 namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
 {
     using System.Collections.Generic;
-    using Infragistics.Models.Api;
     using Infragistics.Prototypes.Model.Design;
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Views;

@@ -1,7 +1,6 @@
 namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
 {
     using System.Collections.Generic;
-    using Infragistics.Models.Api;
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Views;

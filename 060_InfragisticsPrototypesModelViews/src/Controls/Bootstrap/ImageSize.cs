@@ -1,0 +1,12 @@
+namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
+{
+	/// <summary>
+	/// How a background image fills its element.
+	/// </summary>
+	public enum ImageSize
+	{
+		SizeToImage,
+		Uniform,
+		UniformToFill
+	}
+}

@@ -1,0 +1,12 @@
+namespace Infragistics.Prototypes.Model.Views.Interactions
+{
+	/// <summary>
+	/// A key frame of a scene as it runs in a scene instance.
+	/// </summary>
+	public interface IKeyFrameInstance
+	{
+		ISceneInstance SceneInstance { get; }
+
+		string Id { get; }
+	}
+}

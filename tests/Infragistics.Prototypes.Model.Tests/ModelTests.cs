@@ -1,0 +1,73 @@
+using System;
+using System.Linq;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Adapters;
+using Infragistics.Models.Data.Bindings;
+using Infragistics.Models.Data.Serialization;
+using Infragistics.Prototypes.Model.Flows;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Infragistics.Prototypes.Model.Tests
+{
+	public class ModelTests
+	{
+		private readonly ITestOutputHelper _output;
+
+		static ModelTests()
+		{
+			// As 034's AppInitializer: a DependenciesFactory bound to itself, the converter catalog cleared,
+			// then every module registered.
+			var factory = new DependenciesFactory();
+			factory.Bind<DependenciesFactory>().To(factory);
+			DataConverterCatalog.Clear();
+			Infragistics.Prototypes.Model.Module.RegisterModule(factory);
+			Infragistics.Prototypes.Model.Flows.Module.RegisterModule(factory);
+		}
+
+		public ModelTests(ITestOutputHelper output)
+		{
+			_output = output;
+		}
+
+		[Fact]
+		public void AddAFlowWithStepsAndConnectors()
+		{
+			var flow = new Flow();
+			var first = new Step { Title = "Start", X = 0, Y = 0, Width = 100, Height = 80 };
+			var second = new Step { Title = "Next", X = 300, Y = 0, Width = 100, Height = 80 };
+			flow.Items.Add(first);
+			flow.Items.Add(second);
+			first.ConnectTo(second);
+			var xml = DataXmlWriter.SaveToString(flow, new DataXmlWriterSettings());
+			_output.WriteLine(xml);
+			Assert.True(first.IsConnectedTo(second));
+			Assert.Same(second, first.GetNextStep());
+			var connector = first.GetConnectorTo(second);
+			Assert.False(connector.GetBoundsRect().IsEmpty);
+		}
+
+		[Fact]
+		public void CreateAProjectSaveItAndLoadItBack()
+		{
+			var project = Project.CreateProject("1.0");
+			new Files.File(project, "Home.screen", new DocRef("Home.screen"), true);
+			var xml = DataXmlWriter.SaveToString(project, new DataXmlWriterSettings());
+			_output.WriteLine(xml);
+			var copy = DataXmlReader.LoadFromString<Project>(xml);
+			Assert.Equal(new[] { "Home.screen" }, copy.Files.Select(f => f.Name));
+		}
+
+		[Fact]
+		public void LoadAnOlderFlowAndMigrateIt()
+		{
+			// A flow saved before versions were written: its steps still name ContentScene, which Flow0To1 renames.
+			var old = "<?Infragistics.Models name=\"http://prototypes.infragistics.com/flows/Flow\"?><Flow xmlns=\"http://prototypes.infragistics.com/flows\"><Items><Step Title=\"Start\" ContentScene=\"Pressed\" /></Items></Flow>";
+			var flow = DataXmlReader.LoadFromString<Flow>(old, new DataXmlReaderSettings { ForceMigrationCheck = true });
+			var step = flow.Items.OfType<Step>().Single();
+			Assert.Equal("Start", step.Title);
+			Assert.Equal("Pressed", step.ContentState);
+			Assert.True(string.IsNullOrEmpty(step.ContentScene));
+		}
+	}
+}
