@@ -4,3 +4,4 @@ using System.Runtime.CompilerServices;
 // local processing mode.
 [assembly: InternalsVisibleTo("Infragistics.Reports.Excel")]
 [assembly: InternalsVisibleTo("Infragistics.Controls.Reports")]
+[assembly: InternalsVisibleTo("Infragistics.Reports.Engine.Tests")]

@@ -223,7 +223,7 @@ namespace Infragistics.Reports.Engine
 
                 if ( ppt != null )
                 {
-                    ppt.SetValue( dataObject, ppt.DefaultValue );
+                    ppt.SetDefaultValue( dataObject );
 
                     return true;
                 }

@@ -1,4 +1,3 @@
-using Infragistics.Reports.Data;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

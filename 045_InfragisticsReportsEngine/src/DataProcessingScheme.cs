@@ -6,7 +6,6 @@ namespace Infragistics.Reports.Engine
 	using System.Windows;
 	using Infragistics.Reports.Engine.Data;
 	using Infragistics.Reports.Expressions;
-	using Infragistics.Reports.Extensions;
 
 	/// <summary>
 	/// Node of a processing plan tree; each child describes a nested region or group whose data is

@@ -307,7 +307,7 @@ namespace Infragistics.Reports.Engine
 			// could never run.
 			ManualResetEvent mre = new ManualResetEvent(false);
 			// invoking on the UI thread since the measuring is intended to be done there
-			Deployment.Current.Dispatcher.BeginInvoke(() =>
+			MeasuringThread.BeginInvoke(() =>
 				{
 					try
 					{

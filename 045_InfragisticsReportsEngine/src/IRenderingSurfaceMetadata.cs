@@ -3,7 +3,6 @@ namespace Infragistics.Reports.Engine
     using System;
     using System.Diagnostics.CodeAnalysis;
 
-    using Infragistics.Reports.Rendering;
 
     /// <summary>
     /// A MEF export contract which is used in the extensibility mechanism.

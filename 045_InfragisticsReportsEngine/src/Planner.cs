@@ -6,7 +6,6 @@ namespace Infragistics.Reports.Engine
 	using System.Linq;
 	using Infragistics.Reports.Engine.Data;
     using Infragistics.Reports.Expressions;
-    using Infragistics.Reports.Extensions;
 
 	[Export(typeof(IEngineService))]
 	[ExportMetadata("ServiceType", typeof(IPlanner))]

@@ -15,7 +15,7 @@ namespace Infragistics.Reports.Engine
         /// Collects errors for parameters whose valid values come from a named data source;
         /// parameters without such a reference are skipped entirely.
         /// </summary>
-        private IEnumerable<EngineError> ValidateReportParameters(IEnumerable<Parameter> parameters)
+        private IEnumerable<EngineError> ValidateReportParameters(IEnumerable<Reports.Parameter> parameters)
         {
             var errors = new List<EngineError>();
             var parametersWithDS = parameters.Where(parameter =>
@@ -23,7 +23,7 @@ namespace Infragistics.Reports.Engine
                     parameter.ValidValues.DataSourceReference != null &&
                     !string.IsNullOrEmpty(parameter.ValidValues.DataSourceReference.DataSourceName));
 
-            foreach (Parameter parameter in parametersWithDS)
+            foreach (var parameter in parametersWithDS)
             {
                 var datasourceReference = parameter.ValidValues.DataSourceReference;
 

@@ -49,32 +49,32 @@ namespace Infragistics.Reports.Engine
 			Document.EndRender( page );
 		}
 
-		public virtual void VisitEnter(Section section)
+		public virtual void VisitEnter(Instance.Section section)
 		{
 			Document.BeginRender( section );
 		}
 
-		public virtual void VisitLeave(Section section)
+		public virtual void VisitLeave(Instance.Section section)
 		{
 			Document.EndRender( section );
 		}
 
-		public virtual void VisitEnter(Label label)
+		public virtual void VisitEnter(Instance.Label label)
 		{
 			Document.BeginRender( label );
 		}
 
-		public virtual void VisitLeave(Label label)
+		public virtual void VisitLeave(Instance.Label label)
 		{
 			Document.EndRender( label );
 		}
 
-		public virtual void VisitEnter(Table table)
+		public virtual void VisitEnter(Instance.Table table)
 		{
 			Document.BeginRender( table );
 		}
 
-		public virtual void VisitLeave(Table table)
+		public virtual void VisitLeave(Instance.Table table)
 		{
 			Document.EndRender( table );
 		}
@@ -109,12 +109,12 @@ namespace Infragistics.Reports.Engine
 			Document.EndRender( image );
 		}
 
-		public virtual void VisitEnter(HorizontalLine horizontalLine)
+		public virtual void VisitEnter(Instance.HorizontalLine horizontalLine)
 		{
 			Document.BeginRender( horizontalLine );
 		}
 
-		public virtual void VisitLeave(HorizontalLine horizontalLine)
+		public virtual void VisitLeave(Instance.HorizontalLine horizontalLine)
 		{
 			Document.EndRender( horizontalLine );
 		}

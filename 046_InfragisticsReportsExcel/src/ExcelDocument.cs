@@ -1,15 +1,15 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel.Composition;
-using System.IO;
-using Infragistics.Documents.Excel;
-using Infragistics.Reports.Controls;
-using Infragistics.Reports.Engine;
-using Infragistics.Reports.Instance;
-using Infragistics.Reports.Logging;
-
 namespace Infragistics.Reports.Excel
 {
+	using System;
+	using System.Collections.Generic;
+	using System.ComponentModel.Composition;
+	using System.IO;
+	using Infragistics.Documents.Excel;
+	using Infragistics.Reports.Controls;
+	using Infragistics.Reports.Engine;
+	using Infragistics.Reports.Instance;
+	using Infragistics.Reports.Logging;
+
 	[PartCreationPolicy(CreationPolicy.NonShared)]
 	[RenderingSurface(Platform = new[] { ExcelDocument.Excel2003, ExcelDocument.Excel2007 }, ReportVisitor = typeof(NonPagedReportVisitor))]
 	internal sealed class ExcelDocument : Document
@@ -20,7 +20,7 @@ namespace Infragistics.Reports.Excel
 		internal const string Excel2007 = "XLSX";
 
 		// This is the matte for semi-transparent colours when a cell has no fill of its own.
-		private static readonly System.Windows.Media.Color _whiteColor = GetWinColor(new Color("White"));
+		private static readonly System.Drawing.Color _whiteColor = GetWinColor(new Color("White"));
 
 		private IEnumerable<EmbeddedImage> _embeddedImages;
 		private Boolean _inTable;
@@ -32,7 +32,7 @@ namespace Infragistics.Reports.Excel
 
 		#region Properties
 
-		internal static System.Windows.Media.Color WhiteColor
+		internal static System.Drawing.Color WhiteColor
 		{
 			get { return _whiteColor; }
 		}
@@ -175,7 +175,7 @@ namespace Infragistics.Reports.Excel
 				GetCurrentCellBackground(cellFormat));
 		}
 
-		internal static WorkbookColorInfo GetAlphaBlendedColor(System.Windows.Media.Color color, System.Windows.Media.Color background)
+		internal static WorkbookColorInfo GetAlphaBlendedColor(System.Drawing.Color color, System.Drawing.Color background)
 		{
 			// A fully opaque colour needs no blending and keeps its exact value.
 			if (color.A == 255)
@@ -188,7 +188,7 @@ namespace Infragistics.Reports.Excel
 
 		// With no fill or no explicit background colour, a cell is treated as white, the usual
 		// sheet background.
-		internal static System.Windows.Media.Color GetCurrentCellBackground(IWorksheetCellFormat cellFormat)
+		internal static System.Drawing.Color GetCurrentCellBackground(IWorksheetCellFormat cellFormat)
 		{
 			CellFillPattern fill = (CellFillPattern)cellFormat.Fill;
 			if (fill == null || fill.BackgroundColorInfo == null ||
@@ -200,19 +200,19 @@ namespace Infragistics.Reports.Excel
 			return fill.BackgroundColorInfo.Color.Value;
 		}
 
-		internal static System.Windows.Media.Color GetWinColor(Color color)
+		internal static System.Drawing.Color GetWinColor(Color color)
 		{
 			return Utilities.ParseColor(color.Value);
 		}
 
 		// Perform alpha blending to source color based onto matte color
-		internal static System.Windows.Media.Color PerformAlphaBlending(System.Windows.Media.Color source, System.Windows.Media.Color matte)
+		internal static System.Drawing.Color PerformAlphaBlending(System.Drawing.Color source, System.Drawing.Color matte)
 		{
 			dynamic result = PerformAlphaBlending(
 				new { R = source.R, G = source.G, B = source.B, A = source.A },
 				new { R = matte.R, G = matte.G, B = matte.B });
 
-			return System.Windows.Media.Color.FromArgb(255,
+			return System.Drawing.Color.FromArgb(255,
 					(byte)result.R, (byte)result.G, (byte)result.B);
 		}
 

@@ -1,8 +1,8 @@
-using Infragistics.Reports.Engine;
-using Infragistics.Reports.Instance;
-
 namespace Infragistics.Reports.Excel
 {
+    using Infragistics.Reports.Engine;
+    using Infragistics.Reports.Instance;
+
     /// <summary>
     /// Registered for both XLS and XLSX output, so horizontal lines are skipped in either
     /// spreadsheet format.

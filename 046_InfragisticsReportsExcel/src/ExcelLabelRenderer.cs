@@ -1,18 +1,18 @@
-using System;
-using System.Diagnostics.CodeAnalysis;
-using System.Linq;
-using Infragistics.Documents.Excel;
-using Infragistics.Reports.Engine;
-using Infragistics.Reports.Expressions;
-using Infragistics.Reports.Instance;
-using Infragistics.Reports.Instance.Property;
-using BindingValue = Infragistics.Reports.Instance.BindingValue;
-using HorizontalTextAlignment = Infragistics.Documents.Excel.HorizontalTextAlignment;
-using Label = Infragistics.Reports.Instance.Label;
-using RectangleShape = Infragistics.Documents.Excel.PredefinedShapes.RectangleShape;
-
 namespace Infragistics.Reports.Excel
 {
+    using System;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Linq;
+    using Infragistics.Documents.Excel;
+    using Infragistics.Reports.Engine;
+    using Infragistics.Reports.Expressions;
+    using Infragistics.Reports.Instance;
+    using Infragistics.Reports.Instance.Property;
+    using BindingValue = Infragistics.Reports.Instance.BindingValue;
+    using HorizontalTextAlignment = Infragistics.Documents.Excel.HorizontalTextAlignment;
+    using Label = Infragistics.Reports.Instance.Label;
+    using RectangleShape = Infragistics.Documents.Excel.PredefinedShapes.RectangleShape;
+
     /// <summary>
     /// One renderer covers both XLS and XLSX; a label becomes either a text shape or a formatted
     /// cell.
@@ -228,7 +228,7 @@ namespace Infragistics.Reports.Excel
             SetVerticalAlignment(label, cellFormat);
         }
 
-        private static void SetFont(Label label, IWorkbookFont font, System.Windows.Media.Color background)
+        private static void SetFont(Label label, IWorkbookFont font, System.Drawing.Color background)
         {
             font.Name = label.FontFamily;
             // The font height is given in twips, 1/20 pt; a 10 pt font is 200, and fractions are
@@ -269,7 +269,7 @@ namespace Infragistics.Reports.Excel
 
         // In a table a transparent border keeps its style and previous colour; only visible
         // borders are recoloured.
-        private static void SetTableCellBorders(IWorksheetCellFormat cellFormat, System.Windows.Media.Color borderColor, bool isBorderTransparent)
+        private static void SetTableCellBorders(IWorksheetCellFormat cellFormat, System.Drawing.Color borderColor, bool isBorderTransparent)
         {
             var rblend = ExcelDocument.GetAlphaBlendedColor(borderColor, ExcelDocument.GetCurrentCellBackground(cellFormat));
 
@@ -295,7 +295,7 @@ namespace Infragistics.Reports.Excel
         }
 
         // A standalone label drops a transparent border entirely, since no colour would show it.
-        private static void SetStandaloneLabelBorders(IWorksheetCellFormat cellFormat, System.Windows.Media.Color borderColor, bool isBorderTransparent)
+        private static void SetStandaloneLabelBorders(IWorksheetCellFormat cellFormat, System.Drawing.Color borderColor, bool isBorderTransparent)
         {
             var rblend = ExcelDocument.GetAlphaBlendedColor(borderColor, ExcelDocument.GetCurrentCellBackground(cellFormat));
 

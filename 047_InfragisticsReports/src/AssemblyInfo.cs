@@ -5,3 +5,4 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Infragistics.Reports.Engine")]
 [assembly: InternalsVisibleTo("Infragistics.Reports.Excel")]
 [assembly: InternalsVisibleTo("Infragistics.Controls.Reports")]
+[assembly: InternalsVisibleTo("Infragistics.Reports.Engine.Tests")]

@@ -2,6 +2,7 @@ namespace Infragistics.Reports
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
 
     /// <summary>
     /// The base of the reports' exceptions: carries the engine errors that explain it and, from a server, its detail.
@@ -31,5 +32,13 @@ namespace Infragistics.Reports
         /// Gets or sets the detail text (a remote exception's text); empty when there is none.
         /// </summary>
         public string Detail { get; set; }
+
+        /// <summary>
+        /// Adds an engine error to the ones that explain the exception.
+        /// </summary>
+        public void AddError(EngineError error)
+        {
+            this.Errors = (this.Errors ?? new EngineError[0]).Concat(new[] { error }).ToArray();
+        }
     }
 }

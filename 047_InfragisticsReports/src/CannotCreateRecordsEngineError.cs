@@ -14,7 +14,7 @@ namespace Infragistics.Reports
         /// </summary>
         /// <param name="dataSourceName">The name of the data source where some error occurred when creating records.</param>
         /// <param name="errorSeverity">The severity for this error.</param>
-        public CannotCreateRecordsEngineError(String dataSourceName, ErrorSeverity errorSeverity)
+        public CannotCreateRecordsEngineError(String dataSourceName, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(dataSourceName, errorSeverity)
         {
             // Replaces the general data message that the base constructor set.

@@ -29,7 +29,7 @@ namespace Infragistics.Reports
         /// <param name="dataSourceName">The name of the data related item that caused this error.</param>
         /// <param name="exception">The exception that caused this error.</param>
         /// <param name="errorSeverity">The severity for this error.</param>
-        public DataEngineError(String dataSourceName, Exception exception, ErrorSeverity errorSeverity)
+        public DataEngineError(String dataSourceName, Exception exception, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(exception, errorSeverity)
         {
             DataContract.NotNull(dataSourceName, "dataSourceName");

@@ -13,7 +13,7 @@ namespace Infragistics.Reports
         /// Builds the error with no underlying exception. The name is checked before anything is
         /// stored, and the message is built last from the stored values.
         /// </summary>
-        internal InvalidDataSourceReferenceEngineError(ReportItem reportItem, string dataSourceName, ErrorSeverity errorSeverity)
+        internal InvalidDataSourceReferenceEngineError(ReportItem reportItem, string dataSourceName, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(reportItem, errorSeverity)
         {
             DataContract.NotNull(dataSourceName, "dataSourceName");
@@ -50,7 +50,7 @@ namespace Infragistics.Reports
     [DataContract]
     public class InvalidFilterEngineError : LocalizableEngineError
     {
-        internal InvalidFilterEngineError(string filterExpression, ReportItem reportItem, ErrorSeverity errorSeverity)
+        internal InvalidFilterEngineError(string filterExpression, ReportItem reportItem, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(reportItem, errorSeverity)
         {
             DataContract.NotNull(filterExpression, "filterExpression");
@@ -82,7 +82,7 @@ namespace Infragistics.Reports
     [DataContract]
     public class InvalidGroupReferenceEngineError : LocalizableEngineError
     {
-        internal InvalidGroupReferenceEngineError(string groupName, ReportItem reportItem, ErrorSeverity errorSeverity)
+        internal InvalidGroupReferenceEngineError(string groupName, ReportItem reportItem, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(reportItem, errorSeverity)
         {
             DataContract.NotNull(groupName, "groupName");
@@ -119,7 +119,7 @@ namespace Infragistics.Reports
         /// Builds the error for a group that has no group expressions. The group name must not be
         /// null, but the report item may be null.
         /// </summary>
-        internal InvalidGroupWithoutGroupExpressions(string groupName, ReportItem reportItem, ErrorSeverity errorSeverity)
+        internal InvalidGroupWithoutGroupExpressions(string groupName, ReportItem reportItem, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(reportItem, errorSeverity)
         {
             DataContract.NotNull(groupName, "groupName");

@@ -14,7 +14,7 @@ namespace Infragistics.Reports
         /// </summary>
         /// <param name="dataSourceName">The name of the data source that can not be found.</param>
         /// <param name="errorSeverity">The severity for this error.</param>
-        public DataSourceNotFoundEngineError(String dataSourceName, ErrorSeverity errorSeverity)
+        public DataSourceNotFoundEngineError(String dataSourceName, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(dataSourceName, errorSeverity)
         {
             // Replaces the general data message that the base constructor set.
@@ -24,11 +24,11 @@ namespace Infragistics.Reports
         /// <summary>
         /// Constructor for <see cref="DataSourceNotFoundEngineError"/> for a parameter.
         /// </summary>
-        /// <param name="dataSourceName">The name of the data source that is binded to parameter. Cannot be found.</param>
+        /// <param name="name">The name of the data source that is binded to parameter. Cannot be found.</param>
         /// <param name="parameterName">The name of the parameter that throws the error.</param>
         /// <param name="errorSeverity">The severity for this error.</param>
-        public DataSourceNotFoundEngineError(String dataSourceName, string parameterName, ErrorSeverity errorSeverity)
-            : base(dataSourceName, errorSeverity)
+        public DataSourceNotFoundEngineError(String name, string parameterName, ErrorSeverity errorSeverity)
+            : base(name, errorSeverity)
         {
             this.Message = SR.ParameterDataSourceNotFound(this.DataSourceName, parameterName);
         }

@@ -12,7 +12,7 @@ namespace Infragistics.Reports
         /// Constructor for <see cref="GeneralValidationEngineError"/>.
         /// </summary>
         /// <param name="errorSeverity">The severity of this error.</param>
-        public GeneralValidationEngineError(ErrorSeverity errorSeverity)
+        public GeneralValidationEngineError(ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(errorSeverity)
         {
             // The message is always the fixed validation text.
@@ -29,6 +29,21 @@ namespace Infragistics.Reports
         {
             // The exception is kept by the base class, but the message is still the fixed text.
             this.Message = SR.GeneralValidationErrorMsg;
+        }
+
+        /// <summary>
+        /// Gets the errors the validation found.
+        /// </summary>
+        [DataMember]
+        public System.Collections.Generic.List<EngineError> ChildErrors { get; private set; }
+
+        /// <summary>
+        /// Adds the errors the validation found, and their messages to this error's message.
+        /// </summary>
+        public void AddChildErrors(System.Collections.Generic.IEnumerable<EngineError> errors)
+        {
+            (this.ChildErrors ?? (this.ChildErrors = new System.Collections.Generic.List<EngineError>())).AddRange(errors);
+            this.Message = SR.GeneralValidationErrorMsg + System.Environment.NewLine + string.Join(System.Environment.NewLine, this.ChildErrors);
         }
 	}
 }

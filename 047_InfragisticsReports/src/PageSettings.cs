@@ -77,5 +77,10 @@ namespace Infragistics.Reports
         public Measure Right { get; set; }
 
         public Measure Bottom { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the left and right margins swap on even pages.
+        /// </summary>
+        public bool Mirrored { get; set; }
     }
 }

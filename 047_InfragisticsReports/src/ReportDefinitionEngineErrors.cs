@@ -59,7 +59,7 @@ namespace Infragistics.Reports
         /// Stores the failing expression and the parser's error text. Both must be non-null.
         /// </summary>
         internal ParseExpressionEngineError(string expression, string parseError, ReportItem reportItem,
-            ErrorSeverity errorSeverity)
+            ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(reportItem, errorSeverity)
         {
             DataContract.NotNull(expression, "expression");

@@ -11,7 +11,7 @@ namespace Infragistics.Reports
     {
         #region Constructor
 
-        internal ReportItemProcessorEngineError(ReportItem reportItem, ErrorSeverity errorSeverity) : base(reportItem, errorSeverity)
+        internal ReportItemProcessorEngineError(ReportItem reportItem, ErrorSeverity errorSeverity = ErrorSeverity.Error) : base(reportItem, errorSeverity)
         {
             // ItemId is already set by the base constructor, so the message can use it.
             this.Message = SR.ReportItemProcessorErrorMsg(this.ItemId);

@@ -49,6 +49,8 @@ namespace Infragistics.Reports
         internal static string MeasureIsNotGreaterThanErrorMsg(object property, object limit) { return Format("{0} must be greater than {1}.", property, limit); }
         internal static string MeasureIsNotPositiveErrorMsg(object property) { return Format("{0} must be positive.", property); }
         internal static string ParameterDataSourceNotFound(object dataSourceName, object parameterName) { return Format("Data source '{0}' of parameter '{1}' was not found.", dataSourceName, parameterName); }
+        internal static string ParameterLabelMemberErrorMsg(object parameterName, object dataSourceName) { return Format("Parameter '{0}' reads data source '{1}' but names no label member.", parameterName, dataSourceName); }
+        internal static string ParameterValueMemberErrorMsg(object parameterName, object dataSourceName) { return Format("Parameter '{0}' reads data source '{1}' but names no value member.", parameterName, dataSourceName); }
         internal static string ParameterRecursionErrorMsg(object parameterName, object dataSourceName) { return Format("Parameter '{0}' refers to itself through data source '{1}'.", parameterName, dataSourceName); }
         internal static string ParameterValueErrorMsg(object parameterName) { return Format("The value of parameter '{0}' is not valid.", parameterName); }
         internal static string ParseExpressionErrorMsg(object parseError, object expression, object itemType) { return Format("{0} in expression '{1}' of the {2}.", parseError, expression, itemType); }

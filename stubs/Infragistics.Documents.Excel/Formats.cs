@@ -1,6 +1,6 @@
 // Stands in for Infragistics.Documents.Excel's cell formats, fonts, fills, colours and their enumerations.
 using ClosedXML.Excel;
-using Color = System.Windows.Media.Color;
+using Color = System.Drawing.Color;
 
 namespace Infragistics.Documents.Excel
 {
@@ -17,7 +17,9 @@ namespace Infragistics.Documents.Excel
 
         public WorkbookColorInfo(Color color) { this._argb = new[] { color.A, color.R, color.G, color.B }; }
 
-        public Color? Color { get { return System.Windows.Media.Color.FromArgb(this._argb[0], this._argb[1], this._argb[2], this._argb[3]); } }
+        public WorkbookColorInfo(System.Windows.Media.Color color) { this._argb = new[] { color.A, color.R, color.G, color.B }; }
+
+        public Color? Color { get { return System.Drawing.Color.FromArgb(this._argb[0], this._argb[1], this._argb[2], this._argb[3]); } }
 
         internal XLColor ToXLColor() { return XLColor.FromArgb(this._argb[0], this._argb[1], this._argb[2], this._argb[3]); }
     }

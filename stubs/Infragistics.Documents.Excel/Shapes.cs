@@ -6,7 +6,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using ClosedXML.Excel;
-using Color = System.Windows.Media.Color;
+using Color = System.Drawing.Color;
 
 namespace Infragistics.Documents.Excel
 {

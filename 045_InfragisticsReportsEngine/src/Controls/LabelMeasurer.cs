@@ -42,8 +42,8 @@ namespace Infragistics.Reports.Engine.Controls
                 var pxAvailableWidth = originalWidthInPx - pxLeftPaddingThickness - pxRightPaddingThickness - pxLeftBorderThickness - pxRightBorderThickness;
                 var fontFamily = _label.FontFamily;
                 var fontSizeInPoints = _label.FontSize.InPoints;
-                var bold = _label.FontWeight == FontWeight.Bold;
-                var italic = _label.FontStyle == FontStyle.Italic;
+                var bold = _label.FontWeight == Instance.Property.FontWeight.Bold;
+                var italic = _label.FontStyle == Instance.Property.FontStyle.Italic;
 
                 // At 1 px or less there is no room to wrap into, so the height is left alone.
                 if (pxAvailableWidth > 1)

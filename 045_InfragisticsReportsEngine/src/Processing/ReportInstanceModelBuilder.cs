@@ -174,7 +174,7 @@ namespace Infragistics.Reports.Engine.Processing
 			// Measuring and relayout have to run on the UI dispatcher. This thread blocks until
 			// the dispatcher finishes, and the finally block sets the event even if measuring
 			// throws. Calling this on the dispatcher thread itself would block forever.
-			System.Windows.Deployment.Current.Dispatcher.BeginInvoke(() =>
+			MeasuringThread.BeginInvoke(() =>
 				{
 					try
 					{

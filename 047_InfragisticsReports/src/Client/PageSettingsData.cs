@@ -31,5 +31,25 @@ namespace Infragistics.Reports.Client
 
         [DataMember]
         public bool IsMirrored { get; set; }
+
+        /// <summary>
+        /// Gets the page settings the data describe; the width and height are those of the paper, in portrait.
+        /// </summary>
+        public PageSettings ToPageSettings()
+        {
+            return new PageSettings
+            {
+                PaperSize = new PaperSize(new Measure(this.Width, Unit.Twips), new Measure(this.Height, Unit.Twips)),
+                Landscape = this.IsLandscape,
+                Margin = new Margin
+                {
+                    Left = new Measure(this.LeftMargin, Unit.Twips),
+                    Top = new Measure(this.TopMargin, Unit.Twips),
+                    Right = new Measure(this.RightMargin, Unit.Twips),
+                    Bottom = new Measure(this.BottomMargin, Unit.Twips),
+                    Mirrored = this.IsMirrored
+                }
+            };
+        }
     }
 }

@@ -5,7 +5,7 @@ namespace Infragistics.Reports.Engine
     /// <summary>
     /// Collects the errors logged while a report is processed.
     /// </summary>
-    public interface IErrorManager
+    public interface IErrorManager : IEngineService
     {
         void AddError(EngineError engineError);
 

@@ -2,8 +2,6 @@ namespace Infragistics.Reports.Expressions
 {
 	#region Using directives.
 
-	using Infragistics.Collections;
-	using Infragistics.Reports.Dynamic;
 
 	#endregion // Using directives.
 
