@@ -144,7 +144,7 @@ namespace Infragistics.Models.Data
         /// <param name="serializer">The serializer for the type.</param>
         public DataType(string ns, string name, DataTypeKind kind, System.Type instanceType, System.Type baseType,
             System.Type[] typeArguments, Func<DataType, object> createInstanceFunc, Action<DataType, DataCollection<DataMember>> loadMembersAction,
-            Serialization.DataSerializer serializer)
+            Serialization.DataSerializer serializer = null)
         {
             DataContract.NotNull(ns, "ns");
             DataContract.NotNull(name, "name");

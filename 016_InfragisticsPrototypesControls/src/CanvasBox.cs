@@ -21,7 +21,7 @@ namespace Infragistics.Prototypes.Controls
             double maxWidth = 0;
             double maxHeight = 0;
 
-            foreach (var child in Children)
+            foreach (UIElement child in Children)
             {
                 if (child != null)
                 {
@@ -64,7 +64,7 @@ namespace Infragistics.Prototypes.Controls
 
         protected override Size ArrangeOverride(Size arrangeSize)
         {
-            foreach (var child in Children)
+            foreach (UIElement child in Children)
             {
                 if (child != null)
                 {

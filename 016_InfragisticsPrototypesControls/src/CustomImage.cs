@@ -251,7 +251,7 @@ namespace Infragistics.Prototypes.Controls
                 Image myImage = new Image { Source = bitmapImage };
                 // Truncating to int keeps the pixel count at or under the budget; the example
                 // above gives 1825x1369.
-                WriteableBitmap wb = new WriteableBitmap((int)newWidth, (int)newHeight);
+                WriteableBitmap wb = WriteableBitmap.Create((int)newWidth, (int)newHeight);
                 ScaleTransform myscale = new ScaleTransform { ScaleX = newWidth / bitmapImage.PixelWidth, ScaleY = newHeight / bitmapImage.PixelHeight };
                 wb.Render(myImage, myscale);
                 wb.Invalidate();
@@ -262,7 +262,7 @@ namespace Infragistics.Prototypes.Controls
 
                 // Any failure yields an empty 0x0 bitmap instead of an exception, and the caller
                 // shows it as Source.
-                return new WriteableBitmap(0,0);
+                return WriteableBitmap.Create(0,0);
             }
         }
         

@@ -68,7 +68,7 @@ namespace Infragistics.Prototypes.Controls
                 }
             }
 
-            var visibleDesiredHeights = from child in Children
+            var visibleDesiredHeights = from UIElement child in Children
                           where child.Visibility == Visibility.Visible
                           select child.DesiredSize.Height;
             // An empty panel, or one with every child collapsed, reports height 0.
@@ -106,7 +106,7 @@ namespace Infragistics.Prototypes.Controls
                 last += child.DesiredSize.Width;
             }
             // We can't just claim we don't want the extra space since this control doesn't know about resizing the window.
-            return base.ArrangeOverride(new Size(last, Children.Select(child => child.DesiredSize.Height).Max()));
+            return base.ArrangeOverride(new Size(last, Children.Cast<UIElement>().Select(child => child.DesiredSize.Height).Max()));
         }
 
         private void AddDesiredSizeToCache(UIElement child)

@@ -18,6 +18,16 @@ namespace Infragistics.Prototypes.Controls
         /// <summary>
         /// Denotes that the <see cref="PopupMessage"/> was dismissed by an ESC key press.
         /// </summary>
-        EscPressed
+        EscPressed,
+
+        /// <summary>
+        /// Names used by the dialogs and panels for the same actions: a cancel is the ESC key press,
+        /// a mouse button press (outside, or on the document) is the left button click.
+        /// </summary>
+        Cancel = EscPressed,
+        EscapeKeyAction = EscPressed,
+        MouseButton = LeftButtonClick,
+        MouseButtonPress = LeftButtonClick,
+        DocumentMouseLeftDown = LeftButtonClick
     }
 }

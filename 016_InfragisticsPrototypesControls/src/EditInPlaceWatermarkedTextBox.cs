@@ -3,12 +3,7 @@ using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Infragistics.Prototypes.Adapters;
-using Infragistics.Prototypes.Automation.Peers;
-using Infragistics.Prototypes.Behaviors;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.UX.Core;
-using Infragistics.Prototypes.Core;
 using System.Globalization;
 
 
@@ -136,7 +131,7 @@ namespace Infragistics.Prototypes.Controls
 
 			// Select everything only when the unfocused text was cut off; untrimmed text is not
 			// selected here even with SelectOnFocus.Always.
-			if (this.SelectOnFocus == SelectOnFocus.Always && _unfocusedTextBlock != null && IsTrimmed(_unfocusedTextBlock))
+			if (this.SelectOnFocus == SelectOption.Always && _unfocusedTextBlock != null && IsTrimmed(_unfocusedTextBlock))
 			{
 				this.SelectAll();
 			}

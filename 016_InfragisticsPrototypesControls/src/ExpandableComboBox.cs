@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using Infragistics.Prototypes.Extensions.SL;
 
 namespace Infragistics.Prototypes.Controls
 {

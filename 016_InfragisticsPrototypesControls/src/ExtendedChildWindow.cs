@@ -1,4 +1,3 @@
-using Infragistics.Prototypes.Controls.Primitives;
 using System;
 using System.Windows;
 using System.Windows.Controls;

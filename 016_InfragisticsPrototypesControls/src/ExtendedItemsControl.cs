@@ -52,7 +52,7 @@ namespace Infragistics.Prototypes.Controls
             // Items.Last() always has an item here because containers are prepared only for items
             // in Items. The comparison is by reference, so if the last item's reference appears
             // more than once, every one of those containers is marked.
-            SetIsLastItem(element, this.Items.Last() == item);
+            SetIsLastItem(element, this.Items.Cast<object>().Last() == item);
         }
     }
 }

@@ -204,7 +204,7 @@ namespace Infragistics.Prototypes.Controls
                 case Key.Back:
                     base.OnKeyDown(e);
                     break;
-                case Key.Ctrl:
+                case Key.LeftCtrl:
                 case Key.PageDown:
                 case Key.PageUp:
                 case Key.Up:

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Infragistics.Prototypes.Extensions;
+using MouseWheelEventArgs = System.Windows.Input.MouseWheelEventArgs;
 
 namespace Infragistics.Prototypes.Controls
 {

@@ -292,8 +292,8 @@ namespace Infragistics.Prototypes.Controls
 
                         // Only tabs on the side the pointer is moving toward are candidates.
                         IEnumerable<object> itemsToCheck = _dragDirection == DragDirection.Right
-                                        ? _itemsControl.Items.Where(i => _itemsControl.Items.IndexOf(i) > _itemsControl.Items.IndexOf(sender.DataContext)).ToList()
-                                        : _itemsControl.Items.Where(i => _itemsControl.Items.IndexOf(i) < _itemsControl.Items.IndexOf(sender.DataContext)).ToList();
+                                        ? _itemsControl.Items.Cast<object>().Where(i => _itemsControl.Items.IndexOf(i) > _itemsControl.Items.IndexOf(sender.DataContext)).ToList()
+                                        : _itemsControl.Items.Cast<object>().Where(i => _itemsControl.Items.IndexOf(i) < _itemsControl.Items.IndexOf(sender.DataContext)).ToList();
 
                         // Left-hand candidates are reversed so the nearest neighbour is checked
                         // first. The cast holds because ToList built a List.
@@ -707,7 +707,7 @@ namespace Infragistics.Prototypes.Controls
                 {
                     // Scans backwards, so the hidden tab nearest the visible left edge is the one
                     // revealed.
-                    foreach (var item in _itemsControl.Items.Reverse())
+                    foreach (var item in _itemsControl.Items.Cast<object>().Reverse())
                     {
                         FrameworkElement container = (FrameworkElement)_itemsControl.ItemContainerGenerator.ContainerFromItem(item);
                         double left = Canvas.GetLeft(container);
@@ -739,7 +739,7 @@ namespace Infragistics.Prototypes.Controls
                     if (isScrollVisible)
                     {
                         double width = _itemsControlContainer.ActualWidth;
-                        object lastItem = _itemsControl.Items.LastOrDefault();
+                        object lastItem = _itemsControl.Items.Cast<object>().LastOrDefault();
 
                         if (lastItem != null)
                         {
@@ -804,7 +804,7 @@ namespace Infragistics.Prototypes.Controls
                     _scrollToLeft.IsEnabled = (to.To < 0) ? true : false;
 
                     double width = _itemsControlContainer.ActualWidth;
-                    var lastItem = _itemsControl.Items.LastOrDefault();
+                    var lastItem = _itemsControl.Items.Cast<object>().LastOrDefault();
 
                     if (lastItem != null)
                     {
@@ -919,8 +919,8 @@ namespace Infragistics.Prototypes.Controls
 
         void UpdateXDragLimits()
         {
-            FrameworkElement firstVisibleContainer = (FrameworkElement)_itemsControl.ItemContainerGenerator.ContainerFromItem(_itemsControl.Items.FirstOrDefault());
-            FrameworkElement lastVisibleContainer = (FrameworkElement)_itemsControl.ItemContainerGenerator.ContainerFromItem(_itemsControl.Items.LastOrDefault());
+            FrameworkElement firstVisibleContainer = (FrameworkElement)_itemsControl.ItemContainerGenerator.ContainerFromItem(_itemsControl.Items.Cast<object>().FirstOrDefault());
+            FrameworkElement lastVisibleContainer = (FrameworkElement)_itemsControl.ItemContainerGenerator.ContainerFromItem(_itemsControl.Items.Cast<object>().LastOrDefault());
 
             if (firstVisibleContainer != null)
             {

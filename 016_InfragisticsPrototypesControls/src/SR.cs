@@ -7,43 +7,7 @@ using System.Threading;
 namespace Infragistics.Prototypes.Controls {
     
     
-    [DebuggerNonUserCode]
-    [GeneratedCodeAttribute("DMKSoftware.CodeGenerators.Tools.StronglyTypedResourceBuilderEx", "2.6.0.0")]
-    internal class SR {
-        private static ResourceManager _resourceManager;
-        private static object _internalSyncObject;
-        private static CultureInfo _resourceCulture;
-
-        internal SR() {
-        }
-
-        internal static object InternalSyncObject {
-            get {
-                if (_internalSyncObject == null)
-                    Interlocked.CompareExchange(ref _internalSyncObject, new object(), null);
-                return _internalSyncObject;
-            }
-        }
-
-        [EditorBrowsable(EditorBrowsableState.Advanced)]
-        internal static ResourceManager ResourceManager {
-            get {
-                if (_resourceManager == null) {
-                    lock (InternalSyncObject) {
-                        if (_resourceManager == null)
-                            Interlocked.Exchange(ref _resourceManager, new ResourceManager("Infragistics.Prototypes.Controls.SR", typeof(SR).Assembly));
-                    }
-                }
-                return _resourceManager;
-            }
-        }
-
-        [EditorBrowsable(EditorBrowsableState.Advanced)]
-        internal static CultureInfo Culture {
-            get { return _resourceCulture; }
-            set { _resourceCulture = value; }
-        }
-
+    partial class SR {
         internal static string ContextMenuItemExportCurrent {
             get { return ResourceManager.GetString(ResourceNames.ContextMenuItemExportCurrent, _resourceCulture); }
         }
@@ -113,7 +77,7 @@ namespace Infragistics.Prototypes.Controls {
             return string.Format(_resourceCulture, format, new object[] { arg0 });
         }
 
-        internal class ResourceNames {
+        partial class ResourceNames {
             internal const string ContextMenuItemExportCurrent = "ContextMenuItemExportCurrent";
             internal const string ContextMenuItemExportCurrent_LightSuffix = "ContextMenuItemExportCurrent_LightSuffix";
             internal const string ContextMenuItemExportCurrent_Suffix = "ContextMenuItemExportCurrent_Suffix";

@@ -18,6 +18,11 @@ namespace Infragistics.Prototypes.Controls
         /// <summary>
         /// Denotes putting the cursor at the end of the text and not selecting anything. 
         /// </summary>
-        End
+        End,
+
+        /// <summary>
+        /// Denotes selecting all the text whenever it was shown trimmed.
+        /// </summary>
+        Always
     }
 }

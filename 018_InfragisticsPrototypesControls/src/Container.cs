@@ -26,7 +26,7 @@ namespace Infragistics.Prototypes.Controls
         /// </summary>
         public static readonly DependencyProperty ControlProperty = DependencyProperty.RegisterAttached("Control", typeof(Control), typeof(Container), new PropertyMetadata(null, OnContainerLayoutParameterChanged));
         public static readonly DependencyProperty ClipToContainerProperty = DependencyProperty.Register("ClipToContainer", typeof(bool), typeof(Container), new PropertyMetadata(true, OnClipToContainerChanged));
-        public static readonly DependencyProperty LayoutProperty = DependencyProperty.Register("Layout", typeof(Layout), typeof(Container), new PropertyMetadata(Layout.Default, OnContainerLayoutParameterChanged));
+        public static readonly DependencyProperty LayoutProperty = DependencyProperty.Register("Layout", typeof(Layout), typeof(Container), new PropertyMetadata(Layout.None, OnContainerLayoutParameterChanged));
         public static readonly DependencyProperty HorizontalOffsetProperty = DependencyProperty.Register("HorizontalOffset", typeof(int), typeof(Container), new PropertyMetadata(0, OnOffsetChanged));
         public static readonly DependencyProperty VerticalOffsetProperty = DependencyProperty.Register("VerticalOffset", typeof(int), typeof(Container), new PropertyMetadata(0, OnOffsetChanged));
 
@@ -407,7 +407,7 @@ namespace Infragistics.Prototypes.Controls
                     // A control without bounds is placed at 0,0 with zero size.
                     if (designBounds == null)
                         designBounds = Bounds.Create(0, 0, 0, 0);
-                    else if(designBounds.AutoWidth || designBounds.AutoHeight || layout != Layout.Default)
+                    else if(designBounds.AutoWidth || designBounds.AutoHeight || layout != Layout.None)
                     {
                         // Compute measurement constraints based on design-time bounds and layout.
                         var constraints = GetAvailableSize(designBounds, layout, parentSize);

@@ -6,9 +6,9 @@ using System.Threading;
 namespace Infragistics.Prototypes.Controls {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("DMKSoftware.CodeGenerators.Tools.StronglyTypedResourceBuilderEx", "2.6.0.0")]
-    public class SR {
+    public partial class SR {
         
-        public class ResourceNames {
+        public partial class ResourceNames {
             
             /// <summary>
             ///   Looks up a localized string similar to Could not find image based on the following Uri: {0}.

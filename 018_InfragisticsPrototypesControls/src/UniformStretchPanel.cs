@@ -127,8 +127,8 @@ namespace Infragistics.Prototypes.Controls
 
 				// A bounded axis is shared out in full. An unbounded one falls back to the sum of
 				// the children's desired sizes.
-				double totalWidth = double.IsInfinity( availableSize.Width ) ? children.Sum( child => child.DesiredSize.Width ) : availableSize.Width;
-				double totalHeight = double.IsInfinity( availableSize.Height ) ? children.Sum( child => child.DesiredSize.Height ) : availableSize.Height;
+				double totalWidth = double.IsInfinity( availableSize.Width ) ? children.Cast<UIElement>().Sum( child => child.DesiredSize.Width ) : availableSize.Width;
+				double totalHeight = double.IsInfinity( availableSize.Height ) ? children.Cast<UIElement>().Sum( child => child.DesiredSize.Height ) : availableSize.Height;
 
 				// The int casts drop fractions and the remainder is handed out one unit at a time
 				// to the first children. For example, a width of 100 over 3 children gives slots

@@ -10,7 +10,6 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Presentation;
 using System.Windows.Input;
 using Control = Infragistics.Prototypes.Model.Views.Control;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Controls
 

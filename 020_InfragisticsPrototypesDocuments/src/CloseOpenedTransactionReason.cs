@@ -32,6 +32,8 @@ namespace Infragistics.Prototypes.Documents
         /// transaction state manager object while setting the IsDirty property. Once the transaction is committed 
         /// this property will be changed to false through ApplyIsDirty and again to true through OnTransactionStarting.
         /// </remarks>
-        StateChanged
+        StateChanged,
+        EditedStateChange,
+        BeginSceneEditingEvent
     }
 }

@@ -1,11 +1,6 @@
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Clipboard;
 using Infragistics.Prototypes.Documents.Controls;
-using Infragistics.Prototypes.Documents.DataService;
-using Infragistics.Prototypes.Documents.Dropping;
-using Infragistics.Prototypes.Documents.Navigator;
 using Infragistics.Prototypes.Documents.Policies;
-using Infragistics.Prototypes.Documents.Serialization;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Tasks;
 using Infragistics.Prototypes.Documents.Tools;

@@ -1,4 +1,3 @@
-using Infragistics.Designers.Execution;
 using Infragistics.Models.Data.Transactions;
 using System;
 using System.Windows;

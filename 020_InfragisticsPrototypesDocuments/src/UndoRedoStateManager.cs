@@ -2,9 +2,7 @@ using Infragistics.Designers.Input;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Documents.Services;
 using System.Linq;
-using Infragistics.Designers.Surfaces;
 using Infragistics.Models.Data;
-using Infragistics.Models.Layout;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Model;
 

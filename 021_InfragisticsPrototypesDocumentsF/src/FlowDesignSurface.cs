@@ -3,18 +3,13 @@ using Infragistics.Designers;
 using Infragistics.Designers.Layers;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Services.Selection;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Documents.Flows.Services;
-using Infragistics.Prototypes.Documents.Flows.Services.Selection;
 using Infragistics.Prototypes.Documents.Controls;
 using Infragistics.Models.Data;
 using Infragistics.Designers.Input;
 
-using Infragistics.Prototypes.Services.Undo;
 using Infragistics.Designers.Services;
-using Infragistics.Designers.Services.Undo;
-using Infragistics.Design.Primitives;
 using Infragistics.Prototypes;
 using Infragistics.Designers.Tools;
 using Infragistics.Prototypes.Documents.Flows.Controls;

@@ -2,20 +2,16 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Infragistics.Models.Data.Transactions;
-using Infragistics.Prototypes.Compatibility;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Documents.Controls;
-using Infragistics.Prototypes.Documents.Drawing.Services;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Flows;
-using Infragistics.Prototypes.Model.Presentation;
 using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Impl;
 using Infragistics.UX.Logging;
 using Rectangle = System.Windows.Shapes.Rectangle;
 using Size = Infragistics.UX.Geometry.Size;
-using Infragistics.Models.Presentation.Drawing;
 using System.Windows.Media.Animation;
 
 namespace Infragistics.Prototypes.Documents.Flows

@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Media;
 using Infragistics.Designers.Metadata;
-using Infragistics.Models.Annotations;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Documents.Controls;
 using Infragistics.Prototypes.Documents.Flows.Controls;
@@ -16,19 +15,15 @@ using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Ide;
-using Infragistics.Prototypes.Model.Presentation;
 using System.Windows.Controls;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Flows.Services;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Documents.Tasks;
-using Infragistics.Prototypes.Model.Settings;
 using Infragistics.Prototypes.Services.Events;
 using Infragistics.UX.Logging;
-using Infragistics.Models.Presentation.References;
 using System.Windows.Media.Animation;
 using File = Infragistics.Prototypes.Model.Files.File;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Flows
 {

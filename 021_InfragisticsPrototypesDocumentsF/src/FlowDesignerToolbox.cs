@@ -4,9 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Infragistics.Prototypes.Documents.Flows.Services;
-using Infragistics.Prototypes.Documents.Scenes.Services;
 using Infragistics.Prototypes.Model.Flows;
-using Infragistics.Controls.Toolbars;
 
 namespace Infragistics.Prototypes.Documents.Flows
 {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.DataContracts;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Documents.Flows.Controls;
 using Infragistics.Prototypes.Extensions;

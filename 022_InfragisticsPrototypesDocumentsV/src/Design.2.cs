@@ -1,4 +1,3 @@
-using Infragistics.Prototypes.Model.Views.Static;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Models.Data;
 using System;

@@ -1,12 +1,10 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using Infragistics.Designers;
-using Infragistics.Designers.Interfaces;
 using Infragistics.Models.Data;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Model.Views;
 
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views
 {

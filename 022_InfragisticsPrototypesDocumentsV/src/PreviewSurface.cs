@@ -4,14 +4,8 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Controls.Views;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Prototypes.Model.Data;
-using Infragistics.Prototypes.Model.Editors;
-using Infragistics.Prototypes.Model.Presentation;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Scenarios;
-using Infragistics.Prototypes.Model.Types;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Studio.Controls;
 
 
 namespace Infragistics.Prototypes.Documents.Views

@@ -2,11 +2,9 @@ using System;
 using Infragistics.Controls.Primitives;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
-using Infragistics.Prototypes.Model.Href;
 using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Model.Views.WindowsRuntime;
 using Infragistics.Prototypes.Model.Views;
 using System.Windows.Media.Imaging;
 using System.Windows;
@@ -14,7 +12,6 @@ using Infragistics.Models.Data.Clone;
 using System.Windows.Media;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model.Views.Operations;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views
 {

@@ -2,19 +2,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Infragistics.Prototypes.Documents.Views.Panels;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Documents.Views.ToolBars;
-using Infragistics.Prototypes.Documents.Views.ToolBars.BlendBar;
-using Infragistics.Prototypes.Documents.Views.Viewer;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Documents.Views.Services.Notices;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Documents.Views.ToolBars.Panels.Navigation.StatesExplorer;
 using Infragistics.Prototypes.Documents.Views.ToolBars.States;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Documents.Views.Services.Managers;
 using Infragistics.Prototypes.Model.Views.Design;
 
 namespace Infragistics.Prototypes.Documents.Views {

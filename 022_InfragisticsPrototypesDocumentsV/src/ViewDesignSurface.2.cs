@@ -9,10 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 
 using Infragistics.Designers;
-using Infragistics.Designers.Converters;
 using Infragistics.Designers.Input;
-using Infragistics.Designers.InteractionStates;
-using Infragistics.Designers.Interfaces;
 using Infragistics.Designers.Layers;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Transactions;
@@ -20,8 +17,6 @@ using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Views.Adorners;
-using Infragistics.Prototypes.Documents.Views.Adorners.ActionButtons;
-using Infragistics.Prototypes.Documents.Views.Adorners.CustomControlTemplateEditing;
 using Infragistics.Prototypes.Documents.Views.Chromes;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Services.Actions;
@@ -29,21 +24,17 @@ using Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Flows;
-using Infragistics.Prototypes.Model.Flows.Items;
 using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Serialization;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Analytics;
-using Infragistics.Prototypes.Services.Registration;
 using Infragistics.UX.Logging;
 
 using Point = System.Windows.Point;
 using Rect = System.Windows.Rect;
 using Core = Infragistics.Models.Data.DataObject;
-using DataObject = Infragistics.Models.Data.DataObject;
 using Control = Infragistics.Prototypes.Model.Views.Control;
 
 namespace Infragistics.Prototypes.Documents.Views

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Infragistics.Designers;
-using Infragistics.Designers.Adorners;
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Layers;
 using Infragistics.Designers.Services;
@@ -18,12 +17,10 @@ using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Injection;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Activation;
-using Infragistics.Prototypes.Contracts.CanvasContracts;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Views.Adorners;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Prototypes.Documents.Views.Chromes;
-using Infragistics.Prototypes.Documents.Views.Contracts.TemplateChrome;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Tasks;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor;
@@ -31,15 +28,11 @@ using Infragistics.Prototypes.Documents.Views.Tools;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Dynamics;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Analytics;
 using Infragistics.UX.Logging;
-using Infragistics.Prototypes.Documents.Views.Contracts.TemplateChrome.Animation;
-using Infragistics.Prototypes.Documents.Views.Contracts.TemplateChrome.Triggers;
 using Point = System.Windows.Point;
 using Control = Infragistics.Prototypes.Model.Views.Control;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views
 {

@@ -19,8 +19,6 @@ using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.UX;
-using Infragistics.UX.Interfaces;
-using Infragistics.Prototypes.Model.Views.Interactions.Shapes;
 
 
 namespace Infragistics.Prototypes.Documents.Views

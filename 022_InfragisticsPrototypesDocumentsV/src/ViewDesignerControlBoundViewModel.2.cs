@@ -2,11 +2,9 @@ using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Behaviors;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Transactions;
-using Infragistics.Prototypes.Documents.Views.Helpers;
 using Infragistics.Prototypes.Services;
 using System;
 using System.Collections.Generic;
@@ -16,13 +14,9 @@ using System.Windows.Threading;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Rendering;
 using Infragistics.Prototypes.Documents.Views.ToolBars;
-using Infragistics.Prototypes.Model.Interactions;
 using Infragistics.Prototypes.Documents.Views.ToolBars.States;
-using Infragistics.Prototypes.Interactions;
-using Infragistics.Prototypes.Documents.Views.ToolBars.Actions;
-using Infragistics.Prototypes.Model.Ide.Settings;
 using Infragistics.Models.PropertyEditor;
-using QuickGraph;
+using QuikGraph;
 using System.Windows.Controls;
 
 

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Infragistics.Designers.Services;
-using Infragistics.Designers.Views;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Documents.Views.Services;

@@ -9,7 +9,6 @@ using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.Rendering;
 using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.Documents.Views

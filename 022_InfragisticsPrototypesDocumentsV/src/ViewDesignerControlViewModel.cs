@@ -13,26 +13,17 @@ namespace Infragistics.Prototypes.Documents.Views
 	using System.Windows.Media.Animation;
 
 	using Infragistics.Prototypes.Extensions;
-	using Infragistics.Prototypes.Documents.Views.Panels;
 	using Infragistics.Prototypes.Documents.Views.Services;
 	using Infragistics.Prototypes.Model;
 	using Infragistics.Prototypes.Model.Views;
-    using Infragistics.Prototypes.Documents.Views.Services.Managers;
     using Infragistics.Prototypes.Documents.Views.ToolBars;
     using Infragistics.Prototypes.Documents.Views.Services.Notices;
 	using Infragistics.Prototypes.Documents.Views.ToolBars.States;
     using Infragistics.Prototypes.Model.Views.Controls;
-    using Infragistics.Prototypes.Documents.Views.Services.Commands;
-    using Infragistics.Prototypes.Model.Controls.Composition;
     using Infragistics.Prototypes.Services;
     using Infragistics.Prototypes.Rendering;
     using Infragistics.Prototypes.Model.Views.Interactions;
-    using Infragistics.Prototypes.Documents.Views.ToolBars.Panels.ObjectProperties;
-    using Infragistics.Prototypes.Model.Views.Layout;
     using Infragistics.Models.Data;
-    using Infragistics.Prototypes.Model.Views.Effects;
-    using Infragistics.Prototypes.Model.Data;
-    using Infragistics.Prototypes.Services.Activation;
 	#endregion // Using Directives
 	
 	/// <summary>

@@ -28,7 +28,6 @@ using Infragistics.Prototypes.Documents.Views.ToolBars.Timeline.Data;
 using Infragistics.Prototypes.Documents.Views.ToolBars.Timeline.Rules;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Activation;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 using Infragistics.Prototypes.Model.Views.Controls.Shapes;

@@ -19,7 +19,6 @@ using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Services;
 using Infragistics.UX.Logging;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views
 {

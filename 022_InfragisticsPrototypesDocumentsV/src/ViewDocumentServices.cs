@@ -11,7 +11,6 @@ using Infragistics.Models.Data.Visitors;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Controls;
-using Infragistics.Prototypes.Data;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
@@ -25,11 +24,8 @@ using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Validation;
-using Infragistics.Prototypes.Views;
 
 
-using Infragistics.Prototypes.Extensions.Portable;
 using Infragistics.UX.Logging;
 
 #if SILVERLIGHT

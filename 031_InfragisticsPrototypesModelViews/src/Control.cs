@@ -9,6 +9,7 @@ namespace Infragistics.Prototypes.Model.Views {
     using Infragistics.Prototypes.Model.Views.Platforms;
     using Infragistics.Prototypes.Extensions;
     using Infragistics.Prototypes.Model.Views.Design;
+    using Type = System.Type;
 
     /// <summary>
     /// Class that represents a control.

@@ -41,6 +41,8 @@ namespace Infragistics.Prototypes.Model.Views
 		/// </summary>
 		public ViewElement Root { get { return _sharedControl; } }
 
+		public ViewElement Control { get { return _sharedControl; } }
+
 		public DataObject SourceObject { get { return _sharedControl; } }
 
 		/// <summary>

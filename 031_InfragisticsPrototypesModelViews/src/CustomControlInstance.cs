@@ -1,5 +1,6 @@
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Clone;
 using System;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Data;
@@ -139,9 +140,9 @@ namespace Infragistics.Prototypes.Model.Views
 		#endregion //DataType Members
 
 		#region Methods
-		protected override void CustomCopyFrom(DataObject source, bool cloneId)
+		protected override void CustomCopyFrom(DataObject source, CloneContext context)
 		{
-			base.CustomCopyFrom(source, cloneId);
+			base.CustomCopyFrom(source, context);
 
 			CustomControlInstance customControlInstance = (CustomControlInstance) source;
 			Template = customControlInstance.Template;

@@ -1,6 +1,5 @@
 namespace Infragistics.Prototypes.Model.Views
 {
-#line 1 "D:\\work\\InteractiveModel\\Code\\Model\\Views\\Group.bl"
  
 	using System;
 	using System.CodeDom.Compiler;

@@ -105,6 +105,17 @@ namespace Infragistics.Prototypes.Model.Views
 			_visitor.AttachTree(content);
 		}
 
+		/// <summary>
+		/// Detaches the scope's tree and forgets the ids, for scopes that live shorter than their elements.
+		/// </summary>
+		public void Dispose()
+		{
+			if (_visitor != null)
+				_visitor.DetachTree(_bindScope.Root);
+			if (_elementById != null)
+				_elementById.Clear();
+		}
+
 		internal ViewElement Get(string id, bool throwIfNotFound)
 		{
 			return GetInternal(id, _elementById) as ViewElement;

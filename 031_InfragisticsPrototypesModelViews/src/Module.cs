@@ -193,7 +193,7 @@ namespace Infragistics.Prototypes.Model.Views
                         new Dimensions(568, 300)     
                     },
                     DefaultViewport = new Dimensions(320, 548),
-                    DefaultOrientation = DeviceOrientation.Portait,
+                    DefaultOrientation = DeviceOrientation.Portrait,
                     SupportsOrientation = true,
                     ChromeId = "StencilIphone5",
                     ChromePropertiesOffsetLeft = 1,
@@ -212,7 +212,7 @@ namespace Infragistics.Prototypes.Model.Views
                         new Dimensions(480, 300)     
                     },
                     DefaultViewport = new Dimensions(320, 460),
-                    DefaultOrientation = DeviceOrientation.Portait,
+                    DefaultOrientation = DeviceOrientation.Portrait,
                     SupportsOrientation = true,
                     ChromeId = "StencilIphone4",
                     ChromePropertiesOffsetLeft = 1,
@@ -276,7 +276,7 @@ namespace Infragistics.Prototypes.Model.Views
                         { new Device.OrientationAgnosticDimension(360, 640), new Device.Description("Samsung Galaxy S4", Android) },
                     },
                     DefaultViewport = new Dimensions(360, 640),
-                    DefaultOrientation = DeviceOrientation.Portait,
+                    DefaultOrientation = DeviceOrientation.Portrait,
                     SupportsCustomViewport = true,
                     SupportsOrientation = true,
                     ChromeId = "StencilGenericPhone",

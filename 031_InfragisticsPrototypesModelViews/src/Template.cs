@@ -62,7 +62,7 @@ namespace Infragistics.Prototypes.Model.Views
 		static Template()
 		{
 			DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
-            Design.DesignMetadata m = new Design.DesignMetadata();
+            Model.Design.DesignMetadata m = new Model.Design.DesignMetadata();
             m.DisplayInToolbox = false;
 			m.IsSelectable = false;
 			m.IsDeletable = false;

@@ -57,6 +57,22 @@ namespace Infragistics.Prototypes.Model.Views
 
         #endregion
 
+        /// <summary>
+        /// The scope this element resolves references in.
+        /// </summary>
+        public Data.IBindScope GetBindScope(bool throwIfNotFound = true)
+        {
+            return Data.DataBindingResolver.GetBindScope(this, throwIfNotFound);
+        }
+
+        /// <summary>
+        /// The scene instance this element belongs to, or null.
+        /// </summary>
+        public ISceneInstance GetOwnerScene(bool throwExceptionIfNotFound = false)
+        {
+            return ControlMap.GetOwnerScene(this, throwExceptionIfNotFound);
+        }
+
         #region Public API
 
         public static string NewId()

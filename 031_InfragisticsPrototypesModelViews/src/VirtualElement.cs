@@ -27,7 +27,7 @@ namespace Infragistics.Prototypes.Model.Views
 		{
 			// This returns null, not the element, when the element is virtualized but has no
 			// target or a target of another type.
-			var virtualizedElement = element as IVirtualized;
+			var virtualizedElement = element as Infragistics.Models.Data.IVirtualized;
 			return virtualizedElement != null
 				? virtualizedElement.Target as T
 				: element;

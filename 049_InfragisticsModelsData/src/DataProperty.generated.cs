@@ -389,7 +389,7 @@ namespace Infragistics.Models.Data
             DataType ownerDataType, 
             string name,
             Type instanceType,
-            object defaultValue, 
+            object defaultValue = null, 
             DataPropertyFlags flags = DataPropertyFlags.None)
         {
             return new DataProperty(ownerDataType, name, instanceType, null, defaultValue, flags);

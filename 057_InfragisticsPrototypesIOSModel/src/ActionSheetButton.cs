@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Media;
 using System.Xml.Schema;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Model
 {
@@ -46,12 +47,12 @@ namespace Infragistics.Prototypes.IOS.Model
                         ValueAssignments = new Dictionary<DataProperty, object>{
 
                             {Button.BackgroundProperty, Color.FromArgb(255, 204, 2, 4)},
-                            {Text.ForegroundProperty, Colors.White},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Colors.White},
                             {Button.TextProperty, "Delete"},
                             {ButtonTypeProperty, "Delete"},
-                            {Text.FontSizeProperty, 20d},
-                            {Text.FontStyleProperty, FontStyle.Bold},
-                            {Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, 20d},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, FontStyle.Bold},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
                         },
                         ResourceData = "ActionSheetButtonTemplateData"
                     },
@@ -63,12 +64,12 @@ namespace Infragistics.Prototypes.IOS.Model
                         ValueAssignments = new Dictionary<DataProperty, object>{
 
                             {Button.BackgroundProperty, Color.FromArgb(255, 43, 48, 56)},
-                            {Text.ForegroundProperty, Colors.White},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Colors.White},
                             {Button.TextProperty, "Cancel"},
                             {ButtonTypeProperty, "Cancel"},
-                            {Text.FontSizeProperty, 20d},
-                            {Text.FontStyleProperty, FontStyle.Bold},
-                            {Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, 20d},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, FontStyle.Bold},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
                         },
                         ResourceData = "ActionSheetButtonTemplateData"
                     },
@@ -80,12 +81,12 @@ namespace Infragistics.Prototypes.IOS.Model
                         ValueAssignments = new Dictionary<DataProperty, object>{
 
                             {Button.BackgroundProperty, Color.FromArgb(255, 15, 157, 36)},
-                            {Text.ForegroundProperty, Colors.White},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Colors.White},
                             {Button.TextProperty, "Call"},
                             {ButtonTypeProperty, "Call"},
-                            {Text.FontSizeProperty, 20d},
-                            {Text.FontStyleProperty, FontStyle.Bold},
-                            {Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, 20d},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, FontStyle.Bold},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
                         },
                         ResourceData = "ActionSheetButtonTemplateData"
                     },
@@ -97,12 +98,12 @@ namespace Infragistics.Prototypes.IOS.Model
                         ValueAssignments = new Dictionary<DataProperty, object>{
 
                             {Button.BackgroundProperty, Color.FromArgb(255, 221, 222, 223)},
-                            {Text.ForegroundProperty, Colors.Black},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Colors.Black},
                             {Button.TextProperty, "Action"},
                             {ButtonTypeProperty, "Action"},
-                            {Text.FontSizeProperty, 20d},
-                            {Text.FontStyleProperty, FontStyle.Bold},
-                            {Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, 20d},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, FontStyle.Bold},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
                         },
                         ResourceData = "ActionSheetButtonTemplateData"
                     }

@@ -1,16 +1,11 @@
 using System;
 using System.Linq;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Design;
-using Infragistics.Prototypes.Model.Bindings;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Data;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Design;
-using Infragistics.Prototypes.Model.Resources;
 using System.Windows.Media;
-using Infragistics.Prototypes.Model.Resources.Images;
 using Infragistics.Prototypes.Model.Views.Primitives;
 
 namespace Infragistics.Prototypes.IOS.Model

@@ -6,6 +6,7 @@ using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Design;
 using System.Windows.Media;
 using Infragistics.Prototypes.Model.Views;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Model
 {

@@ -85,7 +85,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		}
 		static Button()
 		{
-			DataTypeInstance = new global::Infragistics.Models.Data.DataType(ns: "Infragistics.Prototypes.IOS.Model", name: "Button", kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType, dataObjectType: typeof(Button), extendedType: typeof(Infragistics.Prototypes.Model.Views.Controls.Button), baseTypes: null, activator: (t) => new Button(), factory: new global::System.Action<Infragistics.Models.Data.DataType, Infragistics.Models.Data.DataCollection<Infragistics.Models.Data.DataMember>>(LoadTypeMembers), serializer: null);
+			DataTypeInstance = new global::Infragistics.Models.Data.DataType(ns: "Infragistics.Prototypes.IOS.Model", name: "Button", kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType, instanceType: typeof(Button), baseType: typeof(Infragistics.Prototypes.Model.Views.Controls.Button), typeArguments: null, createInstanceFunc: (t) => new Button(), loadMembersAction: new global::System.Action<Infragistics.Models.Data.DataType, Infragistics.Models.Data.DataCollection<Infragistics.Models.Data.DataMember>>(LoadTypeMembers), serializer: null);
 			TextAlignmentProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "TextAlignment", global::Infragistics.Prototypes.Model.Views.Primitives.TextAlignmentDataType.Instance, System.Windows.TextAlignment.Center, global::Infragistics.Models.Data.DataPropertyFlags.None);
 			global::Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata controldesignmetadata = new Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata() 

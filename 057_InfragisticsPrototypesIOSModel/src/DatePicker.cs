@@ -7,6 +7,7 @@ using Infragistics.Prototypes.Model.Views;
 using System.Windows;
 using System.Windows.Media;
 using Infragistics.Prototypes.Model.Views.Design;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Model
 {

@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.IOS.Model
 	using Infragistics.Prototypes.Model.Views.Design;
 	using Infragistics.Prototypes.Model.Views.Primitives;
 	using Infragistics.Prototypes.Model.Views.Controls;
-	using Enumerator = System.Collections.Generic.IEnumerator<DataProperty>;
+	using Enumerator = System.Collections.Generic.IEnumerator<Infragistics.Models.Data.DataProperty>;
 
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	public class Header : Text
@@ -88,7 +88,6 @@ namespace Infragistics.Prototypes.IOS.Model
 				Category = ControlCategory.ContentContainers,
 				SearchTerms =
 				{
-					Capacity = 2,
 					"Section",
 					"Title",
 				},
@@ -98,7 +97,6 @@ namespace Infragistics.Prototypes.IOS.Model
 				LoadDefault = Header.LoadDefault,
 				PropertyValues =
 				{
-					Capacity = 2,
 					new ThemePropertyValue
 					{
 						Property = BackgroundProperty,
@@ -106,7 +104,7 @@ namespace Infragistics.Prototypes.IOS.Model
 					},
 					new ThemePropertyValue
 					{
-						Property = Text.ForegroundProperty,
+						Property = Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty,
 						Value = "Foreground"
 					}
 				}

@@ -42,7 +42,8 @@ namespace Infragistics.Prototypes.IOS.Model
 			DataTypeInstance,
 			nameof(DecreaseBackground),
 			ColorDataType.Instance,
-			GetDefaultDecreaseBackgroundFor);
+			GetDefaultDecreaseBackgroundFor,
+			DataPropertyFlags.None);
 		
 		/// <summary>
 		/// Gets the data member instance for the <see cref="IncreaseBackground"/> property.
@@ -51,7 +52,8 @@ namespace Infragistics.Prototypes.IOS.Model
 			DataTypeInstance,
 			nameof(IncreaseBackground),
 			ColorDataType.Instance,
-			GetDefaultIncreaseBackgroundFor);
+			GetDefaultIncreaseBackgroundFor,
+			DataPropertyFlags.None);
 		
 		static Slider()
 		{

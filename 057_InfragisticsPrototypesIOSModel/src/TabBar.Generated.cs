@@ -241,7 +241,7 @@ namespace Infragistics.Prototypes.IOS.Model
 				ControlName = "Tabs",
 				LoadDefault = LoadDefault,
 				BlocksSelectionBehind = true,
-				ToolboxDraggingPosition = Infragistics.Prototypes.Model.Design.ToolboxDraggingPositions.BottomCenter,
+				ToolboxDraggingPosition = Infragistics.Prototypes.Model.Design.ToolboxDraggingPositions.CenterBottom,
 				ToolboxDraggingOffset = addSlideMenuBuilderToolboxDraggingPos1,
 				CanDropInAnotherParentInElementsAndLayers = false,
 				Fixed = true,

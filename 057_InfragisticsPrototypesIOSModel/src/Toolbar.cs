@@ -65,7 +65,6 @@ namespace Infragistics.Prototypes.IOS.Model
                 Category = Infragistics.Prototypes.Model.Views.Design.ControlCategory.Common,
                 SearchTerms = 
                 {
-                    Capacity = 3,
                     "Section",
                     "Toolbar",
                     "Footer",
@@ -74,7 +73,6 @@ namespace Infragistics.Prototypes.IOS.Model
                 ImageResource = "IOSToolbarImage",
                 PropertyValues = 
                 {
-                    Capacity = 1,
                     new Infragistics.Prototypes.Model.Views.Design.ThemePropertyValue()
                     {
                         Property = BackgroundProperty,

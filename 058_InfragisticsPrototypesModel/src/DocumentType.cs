@@ -14,5 +14,9 @@ namespace Infragistics.Prototypes.Model
         Shares,
 
         Versions,
+
+        CustomControl,
+
+        View = Page,
     }
 }

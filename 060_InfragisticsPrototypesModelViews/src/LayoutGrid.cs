@@ -51,7 +51,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (_showGrid != value)
 				{
-					 this.SetValue(LayoutGrid.ShowGridProperty, value, null, ref  _showGrid);
+					 DataObjectImpl.SetValue(this, LayoutGrid.ShowGridProperty, value, null, ref  _showGrid);
 				}
 			}
 		}
@@ -67,7 +67,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (_columns != value)
 				{
-					 this.SetValue(LayoutGrid.ColumnsProperty, value, null, ref  _columns);
+					 DataObjectImpl.SetValue(this, LayoutGrid.ColumnsProperty, value, null, ref  _columns);
 				}
 			}
 		}
@@ -83,7 +83,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (_gutter != value)
 				{
-					 this.SetValue(LayoutGrid.GutterProperty, value, null, ref  _gutter);
+					 DataObjectImpl.SetValue(this, LayoutGrid.GutterProperty, value, null, ref  _gutter);
 				}
 			}
 		}
@@ -99,7 +99,7 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				if (_margin != value)
 				{
-					 this.SetValue(LayoutGrid.MarginProperty, value, null, ref  _margin);
+					 DataObjectImpl.SetValue(this, LayoutGrid.MarginProperty, value, null, ref  _margin);
 				}
 			}
 		}

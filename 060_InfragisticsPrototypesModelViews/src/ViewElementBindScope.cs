@@ -28,9 +28,9 @@ namespace Infragistics.Prototypes.Model.Views
 
         #region IBindScope Members
 
-        public ViewElement Content { get { return _element; } }
+        public ViewElement Root { get { return _element; } }
 
-        public ViewElement Owner { get { return _element; } }
+        public ViewElement Control { get { return _element; } }
 
         /// <summary>
         /// With no owning view, a new Page is created on first access and then returned on every
@@ -49,9 +49,14 @@ namespace Infragistics.Prototypes.Model.Views
             return ObjectReference.Resolve(this, id, searchParent, throwIfNotFound);
         }
 
+        public T ToSceneObject<T>(T viewObject, Interactions.ISceneInstance includeScene, bool throwIfNotFound = true) where T : DataObject
+        {
+            return ObjectReference.ToSceneObject<T>(this, viewObject, includeScene, throwIfNotFound);
+        }
+
         public T ToViewObject<T>(T sceneObject) where T : DataObject
         {
-            return ControlMap.ToSourceObject(sceneObject);
+            return ControlMap.GetSceneMapping<T>(sceneObject);
         }
         #endregion // IBindScope Members
 

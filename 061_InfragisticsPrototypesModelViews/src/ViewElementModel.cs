@@ -25,7 +25,7 @@ namespace Infragistics.Prototypes.Model.Views
                // The label is recalculated when Name changes. For types whose metadata names a
                // text property, it is also recalculated when that text changes, since the text can
                // feed the label.
-               var metadata = dataType.GetMetadata<Design.DesignMetadata>( true );
+               var metadata = dataType.GetMetadata<Model.Design.DesignMetadata>( true );
                if ( metadata != null && metadata.TextProperty != null )
                {
                    return CalculatedProperties.Create<ViewElement, string>( dataProperty, element => GetElementDescription( element, metadata ), ViewElement.NameProperty, metadata.TextProperty );
@@ -53,7 +53,7 @@ namespace Infragistics.Prototypes.Model.Views
             // Unlike the description, this ignores ControlNameFunc. It uses ControlName if that is
             // set, and otherwise the data type name.
             var dataType = element.GetDataType();
-            var metadata = element.GetDataType().GetMetadata<Design.DesignMetadata>( true );
+            var metadata = element.GetDataType().GetMetadata<Model.Design.DesignMetadata>( true );
 
             return metadata != null && !string.IsNullOrEmpty(metadata.ControlName)
                 ? metadata.ControlName
@@ -71,7 +71,7 @@ namespace Infragistics.Prototypes.Model.Views
         /// <returns>A string which is the element's default description.</returns>
         public static string GetDefaultDescription( ViewElement element )
         {
-            var metadata = element.GetDataType().GetMetadata<Design.DesignMetadata>( true );
+            var metadata = element.GetDataType().GetMetadata<Model.Design.DesignMetadata>( true );
 
             return GetDefaultDescription( element, metadata );
         }

@@ -22,7 +22,10 @@ namespace Infragistics.Prototypes.Model.Tests
 			factory.Bind<DependenciesFactory>().To(factory);
 			DataConverterCatalog.Clear();
 			Infragistics.Prototypes.Model.Module.RegisterModule(factory);
+			Infragistics.Prototypes.Model.Views.Module.RegisterModule(factory);
+			Infragistics.Prototypes.Model.Views.Editors.Module.RegisterModule(factory);
 			Infragistics.Prototypes.Model.Flows.Module.RegisterModule(factory);
+			Infragistics.Prototypes.IOS.Model.Module.RegisterModule(factory);
 		}
 
 		public ModelTests(ITestOutputHelper output)

@@ -7,15 +7,10 @@ using System.Windows.Interactivity;
 using System.Windows.Media;
 using Infragistics.Models.Data;
 using Infragistics.Models.Presentation;
-using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.Controls.Rendering;
-using Infragistics.Prototypes.Extensions.Common;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
-using Infragistics.Prototypes.Presentation;
-using DataObject = Infragistics.Models.Data.DataObject;
 using Layout = Infragistics.Prototypes.Model.Views.Controls.Layout;
-using Primitives = Infragistics.Prototypes.Model.Views.Primitives;
+using Primitives = System.Windows;
 
 namespace Infragistics.Prototypes.Controls.Bootstrap
 {
@@ -644,6 +639,15 @@ namespace Infragistics.Prototypes.Controls.Bootstrap
         int IContainerControl.VerticalOffset
         {
             get { return 0; }
+            set { }
+        }
+
+        /// <summary>
+        /// The container does not clip its children, and assignments are ignored.
+        /// </summary>
+        bool IContainerControl.ClipToContainer
+        {
+            get { return false; }
             set { }
         }
 

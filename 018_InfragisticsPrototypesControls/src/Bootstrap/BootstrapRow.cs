@@ -4,8 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
-using ModelSize = Infragistics.Prototypes.Model.Views.Primitives.Size;
-using ModelThickness = Infragistics.Prototypes.Model.Views.Primitives.Thickness;
+using ModelSize = System.Windows.Size;
+using ModelThickness = System.Windows.Thickness;
 
 namespace Infragistics.Prototypes.Controls.Bootstrap
 {

@@ -65,7 +65,7 @@ namespace Infragistics.Prototypes.Documents.Adorners
         /// <summary>
         /// Initializes a new instance of the <see cref="BaseControlAdorner"/> type.
         /// </summary>
-        protected BaseControlAdorner() : this(null)
+        protected BaseControlAdorner() : this((DesignerServices)null)
         {
         }
 

@@ -74,7 +74,7 @@ namespace Infragistics.Prototypes.Documents.Adorners
         /// <summary>
         /// Initializes a new instance of the <see cref="BaseUserControlAdorner"/> type.
         /// </summary>
-        protected BaseUserControlAdorner() : this(null)
+        protected BaseUserControlAdorner() : this((DesignerServices)null)
         {
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Infragistics.Designers.Services;
-using Infragistics.Prototypes.Documents.Helpers;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Designers;
 using Infragistics.Prototypes.Documents.Tasks;

@@ -5,7 +5,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Describing;
 
 namespace Infragistics.Prototypes.Documents.Adorners
 {

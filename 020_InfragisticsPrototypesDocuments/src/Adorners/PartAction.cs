@@ -56,6 +56,11 @@ namespace Infragistics.Prototypes.Documents.Adorners
         /// <summary>
         /// Gets the <see cref="FrameworkElement"/> associated with action.
         /// </summary>
+        public EventHandler<ExecutedToolEventArgs> Handler
+        {
+            get { return _handler; }
+        }
+
         public FrameworkElement Element
         {
             get { return _element; }

@@ -9,7 +9,6 @@ using Infragistics.Designers.Input;
 using Infragistics.Designers.Tools;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Transactions;
-using Infragistics.Prototypes.Documents.Styles;
 using Infragistics.Prototypes.Documents.Tasks;
 
 namespace Infragistics.Prototypes.Documents.Adorners

@@ -3,9 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using System.ComponentModel;
-using Infragistics.Designers.Policies;
 using Infragistics.Prototypes.Documents.Tasks;
-using Infragistics.Prototypes.Documents.ViewModels.LayoutSystem;
 using Infragistics.Prototypes.Model.Design;
 
 namespace Infragistics.Prototypes.Documents.Adorners

@@ -5,7 +5,6 @@ using System.Windows.Shapes;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.Extensions.SL;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;

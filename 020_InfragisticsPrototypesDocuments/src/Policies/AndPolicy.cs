@@ -91,7 +91,7 @@ namespace Infragistics.Prototypes.Documents.Policies
                 // missing side becomes the empty set, never null.
                 if (itemsAdded != null || itemsRemoved != null)
                 {
-                    OnPolicyItemsChanged(new PolicyItemsChangedEventArgs(this, itemsAdded ?? DataObject.EmptyDataObjects, itemsRemoved ?? DataObject.EmptyDataObjects));
+                    OnPolicyItemsChanged(new PolicyItemsChangedEventArgs(this, (IEnumerable<DataObject>)itemsAdded ?? DataObject.EmptyDataObjects, (IEnumerable<DataObject>)itemsRemoved ?? DataObject.EmptyDataObjects));
                 }
             }
         }

@@ -63,7 +63,7 @@ namespace Infragistics.Prototypes.Documents.Policies
         {
             // Normalize to the virtual object first so the stored item and the comparison use the
             // same form; activating on the current item again raises no event.
-            obj = obj.GetVirtual();
+            obj = VirtualElement.GetVirtual(obj);
             if (obj != null && _item != obj)
             {
                 var oldObject = _item;
@@ -87,7 +87,7 @@ namespace Infragistics.Prototypes.Documents.Policies
 
         private void DeactivateOnItem(DataObject obj)
         {
-            obj = obj.GetVirtual();
+            obj = VirtualElement.GetVirtual(obj);
             // Only the current item can be deactivated; any other object changes nothing and
             // raises no event.
             if (obj != null && _item == obj)

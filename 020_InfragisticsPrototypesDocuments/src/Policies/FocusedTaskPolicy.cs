@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Infragistics.Designers;
-using Infragistics.Designers.InstanceCubes;
-using Infragistics.Designers.ProjectModel;
 using Infragistics.Designers.Tools;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Services;

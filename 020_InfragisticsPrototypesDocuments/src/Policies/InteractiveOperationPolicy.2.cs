@@ -1,6 +1,5 @@
 using System.Windows;
 using Infragistics.Prototypes.Documents.Tasks;
-using Infragistics.Prototypes.Model.Interactions;
 
 namespace Infragistics.Prototypes.Documents.Policies {
 	/// <summary>

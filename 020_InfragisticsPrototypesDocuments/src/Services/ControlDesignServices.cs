@@ -9,10 +9,8 @@ using Infragistics.Prototypes.Model;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Documents.Design;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Models.Data.Primitives;
 using Infragistics.Models.Data.Transactions;
 
 namespace Infragistics.Prototypes.Documents.Services

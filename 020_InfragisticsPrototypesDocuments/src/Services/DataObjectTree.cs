@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Services
 {
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using System;
 	using System.Collections.Generic;
 	using System.Windows;
@@ -183,7 +184,7 @@ namespace Infragistics.Prototypes.Documents.Services
             // The position comes from the parent resolver; a negative position appends.
             Insert(parentTreeNode, element);
             AddToInternalStructures(element);
-            _notifyChangeServices.RegisterElement(model, this, true);
+            _notifyChangeServices.RegisterElement(model, this);
             return element;
         }
 

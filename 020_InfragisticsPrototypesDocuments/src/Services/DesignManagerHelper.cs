@@ -6,7 +6,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Services;
-using Infragistics.Prototypes.Documents.Design;
 using Infragistics.Prototypes.Model.Design;
 using System.Windows.Controls.Primitives;
 using Infragistics.Prototypes.Model.Primitives;

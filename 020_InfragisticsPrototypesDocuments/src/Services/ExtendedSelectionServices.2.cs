@@ -4,7 +4,6 @@ using System.Linq;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data;
 using System.Windows;
-using Infragistics.Prototypes.Documents.Extensions;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Controls.Design;
 

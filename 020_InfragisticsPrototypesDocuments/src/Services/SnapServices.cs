@@ -16,7 +16,6 @@ namespace Infragistics.Prototypes.Documents.Services
     using Infragistics.Prototypes.Controls;
     using System.Linq;
     using System.Windows.Controls;
-    using Infragistics.Prototypes.Documents.Services.Adorners;
 
     /// <summary>
     /// Represents an object the provides snapping services.

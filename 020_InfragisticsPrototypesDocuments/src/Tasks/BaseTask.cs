@@ -69,7 +69,7 @@ namespace Infragistics.Prototypes.Documents.Tasks
         /// The only zoom input, bound to the mouse gesture's zoom action.
         /// </summary>
         protected static readonly InputBinding ZoomCommandInput = new InputBinding(ZoomCommand,
-          new MouseGesture(GestureAction.Zoom));
+          new MouseGesture(GestureAction.WheelTurned));
 
         /// <summary>
         /// The static bindings are shared by all tasks, so the same InputBinding object can sit in
@@ -78,21 +78,21 @@ namespace Infragistics.Prototypes.Documents.Tasks
         protected static readonly InputBinding HoldMoveInput = new InputBinding(HoldMoveCommand,
                                                                               new MouseGesture(
                                                                                   GestureAction
-                                                                                      .LeftButtonHoldMove));
+                                                                                      .HoldMove));
 
         protected static readonly InputBinding RightButtonDownInput = new InputBinding(RightButtonDownCommand,
-        new MouseGesture(GestureAction.RightButtonPress));
+        new MouseGesture(GestureAction.RightButtonDown));
 
         protected static readonly InputBinding RightButtonUpInput = new InputBinding(RightButtonUpCommand,
-        new MouseGesture(GestureAction.RightButtonRelease));
+        new MouseGesture(GestureAction.RightButtonUp));
 
 
         protected static readonly InputBinding LeftButtonDownInput = new InputBinding(LeftButtonDownCommand,
                                                                               new MouseGesture(
-                                                                                  GestureAction.LeftButtonPress));
+                                                                                  GestureAction.LeftButtonDown));
         protected static readonly InputBinding LeftButtonUpInput = new InputBinding(LeftButtonUpCommand,
                                                                               new MouseGesture(
-                                                                                  GestureAction.LeftButtonRelease));
+                                                                                  GestureAction.LeftButtonUp));
         protected static readonly InputBinding LeftClickInput = new InputBinding(LeftClickCommand,
                                                                               new MouseGesture(
                                                                                   GestureAction.LeftClick));
@@ -101,13 +101,13 @@ namespace Infragistics.Prototypes.Documents.Tasks
                                                                                   GestureAction.Move));
         protected static readonly InputBinding PressHoldMoveInput = new InputBinding(PressHoldMoveCommand,
                                                                               new MouseGesture(
-                                                                                  GestureAction.LeftButtonPressHoldMove));
+                                                                                  GestureAction.PressHoldMove));
 
         protected static readonly InputBinding ReleaseInput = new InputBinding(ReleaseCommand,
                                                                                new MouseGesture(GestureAction.Release));
 
         protected static readonly InputBinding DoubleClickInput = new InputBinding(DoubleClickCommand,
-                                                                               new MouseGesture(GestureAction.DoubleClick));
+                                                                               new MouseGesture(GestureAction.LeftDoubleClick));
 
         protected static readonly InputBinding EscapeKeyInput = new InputBinding(EscapeKeyCommand,
                                                                               new KeyboardGesture(

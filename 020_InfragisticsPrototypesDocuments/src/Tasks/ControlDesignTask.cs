@@ -10,8 +10,6 @@ using Infragistics.Designers.Features;
 using Infragistics.Prototypes.Controls;
 using System.Linq;
 using Infragistics.Designers.Core;
-using Infragistics.Prototypes.Implementation;
-using Infragistics.Prototypes.Documents.Models;
 using Infragistics.Prototypes.Documents.Adorners;
 
 namespace Infragistics.Prototypes.Documents.Tasks

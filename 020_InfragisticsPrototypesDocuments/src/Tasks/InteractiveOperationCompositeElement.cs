@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Infragistics.Prototypes.Model.Primitives;
 using System.Windows;
 using Infragistics.Prototypes.Documents.Services;
-using Infragistics.Prototypes.Implementation;
 
 namespace Infragistics.Prototypes.Documents.Tasks
 {

@@ -1,15 +1,14 @@
 namespace Infragistics.Prototypes.Documents.Tasks
 {
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System;
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Input;
     using System.Windows.Media;
-    using Infragistics.Designers.Model.Persistence;
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Controls.Design;
     using Infragistics.Prototypes.Documents.Services;
-    using Infragistics.Prototypes.Extensions.Portable;
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 

@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Tasks
 {
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Media;

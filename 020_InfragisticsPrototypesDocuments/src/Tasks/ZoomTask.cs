@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Input;
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Tools;
-using Infragistics.Designers.Tools.Execution;
 using Infragistics.Prototypes.Model;
 
 namespace Infragistics.Prototypes.Documents.Tasks
@@ -11,7 +10,7 @@ namespace Infragistics.Prototypes.Documents.Tasks
     {
         public static readonly ToolCommand WheelZoomPanCommand = new ToolCommand("WheelZoomPan");
         private static readonly InputBinding _WheelZoomCommandInput =
-            new InputBinding(WheelZoomPanCommand, new MouseGesture(GestureAction.Wheel));
+            new InputBinding(WheelZoomPanCommand, new MouseGesture(GestureAction.WheelTurned));
         private const int KeyboardZoomDelta = 20;
 
         private readonly DesignerServices _services;

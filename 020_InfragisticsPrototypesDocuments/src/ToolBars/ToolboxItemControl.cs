@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Infragistics.Models.Data.Elements;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model;
 

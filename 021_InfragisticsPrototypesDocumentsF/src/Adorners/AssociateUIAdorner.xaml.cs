@@ -4,11 +4,10 @@ using Infragistics.Prototypes.Documents.Flows.Tasks;
 using Infragistics.Prototypes.Model.Flows;
 namespace Infragistics.Prototypes.Documents.Flows.Adorners
 {
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using System.Windows;
 	using System.Windows.Controls;
 	using Infragistics.Prototypes.Documents.Adorners;
-	using Infragistics.Prototypes.Documents.Model;
-	using Infragistics.Prototypes.Documents.Model.Text;
 	using Infragistics.Models.Data;
 
 	#region Documentation Tags

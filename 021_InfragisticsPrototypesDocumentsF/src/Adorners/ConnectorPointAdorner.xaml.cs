@@ -4,6 +4,7 @@ using Infragistics.Designers.Tools;
 using System.Windows.Controls;
 namespace Infragistics.Prototypes.Documents.Flows.Adorners
 {
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using System;
 	using System.Windows;
 	using System.Windows.Controls;
@@ -11,8 +12,6 @@ namespace Infragistics.Prototypes.Documents.Flows.Adorners
 	using Infragistics.Prototypes.Documents.Adorners;
 	using Infragistics.Prototypes.Documents.Flows.Services;
 	using Infragistics.Prototypes.Documents.Flows.Tasks;
-	using Infragistics.Prototypes.Documents.Model;
-	using Infragistics.Prototypes.Documents.Model.Text;
 	using Infragistics.Models.Data;
 	using Point = System.Windows.Point;
 	using SelectionChangedEventArgs = Infragistics.Designers.Services.SelectionChangedEventArgs;

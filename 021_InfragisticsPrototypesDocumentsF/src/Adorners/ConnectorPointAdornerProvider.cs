@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Flows.Adorners
 {
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using System;
 	using System.Collections.Generic;
 	using System.Windows;

@@ -5,12 +5,10 @@ using System.Windows.Media.Animation;
 using Infragistics.Designers.Core;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Commands;
 using Infragistics.Prototypes.Documents.Flows.Controls;
 using Infragistics.Prototypes.Documents.Flows.Services;
 using Infragistics.Prototypes.Documents.Flows.Tasks;
 using Infragistics.Prototypes.Documents.Services;
-using Infragistics.Prototypes.Primitives;
 using Point = System.Windows.Point;
 
 namespace Infragistics.Prototypes.Documents.Flows.Adorners

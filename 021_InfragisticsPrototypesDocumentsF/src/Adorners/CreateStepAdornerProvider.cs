@@ -1,13 +1,9 @@
 using System.Windows;
 using Infragistics.Designers;
 using Infragistics.Designers.Input;
-using Infragistics.Designers.ViewportHitTesting;
 using Infragistics.Prototypes.Documents.Flows.Services;
 using Infragistics.Prototypes.Documents.Flows.Tasks;
-using Infragistics.Prototypes.Documents.Flows.Tasks.Gestures;
-using Infragistics.Prototypes.Documents.ViewportHitTesting;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Commands;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Models.Data;
 using Infragistics.Designers.Services;

@@ -7,21 +7,16 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Infragistics.Designers.Input;
-using Infragistics.Designers.Managers;
 using Infragistics.Designers.Services;
 using Infragistics.Designers.Tools;
 using Infragistics.Models.Data;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Behaviors;
-using Infragistics.Prototypes.Documents.Commands;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views;
-using Infragistics.Prototypes.Core;
 using Infragistics.Prototypes.Documents.Flows.Services;
 using Infragistics.Prototypes.Documents.Flows.Tasks;
 using Infragistics.Prototypes.Documents.Flows.Controls;
-using Infragistics.Prototypes.Core.Layers;
 using Infragistics.Prototypes.Model.Flows;
 
 

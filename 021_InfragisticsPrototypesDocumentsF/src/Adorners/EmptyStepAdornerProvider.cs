@@ -1,18 +1,14 @@
 using System.Windows;
 using System.Windows.Controls;
-using Infragistics.Core;
 using Infragistics.Designers;
 using Infragistics.Designers.Features;
 using Infragistics.Designers.Input;
-using Infragistics.Designers.Managers;
 using Infragistics.Designers.Services;
 using Infragistics.Designers.Tools;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Core;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Flows.Controls;
 using Infragistics.Prototypes.Documents.Flows.Services;
-using Infragistics.Prototypes.Core.Layers;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Documents.Flows.Adorners.Policies;
 

@@ -3,15 +3,12 @@ using Infragistics.Designers;
 using Infragistics.Designers.Features;
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Services;
-using Infragistics.Designers.Execution;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Commands;
 using Infragistics.Prototypes.Documents.Flows.Services;
 using Infragistics.Prototypes.Documents.Flows.Tasks;
 using Infragistics.Prototypes.Model.Flows;
-using Infragistics.Prototypes.Primitives;
 
 namespace Infragistics.Prototypes.Documents.Flows.Adorners
 {

@@ -286,7 +286,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Controls
                                 Category = (string) s.Parent.Attribute("Name"),
                                 Image = new Uri(ScenesResourcesPath + (string) s.Attribute("ImageName"), UriKind.Relative),
                                 ImageLowRes = new Uri(LowResScenesResourcesPath + (string) s.Attribute("ImageName"), UriKind.Relative),
-                                Gender = s.Attribute("Gender") != null ? (Gender)Enum.Parse(typeof(Gender), (string)s.Attribute("Gender"), true) : Gender.None,
+                                Gender = s.Attribute("Gender") != null ? (Gender)Enum.Parse(typeof(Gender), (string)s.Attribute("Gender"), true) : Gender.NoInfo,
                                 NumberOfPeople = s.Attribute("People") != null ? (int)s.Attribute("People") : 0,
                                 Place = s.Attribute("Place") != null ? (string)s.Attribute("Place") : string.Empty,
                                 Characters = s.Attribute("Character") == null

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Controls;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Flows.Controls
 {

@@ -17,7 +17,6 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Flows.Services
 {

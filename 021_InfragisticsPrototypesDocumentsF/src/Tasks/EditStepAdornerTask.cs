@@ -12,7 +12,6 @@ using Infragistics.Prototypes.Model.Views;
 using System;
 using System.Linq;
 using Infragistics.Designers.Services;
-using Infragistics.Prototypes.Extensions.SL;
 using Infragistics.Prototypes.Services.Analytics;
 
 namespace Infragistics.Prototypes.Documents.Flows.Tasks {

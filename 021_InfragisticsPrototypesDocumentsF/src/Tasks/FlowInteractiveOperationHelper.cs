@@ -4,18 +4,13 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Models.Data;
 using Infragistics.Models.Presentation;
 using System.Windows;
-using Infragistics.Documents.Model;
 using Infragistics.Prototypes.Documents.Tasks;
 using Infragistics.Prototypes.Documents.Flows.Controls;
-using Infragistics.Prototypes.Documents.Flows.Designers;
-using Infragistics.Extensions.Controls;
 using Infragistics.Prototypes.Documents.Flows.Services;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Flows;
-using Infragistics.Prototypes.Model.Methods;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Toolkit;
 
 namespace Infragistics.Prototypes.Documents.Flows.Tasks
 {

@@ -1,4 +1,3 @@
-using Infragistics.Prototypes.Model.Scenes;
 
 namespace Infragistics.Prototypes.Documents.Flows.Tasks
 {

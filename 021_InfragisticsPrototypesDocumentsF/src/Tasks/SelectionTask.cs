@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Infragistics.Designers.Services;
 using Infragistics.Designers.Tools;
-using Infragistics.Ext;
 using Infragistics.Designers.Input;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Flows.Adorners;

@@ -9,7 +9,6 @@ using Infragistics.Designers.Tools;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Documents.Flows.Adorners;
 using Infragistics.Prototypes.Documents.Flows.Adorners.Policies;
-using Infragistics.Prototypes.Documents.Flows.CommandActions;
 using Infragistics.Prototypes.Documents.Flows.Services;
 using Infragistics.Prototypes.Documents.Tasks;
 using Infragistics.Prototypes.Model.Flows;

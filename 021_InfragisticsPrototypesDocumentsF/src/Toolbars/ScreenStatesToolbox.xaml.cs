@@ -17,7 +17,6 @@ using Infragistics.Prototypes.Documents.Flows.Controls;
 using Infragistics.Prototypes.Documents.Flows.Services;
 using Infragistics.Prototypes.Documents.ToolBars;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Prototypes.Localization;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Model.Files;
@@ -25,11 +24,8 @@ using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.State;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
-using Infragistics.Prototypes.Controls.Design.Animations;
-using Infragistics.Prototypes.Services.SL.Presentation;
 using Scene = Infragistics.Prototypes.Model.Views.Interactions.Scene;
 using Transition = Infragistics.Prototypes.Model.Views.Interactions.Transition;
 using System.Windows.Controls.Primitives;
@@ -652,7 +648,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Toolbars
             Gender gender;
             if (GenderAny.IsChecked != null && GenderAny.IsChecked.Value)
             {
-                gender = Gender.Any;
+                gender = Gender.Both;
             }
             else
             {

@@ -1,4 +1,3 @@
-using Infragistics.Controls.Toolbars;
 using Infragistics.Prototypes.Documents.Flows.Tasks;
 using Infragistics.Prototypes.Documents.Tasks;
 

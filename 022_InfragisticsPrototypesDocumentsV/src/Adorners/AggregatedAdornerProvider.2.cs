@@ -4,20 +4,11 @@ using Infragistics.Controls.Interactions;
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Tools;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Controls.Editors;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Utils;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Services;
-using Infragistics.Prototypes.Model.Services.Undo;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Picture;
-using Infragistics.Prototypes.MouseGestures;
-using Infragistics.Prototypes.Topology;
-using Infragistics.Prototypes.UIInfrastructure.Commands;
-using Infragistics.Prototypes.Utilities;
 using System;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners

@@ -6,7 +6,6 @@ using Infragistics.Designers;
 using Infragistics.Designers.Features;
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Tools;
-using Infragistics.Designers.VisualModel;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Tasks;
@@ -14,8 +13,6 @@ using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.MouseGestures;
-using Infragistics.Prototypes.Utilities;
 using System.Collections.Generic;
 using System.Globalization;
 

@@ -20,7 +20,6 @@ using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Designers.Input;
 using Infragistics.Designers;
-using DataObject = Infragistics.Models.Data.DataObject;
 using Viewbox = Infragistics.Prototypes.Model.Views.Viewbox;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners

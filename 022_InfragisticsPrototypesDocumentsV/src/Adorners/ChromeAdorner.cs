@@ -1,9 +1,9 @@
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using Infragistics.Designers;
 	using Infragistics.Designers.Input;
 	using Infragistics.Designers.Tools;
-	using Infragistics.Designers.ViewManagement;
 	using Infragistics.Models.Data;
 	using Infragistics.Prototypes.Documents.Views.Chromes;
 	using Infragistics.Prototypes.Documents.Views.Services;

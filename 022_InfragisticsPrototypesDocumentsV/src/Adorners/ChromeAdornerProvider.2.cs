@@ -1,13 +1,11 @@
 using System.Windows;
 using Infragistics.Designers;
 using Infragistics.Designers.Features;
-using Infragistics.Designers.Scene;
 using Infragistics.Designers.Tools;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor;
 using Infragistics.Models.Data;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 	using Infragistics.Models.Data;
 	using Infragistics.Prototypes.Documents.Views.Services;

@@ -7,7 +7,6 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
     using System.Windows;
     using System.Windows.Controls;
     using Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditServices;
-    using Infragistics.Prototypes.Utils;
     using Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames;
 	using Infragistics.Prototypes.Documents.Adorners;
 

@@ -4,8 +4,6 @@ using System.Windows.Media.Animation;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Adorners.Resources;
-using Infragistics.Prototypes.Documents.Tasks.Resources;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Prototypes.Model.Views;
 

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Media.Animation;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Adorners.Resources;
-using Infragistics.Prototypes.Documents.Tasks.Resources;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Prototypes.Model.Views;
 

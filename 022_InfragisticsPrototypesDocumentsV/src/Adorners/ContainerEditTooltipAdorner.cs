@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using Infragistics.Designers;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Adorners.Resources;
-using Infragistics.Prototypes.Documents.Tasks.Resources;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Views;
 

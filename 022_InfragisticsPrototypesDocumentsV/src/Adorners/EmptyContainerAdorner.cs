@@ -3,7 +3,6 @@ using Infragistics.Prototypes.Documents.Adorners;
 using System;
 using System.Windows;
 using Canvas = System.Windows.Controls.Canvas;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

@@ -1,7 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.Adorners {
 	using System;
 	using Infragistics.Prototypes.Controls;
-	using Infragistics.Prototypes.Documents.Views.Resources;
 	using System.Windows;
 	using System.Windows.Controls;
 	using System.Windows.Input;

@@ -2,7 +2,6 @@ using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
-using Infragistics.Prototypes.RotationAndSkew;
 using Infragistics.Designers;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners

@@ -6,7 +6,6 @@ using System.Windows.Threading;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
-using Infragistics.Prototypes.Documents.Views.Extensions;
 using Infragistics.Prototypes.Extensions;
 using System.Collections.Generic;
 using Infragistics.Designers;

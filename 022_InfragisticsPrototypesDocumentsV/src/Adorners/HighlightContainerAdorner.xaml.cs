@@ -5,7 +5,6 @@ using System.Windows.Media.Animation;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Services;
-using Infragistics.Prototypes.Documents.ViewEditing;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

@@ -4,8 +4,6 @@ using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Adorners.Policies;
-using Infragistics.Prototypes.Documents.ViewEditing;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

@@ -9,7 +9,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
-using Infragistics.Prototypes.Documents.Views.Extensions;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Tasks;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor;

@@ -12,7 +12,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design.Controls;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Services;
-using Infragistics.Prototypes.Documents.ViewEditing;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Tasks;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor;

@@ -2,8 +2,6 @@ using Infragistics.Designers;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Adorners.Policies;
-using Infragistics.Prototypes.Documents.ViewEditing;
 using Infragistics.Prototypes.Documents.Views.Tasks;
 using Infragistics.Prototypes.Documents.Views.ToolBars.States;
 

@@ -6,7 +6,6 @@ using Infragistics.Designers;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Model.Design;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Adorners.Policies;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Models.Data;
 using ActiveModel = Infragistics.Prototypes.Model.Views.Control;

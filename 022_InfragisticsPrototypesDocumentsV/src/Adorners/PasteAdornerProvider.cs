@@ -3,7 +3,6 @@ using Infragistics.Designers.Features;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using System.Windows;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

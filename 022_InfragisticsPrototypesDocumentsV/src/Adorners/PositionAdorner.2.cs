@@ -8,11 +8,9 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Prototypes.Documents.Services;
-using Infragistics.Prototypes.Documents.Views.Extensions;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Rendering;
-using Infragistics.UX.Interfaces;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

@@ -10,7 +10,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Media.Animation;
 using Canvas = System.Windows.Controls.Canvas;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

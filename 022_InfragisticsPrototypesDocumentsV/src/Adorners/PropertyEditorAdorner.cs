@@ -14,16 +14,12 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.ScreenManagement.Services;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor;
-using Infragistics.Prototypes.Extensions.SL.Rendering;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.UX.Interfaces;
 using Infragistics.UX.Logging;
-using Infragistics.Prototypes.Documents.Views.ToolBars.Editors;
 using Infragistics.Designers;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners

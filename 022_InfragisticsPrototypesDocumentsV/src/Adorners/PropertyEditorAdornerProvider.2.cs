@@ -6,16 +6,11 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 	using Infragistics.Designers;
 	using Infragistics.Designers.Features;
 	using Infragistics.Designers.Layers;
-	using Infragistics.Designers.Layers.Visuals;
 	using Infragistics.Models.Data;
-	using Infragistics.Models.PropertyEditor.Formatter;
-	using Infragistics.Models.PropertyEditor.Model;
 	using Infragistics.Prototypes.Documents.Adorners;
 	using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 	using Infragistics.Prototypes.Documents.Views.Services;
 	using Infragistics.Prototypes.Model.Views;
-	using Infragistics.Prototypes.Model.Views.Formatter;
-	using Infragistics.Prototypes.Model.Views.PropertyEditor;
 	using Infragistics.Prototypes.Services;
 
 	[UsesItemPolicy(typeof(PropertyEditorAdornerPolicy))]

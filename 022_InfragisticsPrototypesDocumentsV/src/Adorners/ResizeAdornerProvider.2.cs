@@ -7,10 +7,6 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 	using Infragistics.Prototypes.Documents.Adorners;
 	using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 	using Infragistics.Prototypes.Model;
-	using Infragistics.Prototypes.Model.Ide.Identifiers;
-	using Infragistics.Prototypes.Model.Ide.Models;
-	using Infragistics.Prototypes.Model.Views.Behaviors;
-	using Infragistics.Prototypes.Model.Views.Identifiers;
 	using Infragistics.Prototypes.Rendering;
 
 	/// <summary>

@@ -3,25 +3,14 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 	using System.Windows;
 	using Infragistics.Designers;
 	using Infragistics.Designers.Layers;
-	using Infragistics.Models.Animation;
 	using Infragistics.Models.Data;
-	using Infragistics.Models.Data.Node;
 	using Infragistics.Models.Data.Visitors;
 	using Infragistics.Prototypes.Documents.Adorners;
-	using Infragistics.Prototypes.Documents.Layers.Animation.Policies;
-	using Infragistics.Prototypes.Documents.Layers.CopyPropertyValues.Policies;
-	using Infragistics.Prototypes.Documents.Layers.Selection.Policies.Items;
 	using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 	using Infragistics.Prototypes.Model;
 	using Infragistics.Prototypes.Model.Flows;
-	using Infragistics.Prototypes.Model.Ide.Interface;
-	using Infragistics.Prototypes.Model.Ide.Models;
 	using Infragistics.Prototypes.Model.Views;
-	using Infragistics.Prototypes.Model.Views.Behaviors;
-	using Infragistics.Prototypes.Model.Views.Interaction;
-	using Infragistics.Prototypes.Model.Views.Interface;
 	using Infragistics.Prototypes.Rendering;
-	using Infragistics.Prototypes.Rendering.Core;
 
 	/// <summary>
 	/// The items come from RotateAdornerPolicy, and adorners are reused from the base pool.

@@ -6,12 +6,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 	using Infragistics.Designers.Layers;
 	using Infragistics.Models.Data;
 	using Infragistics.Prototypes.Documents.Adorners;
-	using Infragistics.Prototypes.Documents.Layers.CopyPropertyValues;
-	using Infragistics.Prototypes.Model.Ide.Interface;
-	using Infragistics.Prototypes.Model.Ide.Models;
 	using Infragistics.Prototypes.Model.Views;
-	using Infragistics.Prototypes.Model.Views.Behaviors;
-	using Infragistics.Prototypes.Model.Views.Interface;
 	using Infragistics.Prototypes.Rendering;
 	using Infragistics.Prototypes.Documents.Views.Services;
 

@@ -1,18 +1,14 @@
 using Infragistics.Designers;
-using Infragistics.Designers.PropertyEditors;
-using Infragistics.Designers.Tasks;
 using Infragistics.Designers.Tools;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Tasks;
 using Infragistics.Prototypes.Documents.Tools;
-using Infragistics.Prototypes.FuncTemplates;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using System.Windows;
 using System.Windows.Controls;
 using Infragistics.Models.PropertyEditor;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Documents.Tasks.TemplateEditing;
 using Infragistics.Prototypes.Documents.Views.Services;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners

@@ -4,7 +4,6 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 	using Infragistics.Designers.Layers;
 	using Infragistics.Prototypes.Documents.Adorners;
 	using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
-	using Infragistics.Prototypes.Model.Ide.Models;
 	using Infragistics.Prototypes.Rendering;
 
 	/// <summary>

@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {
+    using DataObject = Infragistics.Models.Data.DataObject;
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Documents.Adorners;
     using Infragistics.Prototypes.Documents.Policies;

@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System;
     using System.Windows;
     using System.Windows.Controls;

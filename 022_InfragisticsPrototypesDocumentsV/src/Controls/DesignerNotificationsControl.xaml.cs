@@ -3,7 +3,6 @@ namespace Infragistics.Prototypes.Documents.Views.Controls
     using System.Windows;
     using System.Windows.Controls;
     using Infragistics.Prototypes.Controls;
-    using Infragistics.Prototypes.Documents.Views.Notifications;
 
     public partial class DesignerNotificationsControl : UserControl
     {

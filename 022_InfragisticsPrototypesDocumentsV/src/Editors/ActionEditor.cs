@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using Infragistics.Models.Data.Configuration;
 using Infragistics.Models.PropertyEditor;
 using Infragistics.Prototypes.Model.Design;
 using System.Windows.Threading;

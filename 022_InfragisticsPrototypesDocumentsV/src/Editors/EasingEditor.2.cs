@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Models.PropertyEditor.EditControls;
 using Infragistics.Prototypes.Model.Views.Animations;
-using Infragistics.Prototypes.Model.Views.Transitions;
 using System.Windows.Controls;
 using System.Windows;
 using Infragistics.Prototypes.Model.Views;

@@ -6,9 +6,7 @@ using System.Windows.Controls.Primitives;
 using Infragistics.Models.PropertyEditor.Utils;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Models.PropertyEditor.EditControls;
-using Infragistics.Models.Controls.ExtendedControls;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.DataExtendedControls;
 using Infragistics.Models.PropertyEditor;
 
 namespace Infragistics.Prototypes.Documents.Views.Editors

@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
     using System.Linq;
     using Model.Flows;
     using Infragistics.Models.Data;
-    using global::QuickGraph;
+    using global::QuikGraph;
     using Services.Configuration.Settings;
     using GraphSharp.Algorithms.Layout.Simple.Tree;
     using NavigationFlow.GraphSharp.Algorithms.Layout;

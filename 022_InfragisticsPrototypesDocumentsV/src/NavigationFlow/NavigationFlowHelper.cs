@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Documents.Views.Properties;
 using Infragistics.Prototypes.Documents.Views.ToolBars.States;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Views;

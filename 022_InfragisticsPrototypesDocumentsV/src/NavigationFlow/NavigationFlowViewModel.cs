@@ -4,12 +4,10 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
     using System.Collections.ObjectModel;
     using System.Windows;
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.SL;
     using Infragistics.Prototypes.Documents.Controls;
     using Infragistics.Prototypes.Extensions.Commands;
     using Infragistics.Prototypes.Model.Ide;
     using Infragistics.Prototypes.Services;
-    using Infragistics.Prototypes.Documents.Views.XamStateChart;
     using Infragistics.Prototypes.Extensions;
     using Infragistics.Prototypes.Documents.Views.ToolBars.States;
 

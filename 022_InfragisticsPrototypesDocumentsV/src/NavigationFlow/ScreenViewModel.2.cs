@@ -1,12 +1,11 @@
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Prototypes.Model.Core;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Services;
-using QuickGraph;
-using QuickGraph.Algorithms;
-using QuickGraph.Algorithms.Search;
-using QuickGraph.Algorithms.Services;
+using QuikGraph;
+using QuikGraph.Algorithms;
+using QuikGraph.Algorithms.Search;
+using QuikGraph.Algorithms.Services;
 using System.Windows;
 using System.Windows.Media;
 

@@ -2,15 +2,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 {
     using System;
     using Infragistics.Designers;
-    using Infragistics.Designers.Selection;
     using Infragistics.Designers.Services;
     using Infragistics.Models.Data;
-    using Infragistics.Prototypes.Designers.Primitives;
-    using Infragistics.Prototypes.Model.PresentationMetrics;
     using Infragistics.Prototypes.Model.Views;
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Prototypes.Model.Views.Interactions;
-    using Infragistics.Prototypes.Rendering.Services;
 
     public partial class CompositeControlSelectionMonitor : IDisposable
     {

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows;
 using Infragistics.Designers.Layers;
 using Infragistics.Designers.Services;
-using Infragistics.Prototypes.Documents.Views.Layers;
-using Infragistics.Prototypes.Layers;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Models.Data;

@@ -1,13 +1,10 @@
 using System.ComponentModel.Composition;
-using Infragistics.Prototypes.Documents.Controllers;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Tasks;
-using Infragistics.Prototypes.Documents.Views.ToolNames;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Designers.Layers;
 using Infragistics.Designers;
 using Infragistics.Designers.Tools;
-using Infragistics.Prototypes.Documents.Tasks.ToolNames;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Models.Data;
 

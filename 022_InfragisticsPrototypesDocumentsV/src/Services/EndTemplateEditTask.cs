@@ -2,13 +2,8 @@ using Infragistics.Designers.Input;
 using Infragistics.Designers.Tools;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Activation;
-using Infragistics.Prototypes.Input.Gestures;
-using Infragistics.Prototypes.Model.Designer.Schema;
-using Infragistics.Prototypes.Model.Designer.Views;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Services.Common;
-using Infragistics.Prototypes.UX.Model;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {

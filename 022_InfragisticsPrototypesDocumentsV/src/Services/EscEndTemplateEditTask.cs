@@ -1,7 +1,5 @@
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Tools;
-using Infragistics.Prototypes.Input.Gestures;
-using Infragistics.Prototypes.Services.Common;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {

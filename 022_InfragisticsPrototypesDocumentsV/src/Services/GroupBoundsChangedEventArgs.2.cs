@@ -4,7 +4,6 @@ using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Documents.Adorners.Primitives;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {

@@ -2,22 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Infragistics.Designers.Contexts;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views.Services;
-using Infragistics.Prototypes.Documents.Views.Utilities;
-using Infragistics.Prototypes.Documents.Views.Visitors;
 using Infragistics.Prototypes.Extensions.Collections;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Collections;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Views.Presets;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {

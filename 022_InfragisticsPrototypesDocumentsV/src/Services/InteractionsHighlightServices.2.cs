@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using Infragistics.Designers.Layers;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
-using Infragistics.Prototypes.Documents.Windows.ViewModels.Models;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Designers;

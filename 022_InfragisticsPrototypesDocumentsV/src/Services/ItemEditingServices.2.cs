@@ -4,7 +4,6 @@ using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Documents.Adorners.Primitives;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {

@@ -10,7 +10,6 @@ using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Platforms;
-using Infragistics.Prototypes.Documents.Views.UI;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {

@@ -10,8 +10,6 @@ using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Settings;
-using Infragistics.Prototypes.Settings.Platforms;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {

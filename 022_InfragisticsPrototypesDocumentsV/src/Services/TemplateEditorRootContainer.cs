@@ -5,12 +5,8 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Prototypes.I18N;
-using Infragistics.Prototypes.Model.Designer.Views;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Services.Common;
-using Infragistics.Prototypes.UX.Model;
 using Infragistics.Prototypes.Model.Views.Design;
 
 namespace Infragistics.Prototypes.Documents.Views.Services

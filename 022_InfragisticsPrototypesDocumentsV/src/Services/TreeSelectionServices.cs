@@ -1,5 +1,4 @@
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Model.Designer.Views;
 using Infragistics.Prototypes.Model.Views;
 
 namespace Infragistics.Prototypes.Documents.Views.Services

@@ -1,12 +1,12 @@
 namespace Infragistics.Prototypes.Documents.Views.Services
 {
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using System;
 	using System.Collections.Generic;
 	using System.Windows;
 	using System.Linq;
 	using Infragistics.Models.Data;
 	using Infragistics.Prototypes.Documents.Services;
-	using Infragistics.Prototypes.Model.Data;
 	using Infragistics.Prototypes.Model.Design;
 	using Infragistics.Prototypes.Model.Views;
 	using Infragistics.Prototypes.Model.Views.Controls;

@@ -5,27 +5,20 @@ using System.Windows;
 using System.Windows.Media;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.DataProperties;
 using Infragistics.Models.Data.Visitors;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Controls.Design.Services;
 using Infragistics.Prototypes.Controls.Views;
-using Infragistics.Prototypes.Controls.Views.Layout;
 using Infragistics.Prototypes.Documents.Views.Adorners;
-using Infragistics.Prototypes.Documents.Views.DataServices;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Animation;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Views.Expressions;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Visitors;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Documents.Services;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {

@@ -10,7 +10,6 @@ using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Operations;
-using Infragistics.Prototypes.Model.Views.Property.Operations.Visitors;
 using Customization = Infragistics.Prototypes.Model.Views.Operations.Operation;
 
 namespace Infragistics.Prototypes.Documents.Views.Services

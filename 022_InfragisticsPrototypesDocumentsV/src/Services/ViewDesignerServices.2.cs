@@ -10,9 +10,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
     using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Media;
-    using Infragistics.Controls.Layout;
     using Infragistics.Designers;
-    using Infragistics.Designers.Choosers;
     using Infragistics.Designers.Features;
     using Infragistics.Designers.Services;
     using Infragistics.Designers.Tools;
@@ -22,7 +20,6 @@ namespace Infragistics.Prototypes.Documents.Views.Services
     using Infragistics.Prototypes.Documents.Services;
     using Infragistics.Prototypes.Documents.Views.Adorners;
     using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
-    using Infragistics.Prototypes.Documents.Views.Data;
     using Infragistics.Prototypes.Documents.Views.Tools;
     using Infragistics.Prototypes.Documents.Views.ToolBars.Timeline.Data;
     using Infragistics.Prototypes.Model;

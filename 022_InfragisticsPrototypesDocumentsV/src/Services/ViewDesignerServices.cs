@@ -30,7 +30,6 @@ using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Effects;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Rendering;

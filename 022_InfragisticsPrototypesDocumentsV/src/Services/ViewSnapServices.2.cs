@@ -5,7 +5,6 @@ using Infragistics.Prototypes.Documents.Services.Alignment;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using System.Collections.Generic;
-using Infragistics.Prototypes.Documents.Diagnostics;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {

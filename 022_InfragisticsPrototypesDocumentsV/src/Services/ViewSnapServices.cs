@@ -4,17 +4,14 @@ using System.Linq;
 using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Activation;
-using Infragistics.Prototypes.Business;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Services.Alignment;
-using Infragistics.Prototypes.Infrastructure;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 using Infragistics.Prototypes.Model.Views.Design;
 using DataObjectTree = Infragistics.Prototypes.Documents.Services.DataObjectTree;
-using DataObject = Infragistics.Models.Data.DataObject;
 using Point = Infragistics.Prototypes.Model.Primitives.Point;
 
 namespace Infragistics.Prototypes.Documents.Views.Services

@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.Tasks
 {
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System;
     using System.Collections.ObjectModel;
     using System.Collections.Generic;

@@ -9,10 +9,8 @@ using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Tasks;
 using Infragistics.Prototypes.Documents.Views.Services;
-using Infragistics.Prototypes.Model.Design.Events;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Controls.Grid;
 using Infragistics.Prototypes.Model.Views.Templates;
 
 namespace Infragistics.Prototypes.Documents.Views.Tasks

@@ -1,17 +1,13 @@
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Layers;
-using Infragistics.Designers.SilverlightService;
 using Infragistics.Designers.Tools;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Tasks;
-using Infragistics.Prototypes.Documents.Views.Layers;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Models;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views.Adorners;
-using Infragistics.Prototypes.Documents.Views.Tasks.SceneInteraction;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Line;
 using System.Windows;
 
 namespace Infragistics.Prototypes.Documents.Views.Tasks

@@ -15,7 +15,6 @@ using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Platforms;
-using Infragistics.Prototypes.Model.Primitives.Device;
 using Infragistics.Prototypes.Documents.Tools;
 using Infragistics.Prototypes.Controls;
 

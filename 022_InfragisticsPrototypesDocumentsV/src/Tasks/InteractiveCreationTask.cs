@@ -17,7 +17,6 @@ using Infragistics.Prototypes.Model.Views.Controls;
 using System.Windows;
 using System.Windows.Media;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Translations;
 
 namespace Infragistics.Prototypes.Documents.Views.Tasks
 {

@@ -1,4 +1,7 @@
 namespace Infragistics.Prototypes.Documents.Views.Tasks {
+    using DataObject = Infragistics.Models.Data.DataObject;
+    using InputGesture = Infragistics.Designers.Input.InputGesture;
+    using MouseGesture = Infragistics.Designers.Input.MouseGesture;
     using System;
     using System.Collections.Generic;
     using System.Linq;

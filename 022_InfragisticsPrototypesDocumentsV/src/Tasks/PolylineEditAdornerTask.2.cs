@@ -22,7 +22,6 @@ using Infragistics.Prototypes.Model.Views.Controls.Shapes;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Design;
 using Point = System.Windows.Point;
-using DataObject = Infragistics.Models.Data.DataObject;
 using ModifierKeys = System.Windows.Input.ModifierKeys;
 
 namespace Infragistics.Prototypes.Documents.Views.Tasks

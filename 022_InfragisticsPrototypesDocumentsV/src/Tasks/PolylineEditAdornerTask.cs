@@ -25,7 +25,6 @@ using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Designers;
 using IAdorner = Infragistics.Designers.Features.IAdorner;
 using Point = Infragistics.Prototypes.Model.Views.Controls.Shapes.Point;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.Tasks
 {

@@ -7,13 +7,9 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Tasks;
 using Infragistics.Prototypes.Documents.Views.Services;
-using Infragistics.Prototypes.Model.Presentation.Commons;
-using Infragistics.Prototypes.Model.Presentation.Shared;
-using Infragistics.Prototypes.Model.Services;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Page = Infragistics.Prototypes.Model.Views.Controls.Page;
-using Infragistics.UX.Interfaces;
 using Infragistics.UX.Logging;
 
 namespace Infragistics.Prototypes.Documents.Views.Tasks {

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows.Input;
-using Infragistics.Designers.Actions;
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Services;
 using Infragistics.Designers.Tools;

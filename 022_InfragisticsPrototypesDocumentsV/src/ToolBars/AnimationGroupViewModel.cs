@@ -2,7 +2,6 @@ using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Models.Data.PropertyEditor;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

@@ -1,6 +1,5 @@
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Views.Actions;
 using Infragistics.Models.Data;
 using Infragistics.Models.PropertyEditor;
 using Infragistics.Prototypes.Services;

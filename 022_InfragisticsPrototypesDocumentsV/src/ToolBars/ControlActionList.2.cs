@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using Infragistics.Controls;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.Documents.Views.ViewSurface;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Services;
@@ -15,8 +14,6 @@ using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using System.Collections;
 using Infragistics.Prototypes;
-using Infragistics.Prototypes.Tools;
-using Infragistics.Prototypes.Tools.Events;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

@@ -11,25 +11,21 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Visitors;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.Controls.Utilities;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.ToolBars;
 using Infragistics.Prototypes.Documents.Views.Adorners;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Tasks;
-using Infragistics.Prototypes.Model.Actions;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Buttons;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Controls.Shapes;
 using Infragistics.Prototypes.Services;
 using Infragistics.Models.Data.Transactions;
 using Control = Infragistics.Prototypes.Model.Views.Control;
-using DataObject = Infragistics.Models.Data.DataObject;
 #endregion
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars

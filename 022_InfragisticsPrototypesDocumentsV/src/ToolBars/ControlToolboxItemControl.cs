@@ -12,7 +12,6 @@ using Infragistics.Prototypes.Services;
 using System.Windows.Controls;
 using Infragistics.Prototypes.Model.Views.Design;
 using Control = System.Windows.Controls.Control;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

@@ -19,17 +19,11 @@ using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.Documents.Views.Commands;
-using Infragistics.Prototypes.Documents.Views.Milestones;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Prototypes.Documents.Views.Adorners.Arrows;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Prototypes.Model.Views.Controls.Shapes;
-using Infragistics.Prototypes.Documents.Views.Actions;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Documents.Tasks;
-using Infragistics.Prototypes.Model.Platforms.Data;
-using Infragistics.Prototypes.Documents.Packages;
 using Infragistics.Prototypes.Model.Files;
 
 

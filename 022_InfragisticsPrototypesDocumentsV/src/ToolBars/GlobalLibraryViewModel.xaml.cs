@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Documents;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Analytics;

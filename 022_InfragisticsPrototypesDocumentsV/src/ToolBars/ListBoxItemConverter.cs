@@ -4,14 +4,11 @@ using System.Windows;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Ide;
-using Infragistics.Prototypes.Extensions.ExtensionMethods;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Views.Actions;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Views.Flows;
 using Infragistics.Prototypes.Rendering;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars

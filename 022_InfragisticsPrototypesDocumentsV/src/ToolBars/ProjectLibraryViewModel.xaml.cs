@@ -1,6 +1,5 @@
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
-using Infragistics.Prototypes.Html.Base;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Services.ScreenpartLibraries;

@@ -208,7 +208,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 			}
 		}
 
-		private void QueueUpdatePropertyEditor()
+		internal void QueueUpdatePropertyEditor()
 		{
 			// Several changes within one dispatcher turn are coalesced into a single update.
 			if ( !this._updateQueued )

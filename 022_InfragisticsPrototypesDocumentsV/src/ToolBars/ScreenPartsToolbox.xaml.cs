@@ -7,20 +7,16 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Infragistics.Controls.Menus;
 using Infragistics.Controls.Menus.Primitives;
-using Infragistics.Prototypes.Design;
 using Infragistics.Prototypes.Documents.ToolBars;
 using Infragistics.Prototypes.Documents.Views.Controls;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
-using Infragistics.Prototypes.Model.Templates;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Widgets;
 using Infragistics.Prototypes.Rendering;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Events;
-using Infragistics.Prototypes.Model.Interactions;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

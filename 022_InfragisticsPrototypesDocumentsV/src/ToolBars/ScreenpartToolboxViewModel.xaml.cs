@@ -2,13 +2,11 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using Infragistics.Prototypes.Controls.Notifications;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.ScreenpartLibraries;
-using Infragistics.Prototypes.Services.Screenparts;
 using Infragistics.UX.Logging;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars {

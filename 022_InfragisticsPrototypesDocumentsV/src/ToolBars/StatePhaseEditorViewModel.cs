@@ -1,32 +1,17 @@
 using System;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
-using Infragistics.Models.Data.Collections;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Models.PropertyEditor;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Library.Models.Interactions;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Ide.Actions;
-using Infragistics.Prototypes.Model.Library;
-using Infragistics.Prototypes.Model.MultiTargeted.TypeModels.TypeModels.PropertyEditor;
-using Infragistics.Prototypes.Model.MultiTargeted.Views;
-using Infragistics.Prototypes.Model.Silverlight.Views;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Editable;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.Interactions.PropertyEditor;
-using Infragistics.Prototypes.Model.Views.Rendering;
 using Infragistics.Prototypes.Documents.Views.ToolBars;
-using Infragistics.Prototypes.Documents.Views.ToolBars.ContextualMenu;
 using Infragistics.Prototypes.Documents.Views.ToolBars.Timeline;
 using Infragistics.Prototypes.Model.Ide;
-using Infragistics.Prototypes.Prototyping.Views.Editors;
-using Infragistics.Prototypes.Documents.Views.Properties;
-using Infragistics.Prototypes.Model.Library.ExperienceKits;
-using Infragistics.Prototypes.Services.Security.Catalogs;
 using Application = System.Windows.Application;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars

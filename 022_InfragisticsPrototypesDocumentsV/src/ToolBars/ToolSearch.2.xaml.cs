@@ -14,7 +14,6 @@ using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using DataType = Infragistics.Models.Data.DataType;
-using DataObject = Infragistics.Models.Data.DataObject;
 using Control = Infragistics.Prototypes.Model.Views.Control;
 using Label = Infragistics.Prototypes.Model.Views.Controls.Label;
 

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Infragistics.Models.Data;
 using Infragistics.Models.PropertyEditor;
-using Infragistics.Prototypes.Documents.Views.Properties;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.UX;

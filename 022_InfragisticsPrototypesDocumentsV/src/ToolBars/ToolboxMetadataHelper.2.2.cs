@@ -11,7 +11,6 @@ using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Controls.Design.Editors;
-using Infragistics.Prototypes.Controls.Design.Editors.FontEditor;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

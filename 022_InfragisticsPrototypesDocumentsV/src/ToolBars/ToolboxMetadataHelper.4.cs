@@ -7,7 +7,6 @@ using Infragistics.Prototypes.Documents.Views.Editors;
 using Infragistics.Prototypes;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Controls.Design.Editors;
-using Infragistics.Prototypes.Controls.Design.Editors.FontEditor;
 using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Models.Data;
 using Infragistics.Models.PropertyEditor;

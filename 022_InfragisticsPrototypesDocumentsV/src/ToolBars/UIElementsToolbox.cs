@@ -1,12 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Infragistics.Prototypes.Model.Views.Serialization;
 using Infragistics.Prototypes.Activation;
-using Infragistics.Prototypes.Controls.Core;
 using Infragistics.Prototypes.Documents.ToolBars;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Items;
 using Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Analytics;

@@ -11,7 +11,6 @@ using Infragistics.Prototypes.Documents.Views.Adorners.ContextMenu;
 using Infragistics.Prototypes.Services;
 using System.Windows.Input;
 using System;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

@@ -2,10 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Infragistics.Extensibility;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents.Toolbars;
-using Infragistics.Prototypes.Items;
 using ScrollChangedEventArgs = Infragistics.Prototypes.Controls.ScrollChangedEventArgs;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars

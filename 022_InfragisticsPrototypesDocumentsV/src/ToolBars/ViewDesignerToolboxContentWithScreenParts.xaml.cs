@@ -5,10 +5,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Activation;
-using Infragistics.Prototypes.Model.Interfaces;
-using Infragistics.Prototypes.Documents.Views.ViewModel;
-using Infragistics.Prototypes.ViewModel;
-using Infragistics.Prototypes.Documents.Views.Viewer;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

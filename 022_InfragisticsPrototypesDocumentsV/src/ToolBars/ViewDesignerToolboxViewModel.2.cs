@@ -2,8 +2,6 @@ using System.Windows;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
-using Infragistics.Prototypes.Documents.Views.UndoRedo;
-using Infragistics.Prototypes.Documents.Views.Services.UndoRedo;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

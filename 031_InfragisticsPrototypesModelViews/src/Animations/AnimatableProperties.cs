@@ -20,6 +20,32 @@ namespace Infragistics.Prototypes.Model.Views.Animations
             new ModelOpacityAnimatableProperty();
 
         /// <summary>
+        /// Finds the element's render transform of type T, alone or inside a TransformGroup;
+        /// with create, adds one when there is none.
+        /// </summary>
+        private static T GetTransform<T>(UIElement element, bool create) where T : Transform, new()
+        {
+            T transform = element.RenderTransform as T;
+            TransformGroup group = element.RenderTransform as TransformGroup;
+            if (transform == null && group != null)
+                foreach (Transform child in group.Children)
+                    if ((transform = child as T) != null)
+                        break;
+            if (transform != null || !create)
+                return transform;
+            transform = new T();
+            if (group == null)
+            {
+                group = new TransformGroup();
+                if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                    group.Children.Add(element.RenderTransform);
+                element.RenderTransform = group;
+            }
+            group.Children.Add(transform);
+            return transform;
+        }
+
+        /// <summary>
         /// Provides animatable property descriptor for the Opacity
         /// property of all animatable elements.
         /// </summary>

@@ -37,6 +37,10 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Gets the value 'Bold'.
         /// </summary>
-        Bold = 8
+        Bold = 8,
+
+        // Names the iOS controls use for these styles.
+        Regular = Normal, Default = Normal, Light = Normal, MediumLight = Normal, Medium = Normal,
+        SemiBold = Bold, MediumBold = Bold, Underlined = Underline
     }
 }

@@ -55,7 +55,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		static HotSpot()
 		{
 			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "HotSpot", DataTypeKind.Class, typeof(HotSpot), typeof(Infragistics.Prototypes.Model.Views.Controls.Shapes.Polyline), null,
-				(t) => new HotSpot());
+				(t) => new HotSpot(), null);
 			
 			DataObjectImpl.SetMetadataCapacity(HotSpot.DataTypeInstance, 1);
 			Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata typeControlDesignMD = new Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata() 

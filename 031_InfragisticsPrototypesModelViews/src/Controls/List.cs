@@ -31,15 +31,15 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataType DataTypeInstance = new DataType
 		(
-			declaringNamespace: "Infragistics.Prototypes.Model.Views.Controls",
+			ns: "Infragistics.Prototypes.Model.Views.Controls",
 			name: "List",
-			typeKind: DataTypeKind.Concrete,
-			type: typeof(List),
+			kind: DataTypeKind.Concrete,
+			instanceType: typeof(List),
 			baseType: typeof(ItemsControl<ListItem, ListItemEventArgs>),
-			baseDataTypes: null,
-			activator: t => new List(),
-			typeMemberLoader: LoadTypeMembers,
-			defaultSerializer: null
+			typeArguments: null,
+			createInstanceFunc: t => new List(),
+			loadMembersAction: LoadTypeMembers,
+			serializer: null
 		);
 
 		/// <summary>
@@ -47,9 +47,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataProperty DirectionProperty = DataProperty.Create
 		(
-			dataType: DataTypeInstance,
+			ownerDataType: DataTypeInstance,
 			name: "Direction",
-			propertyDataType: ListDirectionDataType.Instance,
+			dataType: ListDirectionDataType.Instance,
 			defaultValue: ListDirection.Vertical,
 			flags: DataPropertyFlags.None
 		);
@@ -59,9 +59,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataProperty BorderColorProperty = DataProperty.Create
 		(
-			dataType: DataTypeInstance,
+			ownerDataType: DataTypeInstance,
 			name: "BorderColor",
-			propertyDataType: ColorDataType.Instance,
+			dataType: ColorDataType.Instance,
 			defaultValue: System.Windows.Media.Color.FromArgb(255, 102, 102, 102),
 			flags: DataPropertyFlags.None
 		);
@@ -71,9 +71,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataProperty BackgroundProperty = DataProperty.Create
 		(
-			dataType: DataTypeInstance,
+			ownerDataType: DataTypeInstance,
 			name: "Background",
-			propertyDataType: ColorDataType.Instance,
+			dataType: ColorDataType.Instance,
 			defaultValue: System.Windows.Media.Colors.White,
 			flags: DataPropertyFlags.None
 		);
@@ -83,9 +83,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataProperty ThicknessProperty = DataProperty.Create
 		(
-			dataType: DataTypeInstance,
+			ownerDataType: DataTypeInstance,
 			name: "Thickness",
-			propertyDataType: ThicknessDataType.Instance,
+			dataType: ThicknessDataType.Instance,
 			defaultValue: CreateThicknessPropertyDefaultValue(),
 			flags: DataPropertyFlags.None
 		);
@@ -95,9 +95,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataProperty CornerRadiusProperty = DataProperty.Create
 		(
-			dataType: DataTypeInstance,
+			ownerDataType: DataTypeInstance,
 			name: "CornerRadius",
-			propertyDataType: CornerRadiusDataType.Instance,
+			dataType: CornerRadiusDataType.Instance,
 			defaultValue: CreateCornerRadiusPropertyDefaultValue(),
 			flags: DataPropertyFlags.None
 		);
@@ -107,9 +107,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataProperty TemplateProperty = DataProperty.Create
 		(
-			dataType: DataTypeInstance,
+			ownerDataType: DataTypeInstance,
 			name: "Template",
-			propertyType: typeof(Template),
+			instanceType: typeof(Template),
 			defaultValue: CreateDefaultTemplate(),
 			flags: DataPropertyFlags.None
 		);
@@ -122,7 +122,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// <summary>
 		/// Identifies the <see cref="DoItemDoubleClick" /> action.
 		/// </summary>
-		public static readonly DataAction DoItemDoubleClickAction = new DataAction(DataTypeInstance, "DoItemDoubleClick", new Type[] { typeof(ListItem) }, action: (t, args) => ((List)t).PerformDoItemDoubleClick((ListItem)args[0]), notifiesEvent: ItemDoubleClickEvent);
+		public static readonly DataAction DoItemDoubleClickAction = new DataAction(DataTypeInstance, "DoItemDoubleClick", new Type[] { typeof(ListItem) }, invoke: (t, args) => ((List)t).PerformDoItemDoubleClick((ListItem)args[0]), associatedEvent: ItemDoubleClickEvent);
 
 
 		#endregion  //Static Fields
@@ -159,6 +159,16 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		public IContentItem CreateTemplatedItem(string id = null)
 		{
 			return new ListItem { Content = new SharedPart { Id = id ?? ViewElement.NewId() } };
+		}
+
+		/// <summary>
+		/// A copy of the item at index whose shared part takes the given id (or a new one).
+		/// </summary>
+		public IContentItem CopyItem(int index, string id = null)
+		{
+			ListItem copy = Infragistics.Models.Data.Clone.CloneExtensions.Clone(this.Items[index]);
+			((IContentItem)copy).Content.Id = id ?? ViewElement.NewId();
+			return copy;
 		}
 
 		protected override ListItemEventArgs CreateItemEventArgs(ListItem item)
@@ -309,7 +319,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		{
 			// Routes through the data action so the invocation can be recorded and
 			// ItemDoubleClickEvent is raised via PerformDoItemDoubleClick.
-			this.Invoke(DoItemDoubleClickAction, PerformDoItemDoubleClick, item);
+			DataObjectImpl.Invoke(this, DoItemDoubleClickAction, PerformDoItemDoubleClick, item);
 		}
 
 			#endregion //DoItemDoubleClick	
@@ -543,7 +553,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 				// on every setter.
 				if (_direction == value) return;
 
-				this.SetValue(DirectionProperty, value, null, ref _direction);
+				DataObjectImpl.SetValue(this, DirectionProperty, value, null, ref _direction);
 			}
 		}
 
@@ -561,7 +571,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if (_borderColor == value) return;
 
-				this.SetValue(BorderColorProperty, value, null, ref _borderColor);
+				DataObjectImpl.SetValue(this, BorderColorProperty, value, null, ref _borderColor);
 			}
 		}
 
@@ -579,7 +589,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if (_background == value) return;
 
-				this.SetValue(BackgroundProperty, value, null, ref _background);
+				DataObjectImpl.SetValue(this, BackgroundProperty, value, null, ref _background);
 			}
 		}
 
@@ -597,7 +607,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if (_thickness == value) return;
 
-				this.SetValue(ThicknessProperty, value, null, ref _thickness);
+				DataObjectImpl.SetValue(this, ThicknessProperty, value, null, ref _thickness);
 			}
 		}
 
@@ -615,7 +625,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if (_cornerRadius == value) return;
 
-				this.SetValue(CornerRadiusProperty, value, null, ref _cornerRadius);
+				DataObjectImpl.SetValue(this, CornerRadiusProperty, value, null, ref _cornerRadius);
 			}
 		}
 
@@ -634,7 +644,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 				// Reference inequality check; the callback runs the ownership transfer from old to
 				// new template.
 				if (_template != value)
-					this.SetDataObjectValue(TemplateProperty, value, (o, n) =>
+					DataObjectImpl.SetDataObjectValue(this, TemplateProperty, value, (o, n) =>
 						{
 							this.OnTemplatePropertyChanged(o, n);
 						}, ref _template);
@@ -650,9 +660,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public event EventHandler<ListItemEventArgs> ItemDoubleClick
 		{
-			add { this.Subscribe(ItemDoubleClickEvent, value); }
+			add { DataObjectImpl.Subscribe(this, ItemDoubleClickEvent, value); }
 			// Removal passes only the handler, not the event identifier.
-			remove { this.Unsubscribe(value); }
+			remove { DataObjectImpl.Unsubscribe(this, value); }
 		}
 
 			#endregion //ItemDoubleClick	

@@ -8,6 +8,7 @@ using System.Windows.Media.Effects;
 using System.Windows.Media;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Design;
+using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes.Model.Views.Design;
 
 namespace Infragistics.Prototypes.Model.Views.Controls
@@ -27,15 +28,15 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataType DataTypeInstance = new DataType
 		(
-			declaringNamespace: "Infragistics.Prototypes.Model.Views.Controls",
+			ns: "Infragistics.Prototypes.Model.Views.Controls",
 			name: "ListBox",
-			typeKind: DataTypeKind.Concrete,
-			type: typeof(ListBox),
+			kind: DataTypeKind.Concrete,
+			instanceType: typeof(ListBox),
 			baseType: typeof(TextItemsControl<Item, ItemEventArgs>),
-			baseDataTypes: null,
-			activator: t => new ListBox(),
-			typeMemberLoader: LoadTypeMembers,
-			defaultSerializer: null
+			typeArguments: null,
+			createInstanceFunc: t => new ListBox(),
+			loadMembersAction: LoadTypeMembers,
+			serializer: null
 		);
 
 		/// <summary>
@@ -43,9 +44,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataProperty BackgroundProperty = DataProperty.Create
 		(
-			dataType: DataTypeInstance,
+			ownerDataType: DataTypeInstance,
 			name: "Background",
-			propertyDataType: ColorDataType.Instance,
+			dataType: ColorDataType.Instance,
 			defaultValue: System.Windows.Media.Colors.White,
 			flags: DataPropertyFlags.None
 		);
@@ -55,9 +56,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataProperty BorderColorProperty = DataProperty.Create
 		(
-			dataType: DataTypeInstance,
+			ownerDataType: DataTypeInstance,
 			name: "BorderColor",
-			propertyDataType: ColorDataType.Instance,
+			dataType: ColorDataType.Instance,
 			defaultValue: System.Windows.Media.Color.FromArgb(255, 185, 185, 185),
 			flags: DataPropertyFlags.None
 		);
@@ -67,9 +68,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataProperty CornerRadiusProperty = DataProperty.Create
 		(
-			dataType: DataTypeInstance,
+			ownerDataType: DataTypeInstance,
 			name: "CornerRadius",
-			propertyDataType: CornerRadiusDataType.Instance,
+			dataType: CornerRadiusDataType.Instance,
 			defaultValue: CreateCornerRadiusPropertyDefaultValue(),
 			flags: DataPropertyFlags.None
 		);
@@ -79,9 +80,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataProperty BorderThicknessProperty = DataProperty.Create
 		(
-			dataType: DataTypeInstance,
+			ownerDataType: DataTypeInstance,
 			name: "BorderThickness",
-			propertyDataType: ThicknessDataType.Instance,
+			dataType: ThicknessDataType.Instance,
 			defaultValue: CreateBorderThicknessPropertyDefaultValue(),
 			flags: DataPropertyFlags.None
 		);
@@ -352,7 +353,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if (_background == value) return;
 
-				this.SetValue(BackgroundProperty, value, null, ref _background);
+				DataObjectImpl.SetValue(this, BackgroundProperty, value, null, ref _background);
 			}
 		}
 
@@ -370,7 +371,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if (_borderColor == value) return;
 
-				this.SetValue(BorderColorProperty, value, null, ref _borderColor);
+				DataObjectImpl.SetValue(this, BorderColorProperty, value, null, ref _borderColor);
 			}
 		}
 
@@ -388,7 +389,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if (_cornerRadius == value) return;
 
-				this.SetValue(CornerRadiusProperty, value, null, ref _cornerRadius);
+				DataObjectImpl.SetValue(this, CornerRadiusProperty, value, null, ref _cornerRadius);
 			}
 		}
 
@@ -406,7 +407,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			{
 				if (_borderThickness == value) return;
 
-				this.SetValue(BorderThicknessProperty, value, null, ref _borderThickness);
+				DataObjectImpl.SetValue(this, BorderThicknessProperty, value, null, ref _borderThickness);
 			}
 		}
 

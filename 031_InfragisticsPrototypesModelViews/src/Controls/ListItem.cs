@@ -21,15 +21,15 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// </summary>
 		public static readonly DataType DataTypeInstance = new DataType
 		(
-			declaringNamespace: "Infragistics.Prototypes.Model.Views.Controls",
+			ns: "Infragistics.Prototypes.Model.Views.Controls",
 			name: "ListItem",
-			typeKind: DataTypeKind.Concrete,
-			type: typeof(ListItem),
+			kind: DataTypeKind.Concrete,
+			instanceType: typeof(ListItem),
 			baseType: typeof(ControlItemBase),
-			baseDataTypes: null,
-			activator: t => new ListItem(),
-			typeMemberLoader: null,
-			defaultSerializer: null
+			typeArguments: null,
+			createInstanceFunc: t => new ListItem(),
+			loadMembersAction: null,
+			serializer: null
 		);
 
 

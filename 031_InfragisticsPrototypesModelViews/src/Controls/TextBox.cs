@@ -98,8 +98,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls {
             DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls", "TextBox", DataTypeKind.CompositeType, typeof(TextBox), typeof(Text), null, (t) => new TextBox(), LoadTypeMembers, null);
             TextProperty = DataProperty.Create(DataTypeInstance, "Text", typeof(string), string.Empty);
             WatermarkTextProperty = DataProperty.Create(DataTypeInstance, "WatermarkText", typeof(string), string.Empty);
-            BorderProperty = DataProperty.Create<TextBox, Color>(DataTypeInstance, "Border", ColorDataType.Instance, (obj) => GetDefaultBorderFor(obj));
-            BackgroundProperty = DataProperty.Create<TextBox, Color>(DataTypeInstance, "Background", ColorDataType.Instance, (obj) => GetDefaultBackgroundFor(obj));
+            BorderProperty = DataProperty.Create<TextBox, Color>(DataTypeInstance, "Border", ColorDataType.Instance, (obj) => GetDefaultBorderFor(obj), DataPropertyFlags.None);
+            BackgroundProperty = DataProperty.Create<TextBox, Color>(DataTypeInstance, "Background", ColorDataType.Instance, (obj) => GetDefaultBackgroundFor(obj), DataPropertyFlags.None);
             AlignProperty = DataProperty.Create(DataTypeInstance, "Align", TextAlignmentDataType.Instance, TextAlignment.Left);
             TextChangedEvent = DataEvent.Create<EventArgs>(DataTypeInstance, "TextChanged");
             TextEmptyEvent = DataEvent.Create<EventArgs>(DataTypeInstance, "TextEmpty");

@@ -116,12 +116,12 @@ namespace Infragistics.Prototypes.Model.Views.Converter
             }
 
             // Any other operation type is cloned deeply without any mapping.
-            return operation.Clone(deep: true);
+            return operation.Clone();
         }
 
         private Remove ConvertRemoveOperation(ConverterContext context, Remove operation)
         {
-            var converted = operation.Clone(deep: true);
+            var converted = operation.Clone();
             if (converted.Property != null)
             {
                 // A Remove naming a property whose target is not found is dropped; a Remove
@@ -166,7 +166,7 @@ namespace Infragistics.Prototypes.Model.Views.Converter
             var sharedControl = context.Get(operation.Target);
             if (sharedControl != null)
             {
-                var converted = operation.Clone(deep: true);
+                var converted = operation.Clone();
                 DataProperty targetProperty;
                 object targetValue;
                 if (_converter.TryConvert(sharedControl, converted.Property, converted.GetValue(), out targetProperty, out targetValue))
@@ -195,7 +195,7 @@ namespace Infragistics.Prototypes.Model.Views.Converter
             var sharedControl = context.Get(operation.Target);
             if (sharedControl != null)
             {
-                var converted = operation.Clone(deep: true);
+                var converted = operation.Clone();
                 DataProperty targetProperty;
                 object targetValue;
                 // Passes the original Item rather than the clone's, so the converter sees the

@@ -43,6 +43,11 @@ namespace Infragistics.Prototypes.Model.Views.Design
         /// <summary>
         /// Gets the value 'Widgets'.
         /// </summary>
-        Widgets
+        Widgets,
+
+        // Names the iOS controls use for the same toolbox groups.
+        Common = CommonContent, Content = CommonContent, ControlContent = CommonContent, BasicControls = CommonContent,
+        Buttons = CommonContent, Input = CommonContent, Base = CommonContent, Pickers = ListsPickers,
+        Containers = Layout, Navigation = Layout, Misc = Widgets, Controls = CommonContent, iOS = CommonContent, Container = Layout, DataPresentation = CommonContent, Lists = ListsPickers, Data = ListsPickers, ContentContainers = Layout
     }
 }

@@ -7,7 +7,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
 	/// <summary>
     /// Declares a <see cref="DataObject"/> that represents metadata about a <see cref="ControlLibrary"/> <see cref="DesignMetadata">design-time metadata</see>.
 	/// </summary>
-	public class ControlDesignMetadata : Prototypes.Model.Design.DesignMetadata
+	public partial class ControlDesignMetadata : Prototypes.Model.Design.DesignMetadata
 	{
 		/// <summary>
 		/// Gets or sets the category of the control.
@@ -18,6 +18,11 @@ namespace Infragistics.Prototypes.Model.Views.Design
 		/// Gets or sets the index of the control.
 		/// </summary>
 		public int Index { get; set; }
+
+		/// <summary>
+		/// Whether the control can be placed on responsive (bootstrap) layouts.
+		/// </summary>
+		public bool SupportsResponsive { get; set; }
 
 		/// <summary>
 		/// Returns the definition of the type

@@ -243,7 +243,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 					if (endTime < _state.GetDuration(scene))
 					{
 						// Ensure a transition will occur
-						var invoke = new Operations.Invoke
+						var invoke = new Views.Operations.Invoke
 						{ 
 							Target = this._state.BindScopeRoot.Content.Id,
 							StartTimeMilliseconds = endTime,

@@ -452,7 +452,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
 		private void OnItemPropertyChanged(Object oldValue, Object newValue)
 		{
-			if (this.Item is IVirtualized)
+			if (this.Item is Infragistics.Models.Data.IVirtualized)
 			{
 				CanDefineDuration = false;
 				this.Description = SR.SetOperationDescription("Value");

@@ -485,13 +485,13 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		private void VisitDataEventCommandProperties(ViewElement source, ViewElement target)
 		{
 			HashSet<DataEvent> sourceEvents = null;
-			foreach (DataEvent dataEvent in target.GetEventsWithCommands())
+			foreach (DataEvent dataEvent in DataObjectImpl.GetEventsWithCommands(target))
 			{
 				if (dataEvent.CommandProperty.IsPersistent)
 				{
 					if (sourceEvents == null)
 					{
-						sourceEvents = new HashSet<DataEvent>(source.GetEventsWithCommands());
+						sourceEvents = new HashSet<DataEvent>(DataObjectImpl.GetEventsWithCommands(source));
 					}
 
 					if (!sourceEvents.Contains(dataEvent))
@@ -740,8 +740,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 			string oldScope = this.GetScope((ViewElement)oldPanel.OwnerObject);
 			string newScope = this.GetScope((ViewElement)targetControl);
 
-			Bounds sourceBounds = sourceControl.GetBounds();
-			Bounds targetBounds = targetControl.GetBounds();
+			Bounds sourceBounds = BoundsHelper.GetBounds(sourceControl);
+			Bounds targetBounds = BoundsHelper.GetBounds(targetControl);
 			// The position is only sent when the bounds differ, for example 10,20 to 10,40.
 			OptionalPosition targetPosition = (sourceBounds != targetBounds)
 				? new Position(targetBounds.Left, targetBounds.Top)

@@ -12,4 +12,11 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		object OldValue { get; }
 		object NewValue { get; }
 	}
+
+	/// <summary>
+	/// The typed form, for editor operations that know the kind of change they made.
+	/// </summary>
+	public interface IAppliedChangeProperty<out TOperation> : IAppliedChangeProperty, IAppliedOperation<TOperation> where TOperation : Operation
+	{
+	}
 }

@@ -50,7 +50,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
         {
             // Returns an empty array when nothing was queued, so callers can enumerate without
             // checking for null.
-            get { return _pendingAnimations ?? new IAnimationInstance[0]; }
+            get { return (IEnumerable<IAnimationInstance>)_pendingAnimations ?? new IAnimationInstance[0]; }
         }
 
 	    public void NotifyEnded(bool onEnded)

@@ -53,10 +53,10 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
                 Kind = DeviceKind.Desktop,
                 CanvasSizes = 
                 {
-                    new Primitives.Dimensions(640, 480),
-                    new Primitives.Dimensions(800, 600),
-                    new Primitives.Dimensions(1024, 768),
-                    new Primitives.Dimensions(1280, 1024)
+                    new Model.Primitives.Dimensions(640, 480),
+                    new Model.Primitives.Dimensions(800, 600),
+                    new Model.Primitives.Dimensions(1024, 768),
+                    new Model.Primitives.Dimensions(1280, 1024)
                 },
                 Target = Targets.Get(TargetKind.Neutral),
                 SupportsOrientation = false,

@@ -68,7 +68,7 @@ namespace Infragistics.Prototypes.Model.Views.Recovery
             }
             // Failed whenever the report holds any unfixed error, including ones added before this
             // call.
-            return new DocumentFixResult(report.UnfixedErrors.Count > 0 ? FixResult.Failed : FixResult.Success);
+            return new DocumentFixResult(report.UnfixedErrors.Count > 0 ? FixResult.CannotFix : FixResult.Fixed);
         }
     }
 

@@ -40,7 +40,7 @@ namespace Infragistics.Prototypes.Model.Views.Recovery
                     new ErrorDescription(
                         ErrorKind.DuplicateElementId,
                         SR.ErrorDescriptionDuplicateElementId(elem.Id)));
-                return VisitorAction.Return(VisitorAction.NoResult);
+                return VisitorAction.Return(null);
             }
             return VisitorAction.Continue;
         }

@@ -173,5 +173,20 @@ namespace Infragistics.Prototypes.Model.Views.Recovery
         {
             return IsAcyclic(graph, vertex, new Dictionary<TVertex, TVertex>());
         }
+
+        /// <summary>
+        /// Depth-first walk; path holds the vertices of the current branch, so meeting one again is a cycle.
+        /// </summary>
+        private static bool IsAcyclic<TVertex, TEdge>(Graph<TVertex, TEdge> graph, TVertex vertex, Dictionary<TVertex, TVertex> path) where TEdge : Edge<TVertex>
+        {
+            if (path.ContainsKey(vertex))
+                return false;
+            path.Add(vertex, vertex);
+            foreach (TEdge edge in graph.GetOutEdges(vertex))
+                if (!IsAcyclic(graph, edge.To, path))
+                    return false;
+            path.Remove(vertex);
+            return true;
+        }
     }
 }

@@ -8,6 +8,7 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Windows.Media;
 using System.Xml.Schema;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Model.IOS7
 {
@@ -38,12 +39,12 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
                         ValueAssignments = new Dictionary<DataProperty, object>{
 
                             {Button.BackgroundProperty, Color.FromArgb(255, 238, 238, 238)},
-                            {Text.ForegroundProperty, Color.FromArgb(255, 253, 71, 43)},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Color.FromArgb(255, 253, 71, 43)},
                             {Button.TextProperty, "Delete"},
                             {ActionSheetButton.ButtonTypeProperty, "Delete"},
-                            {Text.FontSizeProperty, 20d},
-                            {Text.FontStyleProperty, FontStyle.Normal},
-                            {Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, 20d},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, FontStyle.Normal},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
                         },
                         ResourceData = "IOS7ActionSheetButtonTemplateData"
                     },
@@ -55,12 +56,12 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
                         ValueAssignments = new Dictionary<DataProperty, object>{
 
                             {Button.BackgroundProperty, Color.FromArgb(255, 238, 238, 238)},
-                            {Text.ForegroundProperty, Color.FromArgb(255, 0, 122, 255)},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Color.FromArgb(255, 0, 122, 255)},
                             {Button.TextProperty, "Cancel"},
                             {ActionSheetButton.ButtonTypeProperty, "Cancel"},
-                            {Text.FontSizeProperty, 20d},
-                            {Text.FontStyleProperty, FontStyle.Bold},
-                            {Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, 20d},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, FontStyle.Bold},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
                         },
                         ResourceData = "IOS7ActionSheetButtonTemplateData"
                     },
@@ -72,12 +73,12 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
                         ValueAssignments = new Dictionary<DataProperty, object>{
 
                             {Button.BackgroundProperty, Color.FromArgb(255, 76, 218, 100)},
-                            {Text.ForegroundProperty, Colors.White},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Colors.White},
                             {Button.TextProperty, "Call"},
                             {ActionSheetButton.ButtonTypeProperty, "Call"},
-                            {Text.FontSizeProperty, 20d},
-                            {Text.FontStyleProperty, FontStyle.Normal},
-                            {Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, 20d},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, FontStyle.Normal},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
                         },
                         ResourceData = "IOS7ActionSheetButtonTemplateData"
                     },
@@ -89,12 +90,12 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
                         ValueAssignments = new Dictionary<DataProperty, object>{
 
                             {Button.BackgroundProperty, Color.FromArgb(255, 238, 238, 238)},
-                            {Text.ForegroundProperty, Color.FromArgb(255, 0, 122, 255)},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.ForegroundProperty, Color.FromArgb(255, 0, 122, 255)},
                             {Button.TextProperty, "Action"},
                             {ActionSheetButton.ButtonTypeProperty, "Action"},
-                            {Text.FontSizeProperty, 20d},
-                            {Text.FontStyleProperty, FontStyle.Normal},
-                            {Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontSizeProperty, 20d},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontStyleProperty, FontStyle.Normal},
+                            {Infragistics.Prototypes.Model.Views.Controls.Text.FontFamilyProperty, ThemeDefaultValues.FontFamily}
                         },
                         ResourceData = "IOS7ActionSheetButtonTemplateData"
                     }

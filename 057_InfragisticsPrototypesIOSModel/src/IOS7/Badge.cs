@@ -7,6 +7,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 	using Infragistics.Prototypes.Model.Design;
 	using Infragistics.Prototypes.Model.Views;
 	using Infragistics.Prototypes.Model.Views.Controls;
+	using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 	/// <summary>
 	/// Represents a control that displays a numeric value on top an area of color. It can also be used to display an icon indicating an alert or an activity.
 	/// </summary>
@@ -273,7 +274,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 		}
 		static Badge()
 		{
-			DataTypeInstance = new global::Infragistics.Models.Data.DataType(ns: "Infragistics.Prototypes.IOS.Model.IOS7", name: "Badge", kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType, dataObjectType: typeof(Badge), extendedType: typeof(Infragistics.Prototypes.IOS.Model.Badge), baseTypes: null, activator: (t) => new Badge(), factory: null, serializer: null);
+			DataTypeInstance = new global::Infragistics.Models.Data.DataType(ns: "Infragistics.Prototypes.IOS.Model.IOS7", name: "Badge", kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType, instanceType: typeof(Badge), baseType: typeof(Infragistics.Prototypes.IOS.Model.Badge), typeArguments: null, createInstanceFunc: (t) => new Badge(), loadMembersAction: null, serializer: null);
 			global::Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata controldesignmetadata = new Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata()
 			{

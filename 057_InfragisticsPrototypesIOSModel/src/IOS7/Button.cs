@@ -82,7 +82,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 		}
 		static Button()
 		{
-			DataTypeInstance = new global::Infragistics.Models.Data.DataType(ns: "Infragistics.Prototypes.IOS.Model.IOS7", name: "Button", kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType, dataObjectType: typeof(Button), extendedType: typeof(Infragistics.Prototypes.IOS.Model.Button), baseTypes: null, activator: (t) => new Button(), factory: null, serializer: null);
+			DataTypeInstance = new global::Infragistics.Models.Data.DataType(ns: "Infragistics.Prototypes.IOS.Model.IOS7", name: "Button", kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType, instanceType: typeof(Button), baseType: typeof(Infragistics.Prototypes.IOS.Model.Button), typeArguments: null, createInstanceFunc: (t) => new Button(), loadMembersAction: null, serializer: null);
 			global::Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata controldesignmetadata = new Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata()
 			{

@@ -3,6 +3,7 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Design;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Model.IOS7
 {

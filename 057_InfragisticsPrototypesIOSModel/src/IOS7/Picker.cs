@@ -10,6 +10,7 @@ using Infragistics.Prototypes.Model.Views.Design;
 namespace Infragistics.Prototypes.IOS.Model.IOS7
 {
 	using DeviceBaseModel = Infragistics.Prototypes.IOS.Model.Picker;
+	using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 	public class Picker : DeviceBaseModel
 	{

@@ -17,7 +17,6 @@ using System.Collections.Generic;
 using System.Windows;
 using Colors = System.Windows.Media.Colors;
 using Point = System.Windows.Point;
-using Polygon = Infragistics.Prototypes.Model.Views.Controls.Shapes.Polygon;
 using Polyline = Infragistics.Prototypes.Model.Views.Controls.Shapes.Polyline;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 using Orientation = Infragistics.Prototypes.Model.Views.Controls.Orientation;

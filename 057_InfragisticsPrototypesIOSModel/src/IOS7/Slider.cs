@@ -27,7 +27,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 			typeof(Slider),
 			typeof(Prototypes.IOS.Model.Slider),
 			null,
-			(t) => new Slider());
+			(t) => new Slider(), null);
 		
 		static Slider()
 		{

@@ -138,7 +138,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 				ControlName = "Tabs",
 				LoadDefault = LoadDefault,
 				BlocksSelectionBehind = true,
-				ToolboxDraggingPosition = Infragistics.Prototypes.Model.Design.ToolboxDraggingPositions.BottomCenter,
+				ToolboxDraggingPosition = Infragistics.Prototypes.Model.Design.ToolboxDraggingPositions.CenterBottom,
 				ToolboxDraggingOffset = addSlideMenuBuilderToolboxDraggingPos1,
 
 				Fixed = true,

@@ -41,7 +41,6 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
                 Category = Infragistics.Prototypes.Model.Views.Design.ControlCategory.Common,
                 SearchTerms = 
                 {
-                    Capacity = 3,
                     "Section",
                     "Toolbar",
                     "Footer",

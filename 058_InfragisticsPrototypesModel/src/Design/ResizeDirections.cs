@@ -22,6 +22,10 @@ namespace Infragistics.Prototypes.Model.Design
 
         Vertical = Top | Bottom,
 
-        All = Top | Bottom | Left | Right
+        All = Top | Bottom | Left | Right,
+
+        // Names the controls of the views model use for the same directions.
+        LeftAndRight = Horizontal, Width = Horizontal, UpAndDown = Vertical, Height = Vertical, Both = All,
+        Topleft = Top | Left, Topright = Top | Right, BottomLeft = Bottom | Left, BottomRight = Bottom | Right
     }
 }

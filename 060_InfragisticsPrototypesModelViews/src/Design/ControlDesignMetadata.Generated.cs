@@ -12,23 +12,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
     [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
     public partial class ControlDesignMetadata : Infragistics.Prototypes.Model.Design.DesignMetadata
     {
-        public static readonly DataType DataTypeInstance = new DataType
-        (
-            "Infragistics.Prototypes.Model.Views.Design",
-            "ControlDesignMetadata",
-            DataTypeKind.Class,
-            typeof(ControlDesignMetadata),
-            typeof(Infragistics.Prototypes.Model.Design.DesignMetadata),
-            null,
-            (t) => { return new ControlDesignMetadata(); }, null,
-            null
-        );
-
-        [DebuggerNonUserCode]
-        public override DataType GetDataType()
-        {
-            return DataTypeInstance;
-        }
+        // DataTypeInstance and GetDataType stand in 031 Design/ControlDesignMetadata.cs.
     }
 
     #endregion // ControlDesignMetadata
@@ -51,7 +35,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
         );
 
         public static readonly DataProperty EditModeExtensionProperty = DataProperty.Create(DataTypeInstance, "EditMode", typeof(bool), false, (DataPropertyFlags)521);
-        public static readonly DataProperty ContentPaddingExtensionProperty = DataProperty.Create(DataTypeInstance, "ContentPadding", Views.Primitives.ThicknessDataType.Instance, default(Views.Primitives.Thickness), (DataPropertyFlags)2569);
+        public static readonly DataProperty ContentPaddingExtensionProperty = DataProperty.Create(DataTypeInstance, "ContentPadding", Views.Primitives.ThicknessDataType.Instance, default(Thickness), (DataPropertyFlags)2569);
 
         public bool Scrollable { get; set; }
         public bool SelectableOnEditMode { get; set; }
@@ -70,13 +54,13 @@ namespace Infragistics.Prototypes.Model.Views.Design
         }
 
         [DebuggerNonUserCode]
-        public static Views.Primitives.Thickness GetContentPadding(DataObject obj)
+        public static Thickness GetContentPadding(DataObject obj)
         {
-            return (Views.Primitives.Thickness)ContentPaddingExtensionProperty.GetValue(obj);
+            return (Thickness)ContentPaddingExtensionProperty.GetValue(obj);
         }
 
         [DebuggerNonUserCode]
-        public static void SetContentPadding(DataObject obj, Views.Primitives.Thickness value)
+        public static void SetContentPadding(DataObject obj, Thickness value)
         {
             ContentPaddingExtensionProperty.SetValue(obj, value);
         }

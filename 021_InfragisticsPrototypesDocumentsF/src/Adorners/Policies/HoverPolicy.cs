@@ -8,9 +8,6 @@ using Infragistics.Designers.Services;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Model.Flows;
-using Infragistics.Prototypes.Primitives;
-using Infragistics.Prototypes.Primitives.Controls;
-using Infragistics.Prototypes.UI;
 
 namespace Infragistics.Prototypes.Documents.Flows.Adorners.Policies
 {

@@ -4,9 +4,6 @@ using Infragistics.Prototypes;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views.Services;
-using Infragistics.Prototypes.Enums.Drawing;
-using Infragistics.Prototypes.Model.Drawing;
-using Infragistics.Prototypes.Model.Enums;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using System;
@@ -16,7 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Control = Infragistics.Prototypes.Model.Views.Control;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
 {

@@ -2,7 +2,6 @@ using Infragistics.Designers;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Views.Designers.WindowsPhone;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
 {

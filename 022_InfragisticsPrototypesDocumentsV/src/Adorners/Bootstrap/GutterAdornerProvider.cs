@@ -2,7 +2,6 @@ using Infragistics.Designers;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
-using Infragistics.Prototypes.Views.Designers.WindowsPhone;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
 {

@@ -1,7 +1,6 @@
 using Infragistics.Designers;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Policies;
-using Infragistics.Prototypes.Views.Designers.WindowsPhone;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
 {

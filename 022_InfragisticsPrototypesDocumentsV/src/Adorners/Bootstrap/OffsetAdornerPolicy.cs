@@ -1,7 +1,6 @@
 using Infragistics.Designers;
 using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
-using Infragistics.Prototypes.Views.Sketch.Controls;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
 {

@@ -1,6 +1,5 @@
 using Infragistics.Designers;
 using Infragistics.Prototypes.Documents.Adorners;
-using Infragistics.Prototypes.Views.Designers.WindowsPhone;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
 {

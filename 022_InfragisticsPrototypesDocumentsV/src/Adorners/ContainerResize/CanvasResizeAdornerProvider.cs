@@ -7,15 +7,11 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContainerResize
     using Infragistics.Designers;
     using Infragistics.Designers.Features;
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.Expressions;
-    using Infragistics.Models.Data.Resources;
     using Infragistics.Prototypes.Documents.Adorners;
-    using Infragistics.Prototypes.Documents.Adorners.UndoRedo;
     using Infragistics.Prototypes.Documents.Services;
     using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
     using Infragistics.Prototypes.Documents.Views.Services;
     using Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor;
-    using Infragistics.Prototypes.Extensions.SL;
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Views;
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;

@@ -13,7 +13,6 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContainerResize
     using Infragistics.Prototypes.Documents.Adorners;
     using Infragistics.Prototypes.Documents.Services;
     using Infragistics.Prototypes.Documents.Views.Services;
-    using Infragistics.Prototypes.Extensions.SL;
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Views;
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;

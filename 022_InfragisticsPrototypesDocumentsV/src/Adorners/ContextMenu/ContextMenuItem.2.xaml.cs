@@ -9,7 +9,6 @@ using System.Windows.Media.Animation;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Extensions.Behaviors;
-using Infragistics.Prototypes.Model.HTML;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.ContextMenu
 {

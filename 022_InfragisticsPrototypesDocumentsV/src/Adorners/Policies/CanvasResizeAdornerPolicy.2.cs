@@ -4,7 +4,6 @@ using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Tasks;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Transactions;
 using Infragistics.Models.Data;
 using Infragistics.Designers;
 using Infragistics.Designers.Services;

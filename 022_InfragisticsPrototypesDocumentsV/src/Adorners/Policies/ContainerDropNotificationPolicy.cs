@@ -1,6 +1,4 @@
-using Infragistics.Prototypes.Documents.Adorners.Policies.Hover;
 using Infragistics.Prototypes.Documents.Policies;
-using Infragistics.Prototypes.Model.Design.Policies;
 using System.Windows;
 using Infragistics.Designers;
 using Infragistics.Designers.Services;

@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Views.Controls.Styles;
 using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Models.Data;
 using Infragistics.Designers;

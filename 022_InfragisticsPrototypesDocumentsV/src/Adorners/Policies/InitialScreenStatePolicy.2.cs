@@ -3,7 +3,6 @@ using Infragistics.Designers.Layers;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Transactions;
 using System;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Policies

@@ -2,9 +2,7 @@ using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Controls;
 using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Prototypes.Documents.Services;
-using Infragistics.Prototypes.Documents.Services.Actions;
 using Infragistics.Prototypes.Documents.Views.Services;
-using Infragistics.Prototypes.Transactions;
 using Infragistics.Models.Data;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Policies

@@ -1,5 +1,4 @@
 using Infragistics.Prototypes.Documents.Policies;
-using Infragistics.Prototypes.Model.Design.Policies;
 using System.Windows;
 
 

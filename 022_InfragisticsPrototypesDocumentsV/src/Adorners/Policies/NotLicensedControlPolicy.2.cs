@@ -4,10 +4,8 @@ using Infragistics.Designers.Layers;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Controls;
-using Infragistics.Prototypes.Documents.Views.ModelStates;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Transactions;
 using Infragistics.Models.Data;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Policies

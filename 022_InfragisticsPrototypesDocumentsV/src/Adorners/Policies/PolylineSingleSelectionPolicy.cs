@@ -1,10 +1,8 @@
 using System.Linq;
 using Infragistics.Prototypes.Documents.Policies;
-using Infragistics.Prototypes.Documents.Services.Selection;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Extensions.Collections;
 using Infragistics.Prototypes.Model.Views.Controls.Shapes;
-using Infragistics.Prototypes.Transactions;
 using Infragistics.Designers;
 using Infragistics.Models.Data;
 

@@ -1,7 +1,6 @@
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Tasks;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Transactions;
 using Infragistics.Designers;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data;

@@ -4,22 +4,9 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.Policies
 	using System.Linq;
 	using Infragistics.Designers.Layers;
 	using Infragistics.Models.Data;
-	using Infragistics.Models.Data.Node;
 	using Infragistics.Models.Data.Visitors;
-	using Infragistics.Prototypes.Documents.Layers.Selection;
-	using Infragistics.Prototypes.Documents.Layers.Selection.Policies;
-	using Infragistics.Prototypes.Documents.Layers.Selection.Policies.Items;
-	using Infragistics.Prototypes.Documents.Views.Selection.Items;
 	using Infragistics.Prototypes.Documents.Views.Services;
-	using Infragistics.Prototypes.Model.Ide.Identifiers;
-	using Infragistics.Prototypes.Model.Ide.Interface;
-	using Infragistics.Prototypes.Model.Ide.Models;
-	using Infragistics.Prototypes.Model.Ide.Services;
-	using Infragistics.Prototypes.Model.Ide.Services.Providers.TemplatedItemSelection.Tabs;
 	using Infragistics.Prototypes.Model.Views;
-	using Infragistics.Prototypes.Model.Views.Behaviors;
-	using Infragistics.Prototypes.Model.Views.Identifiers;
-	using Infragistics.Prototypes.Model.Views.Interface;
 	using Infragistics.Prototypes.Services;
 	using Model = Infragistics.Prototypes.Model;
 

@@ -5,7 +5,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow.GraphSharp
 	using System.Windows;
 	using Infragistics.Prototypes.Documents.Views.ToolBars.States;
 
-	using QuickGraph;
+	using QuikGraph;
 
 	/// <summary>
 	/// A strongly-typed edge that connects between <see cref="PocVertex"/>.

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using System.Windows;
 using GraphSharp.Algorithms.EdgeRouting;
-using QuickGraph;
+using QuikGraph;
 using System.ComponentModel;
 using Infragistics.Prototypes.Documents.Views.ToolBars.States;
 

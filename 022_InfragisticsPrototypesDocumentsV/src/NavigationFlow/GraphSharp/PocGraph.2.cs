@@ -1,6 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.NavigationFlow.GraphSharp
 {
-	using QuickGraph;
+	using QuikGraph;
 
 	/// <summary>
 	/// A strongly-typed graph class that contains <see cref="PocVertex"/>'s and <see cref="PocEdge"/>'s.

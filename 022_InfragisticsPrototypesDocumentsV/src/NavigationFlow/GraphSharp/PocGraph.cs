@@ -1,4 +1,4 @@
-using QuickGraph;
+using QuikGraph;
 
 namespace Infragistics.Prototypes.Documents.Views.NavigationFlow.GraphSharp
 {

@@ -1,10 +1,8 @@
 using System;
-using Infragistics.Core;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Views.Services.Actions;
-using Infragistics.Prototypes.Extensions.Portable;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;

@@ -2,7 +2,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Design;
-using Infragistics.Prototypes.Studio;
 
 
 namespace Infragistics.Prototypes.Documents.Views.Services.Actions

@@ -1,8 +1,6 @@
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.Model.Data;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Primitives.Inspectors;
 using Infragistics.Prototypes.Model.Views;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.Actions

@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.Model.Data;
 using Infragistics.Prototypes.Model.Views;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.Actions

@@ -2,7 +2,6 @@ using System;
 using Infragistics.Designers.Services;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Views.Services.Actions;
-using Infragistics.Prototypes.Model.Factories;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Models.Data;

@@ -4,7 +4,6 @@ using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Views.Services.Actions;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Common;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Platforms;

@@ -3,7 +3,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Views.Services.Actions;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Common;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Templates;
 

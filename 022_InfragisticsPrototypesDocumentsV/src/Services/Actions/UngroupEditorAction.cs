@@ -1,11 +1,8 @@
 using System;
-using Infragistics.Core;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Views.Services.Actions;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Common;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Factories;
 using Infragistics.Models.Data;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.Actions

@@ -3,7 +3,6 @@ using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Models.Data;
 using System.Collections.Generic;
-using Infragistics.Prototypes.Layers;
 using System.Windows;
 using System.Windows.Controls;
 

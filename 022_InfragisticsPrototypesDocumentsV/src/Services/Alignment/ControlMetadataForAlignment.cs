@@ -1,12 +1,12 @@
 namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 {
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System;
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Controls;
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Controls.Design;
-    using Infragistics.Prototypes.Documents.Model;
     using Infragistics.Prototypes.Documents.Services;
 
     /// <summary>

@@ -2,15 +2,10 @@ using Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditServic
 using Infragistics.Prototypes.Documents.Views.Services.Notices;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Data.Context;
-using Infragistics.Prototypes.Model.Data;
-using Infragistics.Prototypes.Model.Scene;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Design;
-using Infragistics.Prototypes.Model.Views.Editor;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Exceptions;
-using Infragistics.PropertyEditor.Model;
 using System.ComponentModel;
 using System.Windows;
 

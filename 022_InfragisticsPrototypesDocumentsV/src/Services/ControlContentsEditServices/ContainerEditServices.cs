@@ -6,7 +6,6 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Controls.Design.Services;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
-using Infragistics.Prototypes.Documents.Views.Data;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
 

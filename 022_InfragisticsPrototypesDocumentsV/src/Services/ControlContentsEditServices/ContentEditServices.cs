@@ -6,7 +6,6 @@ using Infragistics.Designers.Layers;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Visitors;
-using Infragistics.Prototypes.Designers;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Interactions;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.Designers;
 using Infragistics.Prototypes.Documents.Views.Services.Notices;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;

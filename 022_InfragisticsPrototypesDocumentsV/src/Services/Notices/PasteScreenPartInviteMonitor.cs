@@ -4,7 +4,6 @@ using System.Linq;
 
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Documents.Services;
-using Infragistics.Prototypes.Documents.Views.UI;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Primitives;

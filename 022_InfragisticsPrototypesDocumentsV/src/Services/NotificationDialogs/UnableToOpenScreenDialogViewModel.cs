@@ -1,7 +1,5 @@
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Persistence;
 using Infragistics.Prototypes.Services;
-using Infragistics.UX.Logging.SL;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Extensions;
 using System;

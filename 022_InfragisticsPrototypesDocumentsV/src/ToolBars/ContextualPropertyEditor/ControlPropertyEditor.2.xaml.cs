@@ -7,7 +7,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames;
-using Infragistics.Prototypes.Documents.Views.ToolBars.Interactions;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Models.PropertyEditor.EditControls;
 using Infragistics.Prototypes.Documents.Views.Editors;

@@ -3,19 +3,15 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Infragistics.Designers.Services;
-using Infragistics.Designers.Services.ToolBars;
-using Infragistics.Designers.ViewModels;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames;
 using Infragistics.Prototypes.Extensions.Commands;
-using Infragistics.Prototypes.Input;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Undo;
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {
     public class ControlPropertyEditorBoundViewModel :

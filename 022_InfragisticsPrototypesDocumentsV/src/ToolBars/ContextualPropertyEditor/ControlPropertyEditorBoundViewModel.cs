@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;

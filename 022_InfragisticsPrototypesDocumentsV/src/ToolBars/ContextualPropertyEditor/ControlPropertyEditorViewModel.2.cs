@@ -4,7 +4,6 @@ using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.IDE;
 using Infragistics.Prototypes.Model.Views;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor

@@ -4,8 +4,6 @@ using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Actions;
-using Infragistics.Prototypes.Model.Interactions;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
 

@@ -6,8 +6,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
     using Infragistics.Models.Data;
     using Infragistics.Models.Data.Transactions;
     using Infragistics.Prototypes.Documents.Views.Services;
-    using Infragistics.Prototypes.Documents.Views.ToolBars.Design;
-    using Infragistics.Prototypes.Documents.Views.ToolBars.Methods;
     using Infragistics.Prototypes.Documents.Views.ToolBars.States;
     using Infragistics.Prototypes.Extensions;
     using Infragistics.Prototypes.Extensions.Commands;

@@ -5,7 +5,6 @@ using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Views;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {

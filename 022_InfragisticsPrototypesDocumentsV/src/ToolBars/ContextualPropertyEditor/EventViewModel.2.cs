@@ -2,7 +2,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 {
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Extensions;
-    using Infragistics.Prototypes.Model.Views.Interactions.Sequences;
 
     /// <summary>
     /// View model to manipulate events.

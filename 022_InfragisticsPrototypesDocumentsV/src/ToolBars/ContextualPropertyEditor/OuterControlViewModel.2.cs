@@ -1,6 +1,5 @@
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {
-    using Infragistics.Extensions.UX;
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Extensions;
     using Infragistics.Prototypes.Extensions.Commands;

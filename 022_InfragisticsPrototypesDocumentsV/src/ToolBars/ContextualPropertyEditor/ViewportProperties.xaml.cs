@@ -1,10 +1,7 @@
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {
-    using Infragistics.Models.Role.MobileApplicationContainer;
     using Infragistics.Prototypes.Controls;
-    using Infragistics.Prototypes.Documents.Util;
     using Infragistics.Prototypes.Extensions;
-    using Infragistics.Prototypes.Extensions.Conversion;
     using Infragistics.Prototypes.Model.Platforms;
     using System;
     using System.Linq;

@@ -14,7 +14,6 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Services.SL.Interfaces;
 
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor

@@ -8,7 +8,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
     using Infragistics.Prototypes.Documents.Views.Services;
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Views;
-    using Infragistics.Prototypes.Resource.Documents;
 
     /// <summary>
     /// Editor for the scene's viewport.

@@ -5,7 +5,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
     using System.Windows;
     using System.Windows.Controls;
     using Infragistics.Models.Data;
-    using Infragistics.Models.PresentationCompiler;
     using Infragistics.Prototypes.Model.Design;
     using Infragistics.Prototypes.Model.Flows;
     using Infragistics.Prototypes.Model.Views;

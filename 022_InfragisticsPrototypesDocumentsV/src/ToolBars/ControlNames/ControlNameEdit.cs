@@ -2,7 +2,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 {
     using System.Windows;
     using System.Windows.Controls;
-    using Infragistics.Prototypes.Documents.Views.Model;
     using System.Windows.Input;
     using System;
 

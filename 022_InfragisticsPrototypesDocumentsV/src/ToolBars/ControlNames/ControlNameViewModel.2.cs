@@ -1,7 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 {
     using System;
-    using Infragistics.Models.PresentationCompiler;
     using Infragistics.Prototypes.Documents.Views.Services;
     using Infragistics.Prototypes.Extensions;
     using Infragistics.Prototypes.Model.Expressions;

@@ -5,7 +5,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
     using Infragistics.Prototypes.Extensions;
     using Infragistics.Prototypes.Model.Views.Interactions;
     using Infragistics.Models.Injection;
-    using Infragistics.Prototypes.Documents.Views.Model;
     using System;
     using Infragistics.Prototypes.Model.Expressions;
 

@@ -4,7 +4,7 @@ using System.Windows.Media;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
-using QuickGraph;
+using QuikGraph;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 {

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Media;
 using Infragistics.Models.Data;
 using Infragistics.Models.Injection;
-using QuickGraph;
+using QuikGraph;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 {

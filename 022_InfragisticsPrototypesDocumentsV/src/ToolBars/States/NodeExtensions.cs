@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using QuickGraph;
+using QuikGraph;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 {

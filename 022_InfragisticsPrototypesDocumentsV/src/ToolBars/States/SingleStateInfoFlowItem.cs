@@ -1,9 +1,6 @@
-using Infragistics.Prototypes.Model.Editing;
 using Infragistics.Prototypes.Model.Views;
 using System.Windows;
-using Infragistics.Prototypes.Model.Editing.Presenters;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Prototypes.Model.Editing.QueryResult;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 {

@@ -1,17 +1,13 @@
 using System.Windows.Media;
-using Infragistics.Prototypes.Documents.Views.Properties;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Ide;
-using Infragistics.Prototypes.Model.Ide.Actions;
-using Infragistics.Prototypes.Model.Library;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Rendering;
 
 using Infragistics.Models.PropertyEditor;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Interactions.PropertyEditor;
 using Infragistics.Prototypes.Services;
 using Infragistics.Models.Data;
 

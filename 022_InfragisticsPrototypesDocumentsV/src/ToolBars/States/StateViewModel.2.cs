@@ -3,9 +3,7 @@ using Infragistics.Models.PropertyEditor;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.Interactions.PropertyEditor;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Documents.Views.Properties;
 using Infragistics.Models.Data;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.States

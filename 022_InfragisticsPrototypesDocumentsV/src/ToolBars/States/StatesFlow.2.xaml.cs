@@ -15,11 +15,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
     using Infragistics.Prototypes.Controls;
     using Infragistics.Prototypes.Documents.Controls;
     using Infragistics.Prototypes.Documents.Views.Services;
-    using Infragistics.Prototypes.Documents.Views.States;
     using Infragistics.Prototypes.Extensions;
     using Infragistics.Prototypes.Services;
     using Infragistics.Prototypes.Services.Analytics;
-    using Infragistics.Prototypes.Services.Commands;
     using Infragistics.Prototypes.Documents.Views.Controls;
 
     public partial class StatesFlow : UserControl

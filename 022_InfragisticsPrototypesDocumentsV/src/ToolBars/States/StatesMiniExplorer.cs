@@ -18,7 +18,6 @@ using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Errors;
 using Infragistics.Prototypes.Documents;
 using Infragistics.UX;
-using Infragistics.UX.Collections;
 using Infragistics.Models.Data.Transactions;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.States

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Media;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using QuickGraph;
+using QuikGraph;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 {

@@ -5,7 +5,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
 	using System.Windows;
 	using System.Windows.Controls;
 	using System.Windows.Input;
-	using Infragistics.Prototypes.Documents.Commands.Actions;
 
 	[TemplateVisualState(GroupName = SelectionStatesGroup, Name = SelectedState)]
 	[TemplateVisualState(GroupName = SelectionStatesGroup, Name = UnselectedState)]

@@ -140,10 +140,10 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes {
             var d = Math.Sqrt(dx * dx + dy * dy);
 
             var controlPoints = new Point[4];
-            controlPoints[0] = startPoint.Clone();
-            controlPoints[1] = bezierSegment.ControlPoint1.Clone();
-            controlPoints[2] = bezierSegment.ControlPoint2.Clone();
-            controlPoints[3] = bezierSegment.EndPoint.Clone();
+            controlPoints[0] = startPoint;
+            controlPoints[1] = bezierSegment.ControlPoint1;
+            controlPoints[2] = bezierSegment.ControlPoint2;
+            controlPoints[3] = bezierSegment.EndPoint;
             // This turns the problem into finding roots of a degree 5 Bézier polynomial whose
             // zeros are where (curve − point) is perpendicular to the tangent.
             var bezierForm = ToBezierForm(point, controlPoints);
@@ -191,7 +191,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes {
             startRight = fincalPoint;
             // The end point is cloned so the right half does not share the original segment's
             // Point instance.
-            right = new CubicBezierSegment {ControlPoint1 = middle2C, ControlPoint2 = thirdAndEndC, EndPoint = bezier.EndPoint.Clone()};
+            right = new CubicBezierSegment {ControlPoint1 = middle2C, ControlPoint2 = thirdAndEndC, EndPoint = bezier.EndPoint};
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes {
             // Copy control points from bezier web.
             for (int j = 0; j <= degree; j++)
             {
-                workCpts[0, j] = controlPointsBezier[j].Clone();
+                workCpts[0, j] = controlPointsBezier[j];
             }
 
             for (int i = 1; i <= degree; i++)

@@ -91,7 +91,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             {
                 if (!object.ReferenceEquals(_controlPoint1, value))
                 {
-                    DataObjectImpl.SetDataObjectValue(this, ControlPoint1Property, value, null, ref _controlPoint1);
+                    DataObjectImpl.SetValue(this, ControlPoint1Property, value, null, ref _controlPoint1);
                 }
             }
         }
@@ -107,7 +107,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             {
                 if (!object.ReferenceEquals(_controlPoint2, value))
                 {
-                    DataObjectImpl.SetDataObjectValue(this, ControlPoint2Property, value, null, ref _controlPoint2);
+                    DataObjectImpl.SetValue(this, ControlPoint2Property, value, null, ref _controlPoint2);
                 }
             }
         }
@@ -124,8 +124,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         #region Protected Methods
         protected override void WriteValues(IDataPropertyWriter writer)
         {
-           writer.WriteDataObject(ControlPoint1Property, _controlPoint1);
-            writer.WriteDataObject(ControlPoint2Property, _controlPoint2);
+           writer.WriteObject(ControlPoint1Property, _controlPoint1);
+            writer.WriteObject(ControlPoint2Property, _controlPoint2);
 
             base.WriteValues(writer);
 

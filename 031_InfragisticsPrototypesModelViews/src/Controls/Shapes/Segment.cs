@@ -84,7 +84,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             {
                 if (!object.ReferenceEquals(_endPoint, value))
                 {
-                    DataObjectImpl.SetDataObjectValue(this, EndPointProperty, value, null, ref _endPoint);
+                    DataObjectImpl.SetValue(this, EndPointProperty, value, null, ref _endPoint);
                 }
             }
         }
@@ -101,7 +101,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         #region Protected Methods
         protected override void WriteValues(IDataPropertyWriter writer)
         {
-            writer.WriteDataObject(EndPointProperty, _endPoint);
+            writer.WriteObject(EndPointProperty, _endPoint);
 
             base.WriteValues(writer);
 

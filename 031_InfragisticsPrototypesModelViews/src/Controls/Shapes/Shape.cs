@@ -54,7 +54,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             BackgroundProperty = Infragistics.Models.Data.DataProperty.Create<Shape, System.Windows.Media.Color>(DataTypeInstance, "Background", Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, (Shape obj) => GetDefaultBackgroundFor(obj), Infragistics.Models.Data.DataPropertyFlags.None);
             Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(ColorProperty, 1);
             var propertyMetadata1 = new Infragistics.Prototypes.Model.Views.Design.PropertyDesignMetadata();
-            propertyMetadata1.Description = Infragistics.Prototypes.Model.Views.Controls.Shapes.SR.BorderColor;
+            propertyMetadata1.Description = Infragistics.Prototypes.Model.Views.SR.BorderColor;
             Infragistics.Models.Data.DataObjectImpl.AddMetadata(ColorProperty, propertyMetadata1);
         }
         /// <summary>

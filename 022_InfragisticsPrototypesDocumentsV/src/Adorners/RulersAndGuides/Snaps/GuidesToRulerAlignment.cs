@@ -1,4 +1,5 @@
 namespace Infragistics.Prototypes.Documents.Views.Adorners.RulersAndGuides.Snaps {
+	using DataObject = Infragistics.Models.Data.DataObject;
 	using System.Collections.Generic;
 	using System.Windows;
 	using Infragistics.Prototypes.Documents.Services;

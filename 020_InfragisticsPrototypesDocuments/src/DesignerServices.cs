@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using Infragistics.Designers;
+using Infragistics.Designers.Services;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Transactions;
+using Infragistics.Prototypes.Documents.Services;
+using Infragistics.Prototypes.Model.Primitives;
+
+namespace Infragistics.Prototypes.Documents
+{
+    /// <summary>
+    /// The services of one document designer. Each service is resolved from the designer's
+    /// container on first use and cached; subclasses give the edited document, its tree and tool.
+    /// </summary>
+    public abstract partial class DesignerServices : IDisposable
+    {
+        private readonly IContainerServices _containerServices;
+        private IViewportServices _viewportServices;
+        private ILayerServices _layerServices;
+        private IUndoRedoServices _undoRedoServices;
+        private IToolServices _toolServices;
+        private IInputServices _inputServices;
+        private IModelServices _modelServices;
+        private IModelViewServices _modelViewServices;
+        private INotifyChangesService _notifyChangesServices;
+        private AdornerHandlingServices _adornerHandlingServices;
+        private AdapterService _adapterService;
+
+        protected DesignerServices(IContainerServices containerServices)
+        {
+            _containerServices = containerServices;
+        }
+
+        public IContainerServices ContainerServices { get { return _containerServices; } }
+
+        public IViewportServices ViewportServices { get { return _viewportServices ?? (_viewportServices = _containerServices.GetExportedValue<IViewportServices>()); } }
+        public ILayerServices LayerServices { get { return _layerServices ?? (_layerServices = _containerServices.GetExportedValue<ILayerServices>()); } }
+        public IUndoRedoServices UndoRedoServices { get { return _undoRedoServices ?? (_undoRedoServices = _containerServices.GetExportedValue<IUndoRedoServices>()); } }
+        public IToolServices ToolServices { get { return _toolServices ?? (_toolServices = _containerServices.GetExportedValue<IToolServices>()); } }
+        public IInputServices InputServices { get { return _inputServices ?? (_inputServices = _containerServices.GetExportedValue<IInputServices>()); } }
+        public IModelServices ModelServices { get { return _modelServices ?? (_modelServices = _containerServices.GetExportedValue<IModelServices>()); } }
+        public IModelViewServices ModelViewServices { get { return _modelViewServices ?? (_modelViewServices = _containerServices.GetExportedValue<IModelViewServices>()); } }
+        public INotifyChangesService NotifyChangesServices { get { return _notifyChangesServices ?? (_notifyChangesServices = _containerServices.GetExportedValue<INotifyChangesService>()); } }
+        public AdornerHandlingServices AdornerHandlingServices { get { return _adornerHandlingServices ?? (_adornerHandlingServices = _containerServices.GetExportedValue<AdornerHandlingServices>()); } }
+        public AdapterService AdapterService { get { return _adapterService ?? (_adapterService = _containerServices.GetExportedValue<AdapterService>()); } }
+
+        public bool IsDisposed { get; private set; }
+
+        /// <summary>The document this designer edits.</summary>
+        public abstract DataObject EditedDocument { get; }
+
+        /// <summary>The size of the root's viewport in model units.</summary>
+        public abstract Dimensions RootModelViewport { get; }
+
+        public abstract DataObjectTree Tree { get; }
+
+        /// <summary>The root model shown on the surface: the first root of the model services.</summary>
+        public virtual DataObject ModelRoot { get { return ModelServices.RootModels.FirstOrDefault(); } }
+
+        /// <summary>The model that new elements go into; by default the root.</summary>
+        public virtual DataObject ModelTargetRoot { get { return ModelRoot; } }
+
+        public virtual UIElement ModelTargetRootVisual { get { return ToVisual(ModelTargetRoot); } }
+
+        /// <summary>Raised when an opened (inline edit) transaction should be closed.</summary>
+        public event EventHandler<ShouldCloseOpenedTransactionEventArgs> ShouldCloseOpenedTransaction
+        {
+            add
+            {
+                bool wasEmpty = _shouldCloseOpenedTransaction == null;
+                _shouldCloseOpenedTransaction += value;
+                if (wasEmpty) ShouldCloseOpenedTransactionNotEmpty();
+            }
+            remove
+            {
+                _shouldCloseOpenedTransaction -= value;
+                if (_shouldCloseOpenedTransaction == null) ShouldCloseOpenedTransactionEmpty();
+            }
+        }
+        private EventHandler<ShouldCloseOpenedTransactionEventArgs> _shouldCloseOpenedTransaction;
+
+        public void RaiseShouldCloseOpenedTransaction(CloseOpenedTransactionReason reason)
+        {
+            var handler = _shouldCloseOpenedTransaction;
+            if (handler != null) handler(this, new ShouldCloseOpenedTransactionEventArgs(reason));
+        }
+
+        /// <summary>Called when the first handler subscribes to ShouldCloseOpenedTransaction.</summary>
+        protected virtual void ShouldCloseOpenedTransactionNotEmpty() { }
+
+        /// <summary>Called when the last handler unsubscribes from ShouldCloseOpenedTransaction.</summary>
+        protected virtual void ShouldCloseOpenedTransactionEmpty() { }
+
+        public FrameworkElement ToVisual(DataObject model)
+        {
+            return model == null ? null : ModelViewServices.GetViewFor(model) as FrameworkElement;
+        }
+
+        public UIElement GetViewFor(DataObject model)
+        {
+            return ToVisual(model);
+        }
+
+        /// <summary>Runs the action as one undoable step, or inside the transaction already open.</summary>
+        public void ExecuteInsideTransaction(string name, Action action)
+        {
+            ExecuteInsideTransaction(name, () => { action(); return true; });
+        }
+
+        public T ExecuteInsideTransaction<T>(string name, Func<T> action)
+        {
+            if (UndoRedoServices.IsTransactionInProgress)
+                return action();
+            var transaction = UndoRedoServices.BeginTransaction(name);
+            try
+            {
+                T result = action();
+                transaction.CommitChanges();
+                return result;
+            }
+            catch
+            {
+                transaction.RejectChanges();
+                throw;
+            }
+        }
+
+        public virtual bool IsValidChild(DataObject obj) { return false; }
+
+        public virtual bool OnRemoveChild(DataObject obj) { return false; }
+
+        public virtual DataObject GetParent(DataObject target)
+        {
+            var node = target == null ? null : Tree.Find(target);
+            return node == null || node.Parent == null ? null : node.Parent.Model;
+        }
+
+        public virtual bool IsSelectable(DataObject model)
+        {
+            return model != null && model != ModelRoot && model != ModelTargetRoot;
+        }
+
+        public virtual bool IsSelectableBySelectionBox(DataObject model)
+        {
+            return IsSelectable(model);
+        }
+
+        public virtual DataObject GetHitModel(Point position, Func<DataObject, bool> acceptCondition)
+        {
+            return ModelViewServices.GetModelsAt(position, acceptCondition).FirstOrDefault();
+        }
+
+        public abstract void SelectAll();
+
+        public abstract void SelectNone();
+
+        public virtual void DeleteSelectedElements() { }
+
+        public abstract void FocusDesignSurface();
+
+        /// <summary>The bounds of the document's content in model-view coordinates.</summary>
+        public abstract Rect GetContentBounds();
+
+        /// <summary>The content bounds plus the root's viewport.</summary>
+        public virtual Rect GetContentViewportBounds()
+        {
+            Rect bounds = GetContentBounds();
+            Dimensions viewport = RootModelViewport;
+            bounds.Union(new Rect(0, 0, viewport.Width, viewport.Height));
+            return bounds;
+        }
+
+        public virtual void ToggleGuidesVisibility() { }
+
+        public virtual void SendToBack(ICollection<DataObject> elements) { }
+        public virtual void SendBackward(ICollection<DataObject> elements) { }
+        public virtual void BringToFront(ICollection<DataObject> elements) { }
+        public virtual void BringForward(ICollection<DataObject> elements) { }
+
+        public virtual void MoveUp(HashSet<DataObject> selection, bool smallStep) { }
+        public virtual void MoveDown(HashSet<DataObject> selection, bool smallStep) { }
+        public virtual void MoveLeft(HashSet<DataObject> selection, bool smallStep) { }
+        public virtual void MoveRight(HashSet<DataObject> selection, bool smallStep) { }
+
+        public void Dispose()
+        {
+            if (IsDisposed) return;
+            Dispose(true);
+            IsDisposed = true;
+        }
+
+        protected virtual void Dispose(bool isDisposing) { }
+    }
+}
