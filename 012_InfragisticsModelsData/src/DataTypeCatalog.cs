@@ -412,6 +412,23 @@ namespace Infragistics.Models.Data
 			}
 		}
 
+		/// <summary>
+		/// Gets the DataType for proxies of values of the given type: the type's own DataType, or else
+		/// the nearest base type's; null when there is none.
+		/// </summary>
+		public static DataType GetProxyDataType(Type type)
+		{
+			for (; type != null; type = type.BaseType)
+			{
+				DataType dataType = GetDataType(type, false);
+
+				if (dataType != null)
+					return dataType;
+			}
+
+			return null;
+		}
+
 		public static Type GetType(string assemblyName, string namespaceName, string typeName, bool throwExceptionIfNotFound)
 		{
 			Assembly assembly = GetAssembly(assemblyName);

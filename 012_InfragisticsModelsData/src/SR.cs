@@ -757,6 +757,10 @@ namespace Infragistics.Models.Data {
             }
         }
         
+        internal static string ValueDoesntNeedProxy(object arg0) {
+            return string.Format(_resourceCulture, ResourceManager.GetString("ValueDoesntNeedProxy", _resourceCulture), arg0);
+        }
+        
         internal static string ValueMustBeAnICommandToBeBoundToAnEvent(object arg0, object arg1) {
             return string.Format(_resourceCulture, ResourceManager.GetString("ValueMustBeAnICommandToBeBoundToAnEvent", _resourceCulture), arg0, arg1);
         }
@@ -1114,6 +1118,8 @@ namespace Infragistics.Models.Data {
             internal const string UnrecognizedTokenAtIndex = "UnrecognizedTokenAtIndex";
             
             internal const string ValidateMethodIsOnlyUsedForExtensionProperties = "ValidateMethodIsOnlyUsedForExtensionProperties";
+            
+            internal const string ValueDoesntNeedProxy = "ValueDoesntNeedProxy";
             
             internal const string ValueMustBeAnICommandToBeBoundToAnEvent = "ValueMustBeAnICommandToBeBoundToAnEvent";
             

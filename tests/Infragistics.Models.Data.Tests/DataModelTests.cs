@@ -127,5 +127,22 @@ namespace Infragistics.Models.Data.Tests
 			new DataObjectVisitor((v, o) => { var s = o as Shape; if (s != null) visited.Add(s.Name); return true; }).Visit(root);
 			Assert.Equal(new[] { "root", "a", "b" }, visited);
 		}
+
+		[Fact]
+		public void ProxyReadsAndWritesThroughToItsTarget()
+		{
+			var label = new Label { Text = "old" };
+			var proxy = (DataObjectProxy<Label>)DataProxyMapper.GetProxy(label);
+			Assert.Same(proxy, DataProxyMapper.GetProxy(label));
+			Assert.Equal("old", LabelDataType.TextProperty.GetValue(proxy));
+
+			var changed = new List<string>();
+			proxy.PropertyChanged += (s, e) => changed.Add(e.Property.Name);
+			LabelDataType.TextProperty.SetValue(proxy, "new");
+
+			Assert.Equal("new", label.Text);
+			Assert.True(proxy.IsModified);
+			Assert.Equal(new[] { "Text" }, changed);
+		}
 	}
 }
