@@ -39,7 +39,7 @@ namespace Infragistics.Prototypes.Controls.Design
             // The predicate limits these adapters to template documents, so other document types
             // never see grid peers.
             factory.WhenCreating<DocumentDesignerDependencies>(
-                deps => deps.DocumentType == DocumentType.TEMPLATE,
+                deps => deps.DocumentType == DocumentType.Page || deps.DocumentType == DocumentType.ScreenPart,
                 deps =>
                 {
                     deps.Adapt<Infragistics.Prototypes.Model.Views.Controls.GridHeaderRow>()
@@ -71,14 +71,14 @@ namespace Infragistics.Prototypes.Controls.Design
             // Each WhenCreating block runs only when its predicate matches the document type being
             // created.
             factory.WhenCreating<DocumentDesignerDependencies>(
-                deps => deps.DocumentType == DocumentType.TEMPLATE,
+                deps => deps.DocumentType == DocumentType.Page || deps.DocumentType == DocumentType.ScreenPart,
                 deps =>
                     {
                         deps.Adapt<ViewElement>().With<ViewElementDesignPeer>();
                     });
 
             factory.WhenCreating<DocumentDesignerDependencies>(
-                deps => deps.DocumentType == DocumentType.TEMPLATE,
+                deps => deps.DocumentType == DocumentType.Page || deps.DocumentType == DocumentType.ScreenPart,
                 deps =>
                 {
                     deps.Adapt<Viewbox>().With<ViewboxDesignPeer>();
@@ -87,7 +87,7 @@ namespace Infragistics.Prototypes.Controls.Design
             // Workflow documents adapt steps to IResizePeer only, so step resizing is served by
             // StepDesignPeer.
             factory.WhenCreating<DocumentDesignerDependencies>(
-               deps => deps.DocumentType == DocumentType.WORKFLOW,
+               deps => deps.DocumentType == DocumentType.Flow,
                 deps =>
                 {
                     deps.Adapt<Step>()

@@ -457,10 +457,33 @@ namespace Infragistics.Prototypes.Controls.Design {
             }
         }
 
+        public static string AnInteractionCannotBeAddedOnAMapWithEmbedCodeSet { get { return ResourceManager.GetString(ResourceNames.AnInteractionCannotBeAddedOnAMapWithEmbedCodeSet, _resourceCulture); } }
+        public static string AnInteractionCannotBeAddedOnAVideoWithUrlSet { get { return ResourceManager.GetString(ResourceNames.AnInteractionCannotBeAddedOnAVideoWithUrlSet, _resourceCulture); } }
+        public static string RemoveBootstrapColumnActionSecondaryText { get { return ResourceManager.GetString(ResourceNames.RemoveBootstrapColumnActionSecondaryText, _resourceCulture); } }
+        public static string RemoveBootstrapColumnActionSecondaryTextMac { get { return ResourceManager.GetString(ResourceNames.RemoveBootstrapColumnActionSecondaryTextMac, _resourceCulture); } }
+        public static string RemoveBootstrapRowActionSecondaryText { get { return ResourceManager.GetString(ResourceNames.RemoveBootstrapRowActionSecondaryText, _resourceCulture); } }
+        public static string RemoveBootstrapRowActionSecondaryTextMac { get { return ResourceManager.GetString(ResourceNames.RemoveBootstrapRowActionSecondaryTextMac, _resourceCulture); } }
+        public static string Canvas { get { return ResourceManager.GetString(ResourceNames.Canvas, _resourceCulture); } }
+        public static string Layout { get { return ResourceManager.GetString(ResourceNames.Layout, _resourceCulture); } }
+        public static string Shape { get { return ResourceManager.GetString(ResourceNames.Shape, _resourceCulture); } }
+        public static string SizeAndPosition { get { return ResourceManager.GetString(ResourceNames.SizeAndPosition, _resourceCulture); } }
+        public static string Text { get { return ResourceManager.GetString(ResourceNames.Text, _resourceCulture); } }
+
         /// <summary>
         /// Provide constants for each resource name, for compile-time verification the string ID exists.
         /// </summary>
         public class ResourceNames {
+            public const string AnInteractionCannotBeAddedOnAMapWithEmbedCodeSet = "AnInteractionCannotBeAddedOnAMapWithEmbedCodeSet";
+            public const string AnInteractionCannotBeAddedOnAVideoWithUrlSet = "AnInteractionCannotBeAddedOnAVideoWithUrlSet";
+            public const string RemoveBootstrapColumnActionSecondaryText = "RemoveBootstrapColumnActionSecondaryText";
+            public const string RemoveBootstrapColumnActionSecondaryTextMac = "RemoveBootstrapColumnActionSecondaryTextMac";
+            public const string RemoveBootstrapRowActionSecondaryText = "RemoveBootstrapRowActionSecondaryText";
+            public const string RemoveBootstrapRowActionSecondaryTextMac = "RemoveBootstrapRowActionSecondaryTextMac";
+            public const string Canvas = "Canvas";
+            public const string Layout = "Layout";
+            public const string Shape = "Shape";
+            public const string SizeAndPosition = "SizeAndPosition";
+            public const string Text = "Text";
             public const string Browse = "Browse";
             public const string ChangeIcon = "ChangeIcon";
             public const string ChangeImage = "ChangeImage";

@@ -7,7 +7,6 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Bindings.Evaluation;
 
-using Infragistics.Models.Data.Bindings.Mobile;
 
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;

@@ -12,25 +12,18 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Bindings;
 	using Infragistics.Models.Data.Bindings.Evaluation;
-	using Infragistics.Models.Data.Casting;
-	using Infragistics.Models.Data.Collections;
-	using Infragistics.Models.Data.Schema;
 	using Infragistics.Models.Injection;
-	using Infragistics.Prototypes.Control.Behaviors;
 	using Infragistics.Prototypes.Extensions;
-	using Infragistics.Prototypes.Format;
-	using Infragistics.Prototypes.Hosting;
 	using Infragistics.Prototypes.Model.Views;
 	using Infragistics.Prototypes.Model.Views.Controls;
-	using Infragistics.Prototypes.Model.Views.Items;
 	
 	public static partial class ControlBindings
 	{
 		#region EditableTextContent
 		/// <summary>
-		/// Provides bindings for Infragistics.Prototypes.Model.Views.Controls.EditableText to Infragistics.Prototypes.Controls.Views.WatermarkedTextBox.
+		/// Provides bindings for Infragistics.Prototypes.Model.Views.Controls.EditableText to Infragistics.Prototypes.Controls.WatermarkedTextBox.
 		/// </summary>
-		public static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox> EditableTextContent
+		public static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox> EditableTextContent
 		{
 			get
 			{
@@ -44,11 +37,11 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					Infragistics.Models.Data.Bindings.DataBindingDefinition[] definitions = new Infragistics.Models.Data.Bindings.DataBindingDefinition[10];
 					// The group is built around this array before the slots are filled. The
 					// assignments below therefore land in the array the group already holds.
-					_editableTextContent = new Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox>(definitions);
+					_editableTextContent = new Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox>(definitions);
 
 					#region Style
 					// The model Style is a string, while the control property is a Style object.
-					definitions[0] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox, string, Style>(
+					definitions[0] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox, string, Style>(
 						null, 
 						null, 
 						(o, e) =>
@@ -66,14 +59,14 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						{
 							// The string names the control property being written. It should stay
 							// the same as the property assigned on this line.
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.WatermarkedTextBox>(o, null, "Style").Style = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.WatermarkedTextBox>(o, null, "Style").Style = v;
 						}, 
 						null, 
 						null);
 					#endregion
 
 					#region Text
-					definitions[1] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox, string, string>(
+					definitions[1] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox, string, string>(
 						null, 
 						null, 
 						(o, e) =>
@@ -86,7 +79,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.WatermarkedTextBox>(o, null, "Text").Text = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.WatermarkedTextBox>(o, null, "Text").Text = v;
 						}, 
 						null, 
 						null);
@@ -95,7 +88,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					#region Foreground
 					// The model stores a Color, but the control's Foreground is a Brush. The value
 					// passed as v is therefore of the target type, not a raw Color.
-					definitions[2] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox, System.Windows.Media.Color, System.Windows.Media.Brush>(
+					definitions[2] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox, System.Windows.Media.Color, System.Windows.Media.Brush>(
 						null, 
 						null, 
 						(o, e) =>
@@ -108,7 +101,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.WatermarkedTextBox>(o, null, "Foreground").Foreground = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.WatermarkedTextBox>(o, null, "Foreground").Foreground = v;
 						}, 
 						null, 
 						null);
@@ -117,7 +110,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					#region FontSize
 					// The font size passes through as a double on both sides, with no change of
 					// type.
-					definitions[3] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox, double, double>(
+					definitions[3] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox, double, double>(
 						null, 
 						null, 
 						(o, e) =>
@@ -130,7 +123,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.WatermarkedTextBox>(o, null, "FontSize").FontSize = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.WatermarkedTextBox>(o, null, "FontSize").FontSize = v;
 						}, 
 						null, 
 						null);
@@ -139,7 +132,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					#region FontFamily
 					// The model keeps the family as a string, while the control takes a
 					// FontFamily.
-					definitions[4] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox, string, System.Windows.Media.FontFamily>(
+					definitions[4] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox, string, System.Windows.Media.FontFamily>(
 						null, 
 						null, 
 						(o, e) =>
@@ -152,7 +145,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.WatermarkedTextBox>(o, null, "FontFamily").FontFamily = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.WatermarkedTextBox>(o, null, "FontFamily").FontFamily = v;
 						}, 
 						null, 
 						null);
@@ -163,7 +156,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					// FontStyle property, so any change to it reruns each of these bindings. The
 					// model value is a Prototypes FontStyle, while the control setter takes a
 					// System.Windows.FontWeight.
-					definitions[5] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontWeight>(
+					definitions[5] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontWeight>(
 						null, 
 						null, 
 						(o, e) =>
@@ -176,7 +169,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.WatermarkedTextBox>(o, null, "FontWeight").FontWeight = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.WatermarkedTextBox>(o, null, "FontWeight").FontWeight = v;
 						}, 
 						null, 
 						null);
@@ -186,7 +179,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					// This reads the same model FontStyle as the FontWeight binding above. The
 					// control receives a System.Windows.FontStyle here, which is a different type
 					// from the model's FontStyle of the same name.
-					definitions[6] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontStyle>(
+					definitions[6] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontStyle>(
 						null, 
 						null, 
 						(o, e) =>
@@ -199,14 +192,14 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.WatermarkedTextBox>(o, null, "FontStyle").FontStyle = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.WatermarkedTextBox>(o, null, "FontStyle").FontStyle = v;
 						}, 
 						null, 
 						null);
 					#endregion
 
 					#region Align
-					definitions[7] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox, System.Windows.TextAlignment, System.Windows.TextAlignment>(
+					definitions[7] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox, System.Windows.TextAlignment, System.Windows.TextAlignment>(
 						null, 
 						null, 
 						(o, e) =>
@@ -222,7 +215,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.WatermarkedTextBox>(o, null, "TextAlignment").TextAlignment = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.WatermarkedTextBox>(o, null, "TextAlignment").TextAlignment = v;
 						}, 
 						null, 
 						null);
@@ -231,7 +224,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					#region Watermark
 					// The model's Watermark is a string, and the control's WatermarkText is typed
 					// as object.
-					definitions[8] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox, string, object>(
+					definitions[8] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox, string, object>(
 						null, 
 						null, 
 						(o, e) =>
@@ -246,14 +239,14 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						{
 							// The bound property is registered as WatermarkText, the control's
 							// name for it, not Watermark.
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.WatermarkedTextBox>(o, null, "WatermarkText").WatermarkText = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.WatermarkedTextBox>(o, null, "WatermarkText").WatermarkText = v;
 						}, 
 						null, 
 						null);
 					#endregion
 
 					#region Multiline
-					definitions[9] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.Views.WatermarkedTextBox, bool, bool>(
+					definitions[9] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.EditableText, Infragistics.Prototypes.Controls.WatermarkedTextBox, bool, bool>(
 						null, 
 						null, 
 						(o, e) =>
@@ -285,9 +278,9 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 
 		#region TitleContent
 		/// <summary>
-		/// Provides bindings for Infragistics.Prototypes.Model.Views.Controls.Title to Infragistics.Prototypes.Controls.Views.Label.
+		/// Provides bindings for Infragistics.Prototypes.Model.Views.Controls.Title to Infragistics.Prototypes.Controls.Label.
 		/// </summary>
-		public static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label> TitleContent
+		public static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label> TitleContent
 		{
 			get
 			{
@@ -301,11 +294,11 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					Infragistics.Models.Data.Bindings.DataBindingDefinition[] definitions = new Infragistics.Models.Data.Bindings.DataBindingDefinition[9];
 					// As with EditableTextContent, the group takes the array before its slots are
 					// assigned.
-					_titleContent = new Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label>(definitions);
+					_titleContent = new Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label>(definitions);
 
 					#region Style
 					// The model Style is a string, while the Label property is a Style object.
-					definitions[0] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label, string, Style>(
+					definitions[0] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label, string, Style>(
 						null, 
 						null, 
 						(o, e) =>
@@ -320,14 +313,14 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.Label>(o, null, "Style").Style = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Label>(o, null, "Style").Style = v;
 						}, 
 						null, 
 						null);
 					#endregion
 
 					#region Text
-					definitions[1] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label, string, string>(
+					definitions[1] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label, string, string>(
 						null, 
 						null, 
 						(o, e) =>
@@ -340,7 +333,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.Label>(o, null, "Text").Text = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Label>(o, null, "Text").Text = v;
 						}, 
 						null, 
 						null);
@@ -348,7 +341,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 
 					#region Foreground
 					// The model stores a Color, while the Label's Foreground is a Brush.
-					definitions[2] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label, System.Windows.Media.Color, System.Windows.Media.Brush>(
+					definitions[2] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label, System.Windows.Media.Color, System.Windows.Media.Brush>(
 						null, 
 						null, 
 						(o, e) =>
@@ -361,14 +354,14 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.Label>(o, null, "Foreground").Foreground = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Label>(o, null, "Foreground").Foreground = v;
 						}, 
 						null, 
 						null);
 					#endregion
 
 					#region FontSize
-					definitions[3] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label, double, double>(
+					definitions[3] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label, double, double>(
 						null, 
 						null, 
 						(o, e) =>
@@ -381,14 +374,14 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.Label>(o, null, "FontSize").FontSize = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Label>(o, null, "FontSize").FontSize = v;
 						}, 
 						null, 
 						null);
 					#endregion
 
 					#region FontFamily
-					definitions[4] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label, string, System.Windows.Media.FontFamily>(
+					definitions[4] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label, string, System.Windows.Media.FontFamily>(
 						null, 
 						null, 
 						(o, e) =>
@@ -401,14 +394,14 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.Label>(o, null, "FontFamily").FontFamily = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Label>(o, null, "FontFamily").FontFamily = v;
 						}, 
 						null, 
 						null);
 					#endregion
 
 					#region FontWeight
-					definitions[5] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontWeight>(
+					definitions[5] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontWeight>(
 						null, 
 						null, 
 						(o, e) =>
@@ -423,14 +416,14 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.Label>(o, null, "FontWeight").FontWeight = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Label>(o, null, "FontWeight").FontWeight = v;
 						}, 
 						null, 
 						null);
 					#endregion
 
 					#region FontStyle
-					definitions[6] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontStyle>(
+					definitions[6] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontStyle>(
 						null, 
 						null, 
 						(o, e) =>
@@ -443,14 +436,14 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.Label>(o, null, "FontStyle").FontStyle = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Label>(o, null, "FontStyle").FontStyle = v;
 						}, 
 						null, 
 						null);
 					#endregion
 
 					#region Align
-					definitions[7] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label, System.Windows.TextAlignment, System.Windows.TextAlignment>(
+					definitions[7] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label, System.Windows.TextAlignment, System.Windows.TextAlignment>(
 						null, 
 						null, 
 						(o, e) =>
@@ -465,7 +458,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.Label>(o, null, "TextAlignment").TextAlignment = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Label>(o, null, "TextAlignment").TextAlignment = v;
 						}, 
 						null, 
 						null);
@@ -475,7 +468,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					// This is the third binding on the Title's FontStyle. It produces a
 					// TextDecorationCollection for the Label, and EditableText has no matching
 					// binding.
-					definitions[8] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Views.Label, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.TextDecorationCollection>(
+					definitions[8] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.Model.Views.Controls.Title, Infragistics.Prototypes.Controls.Label, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.TextDecorationCollection>(
 						null, 
 						null, 
 						(o, e) =>
@@ -488,7 +481,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						}, 
 						(o, e, v) =>
 						{
-							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Views.Label>(o, null, "TextDecorations").TextDecorations = v;
+							e.RegisterBoundProperty<Infragistics.Prototypes.Controls.Label>(o, null, "TextDecorations").TextDecorations = v;
 						}, 
 						null, 
 						null);

@@ -19,7 +19,6 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 	using InfragisticsSL5.Controls.Grids.XamGrid;
 	using InfragisticsSL5.Controls.Menus.XamMenu;
 	using Infragistics.Prototypes.Services;
-	using Infragistics.Prototypes.SharedResources;
 	using Infragistics.Prototypes.Controls;
 	using Infragistics.Prototypes.Controls.Views;
 	using Infragistics.Models.Presentation;

@@ -10,8 +10,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 	/// <summary>
 	/// Represents a collection of data binding groups.
 	/// </summary>
-	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public static class ControlBindings
+	public static partial class ControlBindings
 	{
 		#region DataBindingGroup<MultilineButton, Infragistics.Prototypes.Controls.Views.MultilineButton> MultilineButtonContent
 		private static DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.MultilineButton, MultilineButton> _multilineButtonContent;

@@ -11,7 +11,6 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
     /// <summary>
     /// Provides static binding information for Control conversions.
     /// </summary>
-    [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
     public static partial class ControlBindings
     {
         private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)

@@ -1,4 +1,3 @@
-using Infragistics.Models.Data.Ranges;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Models.Data.Bindings;

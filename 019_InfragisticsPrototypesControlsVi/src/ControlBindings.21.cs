@@ -6,8 +6,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings {
     /// <summary>
     /// Contains groups of bindings that can be applied to a common view and a specific set of corresponding managed objects.
     /// </summary>
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public static class ControlBindings {
+    public static partial class ControlBindings {
         /// <summary>
         /// Represents all of the information necessary to bind a <see cref="Polyline"/> UI element to a <see cref="Infragistics.Prototypes.Model.Views.Controls.Shapes.Polyline"/> managed object.
         /// </summary>

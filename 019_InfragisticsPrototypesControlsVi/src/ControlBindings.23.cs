@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Media;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Bindings.Evaluation;
-using Infragistics.Models.Data.Bindings.Expressions;
-using Infragistics.Models.Data.Bindings.Providers;
 using M = Infragistics.Prototypes.Model.Views.Controls;
 using C = Infragistics.Controls.Menus;
 using C2 = Infragistics.Prototypes.Controls;
@@ -17,8 +15,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
     /// A static helper class that provides <see cref="DataBindingGroup&lt;TModel, TView&gt;"/> instances for
     /// binding various properties on Infragistics.Controls.Menus.XamMenu to properties on Infragistics.Prototypes.Model.Views.Controls.Menu.
     /// </summary>
-    [System.CodeDom.Compiler.GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public static class ControlBindings
+    public static partial class ControlBindings
     {
         private static DataBindingGroup<M.Menu,C.XamMenu> _menuContent;
         

@@ -4,7 +4,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using Infragistics.Models.Data.Bindings;
-using Infragistics.Models.Data.Bindings.Locations;
 using Infragistics.Prototypes.Model.Views.Controls;
 using System.Windows;
 namespace Infragistics.Prototypes.Controls.Views.Bindings
@@ -292,7 +291,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
             {
                 for (var parent = VisualTreeHelper.GetParent(item); parent != null; parent = VisualTreeHelper.GetParent(parent))
                 {
-                    var content = parent as Infragistics.Prototypes.Controls.Views.ViewContent;
+                    var content = parent as Infragistics.Prototypes.Controls.ViewContent;
 
                     if (content != null)
                     {

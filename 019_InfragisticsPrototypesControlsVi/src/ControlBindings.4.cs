@@ -7,7 +7,6 @@ using Infragistics.Prototypes.Controls.Design.Commons;
 using Infragistics.Prototypes.Controls.Views;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.SharedResources;
 using System.Windows.Controls;
 using TabControl = System.Windows.Controls.TabControl;
 using TabItem = System.Windows.Controls.TabItem;

@@ -5,15 +5,8 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
     using Infragistics.Models.Data.Bindings.Evaluation;
     using Infragistics.Models.Presentation;
     using Infragistics.Prototypes.Controls.Design.Commons;
-    using Infragistics.Prototypes.Helpers;
     using Infragistics.Prototypes.Model;
-    using Infragistics.Prototypes.Model.Integration;
-    using Infragistics.Prototypes.Model.Integration.Data.Products;
-    using Infragistics.Prototypes.Model.Integration.IG.Data.Products;
-    using Infragistics.Prototypes.Model.Integration.IG.Data.Products.Grids;
-    using Infragistics.Prototypes.Model.Integration.IG.Data.Products.Grids.Columns;
     using Infragistics.Prototypes.Model.Views;
-    using Infragistics.Prototypes.Model.Views.Composition;
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Prototypes.Model.Views.Interactions;
     using System.Collections.Generic;

@@ -12,7 +12,6 @@ using System.Windows;
 namespace Infragistics.Prototypes.Controls.Views.Bindings
 {
    
-    [System.CodeDom.Compiler.GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
     public static partial class ControlBindings
     {
 		public static DataBindingGroup<ControlModels.ListItemContent, Border> ListItemContent

@@ -14,21 +14,12 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
     {
         private static object _LastControlClickHandler;
         private static object _LastControlDoubleClickHandler;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.ModalOverlay, ModalOverlay> _modalOverlayContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.DismissibleOverlay, DismissibleOverlay> _dismissibleOverlayContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Tabs, CustomTabs> _tabContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Expander, System.Windows.Controls.Expander> _expanderContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Tree, System.Windows.Controls.TreeView> _treeContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.ListBox, System.Windows.Controls.ListBox> _listBoxContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.List, ListView> _listContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.ListItemContent, System.Windows.Controls.Border> _listItemContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Button, System.Windows.Controls.Button> _buttonContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.MultilineButton, MultilineButton> _multilineButtonContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Note, CustomAnnotation> _noteContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Callout, CustomAnnotation> _calloutContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.PasswordBox, System.Windows.Controls.PasswordBox> _passwordBoxContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.TextBox, WatermarkedTextBox> _textBoxContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.TextArea, WatermarkedTextBox> _textAreaContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.SearchBox, WatermarkedTextBox> _searchBoxContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Label, Label> _labelContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.LabelDropDown, LabelDropDown> _labelDropDownContent;
@@ -36,7 +27,6 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Title, Label> _titleContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Link, System.Windows.Controls.HyperlinkButton> _linkContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.ComboBox, CustomComboBox> _comboBoxContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.OptionGroup, CustomOptionGroup> _optionGroupContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.CheckBox, CustomCheckBox> _checkBoxContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Image, CustomImage> _imageContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Icon, CustomIcon> _iconContent;
@@ -46,18 +36,12 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.MapMock, ReplaceableContentControl> _mapMockContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.WebCamMock, ReplaceableContentControl> _webCamContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.CoverFlowMock, ReplaceableContentControl> _coverFlowContent;
-        private static DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.Shapes.Polyline, Polyline> _polylineContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.HotSpot, HotSpot> _hotSpotContent;
-        private static DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.Shapes.Triangle, Polyline> _triangleContent;
-        private static DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.Shapes.Line, Line> _lineContent;
         private static DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.Shapes.Arrow, Polyline> _arrowContent;
         private static DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.Shapes.Rectangle, System.Windows.Controls.Border> _rectangleContent;
         private static DataBindingGroup<Infragistics.Prototypes.Model.Views.Controls.Shapes.Ellipse, System.Windows.Shapes.Ellipse> _ellipseContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Menu, Infragistics.Controls.Menus.XamMenu> _menuContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.DateChooser, System.Windows.Controls.DatePicker> _dateChooserContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Calendar, System.Windows.Controls.Calendar> _calendarContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.Slider, ExtendedSlider> _sliderContent;
         private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.ProgressBar, System.Windows.Controls.ProgressBar> _progressBarContent;
-        private static DataBindingGroup<global::Infragistics.Prototypes.Model.Views.Controls.ButtonBar, UniformStretchPanel> _buttonBarContent;
     }
 }

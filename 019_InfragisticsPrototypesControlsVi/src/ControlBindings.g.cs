@@ -1,5 +1,4 @@
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Actions;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Bindings.Evaluation;
 using Infragistics.Prototypes.Model.Views;
@@ -12,7 +11,6 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
     /// <summary>
     /// Defined data bindings for generated Views for a single model.
     /// </summary>
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
     public static partial class ControlBindings
     {
         public static DataBindingGroup<TextBox, WatermarkedTextBox> TextBoxContent

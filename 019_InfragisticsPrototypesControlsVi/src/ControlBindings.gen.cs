@@ -8,11 +8,11 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
     using System;
     using System.Windows.Media;
     using System.Windows.Controls;
+    using TextBox = System.Windows.Controls.TextBox;
 
     
     
-    [GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public static class ControlBindings
+    public static partial class ControlBindings
     {
         private static DataBindingGroup<Callout, CustomAnnotation> _calloutContent;
         public static DataBindingGroup<Callout, CustomAnnotation> CalloutContent 

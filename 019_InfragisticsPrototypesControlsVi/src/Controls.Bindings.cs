@@ -10,6 +10,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 {
 	using Expander = Infragistics.Prototypes.Model.Views.Controls.Expander;
 	using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
+	using Container = Infragistics.Prototypes.Model.Views.Container;
 
 	public static partial class ControlBindings
 	{

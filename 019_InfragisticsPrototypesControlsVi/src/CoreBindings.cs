@@ -12,6 +12,7 @@ using Infragistics.Models.Data.Bindings.Evaluation;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Page = Infragistics.Prototypes.Model.Views.Page;
 
 namespace Infragistics.Prototypes.Controls.Views.Bindings
 {	
@@ -384,7 +385,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 
 					// Member: Width
 					// Property: ContentWidth
-					// Type: Infragistics.Prototypes.Controls.Views.ViewContent
+					// Type: Infragistics.Prototypes.Controls.ViewContent
 					// Category: Layout
 					definitions[2] = DataBindingDefinition.SourceToTarget<Content, ViewContent, int, int>( 
 						null,
@@ -404,7 +405,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 
 					// Member: Height
 					// Property: ContentHeight
-					// Type: Infragistics.Prototypes.Controls.Views.ViewContent
+					// Type: Infragistics.Prototypes.Controls.ViewContent
 					// Category: Layout
 					definitions[3] = DataBindingDefinition.SourceToTarget<Content, ViewContent, int, int>( 
 						null,
@@ -1314,7 +1315,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 			DataObjectImpl.AddMetadata( dataBindingsForScreenPartInstanceContent, metadataInstanceForScreenPartInstanceContent );
 			collection.Add( dataBindingsForScreenPartInstanceContent );
 
-			DataBindings dataBindingsForContentContent = new DataBindings( DataTypeInstance, "ContentContent", typeof(Infragistics.Prototypes.Model.Views.Content), typeof(Infragistics.Prototypes.Controls.Views.ViewContent), () => CoreBindings.ContentContent );
+			DataBindings dataBindingsForContentContent = new DataBindings( DataTypeInstance, "ContentContent", typeof(Infragistics.Prototypes.Model.Views.Content), typeof(Infragistics.Prototypes.Controls.ViewContent), () => CoreBindings.ContentContent );
 			DataObjectImpl.SetMetadataCapacity( dataBindingsForContentContent, 1 );
 			StylePartMetadata metadataInstanceForContentContent = new StylePartMetadata();
 			metadataInstanceForContentContent.InitializeMethod = InitializeContent;

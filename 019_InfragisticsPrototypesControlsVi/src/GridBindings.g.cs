@@ -9,7 +9,6 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Bindings.Evaluation;
 using Infragistics.Models.Presentation;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Controls.Views.Bindings
 {

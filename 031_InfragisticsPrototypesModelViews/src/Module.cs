@@ -20,6 +20,11 @@ namespace Infragistics.Prototypes.Model.Views
         /// </summary>
         private static readonly Module _Instance = new Module();
 
+        /// <summary>
+        /// How every editor in the process applies and undoes operations; starts as FastUndo.
+        /// </summary>
+        public static EditorMode EditorMode { get; set; } = EditorMode.FastUndo;
+
         /// <summary> 
         /// Registers the module with the specified factory.
         /// </summary>

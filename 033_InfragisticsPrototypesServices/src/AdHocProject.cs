@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.Prototypes.Model.Ide;
-using Infragistics.Prototypes.Services.DataSources;
-using Infragistics.Prototypes.Services.Impl.AppData;
 
 namespace Infragistics.Prototypes.Services
 {

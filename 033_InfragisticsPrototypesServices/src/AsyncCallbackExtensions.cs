@@ -16,7 +16,7 @@ namespace Infragistics.Prototypes.Services
         /// Wraps a callback-style operation so its single result completes the returned task
         /// source.
         /// </summary>
-        public static TaskCompletionSource<T> Adapt<T>(Action<AsyncCallback<T>> action)
+        public static Task<T> Adapt<T>(Action<AsyncCallback<T>> action)
         {
             var tcs = new TaskCompletionSource<T>();
             AsyncCallback<T> callback = result =>
@@ -34,7 +34,23 @@ namespace Infragistics.Prototypes.Services
             // before it is returned.
             action.Invoke(callback);
 
-            return tcs;
+            return tcs.Task;
+        }
+
+        public static Task<T> Adapt<T, TState>(Action<AsyncCallback<T, TState>> action)
+        {
+            var tcs = new TaskCompletionSource<T>();
+            AsyncCallback<T, TState> callback = result =>
+            {
+                if (result.Succeeded)
+                    tcs.SetResult(result.Data);
+                else
+                    tcs.SetException(result.ErrorType != null ? new AsyncCallbackException(result.ErrorCode, result.ErrorType, result.Exception) : result.Exception);
+            };
+
+            action.Invoke(callback);
+
+            return tcs.Task;
         }
 
         #endregion

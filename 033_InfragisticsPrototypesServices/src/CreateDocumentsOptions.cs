@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Media;
+using DataObject = Infragistics.Models.Data.DataObject;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Models.Data;

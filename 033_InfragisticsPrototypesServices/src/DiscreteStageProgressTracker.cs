@@ -1,4 +1,3 @@
-using Infragistics.Prototypes.Activation.Progress;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 

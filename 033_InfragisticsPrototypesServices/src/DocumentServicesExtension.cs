@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
 
-using Infragistics.Extensions;
 using Infragistics.Prototypes.Model;
 
 namespace Infragistics.Prototypes.Services

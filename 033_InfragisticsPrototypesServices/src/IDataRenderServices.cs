@@ -3,6 +3,7 @@ using System.Windows.Media.Imaging;
 using Infragistics.Models.Data;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Model.Views;
+using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Services 
 {

@@ -6,6 +6,7 @@ using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Ide;
+using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Services 
 {

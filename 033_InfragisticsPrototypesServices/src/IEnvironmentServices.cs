@@ -11,6 +11,7 @@ using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;
 using Workspace = Infragistics.Prototypes.Model.Ide.Workspace;
+using File = Infragistics.Prototypes.Model.Files.File;
 
 
 namespace Infragistics.Prototypes.Services

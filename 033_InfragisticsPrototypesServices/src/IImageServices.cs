@@ -1,5 +1,4 @@
 using Infragistics.Models.Data;
-using Infragistics.Presentation;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Views;

@@ -8,6 +8,7 @@ using Infragistics.Prototypes.Model;
 using System.IO;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Primitives;
+using File = Infragistics.Prototypes.Model.Files.File;
 
 
 namespace Infragistics.Prototypes.Services

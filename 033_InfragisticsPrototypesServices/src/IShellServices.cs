@@ -8,6 +8,7 @@ using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Ide;
 using System;
 using System.Windows;
+using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Services
 {
@@ -141,6 +142,8 @@ namespace Infragistics.Prototypes.Services
         /// <param name="file">The file.</param>
         /// <param name="callback">The callback.</param>
         void OpenAndActivate(File file, AsyncCallback<DataObject, File> callback);
+
+        void OpenAndActivate(File file, string parameter, AsyncCallback<DataObject, File> callback);
 
         /// <summary>
         /// Activates the specified item.

@@ -3,7 +3,6 @@ namespace Infragistics.Prototypes.Services
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Model;
     using Infragistics.Prototypes.Model.Ide;
-    using Infragistics.Prototypes.Services.Adapters.VisualTree;
     using Infragistics.Prototypes.Model.Views;
     using System;
     using System.Windows;

@@ -9,7 +9,6 @@ using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.UX.Logging;
-using Microsoft.Threading.Tasks;
 
 namespace Infragistics.Prototypes.Services
 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Infragistics.Prototypes.Model.Files;
+using Infragistics.Prototypes.Extensions;
 
 namespace Infragistics.Prototypes.Services
 {

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Net;
 using System.IO;
 using Infragistics.Prototypes.Model;
-using Microsoft.Runtime.CompilerServices;
 
 namespace Infragistics.Prototypes.Services
 {

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 using Infragistics.Prototypes;
 using Infragistics.Prototypes.Extensions;
+using Enum = System.Enum;
 
 namespace Infragistics.Prototypes.Services
 {

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Ide;
+using Infragistics.Prototypes.Extensions;
 
 namespace Infragistics.Prototypes.Services
 {

@@ -34,6 +34,11 @@ namespace Infragistics.Prototypes.Controls.Design
         {
         }
 
+        public Cell(Func<FrameworkElement> getOwnerControl, Func<FrameworkElement> getCell, Func<IInlineEditor> editorBuilder)
+            : this(getOwnerControl, getCell, editorBuilder, new Thickness())
+        {
+        }
+
         public Cell(Func<FrameworkElement> getOwnerControl, Func<FrameworkElement> getCell, Func<IInlineEditor> editorBuilder, Thickness padding)
         {
             this._padding = padding;

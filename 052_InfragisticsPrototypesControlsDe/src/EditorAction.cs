@@ -49,7 +49,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return this._isEnabled; }
             set
             {
-                SetValue(ref this._isEnabled, value, "IsEnabled", new string[0]);
+                SetValue(ref this._isEnabled, value, "IsEnabled");
             }
         }
 
@@ -58,7 +58,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return this._showSeparator; }
             set
             {
-                SetValue(ref this._showSeparator, value, "ShowSeparator", new string[0]);
+                SetValue(ref this._showSeparator, value, "ShowSeparator");
             }
         }
 
@@ -67,7 +67,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return _loaded; }
             set
             {
-                SetValue(ref _loaded, value, "Loaded", new string[0]);
+                SetValue(ref _loaded, value, "Loaded");
             }
         }
 
@@ -92,7 +92,7 @@ namespace Infragistics.Prototypes.Controls.Design
             }
             set
             {
-                SetValue(ref _shortDescription, value, "ShortDescription", new string[0]);
+                SetValue(ref _shortDescription, value, "ShortDescription");
             }
         }
 
@@ -101,7 +101,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return _secondaryText; }
             set
             {
-                SetValue(ref _secondaryText, value, "SecondaryText", new string[0]);
+                SetValue(ref _secondaryText, value, "SecondaryText");
             }
         }
 
@@ -135,7 +135,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return _noticeIsOpen; }
             set
             {
-                SetValue(ref _noticeIsOpen, value, "NoticeIsOpen", new string[0]);
+                SetValue(ref _noticeIsOpen, value, "NoticeIsOpen");
             }
         }
 
@@ -144,7 +144,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return _noticeDescription; }
             set
             {
-                SetValue(ref _noticeDescription, value, "NoticeDescription", new string[0]);
+                SetValue(ref _noticeDescription, value, "NoticeDescription");
             }
         }
 
@@ -153,7 +153,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return _noticeOkText; }
             set
             {
-                SetValue(ref _noticeOkText, value, "NoticeOkText", new string[0]);
+                SetValue(ref _noticeOkText, value, "NoticeOkText");
             }
         }
 
@@ -162,7 +162,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return _noticeCancelText; }
             set
             {
-                SetValue(ref _noticeCancelText, value, "NoticeCancelText", new string[0]);
+                SetValue(ref _noticeCancelText, value, "NoticeCancelText");
             }
         }
 
@@ -171,7 +171,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return _handleExecution; }
             set
             {
-                SetValue(ref _handleExecution, value, "HandleExecution", new string[0]);
+                SetValue(ref _handleExecution, value, "HandleExecution");
             }
         }
 
@@ -180,7 +180,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return _iconTemplateName; }
             set
             {
-                SetValue(ref _iconTemplateName, value, "IconTemplateName", new string[0]);
+                SetValue(ref _iconTemplateName, value, "IconTemplateName");
             }
         }
 

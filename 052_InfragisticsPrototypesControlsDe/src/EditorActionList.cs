@@ -25,7 +25,7 @@ namespace Infragistics.Prototypes.Controls.Design
             get { return _secondaryText; }
             set
             {
-                SetValue(ref _secondaryText, value, "SecondaryText", new string[0]);
+                SetValue(ref _secondaryText, value, "SecondaryText");
             }
         }
 

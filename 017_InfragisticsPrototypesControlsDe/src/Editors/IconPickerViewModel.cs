@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Prototypes.Model.Ide.Extensions;
 using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.Controls.Design.Editors

@@ -3,6 +3,8 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using Infragistics.Prototypes.Model.Views.Controls;
+using ListBox = System.Windows.Controls.ListBox;
+using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 
 namespace Infragistics.Prototypes.Controls.Design.Editors
 {
@@ -152,7 +154,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
                 Width = Width + 40d,
                 HasCloseButton = true,
                 Title = SR.PickAnIcon,
-                Style = ChildWindowStyle,
+                Style = (Style)this.Resources["ChildWindowStyle"],
                 DismissOnClick = true                
             };
 
@@ -225,7 +227,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
 
         private void OnIconsListKeyDown(object sender, KeyEventArgs e)
         {
-            var listBox = sender.FindVisualAncestorByType<ListBox>();
+            var listBox = ((DependencyObject)sender).FindVisualAncestorByType<ListBox>();
 
             // Every key is marked handled, including ones the switch does not match, so the
             // ListBox's own navigation never runs.

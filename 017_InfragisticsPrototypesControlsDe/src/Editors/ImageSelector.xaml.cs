@@ -12,8 +12,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
-using Infragistics.Prototypes.Model.Ide.Actions;
-using Infragistics.Prototypes.Model.Ide.Events;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.UX.Logging;
@@ -379,7 +377,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
 				Content = this,
 				Height = Height + 40,
 				Width = Width + 40,
-				Style = ChildWindowStyle,
+				Style = (Style)this.Resources["ChildWindowStyle"],
 				Title = MultipleSelection ? SR.PickImages : SR.PickAnImage,
 				HasCloseButton = true,
 				DismissOnClick = true

@@ -1,8 +1,6 @@
 using System.Windows;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Model.Methodology;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Containers;
 using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.Controls.Design.Editors

@@ -1,6 +1,5 @@
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Windows.ComponentModel.Controls;
 
 namespace Infragistics.Prototypes.Controls.Design.Metadata
 {

@@ -1,6 +1,5 @@
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Views.Controls.ListItems;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Services;
 

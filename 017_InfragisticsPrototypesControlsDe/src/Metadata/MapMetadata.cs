@@ -7,11 +7,11 @@ using message = Infragistics.Prototypes.Controls.Design.SR;
 
 namespace Infragistics.Prototypes.Controls.Design.Metadata
 {
-    public class MapMetadata : ViewElementMetadata<MapMock>
+    public class MapMetadata : ViewElementMetadata<Model.Views.Controls.MapMock>
     {
-        private MapMock _control;
+        private Model.Views.Controls.MapMock _control;
 
-        public MapMetadata(MapMock map, IDesignManagerHelper helper) : base(map, helper)
+        public MapMetadata(Model.Views.Controls.MapMock map, IDesignManagerHelper helper) : base(map, helper)
         {
             _control = map;
         }

@@ -3,6 +3,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
 
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Model.Design;

@@ -7,12 +7,9 @@ using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 using Infragistics.Prototypes.Services;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Patches;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Properties;
 using Column = Infragistics.Prototypes.Model.Views.Controls.Bootstrap.Column;
 using Row = Infragistics.Prototypes.Model.Views.Controls.Bootstrap.Row;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Controls.Design.Peers
 {

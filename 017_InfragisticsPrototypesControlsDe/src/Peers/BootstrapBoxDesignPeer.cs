@@ -2,18 +2,16 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 {
     using System.Collections.Generic;
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using Infragistics.Prototypes.Controls;
     using Infragistics.Prototypes.Controls.Bootstrap;
     using Infragistics.Prototypes.Controls.Design.Services;
-    using Infragistics.Prototypes.Model.Flows.Services;
-    using Infragistics.Prototypes.Model.Properties;
     using Infragistics.Prototypes.Model.Views;
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
     using Infragistics.Models.Data;
     using Infragistics.Models.PropertyEditor;
     using Infragistics.Models.PropertyEditor.EditControls;
-    using Infragistics.Models.PropertyEditor.TypeSupport;
 
     /// <summary>
     /// Supplies the property editor for a BootstrapBox with one "Add Row" action and its opacity,

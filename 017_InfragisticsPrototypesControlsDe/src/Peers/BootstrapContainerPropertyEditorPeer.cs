@@ -11,7 +11,6 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Infragistics.Prototypes.Model.Views.Controls.FormRendering;
 
 namespace Infragistics.Prototypes.Controls.Design.Peers
 {

@@ -9,13 +9,13 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 	/// </summary>
 	public class ContainerDesignPeer : IResizePeer
 	{
-		private readonly Container _container;
+		private readonly Model.Views.Container _container;
 
 		/// <summary>
 		///     Initializes a new instance of the <see cref="ContainerDesignPeer" /> class.
 		/// </summary>
 		/// <param name="container">The <see cref="Container" /> to wrap.</param>
-		public ContainerDesignPeer(Container container)
+		public ContainerDesignPeer(Model.Views.Container container)
 		{
 			_container = container;
 		}

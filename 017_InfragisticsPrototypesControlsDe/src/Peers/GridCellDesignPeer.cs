@@ -1,4 +1,5 @@
 using System.Windows;
+using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Controls;
 
@@ -22,7 +23,11 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
         /// A cell has no size of its own, so resizing it resizes its row for height and its column
         /// for width.
         /// </summary>
-        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds)
+        void IResizePeer.Reset() { }
+
+        Bounds IResizePeer.GetBounds() { return BoundsHelper.GetBounds(_cell); }
+
+        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds, InteractiveOperation operation)
         {
             GridExtensions.TryResizeVertically(_helper, _cell.Row, oldBounds, newBounds);
             GridExtensions.TryResizeHorizontally(_helper, _cell.Column, oldBounds, newBounds);

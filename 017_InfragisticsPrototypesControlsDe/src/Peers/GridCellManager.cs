@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using Infragistics.Controls.Grids;
 using Infragistics.Controls.Grids.Primitives;
 using Infragistics.Prototypes.Controls.Design.Editors;
+using Infragistics.Prototypes.Controls.Design.Services;
 using Infragistics.Prototypes.Controls.Views.Bindings;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Controls;

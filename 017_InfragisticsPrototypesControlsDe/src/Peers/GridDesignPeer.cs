@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.Models.Data.Clone;
-using Infragistics.Prototypes.Controls.Design.DataSource;
 using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.Controls.Design.Peers
@@ -82,14 +81,16 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 
 		#region Implementation of IPropertyEditorPeer
 
-		IList<EditorAction> IPropertyEditorPeer.GetEditorActions()
+		IList<IEditorAction> IPropertyEditorPeer.GetEditorActions()
 		{
-			return new List<EditorAction>
+			return new List<IEditorAction>
                            {
                                new AddColumnEditorAction(this._helper),
                                new AddRowEditorAction(this._helper)
                            };
 		}
+
+		IEnumerable<Infragistics.Models.PropertyEditor.IEditableProperty> IPropertyEditorPeer.GetEditableProperties() { return null; }
 
 		#endregion Implementation of IPropertyEditorPeer
 

@@ -25,9 +25,9 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             get { return _cellEditorServices ?? (_cellEditorServices = this.Helper.GetService<ICellEditorServices>()); }
         }
 
-        IList<EditorAction> IPropertyEditorPeer.GetEditorActions()
+        IList<IEditorAction> IPropertyEditorPeer.GetEditorActions()
         {
-            List<EditorAction> editorActions = new List<EditorAction>();
+            List<IEditorAction> editorActions = new List<IEditorAction>();
             editorActions.Add(new InsertColumnAction(this.Helper, this.CellEditorServices));
             // Remove is only offered while more than one column exists, so the grid never loses
             // its last column through this action.
@@ -37,6 +37,8 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             }
             return editorActions;
         }
+
+        IEnumerable<Infragistics.Models.PropertyEditor.IEditableProperty> IPropertyEditorPeer.GetEditableProperties() { return null; }
 
         #region Actions
 

@@ -7,9 +7,11 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
     /// </summary>
     public class GridHeaderRowDesignPeer : IPropertyEditorPeer
     {
-        IList<EditorAction> IPropertyEditorPeer.GetEditorActions()
+        IList<IEditorAction> IPropertyEditorPeer.GetEditorActions()
         {
-            return new EditorAction[0];
+            return new IEditorAction[0];
         }
+
+        IEnumerable<Infragistics.Models.PropertyEditor.IEditableProperty> IPropertyEditorPeer.GetEditableProperties() { return null; }
     }
 }

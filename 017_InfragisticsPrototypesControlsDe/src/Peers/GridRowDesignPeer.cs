@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using Infragistics.Prototypes.Controls.Design.Services;
+using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Controls;
 
@@ -28,14 +29,16 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
         /// Remove is offered even for the only row; the remove action handles a grid left with no
         /// rows.
         /// </summary>
-        IList<EditorAction> IPropertyEditorPeer.GetEditorActions()
+        IList<IEditorAction> IPropertyEditorPeer.GetEditorActions()
         {
-            return new EditorAction[]
+            return new IEditorAction[]
             {
                 new InsertRowEditorAction(this._helper, this.CellEditorServices),
                 new RemoveRowEditorAction(this._helper, this.CellEditorServices)
             };
         }
+
+        IEnumerable<Infragistics.Models.PropertyEditor.IEditableProperty> IPropertyEditorPeer.GetEditableProperties() { return null; }
 
         #region Actions
 
@@ -107,7 +110,11 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
         /// <summary>
         /// A row can only change its height, so only the vertical resize is applied.
         /// </summary>
-        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds)
+        void IResizePeer.Reset() { }
+
+        Bounds IResizePeer.GetBounds() { return BoundsHelper.GetBounds(_row); }
+
+        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds, InteractiveOperation operation)
         {
             GridExtensions.TryResizeVertically(_helper, _row, oldBounds, newBounds);
         }

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Views.Containers;
 using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.Controls.Design.Peers

@@ -4,7 +4,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Views.Containers;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Services;
 

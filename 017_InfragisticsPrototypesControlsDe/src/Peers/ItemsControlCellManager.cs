@@ -227,6 +227,24 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 		protected abstract TItem CreateItem();
 
 		/// <summary>
+		/// A click on an item makes it the current one; a click elsewhere goes to MoveToPositionNoItemHit.
+		/// </summary>
+		public override bool MoveToPosition( Point point, Action<string, Action> doTx )
+		{
+			foreach( DataObject hit in Helper.HitTest( point ) )
+			{
+				var index = hit is TItem ? Control.Items.IndexOf( (TItem)hit ) : -1;
+				if( index >= 0 )
+				{
+					CurrentState = index;
+					return true;
+				}
+			}
+
+			return MoveToPositionNoItemHit( point );
+		}
+
+		/// <summary>
 		/// A click that hits no item clears the selection; it still counts as a position only when
 		/// the list is empty, so the placeholder can be edited.
 		/// </summary>

@@ -3,6 +3,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
     using System;
     using Infragistics.Prototypes.Controls.Design.Editors;
     using Infragistics.Prototypes.Model.Views.Controls;
+    using Label = Infragistics.Prototypes.Model.Views.Controls.Label;
     using System.Windows.Controls;
     using System.Windows;
 
@@ -46,8 +47,8 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
         public override ICell GetCurrentCell()
         {
             return new Cell(
-                () => Helper.ToVisual(Control),
-                () => Helper.ToVisual(Control),
+                () => (FrameworkElement)Helper.ToVisual(Control),
+                () => (FrameworkElement)Helper.ToVisual(Control),
                 () => new LabelEditor(Control, Helper.ToVisual(Control), Helper.ToVisual(Control))
                 {
                     AcceptsReturn = true

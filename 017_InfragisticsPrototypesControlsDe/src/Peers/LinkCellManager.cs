@@ -5,7 +5,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Views.Containers;
 using Infragistics.Prototypes.Model.Views.Controls;
 using HyperlinkButton = System.Windows.Controls.HyperlinkButton;
 using TextBlock = System.Windows.Controls.TextBlock;

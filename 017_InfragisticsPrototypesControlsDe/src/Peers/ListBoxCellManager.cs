@@ -82,7 +82,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             ScrollIntoView();
 
             return new ListBoxCell(this,
-                () => Helper.ToVisual(Control),
+                () => (FrameworkElement)Helper.ToVisual(Control),
                 GetCurrentItemVisual,
                  () => new TextPropertyEditor(
                            Control.Items[CurrentState],

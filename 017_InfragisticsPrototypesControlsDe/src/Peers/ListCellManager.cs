@@ -5,11 +5,8 @@ using Infragistics.Prototypes.Controls.Design.Services;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Views.Containers;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Windows.ComponentModel.Controls.Containers;
-using Infragistics.Prototypes.Windows.ComponentModel.Controls.Media;
 using WindowsList = System.Windows.Controls.ListBox;
 
 namespace Infragistics.Prototypes.Controls.Design.Peers

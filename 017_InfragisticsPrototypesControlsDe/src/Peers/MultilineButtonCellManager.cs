@@ -138,7 +138,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             };
 
             return new Cell(
-                () => Helper.ToVisual(Control),
+                () => (FrameworkElement)Helper.ToVisual(Control),
                 GetTextBlock,
                 () => new TextPropertyEditor(
                           Control,

@@ -3,7 +3,6 @@ using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Model.Design;
-using Infragistics.Prototypes.Model.Views.Containers;
 using Infragistics.Prototypes.Model.Views.Controls;
 using WindowsTextBox = System.Windows.Controls.TextBox;
 

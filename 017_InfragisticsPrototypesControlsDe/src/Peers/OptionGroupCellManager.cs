@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.UX.Interfaces;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
@@ -45,7 +44,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
                                           };
 
             return new OptionGroupCell(this,
-                                       () => Helper.ToVisual(Control),
+                                       () => (FrameworkElement)Helper.ToVisual(Control),
                                        () => GetCurrentItemVisual(),
                                        () => new TextPropertyEditor(GetCurrentOption(), Option.TextProperty, GetCurrentItemTextBlock, Helper.ToVisual(Control), updateVisual));
         }

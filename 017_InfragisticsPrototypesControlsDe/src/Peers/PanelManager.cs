@@ -4,6 +4,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows;
+    using DataObject = Infragistics.Models.Data.DataObject;
 
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Controls.Design.Controls;
@@ -164,7 +165,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             List<DataObject> result = null;
             // Items are taken in traversal order, which is also the order they are appended to the
             // panel.
-            var itemsInOrderTraversal = this.Helper.InOrderTraversal(items).ToList();
+            var itemsInOrderTraversal = ViewElementTreeHelper.InOrderTraversal(items.OfType<ViewElement>()).ToList();
 
             foreach (var item in itemsInOrderTraversal)
             {

@@ -16,7 +16,11 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             _step = step;
         }
 
-        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds)
+        void IResizePeer.Reset() { }
+
+        Bounds IResizePeer.GetBounds() { return BoundsHelper.GetBounds(_step); }
+
+        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds, InteractiveOperation operation)
         {
             BoundsHelper.SetBounds(_step, newBounds);
         }

@@ -622,7 +622,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             return new TreeCell
             (
                 this,
-                () => Helper.ToVisual(Control),
+                () => (FrameworkElement)Helper.ToVisual(Control),
                 GetCurrentItemVisual,
                 () => new TextPropertyEditor
                 (

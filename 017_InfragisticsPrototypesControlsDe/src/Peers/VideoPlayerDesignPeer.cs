@@ -4,7 +4,6 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 
 using Infragistics.Prototypes.Services.UrlThumbnail;
-using Infragistics.Prototypes.Services.UrlThumbnail.SL;
 
 namespace Infragistics.Prototypes.Controls.Design.Peers
 {

@@ -24,7 +24,11 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             _viewElement = viewElement;
         }
 
-        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds)
+        void IResizePeer.Reset() { }
+
+        Bounds IResizePeer.GetBounds() { return BoundsHelper.GetBounds(_viewElement); }
+
+        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds, InteractiveOperation operation)
         {
             // Only the new bounds are applied; the old bounds are ignored, so the element always
             // ends up exactly at the rectangle passed in.

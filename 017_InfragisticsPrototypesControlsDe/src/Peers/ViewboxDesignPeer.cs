@@ -14,15 +14,22 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
         /// Initializes an instance of the <see cref="ViewboxDesignPeer"/> class.
         /// </summary>
         /// <param name="viewbox"></param>
+        private readonly Viewbox _viewbox;
+
         public ViewboxDesignPeer(Viewbox viewbox)
         {
+            _viewbox = viewbox;
         }
 
         /// <summary>
         /// The new bounds are not written back to the model here; the viewbox is expected to size
         /// itself, so a call to this method leaves the element unchanged.
         /// </summary>
-        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds)
+        void IResizePeer.Reset() { }
+
+        Bounds IResizePeer.GetBounds() { return BoundsHelper.GetBounds(_viewbox); }
+
+        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds, InteractiveOperation operation)
         {
             // nothing here because this is automatically resized
         }

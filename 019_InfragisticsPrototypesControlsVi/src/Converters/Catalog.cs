@@ -3,7 +3,6 @@ using Infragistics.Models.Data.Adapters;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Prototypes.Model.Views.Controls.Shapes;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Data.Bindings.Converters;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Controls.Design.Commons.Converters;
@@ -34,7 +33,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings.Converters
             DataConverterCatalog.Register<Infragistics.Models.Data.DataCollection<Point>, System.Windows.Media.Geometry>(typeof(PointsPathData));
             
             DataConverterCatalog.Register<bool, System.Windows.TextWrapping>(typeof(BoolTextWrappingConverter));
-            DataConverterCatalog.Register<Model.Views.Controls.HorizontalPosition, Infragistics.Prototypes.Controls.Views.HorizontalPosition>(typeof(HorizontalPositionConverter));
+            DataConverterCatalog.Register<Model.Views.Controls.HorizontalPosition, Infragistics.Prototypes.Controls.HorizontalPosition>(typeof(HorizontalPositionConverter));
             DataConverterCatalog.Register<double, System.Windows.Thickness>(typeof(DoubleThicknessConverter));
             DataConverterCatalog.Register<double, System.Windows.CornerRadius>(typeof(DoubleCornerRadiusConverter));
             DataConverterCatalog.Register<Model.Views.Controls.FontStyle, System.Windows.FontStyle>(typeof(FontStyleConverter));

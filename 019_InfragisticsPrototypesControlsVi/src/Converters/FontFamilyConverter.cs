@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Media;
 using Infragistics.Models.Data.Bindings;
-using Infragistics.Prototypes.SharedResources;
 
 
 

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Prototypes.Model.Views.Controls;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.Controls.Views.Bindings.Converters
 {

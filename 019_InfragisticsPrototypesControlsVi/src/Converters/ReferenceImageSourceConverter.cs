@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings.Converters
 
             return _thumbnailServices.GetThumbnail(value,
                                                    new ThumbnailRenderOptions(
-                                                       dataType: ThumbnailSize.Medium));
+                                                       size: ThumbnailSize.Medium));
         }
 
         public override DocRef ConvertBack(ImageSource value, IConvertContext context)

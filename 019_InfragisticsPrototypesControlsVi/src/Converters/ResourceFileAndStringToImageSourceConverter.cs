@@ -3,6 +3,7 @@ using Infragistics.Models.Data.Bindings;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Image = Infragistics.Prototypes.Model.Views.Controls.Image;
 using Infragistics.Prototypes.Model;
 using Infragistics.Models.Data.Bindings.Evaluation;
 using Infragistics.Models.Presentation;

@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Services;
-using System.Ext;
 using System.Linq;
 
 namespace Infragistics.Prototypes.Services.Cache

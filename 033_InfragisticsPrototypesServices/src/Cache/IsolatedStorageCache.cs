@@ -3,7 +3,7 @@ using System.IO;
 using System.IO.IsolatedStorage;
 using System.Windows;
 using Infragistics.Models.Data;
-using System.Ext;
+using Infragistics.Prototypes.Extensions;
 using Linq = System.Linq;
 
 namespace Infragistics.Prototypes.Services.Cache

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using Infragistics.Prototypes.Extensions.Events;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Services.Interfaces;
 
 
 namespace Infragistics.Prototypes.Services.Events

@@ -4,7 +4,6 @@ namespace Infragistics.Prototypes.Services.Export
     using Infragistics.Prototypes.Extensions.Events;
     using Infragistics.Prototypes.Model;
     using Infragistics.Prototypes.Services.Events;
-    using Infragistics.Prototypes.Services.Properties;
 
     /// <summary>
     /// Represents a pdf document generation progress

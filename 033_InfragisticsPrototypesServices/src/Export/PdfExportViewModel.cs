@@ -4,7 +4,6 @@ namespace Infragistics.Prototypes.Services.Export
     using System.Collections.Generic;
     using System.Linq;
     using Infragistics.Prototypes.Model.Views;
-    using Infragistics.Prototypes.Services.Properties;
 
     /// <summary>
     /// Wraps a PdfExportModel. It sets indentation once, at construction, and returns the visible

@@ -5,25 +5,21 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using FJ.Core.Operations;
 using Infragistics.Controls;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Injection;
-using Infragistics.Models.Presentation.Design;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Flows;
-using Infragistics.Prototypes.Model.ModelExtensions;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Views.Controls.Layouts;
 using Infragistics.Prototypes.Model.Views.Design;
-using Infragistics.Prototypes.Model.Views.Design.Properties;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services.NavigationFlow;
 using Infragistics.UX.Logging;
+using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Services.Export
 {

@@ -4,7 +4,6 @@ namespace Infragistics.Prototypes.Services.Export
     using Infragistics.Documents.Reports.Report;
     using Infragistics.Prototypes.Extensions.Events;
     using Infragistics.Prototypes.Model;
-    using Infragistics.Prototypes.Services.Properties;
 
     /// <summary>
     /// Splits export progress into three equal thirds: model building, screenshot loading, then

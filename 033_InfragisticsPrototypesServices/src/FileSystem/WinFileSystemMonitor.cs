@@ -7,6 +7,7 @@ using System.Runtime.InteropServices.Automation;
 using System.Text;
 using System.Threading;
 using Infragistics.UX.Logging;
+using Infragistics.Prototypes.Extensions;
 
 namespace Infragistics.Prototypes.Services.FileSystem
 {

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Reactive;
 using System.Reflection;
 using System.Text;
-using Prototypes.ErrorReporting;
 using Events;
 using Extensions;
 using Extensions.Events;

@@ -5,6 +5,7 @@ using Infragistics.Prototypes.Model.Views;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using Infragistics.Models.Data;
+using DataObject = Infragistics.Models.Data.DataObject;
 
 
 namespace Infragistics.Prototypes.Services.Impl

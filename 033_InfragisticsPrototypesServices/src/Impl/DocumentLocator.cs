@@ -10,7 +10,6 @@ namespace Infragistics.Prototypes.Services.Impl
     using Infragistics.Prototypes.Model;
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Prototypes.Model.Views.Operations;
-    using Infragistics.Prototypes.Services.Properties;
 
     /// <summary>
     /// Resolves a document reference to serialized XML markup. An open copy is used when it needs

@@ -11,18 +11,10 @@ using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Ide;
-using Infragistics.Prototypes.Services.Impl.Repositories.Model;
-using Infragistics.Prototypes.Services.Impl.Repositories.Sources;
-using Infragistics.Prototypes.Services.Impl.Spelling;
-using Infragistics.Prototypes.Services.Repositories;
-using Infragistics.Prototypes.Services.Trial;
 using Infragistics.Prototypes.Services.Update;
-using Infragistics.Services;
-using Infragistics.UI.Surfaces;
 using Infragistics.UX;
 using Infragistics.UX.Logging;
 
-using StringExtensions = Infragistics.Prototypes.Extensions.Portable.StringExtensions;
 
 #endregion
 

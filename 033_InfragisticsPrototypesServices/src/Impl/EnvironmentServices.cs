@@ -7,24 +7,18 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Infragistics.Prototypes.Activation;
-using Infragistics.Prototypes.Extensions.Portable;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Overlays;
 using Infragistics.Prototypes.Services.Analytics;
-using Infragistics.Prototypes.Services.Behaviors;
-using Infragistics.Prototypes.Services.Commands;
 using Infragistics.Prototypes.Services.Events;
-using Infragistics.Prototypes.Services.Extensions;
 using Infragistics.Prototypes.Services.FileSystem;
 using Infragistics.Models.Injection;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Extensions.Events;
 using Infragistics.UX.Logging;
-using Infragistics.Prototypes.Services.Notification;
 using File = Infragistics.Prototypes.Model.Files.File;
 
 namespace Infragistics.Prototypes.Services.Impl

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Infragistics.Prototypes.Extensions.Events;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Services;
 using Infragistics.Prototypes.Services.Events;
 using System.Linq;
 

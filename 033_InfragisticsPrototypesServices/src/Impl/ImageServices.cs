@@ -15,8 +15,10 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Media.Imaging;
+using Infragistics.Prototypes.Extensions;
 using XIO = System.IO;
 using File = Infragistics.Prototypes.Model.Files.File;
+using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Services.Impl
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Services;
 using Infragistics.UX.Logging;
 
 namespace Infragistics.Prototypes.Services.Impl

@@ -1,18 +1,9 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using Infragistics.Prototypes.Interfaces;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Editors;
-using Infragistics.Prototypes.Model.Editors.Views;
-using Infragistics.Prototypes.Model.Editors.Views.Markup;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Ide;
-using Infragistics.Prototypes.Model.Je;
-using Infragistics.Prototypes.Model.PageContent;
-using Infragistics.Prototypes.Model.Projects;
-using Infragistics.Prototypes.Services.Interfaces;
 using Infragistics.UX.Logging;
-using Raygun;
 
 namespace Infragistics.Prototypes.Services.Impl {
     /// <summary>

@@ -7,6 +7,7 @@ namespace Infragistics.Prototypes.Services.Impl
 
     using Infragistics.Prototypes.Activation;
     using Infragistics.Prototypes.Extensions;
+    using Infragistics.Prototypes.Model;
 
     /// <summary>
     /// Implements <see cref="IPromotionServices"/>.

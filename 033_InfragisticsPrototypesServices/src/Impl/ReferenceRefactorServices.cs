@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Infragistics.Models.Data.Visitors;
-using Infragistics.Prototypes.Services.Extensions;
 using Infragistics.Prototypes.Model;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model.Ide;

@@ -18,10 +18,10 @@ using FluxJpeg.Core;
 using FluxJpeg.Core.Encoder;
 
 using Infragistics.Models.Data;
-using Infragistics.Models.Security;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
 using Infragistics.UX.Logging;
+using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Services.Impl
 {

@@ -1,5 +1,4 @@
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Views.NavigationFlow;
 
 namespace Infragistics.Prototypes.Services.NavigationFlow
 {

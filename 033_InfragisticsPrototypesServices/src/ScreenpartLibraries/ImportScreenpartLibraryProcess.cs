@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Infragistics.Prototypes.Extensions;
 using File = Infragistics.Prototypes.Model.Files.File;
 
 namespace Infragistics.Prototypes.Services.ScreenpartLibraries

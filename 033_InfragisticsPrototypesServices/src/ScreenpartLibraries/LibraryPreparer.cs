@@ -7,6 +7,7 @@ using Infragistics.Models.Data.Serialization.Migration;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.UX.Logging;
+using Infragistics.Prototypes.Extensions;
 using File = Infragistics.Prototypes.Model.Files.File;
 
 namespace Infragistics.Prototypes.Services.ScreenpartLibraries

@@ -7,6 +7,7 @@ using Infragistics.Prototypes.Model.Files;
 using System;
 using Infragistics.UX.Logging;
 using System.Windows.Controls;
+using Infragistics.Prototypes.Extensions;
 using File = Infragistics.Prototypes.Model.Files.File;
 
 namespace Infragistics.Prototypes.Services.ScreenpartLibraries

@@ -11,6 +11,7 @@ namespace Infragistics.Prototypes.Services.Share
         Ok,
         NotFound,
         Forbidden,
+        BadResponse,
         Unknown
     }
 

@@ -5,7 +5,6 @@ using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Shares;
 using Infragistics.Models.Data;
 using View = Infragistics.Prototypes.Model.Views.View;
-using Scene = Infragistics.Prototypes.Model.Views.Interactions.Scene;
 
 namespace Infragistics.Prototypes.Services.Share
 {

@@ -5,7 +5,6 @@ namespace Infragistics.Prototypes.Services.Share
     using System.IO;
     using System.Net;
     using System.Text;
-    using Infragistics.Extensions;
 
     /// <summary>
     /// Class in charge of the comunication to our sharing-remote-services

@@ -12,7 +12,6 @@ using Google.WebAnalytics;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Services.Share.Protocol;
 using Infragistics.UX.Logging;
-using Microsoft.Runtime.CompilerServices;
 using Microsoft.WebAnalytics;
 
 namespace Infragistics.Prototypes.Services.Share

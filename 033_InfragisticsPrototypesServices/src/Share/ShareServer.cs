@@ -8,6 +8,7 @@ using System.Text;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Services;
 using Infragistics.UX.Logging;
+using Infragistics.Prototypes.Extensions;
 
 namespace Infragistics.Prototypes.Services.Share {
   /// <summary>

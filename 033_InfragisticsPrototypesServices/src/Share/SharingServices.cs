@@ -15,7 +15,6 @@ using Infragistics.Prototypes.Model.Shares;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.Visual;
 using Infragistics.Prototypes.Services.Analytics;
 using Infragistics.Prototypes.Services.Events;
 using Infragistics.Prototypes.Services.Share.LegacyVersion;

@@ -6,6 +6,8 @@ using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows;
+using Infragistics.Prototypes.Updater;
+using Infragistics.Models.Data.Adapters;
 
 namespace Infragistics.Prototypes.Services.Update
 {

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Infragistics.Prototypes.Updater;
 
 namespace Infragistics.Prototypes.Services.Update
 {
@@ -91,13 +92,26 @@ namespace Infragistics.Prototypes.Services.Update
             }
         }
 
+        private void LoadApplicationUpdaterProperties(IApplicationUpdater updater)
+        {
+            updater.ApplicationName = _config.ApplicationName;
+            updater.CurrentVersion = _licenseManager.CurrentIndigoVersion;
+            updater.CurrentVersionDescription = _config.CurrentVersionDescription;
+            updater.UpdateDownloadPath = _config.UpdatesDownloadPath;
+            updater.ApplicationBinariesPath = _config.ApplicationBinariesPath;
+            updater.LogFolder = _config.LogPath;
+            updater.CheckForUnsavedChanges = _config.CheckForUnsavedChangesAction;
+            updater.LogError = (ex, message) => _Log.Error(ex, message);
+            updater.LogInfo = (format, args) => _Log.Info(format, args);
+        }
+
         private string ConvertToLanguage(ProductLanguage productLanguaje)
         {
             switch (productLanguaje)
             {
-                case ProductLanguage.Japanese:
+                case ProductLanguage.Jp:
                     return "Jp";
-                case ProductLanguage.English:
+                case ProductLanguage.En:
                     return "En";
             }
 

@@ -9,6 +9,7 @@ namespace Infragistics.Prototypes.Controls.Design.Commons
     public enum CustomTextDecorations
     {
         None = 0x00,
-        Underline = 0x01
+        Underline = 0x01,
+        Strike = 0x02
     }
 }

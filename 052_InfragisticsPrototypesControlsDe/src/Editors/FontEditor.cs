@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using Type = System.Type;
 using System.Windows.Input;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.PropertyEditor;

@@ -88,8 +88,8 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
       foreach (object valueSource in this.ValueSources)
       {
         DataObject valueSourceDO = valueSource as DataObject;
-        DesignMetadata metadata = valueSourceDO.GetDataType().GetMetadata<DesignMetadata>(includeInherited: true);
-        if(!metadata.SupportsStretchMode || (metadata.ResizeDirection & DragResizeDirections.Horizontal) == DragResizeDirections.None)
+        DesignMetadata metadata = valueSourceDO.GetDataType().GetMetadata<DesignMetadata>(true);
+        if(!metadata.SupportsStretchMode || (metadata.ResizeDirection & ResizeDirections.Horizontal) == ResizeDirections.None)
         {
           StretchEnabled = false;
           break;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Infragistics.Prototypes.Controls.PropertyEditors;
 
 namespace Infragistics.Prototypes.Controls.Design.Editors
 {

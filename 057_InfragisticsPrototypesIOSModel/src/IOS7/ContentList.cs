@@ -20,7 +20,7 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 		public static readonly global::Infragistics.Models.Data.DataType DataTypeInstance;
 		static ContentList()
 		{
-			DataTypeInstance = new global::Infragistics.Models.Data.DataType(ns: "Infragistics.Prototypes.IOS.Model.IOS7", name: "ContentList", kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType, dataObjectType: typeof(ContentList), extendedType: typeof(Infragistics.Prototypes.Model.Views.Controls.List), baseTypes: null, activator: (t) => new ContentList(), factory: null, serializer: null);
+			DataTypeInstance = new global::Infragistics.Models.Data.DataType(ns: "Infragistics.Prototypes.IOS.Model.IOS7", name: "ContentList", kind: global::Infragistics.Models.Data.DataTypeKind.CompositeType, instanceType: typeof(ContentList), baseType: typeof(Infragistics.Prototypes.Model.Views.Controls.List), typeArguments: null, createInstanceFunc: (t) => new ContentList(), loadMembersAction: null, serializer: null);
 			global::Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
 			Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata controldesignmetadata = new Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata()
 			{

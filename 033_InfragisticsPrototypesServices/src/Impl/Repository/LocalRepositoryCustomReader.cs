@@ -3,6 +3,7 @@ using System.Collections;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model;
+using Infragistics.Prototypes.Extensions;
 
 namespace Infragistics.Prototypes.Services.Impl.Repository
 {

@@ -7,13 +7,13 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Models.Data.Serialization.Migration;
-using Infragistics.Models.Data.Serialization.Model;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Services.Analytics;
 using Infragistics.Prototypes.Services.Exceptions;
 using Infragistics.UX.Logging;
+using Infragistics.Prototypes.Extensions;
 using File = Infragistics.Prototypes.Model.Files.File;
 
 namespace Infragistics.Prototypes.Services.Impl.Repository

@@ -15,8 +15,9 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
     using System.Diagnostics.CodeAnalysis;
     using System.IO;
     using System.Linq;
-    using Tasks;
     using File = Infragistics.Prototypes.Model.Files.File;
+    using AsyncCallback = Infragistics.Prototypes.Services.AsyncCallback;
+    using Infragistics.Prototypes.Extensions;
 
     #region  MemoryRepositoryServices   
 
@@ -334,7 +335,7 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
         /// <param name="customWriterSettings"></param>
         public void SaveToStream(DataObject content, TextWriter stream, DataXmlWriterSettings customWriterSettings = null)
         {
-            DataXmlWriter.Save( content, stream, customWriterSettings ?? new DataXmlWriterSettings( true ));
+            DataXmlWriter.Save( content, stream, customWriterSettings ?? new DataXmlWriterSettings( true, DataXmlFormat.ModelsXml ));
         }
         
         #endregion //SaveToStream
@@ -516,7 +517,7 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
                 // generate uuids
                 foreach ( var obj in doc.GetObjects( ) )
                 {
-                    obj.GenerateUuid( );
+                    DataId.GenerateUuid( obj );
                 }
 
                 // The content itself is stored, not a clone, so later changes to the caller's
@@ -730,6 +731,109 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
             return new List<File>();
         }
         #endregion //GetFiles
+
+        #region Data objects and folders
+
+        public void SaveDataObject(string fileFullName, DataObject dataObject)
+        {
+            _fileDataObjectMapping[new DocRef(fileFullName)] = dataObject;
+        }
+
+        public DataObject LoadDataObject(string fullFileName, string projectRootPath)
+        {
+            DataObject dataObject;
+            return _fileDataObjectMapping.TryGetValue(new DocRef(fullFileName, projectRootPath), out dataObject) ? dataObject : null;
+        }
+
+        /// <summary>
+        /// Moves the saved copy and the open document, if any, to the new reference.
+        /// </summary>
+        public void RenameOpenDocument(DocRef oldRef, DocRef newRef)
+        {
+            DataObject dataObject;
+            if (_fileDataObjectMapping.TryGetValue(oldRef, out dataObject))
+            {
+                _fileDataObjectMapping.Remove(oldRef);
+                _fileDataObjectMapping[newRef] = dataObject;
+            }
+            DataMemoryDocument document;
+            if (_openDocuments.TryGetValue(oldRef, out document))
+            {
+                _openDocuments.Remove(oldRef);
+                _openDocuments[newRef] = document;
+            }
+        }
+
+        public void Move(File originalFile, File updatedItemFile, AsyncCallback<File> callback)
+        {
+            RenameOpenDocument(BuildReference(originalFile), BuildReference(updatedItemFile));
+            callback.Ok(updatedItemFile);
+        }
+
+        /// <summary>
+        /// Folders live only in the file tree of the project; nothing is stored for them.
+        /// </summary>
+        public void CreateNewFolder(Folder newFolder)
+        {
+        }
+
+        public Folder BuildFolder(string folderName)
+        {
+            return BuildFolder(null, folderName);
+        }
+
+        public Folder BuildFolder(IFolder parentFolder, string folderName)
+        {
+            var folder = new Folder { Name = folderName };
+            if (parentFolder != null)
+            {
+                parentFolder.Files.Add(folder);
+            }
+            folder.Content = BuildReference(folder);
+            return folder;
+        }
+
+        public Task ArchiveFolder(Folder originalFolder)
+        {
+            foreach (var file in originalFolder.GetAllFiles())
+            {
+                _fileDataObjectMapping.Remove(BuildReference(file));
+            }
+            return TaskEx.CompletedTask();
+        }
+
+        public Task<IEnumerable<Tuple<string, string>>> UndoArchiveFolder(Project project, string relativeFolder)
+        {
+            return TaskEx.CompletedTask<IEnumerable<Tuple<string, string>>>(new Tuple<string, string>[0]);
+        }
+
+        public bool IsExistingFolder(Folder targetFolder, string folderName)
+        {
+            return targetFolder.Files.OfType<Folder>().Any(f => string.Equals(f.Name, folderName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public void RenameFolder(DocRef oldRef, DocRef newRef)
+        {
+        }
+
+        public void PrepareForArchive(Project project)
+        {
+        }
+
+        public Task<RefreshResult> RefreshProject(Project project)
+        {
+            return TaskEx.CompletedTask(new RefreshResult());
+        }
+
+        /// <summary>
+        /// The targets of the move that already hold a saved copy.
+        /// </summary>
+        public List<File> GetExistingTargetFiles(Project project, IEnumerable<MovePair> moveSet)
+        {
+            return moveSet.Select(pair => pair.TargetFile).Where(file => _fileDataObjectMapping.ContainsKey(BuildReference(file))).ToList();
+        }
+
+        #endregion //Data objects and folders
 
         #region Utility
 

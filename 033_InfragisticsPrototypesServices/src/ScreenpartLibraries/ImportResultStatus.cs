@@ -1,0 +1,19 @@
+namespace Infragistics.Prototypes.Services.ScreenpartLibraries
+{
+    /// <summary>
+    /// Outcome of a screenpart library import: success, or the step that failed.
+    /// </summary>
+    public enum ImportResultStatus
+    {
+        Succeed,
+        UnpackingError,
+        NoProjectFileFound,
+        NoScreenpartsFound,
+        LoadProjectError,
+        LibraryIsNewerVersionThanApp,
+        PrepareLibraryError,
+        LibraryContentIsNewerVersionThanApp,
+        PreparedLibraryLoadError,
+        ProjectMergeError
+    }
+}
