@@ -1,7 +1,6 @@
 #region Using directives
 
 using System;
-using Infragistics.Models.Interfaces;
 
 #endregion // Using directives
 
