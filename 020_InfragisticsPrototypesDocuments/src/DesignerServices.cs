@@ -65,6 +65,13 @@ namespace Infragistics.Prototypes.Documents
 
         public virtual UIElement ModelTargetRootVisual { get { return ToVisual(ModelTargetRoot); } }
 
+        /// <summary>The visuals under a host point, topmost first, within the target root's visual.</summary>
+        public IEnumerable<UIElement> GetVisualsAt(Point point)
+        {
+            var root = ModelTargetRootVisual;
+            return root == null ? Enumerable.Empty<UIElement>() : System.Windows.Media.VisualTreeHelper.FindElementsInHostCoordinates(point, root);
+        }
+
         /// <summary>Raised when an opened (inline edit) transaction should be closed.</summary>
         public event EventHandler<ShouldCloseOpenedTransactionEventArgs> ShouldCloseOpenedTransaction
         {

@@ -29,7 +29,7 @@ namespace Infragistics.Prototypes.Documents.Views
             "ShowOpeningAnimation",
             typeof(bool),
             false,
-            DataPropertyFlags.Persistable);
+            DataPropertyFlags.Serializable);
 
         public static bool GetShowOpeningAnimation(DataObject obj)
         {
@@ -48,7 +48,7 @@ namespace Infragistics.Prototypes.Documents.Views
             DataTypeInstance,
             "ShowGuides",
             typeof(bool),
-            true, DataPropertyFlags.Persistable);
+            true, DataPropertyFlags.Serializable);
 
         public static bool GetShowGuides(DataObject obj)
         {
@@ -72,7 +72,7 @@ namespace Infragistics.Prototypes.Documents.Views
             "DesignTimeOpacity",
             typeof(Double),
             0.6,
-            DataPropertyFlags.Persistable | DataPropertyFlags.Observable);
+            DataPropertyFlags.Serializable);
 
         public static double GetDesignTimeOpacity(DataObject obj)
         {

@@ -26,6 +26,7 @@ using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
+using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 
 
 namespace Infragistics.Prototypes.Documents.Views.Runner

@@ -28,6 +28,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
+using MouseWheelEventArgs = System.Windows.Input.MouseWheelEventArgs;
 
 namespace Infragistics.Prototypes.Shell
 {
@@ -57,7 +58,7 @@ namespace Infragistics.Prototypes.Shell
 
             Startup += ApplicationStartup;
             Exit += ApplicationExit;
-            UnhandledException += ApplicationUnhandledException;
+            this.UnhandledException += ApplicationUnhandledException;
 
             InitializeComponent();
 

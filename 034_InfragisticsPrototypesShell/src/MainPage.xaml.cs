@@ -8,10 +8,10 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
+using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Content;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Model.Primitives;
@@ -25,7 +25,6 @@ using Infragistics.Prototypes.Shell.Licensing;
 using Infragistics.Prototypes.Shell.ProjectHome;
 using Infragistics.Prototypes.Shell.Services;
 using Infragistics.Prototypes.Shell.Services.Update;
-using Infragistics.Prototypes.SharedResources.Fonts;
 using Infragistics.UX.Logging;
 
 namespace Infragistics.Prototypes.Shell
@@ -228,7 +227,7 @@ namespace Infragistics.Prototypes.Shell
         #region wr
         public void OnFlashLight(EventArgs e)
         {
-            FlashAnimation.Begin();
+            ((Storyboard)Resources["FlashAnimation"]).Begin();
         }
 
         public void OnReferenceRefactorStartedEvent(EventArgs obj)

@@ -1,6 +1,5 @@
 using Infragistics.Models.Data.Adapters;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Services.Compiler;
 
 namespace Infragistics.Prototypes.Shell
 {

@@ -13,7 +13,9 @@ namespace Infragistics.Designers
         Right = 2,
         Bottom = 3,
         Width = 4,
-        Height = 5
+        Height = 5,
+        AdornedX = Left,
+        AdornedBottom = Bottom
     }
 
     /// <summary>

@@ -123,6 +123,22 @@ namespace Infragistics.Designers
             }
         }
 
+        public bool CanUndo { get { return UndoCount > 0; } }
+
+        public bool CanRedo { get { return RedoCount > 0; } }
+
+        public void Undo() { Undo(1); }
+
+        public void Redo() { Redo(1); }
+
+        public void ClearRedoStack() { _undoManager.ClearRedoStack(); }
+
+        public event EventHandler<UndoableTransactionEventArgs> Skipped
+        {
+            add { _undoManager.Skipped += value; }
+            remove { _undoManager.Skipped -= value; }
+        }
+
         public IDataTransaction BeginTransaction(string transactionName)
         {
             DataContract.NotNull(transactionName, "transactionName");

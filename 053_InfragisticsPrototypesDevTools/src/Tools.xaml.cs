@@ -10,7 +10,6 @@ using Infragistics.Prototypes.Services;
 using System.Text;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Documents;
-using Microsoft.Threading.Tasks;
 
 #endregion // Using
 

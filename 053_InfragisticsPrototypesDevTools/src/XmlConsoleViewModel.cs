@@ -3,14 +3,8 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.UX.Logging;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
-using Infragistics.Prototypes.Macros;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Services.Minimization;
-using Infragistics.Prototypes.Services.Server;
-using Infragistics.Prototypes.Services.Licensing;
-using Infragistics.Prototypes.Services.Updates;
-using Infragistics.Prototypes.Services.Updates.Local;
 using System.Windows.Controls;
 using Infragistics.Prototypes.Documents;
 

@@ -23,7 +23,6 @@ namespace Infragistics.Prototypes.IOS.Design
     /// <summary>
     /// Provides access to bindings for the <see cref="AdvancedSettings"/> type.
     /// </summary>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
     public static partial class Bindings
     {
         #region Properties

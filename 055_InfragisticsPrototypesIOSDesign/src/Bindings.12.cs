@@ -13,8 +13,6 @@ namespace Infragistics.Prototypes.IOS.Design
 	using Infragistics.Prototypes.Model.Views;
 	using Infragistics.Prototypes.Model.Views.Controls;
 	using Infragistics.Prototypes.Model.Views.Primitives;
-	using Infragistics.Prototypes.Model.Views.Shapes;
-	using Infragistics.Prototypes.Model.Views.Geometries;
 
 	public static partial class Bindings
 	{

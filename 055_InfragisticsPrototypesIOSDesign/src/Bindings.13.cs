@@ -1,7 +1,6 @@
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Bindings.Evaluation;
-using Infragistics.Models.Data.Framework;
 using Infragistics.Prototypes.Controls.Views.Bindings;
 using Infragistics.Prototypes.IOS.Design;
 using Prim3 = Infragistics.Prototypes.Model.Views.Primitives;
@@ -12,8 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Controls;
-using Infragistics.Prototypes.Model.Design.Framework;
-using Infragistics.Prototypes.Model.Design.Framework.Commands;
 using Infragistics.Prototypes.IOS.Design.Controls;
 namespace Infragistics.Prototypes.IOS.Design {
 	public static partial class Bindings

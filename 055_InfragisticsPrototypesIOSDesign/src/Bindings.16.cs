@@ -10,7 +10,6 @@ namespace Infragistics.Prototypes.IOS.Design
 	using Infragistics.Prototypes.Model.Design;
 	using Infragistics.Prototypes.Model.Views;
 
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
 	public static partial class Bindings
 	{
 		/// <summary>

@@ -16,8 +16,7 @@ namespace Infragistics.Prototypes.IOS.Design
     /// ContentControl that draws each element. Each group is built on first read of its property
     /// and then cached in its static field.
     /// </summary>
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute( "Infragistics.Models.Data.Language", "1.0.0.0" )]
-    public static class Bindings
+    public static partial class Bindings
     {
     
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Header, System.Windows.Controls.ContentControl> _headerContent;

@@ -9,10 +9,10 @@ namespace Infragistics.Prototypes.IOS.Design
 	using System.Windows.Media;
 	using Infragistics.Models.Data;
 	using Infragistics.Models.Data.Bindings;
-	using Infragistics.Models.Data.Collections;
 	using Infragistics.Models.Data.Bindings.Evaluation;
 	using Infragistics.Prototypes.IOS.Model;
 	using Infragistics.Prototypes.Controls;
+	using ListView = Infragistics.Prototypes.Controls.ListView;
 	using Infragistics.Prototypes.Model.Views.Controls;
 	using Infragistics.Prototypes.Model.Views.Design;
 	using Infragistics.Prototypes.Model.Views.Primitives;
@@ -32,7 +32,6 @@ namespace Infragistics.Prototypes.IOS.Design
 	#endregion
 	
 	
-	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	public static partial class Bindings
 	{
 		private static DataBindingGroup<ContentList, ListView> _contentListContent;

@@ -11,8 +11,7 @@ using Infragistics.Prototypes.Controls.Views.Bindings;
 
 namespace Infragistics.Prototypes.IOS.Design
 {
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public static class Bindings
+	public static partial class Bindings
 	{
 		private static DataBindingGroup<Infragistics.Prototypes.IOS.Model.TextArea, Infragistics.Prototypes.Controls.WatermarkedTextBox> _textAreaContent;
 		/// <summary>

@@ -1,11 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Infragistics.Models.Data.Commands;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Controls.Design.Mappers;
-using Infragistics.Prototypes.Controls.Design.Bindings;
 using aml = Infragistics.Models.Data.Bindings;
 
 namespace Infragistics.Prototypes.IOS.Design

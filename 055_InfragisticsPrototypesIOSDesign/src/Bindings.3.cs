@@ -3,8 +3,7 @@ namespace Infragistics.Prototypes.IOS.Design
     /// <summary>
     /// Provides metadata for bindable members.
     /// </summary>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public static class Bindings
+    public static partial class Bindings
     {
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.ActionButton, Infragistics.Prototypes.IOS.Design.Controls.ActionButton> _actionButtonContent;
         /// <summary>

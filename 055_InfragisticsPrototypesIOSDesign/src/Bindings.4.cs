@@ -5,8 +5,7 @@ namespace Infragistics.Prototypes.IOS.Design
     using System.Windows.Controls;
     using System.Windows.Media;
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public static class Bindings
+    public static partial class Bindings
     {
         /// <summary>
         /// Gets the data binding definitions for the <see cref="ActionSheetButton"/> type. The data bindings define

@@ -19,8 +19,7 @@ namespace Infragistics.Prototypes.IOS.Design
 	/// The class is static, so the one binding group below is shared by every link and label pair
 	/// in the program.
 	/// </summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public static class Bindings
+	public static partial class Bindings
     {
 	    /// <summary>
 	    /// Stays null until LinkContent is first read, then holds the group returned on every later

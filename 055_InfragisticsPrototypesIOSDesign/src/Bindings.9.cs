@@ -13,8 +13,7 @@ namespace Infragistics.Prototypes.IOS.Design
     /// <summary>
     /// A helper class containing data bindings for a model class.
     /// </summary>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public static class Bindings
+    public static partial class Bindings
     {
         #region Model Binding Definitions
         

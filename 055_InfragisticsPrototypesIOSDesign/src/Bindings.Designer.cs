@@ -16,27 +16,13 @@ namespace Infragistics.Prototypes.IOS.Design
         
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.IconButton, Infragistics.Prototypes.Controls.ReplaceableContentControl> _iconButtonContent;
         
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.ActionButton, Infragistics.Prototypes.IOS.Design.Controls.ActionButton> _actionButtonContent;
-        
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.ActionSheetButton, Infragistics.Prototypes.IOS.Design.Controls.Button> _actionSheetButtonContent;
-        
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Label, Infragistics.Prototypes.Controls.Label> _labelContent;
         
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Title, Infragistics.Prototypes.Controls.Label> _titleContent;
         
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Link, Infragistics.Prototypes.Controls.Label> _linkContent;
-        
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.DatePicker, Infragistics.Prototypes.IOS.Design.Controls.DatePicker> _datePickerContent;
         
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.NavigationButton, Infragistics.Prototypes.IOS.Design.Controls.NavigationButton> _navigationButtonContent;
-        
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Picker, Infragistics.Prototypes.Controls.Label> _pickerContent;
-        
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.ProgressView, Infragistics.Prototypes.IOS.Design.Controls.ProgressView> _progressViewContent;
-        
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.SearchBar, Infragistics.Prototypes.Controls.SearchBox> _searchBarContent;
-        
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Slider, Infragistics.Prototypes.IOS.Design.Controls.Slider> _sliderContent;
         
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Switch, Infragistics.Prototypes.IOS.Design.Controls.Switch> _switchContent;
         
@@ -52,17 +38,9 @@ namespace Infragistics.Prototypes.IOS.Design
         
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.TextField, Infragistics.Prototypes.Controls.WatermarkedTextBox> _textFieldContent;
         
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Header, System.Windows.Controls.ContentControl> _headerContent;
-        
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Toolbar, System.Windows.Controls.ContentControl> _toolbarContent;
-        
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.ContentList, Infragistics.Prototypes.Controls.ListView> _contentListContent;
-        
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.AdvancedSettings, Infragistics.Prototypes.Controls.ListView> _advancedSettingsContent;
         
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Settings, Infragistics.Prototypes.Controls.ListView> _settingsContent;
-        
-        private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.TextArea, Infragistics.Prototypes.Controls.WatermarkedTextBox> _textAreaContent;
         
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.PasswordField, System.Windows.Controls.PasswordBox> _passwordFieldContent;
         

@@ -10,8 +10,7 @@ using Infragistics.Prototypes.Model.Views.Primitives;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Design {
-  [GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-  public static class BindingsIOS7 {
+  public static partial class BindingsIOS7 {
 
     private static DataBindingGroup<PasswordField, PasswordBox> _passwordFieldContent;
 

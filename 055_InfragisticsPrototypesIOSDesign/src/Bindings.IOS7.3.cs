@@ -16,8 +16,7 @@ namespace Infragistics.Prototypes.IOS.Design
     /// <summary>
     /// Contains a generated class containing data binding groups.
     /// </summary>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public static class BindingsIOS7
+    public static partial class BindingsIOS7
     {
         private static DataBindingGroup<NavigationButton, Controls.NavigationButton> _navigationButtonContent;
 

@@ -16,8 +16,7 @@ using Label = Infragistics.Prototypes.Controls.Label;
 
 namespace Infragistics.Prototypes.IOS.Design
 {
-    [GeneratedCode( "Infragistics.Models.Data.Language", "1.0.0.0" )]
-    public static class Bindings
+    public static partial class Bindings
     {
         private static DataBindingGroup<Picker, Label> _pickerContent;
 

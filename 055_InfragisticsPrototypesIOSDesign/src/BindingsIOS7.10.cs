@@ -12,8 +12,7 @@ namespace Infragistics.Prototypes.IOS.Design
 	using System.Windows;
 	using Infragistics.Prototypes.Controls.Views.Bindings;
 	
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public static class BindingsIOS7
+    public static partial class BindingsIOS7
     {
         private static DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.ActionButton, Infragistics.Prototypes.IOS.Design.Controls.ActionButton> _actionButtonContent;
         public static DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.ActionButton, Infragistics.Prototypes.IOS.Design.Controls.ActionButton> ActionButtonContent

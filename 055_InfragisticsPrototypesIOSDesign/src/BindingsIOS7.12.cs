@@ -5,16 +5,10 @@ namespace Infragistics.Prototypes.IOS.Design
 	using Infragistics.Models.Data.Bindings.Evaluation;
 	using Infragistics.Models.Data.Bindings;
 
-	using Infragistics.Models.Data.Bindings.Actions;
 	using Infragistics.Prototypes.Model.Views;
 	using Infragistics.Prototypes.Model.Views.Primitives;
 	using Infragistics.Prototypes.Model.Views.Controls;
-	using Infragistics.Prototypes.Model.Views.Rendering;
 	using Infragistics.Prototypes.Model.Views.Editors;
-	using Infragistics.Prototypes.Model.Views.Triggers.EventTriggers;
-	using Infragistics.Prototypes.Model.Views.Actions;
-	using Infragistics.Prototypes.Model.Views.Animations.Actions;
-	using Infragistics.Prototypes.Model.Views.Layouts;
 
 	public static partial class BindingsIOS7
 	{

@@ -18,7 +18,6 @@ namespace Infragistics.Prototypes.IOS.Design
 	/// bindings for working with the Model part 
 	/// of the IOS7 theme instead of the Design part.
 	/// </summary>
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
 	public static partial class BindingsIOS7
 	{
 		#region Generated Members

@@ -5,7 +5,6 @@ using Infragistics.Models.PropertyEditor;
 namespace Infragistics.Prototypes.IOS.Design
 {
     #region Generated Partial: BindingsIOS7
-    [global::System.CodeDom.Compiler.GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
     public static partial class BindingsIOS7
     {
         private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.ContainerList,Infragistics.Prototypes.Controls.CustomTabs> _containerListContent;

@@ -11,7 +11,6 @@ using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Bindings.Evaluation;
-using Infragistics.Models.Data.Bindings.Converters;
 using Serialization = Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Controls.Design;

@@ -8,8 +8,7 @@ using System.Windows.Media;
 
 namespace Infragistics.Prototypes.IOS.Design
 {
-	[GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public static class BindingsIOS7
+	public static partial class BindingsIOS7
 	{
 		private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.Picker, Infragistics.Prototypes.Controls.Label> _pickerContent;
 		public static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.Picker, Infragistics.Prototypes.Controls.Label> PickerContent

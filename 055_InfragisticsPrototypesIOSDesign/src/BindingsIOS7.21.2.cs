@@ -5,7 +5,6 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Controls;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.IOS.Design
 {

@@ -13,7 +13,6 @@ namespace Infragistics.Prototypes.IOS.Design
     using Infragistics.Prototypes.IOS.Model;
     using FontStyle = System.Windows.FontStyle;
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
     public static partial class BindingsIOS7
     {
         private static DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.Picker, Infragistics.Prototypes.Controls.Label> _pickerContent;

@@ -14,19 +14,12 @@ namespace Infragistics.Prototypes.IOS.Design
     using System.Windows;
     using System.Windows.Media;
     using Infragistics.Models;
-    using Infragistics.Models.Filter;
-    using Infragistics.Models.Collections;
-    using Infragistics.Models.Collections.Evaluation;
-    using Infragistics.Models.Collections.Transactions;
-    using Infragistics.Models.Collections.Serialization;
-    using Infragistics.Models.Logging;
-    using Infragistics.Models.Validation;
     using Infragistics.Models.Data.Bindings;
     using Infragistics.Models.Injection;
-    using Infragistics.Models.Injection.Registration;
     using Infragistics.Prototypes.Documents;
     using Infragistics.Prototypes.Documents.Views;
     using Infragistics.Prototypes.Controls;
+    using Label = Infragistics.Prototypes.Controls.Label;
     using Infragistics.Prototypes.Controls.Views;
     using Infragistics.Prototypes.Extensions;
     using Infragistics.Prototypes.IOS.Model.IOS7;
@@ -38,7 +31,6 @@ namespace Infragistics.Prototypes.IOS.Design
     /// </summary>
     public static partial class BindingsIOS7
     {
-        private static global::Infragistics.Models.Data.Bindings.DataBindingGroup<Link, Label> _linkContent;
         /// <summary>
         /// Contains the bindings from a link to the label that shows its content.
         /// </summary>

@@ -1,8 +1,5 @@
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Bindings.Evaluation;
-using Infragistics.Models.Data.Storage;
-using Infragistics.Models.Data.Bindings.Model.Category;
-using Infragistics.Models.Data.Bindings.Converters;
 using Infragistics.Models.Presentation;
 using Inf = Infragistics;
 using Infragistics.Prototypes.Extensions;

@@ -14,7 +14,6 @@ using ModelViews = Infragistics.Prototypes.IOS.Model.Views;
 using Infragistics.Models.Presentation;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
-using Infragistics.Prototypes.Model.Views.Examples;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Model.Views.Controls;
 

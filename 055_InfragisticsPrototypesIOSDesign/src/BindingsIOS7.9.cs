@@ -8,8 +8,7 @@ using Infragistics.Prototypes.Controls.Design.Commons;
 
 namespace Infragistics.Prototypes.IOS.Design
 {
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public static class BindingsIOS7
+	public static partial class BindingsIOS7
 	{
 		#region ButtonContent
 		private static DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button> _buttonContent;

@@ -1,6 +1,4 @@
-using Infragistics.Prototypes.Extensions.Data;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Infragistics.Prototypes.Model.Views.Toolbars;
 
 namespace Infragistics.Prototypes.IOS.Design
 {

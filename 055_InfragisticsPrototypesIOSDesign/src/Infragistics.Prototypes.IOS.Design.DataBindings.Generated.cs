@@ -6,8 +6,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Infragistics;
-using Infragistics.Theming;
-using Infragistics.Themes;
 using Infragistics.Controls.Menus.Primitives;
 using Infragistics.Controls.Layouts.Primitives;
 using Infragistics.Shared;

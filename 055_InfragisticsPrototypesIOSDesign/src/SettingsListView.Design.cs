@@ -5,7 +5,6 @@ using Infragistics.Prototypes.Controls.Views.Bindings;
 using Infragistics.Prototypes.IOS.Model;
 using System.Windows;
 using System.Windows.Media;
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.IOS.Design {
     #region Bindings

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Infragistics.UX.Logging;
-using Infragistics.UX.Logging.Configuration;
 
 namespace Infragistics.Prototypes.Player
 {
@@ -16,7 +15,7 @@ namespace Infragistics.Prototypes.Player
 			// Handlers are attached before InitializeComponent so startup and errors raised while
 			// loading the XAML are still routed here.
 			this.Startup += new StartupEventHandler( this.Application_Startup );
-			this.Exit += new EventHandler( this.Application_Exit );
+			this.Exit += new ExitEventHandler( this.Application_Exit );
 			this.UnhandledException += new EventHandler<ApplicationUnhandledExceptionEventArgs>( this.Application_UnhandledException );
 
 			this.InitializeComponent();

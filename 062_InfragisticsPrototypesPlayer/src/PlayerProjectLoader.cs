@@ -8,6 +8,7 @@ using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Services;
 using File = Infragistics.Prototypes.Model.Files.File;
 

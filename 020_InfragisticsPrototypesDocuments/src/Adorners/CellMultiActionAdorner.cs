@@ -5,6 +5,7 @@ using Infragistics.Designers.Features;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Model.Views;
+using Panel = System.Windows.Controls.Panel;
 
 namespace Infragistics.Prototypes.Documents.Adorners
 {

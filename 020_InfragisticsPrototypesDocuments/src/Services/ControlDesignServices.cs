@@ -290,6 +290,15 @@ namespace Infragistics.Prototypes.Documents.Services
             return false;
         }
 
+        /// <summary>Deletes the current cell, in a transaction of its own unless one is already open.</summary>
+        public bool Delete(bool alreadyInsideTransaction)
+        {
+            var manager = CellManager;
+            if (manager == null || !manager.CanDeleteCurrent())
+                return false;
+            return alreadyInsideTransaction ? manager.DeleteCurrent() : ExecuteInsideTransaction(SR.TransactionDeleteCell, () => manager.DeleteCurrent());
+        }
+
         public bool HandleTab()
         {
             // Expects an active peer that manages cells, as does MoveOrInsertNext.

@@ -51,7 +51,7 @@ namespace Infragistics.Prototypes.Documents.Tasks
 
 		public InteractiveOperation Operation
 		{
-			get { return _helper.OperationType; }
+			get { return _helper.Operation; }
 		}
 
 		public HashSet<DataObject> AffectedModels

@@ -21,6 +21,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 	using Infragistics.Prototypes.Documents.Adorners;
 	using Infragistics.Prototypes.Documents.Tasks;
 	using Infragistics.Prototypes.Controls.Design;
+	using Viewbox = Infragistics.Prototypes.Model.Views.Viewbox;
 
 
 	/// <summary>

@@ -10,6 +10,7 @@ using Infragistics.Models.PropertyEditor;
 using Infragistics.Models.PropertyEditor.EditControls;
 using Infragistics.Models.PropertyEditor.Utils;
 using Infragistics.Prototypes.Model.Views.Controls;
+using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 
 #endregion // Using directives
 

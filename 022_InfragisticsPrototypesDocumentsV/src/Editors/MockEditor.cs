@@ -6,6 +6,7 @@ using System.Windows.Input;
 using Infragistics.Models.PropertyEditor.EditControls;
 using Infragistics.Models.PropertyEditor.Utils;
 using Infragistics.Prototypes.Model.Views.Controls;
+using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 
 namespace Infragistics.Prototypes.Documents.Views.Editors
 {

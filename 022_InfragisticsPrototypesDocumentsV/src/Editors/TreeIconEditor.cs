@@ -14,6 +14,7 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Controls.Editors;
 using System.Windows.Media;
+using Button = System.Windows.Controls.Button;
 
 
 namespace Infragistics.Prototypes.Documents.Views.Editors {

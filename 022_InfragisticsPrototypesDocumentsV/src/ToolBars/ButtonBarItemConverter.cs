@@ -10,6 +10,7 @@ using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Rendering;
+using Type = System.Type;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

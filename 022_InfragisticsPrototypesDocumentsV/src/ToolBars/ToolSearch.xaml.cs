@@ -12,6 +12,7 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.UX;
 using Control = Infragistics.Prototypes.Model.Views.Control;
+using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

@@ -3,6 +3,7 @@ using System.Windows.Media;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Models.PropertyEditor;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Type = System.Type;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars {
 	/// <summary>

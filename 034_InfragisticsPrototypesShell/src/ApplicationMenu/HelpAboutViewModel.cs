@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Windows.Browser;
 using System.Windows.Threading;
 using System.Xml;
-using Infragistics.Extensions;
 using Infragistics.Models;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Activation;
@@ -604,7 +603,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
             }
         }
 
-        private void OnFirstTimeIntroWindowClosing(object sender, ClosingEventArgs e)
+        private void OnFirstTimeIntroWindowClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // The field is cleared below, so unhooking first keeps a stale window from reaching
             // this handler.
@@ -622,7 +621,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
             _isFirstTimeIntroShowing = false;
         }
 
-        private void OnHelpWindowClosing(object sender, ClosingEventArgs e)
+        private void OnHelpWindowClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             _helpWindow.Closing -= this.OnHelpWindowClosing;
 

@@ -9,11 +9,9 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Prototypes.Model.Configuration;
 using Infragistics.Prototypes.Services;
 using Infragistics.UX.Logging;
 using System.Windows.Threading;
-using Infragistics.Prototypes.Model.UX;
 
 namespace Infragistics.Prototypes.Shell.ApplicationMenu
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Media.Imaging;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Model;
+using Infragistics.Prototypes.Extensions;
 
 namespace Infragistics.Prototypes.Shell.ApplicationMenu
 {

@@ -1,5 +1,4 @@
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Configuration;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Models.Data;

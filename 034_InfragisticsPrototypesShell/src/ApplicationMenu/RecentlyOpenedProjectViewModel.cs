@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Configuration;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Services;
 using Infragistics.Models.Data;

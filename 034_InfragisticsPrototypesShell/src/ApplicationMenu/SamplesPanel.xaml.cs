@@ -6,12 +6,8 @@ using System.Windows.Media.Animation;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Extensions;
 using System.Windows.Resources;
-using Infragistics.Prototypes.Servicing;
 using Infragistics.Prototypes.Activation;
-using Infragistics.Prototypes.Controls.Menu;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Formats;
-using Infragistics.Prototypes.Services.Licensing;
 using System.Collections.ObjectModel;
 
 namespace Infragistics.Prototypes.Shell.ApplicationMenu

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Infragistics.Prototypes.Extensions.Commands;
-using Infragistics.Prototypes.Extensions.Diagnostics;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Shell.Controls;
 using Infragistics.UX.Logging;

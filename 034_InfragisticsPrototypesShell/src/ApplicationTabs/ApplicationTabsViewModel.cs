@@ -7,18 +7,12 @@ using System.Windows;
 using System.Windows.Threading;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
-using Infragistics.Prototypes.Extensions.Dialogs;
 using Infragistics.Prototypes.Extensions.Events;
-using Infragistics.Prototypes.Extensions.Helpers;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
-using Infragistics.Prototypes.Services.Preview;
-using Infragistics.Prototypes.Services.Preview.Args;
-using Infragistics.Prototypes.Services.Preview.Persistence;
-using Infragistics.Shared.Resources;
 using Infragistics.UX.Logging;
 using Infragistics.Prototypes.Model.Views.Editors;
 

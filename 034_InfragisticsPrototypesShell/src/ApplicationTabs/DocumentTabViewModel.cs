@@ -15,6 +15,7 @@ using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
 using DocumentActionEventArgs = Infragistics.Prototypes.Services.Events.DocumentActionEventArgs;
+using JetBrains.Annotations;
 
 namespace Infragistics.Prototypes.Shell.ApplicationTabs
 {

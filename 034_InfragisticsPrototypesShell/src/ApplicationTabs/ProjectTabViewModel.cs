@@ -13,7 +13,6 @@ using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Controls.Editors;
 using Infragistics.Prototypes.Shell.Controls;
 using Infragistics.UX.Logging;
 

@@ -1,26 +1,9 @@
 using Infragistics.Prototypes.Shell.ProjectHome;
-using Infragistics.Prototypes.Shell.Services.Storage;
-using Infragistics.Prototypes.Shell.ViewModels;
 using Infragistics.Prototypes.Extensions.Commands;
 using System.Windows;
-using Infragistics.Prototypes.Activation.Messaging;
-using Infragistics.Prototypes.Services.Background;
-using Infragistics.Prototypes.Shell.Dialogs;
-using Infragistics.Prototypes.Utilities;
 using Infragistics.UX.Logging;
 using Infragistics.Models.Injection;
 using Infragistics.Models.Data;
-using Infragistics.Models.Interfaces;
-using Infragistics.Models.Impl;
-using Infragistics.Models.Initialization;
-using Infragistics.Models.Impl.Object;
-using Infragistics.Models.Impl.List;
-using Infragistics.Models.Impl.Table;
-using Infragistics.Models.Impl.Tree;
-using Infragistics.Models.Extensions;
-using Infragistics.Models.Metadata;
-using Infragistics.Models.Metadata.Impl;
-using Infragistics.Models.Metadata.Initialization;
 using EnumValue = Infragistics.Models.Metadata.EnumValue;
 using KnownTypes = Infragistics.Models.Metadata.KnownTypes;
 

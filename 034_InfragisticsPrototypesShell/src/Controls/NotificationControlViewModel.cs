@@ -13,16 +13,10 @@ using Infragistics.Prototypes.Model;
 
 using Infragistics.Prototypes.Controls;
 
-using Infragistics.Prototypes.Model.Data;
 using Infragistics.Prototypes.Model.Files;
-using Infragistics.Prototypes.Model.Files2;
-using Infragistics.Prototypes.Model.Files2.ShareV2;
-using Infragistics.Prototypes.Model.Files2.ProjectModel;
-using Infragistics.Prototypes.Controls.Extensions;
 using System.Windows.Threading;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Flows;
-using Infragistics.Prototypes.Controls.Resources;
 
 namespace Infragistics.Prototypes.Shell.Controls
 {

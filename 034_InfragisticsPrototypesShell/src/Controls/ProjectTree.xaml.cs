@@ -18,7 +18,6 @@ using Infragistics.Prototypes.Shell.ProjectHome.Popups;
 using System.Windows.Threading;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.UX.Logging;
-using Infragistics.UX.Portable.SL;
 
 
 namespace Infragistics.Prototypes.Shell.Controls

@@ -11,7 +11,6 @@ using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
-using Infragistics.Prototypes.Model.Utils;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Shell.ProjectHome;
 using Infragistics.UX.Logging;

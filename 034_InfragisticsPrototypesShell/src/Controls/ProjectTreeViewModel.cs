@@ -7,7 +7,6 @@ using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Shell.ProjectHome;
-using Infragistics.Prototypes.Shell.ViewModels;
 using Infragistics.Prototypes.Extensions;
 
 

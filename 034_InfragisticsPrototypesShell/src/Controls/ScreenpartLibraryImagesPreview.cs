@@ -74,10 +74,10 @@ namespace Infragistics.Prototypes.Shell.Controls
     protected override void OnItemsChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
     {
       base.OnItemsChanged(e);
-      IEnumerable<object> items = Items;
+      IEnumerable<object> items = Items.Cast<object>();
       if (Items.Count > MaxItems)
       {
-        items = Items.Take(MaxItems);
+        items = items.Take(MaxItems);
       }
       FirstItem = items.FirstOrDefault();
       // Grouping uses Items.IndexOf, so a duplicate item is placed by its first occurrence. These

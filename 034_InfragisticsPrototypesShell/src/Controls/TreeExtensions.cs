@@ -5,7 +5,6 @@ using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Controls.Menus;
 using Infragistics.Prototypes.Controls;
-using Infragistics.Prototypes.Controls.Designers;
 using Infragistics.Prototypes.Controls.Views;
 using Infragistics.Prototypes.Model.Views;
 

@@ -3,11 +3,10 @@ using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Services;
+using Infragistics.Prototypes.Services.Licensing;
 using System.IO.IsolatedStorage;
 using Infragistics.Prototypes.Services.Analytics;
-using Infragistics.Prototypes.Services.Licensing;
 using System.Windows.Controls;
-using Infragistics.Prototypes.Model.Services;
 
 namespace Infragistics.Prototypes.Shell.Licensing
 {

@@ -17,7 +17,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 			this.InitializeComponent();
 		}
 
-		public static void ShowDialog(ISharingServices services, Services.IEnvironmentServices environmentServices)
+		public static void ShowDialog(ISharingServices services, Infragistics.Prototypes.Services.IEnvironmentServices environmentServices)
 		{
 			var child = new DownloadFromCommunity();
 			var viewModel = new DownloadFromCommunityViewModel(services, environmentServices);
@@ -33,7 +33,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
 		private void CloseDetailClick(object sender, RoutedEventArgs e)
 		{
-			this.GoToAll.Begin();
+			((System.Windows.Media.Animation.Storyboard)Resources["GoToAll"]).Begin();
 			// Clearing the selection lets the same library be opened again, because
 			// SelectionChanged fires only when the selection actually changes.
 			this.LibrariesList.SelectedItem = null;
@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 			// then.
 			if (LibrariesList.SelectedItem != null)
 			{
-				GoToDetail.Begin();
+				((System.Windows.Media.Animation.Storyboard)Resources["GoToDetail"]).Begin();
 			}
 		}
 	}

@@ -2,38 +2,16 @@
 
 using System.Windows.Controls;
 using Infragistics.Prototypes.Shell.Services;
-using Infragistics.Prototypes.Utilities;
-using Infragistics.Prototypes.Shell.Dialogs;
-using Infragistics.Prototypes.Integration.Services;
-using Infragistics.Prototypes.Activation.Utilities;
 using System.Windows.Threading;
-using Infragistics.Models.Impl;
-using Infragistics.Microtasks;
-using Infragistics.Models.Interfaces;
-using Infragistics.Prototypes.Activation.Commands;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.Shell.WorkspaceService;
 using Infragistics.Prototypes.Services;
 using System.Windows;
-using Infragistics.Prototypes.Shell.Services.WebClient;
-using Infragistics.Prototypes.Shell.Services.WebClient.ProtoBin.RequestModels;
 using Infragistics.UX.Logging;
-using Infragistics.Prototypes.Shell.Services.WebClient.ProtoBin.ResponseModels;
 using Facet = Infragistics.Prototypes.Shell.Services.WebClient.ProtoBin.ResponseModels.Facet;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Shell.Controls;
 using Infragistics.Prototypes.Shell.Services.Update;
-using Infragistics.Prototypes.Shell.Services.Storage;
-using Infragistics.Prototypes.Project.Context;
-using Infragistics.Prototypes.Project.Data;
-using Infragistics.Prototypes.Shell.Dialogs.ExportSolution;
-using Infragistics.Prototypes.Project.Collaboration;
-using Infragistics.Prototypes.Project.Collaboration.ProtoBin;
-using Infragistics.Prototypes.Shell.Support;
-using Infragistics.ServicesImpl;
 using WorkspaceService = Infragistics.ServicesImpl.WorkspaceService;
-using Infragistics.Prototypes.Shell.ViewModels;
-using Infragistics.Persistence;
 #endregion // Using Directives
 
 namespace Infragistics.Prototypes.Shell.ProjectHome

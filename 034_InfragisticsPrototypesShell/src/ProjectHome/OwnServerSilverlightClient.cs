@@ -8,7 +8,6 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
     using System.Collections.Generic;
     using Infragistics.Compression;
     using Infragistics.Prototypes.Services.Share;
-    using Infragistics.Prototypes.IO;
 
     /// <summary>
     /// Client sharing implementation for an own/private server share implementation. 

@@ -11,15 +11,12 @@ using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Extensions.Events;
-using Infragistics.Prototypes.Extensions.ModelViews;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
-using Infragistics.Prototypes.SharedResources;
-using Infragistics.Prototypes.Shell.FileSelection;
 using Infragistics.UX.Logging;
 
 namespace Infragistics.Prototypes.Shell.ProjectHome {

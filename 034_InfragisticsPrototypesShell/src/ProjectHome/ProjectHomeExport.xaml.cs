@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
     /// <summary>
     /// Interaction logic for ProjectHomeExport.xaml
     /// </summary>
-    public partial class ProjectHomeExport : Controls.ExtendedChildWindow
+    public partial class ProjectHomeExport : Infragistics.Prototypes.Controls.ExtendedChildWindow
     {
         /// <summary>
         /// Thumbnail to restore when the pointer leaves a node. A selection overwrites it for good;

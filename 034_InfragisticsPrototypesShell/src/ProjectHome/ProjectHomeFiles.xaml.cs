@@ -13,12 +13,12 @@ using Infragistics.Controls.Menus;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents;
-using Infragistics.Prototypes.Documents.Model;
 using Infragistics.Prototypes.Documents.Views;
 using Infragistics.Prototypes.Documents.Views.Controls;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Services.Analytics;
 using Infragistics.UX.Logging;
+using ContextMenuService = Infragistics.Controls.Menus.ContextMenuService;
 
 namespace Infragistics.Prototypes.Shell.ProjectHome
 {

@@ -10,18 +10,15 @@ using System.Windows.Media.Animation;
 using Infragistics.Controls.Menus;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Controls;
-using Infragistics.Prototypes.Controls.Commands;
-using Infragistics.Prototypes.Controls.ExtendedListBox;
 using Infragistics.Prototypes.Documents.Views.Controls;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
-using Infragistics.Prototypes.Model.Views.Files.Commands;
-using Infragistics.Prototypes.Model.Views.Files.Editors;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Analytics;
 using Infragistics.Prototypes.Services.Events;
 using Infragistics.UX.Logging;
+using System.Windows.Controls.Primitives;
 
 namespace Infragistics.Prototypes.Shell.ProjectHome
 {

@@ -3,7 +3,6 @@ using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Ide;
-using Infragistics.Prototypes.Model.Misc;
 using Infragistics.Prototypes.Services;
 using System;
 using System.Collections.Generic;
@@ -217,7 +216,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
         {
             Clipboard.SetText(ConfirmHTMLHyperlink.Content.ToString());
 
-            CopiedFeedbackStoryboard.Begin();
+            ((Storyboard)RootVisual.Resources["CopiedFeedbackStoryboard"]).Begin();
         }
 
         /// <summary>

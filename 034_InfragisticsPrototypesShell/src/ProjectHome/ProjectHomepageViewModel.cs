@@ -12,7 +12,6 @@ using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Analytics;
 using Infragistics.Prototypes.Services.Events;
-using Infragistics.Prototypes.Services.Flows;
 
 using Infragistics.Prototypes.Shell.ApplicationTabs;
 using Infragistics.Prototypes.Shell.ProjectHome.Popups;

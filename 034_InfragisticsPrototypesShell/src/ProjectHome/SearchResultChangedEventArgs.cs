@@ -3,8 +3,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Extensions.Collections;
-using Infragistics.UX.Collections;
-using Infragistics.UX.Portable.Collections;
 
 namespace Infragistics.Prototypes.Shell.ProjectHome
 {

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using Infragistics.Prototypes.Extensions;
+using Type = System.Type;
 
 #endregion
 

@@ -3,11 +3,9 @@ using System.Windows;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Extensions.Events;
-using Infragistics.Prototypes.Extensions.Themes;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
 using Infragistics.Prototypes.Services.Share;
-using Infragistics.Prototypes.Services.Threading;
 using Infragistics.Prototypes.Shell.Controls;
 using Infragistics.Prototypes.Shell.Shares;
 

@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.Shell.Promotion
             if (_promotion != promotion)
             {
                 _promotion = promotion;
-                TurnOnAnimation.Begin();
+                ((Storyboard)Resources["TurnOnAnimation"]).Begin();
             }
             Visibility = _promotion != null
                 ? Visibility.Visible 

@@ -5,7 +5,6 @@ using Infragistics.Prototypes.Services.Errors;
 using Infragistics.Prototypes.Shell.Controls;
 using Infragistics.Prototypes.Controls;
 using Infragistics.UX.Logging;
-using Infragistics.Prototypes.SharedResources;
 using PopupMessage = Infragistics.Prototypes.Controls.PopupMessage;
 
 namespace Infragistics.Prototypes.Shell.Services

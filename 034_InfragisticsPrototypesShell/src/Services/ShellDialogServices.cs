@@ -1,7 +1,5 @@
-using Infragistics.Models.Contracts;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Extensions.Events;
-using Infragistics.Prototypes.Infrastructure;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Ide;

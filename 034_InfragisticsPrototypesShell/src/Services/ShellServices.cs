@@ -40,7 +40,7 @@ using Infragistics.Prototypes.Shell.Controls;
 using Infragistics.Prototypes.Shell.ProjectHome;
 using Infragistics.UX.Logging;
 using File = Infragistics.Prototypes.Model.Files.File;
-using DataObject = Infragistics.Models.Data.DataObject;
+using AsyncCallback = Infragistics.Prototypes.Services.AsyncCallback;
 
 #endregion
 

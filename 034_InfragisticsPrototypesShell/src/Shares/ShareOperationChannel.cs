@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
-using Infragistics.Prototypes.SharedResources;
 using Infragistics.Prototypes.Services.Share;
 using Infragistics.Prototypes.Shell.ApplicationMenu;
 using Infragistics.UX.Logging;

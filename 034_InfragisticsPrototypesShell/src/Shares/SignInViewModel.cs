@@ -3,7 +3,6 @@ using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Share;
-using Infragistics.Prototypes.SharedResources;
 
 namespace Infragistics.Prototypes.Shell.Shares
 {

@@ -3,17 +3,12 @@ using System.Windows.Media;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Model.Ide;
-using Infragistics.Prototypes.Model.Services.Files;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
-using Infragistics.Prototypes.SharedResources;
 using Infragistics.UX.Logging;
-using Infragistics.Prototypes.Activation.Configuration;
 using Infragistics.Prototypes.Activation;
-using Infragistics.Prototypes.Model.Views.Libraries;
-using Infragistics.Prototypes.Model.Services.Projects;
 using PrototypesSR = Infragistics.Prototypes.Model.Views.SR;
 
 namespace Infragistics.Prototypes.Shell.UnsavedItems

@@ -10,12 +10,9 @@ using System.Windows.Threading;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Prototypes.Extensions.SL.Extensions;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Services.SL;
 using Infragistics.Prototypes.Shell.Controls;
-using Infragistics.Prototypes.Shell.Services.SL.Services;
 using Infragistics.UX.Logging;
 
 namespace Infragistics.Prototypes.Shell.UnsavedItems
@@ -439,7 +436,7 @@ namespace Infragistics.Prototypes.Shell.UnsavedItems
         }
 
         private void OnSelectedDocumentFolderChanged( object sender,
-                                                      TreeListBox.TreeListBoxSelectionChangedEventArgs e )
+                                                      Controls.TreeListBox.TreeListBoxSelectionChangedEventArgs e )
         {
             // Only the first selected node is used; an empty selection changes nothing.
             if( e.CurrentSelectedNodes != null && e.CurrentSelectedNodes.Count > 0 )

@@ -12,6 +12,14 @@ namespace Infragistics.UX.Logging
 	public static class LogExtensions
 	{
 		/// <summary>
+		/// Joins the items' texts with the separator, for log messages.
+		/// </summary>
+		public static string ToStringList<T>(this System.Collections.Generic.IEnumerable<T> items, char separator)
+		{
+			return items == null ? string.Empty : string.Join(separator.ToString(), items);
+		}
+
+		/// <summary>
 		/// Calls to this method are removed at compile time without DEBUG, so arguments are not
 		/// even evaluated.
 		/// </summary>

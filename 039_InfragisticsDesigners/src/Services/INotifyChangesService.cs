@@ -35,6 +35,9 @@ namespace Infragistics.Designers.Services
 		/// <param name="targetElement">The element to inform about the specified model changes.</param>
 		void RegisterElement(DataObject sourceModel, IReportableElement targetElement);
 
+		/// <param name="notify">False to register without marking the element for an update at once.</param>
+		void RegisterElement(DataObject sourceModel, IReportableElement targetElement, bool notify);
+
 		/// <summary>
 		/// Unregisters the element from the receiving changes information from the specified model.
 		/// </summary>

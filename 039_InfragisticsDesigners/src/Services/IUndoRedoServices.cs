@@ -77,6 +77,27 @@ namespace Infragistics.Designers.Services
 		void Redo(int times);
 
 		/// <summary>
+		/// Gets whether a task can be undone or redone.
+		/// </summary>
+		bool CanUndo { get; }
+
+		bool CanRedo { get; }
+
+		/// <summary>
+		/// Undoes or redoes one task.
+		/// </summary>
+		void Undo();
+
+		void Redo();
+
+		void ClearRedoStack();
+
+		/// <summary>
+		/// Occurs when a transaction is skipped, not recorded for undo.
+		/// </summary>
+		event EventHandler<UndoableTransactionEventArgs> Skipped;
+
+		/// <summary>
 		/// Starts a new transaction.
 		/// </summary>
 		/// <param name="transactionName">Name of the transaction.</param>

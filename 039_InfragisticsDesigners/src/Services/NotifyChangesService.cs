@@ -508,6 +508,15 @@ namespace Infragistics.Designers.Services
         /// </summary>
         public void RegisterElement(DataObject sourceModel, IReportableElement targetElement)
         {
+            this.RegisterElement(sourceModel, targetElement, true);
+        }
+
+        /// <summary>
+        /// As above; with notify false the element is not marked for an update at once (the caller
+        /// reads the model itself).
+        /// </summary>
+        public void RegisterElement(DataObject sourceModel, IReportableElement targetElement, bool notify)
+        {
             Node<List<IReportableElement>> node;
 
             if (!TryGet(sourceModel, out node))
@@ -533,7 +542,7 @@ namespace Infragistics.Designers.Services
 
             // Only nodes placed in the tree are notified, since relative properties need a
             // position.
-            if (node.Parent != null)
+            if (notify && node.Parent != null)
             {
                 this.MarkAsDirty(node);
             }

@@ -5,7 +5,6 @@ using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Views.Services.Actions;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Views.Commons;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.IOS.Model.Editors;
 using Infragistics.Prototypes.Model.Design;

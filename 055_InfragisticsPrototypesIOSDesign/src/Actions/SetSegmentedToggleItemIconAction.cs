@@ -1,16 +1,13 @@
 using System;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.UXD;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.ServiceAgents;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Services.Actions;
-using Infragistics.Prototypes.Documents.Views.ViewControls.PropertyEditorControls;
 
 namespace Infragistics.Prototypes.IOS.Design.Actions
 {

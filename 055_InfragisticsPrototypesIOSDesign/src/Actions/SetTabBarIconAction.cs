@@ -1,10 +1,8 @@
 using System;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.UXD;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.ServiceAgents;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Models.Data;

@@ -1,14 +1,12 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Infragistics.Documents.Model;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Platforms;
 
-using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.IOS.Design.Adorners
 {

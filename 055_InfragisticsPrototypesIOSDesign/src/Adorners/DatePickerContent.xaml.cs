@@ -5,7 +5,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.IOS.Design.Adorners.DateSelection;
 
-using DataObject = Infragistics.Models.Data.DataObject;
 using DatePicker = Infragistics.Prototypes.IOS.Model.DatePicker;
 
 namespace Infragistics.Prototypes.IOS.Design.Adorners

@@ -11,7 +11,6 @@ using Infragistics.Designers;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Activation;
-using Infragistics.Prototypes.Controls.Primitives;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Adorners;
 using Infragistics.Prototypes.Documents.Views.Services;
@@ -20,10 +19,7 @@ using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Model.Views.Bindings;
-using Infragistics.Prototypes.Platform.Documents;
 using Infragistics.Prototypes.Services;
-using DataObject = Infragistics.Models.Data.DataObject;
 using SelectionChangedEventArgs = Infragistics.Designers.Services.SelectionChangedEventArgs;
 using Viewbox = Infragistics.Prototypes.Model.Views.Viewbox;
 

@@ -1,6 +1,5 @@
 using Infragistics.Designers;
 using Infragistics.Designers.Features;
-using Infragistics.Documents.Model;
 using Infragistics.Prototypes.Documents;
 using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Models.Data;

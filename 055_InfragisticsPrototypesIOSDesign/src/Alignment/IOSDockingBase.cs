@@ -2,17 +2,14 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Windows;
-using Infragistics.Designers.Events;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Services.Alignment;
 using Infragistics.Prototypes.Documents.Views.Services;
-using Infragistics.Prototypes.Extensions.SL;
 using Infragistics.Prototypes.IOS.Design.Adorners;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;
-using Infragistics.Prototypes.Model.Styles;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.IOS.Model;
 

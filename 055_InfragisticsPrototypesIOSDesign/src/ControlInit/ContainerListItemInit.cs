@@ -3,7 +3,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views;
 using Infragistics.Prototypes.Documents.Views.Services.ControlInit;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Models.Presentation.SL;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;

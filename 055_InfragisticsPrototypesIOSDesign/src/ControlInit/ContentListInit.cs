@@ -5,7 +5,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views;
 using Infragistics.Prototypes.Documents.Views.Services.ControlInit;
 using Infragistics.Prototypes.Extensions;
-using Infragistics.Models.Presentation.SL;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;

@@ -1,17 +1,11 @@
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Observable;
 using Infragistics.Prototypes.Activation;
-using Infragistics.Prototypes.Activation.Views.Interactions;
 using Infragistics.Prototypes.Controls;
-using Infragistics.Prototypes.Controls.Commands;
 using Infragistics.Prototypes.Controls.Converters;
 using Infragistics.Prototypes.Documents.Views;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames;
-using Infragistics.Prototypes.Documents.Views.ToolBars.Indicators;
-using Infragistics.Prototypes.EventArgs;
 using Infragistics.Prototypes.IOS.Design.Services;
 using Infragistics.Prototypes.IOS.Model;
-using Infragistics.Prototypes.Keys;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views;
@@ -21,7 +15,6 @@ using Infragistics.Prototypes.Model.Views.Controls.Shapes;
 
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Operations;
-using Infragistics.Prototypes.Model.Views.Types;
 using Infragistics.Prototypes.Services;
 using System.Windows;
 using System.Windows.Media;

@@ -3,7 +3,6 @@ using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.IOS.Model;
-using Infragistics.Prototypes.Model.Access;
 using Infragistics.Prototypes.Model.Platforms;
 
 namespace Infragistics.Prototypes.IOS.Design.ControlInitializing

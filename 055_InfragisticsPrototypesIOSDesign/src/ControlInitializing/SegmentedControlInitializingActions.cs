@@ -10,7 +10,6 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Model.Platforms;
-using Infragistics.Prototypes.Model.Views.Interactions.Design;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Views.Controls;
 

@@ -8,7 +8,6 @@ using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Model.Platforms;
-using Infragistics.Prototypes.Model.Views.Interactions.Design;
 using Infragistics.Prototypes.IOS.Model;
 
 

@@ -1,5 +1,6 @@
 using System;
 using Infragistics.Prototypes.Controls;
+using Label = Infragistics.Prototypes.Controls.Label;
 using System.Windows;
 using Infragistics.Prototypes.IOS.Model;
 using System.Globalization;

@@ -7,7 +7,6 @@ using Infragistics.Models.PropertyEditor;
 using Infragistics.Models.PropertyEditor.EditControls;
 using Infragistics.Models.PropertyEditor.PropertyAttributes;
 using Infragistics.Prototypes.Controls.Design;
-using Infragistics.Prototypes.Controls.Design.Converters;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Documents.Views.Editors;
 using Infragistics.Prototypes.Documents.Views.Services.ControlInit;

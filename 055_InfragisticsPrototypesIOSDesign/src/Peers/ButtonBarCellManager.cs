@@ -6,7 +6,6 @@ using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Controls.Design.Peers;
-using Infragistics.Prototypes.Extensions.Data;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views.Controls;

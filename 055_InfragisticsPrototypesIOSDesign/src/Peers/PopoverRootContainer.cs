@@ -1,6 +1,5 @@
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditServices;
-using Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditServices.Commands;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Primitives;
 

@@ -9,9 +9,9 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
     using Infragistics.Prototypes.Controls.Design.Editors;
     using Infragistics.Prototypes.Controls.Design.Peers;
     using Infragistics.Prototypes.IOS.Model;
+    using ButtonBarItem = Infragistics.Prototypes.IOS.Model.ButtonBarItem;
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Prototypes.IOS.Model.Editors;
-    using Infragistics.Prototypes.Model.Views.Converters;
 
     /// <summary>
     /// Cell manager for the segments of a SegmentedToggle held in a SegmentedControlButtons

@@ -1,6 +1,5 @@
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views.Services;
-using Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditServices.Commands;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Primitives;

@@ -8,8 +8,8 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
     using Infragistics.Prototypes.Controls.Design.Editors;
     using Infragistics.Prototypes.Controls.Design.Peers;
     using Infragistics.Prototypes.IOS.Model;
+    using ButtonBarItem = Infragistics.Prototypes.IOS.Model.ButtonBarItem;
     using Infragistics.Prototypes.Model.Views.Controls;
-    using Infragistics.Prototypes.Model.Views.Converters;
 
     /// <summary>
     /// Cell manager for the segments of a SegmentedToggle. Double-clicking an image segment opens

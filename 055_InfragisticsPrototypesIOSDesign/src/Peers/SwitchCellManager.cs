@@ -3,12 +3,12 @@ using System.Windows.Documents;
 using System.Windows.Controls;
 using System.Windows;
 using Infragistics.Prototypes.Model.Views.Interactions;
-using Infragistics.Prototypes.Model.Views.Interactions.Events;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Controls.Design;
 using System.Diagnostics;
 using Infragistics.Prototypes.IOS.Model;
+using Switch = Infragistics.Prototypes.IOS.Model.Switch;
 using Infragistics.Prototypes.Controls;
 
 namespace Infragistics.Prototypes.IOS.Design.Peers

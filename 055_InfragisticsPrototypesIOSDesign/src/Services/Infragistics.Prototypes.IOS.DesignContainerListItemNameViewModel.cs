@@ -4,7 +4,6 @@ using Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.IOS.Model;
 
-using Infragistics.Prototypes.Model.Views.Interactions.ViewElementModel;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Expressions;
 

@@ -18,6 +18,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContainerResize
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
     using Control = Infragistics.Prototypes.Model.Views.Control;
     using Panel = Infragistics.Prototypes.Model.Views.Panel;
+    using DataObject = Infragistics.Models.Data.DataObject;
 
     #endregion
 

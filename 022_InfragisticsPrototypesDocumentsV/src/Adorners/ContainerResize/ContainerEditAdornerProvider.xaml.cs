@@ -8,6 +8,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContainerResize
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
     using Infragistics.Prototypes.Documents.Views.Services;
+    using DataObject = Infragistics.Models.Data.DataObject;
 
     #endregion
 

@@ -8,6 +8,7 @@ using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Exceptions;
 using System.ComponentModel;
 using System.Windows;
+using IContainer = Infragistics.Prototypes.Model.Views.IContainer;
 
 
 namespace Infragistics.Prototypes.Documents.Views.Services.Containers

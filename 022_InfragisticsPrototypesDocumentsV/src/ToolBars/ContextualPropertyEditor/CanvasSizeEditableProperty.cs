@@ -5,6 +5,7 @@ using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Views;
+using Type = System.Type;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {

@@ -16,6 +16,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 	using System;
 	using Infragistics.Prototypes.Controls;
 	using DataObject = Infragistics.Models.Data.DataObject;
+	using TextBox = System.Windows.Controls.TextBox;
 
 	/// <summary>
 	/// Toolbar editor for an element's Bounds. Width, height, left and top are text boxes, and the

@@ -63,7 +63,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			base.OnUnbind();
 		}
 
-		protected override ImageSource LoadThumbnail(ThumbnailPriority priority = ThumbnailPriority.Low)
+		protected override ImageSource LoadThumbnail(ThumbnailPriority priority = ThumbnailPriority.Normal)
 		{
 			if (this._thumbnailServices != null && this.Scene != null)
 			{

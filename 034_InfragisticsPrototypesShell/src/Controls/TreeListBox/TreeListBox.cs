@@ -5,10 +5,8 @@ using System.Windows.Input;
 
 using Infragistics.Controls.Menus;
 using Infragistics.Prototypes.Controls;
-using Infragistics.Prototypes.Controls.Extensions;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Views;
-using Infragistics.Prototypes.Media;
 using System.Windows.Media.Effects;
 
 namespace Infragistics.Prototypes.Shell.Controls.TreeListBox
@@ -97,7 +95,7 @@ namespace Infragistics.Prototypes.Shell.Controls.TreeListBox
           break;
         case Key.Back: base.OnKeyDown(e);
           break;
-        case Key.Ctrl: e.Handled = this.HandlesNavigation;
+        case Key.LeftCtrl: e.Handled = this.HandlesNavigation;
           break;
       }
     }

@@ -16,7 +16,7 @@ namespace Infragistics.Prototypes.Shell.Controls.TreeListBox
 
     #region Constructors
 
-    public TreeListBoxSelectionChangedEventArgs(IList removedItems, IList addedItems, IList currentSelectedNodes) : base(removedItems, addedItems)
+    public TreeListBoxSelectionChangedEventArgs(IList removedItems, IList addedItems, IList currentSelectedNodes) : base(System.Windows.Controls.Primitives.Selector.SelectionChangedEvent, removedItems, addedItems)
     {
       // The list is kept by reference, so later changes to it show through CurrentSelectedNodes.
       _currentSelectedNodes = currentSelectedNodes;

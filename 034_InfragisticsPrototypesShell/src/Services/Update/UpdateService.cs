@@ -13,7 +13,6 @@ namespace Infragistics.Prototypes.Shell.Services.Update
     using System.Windows.Controls;
     using Infragistics.Models.Data.Adapters;
     using Infragistics.UX.Logging;
-    using Infragistics.Prototypes.Documents.Metadata;
     using System.Reflection;
 
     public class UpdateService

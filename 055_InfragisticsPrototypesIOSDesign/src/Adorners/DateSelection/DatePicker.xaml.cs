@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using Infragistics.Prototypes.IOS.Model;
+using DatePickerFormat = Infragistics.Prototypes.IOS.Model.DatePickerFormat;
 
 namespace Infragistics.Prototypes.IOS.Design.Adorners.DateSelection
 {

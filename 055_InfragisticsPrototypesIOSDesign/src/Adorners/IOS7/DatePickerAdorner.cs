@@ -4,12 +4,10 @@ using System.Windows.Input;
 using Infragistics.Designers;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents;
-using Infragistics.Prototypes.Controls.Design.Adorners;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Platforms;
-using DataObject = Infragistics.Models.Data.DataObject;
 using Model=Infragistics.Prototypes.IOS.Model;
 
 namespace Infragistics.Prototypes.IOS.Design.Adorners.IOS7

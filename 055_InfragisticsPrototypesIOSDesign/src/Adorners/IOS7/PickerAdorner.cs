@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Input;
 using Infragistics.Designers.Features;
 using Infragistics.Designers.Tools;
-using Infragistics.Extensions;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents;

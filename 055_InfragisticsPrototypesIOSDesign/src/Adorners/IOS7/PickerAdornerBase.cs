@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Infragistics.Models.Data;
-using Infragistics.Prototypes.Controls.Design.Adorners;
 using Infragistics.Prototypes.Documents;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Adorners;
@@ -12,7 +11,6 @@ using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Views;
-using DataObject = Infragistics.Models.Data.DataObject;
 using Viewbox = Infragistics.Prototypes.Model.Views.Viewbox;
 
 namespace Infragistics.Prototypes.IOS.Design.Adorners.IOS7

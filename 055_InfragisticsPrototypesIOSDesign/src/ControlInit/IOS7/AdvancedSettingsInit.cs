@@ -1,7 +1,6 @@
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views;
 using Infragistics.Prototypes.Documents.Views.Services.ControlInit;
-using Infragistics.Prototypes.Documents.Views.ViewDesignSurface;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;

@@ -5,7 +5,6 @@ using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.IOS.Model.IOS7;
 using Infragistics.Prototypes.Model;
-using Infragistics.Prototypes.Model.Access;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Platforms;
 using Infragistics.Prototypes.Model.Primitives;

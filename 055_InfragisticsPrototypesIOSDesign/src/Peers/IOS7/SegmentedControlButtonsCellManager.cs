@@ -7,8 +7,8 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
     using Infragistics.Prototypes.Controls.Design;
     using Infragistics.Prototypes.Controls.Design.Editors;
     using Infragistics.Prototypes.Controls.Design.Peers;
-    using Infragistics.Prototypes.Model.Views.Converters;
     using Infragistics.Prototypes.IOS.Model;
+    using ButtonBarItem = Infragistics.Prototypes.IOS.Model.ButtonBarItem;
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Prototypes.IOS.Model.Editors;
 

@@ -6,9 +6,9 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
     using Infragistics.Prototypes.Controls.Design;
     using Infragistics.Prototypes.Controls.Design.Editors;
     using Infragistics.Prototypes.Controls.Design.Peers;
-    using Infragistics.Prototypes.Model.Views.Converters;
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Prototypes.IOS.Model;
+    using ButtonBarItem = Infragistics.Prototypes.IOS.Model.ButtonBarItem;
 
     /// <summary>
     /// IOS7 variant that differs only in the item type it creates.

@@ -1,0 +1,98 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Infragistics.Prototypes.Documents.Services;
+
+namespace Infragistics.Prototypes.Documents.Controls
+{
+    /// <summary>
+    /// Text input that hosts a TextBox or, when IsPassword, a PasswordBox, and decides which keys
+    /// it keeps and which go on bubbling to the designer.
+    /// </summary>
+    public class ManagedTextBox : ContentControl
+    {
+        private bool _isPassword;
+
+        public ManagedTextBox()
+        {
+            TextBox = new TextBox();
+            PasswordBox = new PasswordBox();
+            TextBox.TextChanged += (s, e) => OnTextChanged(e);
+            PasswordBox.PasswordChanged += (s, e) => OnTextChanged(e);
+            Content = TextBox;
+        }
+
+        public event RoutedEventHandler TextChanged;
+
+        public TextBox TextBox { get; private set; }
+
+        public PasswordBox PasswordBox { get; private set; }
+
+        public FrameworkElement VisualElement { get { return this; } }
+
+        public IClipboardServices ClipboardServices { get; set; }
+
+        public Key[] IgnoredKeys { get; set; }
+
+        public bool BlockArrows { get; set; }
+
+        public bool BlockDelete { get; set; }
+
+        public bool BlockBackspace { get; set; }
+
+        public bool HandleUndoRedo { get; set; }
+
+        public bool IgnoreUndoRedo { get; set; }
+
+        public bool IgnoreSpace { get; set; }
+
+        public bool IsPassword
+        {
+            get { return _isPassword; }
+            set { _isPassword = value; Content = value ? (object)PasswordBox : TextBox; }
+        }
+
+        public string Text
+        {
+            get { return _isPassword ? PasswordBox.Password : TextBox.Text; }
+            set { if (_isPassword) PasswordBox.Password = value; else TextBox.Text = value; }
+        }
+
+        public int SelectionStart { get { return _isPassword ? Text.Length : TextBox.SelectionStart; } }
+
+        public TextWrapping TextWrapping { get { return TextBox.TextWrapping; } set { TextBox.TextWrapping = value; } }
+
+        public bool AcceptsReturn { get { return TextBox.AcceptsReturn; } set { TextBox.AcceptsReturn = value; } }
+
+        public void SelectAll()
+        {
+            if (_isPassword) PasswordBox.SelectAll(); else TextBox.SelectAll();
+        }
+
+        public new bool Focus()
+        {
+            return _isPassword ? PasswordBox.Focus() : TextBox.Focus();
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            // Keys the input keeps are marked handled so the designer does not act on them too.
+            var arrow = e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Up || e.Key == Key.Down;
+            var undoRedo = (e.Key == Key.Z || e.Key == Key.Y) && Keyboard.Modifiers == ModifierKeys.Control;
+            // Ignored keys go on bubbling to the designer untouched.
+            if ((IgnoredKeys != null && IgnoredKeys.Contains(e.Key)) || (IgnoreSpace && e.Key == Key.Space) || (IgnoreUndoRedo && undoRedo))
+                e.Handled = false;
+            else e.Handled = (BlockArrows && arrow) || (BlockDelete && e.Key == Key.Delete) || (BlockBackspace && e.Key == Key.Back)
+                || (HandleUndoRedo && undoRedo);
+        }
+
+        private void OnTextChanged(RoutedEventArgs e)
+        {
+            if (TextChanged != null)
+                TextChanged(this, e);
+        }
+    }
+}
