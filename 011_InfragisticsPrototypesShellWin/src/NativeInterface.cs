@@ -110,6 +110,99 @@ namespace Infragistics.Prototypes.Shell.Win
             return string.Empty;
         }
 
+        /// <summary>
+        /// Like PickImages, for files with the given extensions (comma-joined, without dots).
+        /// </summary>
+        public string PickFiles(string extensions, string multiselect)
+        {
+            try
+            {
+                using (var dialog = new OpenFileDialog
+                {
+                    Filter = "Files|" + string.Join(";", Array.ConvertAll(extensions.Split(','), e => "*." + e)),
+                    Multiselect = multiselect == "1"
+                })
+                {
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                    {
+                        return string.Join(" ", Array.ConvertAll(dialog.FileNames, Uri.EscapeDataString));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                _Log.Warn(ex, "[Native Method][PickFiles] failed");
+            }
+
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Copies a downloaded update into the update folder, where the next start installs it (UpdateHelper).
+        /// </summary>
+        public void StoreUpdate(string updateFile)
+        {
+            try
+            {
+                Directory.CreateDirectory(AppConfig.UpdateFolder);
+                File.Copy(updateFile, Path.Combine(AppConfig.UpdateFolder, Path.GetFileName(updateFile)), true);
+            }
+            catch (Exception ex)
+            {
+                _Log.Warn(ex, "[Native Method][StoreUpdate] failed. File: {0}", updateFile);
+            }
+        }
+
+        /// <summary>
+        /// An update replaces the host's own file (UpdateHelper), so updates are enabled only when
+        /// the application's folder is writable. Returns "true" or "false".
+        /// </summary>
+        public string AreUpdatesEnabled()
+        {
+            try
+            {
+                return IsWritableFolder(Path.GetDirectoryName(Application.ExecutablePath));
+            }
+            catch (Exception ex)
+            {
+                _Log.Warn(ex, "[Native Method][AreUpdatesEnabled] failed");
+                return "false";
+            }
+        }
+
+        /// <summary>
+        /// "true" when the downloaded update is signed with the certificate that signs this host.
+        /// </summary>
+        public string IsValidCertificate(string downloadedFile)
+        {
+            try
+            {
+                return UpdateHelper.IsValidCertificate(downloadedFile) ? "true" : "false";
+            }
+            catch (Exception ex)
+            {
+                _Log.Warn(ex, "[Native Method][IsValidCertificate] failed. File: {0}", downloadedFile);
+                return "false";
+            }
+        }
+
+        /// <summary>
+        /// "true" when the path is a link (a reparse point) standing for a folder, which
+        /// Directory.Exists doesn't follow when its target is gone or not reachable.
+        /// </summary>
+        public string IsFolderAlias(string folder)
+        {
+            try
+            {
+                return (File.GetAttributes(folder) & FileAttributes.ReparsePoint) == FileAttributes.ReparsePoint ? "true" : "false";
+            }
+            catch (Exception ex)
+            {
+                _Log.Warn(ex, "[Native Method][IsFolderAlias] failed. Path: {0}", folder);
+                return "false";
+            }
+        }
+
         public void Restart(string updatedApplication)
         {
         }

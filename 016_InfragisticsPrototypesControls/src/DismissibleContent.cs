@@ -71,6 +71,15 @@ namespace Infragistics.Prototypes.Controls
 		/// </summary>
 		public event EventHandler<DismissEventArgs> Dismiss;
 
+		/// <summary>
+		/// The name pages use for <see cref="Dismiss"/>: the same handlers.
+		/// </summary>
+		public event EventHandler<DismissEventArgs> Dismissed
+		{
+			add { Dismiss += value; }
+			remove { Dismiss -= value; }
+		}
+
 		#endregion
 
 		#region Constructor

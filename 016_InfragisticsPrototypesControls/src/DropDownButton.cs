@@ -53,6 +53,14 @@ namespace Infragistics.Prototypes.Controls
             get { return this._alternativeActions; }
         }
 
+        /// <summary>
+        /// The content property: actions listed in XAML join the alternative actions.
+        /// </summary>
+        public ObservableCollection<DropDownAction> Actions
+        {
+            get { return this._alternativeActions; }
+        }
+
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();

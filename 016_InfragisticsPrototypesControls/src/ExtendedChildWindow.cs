@@ -17,6 +17,13 @@ namespace Infragistics.Prototypes.Controls
         private Grid _contentRoot;
         private Button _closeButton;
 
+        static ExtendedChildWindow()
+        {
+            // DismissCommand routes up from a button in the window to here.
+            CommandManager.RegisterClassCommandBinding(typeof(ExtendedChildWindow), new CommandBinding(ExtendedChildWindowCommands.DismissCommand,
+                (sender, e) => ((ExtendedChildWindow)sender).OnDismiss(new DismissEventArgs(e, DismissAction.Cancel))));
+        }
+
         public ExtendedChildWindow()
         {
             DefaultStyleKey = typeof(ExtendedChildWindow);
@@ -78,6 +85,31 @@ namespace Infragistics.Prototypes.Controls
             set { SetValue(DismissOnClickProperty, value); }
         }
         #endregion // DismissOnClick
+
+        #region SizeResizable
+        public static readonly DependencyProperty SizeResizableProperty = DependencyProperty.Register("SizeResizable", typeof(bool), typeof(ExtendedChildWindow), new PropertyMetadata(false));
+
+        /// <summary>Whether the user may resize the window.</summary>
+        public bool SizeResizable
+        {
+            get { return (bool)GetValue(SizeResizableProperty); }
+            set { SetValue(SizeResizableProperty, value); }
+        }
+        #endregion // SizeResizable
+
+        /// <summary>The least height the window takes: MinHeight.</summary>
+        public double MinimumHeight
+        {
+            get { return MinHeight; }
+            set { MinHeight = value; }
+        }
+
+        /// <summary>The least width the window takes: MinWidth.</summary>
+        public double MinimumWidth
+        {
+            get { return MinWidth; }
+            set { MinWidth = value; }
+        }
 
         public override void OnApplyTemplate()
         {

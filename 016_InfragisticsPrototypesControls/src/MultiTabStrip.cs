@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -128,6 +129,50 @@ namespace Infragistics.Prototypes.Controls
             None
         }
 
+        public static readonly DependencyProperty ItemsSourceProperty =
+            DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(MultiTabStrip), new PropertyMetadata(null, OnItemsPartChanged));
+
+        public static readonly DependencyProperty ItemTemplateProperty =
+            DependencyProperty.Register("ItemTemplate", typeof(DataTemplate), typeof(MultiTabStrip), new PropertyMetadata(null, OnItemsPartChanged));
+
+        /// <summary>Raised when ActiveItem changes.</summary>
+        public event SelectionChangedEventHandler SelectionChanged;
+
+        /// <summary>Raised when a dragged tab passes another: the handler moves the item in the source.</summary>
+        public event EventHandler<MultiTabItemsOrderChangedEventArgs> ItemsOrderChanged;
+
+        /// <summary>Raised when a tab drag ends.</summary>
+        public event EventHandler ItemsReorderingEnded;
+
+        /// <summary>The tabs' items, given to the template's ItemsControl when set.</summary>
+        public IEnumerable ItemsSource
+        {
+            get { return (IEnumerable)GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
+        }
+
+        public DataTemplate ItemTemplate
+        {
+            get { return (DataTemplate)GetValue(ItemTemplateProperty); }
+            set { SetValue(ItemTemplateProperty, value); }
+        }
+
+        static void OnItemsPartChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((MultiTabStrip)d).UpdateItemsPart();
+        }
+
+        void UpdateItemsPart()
+        {
+            // Only values set on the strip are passed on, so a template's own bindings stay.
+            if (_itemsControl == null)
+                return;
+            if (ItemsSource != null)
+                _itemsControl.ItemsSource = ItemsSource;
+            if (ItemTemplate != null)
+                _itemsControl.ItemTemplate = ItemTemplate;
+        }
+
         public MultiTabStrip()
         {
             DefaultStyleKey = typeof(MultiTabStrip);
@@ -223,6 +268,7 @@ namespace Infragistics.Prototypes.Controls
             _scrollToRight = GetTemplateChild("ScrollToRight") as RepeatButton;
             _scrollToLeft = GetTemplateChild("ScrollToLeft") as RepeatButton;
             _scroll = GetTemplateChild("Scroll") as Storyboard;
+            UpdateItemsPart();
 
             if (_dockedCommandButton != null)
             {
@@ -359,6 +405,8 @@ namespace Infragistics.Prototypes.Controls
 
             UpdateItems(true);
 
+            if (ItemsReorderingEnded != null)
+                ItemsReorderingEnded(this, EventArgs.Empty);
             MultiTab owner = this.GetVisualAncestors().OfType<MultiTab>().FirstOrDefault();
             if (owner != null)
             {
@@ -389,6 +437,8 @@ namespace Infragistics.Prototypes.Controls
 
         void UpdateItemsOrder(int draggedItemIndex, int itemIndex)
         {
+            if (ItemsOrderChanged != null)
+                ItemsOrderChanged(this, new MultiTabItemsOrderChangedEventArgs { OldItemIndex = draggedItemIndex, NewItemIndex = itemIndex });
             MultiTab owner = this.GetVisualAncestors().OfType<MultiTab>().FirstOrDefault();
             if (owner != null)
             {
@@ -416,6 +466,9 @@ namespace Infragistics.Prototypes.Controls
             var source = (MultiTabStrip)d;
 
             source.UpdateItems();
+            if (source.SelectionChanged != null)
+                source.SelectionChanged(source, new SelectionChangedEventArgs(Selector.SelectionChangedEvent,
+                    e.OldValue == null ? new object[0] : new[] { e.OldValue }, e.NewValue == null ? new object[0] : new[] { e.NewValue }));
 
             if (e.NewValue != null)
             {

@@ -153,7 +153,7 @@ namespace Infragistics.Prototypes.Controls.Design
                     });
 
             // Localized strings
-            factory.Get<Services.ResourceManagerRegistry>().Register("SR", SR.ResourceManager);
+            factory.Get<ResourceManagerRegistry>().Register("SR", SR.ResourceManager);
 
             // Grid registration runs after the general one, sharing the same factory.
             RegisterGrid(factory);

@@ -75,6 +75,12 @@ namespace Infragistics.Prototypes.Controls.Design {
         /// <summary>
         ///   Looks up a localized string similar to Change Icon....
         /// </summary>
+        public static string CtxPanelFontSizeTooltip {
+            get {
+                return ResourceManager.GetString(ResourceNames.CtxPanelFontSizeTooltip, _resourceCulture);
+            }
+        }
+        
         public static string ChangeIcon {
             get {
                 return ResourceManager.GetString(ResourceNames.ChangeIcon, _resourceCulture);
@@ -519,6 +525,7 @@ namespace Infragistics.Prototypes.Controls.Design {
             public const string RemoveItemActionSecondaryTextMac = "RemoveItemActionSecondaryTextMac";
             public const string RemoveItemNoSwapActionSecondaryText = "RemoveItemNoSwapActionSecondaryText";
             public const string RemoveItemNoSwapActionSecondaryTextMac = "RemoveItemNoSwapActionSecondaryTextMac";
+            public const string CtxPanelFontSizeTooltip = "CtxPanelFontSizeTooltip";
             public const string SortBy = "SortBy";
             public const string TransactionAddColumn = "TransactionAddColumn";
             public const string TransactionAddRow = "TransactionAddRow";

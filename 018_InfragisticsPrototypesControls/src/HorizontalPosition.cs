@@ -7,6 +7,8 @@ namespace Infragistics.Prototypes.Controls
     {
         Left,
         Right,
+        /// <summary>No side: what a value that names no side converts to.</summary>
+        None,
     }
 
 }

@@ -69,12 +69,10 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
                     // The model's Border value is written to the control's BorderBrush, so the
                     // name registered for the target is "BorderBrush", not "Border".
                     definitions[9] = DataBindingDefinition.SourceToTarget((Infragistics.Prototypes.Model.Views.Controls.PasswordBox)null, (global::System.Windows.Controls.PasswordBox)null, (Infragistics.Prototypes.Model.Views.Controls.PasswordBox target, DataEvaluation evaluation) => evaluation.RegisterDependency(target, "Border").Border, (global::System.Windows.Controls.PasswordBox target) => target.BorderBrush, (global::System.Windows.Controls.PasswordBox target, DataEvaluation evaluation, global::System.Windows.Media.Brush newValue) => evaluation.RegisterBoundProperty(target, (System.Type)null, "BorderBrush").BorderBrush = newValue, null, null);
-                    // This entry ties the model's focus action to the two handlers stored in vq
-                    // and vr. The ?? assignment fills each field on first use and reuses the same
-                    // delegate after that.
-                    definitions[10] = DataBindingDefinition.SourceAction(Prototypes.Model.Views.Controls.PasswordBox.FocusAction, vq ?? (vq = brc), vr ?? (vr = brd));
-                    // This entry does the same for releasing focus, using the fields vs and vt.
-                    definitions[11] = DataBindingDefinition.SourceAction(Prototypes.Model.Views.Controls.PasswordBox.ReleaseFocusAction, vs ?? (vs = bre), vt ?? (vt = brf));
+                    // This entry ties the model's focus action to the box's GotFocus.
+                    definitions[10] = DataBindingDefinition.SourceAction<global::System.Windows.Controls.PasswordBox>(Prototypes.Model.Views.Controls.PasswordBox.FocusAction, SubscribePasswordBoxGotFocus, UnsubscribePasswordBoxGotFocus);
+                    // This entry does the same for releasing focus, with LostFocus.
+                    definitions[11] = DataBindingDefinition.SourceAction<global::System.Windows.Controls.PasswordBox>(Prototypes.Model.Views.Controls.PasswordBox.ReleaseFocusAction, SubscribePasswordBoxLostFocus, UnsubscribePasswordBoxLostFocus);
                 }
 
                 return _passwordBoxContent;

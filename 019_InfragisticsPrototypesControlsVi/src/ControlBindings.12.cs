@@ -35,71 +35,71 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
                     // third registers the control property as bound and writes the value to it.
                     _textAreaContent = new DataBindingGroup<
                         TextArea, 
-                        WatermarkedTextBox>(
+                        WatermarkedTextBox>(new DataBindingDefinition[] {
                             // Style -> Style
-                            DataBindingDefinition.SourceToTarget(
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, string, System.Windows.Style>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.Style).Style, 
                                 o => o.Style, 
-                                (o, e, v) => e.RegisterBoundProperty(o).Style = v), 
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v), 
                             // Text -> Text
-                            DataBindingDefinition.SourceToTarget(
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, string, string>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.Text).Text, 
                                 o => o.Text, 
-                                (o, e, v) => e.RegisterBoundProperty(o).Text = v), 
-                            DataBindingDefinition.SourceToTarget(
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "Text").Text = v), 
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, string, object>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.WatermarkText).WatermarkText, 
                                 o => o.WatermarkText, 
-                                (o, e, v) => e.RegisterBoundProperty(o).WatermarkText = v),
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "WatermarkText").WatermarkText = v),
                             // Foreground -> Foreground
-                            DataBindingDefinition.SourceToTarget(
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, System.Windows.Media.Color, System.Windows.Media.Brush>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.Foreground).Foreground, 
                                 o => o.Foreground, 
-                                (o, e, v) => e.RegisterBoundProperty(o).Foreground = v), 
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "Foreground").Foreground = v), 
                             // Background -> Background
-                            DataBindingDefinition.SourceToTarget(
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, System.Windows.Media.Color, System.Windows.Media.Brush>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.Background).Background, 
                                 o => o.Background, 
-                                (o, e, v) => e.RegisterBoundProperty(o).Background = v), 
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v), 
                             // FontSize -> FontSize
-                            DataBindingDefinition.SourceToTarget(
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, double, double>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.FontSize).FontSize, 
                                 o => o.FontSize, 
-                                (o, e, v) => e.RegisterBoundProperty(o).FontSize = v), 
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "FontSize").FontSize = v), 
                             // FontFamily -> FontFamily
-                            DataBindingDefinition.SourceToTarget(
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, string, System.Windows.Media.FontFamily>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.FontFamily).FontFamily, 
                                 o => o.FontFamily, 
-                                (o, e, v) => e.RegisterBoundProperty(o).FontFamily = v), 
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "FontFamily").FontFamily = v), 
                             // FontStyle -> FontWeight
-                            DataBindingDefinition.SourceToTarget(
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontWeight>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.FontStyle).FontStyle, 
                                 o => o.FontWeight, 
-                                (o, e, v) => e.RegisterBoundProperty(o).FontWeight = v), 
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "FontWeight").FontWeight = v), 
                             // FontStyle -> FontStyle
-                            DataBindingDefinition.SourceToTarget(
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontStyle>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.FontStyle).FontStyle, 
                                 o => o.FontStyle, 
-                                (o, e, v) => e.RegisterBoundProperty(o).FontStyle = v), 
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "FontStyle").FontStyle = v), 
                             // Align -> TextAlignment
-                            DataBindingDefinition.SourceToTarget(
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, System.Windows.TextAlignment, System.Windows.TextAlignment>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.Align).Align, 
                                 o => o.TextAlignment, 
-                                (o, e, v) => e.RegisterBoundProperty(o).TextAlignment = v), 
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "TextAlignment").TextAlignment = v), 
                             // Border -> BorderBrush
-                            DataBindingDefinition.SourceToTarget(
+                            DataBindingDefinition.SourceToTarget<TextArea, WatermarkedTextBox, System.Windows.Media.Color, System.Windows.Media.Brush>(
                                 (o, e) => e.RegisterDependency(o, (p) => p.Border).Border, 
                                 o => o.BorderBrush, 
-                                (o, e, v) => e.RegisterBoundProperty(o).BorderBrush = v), 
+                                (o, e, v) => e.RegisterBoundProperty(o, null, "BorderBrush").BorderBrush = v), 
                             // Focus
-                            DataBindingDefinition.SourceAction(
+                            DataBindingDefinition.SourceAction<WatermarkedTextBox>(
                                 TextBox.FocusAction, 
-                                (o, i) => i.InvokeAction(o), 
-                                (o, i) => i.ReleaseAction(o)), 
+                                SubscribeWatermarkedTextBoxGotFocus1, 
+                                UnsubscribeWatermarkedTextBoxGotFocus1), 
                             // ReleaseFocus
-                            DataBindingDefinition.SourceAction(
+                            DataBindingDefinition.SourceAction<WatermarkedTextBox>(
                                 TextBox.ReleaseFocusAction, 
-                                (o, i) => i.InvokeAction(o), 
-                                (o, i) => i.ReleaseAction(o)));
+                                SubscribeWatermarkedTextBoxLostFocus1, 
+                                UnsubscribeWatermarkedTextBoxLostFocus1) });
                 }
                 // Every call returns the same group instance, so any change to it is seen by all
                 // text areas that use these bindings.

@@ -120,12 +120,12 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					// subscribe method.
 					itemDefinitions[8] = DataBindingDefinition.SourceAction< System.Windows.Controls.ComboBoxItem >(
 						Infragistics.Prototypes.Model.Views.Control.DoMouseOverAction,
-						(o, i) =>ControlMouseOverSubscribe< System.Windows.Controls.ComboBoxItem >(o, i),
-						(o, i) =>ControlMouseOverUnsubscribe< System.Windows.Controls.ComboBoxItem >(o, i));
+						(o, i) =>SubscribeComboBoxItemMouseEnter(o, i),
+						(o, i) =>UnsubscribeComboBoxItemMouseEnter(o, i));
 					itemDefinitions[9] = DataBindingDefinition.SourceAction< System.Windows.Controls.ComboBoxItem >(
 						Infragistics.Prototypes.Model.Views.Control.DoMouseOutAction,
-						(o, i) =>ControlMouseOutSubscribe< System.Windows.Controls.ComboBoxItem >(o, i),
-						(o, i) =>ControlMouseOutUnsubscribe< System.Windows.Controls.ComboBoxItem >(o, i));
+						(o, i) =>SubscribeComboBoxItemMouseLeave(o, i),
+						(o, i) =>UnsubscribeComboBoxItemMouseLeave(o, i));
 					comboBoxDefinitions[0] = DataBindingDefinition.SourceToTarget< Infragistics.Prototypes.Model.Views.Controls.ComboBox, CustomComboBox, string, Style >(
 						default(Infragistics.Prototypes.Model.Views.Controls.ComboBox),
 						default(CustomComboBox),
@@ -136,7 +136,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					// This binds the model's Items collection to the control's Items. The target
 					// side registers a dependency on the control's Items as well as marking it as
 					// a bound property. Each entry is turned into a ComboBoxItem by itemGroup.
-					comboBoxDefinitions[1] = DataBindingDefinition.SourceItems(
+					comboBoxDefinitions[1] = DataBindingDefinition.SourceItems< Infragistics.Prototypes.Model.Views.Controls.ComboBox, CustomComboBox >(
 						// collectionSelector:
 						(o, e) =>e.RegisterDependency< Infragistics.Prototypes.Model.Views.Controls.ComboBox >(o, "Items").Items,
 						// targetCollectionSelector:

@@ -69,7 +69,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 					var bindingDefinitions = new DataBindingDefinition[]
 					{
 						DataBindingDefinition.SourceToTarget((Image)null, (CustomImage)null, (m, e) => e.RegisterDependency<Image>(m, "Style").Style, (c) => c.Style, (c, e, v) => e.RegisterBoundProperty<CustomImage>(c, null, "Style").Style = v, null, null),
-						DataBindingDefinition.SourceToTarget((Image)null, (CustomImage)null, (m, e) => GetImageSource(m, e.RegisterDependency<Image>(m, "SourceFile").SourceFile, e.RegisterDependency<Image>(m, "SourcePath").SourcePath), (c) => c.Source, (c, e, v) => e.RegisterBoundProperty<CustomImage>(c, null, "Source").Source = v, null, null),
+						DataBindingDefinition.SourceToTarget((Image)null, (CustomImage)null, (m, e) => GetImageSource(m, e.RegisterDependency<Image>(m, "SourceFile").SourceFile, e.RegisterDependency<Image>(m, "SourcePath").SourcePath), (c) => c.OriginalSource, (c, e, v) => e.RegisterBoundProperty<CustomImage>(c, null, "OriginalSource").OriginalSource = v, null, null),
 						DataBindingDefinition.SourceToTarget((Image)null, (CustomImage)null, (m, e) => e.RegisterDependency<Image>(m, "SourcePath").SourcePath, (c) => c.ImagePath, (c, e, v) => e.RegisterBoundProperty<CustomImage>(c, null, "ImagePath").ImagePath = v, null, null)
 					};
 

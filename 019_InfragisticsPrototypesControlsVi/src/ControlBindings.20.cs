@@ -4,6 +4,8 @@ using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Bindings.Evaluation;
 namespace Infragistics.Prototypes.Controls.Views.Bindings 
 {
+	using MapMock = Infragistics.Prototypes.Model.Views.Controls.MapMock; // not the control of the enclosing namespace
+
 	/// <summary>
 	/// A static class which contains different implementations for data bindings.
 	/// </summary>

@@ -30,59 +30,59 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings {
                     // Style
                     bindings[0] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(DateChooser),
-                        targetObject: default(DatePicker),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "Style").Style,
-                        convertGetTarget : (o) => o.Style,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v);
+                        target: default(DatePicker),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "Style").Style,
+                        targetFunc: (o) => o.Style,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v);
                     // SelectedDate
                     bindings[1] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(DateChooser),
-                        targetObject: default(DatePicker),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "SelectedDate").SelectedDate,
-                        convertGetTarget : (o) => o.SelectedDate,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "SelectedDate").SelectedDate = v);
+                        target: default(DatePicker),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "SelectedDate").SelectedDate,
+                        targetFunc: (o) => o.SelectedDate,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "SelectedDate").SelectedDate = v);
                     // Foreground
                     bindings[2] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(DateChooser),
-                        targetObject: default(DatePicker),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "Foreground").Foreground,
-                        convertGetTarget : (o) => o.Foreground,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "Foreground").Foreground = v);
+                        target: default(DatePicker),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "Foreground").Foreground,
+                        targetFunc: (o) => o.Foreground,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Foreground").Foreground = v);
                     // Background
                     bindings[3] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(DateChooser),
-                        targetObject: default(DatePicker),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "Background").Background,
-                        convertGetTarget : (o) => o.Background,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v);
+                        target: default(DatePicker),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "Background").Background,
+                        targetFunc: (o) => o.Background,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v);
                     // FontSize
                     bindings[4] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(DateChooser),
-                        targetObject: default(DatePicker),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "FontSize").FontSize,
-                        convertGetTarget : (o) => o.FontSize,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "FontSize").FontSize = v);
+                        target: default(DatePicker),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "FontSize").FontSize,
+                        targetFunc: (o) => o.FontSize,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontSize").FontSize = v);
                     // FontFamily
                     bindings[5] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(DateChooser),
-                        targetObject: default(DatePicker),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "FontFamily").FontFamily,
-                        convertGetTarget : (o) => o.FontFamily,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "FontFamily").FontFamily = v);
+                        target: default(DatePicker),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "FontFamily").FontFamily,
+                        targetFunc: (o) => o.FontFamily,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontFamily").FontFamily = v);
                     // FontWeight
                     bindings[6] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(DateChooser),
-                        targetObject: default(DatePicker),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
-                        convertGetTarget : (o) => o.FontWeight,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "FontWeight").FontWeight = v);
+                        target: default(DatePicker),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
+                        targetFunc: (o) => o.FontWeight,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontWeight").FontWeight = v);
                     // FontStyle
                     bindings[7] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(DateChooser),
-                        targetObject: default(DatePicker),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
-                        convertGetTarget : (o) => o.FontStyle,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "FontStyle").FontStyle = v);
+                        target: default(DatePicker),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
+                        targetFunc: (o) => o.FontStyle,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontStyle").FontStyle = v);
                 }
                 // Each binding copies one model property from the source to the DatePicker. The
                 // exception is slot 6, which reads the model's FontStyle and writes the control's
@@ -112,59 +112,59 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings {
                     // Style
                     bindings[0] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(CalendarModel),
-                        targetObject: default(CalendarView),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "Style").Style,
-                        convertGetTarget : (o) => o.Style,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v);
+                        target: default(CalendarView),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "Style").Style,
+                        targetFunc: (o) => o.Style,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v);
                     // DisplayDate
                     bindings[1] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(CalendarModel),
-                        targetObject: default(CalendarView),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "SelectedDate").SelectedDate,
-                        convertGetTarget : (o) => o.DisplayDate,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "DisplayDate").DisplayDate = v);
+                        target: default(CalendarView),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "SelectedDate").SelectedDate,
+                        targetFunc: (o) => o.DisplayDate,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "DisplayDate").DisplayDate = v);
                     // Foreground
                     bindings[2] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(CalendarModel),
-                        targetObject: default(CalendarView),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "Foreground").Foreground,
-                        convertGetTarget : (o) => o.Foreground,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "Foreground").Foreground = v);
+                        target: default(CalendarView),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "Foreground").Foreground,
+                        targetFunc: (o) => o.Foreground,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Foreground").Foreground = v);
                     // Background
                     bindings[3] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(CalendarModel),
-                        targetObject: default(CalendarView),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "Background").Background,
-                        convertGetTarget : (o) => o.Background,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v);
+                        target: default(CalendarView),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "Background").Background,
+                        targetFunc: (o) => o.Background,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v);
                     // FontSize
                     bindings[4] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(CalendarModel),
-                        targetObject: default(CalendarView),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "FontSize").FontSize,
-                        convertGetTarget : (o) => o.FontSize,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "FontSize").FontSize = v);
+                        target: default(CalendarView),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "FontSize").FontSize,
+                        targetFunc: (o) => o.FontSize,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontSize").FontSize = v);
                     // FontFamily
                     bindings[5] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(CalendarModel),
-                        targetObject: default(CalendarView),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "FontFamily").FontFamily,
-                        convertGetTarget : (o) => o.FontFamily,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "FontFamily").FontFamily = v);
+                        target: default(CalendarView),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "FontFamily").FontFamily,
+                        targetFunc: (o) => o.FontFamily,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontFamily").FontFamily = v);
                     // FontWeight
                     bindings[6] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(CalendarModel),
-                        targetObject: default(CalendarView),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
-                        convertGetTarget : (o) => o.FontWeight,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "FontWeight").FontWeight = v);
+                        target: default(CalendarView),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
+                        targetFunc: (o) => o.FontWeight,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontWeight").FontWeight = v);
                     // FontStyle
                     bindings[7] = DataBindingDefinition.SourceToTarget(
                         sourceObject: default(CalendarModel),
-                        targetObject: default(CalendarView),
-                        convertGetSource : (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
-                        convertGetTarget : (o) => o.FontStyle,
-                        convertSetTarget : (o, e, v) => e.RegisterBoundProperty(o, null, "FontStyle").FontStyle = v);
+                        target: default(CalendarView),
+                        sourceFunc: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
+                        targetFunc: (o) => o.FontStyle,
+                        targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontStyle").FontStyle = v);
                 }
                 // Slot 1 reads the model's SelectedDate but drives the calendar's DisplayDate, not
                 // its selection. So the chosen date controls which month is shown without being

@@ -88,10 +88,10 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
                     (o, e, v) => e.RegisterBoundProperty(o, null, "BorderBrush").BorderBrush = v
                     );
                     m0[11] = DataBindingDefinition.SourceAction<WatermarkedTextBox>(
-                        Infragistics.Prototypes.Model.Views.Controls.TextBox.FocusAction, bsn, bso
+                        Infragistics.Prototypes.Model.Views.Controls.TextBox.FocusAction, SubscribeWatermarkedTextBoxGotFocus, UnsubscribeWatermarkedTextBoxGotFocus
                     );
                     m0[12] = DataBindingDefinition.SourceAction<WatermarkedTextBox>(
-                        Infragistics.Prototypes.Model.Views.Controls.TextBox.ReleaseFocusAction, bsp, bsq
+                        Infragistics.Prototypes.Model.Views.Controls.TextBox.ReleaseFocusAction, SubscribeWatermarkedTextBoxLostFocus, UnsubscribeWatermarkedTextBoxLostFocus
                     );
                 }
                 return _textBoxContent;

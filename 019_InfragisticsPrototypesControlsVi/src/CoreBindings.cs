@@ -1307,7 +1307,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 			DataObjectImpl.AddMetadata( dataBindingsForSharedControlContent, metadataInstanceForSharedControlContent );
 			collection.Add( dataBindingsForSharedControlContent );
 
-			DataBindings dataBindingsForScreenPartInstanceContent = new DataBindings( DataTypeInstance, "ScreenPartInstanceContent", typeof(Infragistics.Prototypes.Model.Views.ScreenPartInstance), typeof(Infragistics.Prototypes.Controls.Views.ScreenPartInstanceControl), () => CoreBindings.ScreenPartInstanceContent );
+			DataBindings dataBindingsForScreenPartInstanceContent = new DataBindings( DataTypeInstance, "ScreenPartInstanceContent", typeof(Infragistics.Prototypes.Model.Views.ScreenPartInstance), typeof(Infragistics.Prototypes.Controls.ScreenPartInstanceControl), () => CoreBindings.ScreenPartInstanceContent );
 			DataObjectImpl.SetMetadataCapacity( dataBindingsForScreenPartInstanceContent, 1 );
 			StylePartMetadata metadataInstanceForScreenPartInstanceContent = new StylePartMetadata();
 			metadataInstanceForScreenPartInstanceContent.InitializeMethod = InitializeSharedControl;
@@ -1322,7 +1322,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 			DataObjectImpl.AddMetadata( dataBindingsForContentContent, metadataInstanceForContentContent );
 			collection.Add( dataBindingsForContentContent );
 
-			DataBindings dataBindingsForContainerContent = new DataBindings( DataTypeInstance, "ContainerContent", typeof(Infragistics.Prototypes.Model.Views.Container), typeof(Infragistics.Prototypes.Controls.Views.Container), () => CoreBindings.ContainerContent );
+			DataBindings dataBindingsForContainerContent = new DataBindings( DataTypeInstance, "ContainerContent", typeof(Infragistics.Prototypes.Model.Views.Container), typeof(Infragistics.Prototypes.Controls.Container), () => CoreBindings.ContainerContent );
 			DataObjectImpl.SetMetadataCapacity( dataBindingsForContainerContent, 0 );
 			collection.Add( dataBindingsForContainerContent );
 
@@ -1333,7 +1333,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 			DataObjectImpl.AddMetadata( dataBindingsForTemplateContent, metadataInstanceForTemplateContent );
 			collection.Add( dataBindingsForTemplateContent );
 
-			DataBindings dataBindingsForGroupContent = new DataBindings( DataTypeInstance, "GroupContent", typeof(Infragistics.Prototypes.Model.Views.Group), typeof(Infragistics.Prototypes.Controls.Views.GroupContainer), () => CoreBindings.GroupContent );
+			DataBindings dataBindingsForGroupContent = new DataBindings( DataTypeInstance, "GroupContent", typeof(Infragistics.Prototypes.Model.Views.Group), typeof(Infragistics.Prototypes.Controls.GroupContainer), () => CoreBindings.GroupContent );
 			DataObjectImpl.SetMetadataCapacity( dataBindingsForGroupContent, 0 );
 			collection.Add( dataBindingsForGroupContent );
 

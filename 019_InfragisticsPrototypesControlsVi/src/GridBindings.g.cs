@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute(@"Infragistics.Models.Data.Language", @"1.0.0.0")]
     public static class GridBindings
     {
-        public static readonly DataType DataTypeInstance = new DataType(typeof(GridBindings).Namespace, typeof(GridBindings).Name, DataTypeKind.Module, typeof(GridBindings), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+        public static readonly DataType DataTypeInstance = new DataType(typeof(GridBindings).Namespace, typeof(GridBindings).Name, DataTypeKind.Class, typeof(GridBindings), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
 
         // Data binding content
         private static DataBindingGroup<Grid, CustomXamGrid> _gridContent;
@@ -485,13 +485,13 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
                 case Prototypes.Model.Views.Controls.FilterType.None:
                     return Infragistics.Controls.Grids.FilterUIType.None;
 
-                case Prototypes.Model.Views.Controls.FilterType.FilterRowTop:
+                case Prototypes.Model.Views.Controls.FilterType.Top:
                     return Infragistics.Controls.Grids.FilterUIType.FilterRowTop;
 
-                case Prototypes.Model.Views.Controls.FilterType.FilterRowBottom:
+                case Prototypes.Model.Views.Controls.FilterType.Bottom:
                     return Infragistics.Controls.Grids.FilterUIType.FilterRowBottom;
                     
-                case Prototypes.Model.Views.Controls.FilterType.FilterMenu:
+                case Prototypes.Model.Views.Controls.FilterType.Menu:
                     return Infragistics.Controls.Grids.FilterUIType.FilterMenu;
 
                 default:

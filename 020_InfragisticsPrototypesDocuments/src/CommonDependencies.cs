@@ -4,6 +4,7 @@ using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Tasks;
+using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Services;
 
 namespace Infragistics.Prototypes.Documents

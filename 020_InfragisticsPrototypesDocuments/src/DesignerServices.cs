@@ -160,6 +160,12 @@ namespace Infragistics.Prototypes.Documents
             return ModelViewServices.GetModelsAt(position, acceptCondition).FirstOrDefault();
         }
 
+        /// <summary>Every model under the position, the unselectable ones too.</summary>
+        public virtual IEnumerable<DataObject> GetUnfilteredHitModel(Point position)
+        {
+            return ModelViewServices.GetModelsAt(position, model => true);
+        }
+
         public abstract void SelectAll();
 
         public abstract void SelectNone();

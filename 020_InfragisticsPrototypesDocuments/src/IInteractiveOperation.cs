@@ -11,8 +11,6 @@ namespace Infragistics.Prototypes.Documents
     {
         InteractiveOperation Operation { get; }
 
-        bool InProgress { get; }
-
         event EventHandler OperationBegan;
 
         event EventHandler OperationEnded;

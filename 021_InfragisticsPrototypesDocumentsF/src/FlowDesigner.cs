@@ -11,7 +11,6 @@ using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Impl;
 using Infragistics.UX.Logging;
 using Rectangle = System.Windows.Shapes.Rectangle;
-using Size = Infragistics.UX.Geometry.Size;
 using System.Windows.Media.Animation;
 
 namespace Infragistics.Prototypes.Documents.Flows

@@ -15,7 +15,6 @@ using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Model.Ide;
 using Infragistics.Prototypes.Services;
-using GeometryUtility = Infragistics.Prototypes.Extensions.GeometryUtility;
 
 #endregion // Using directives
 
@@ -162,7 +161,7 @@ namespace Infragistics.Prototypes.Documents.Flows
             {
                 // A supplied bitmap is used at its own size; otherwise one is created at the
                 // computed size.
-                var bitmap = targetBitmap ?? new WriteableBitmap((int)renderedInfo.Item2.Width, (int)renderedInfo.Item2.Height);
+                var bitmap = targetBitmap ?? new WriteableBitmap((int)renderedInfo.Item2.Width, (int)renderedInfo.Item2.Height, 96, 96, System.Windows.Media.PixelFormats.Pbgra32, null);
                 _thumbnailServices.RenderElement(renderedInfo.Item3, element.Representation, bitmap, callback);
                 return bitmap;
             }
@@ -235,7 +234,7 @@ namespace Infragistics.Prototypes.Documents.Flows
             var flowBounds = flow.GetBounds();
             // Pads the flow bounds by one margin left and right and two margins top and bottom.
             // Example: (100, 100, 200, 80) becomes (50, 0, 300, 280).
-            flowBounds = new Model.Primitives.Rect(flowBounds.Left - FlowDesignerHelper.DefaultMargin, flowBounds.Top - FlowDesignerHelper.DefaultMargin * 2, flowBounds.Width + (FlowDesignerHelper.DefaultMargin * 2), flowBounds.Height + (FlowDesignerHelper.DefaultMargin * 4));
+            flowBounds = new System.Windows.Rect(flowBounds.Left - FlowDesignerHelper.DefaultMargin, flowBounds.Top - FlowDesignerHelper.DefaultMargin * 2, flowBounds.Width + (FlowDesignerHelper.DefaultMargin * 2), flowBounds.Height + (FlowDesignerHelper.DefaultMargin * 4));
 
             // Evaluate if the element was already produced and calculate the bounds taking account the children's bounds.
             var flowPanelTask = renderedObject.ToUIElement(flow).FirstOrDefault();
@@ -253,7 +252,7 @@ namespace Infragistics.Prototypes.Documents.Flows
                     if (childElement != null)
                     {
                         // Each child is widened by 2 on every side before the union.
-                        var position = new Model.Primitives.Rect(FlowPanel.GetLeft(childElement) - 2, FlowPanel.GetTop(childElement) - 2, childElement.DesiredSize.Width + 4, childElement.DesiredSize.Height + 4);
+                        var position = new System.Windows.Rect(FlowPanel.GetLeft(childElement) - 2, FlowPanel.GetTop(childElement) - 2, childElement.DesiredSize.Width + 4, childElement.DesiredSize.Height + 4);
                         flowBounds = flowBounds.Union(position);
                     }
                 }

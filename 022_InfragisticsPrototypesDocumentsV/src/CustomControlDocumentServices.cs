@@ -194,7 +194,7 @@ namespace Infragistics.Prototypes.Documents.Views
             var targetWidth = options.Width == -1 ? (int)contentBounds.Width : options.Width;
             var targetHeight = options.Height == -1 ? (int)contentBounds.Height : options.Height;
 
-            var bitmap = targetBitmap ?? new WriteableBitmap(targetWidth, targetHeight);
+            var bitmap = targetBitmap ?? new WriteableBitmap(targetWidth, targetHeight, 96, 96, PixelFormats.Pbgra32, null);
 
             var renderer = _dataRenderServices.GetDataRenderer(RenderStyle.Design);
 

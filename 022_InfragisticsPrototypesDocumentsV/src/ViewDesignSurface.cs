@@ -553,7 +553,7 @@ namespace Infragistics.Prototypes.Documents.Views
 				Services.SceneEditorServices.CurrentView.Content,
 				inContainer.Control);
 
-			Infragistics.Prototypes.Model.Primitives.Point modelLayerPoint = xform.Transform( new Infragistics.Prototypes.Model.Primitives.Point(modelLayerPosition.X, modelLayerPosition.Y) );
+			System.Windows.Point modelLayerPoint = xform.Transform( new System.Windows.Point(modelLayerPosition.X, modelLayerPosition.Y) );
 
 			double elWidth = double.IsNaN(width) ? customMetadata.Width : width;
 			double elHeifgt = double.IsNaN(height) ? customMetadata.Height : height;

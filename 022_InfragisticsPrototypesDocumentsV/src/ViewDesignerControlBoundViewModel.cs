@@ -11,6 +11,7 @@ using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Services.Notices;
 using Infragistics.Prototypes.Documents.Views.ToolBars;
 using Infragistics.Prototypes.Documents.Views.ToolBars.States;
+using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;

@@ -34,7 +34,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 #endif
 
-using Colors = Infragistics.Prototypes.Model.Views.Primitives.Colors;
+using Colors = System.Windows.Media.Colors;
 using Control = Infragistics.Prototypes.Model.Views.Control;
 using Page = Infragistics.Prototypes.Model.Views.Page;
 using Point = System.Windows.Point;
@@ -267,7 +267,7 @@ namespace Infragistics.Prototypes.Documents.Views
                 var size = rendered.Item2;
                 var bounds = rendered.Item3;
 
-                var bitmap = targetBitmap ?? (new WriteableBitmap((int)size.Width, (int)size.Height));
+                var bitmap = targetBitmap ?? (new WriteableBitmap((int)size.Width, (int)size.Height, 96, 96, PixelFormats.Pbgra32, null));
                 _thumbnailServices.RenderElement(bounds, renderedObject.Representation, bitmap, callback);
 
                 return bitmap;
@@ -282,7 +282,7 @@ namespace Infragistics.Prototypes.Documents.Views
                     double.IsNaN(invalidThumbnail.Height) ? 640.0 : invalidThumbnail.Height);
 
                     
-                var bitmap = targetBitmap ?? (new WriteableBitmap((int)bounds.Width, (int)bounds.Height));
+                var bitmap = targetBitmap ?? (new WriteableBitmap((int)bounds.Width, (int)bounds.Height, 96, 96, PixelFormats.Pbgra32, null));
                 _thumbnailServices.RenderElement(bounds, invalidThumbnail, bitmap, callback);
 
                 return bitmap;
@@ -730,14 +730,14 @@ namespace Infragistics.Prototypes.Documents.Views
             {
             }
 
-            public Infragistics.Prototypes.Model.Primitives.Rect GetBounds(ViewElement element, ViewElement relativeTo = null)
+            public System.Windows.Rect GetBounds(ViewElement element, ViewElement relativeTo = null)
             {
-                return Infragistics.Prototypes.Model.Primitives.Rect.Empty;
+                return System.Windows.Rect.Empty;
             }
 
-            public Infragistics.Prototypes.Model.Primitives.Point GetPosition(ViewElement element, ViewElement relativeTo = null)
+            public System.Windows.Point GetPosition(ViewElement element, ViewElement relativeTo = null)
             {
-                return new Infragistics.Prototypes.Model.Primitives.Point(0, 0);
+                return new System.Windows.Point(0, 0);
             }
 
             public ITransform GetTransform(ViewElement fromElement, ViewElement toElement)

@@ -95,7 +95,7 @@ namespace Infragistics.Prototypes.Documents.Views.Runner
             InitializeComponent();
             HorizontalAlignment = HorizontalAlignment.Center;
             VerticalAlignment = VerticalAlignment.Center;
-            Style = PreviewChildWindowStyle;
+            Style = (Style)Resources["PreviewChildWindowStyle"];
             Closed += OnClosed;
             Content = _previewRenderedContentControl;
             _annotations = new HashSet<IVisualAnnoation>();

@@ -17,7 +17,7 @@ namespace Infragistics.Prototypes.Documents.Views.Runner
             // and is ignored without notice.
             switch (kind)
             {
-                case ErrorKind.TargetScreenDoesNotExist:
+                case ErrorKind.NavigateTargetScreenNotFound:
                     _notificationServices.InformPopup(SR.PreviewErrorHandlerNavigationTargetScreenNotFound);
                     break;
             }

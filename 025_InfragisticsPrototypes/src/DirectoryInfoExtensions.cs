@@ -348,7 +348,7 @@ namespace Infragistics.Prototypes
             }
         }
 
-        public static void MoveDirectoryContents(string source, string target)
+        public static void MoveDirectoryContents(this string source, string target)
         {
             if (!Directory.Exists(source))
             {
@@ -392,7 +392,7 @@ namespace Infragistics.Prototypes
             Directory.Delete(source, true);
         }
 
-        public static void TryCreateDirectory(string folder)
+        public static void TryCreateDirectory(this string folder)
         {
             // Every failure is swallowed, so callers need to check that the folder exists before
             // using it.
@@ -404,6 +404,23 @@ namespace Infragistics.Prototypes
             {
 
             }
+        }
+
+        /// <summary>
+        /// Deletes the folder's files (read-only ones too) and subfolders, and the folder itself when
+        /// <paramref name="deleteTargetDir"/> is true. Failures throw.
+        /// </summary>
+        public static void DeleteDirectory(this string targetDir, bool deleteTargetDir)
+        {
+            foreach (var file in Directory.EnumerateFiles(targetDir))
+            {
+                File.SetAttributes(file, FileAttributes.Normal);
+                File.Delete(file);
+            }
+            foreach (var dir in Directory.EnumerateDirectories(targetDir))
+                DeleteDirectory(dir, true);
+            if (deleteTargetDir)
+                Directory.Delete(targetDir, false);
         }
 
         /// <summary>

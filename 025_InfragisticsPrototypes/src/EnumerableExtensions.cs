@@ -10,6 +10,15 @@ namespace Infragistics.Prototypes
     public static class EnumerableExtensions
     {
         /// <summary>
+        /// Runs the action on each item, in order.
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (var item in items)
+                action(item);
+        }
+
+        /// <summary>
         /// Yields head, then the items of tail. Lazy: tail is enumerated only after head.
         /// </summary>
         public static IEnumerable<T> Prefix<T>(this IEnumerable<T> tail, T head)

@@ -7,8 +7,9 @@ using System.Windows.Media.Imaging;
 namespace Infragistics.Prototypes
 {
 	/// <summary>
-	/// Marks image sources with their loading state (waiting for render, updating, available, canceled), so that
-	/// the controls showing them can wait for the pixels and reload a canceled one.
+	/// Marks image sources (and other objects rendered late, such as a grid) with their loading state (waiting for
+	/// render, updating, available, canceled), so that the controls showing them can wait for the pixels and reload a
+	/// canceled one.
 	/// </summary>
 	public static class ImageSourceExtensions
 	{
@@ -22,6 +23,7 @@ namespace Infragistics.Prototypes
 			public ImageState State;
 			public int UseCount;
 			public Action Reload;
+			public string SourceReference;
 			public readonly List<Action<DependencyObject>> Available = new List<Action<DependencyObject>>();
 			public readonly List<Action<DependencyObject>> Updating = new List<Action<DependencyObject>>();
 			public readonly List<Action<DependencyObject>> Canceled = new List<Action<DependencyObject>>();
@@ -30,7 +32,7 @@ namespace Infragistics.Prototypes
 		private static readonly DependencyProperty MarkProperty =
 			DependencyProperty.RegisterAttached("Mark", typeof(Mark), typeof(ImageSourceExtensions), new PropertyMetadata(null));
 
-		private static Mark GetMark(ImageSource source, bool create)
+		private static Mark GetMark(DependencyObject source, bool create)
 		{
 			var mark = (Mark)source.GetValue(MarkProperty);
 			if (mark == null && create)
@@ -41,13 +43,13 @@ namespace Infragistics.Prototypes
 			return mark;
 		}
 
-		private static ImageState GetState(ImageSource source)
+		private static ImageState GetState(DependencyObject source)
 		{
 			var mark = GetMark(source, false);
 			return mark == null ? ImageState.None : mark.State;
 		}
 
-		private static void SetState(ImageSource source, ImageState state, Func<Mark, List<Action<DependencyObject>>> handlers, bool once)
+		private static void SetState(DependencyObject source, ImageState state, Func<Mark, List<Action<DependencyObject>>> handlers, bool once)
 		{
 			var mark = GetMark(source, true);
 			mark.State = state;
@@ -72,21 +74,24 @@ namespace Infragistics.Prototypes
 			return true;
 		}
 
-		public static bool IsMarked(this ImageSource source) { return GetState(source) != ImageState.None; }
+		public static bool IsMarked(this DependencyObject source) { return GetState(source) != ImageState.None; }
 
-		public static bool IsAvailable(this ImageSource source) { return GetState(source) == ImageState.Available; }
+		public static bool IsAvailable(this DependencyObject source) { return GetState(source) == ImageState.Available; }
 
-		public static bool IsCanceled(this ImageSource source) { return GetState(source) == ImageState.Canceled; }
+		public static bool IsCanceled(this DependencyObject source) { return GetState(source) == ImageState.Canceled; }
 
-		public static bool IsReloadable(this ImageSource source)
+		public static bool IsReloadable(this DependencyObject source)
 		{
 			var mark = GetMark(source, false);
 			return mark != null && mark.Reload != null;
 		}
 
-		public static void SetReloadAction(this ImageSource source, Action reload) { GetMark(source, true).Reload = reload; }
+		public static void SetReloadAction(this DependencyObject source, Action reload) { GetMark(source, true).Reload = reload; }
 
-		public static void Reload(this ImageSource source)
+		/// <summary>Labels the source with what it renders (a request's description), for diagnostics.</summary>
+		public static void SetSourceReference(this DependencyObject source, string reference) { GetMark(source, true).SourceReference = reference; }
+
+		public static void Reload(this DependencyObject source)
 		{
 			var mark = GetMark(source, false);
 			if (mark != null && mark.Reload != null)
@@ -95,19 +100,19 @@ namespace Infragistics.Prototypes
 			}
 		}
 
-		public static void MarkAsWaitForRender(this ImageSource source) { GetMark(source, true).State = ImageState.WaitForRender; }
+		public static void MarkAsWaitForRender(this DependencyObject source) { GetMark(source, true).State = ImageState.WaitForRender; }
 
 		/// <summary>Marks the source as being loaded again and calls the OnImageUpdating handlers.</summary>
-		public static void MarkAsUpdating(this ImageSource source) { SetState(source, ImageState.Updating, m => m.Updating, false); }
+		public static void MarkAsUpdating(this DependencyObject source) { SetState(source, ImageState.Updating, m => m.Updating, false); }
 
 		/// <summary>Marks the source as loaded and calls, once, the handlers given to OnImageAvailable.</summary>
-		public static void MarkAsAvailable(this ImageSource source) { SetState(source, ImageState.Available, m => m.Available, true); }
+		public static void MarkAsAvailable(this DependencyObject source) { SetState(source, ImageState.Available, m => m.Available, true); }
 
-		public static void MarkAsCanceled(this ImageSource source) { SetState(source, ImageState.Canceled, m => m.Canceled, false); }
+		public static void MarkAsCanceled(this DependencyObject source) { SetState(source, ImageState.Canceled, m => m.Canceled, false); }
 
-		public static void IncreaseUseCount(this ImageSource source) { GetMark(source, true).UseCount++; }
+		public static void IncreaseUseCount(this DependencyObject source) { GetMark(source, true).UseCount++; }
 
-		public static void DecreaseUseCount(this ImageSource source)
+		public static void DecreaseUseCount(this DependencyObject source)
 		{
 			var mark = GetMark(source, true);
 			mark.UseCount = Math.Max(0, mark.UseCount - 1);
@@ -117,7 +122,7 @@ namespace Infragistics.Prototypes
 		/// Calls the handler once the source is available: at once (returning false) when it already is, else when it
 		/// is marked available (returning true).
 		/// </summary>
-		public static bool OnImageAvailable(this ImageSource source, Action<DependencyObject> handler)
+		public static bool OnImageAvailable(this DependencyObject source, Action<DependencyObject> handler)
 		{
 			if (source.IsAvailable())
 			{
@@ -127,10 +132,10 @@ namespace Infragistics.Prototypes
 			return Add(GetMark(source, true).Available, handler);
 		}
 
-		public static bool OnImageUpdating(this ImageSource source, Action<DependencyObject> handler) { return Add(GetMark(source, true).Updating, handler); }
+		public static bool OnImageUpdating(this DependencyObject source, Action<DependencyObject> handler) { return Add(GetMark(source, true).Updating, handler); }
 
 		/// <summary>Calls the handler when the source is canceled; at once (returning false) when it already is.</summary>
-		public static bool OnImageCanceled(this ImageSource source, Action<DependencyObject> handler)
+		public static bool OnImageCanceled(this DependencyObject source, Action<DependencyObject> handler)
 		{
 			if (source.IsCanceled())
 			{
@@ -140,13 +145,13 @@ namespace Infragistics.Prototypes
 			return Add(GetMark(source, true).Canceled, handler);
 		}
 
-		public static void RemoveOnImageAvailable(this ImageSource source, Action<DependencyObject> handler) { Remove(source, m => m.Available, handler); }
+		public static void RemoveOnImageAvailable(this DependencyObject source, Action<DependencyObject> handler) { Remove(source, m => m.Available, handler); }
 
-		public static void RemoveOnImageUpdating(this ImageSource source, Action<DependencyObject> handler) { Remove(source, m => m.Updating, handler); }
+		public static void RemoveOnImageUpdating(this DependencyObject source, Action<DependencyObject> handler) { Remove(source, m => m.Updating, handler); }
 
-		public static void RemoveOnImageCanceled(this ImageSource source, Action<DependencyObject> handler) { Remove(source, m => m.Canceled, handler); }
+		public static void RemoveOnImageCanceled(this DependencyObject source, Action<DependencyObject> handler) { Remove(source, m => m.Canceled, handler); }
 
-		private static void Remove(ImageSource source, Func<Mark, List<Action<DependencyObject>>> handlers, Action<DependencyObject> handler)
+		private static void Remove(DependencyObject source, Func<Mark, List<Action<DependencyObject>>> handlers, Action<DependencyObject> handler)
 		{
 			var mark = GetMark(source, false);
 			if (mark != null)
@@ -154,6 +159,11 @@ namespace Infragistics.Prototypes
 				handlers(mark).Remove(handler);
 			}
 		}
+
+		/// <summary>Whether the element that renders late is available: its <see cref="IDeferredRenderingElement.Element"/>'s state.</summary>
+		public static bool IsAvailable(this IDeferredRenderingElement element) { return element.Element.IsAvailable(); }
+
+		public static bool OnImageAvailable(this IDeferredRenderingElement element, Action<DependencyObject> handler) { return element.Element.OnImageAvailable(handler); }
 
 		/// <summary>Whether the decoded bitmap (4 bytes a pixel) fits in the rendering budget.</summary>
 		public static bool IsThereEnoughMemoryToRenderThisBitmap(this BitmapSource bitmap)

@@ -61,7 +61,7 @@ namespace Infragistics.Prototypes
 		/// <param name="uri">The endpoint to GET.</param>
 		/// <param name="cookies">Any cookies to send with the request.</param>
 		/// <returns>A stream containing the response.</returns>
-		public static async Task<Stream> DoGet( Uri uri, Dictionary<string, string> cookies = null )
+		public static async Task<Stream> DoGet( this Uri uri, Dictionary<string, string> cookies = null )
 		{
 			var request = CreateRequest( uri );
 			request.Method = "GET";

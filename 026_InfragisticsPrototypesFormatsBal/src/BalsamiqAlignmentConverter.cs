@@ -3,6 +3,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
     using System;
     using System.Windows;
     using Infragistics.Models.Data;
+    using DataObject = Infragistics.Models.Data.DataObject;
 
     internal class BalsamiqAlignmentConverter : BalsamiqTypeConverter
     {

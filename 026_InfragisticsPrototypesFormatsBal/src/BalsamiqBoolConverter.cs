@@ -1,6 +1,7 @@
 namespace Infragistics.Prototypes.Formats.Balsamiq
 {
     using Infragistics.Models.Data;
+    using DataObject = Infragistics.Models.Data.DataObject;
 
     internal class BalsamiqBoolConverter : BalsamiqTypeConverter
     {

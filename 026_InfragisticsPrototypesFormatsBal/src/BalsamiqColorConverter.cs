@@ -4,6 +4,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
     using System.Windows;
     using System.Windows.Media;
     using Infragistics.Models.Data;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System.Globalization;
 
     internal class BalsamiqColorConverter : BalsamiqTypeConverter

@@ -12,10 +12,10 @@ using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Views.Controls.Panels;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Services;
 using ResourceFile = Infragistics.Prototypes.Model.Views.ResourceFile;
+using Group = Infragistics.Prototypes.Model.Views.Group;
 
 namespace Infragistics.Prototypes.Formats.Balsamiq
 {
@@ -29,6 +29,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         private readonly IImageServices _imageServices;
         private readonly IMockupPositioning _markupPositioning;
         private readonly IEnvironmentServices _environmentServices;
+        private readonly IBalsamiqImageService _balsamiqImageService;
         private IList<ControlMapping> _controlMappings;
         private DataCollection<Control> _dataObjects;
         private Dictionary<string, BalsamiqPropertyConverter> _propertyConverters;
@@ -49,6 +50,15 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
             _imageServices = imageServices;
             _markupPositioning = markupPositioning;
             _environmentServices = environmentServices;
+        }
+
+        /// <summary>
+        /// Constructor for a mockup reader whose referenced images are added through the given service.
+        /// </summary>
+        public BalsamiqReader(IBalsamiqImageService imageService, IMockupPositioning markupPositioning)
+        {
+            _balsamiqImageService = imageService;
+            _markupPositioning = markupPositioning;
         }
 
         private List<string> ImportLog { get; set; }
@@ -73,7 +83,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         /// <param name="fileName">File to deserialize the object information from.</param>
         /// <param name="viewSize">Size of the view that can be used for element positioning calculations.</param>
         /// <returns>The deserialized object.</returns>
-        public DataCollection<DataObject> LoadFromFile(string fileName, Size viewSize)
+        public DataCollection<DataObject> LoadFromFile(string fileName, Dimensions viewSize)
         {
             _fileName = fileName;
             var result = LoadFromString(File.ReadAllText(fileName), viewSize);
@@ -89,7 +99,17 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         /// <param name="reader">StreamReader to deserialize the object information from.</param>
         /// <param name="viewSize">Size of the view that can be used for element positioning calculations.</param>
         /// <returns>The deserialized object.</returns>
-        public DataCollection<DataObject> LoadFromStream(StreamReader reader, Size viewSize)
+        /// <summary>
+        /// Deserialize the object from the specified string, resolving relative images and symbols against fileName.
+        /// </summary>
+        public DataCollection<DataObject> LoadFromString(string value, Dimensions viewSize, string fileName)
+        {
+            _fileName = fileName;
+            try { return LoadFromString(value, viewSize); }
+            finally { _fileName = null; }
+        }
+
+        public DataCollection<DataObject> LoadFromStream(StreamReader reader, Dimensions viewSize)
         {
             return LoadFromString(reader.ReadToEnd(), viewSize);
         }
@@ -100,7 +120,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         /// <param name="value">String to deserialize the object information from.</param>
         /// <param name="viewSize">Size of the view that can be used for element positioning calculations.</param>
         /// <returns>The deserialized object.</returns>
-        public DataCollection<DataObject> LoadFromString(string value, Size viewSize)
+        public DataCollection<DataObject> LoadFromString(string value, Dimensions viewSize)
         {
             InitalizeMappings();
 
@@ -456,7 +476,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
                 return null;
             // Target names in the mapping file are type names without an assembly, so the model
             // assembly is appended here.
-            return DataTypeCatalog.GetDataType(targetName + ", Infragistics.Prototypes.Model.Views.SL", false);
+            return DataTypeCatalog.GetDataType(targetName + ", Infragistics.Prototypes.Model.Views", false);
         }
 
         /// <summary>
@@ -612,7 +632,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
             _controlConverters = new Dictionary<string, BalsamiqControlConverter>();
             // The file name is read through a delegate at conversion time, so images resolve
             // relative to the file currently being loaded, if there is one.
-            _controlConverters.Add("ImageConverter", new ImageConverter(() => _fileName, _imageServices, _environmentServices));
+            _controlConverters.Add("ImageConverter", new ImageConverter(() => _fileName, _imageServices, _environmentServices, _balsamiqImageService));
             _controlConverters.Add("ArrowToLineConverter", new ArrowToLineConverter());
             _controlConverters.Add("TreeConverter", new TreeConverter());
             _controlConverters.Add("ComboBoxConverter", new ComboBoxConverter());

@@ -4,6 +4,7 @@ using Infragistics.Models.Data.Bindings;
 using Infragistics.Prototypes.Controls.Views.Bindings.Converters;
 using Infragistics.Prototypes.Model.Views.Controls;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
+using FontStyleConverter = Infragistics.Prototypes.Controls.Views.Bindings.Converters.FontStyleConverter;
 
 namespace Infragistics.Prototypes.Formats.Balsamiq
 {

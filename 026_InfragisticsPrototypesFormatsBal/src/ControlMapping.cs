@@ -8,7 +8,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	internal class ControlMapping : DataObject
 	{
-		public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Formats.Balsamiq", "ControlMapping", DataTypeKind.LoadedModelOnly, typeof(ControlMapping), typeof(DataObject), null, t => new ControlMapping(), LoadTypeMembers, null);
+		public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Formats.Balsamiq", "ControlMapping", DataTypeKind.Object, typeof(ControlMapping), typeof(DataObject), null, t => new ControlMapping(), LoadTypeMembers, null);
 		public static readonly DataProperty SourceNameProperty = DataProperty.Create(DataTypeInstance, "SourceName", typeof(string), string.Empty);
 		public static readonly DataProperty TargetNameProperty = DataProperty.Create(DataTypeInstance, "TargetName", typeof(string), string.Empty);
 		public static readonly DataProperty PropertyMappingsProperty = DataProperty.Create(DataTypeInstance, "PropertyMappings", typeof(DataCollection<PropertyMapping>));

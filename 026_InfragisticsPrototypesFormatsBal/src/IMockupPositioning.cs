@@ -1,4 +1,4 @@
-using System.Windows;
+using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model.Views;
 
@@ -11,6 +11,6 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         /// </summary>
         /// <param name="dataCollection">The children of the canvas.</param>
         /// <param name="screenSize">The size of the screen.</param>
-        void AdjustControlPosition(DataCollection<Control> dataCollection, Size screenSize);
+        void AdjustControlPosition(DataCollection<Control> dataCollection, Dimensions screenSize);
     }
 }

@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Primitives;
+using Label = Infragistics.Prototypes.Model.Views.Controls.Label;
 
 namespace Infragistics.Prototypes.Formats.Balsamiq
 {

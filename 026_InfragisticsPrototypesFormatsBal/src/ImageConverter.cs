@@ -4,6 +4,7 @@ using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Services;
+using Image = Infragistics.Prototypes.Model.Views.Controls.Image;
 
 namespace Infragistics.Prototypes.Formats.Balsamiq
 {
@@ -12,9 +13,11 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         private readonly Func<string> _fileName;
         private readonly IImageServices _imageServices;
         private readonly IEnvironmentServices _environmentServices;
+        private readonly IBalsamiqImageService _balsamiqImageService;
 
-        public ImageConverter(Func<string> fileName, IImageServices imageServices, IEnvironmentServices environmentServices)
+        public ImageConverter(Func<string> fileName, IImageServices imageServices, IEnvironmentServices environmentServices, IBalsamiqImageService balsamiqImageService = null)
         {
+            _balsamiqImageService = balsamiqImageService;
             _fileName = fileName;
             _imageServices = imageServices;
             _environmentServices = environmentServices;
@@ -35,11 +38,13 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
 
                 // When the path has no file name or is not an image, the raw "src" reference stays
                 // set.
-                if (fileName != null && File.IsImage(fileName))
+                if (fileName != null && File.IsValidImageExtension(fileName))
                 {
                     // An existing file is copied into the project's images folder and the image
                     // points to that copy.
-                    if (System.IO.File.Exists(fileName))
+                    if (_balsamiqImageService != null)
+                        image.SourcePath = _balsamiqImageService.AddImage(fileName);
+                    else if (System.IO.File.Exists(fileName))
                         image.SourcePath = _imageServices.AddNewImageToImagesFolder(new System.IO.FileInfo(fileName), _environmentServices.ActiveProject);
                     else
                         image.SourcePath = new DocRef(fileName); // support relative (not existing) Uris

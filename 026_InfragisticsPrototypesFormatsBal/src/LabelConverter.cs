@@ -35,12 +35,12 @@ namespace  Infragistics.Prototypes.Formats.Balsamiq
                 Size textSize = new CharacterWidthMapper().Measure(label.Text, label.FontFamily, label.FontStyle, label.FontSize);
                 // Other alignments get at least the measured text width, so centered or
                 // right-aligned text keeps a fixed box to align within.
-                label.SetBounds(Bounds.Create(bounds.Left, bounds.Top + TopMargin, (int)System.Math.Max(bounds.Width, textSize.Width), bounds.Height - TopMargin, maxWidth: int.MaxValue, maxHeight: int.MaxValue, wrap: true));
+                label.SetBounds(Bounds.Create(bounds.Left, bounds.Top + TopMargin, (int)System.Math.Max(bounds.Width, textSize.Width), bounds.Height - TopMargin, 0, int.MaxValue, 0, int.MaxValue, autoWidth: false, autoHeight: true));
                 return;
             }
             // Each branch moves the top down by TopMargin and shrinks the height by the same
             // amount, so the bottom edge stays where it was.
-            label.SetBounds(Bounds.Create(bounds.Left, bounds.Top + TopMargin, bounds.Width, bounds.Height - TopMargin, maxWidth: int.MaxValue, maxHeight: int.MaxValue, wrap: false));
+            label.SetBounds(Bounds.Create(bounds.Left, bounds.Top + TopMargin, bounds.Width, bounds.Height - TopMargin, 0, int.MaxValue, 0, int.MaxValue, autoWidth: false, autoHeight: false));
         }
 
         /// <summary>

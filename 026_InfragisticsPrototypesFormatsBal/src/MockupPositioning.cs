@@ -13,7 +13,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
     /// </summary>
     public class MockupPositioning : IMockupPositioning
     {
-        public void AdjustControlPosition(DataCollection<Control> dataCollection, Size screenSize)
+        public void AdjustControlPosition(DataCollection<Control> dataCollection, Dimensions screenSize)
         {
             // The shift runs before removal, so zero-size controls still count toward the bounding
             // rectangle.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Views.Bindings.Converters;
 using Infragistics.Prototypes.Model.Primitives;
 using System.Windows;
 

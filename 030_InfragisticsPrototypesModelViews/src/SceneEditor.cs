@@ -772,7 +772,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             CommandCondition condition, 
             DocRef targetScreen, 
             string state,
-            NavigateTransitionType transitionType = NavigateTransitionType.NoTransition, 
+            NavigateTransitionType transitionType = NavigateTransitionType.None, 
             double duration = 0.0, 
             Direction direction = Direction.Up)
         {
@@ -1574,6 +1574,25 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
             return index;
         }
+
+        int ISceneEditor.MoveOperation(IAppliedOperation operation, IAppliedOperation before, int hintIndex)
+        {
+            var operations = CurrentKeyFrame.Operations;
+            if (!operations.Remove(operation.Definition))
+            {
+                throw new ArgumentException(EX.OperationDoesNotExist);
+            }
+
+            int index = before == null ? operations.Count
+                : hintIndex >= 0 && hintIndex < operations.Count && operations[hintIndex] == before.Definition ? hintIndex
+                : operations.IndexOf(before.Definition);
+            operations.Insert(index, operation.Definition);
+            return index;
+        }
+
+        ViewElement ISceneEditor.Content { get { return Root; } }
+
+        bool ISceneEditor.IsApplyingInternalOperations { get { return SceneView.IsApplyingOperation; } }
 
         KeyFrame ISceneEditor.GetKeyFrame(DataObject obj, bool throwIfNotFound)
         {
@@ -2659,9 +2678,9 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 _sourceScene = sourceScene;
             }
 
-            protected override bool IgnoreProperty(DataProperty property, CloneRuleMetadata rules)
+            protected override bool IgnoreProperty(DataProperty property)
             {
-                return base.IgnoreProperty(property, rules) || property == View.ScenesProperty;
+                return base.IgnoreProperty(property) || property == View.ScenesProperty;
             }
 
             protected override T CreateInstance<T>(T source, DataProperty property, out bool isNew)
@@ -2691,9 +2710,9 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 _sourceScene = sourceScene;
             }
 
-            protected override bool IgnoreProperty(DataProperty property, CloneRuleMetadata rules)
+            protected override bool IgnoreProperty(DataProperty property)
             {
-                return base.IgnoreProperty(property, rules) || property == View.ScenesProperty;
+                return base.IgnoreProperty(property) || property == View.ScenesProperty;
             }
 
             protected override T CreateInstance<T>(T source, DataProperty property, out bool isNew)

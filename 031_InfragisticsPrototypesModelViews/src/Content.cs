@@ -385,6 +385,17 @@ namespace Infragistics.Prototypes.Model.Views
 		}
 		
 		/// <summary>
+		/// Gets the size of the view's viewport: the viewbox's size, or the content's own size when the viewbox sets none.
+		/// </summary>
+		public global::Infragistics.Prototypes.Model.Primitives.Dimensions ViewportSize
+		{
+			get
+			{
+				return this._viewbox != null ? this._viewbox.ActualSize : new global::Infragistics.Prototypes.Model.Primitives.Dimensions(this.Width, this.Height);
+			}
+		}
+		
+		/// <summary>
 		/// Gets the value of the Templates property.
 		/// </summary>
 		public global::Infragistics.Models.Data.DataCollection<global::Infragistics.Prototypes.Model.Views.Template> Templates

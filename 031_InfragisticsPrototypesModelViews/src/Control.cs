@@ -22,6 +22,7 @@ namespace Infragistics.Prototypes.Model.Views {
     private string _style;
     private double _opacity;
     private bool _isVisible;
+    private bool _isEnabled;
     private string _tooltip;
 
     #endregion
@@ -47,6 +48,11 @@ namespace Infragistics.Prototypes.Model.Views {
     /// IsVisible Property
     /// </summary>
     public static readonly DataProperty IsVisibleProperty = DataProperty.Create(DataTypeInstance, "IsVisible", typeof(bool), true);
+
+    /// <summary>
+    /// IsEnabled Property
+    /// </summary>
+    public static readonly DataProperty IsEnabledProperty = DataProperty.Create(DataTypeInstance, "IsEnabled", typeof(bool), true);
     
     /// <summary>
     /// Tooltip Property
@@ -138,6 +144,7 @@ namespace Infragistics.Prototypes.Model.Views {
         collection.Add(StyleProperty);
         collection.Add(OpacityProperty);
         collection.Add(IsVisibleProperty);
+        collection.Add(IsEnabledProperty);
         collection.Add(TooltipProperty);
         collection.Add(DoMouseOverAction);
         collection.Add(DoMouseOutAction);
@@ -309,6 +316,7 @@ namespace Infragistics.Prototypes.Model.Views {
         writer.WriteString(StyleProperty, _style);
         writer.WriteDouble(OpacityProperty, _opacity);
         writer.WriteBool(IsVisibleProperty, _isVisible);
+        writer.WriteBool(IsEnabledProperty, _isEnabled);
         writer.WriteString(TooltipProperty, _tooltip);
         base.WriteValues(writer);
     }
@@ -337,6 +345,9 @@ namespace Infragistics.Prototypes.Model.Views {
             case 9:
                 if (prop == IsVisibleProperty){
                     return IsVisible;
+                }
+                if (prop == IsEnabledProperty){
+                    return IsEnabled;
                 }
                 break;
         }
@@ -369,6 +380,10 @@ namespace Infragistics.Prototypes.Model.Views {
             case 9:
                 if (prop == IsVisibleProperty) {
                     IsVisible = (bool)value;
+                    return;
+                }
+                if (prop == IsEnabledProperty) {
+                    IsEnabled = (bool)value;
                     return;
                 }
                 break;
@@ -422,6 +437,7 @@ namespace Infragistics.Prototypes.Model.Views {
         Style = string.Empty;
         Opacity = 1;
         IsVisible = true;
+        IsEnabled = true;
         Tooltip = string.Empty;
     }
     #endregion
@@ -469,6 +485,26 @@ namespace Infragistics.Prototypes.Model.Views {
                 DataObjectImpl.SetValue(this, IsVisibleProperty, value, null, ref _isVisible);
             }
         }
+    }
+    
+    /// <summary>
+    /// Gets / Sets the value of 'IsEnabled'.
+    /// </summary>
+    public bool IsEnabled {
+        get {
+            return _isEnabled;
+        }
+        set {
+            if (_isEnabled != value) {
+                DataObjectImpl.SetValue(this, IsEnabledProperty, value, (a, b) => this.OnIsEnabledPropertyChanged(a, b), ref _isEnabled);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Called after the <see cref="IsEnabled"/> value has changed.
+    /// </summary>
+    protected virtual void OnIsEnabledPropertyChanged(bool oldValue, bool newValue) {
     }
     
     /// <summary>

@@ -78,7 +78,7 @@ namespace Infragistics.Prototypes.Model.Views
 				// Created once on first read from the template's scenes and reused for this
 				// scope's lifetime.
 				return _sceneManager ??
-					(_sceneManager = SceneManager.Create(_sharedControl, _templateScenes));
+					(_sceneManager = SceneManager.Create(_sharedControl, ((View)_templateScenes.OwnerObject).DefaultScene, _templateScenes));
 			}
 		}
 

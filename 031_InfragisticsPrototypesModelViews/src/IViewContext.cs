@@ -23,5 +23,19 @@ namespace Infragistics.Prototypes.Model.Views
         void OpenUrl(Uri url);
     }
 
+    /// <summary>
+    /// The callback form of <see cref="IViewContext.LoadFile"/>.
+    /// </summary>
+    public static class ViewContextExtensions
+    {
+        /// <summary>
+        /// Hands the loaded document to the callback; when the load has already completed the callback runs before this returns.
+        /// </summary>
+        public static void LoadFile(this IViewContext context, DocRef reference, Action<DataObject> callback)
+        {
+            context.LoadFile(reference).ContinueWith(t => callback(t.Result), TaskContinuationOptions.ExecuteSynchronously);
+        }
+    }
+
     #endregion // IViewContext
 }

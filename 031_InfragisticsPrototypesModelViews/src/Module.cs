@@ -152,6 +152,7 @@ namespace Infragistics.Prototypes.Model.Views
                     Name = SR.DeviceBrowser, 
                     DefaultFolderName = SR.DeviceBrowserDefaultFolder,
                     Kind = DeviceKind.Desktop, 
+                    DeviceFamily = DeviceFamily.Browser,
                     Viewports = { 
                         new Dimensions(640, 480),
                         new Dimensions(800, 600), 
@@ -171,6 +172,7 @@ namespace Infragistics.Prototypes.Model.Views
                     Name = SR.DeviceiPad, 
                     DefaultFolderName = SR.DeviceiPadDefaultFolder,
                     Kind = DeviceKind.Tablet,
+                    DeviceFamily = DeviceFamily.iOS,
                     PortaitViewports = { 
                         new Dimensions(768, 1004), 
                     }, 
@@ -190,6 +192,7 @@ namespace Infragistics.Prototypes.Model.Views
                     Name = SR.DeviceiPhone5, 
                     DefaultFolderName = SR.DeviceiPhone5DefaultFolder,
                     Kind =  DeviceKind.Phone,
+                    DeviceFamily = DeviceFamily.iOS,
                     Target = targets.Get(TargetKind.Mobile),
                     PortaitViewports = { 
                         new Dimensions(320, 548), 
@@ -209,6 +212,7 @@ namespace Infragistics.Prototypes.Model.Views
                     Name = SR.DeviceiPhone4, 
                     DefaultFolderName = SR.DeviceiPhone4DefaultFolder,
                     Kind =  DeviceKind.Phone ,
+                    DeviceFamily = DeviceFamily.iOS,
                     Target = targets.Get(TargetKind.Mobile),
                     PortaitViewports = { 
                         new Dimensions(320, 460), 
@@ -229,6 +233,7 @@ namespace Infragistics.Prototypes.Model.Views
                     DefaultFolderName = SR.DeviceGenericTabletDefaultFolder,
                     ShortName = SR.DeviceGeneric,
                     Kind = DeviceKind.Tablet,
+                    DeviceFamily = DeviceFamily.Other,
                     Target = targets.Get(TargetKind.Mobile),
                     PortaitViewports = { 
                         new Dimensions(768, 1366), 
@@ -260,6 +265,7 @@ namespace Infragistics.Prototypes.Model.Views
                     DefaultFolderName = SR.DeviceGenericPhoneDefaultFolder,
                     ShortName = SR.DeviceGeneric,
                     Kind =  DeviceKind.Phone,
+                    DeviceFamily = DeviceFamily.Other,
                     Target = targets.Get(TargetKind.Mobile),
                     PortaitViewports = { 
                         new Dimensions(320, 480), 

@@ -730,6 +730,12 @@ namespace Infragistics.Prototypes.Model.Views {
             }
         }
 
+        internal static string DevicePixelRatioChanged {
+            get {
+                return SR.ResourceManager.GetString("DevicePixelRatioChanged", SR._resourceCulture);
+            }
+        }
+
         internal static string InitialState {
             get {
                 return SR.ResourceManager.GetString("InitialState", SR._resourceCulture);

@@ -63,6 +63,16 @@ namespace Infragistics.Prototypes.Model.Views {
 
 		internal bool IsApplyingOperation { get; set; }
 
+		/// <summary>
+		/// Whether the view is attached to a <see cref="ViewHost"/>, whose context loads the files it refers to.
+		/// </summary>
+		public bool HasViewContext => ViewContext != null;
+
+		/// <summary>
+		/// The context of the <see cref="ViewHost"/> the view is attached to, or null.
+		/// </summary>
+		public IViewContext ViewContext => (ParentElement as ViewHost)?.ViewContext;
+
 		internal bool IsEditUndoRedo { get; set; }
 	
 		public T GetChild<T>(string id) where T : ViewElement {

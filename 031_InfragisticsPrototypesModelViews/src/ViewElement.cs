@@ -142,6 +142,15 @@ namespace Infragistics.Prototypes.Model.Views
             while (ancestorElement != null);
         }
 
+        /// <summary>
+        /// The ancestors, after the element itself when returnSelf is set and the element is a TElement.
+        /// </summary>
+        public IEnumerable<TElement> Ancestors<TElement>(bool checkLastParent, bool returnSelf) where TElement : class
+        {
+            var self = returnSelf ? this as TElement : null;
+            return self != null ? new[] { self }.Concat(Ancestors<TElement>(checkLastParent)) : Ancestors<TElement>(checkLastParent);
+        }
+
         public TElement GetFirstAncestor<TElement>(bool checkLastParent = false) where TElement : class
         {
             return Ancestors<TElement>(checkLastParent).FirstOrDefault();
@@ -153,6 +162,11 @@ namespace Infragistics.Prototypes.Model.Views
             // Walks from the argument upward, so an element is never its own ancestor. A null
             // argument throws.
             return element.Ancestors<ViewElement>().Contains(this);
+        }
+
+        public bool IsAncestorOrSelf(ViewElement element)
+        {
+            return element == this || IsAncestorOf(element);
         }
 
         public override string ToString()

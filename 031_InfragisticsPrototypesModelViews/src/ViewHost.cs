@@ -123,6 +123,11 @@ namespace Infragistics.Prototypes.Model.Views
             _errorHandler = handler;
         }
 
+        public IViewContext ViewContext
+        {
+            get { return _viewContext; }
+        }
+
         public static IErrorHandler DefaultErrorHandler
         {
             get { return _DefaultErrorHandler; }

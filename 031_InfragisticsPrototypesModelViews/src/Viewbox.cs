@@ -37,6 +37,36 @@ namespace Infragistics.Prototypes.Model.Views
         /// </summary>
         public static readonly DataProperty ScrollProperty = DataProperty.Create(DataTypeInstance, "Scroll", ScrollDataType.Instance, Scroll.Both, DataPropertyFlags.None);
 
+        /// <summary>
+        /// The horizontal scroll offset of an element inside a viewport.
+        /// </summary>
+        public static readonly DataProperty HorizontalOffsetExtensionProperty = DataProperty.Create(DataTypeInstance, "HorizontalOffset", typeof(double), 0d, DataPropertyFlags.Extension);
+
+        /// <summary>
+        /// The vertical scroll offset of an element inside a viewport.
+        /// </summary>
+        public static readonly DataProperty VerticalOffsetExtensionProperty = DataProperty.Create(DataTypeInstance, "VerticalOffset", typeof(double), 0d, DataPropertyFlags.Extension);
+
+        public static double GetHorizontalOffset(DataObject obj)
+        {
+            return (double)HorizontalOffsetExtensionProperty.GetValue(obj);
+        }
+
+        public static void SetHorizontalOffset(DataObject obj, double value)
+        {
+            HorizontalOffsetExtensionProperty.SetValue(obj, value);
+        }
+
+        public static double GetVerticalOffset(DataObject obj)
+        {
+            return (double)VerticalOffsetExtensionProperty.GetValue(obj);
+        }
+
+        public static void SetVerticalOffset(DataObject obj, double value)
+        {
+            VerticalOffsetExtensionProperty.SetValue(obj, value);
+        }
+
 
         static Viewbox()
         {
@@ -69,10 +99,12 @@ namespace Infragistics.Prototypes.Model.Views
         /// </summary>
         private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
         {
-            collection.Capacity = 3;
+            collection.Capacity = 5;
             collection.Add(OffsetProperty);
             collection.Add(SizeProperty);
             collection.Add(ScrollProperty);
+            collection.Add(HorizontalOffsetExtensionProperty);
+            collection.Add(VerticalOffsetExtensionProperty);
         }
 
         /// <summary>

@@ -8,6 +8,8 @@ using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Ide;
 using System;
 using System.Windows;
+using System.Threading.Tasks;
+using Infragistics.Prototypes.Services.Share;
 using DataObject = Infragistics.Models.Data.DataObject;
 
 namespace Infragistics.Prototypes.Services
@@ -17,7 +19,7 @@ namespace Infragistics.Prototypes.Services
     /// user experience shell (Indigo Studio) for designing, presenting, executing, managing a variety of scenarios
     /// supporting interaction design.
     /// </summary>
-    public interface IShellServices
+    public interface IShellServices : ISharingServices
     {
         /// <summary>
         /// Gets the active project.
@@ -76,6 +78,11 @@ namespace Infragistics.Prototypes.Services
         /// </summary>
         /// <value>The active document editor.</value>
         IDocumentEditor ActiveDocumentEditor { get; }
+
+        /// <summary>
+        /// Gets the dialog that picks a folder of the local file system.
+        /// </summary>
+        IFolderPickerDialog FolderPicker { get; }
 
         #region Integration with Shell
         /// <summary>
@@ -293,30 +300,19 @@ namespace Infragistics.Prototypes.Services
         /// prompt, receiving the continuation and the list of conflicting file names, and
         /// getOverwrittenFiles asks for that list to be gathered.
         /// </summary>
-        void ConfirmFilesOverwritten(string folder, IEnumerable<string> files, Action callback, Action<Action, List<string>> showDialogAction = null, bool getOverwrittenFiles = false);
+        Task<bool> ConfirmFilesOverwritten(string folder, IEnumerable<string> files, Action<Action<bool>, List<string>> showDialogAction = null, bool getOverwrittenFiles = false);
         #endregion
 
         #region Sharing
         /// <summary>
-        /// Shares the provided views and its files on server with the optionally provided password, optional start point.
-        /// Invokes the action providing the url of the successful share of the besign.
+        /// Opens the community page of the share server.
         /// </summary>
-        void Share(Dictionary<View, File> selectedViews, Project project, Action<string> progressUpdate, Action<string, bool> endCallback, 
-            string password, DocRef startPoint, ShareOptions options);
+        void BrowseCommunity();
 
         /// <summary>
-        /// Shares the selected views to a folder the user hosts instead of the hosted sharing
-        /// service, so no password is taken. progressUpdate receives status text, and endCallback
-        /// receives a string together with a success flag.
+        /// Imports the screen part library at the given file.
         /// </summary>
-        void ShareOnOwnServer(Dictionary<View, File> selectedViews, Project project, Action<string> progressUpdate, 
-            Action<string, bool> endCallback, DocRef startPoint, string folder, ShareOptions options);
-        
-        /// <summary>
-        /// Lists the files that ShareOnOwnServer would write into folder for the given options,
-        /// letting callers check for overwrites before sharing.
-        /// </summary>
-        IEnumerable<string> GetShareOnOwnServerOutputFiles(string folder, Project project, ShareOptions options);
+        void ImportLibrary(string fullFileName);
         #endregion
 
         #region Session
@@ -478,7 +474,7 @@ namespace Infragistics.Prototypes.Services
         /// </summary>
         /// <param name="collectInfo">if set to <c>true</c> [collect info].</param>
         /// <param name="checkForUpdatesOnStartup">if set to <c>true</c> [check for updates on startup].</param>
-        void UpdateUserProfile(bool? collectInfo, bool? checkForUpdatesOnStartup, int? licenseAgreementVersionAccepted);
+        void UpdateUserProfile(bool? collectInfo = null, bool? checkForUpdatesOnStartup = null, int? licenseAgreementVersionAccepted = null, bool? automaticallyApplyMaintenanceUpdates = null);
 
         /// <summary>
         /// Exists the specified is callback.
@@ -495,12 +491,12 @@ namespace Infragistics.Prototypes.Services
         /// Deletes the given file through the environment and signals completion through the
         /// callback.
         /// </summary>
-        void Delete(File file, AsyncCallback callback);
+        Task Delete(IEnumerable<File> files);
 
         /// <summary>
         /// Restores a file removed by Delete and signals completion through the callback.
         /// </summary>
-        void UndoDelete(File file, AsyncCallback callback);
+        Task UndoDelete(IEnumerable<Tuple<string, string>> files);
 
         /// <summary>
         /// Gets the parent project of the folder provided.
@@ -541,7 +537,7 @@ namespace Infragistics.Prototypes.Services
         /// <param name="locationY">The location Y.</param>
         /// <param name="imagePath">The image path.</param>
         /// <param name="multiples">if set to <c>true</c> [multiples].</param>
-        void DropImage(double locationX, double locationY, string imagePath, bool multiples);
+        DocRef DropImage(double locationX, double locationY, string imagePath, bool multiples);
 
         /// <summary>
         /// Selects none all elements within the active document editor.
@@ -586,5 +582,40 @@ namespace Infragistics.Prototypes.Services
         /// <param name="results"></param>
         /// <returns></returns>
         void HandleOpenError(params AsyncResult<DataObject, File>[] results);
+
+        /// <summary>
+        /// Pastes the image at the given path into the active document.
+        /// </summary>
+        void PasteImage(string imagePath);
+
+        /// <summary>
+        /// Tells whether the file name is one of the documents the shell opens.
+        /// </summary>
+        bool IsDocumentFile(string name);
+
+        /// <summary>
+        /// Creates a new project and opens it.
+        /// </summary>
+        void NewProject();
+
+        /// <summary>
+        /// Creates a new document of the given type in the project, in customFolder when given.
+        /// </summary>
+        void NewDocument(Project project, DocumentType documentType, string baseFileName, AsyncCallback<DataObject> callback, IFolder customFolder = null, bool checkNameInSubFolders = true);
+
+        /// <summary>
+        /// Shows or hides the guides of the active designer.
+        /// </summary>
+        void ToggleGuidesVisibility();
+
+        Folder CreateNewFolder(Project project, string relativePath);
+
+        Task<MoveResult> Move(IEnumerable<MovePair> moveSet);
+
+        Task<MoveFolderResult> Move(IEnumerable<MoveFolderPair> moveSet);
+
+        Task DeleteFolder(Folder folder);
+
+        Task UndoDeleteFolder(string relativeFolder);
     }
 }

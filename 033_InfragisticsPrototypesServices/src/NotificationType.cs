@@ -21,6 +21,10 @@ namespace Infragistics.Prototypes.Services
         /// <summary>
         /// Yes and Cancel without a No option.
         /// </summary>
-        YesCancel
+        YesCancel,
+        Warning,
+        Confirm,
+        ConfirmCancel,
+        ConfirmWithoutNo
     }
 }

@@ -69,7 +69,7 @@ namespace Infragistics.Prototypes.Services
         /// <param name="deleted">if set to <c>true</c> [deleted].</param>
         /// <param name="isNew">if set to <c>true</c> [new].</param>
         /// <param name="isUpdated">if set to <c>true</c> [updated].</param>
-        public void AddRefreshedDocuments(DocRef document, bool deleted, bool isNew, bool isUpdated)
+        public void AddRefreshedDocuments(DocRef document, bool deleted, bool isNew = false, bool isUpdated = false)
         {
             // As with conflicts, the first entry for a DocRef wins and later flags for it are
             // dropped.

@@ -16,6 +16,14 @@ namespace Infragistics.Prototypes.Services
         /// <summary>
         /// Rendering for preview display.
         /// </summary>
-        Preview
+        Preview,
+        DeviceDependent,
+        Interactive,
+        Design,
+        Wpf,
+        Default,
+        OS,
+        View,
+        Designer
     }
 }

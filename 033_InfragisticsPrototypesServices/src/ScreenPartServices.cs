@@ -37,7 +37,7 @@ namespace Infragistics.Prototypes.Services
             var saveUsingProjectSettings = trySave && !project.IsNew;
             // Reuses the existing screen parts folder and creates one only when it is missing.
             var screenPartsFolder = project.ScreenPartsFolder ?? project.CreateScreenPartsFolder();
-            var file = _environmentServices.CreateNewDocument(screenPartsFolder, DocumentType.ScreenPart, options: RepositoryOptions.Tracked, saveUsingProjectSettings: saveUsingProjectSettings, markDirtyOnNestedDocumentChange: true, inlineParameters: new CreateScreenPartDocumentOptions { Content = content });
+            var file = _environmentServices.CreateNewDocument(screenPartsFolder, DocumentType.ScreenPart, options: RepositoryOptions.Tracked, save: saveUsingProjectSettings, documentOptions: new CreateScreenPartDocumentOptions { Content = content });
             _environmentServices.OpenAndActivate(file, result => { }, null, false, !saveUsingProjectSettings);
             return file.Content;
         }

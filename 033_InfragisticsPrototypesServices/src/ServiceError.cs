@@ -76,6 +76,20 @@ namespace Infragistics.Prototypes.Services
         /// <summary>
         /// The whole project file is corrupted.
         /// </summary>
-        ProjectFileIsCorrupted
+        ProjectFileIsCorrupted,
+        Unexpected,
+        Unknown,
+        FilePathNotFound,
+        ProjectRequireMigrationToCurrentVersion,
+        LicensingError,
+        ProjectOrItemMalformed,
+        FileDoesNotExists,
+        ProjectMigrationFailed,
+        ErrorOpeningDocument,
+        FileUnsupportedWithoutLicense,
+        ProjectCouldNotBeOpened,
+        FileAccess,
+        NetworkError,
+        UnlicensedDocumentType
     }
 }

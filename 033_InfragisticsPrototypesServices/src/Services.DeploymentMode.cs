@@ -9,6 +9,9 @@ namespace Infragistics.Prototypes.Services
         Labs,
         QA,
         Staging,
-        Production
+        Production,
+        Player,
+        Cloud,
+        Development
     }
 }

@@ -23,6 +23,8 @@ namespace Infragistics.Prototypes.Services
         /// <summary>
         /// This renderer currently doesn't support jumping the line
         /// </summary>
-        Max
+        Max,
+        High,
+        Low
     }
 }

@@ -13,6 +13,8 @@ namespace Infragistics.Prototypes.Services
         /// <summary>
         /// The content's own size rather than a scaled one.
         /// </summary>
-        Natural
+        Natural,
+        Large,
+        Normal
     }
 }

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using Infragistics.Prototypes;
 using Infragistics.Prototypes.Extensions;
-using Enum = System.Enum;
 
 namespace Infragistics.Prototypes.Services
 {

@@ -46,6 +46,12 @@ namespace Infragistics.Prototypes.Services
         /// </summary>
         /// <param name="stateId"> ID of the state in the text representation (doesn't contain the #!) </param>
         /// <param name="animationSegmentId"> ID of the animation segment we wish, that this thumbnail will use to take snapshot when rendering </param>
+        /// <summary>
+        /// A thumbnail of the state at its natural size, with no animation segment.
+        /// </summary>
+        public ViewThumbnailRenderOptions(String stateId)
+            : this(stateId, null) { }
+
         public ViewThumbnailRenderOptions(String stateId, String animationSegmentId)
             : this(stateId, animationSegmentId, -1, -1, ImageFormat.Png) { }
 
@@ -67,6 +73,12 @@ namespace Infragistics.Prototypes.Services
         /// <param name="height"> Height of the thumbnail </param>
         public ViewThumbnailRenderOptions(String stateId, String animationSegmentId, int width, int height)
             : this(stateId, animationSegmentId, width, height, ImageFormat.Png) { }
+
+        /// <summary>
+        /// A thumbnail of the state at the given size, with no animation segment.
+        /// </summary>
+        public ViewThumbnailRenderOptions(String stateId, int width, int height)
+            : this(stateId, null, width, height, ImageFormat.Png) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ViewThumbnailRenderOptions"/>

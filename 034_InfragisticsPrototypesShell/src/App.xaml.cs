@@ -29,6 +29,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using MouseWheelEventArgs = System.Windows.Input.MouseWheelEventArgs;
+using ContextMenuService = Infragistics.Controls.Menus.ContextMenuService;
+using DeploymentMode = Infragistics.Prototypes.Activation.DeploymentMode;
+using Enum = System.Enum;
 
 namespace Infragistics.Prototypes.Shell
 {

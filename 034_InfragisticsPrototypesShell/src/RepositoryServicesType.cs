@@ -8,6 +8,16 @@ namespace Infragistics.Prototypes.Shell
         InMemory,
         LocalReadWrite,
         Assembly,
-        Server
+        Server,
+        FileSystem,
+        StreamStore,
+        /// <summary>
+        /// No repository services: the connectivity check and the first-time intro are skipped.
+        /// </summary>
+        None,
+        /// <summary>
+        /// The in-memory repository under the name AppInitializer uses.
+        /// </summary>
+        Memory = InMemory
     }
 }

@@ -26,7 +26,9 @@ namespace Infragistics.Controls.Reports
     using Infragistics.Models.Data;
     using Infragistics.Models.Presentation;
     using System.IO;
-    using Infragistics.Reports.Rest;
+    using Page = Infragistics.Reports.Instance.Page;
+    using Thickness = System.Windows.Thickness;
+    using DataContract = Infragistics.Reports.DataContract;
 
     /// <summary>
     /// Represents a user control that shows the results of processing a report definition.
@@ -1835,7 +1837,7 @@ namespace Infragistics.Controls.Reports
             ApplyPageFit();
 
             //we need to adjust the viewport anyway if the page fit is none to handle zooms
-            if (PageFit == PageFit.None)
+            if (PageFit == PageFit.ZoomScale)
                 AdjustViewport();
         }
 

@@ -11,5 +11,10 @@ namespace Infragistics.Controls.Reports
             : base(message)
         {
         }
+
+        public ReportViewerException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
     }
 }

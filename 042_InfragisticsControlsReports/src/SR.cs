@@ -9,6 +9,8 @@ namespace Infragistics.Controls.Reports
     {
         internal const string CannotCloseStreamErrorMsg = "The export stream could not be closed.";
         internal const string Excel = "Excel";
+        internal const string Excel2003FilesFilter = "Excel 97-2003 workbooks (*.xls)|*.xls";
+        internal const string Excel2007FilesFilter = "Excel workbooks (*.xlsx)|*.xlsx";
         internal const string MissingCloseButtonErrorMsg = "The error template has no close button.";
         internal const string MissingDetailsScrollViewerErrorMsg = "The error template has no details scroll viewer.";
         internal const string MissingErrorDetailHolderErrorMsg = "The error template has no error detail holder.";

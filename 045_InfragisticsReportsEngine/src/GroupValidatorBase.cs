@@ -29,9 +29,15 @@ namespace Infragistics.Reports.Engine
             return sortExpressions.SelectMany(sort => this.Parse(sort.Expression, error => new ParseExpressionEngineError(sort.Expression, error, this._reportItem))).ToList();
         }
 
+        /// <summary>
+        /// Gets the names of the groups parsed so far, which rows and sections may name.
+        /// </summary>
+        protected HashSet<string> ValidGroupNames { get; } = new HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
+
         protected IEnumerable<EngineError> ParseGroup(Group group)
         {
             var errors = new List<EngineError>();
+            this.ValidGroupNames.Add(group.Name);
             if (!group.IsDetail && !group.GroupExpressions.Any())
             {
                 errors.Add(new InvalidGroupWithoutGroupExpressions(group.Name, this._reportItem));

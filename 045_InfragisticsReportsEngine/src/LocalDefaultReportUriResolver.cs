@@ -11,8 +11,6 @@ namespace Infragistics.Reports.Engine
 	using System.Windows.Resources;
 	using System.Linq;
     using Infragistics.Reports;
-    using Infragistics.Reports.Services;
-    using Infragistics.Reports.Client.Core;
     using System.Globalization;
 	using System.Threading;
 	using Infragistics.Reports.Client;
@@ -211,13 +209,13 @@ namespace Infragistics.Reports.Engine
                 try
                 {
                     String filename = String.Format(CultureInfo.InvariantCulture, "{0}.dll", keyPart);
-                    var sri = Application.GetResourceStream(new Uri(filename, UriKind.Relative));
+                    var sri = Application.GetResourceStream(new Uri(filename, UriKind.Relative)).Stream;
                     System.Reflection.Assembly assembly = null;
 
                     Action executionAction = () =>
                     {
                         var assemblyPart = new AssemblyPart();
-                        assembly = assemblyPart.Load(sri.Stream);
+                        assembly = assemblyPart.Load(sri);
                     };
                     // AssemblyPart.Load must run on the UI thread. The value is read after
                     // DoInUiThread returns.

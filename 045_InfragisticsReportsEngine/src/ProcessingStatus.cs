@@ -8,12 +8,14 @@ namespace Infragistics.Reports.Engine
         NotStarted,
         Created,
         NotProcessed,
-        Processed,
-        ProcessedSplitted,
-        ProcessedCompleted,
-        Suspended,
-        Completed,
         StartNewFragment,
-        Finished
+        Finished,
+        Suspended,
+
+        // The names the item processors give the same two states: done, or cut and to be continued on the next step.
+        Processed = Finished,
+        ProcessedCompleted = Finished,
+        Completed = Finished,
+        ProcessedSplitted = Suspended
     }
 }

@@ -133,6 +133,33 @@ namespace Infragistics.Reports.Engine
 			while (exceptionOccurred);
 		}
 
+		/// <summary>
+		/// Loads the report and returns it when its definition is found without waiting (a stream, a package resource or
+		/// a file); the load error is thrown.
+		/// </summary>
+		public Report LoadReport()
+		{
+			Report report = null;
+			Exception error = null;
+			EventHandler<ReportDownloadCompletedEventArgs> completed = (sender, e) => { report = e.Report; error = e.Error; };
+			DownloadCompleted += completed;
+			try
+			{
+				LoadReportAsync();
+			}
+			finally
+			{
+				DownloadCompleted -= completed;
+			}
+
+			if (error != null)
+			{
+				throw error;
+			}
+
+			return report;
+		}
+
 		public void Dispose(Boolean disposing)
 		{
 			if (_disposed)

@@ -172,7 +172,7 @@ namespace Infragistics.Reports.Excel
                                                 // The canvas is exactly the item size in pixels;
                                                 // fractional sizes are truncated, so 99.7 px becomes
                                                 // 99.
-                                                WriteableBitmap image = new WriteableBitmap((int)modelImage.WidthInPx, (int)modelImage.HeightInPx);
+                                                WriteableBitmap image = WriteableBitmap.Create((int)modelImage.WidthInPx, (int)modelImage.HeightInPx);
                                                 // The canvas is prefilled with the opaque
                                                 // background, so areas the stretched picture leaves
                                                 // uncovered show the background colour.
@@ -249,7 +249,7 @@ namespace Infragistics.Reports.Excel
             {
                 // Fallback for undecodable or missing data: a single pixel in the background
                 // colour, which the chosen stretch then fills over the area.
-                result = new WriteableBitmap(1, 1);
+                result = WriteableBitmap.Create(1, 1);
                 result.Pixels[0] = backgroundColor;
             }
 
@@ -277,7 +277,7 @@ namespace Infragistics.Reports.Excel
         {
             float availableWidth = GetAvailableWidth(modelImage);
             float availableHeight = GetAvailableHeight(modelImage);
-            var wpfImage = new Image
+            var wpfImage = new System.Windows.Controls.Image
                             {
                                 Source = bitmapSource,
                                 Stretch = stretch
@@ -286,14 +286,14 @@ namespace Infragistics.Reports.Excel
             // negative.
             var parent = new Border
                             {
-                                BorderBrush = new SolidColorBrush(ExcelDocument.GetWinColor(modelImage.BorderColor)),
+                                BorderBrush = new SolidColorBrush(GetMediaColor(modelImage.BorderColor)),
                                 BorderThickness =
-                                    new Thickness(
+                                    new System.Windows.Thickness(
                                         modelImage.BorderThickness.Left.InPixels > 0 ? modelImage.BorderThickness.Left.InPixels : 0,
                                         modelImage.BorderThickness.Top.InPixels > 0 ? modelImage.BorderThickness.Top.InPixels : 0,
                                         modelImage.BorderThickness.Right.InPixels > 0 ? modelImage.BorderThickness.Right.InPixels : 0,
                                         modelImage.BorderThickness.Bottom.InPixels > 0 ? modelImage.BorderThickness.Bottom.InPixels : 0),
-                                Background = new SolidColorBrush(ExcelDocument.GetWinColor(modelImage.Background)),
+                                Background = new SolidColorBrush(GetMediaColor(modelImage.Background)),
                                 Child = wpfImage
                             };
             parent.Measure(new Size(availableWidth, availableHeight));
@@ -310,9 +310,16 @@ namespace Infragistics.Reports.Excel
             return image;
         }
 
+        // The document's colour for WPF brushes.
+        private static System.Windows.Media.Color GetMediaColor(Reports.Color color)
+        {
+            var winColor = ExcelDocument.GetWinColor(color);
+            return System.Windows.Media.Color.FromArgb(winColor.A, winColor.R, winColor.G, winColor.B);
+        }
+
         private static int GetBackgroundColor(Reports.Instance.Image modelImage)
         {
-            Color color = ExcelDocument.GetWinColor(modelImage.Background);
+            System.Drawing.Color color = ExcelDocument.GetWinColor(modelImage.Background);
             // Builds a premultiplied-ARGB pixel with alpha forced to 255, so any background alpha
             // is dropped. Example: R=0x12, G=0x34, B=0x56 gives 0xFF123456.
             return -16777216 + (color.R << 16) + (color.G << 8) + color.B;

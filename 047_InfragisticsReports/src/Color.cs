@@ -5,6 +5,8 @@ namespace Infragistics.Reports
     /// </summary>
     public struct Color
     {
+        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "Color", Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(Color), typeof(System.ValueType), null, t => new Color(), null, new TextDataSerializer());
+
         public Color(string value)
             : this()
         {

@@ -7,7 +7,7 @@ namespace Infragistics.Reports
     {
         public string Name { get; set; }
 
-        public byte[] Data { get; set; }
+        public byte[] ImageData { get; set; }
     }
 
     /// <summary>

@@ -8,7 +8,14 @@ namespace Infragistics.Reports
     public class Image : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "Image", DataTypeKind.Entity, typeof(Image), typeof(ReportItem), null, t => new Image(), null, null);
+            = new DataType("Infragistics.Reports", "Image", DataTypeKind.Entity, typeof(Image), typeof(ReportItem), null, t => new Image(), DataMembers.Of("Background"), null);
+
+        public static readonly DataProperty BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", typeof(Color), new Color("#00FFFFFF"), DataPropertyFlags.None);
+
+        public Image()
+        {
+            this.Background = new Color("#00FFFFFF");
+        }
 
         public override DataType GetDataType()
         {
@@ -16,5 +23,13 @@ namespace Infragistics.Reports
         }
 
         public string Source { get; set; }
+
+        public Color Background { get; set; }
+
+        public ImageSizing Sizing { get; set; }
+
+        public Color BorderColor { get; set; }
+
+        public Thickness BorderThickness { get; set; }
     }
 }

@@ -9,6 +9,8 @@ namespace Infragistics.Reports
     /// </summary>
     public struct Measure : IEquatable<Measure>
     {
+        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "Measure", Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(Measure), typeof(System.ValueType), null, t => new Measure(), null, new TextDataSerializer());
+
         public Measure(double value, Unit unit)
             : this()
         {

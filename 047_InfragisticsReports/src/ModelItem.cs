@@ -2,6 +2,7 @@ namespace Infragistics.Reports
 {
     using System.Collections.Specialized;
     using Infragistics.Models.Data;
+    using Infragistics.Models.Data.Serialization;
 
     /// <summary>
     /// An element of a report definition that knows the element holding it.
@@ -14,6 +15,26 @@ namespace Infragistics.Reports
         public override DataType GetDataType()
         {
             return DataTypeInstance;
+        }
+
+        protected override void WriteValues(IDataPropertyWriter writer)
+        {
+            DataMembers.Write(this, writer);
+            base.WriteValues(writer);
+        }
+
+        protected override object GetValue(DataProperty property, bool createDefaultInstance)
+        {
+            object value;
+            return DataMembers.TryGet(this, property, out value) ? value : base.GetValue(property, createDefaultInstance);
+        }
+
+        protected override void SetValue(DataProperty property, object value)
+        {
+            if (!DataMembers.TrySet(this, property, value))
+            {
+                base.SetValue(property, value);
+            }
         }
 
         /// <summary>

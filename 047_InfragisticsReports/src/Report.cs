@@ -9,7 +9,7 @@ namespace Infragistics.Reports
     public class Report : ReportItem, IDataRegion
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "Report", DataTypeKind.Entity, typeof(Report), typeof(ReportItem), null, t => new Report(), null, null);
+            = new DataType("Infragistics.Reports", "Report", DataTypeKind.Entity, typeof(Report), typeof(ReportItem), null, t => new Report(), DataMembers.Of("Sections"), null);
 
         private DataCollection<Section> _sections;
         private DataCollection<Group> _groups;

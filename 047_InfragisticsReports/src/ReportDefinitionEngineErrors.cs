@@ -14,7 +14,7 @@ namespace Infragistics.Reports
         /// </summary>
         /// <param name="reportUri">The URI specifying the location of the report definition.</param>
         /// <param name="detailedError">An error message containing an exact description of the reason the report could not be read.</param>
-        public CannotReadReportEngineError(Uri reportUri, string detailedError, ErrorSeverity errorSeverity)
+        public CannotReadReportEngineError(Uri reportUri, string detailedError, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(errorSeverity)
         {
             DataContract.NotNull(reportUri, "reportUri");
@@ -31,7 +31,7 @@ namespace Infragistics.Reports
         /// Initializes a new instance of the <see cref="CannotReadReportEngineError"/> class.
         /// </summary>
         /// <param name="detailedError">An error message containing an exact description of the reason the report could not be read.</param>
-        public CannotReadReportEngineError(string detailedError, ErrorSeverity errorSeverity)
+        public CannotReadReportEngineError(string detailedError, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(errorSeverity)
         {
             DataContract.NotNull(detailedError, "detailedError");

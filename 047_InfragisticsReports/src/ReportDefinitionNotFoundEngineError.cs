@@ -14,7 +14,7 @@ namespace Infragistics.Reports
         /// </summary>
         /// <param name="reportUri">The uri of the report definition file.</param>
         /// <param name="errorSeverity">The severity for this error.</param>
-        public ReportDefinitionNotFoundEngineError(Uri reportUri, ErrorSeverity errorSeverity)
+        public ReportDefinitionNotFoundEngineError(Uri reportUri, ErrorSeverity errorSeverity = ErrorSeverity.Error)
             : base(errorSeverity)
         {
             // The URI is required here, because the not-found message is built from it.

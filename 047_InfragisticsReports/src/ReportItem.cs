@@ -41,6 +41,11 @@ namespace Infragistics.Reports
         public bool Visible { get; set; }
 
         /// <summary>
+        /// Gets or sets the row, column, row span and column span of the item in the cells of a table.
+        /// </summary>
+        internal int[] CellPlace { get; set; } = { 0, 0, 1, 1 };
+
+        /// <summary>
         /// Gets the bindings that set the item's properties from expressions.
         /// </summary>
         public DataCollection<Binding> Bindings

@@ -8,7 +8,7 @@ namespace Infragistics.Reports
     public class Section : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "Section", DataTypeKind.Entity, typeof(Section), typeof(ReportItem), null, t => new Section(), null, null);
+            = new DataType("Infragistics.Reports", "Section", DataTypeKind.Entity, typeof(Section), typeof(ReportItem), null, t => new Section(), DataMembers.Of("Children"), null);
 
         public override DataType GetDataType()
         {

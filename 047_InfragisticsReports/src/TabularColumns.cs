@@ -15,7 +15,7 @@ internal class TabularColumns: DataObject
 	public static readonly DataType DataTypeInstance
 		= new DataType( "Infragistics.Reports",
 		  			    "TabularColumns",
-		  			    DataTypeKind.EntityBase,
+		  			    DataTypeKind.Entity,
 		  			    typeof( TabularColumns ),
 		  			    typeof( DataObject ),
 		  			    null,
@@ -44,7 +44,7 @@ internal class TabularColumns: DataObject
 	{
 		DataObjectImpl.SetMetadataCapacity( DataTypeInstance, 1 );
 		SerializationMetadata metadata = new SerializationMetadata( );
-		metadata.Content = "Items";
+		metadata.Content = ItemsProperty;
 		DataObjectImpl.AddMetadata( DataTypeInstance, metadata );
 	}
 

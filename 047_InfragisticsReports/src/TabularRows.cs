@@ -15,7 +15,7 @@ internal class TabularRows: DataObject
 	public static readonly DataType DataTypeInstance
 		= new DataType( "Infragistics.Reports",
 		  			    "TabularRows",
-		  			    DataTypeKind.EntityBase,
+		  			    DataTypeKind.Entity,
 		  			    typeof( TabularRows ),
 		  			    typeof( DataObject ),
 		  			    null,
@@ -44,7 +44,7 @@ internal class TabularRows: DataObject
 	{
 		DataObjectImpl.SetMetadataCapacity( DataTypeInstance, 1 );
 		SerializationMetadata metadata = new SerializationMetadata( );
-		metadata.Content = "Items";
+		metadata.Content = ItemsProperty;
 		DataObjectImpl.AddMetadata( DataTypeInstance, metadata );
 	}
 

@@ -8,6 +8,8 @@ namespace Infragistics.Reports
     /// </summary>
     public struct Thickness
     {
+        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType("Infragistics.Reports", "Thickness", Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(Thickness), typeof(System.ValueType), null, t => new Thickness(), null, new TextDataSerializer());
+
         public Thickness(Measure left, Measure top, Measure right, Measure bottom)
             : this()
         {

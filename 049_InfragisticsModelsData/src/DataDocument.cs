@@ -190,6 +190,14 @@ namespace Infragistics.Models.Data
             return document;
         }
 
+        /// <summary>
+        /// The name some callers use for <see cref="GetOrCreate"/>.
+        /// </summary>
+        public static DataDocument GetDocument(DataObject root)
+        {
+            return GetOrCreate(root);
+        }
+
         #endregion // GetOrCreate
 
         #region Dispose

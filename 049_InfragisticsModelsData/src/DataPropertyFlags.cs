@@ -28,6 +28,10 @@ namespace Infragistics.Models.Data
 		Serializable = None,
 		IsExtension = Extension,
 		ExtensionProperty = Extension,
-		Transient = NotPersistent
+		Transient = NotPersistent,
+		Readable = None,
+		Basic = None,
+		TwoWayBinding = None,
+		DefaultFlags = None
 	}
 }

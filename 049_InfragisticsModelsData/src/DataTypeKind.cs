@@ -21,6 +21,7 @@ namespace Infragistics.Models.Data
 		Custom = CompositeType,
 		Standard = CompositeType,
 		Instance = CompositeType,
-		Entity = CompositeType
+		Entity = CompositeType,
+		Struct = CompositeType
 	}
 }

@@ -8,5 +8,16 @@ namespace Infragistics.Prototypes.Controls.Design
 		None,
 		Text,
 		Password,
+
+		/// <summary>
+		/// Editors that the iOS designer's cell managers name.
+		/// </summary>
+		Inline,
+		InlineEditor,
+		InlineTextBox,
+		Default,
+		DoubleClickToEdit,
+		Background,
+		Custom,
 	}
 }

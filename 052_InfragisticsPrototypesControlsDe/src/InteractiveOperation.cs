@@ -111,5 +111,56 @@ namespace Infragistics.Prototypes.Controls.Design
         /// Another operation that's not on this list (which may be custom or not be interesting to the platform-specific designers).
         /// </summary>
         Other,
+
+        /// <summary>
+        /// The user is moving the selected node to append it after another node.
+        /// </summary>
+        AppendNode,
+
+        /// <summary>
+        /// The user is moving the selected node to prepend it before another node.
+        /// </summary>
+        PrependNode,
+
+        /// <summary>
+        /// Operations of the screen, flow and view designers (dragging, snapping while resizing, guides, lines and
+        /// the toolbox).
+        /// </summary>
+        Drag,
+        DragResizeLeft,
+        DragResizeTop,
+        DragResizeRight,
+        DragResizeBottom,
+        DragResizeTopLeft,
+        DragResizeTopRight,
+        DragResizeBottomLeft,
+        DragResizeBottomRight,
+        Translating,
+        ResizingTop,
+        ResizingLeft,
+        ResizingLeftResizingWidth,
+        ResizingRightResizingWidth,
+        ResizingTopResizingHeight,
+        ResizingBottomResizingHeight,
+        ResizingTopLeftResizingHeightWidth,
+        ResizingTopRightResizingHeightWidth,
+        ResizingBottomLeftResizingHeightWidth,
+        ResizingBottomRightResizingHeightWidth,
+        MultipleSelection,
+        AddControl,
+        MoveModels,
+        Resize,
+        Divider,
+        Free,
+        MoveBySides,
+        MovePoint,
+        ResizeLine,
+        MoveGuide,
+        MoveHorizontalGuide,
+        MoveVerticalGuide,
+        SizeTopLeft,
+        SizeTopRight,
+        SizeBottomRight,
+        Start,
     }
 }

@@ -4,7 +4,7 @@ using System.Windows.Media;
 namespace Infragistics.Prototypes.IOS.Design
 {
     using Slider = Infragistics.Prototypes.IOS.Model.Slider;
-    using Color = Infragistics.Prototypes.Model.Views.Primitives.Color;
+    using Color = System.Windows.Media.Color;
 #pragma warning disable 0169
 #pragma warning disable 0649
 	public static partial class Bindings

@@ -99,7 +99,7 @@ namespace Infragistics.Prototypes.IOS.Design {
 									t2s: (o) => o.FontStyle,
 									apply: (o, e, v) => e.RegisterBoundProperty(o, null, (o2) => o2.FontStyle).FontStyle = v
 								)
-								, DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem, SegmentedControlButton, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+								, DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem, SegmentedControlButton, System.Windows.Media.Color, System.Windows.Media.Brush>(
 									o: null, t: null,
 									s2t: (o, e) => e.Validate(o != null && e.RegisterDependency(o, (o2) => o2.SegmentedToggle).SegmentedToggle != null,
 										o,
@@ -108,7 +108,7 @@ namespace Infragistics.Prototypes.IOS.Design {
 									t2s: (o) => o.Foreground,
 									apply: (o, e, v) => e.RegisterBoundProperty(o, null, (o2) => o2.Foreground).Foreground = v
 								)
-								, DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem, SegmentedControlButton, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+								, DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem, SegmentedControlButton, System.Windows.Media.Color, System.Windows.Media.Brush>(
 									o: null, t: null,
 									s2t: (o, e) => e.Validate(o != null && e.RegisterDependency(o, (o2) => o2.SegmentedToggle).SegmentedToggle != null,
 										o,
@@ -117,7 +117,7 @@ namespace Infragistics.Prototypes.IOS.Design {
 									t2s: (o) => o.SelectedForeground,
 									apply: (o, e, v) => e.RegisterBoundProperty(o, null, (o2) => o2.SelectedForeground).SelectedForeground = v
 								)
-								, DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem, SegmentedControlButton, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+								, DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem, SegmentedControlButton, System.Windows.Media.Color, System.Windows.Media.Brush>(
 									o: null, t: null,
 									s2t: (o, e) => e.Validate(o != null && e.RegisterDependency(o, (o2) => o2.SegmentedToggle).SegmentedToggle != null,
 										o,
@@ -126,7 +126,7 @@ namespace Infragistics.Prototypes.IOS.Design {
 									t2s: (o) => o.SelectedBackground,
 									apply: (o, e, v) => e.RegisterBoundProperty(o, null, (o2) => o2.SelectedBackground).SelectedBackground = v
 								)
-								, DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem, SegmentedControlButton, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+								, DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem, SegmentedControlButton, System.Windows.Media.Color, System.Windows.Media.Brush>(
 									o: null, t: null,
 									s2t: (o, e) => e.Validate(o != null && e.RegisterDependency(o, (o2) => o2.SegmentedToggle).SegmentedToggle != null,
 										o,

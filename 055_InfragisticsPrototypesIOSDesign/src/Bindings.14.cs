@@ -105,7 +105,7 @@ namespace Infragistics.Prototypes.IOS.Design
 								// IsVisible, IsEnabled and the HasDisabledParent design flag. Each
 								// is registered as a dependency, so a change to any of the four
 								// re-evaluates it, not just an Opacity edit.
-								return Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "Opacity")).Opacity, ((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "IsVisible")).IsVisible, ((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "IsEnabled")).IsEnabled, Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(o, "HasDisabledParent")), e);
+								return Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "Opacity")).Opacity, ((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "IsVisible")).IsVisible, ((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "IsEnabled")).IsEnabled, Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(o, "HasDisabledParent")), e);
                             },
                             (Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton o) =>
                             { 
@@ -127,7 +127,7 @@ namespace Infragistics.Prototypes.IOS.Design
 								// without RegisterDependency. That is still tracked, because the
 								// first argument already registers IsEnabled on the same item, so
 								// a change to it still re-evaluates this value.
-								return Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateIsEnabled(((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "IsEnabled")).IsEnabled, Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "Opacity")).Opacity, ((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "IsVisible")).IsVisible, ((Infragistics.Prototypes.Model.Views.Control)o).IsEnabled, Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(o, "HasDisabledParent")), e));
+								return Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateIsEnabled(((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "IsEnabled")).IsEnabled, Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "Opacity")).Opacity, ((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "IsVisible")).IsVisible, ((Infragistics.Prototypes.Model.Views.Control)o).IsEnabled, Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(o, "HasDisabledParent")), e));
                             },
                             (Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton o) =>
                             { 
@@ -227,7 +227,7 @@ namespace Infragistics.Prototypes.IOS.Design
 					// Foreground and the three colours after it come from the parent toggle as
 					// model Color values and reach the button as Brush. None of these lambdas
 					// converts between the two types.
-					itemDefinitions[9] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem,Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton,Infragistics.Prototypes.Model.Views.Primitives.Color,System.Windows.Media.Brush>(
+					itemDefinitions[9] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem,Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton,System.Windows.Media.Color,System.Windows.Media.Brush>(
                             null,
                             null,
                             (Infragistics.Prototypes.IOS.Model.SegmentedToggleItem o, Infragistics.Models.Data.Bindings.Evaluation.DataEvaluation e) =>
@@ -244,7 +244,7 @@ namespace Infragistics.Prototypes.IOS.Design
                             },
                             null,
                             null);
-					itemDefinitions[10] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem,Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton,Infragistics.Prototypes.Model.Views.Primitives.Color,System.Windows.Media.Brush>(
+					itemDefinitions[10] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem,Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton,System.Windows.Media.Color,System.Windows.Media.Brush>(
                             null,
                             null,
                             (Infragistics.Prototypes.IOS.Model.SegmentedToggleItem o, Infragistics.Models.Data.Bindings.Evaluation.DataEvaluation e) =>
@@ -264,7 +264,7 @@ namespace Infragistics.Prototypes.IOS.Design
                             },
                             null,
                             null);
-					itemDefinitions[11] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem,Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton,Infragistics.Prototypes.Model.Views.Primitives.Color,System.Windows.Media.Brush>(
+					itemDefinitions[11] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem,Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton,System.Windows.Media.Color,System.Windows.Media.Brush>(
                             null,
                             null,
                             (Infragistics.Prototypes.IOS.Model.SegmentedToggleItem o, Infragistics.Models.Data.Bindings.Evaluation.DataEvaluation e) =>
@@ -283,7 +283,7 @@ namespace Infragistics.Prototypes.IOS.Design
                             },
                             null,
                             null);
-					itemDefinitions[12] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem,Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton,Infragistics.Prototypes.Model.Views.Primitives.Color,System.Windows.Media.Brush>(
+					itemDefinitions[12] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem,Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton,System.Windows.Media.Color,System.Windows.Media.Brush>(
                             null,
                             null,
                             (Infragistics.Prototypes.IOS.Model.SegmentedToggleItem o, Infragistics.Models.Data.Bindings.Evaluation.DataEvaluation e) =>

@@ -109,7 +109,7 @@ namespace Infragistics.Prototypes.IOS.Design
 						null);
 					// Model Align maps to the target's TextAlignment, so the dependency name and
 					// the bound-property name differ here.
-					bindings[ 9] = DataBindingDefinition.SourceToTarget<TextField, WatermarkedTextBox, Infragistics.Prototypes.Model.Views.Primitives.TextAlignment, System.Windows.TextAlignment>(
+					bindings[ 9] = DataBindingDefinition.SourceToTarget<TextField, WatermarkedTextBox, System.Windows.TextAlignment, System.Windows.TextAlignment>(
 						null,
 						null,
 						(o, e) => e.RegisterDependency(o, "Align").Align, // getter

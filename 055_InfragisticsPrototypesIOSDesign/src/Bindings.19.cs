@@ -13,6 +13,8 @@ namespace Infragistics.Prototypes.IOS.Design
 	using Infragistics.Prototypes.IOS.Model;
 	using Infragistics.Prototypes.Controls;
 	using ListView = Infragistics.Prototypes.Controls.ListView;
+	using ListViewItem = Infragistics.Prototypes.Controls.ListViewItem;
+	using Container = Infragistics.Prototypes.Controls.Container;
 	using Infragistics.Prototypes.Model.Views.Controls;
 	using Infragistics.Prototypes.Model.Views.Design;
 	using Infragistics.Prototypes.Model.Views.Primitives;
@@ -23,10 +25,10 @@ namespace Infragistics.Prototypes.IOS.Design
 	using Infragistics.Models.Presentation;
 	using Control = Infragistics.Prototypes.Model.Views.Control;
 	using Panel = Infragistics.Prototypes.Model.Views.Panel;
-	using Color = Infragistics.Prototypes.Model.Views.Primitives.Color;
-	using Colors = Infragistics.Prototypes.Model.Views.Primitives.Colors;
-	using Thickness = Infragistics.Prototypes.Model.Views.Primitives.Thickness;
-	using CornerRadius = Infragistics.Prototypes.Model.Views.Primitives.CornerRadius;
+	using Color = System.Windows.Media.Color;
+	using Colors = System.Windows.Media.Colors;
+	using Thickness = System.Windows.Thickness;
+	using CornerRadius = System.Windows.CornerRadius;
 	using DesignMetadata = Infragistics.Prototypes.Model.Design.DesignMetadata;
 	
 	#endregion
@@ -159,7 +161,7 @@ namespace Infragistics.Prototypes.IOS.Design
 					definitions[9] = DataBindingDefinition.SourceToTarget<ContentList, ListView, bool, bool> // 10
 					(null, // ContentList sources
 					 null, // ListView targets
-					 (ContentList o, DataEvaluation e) => e.RegisterDependency(o, "Direction").Direction == ListDirection.TopBottom ? e.RegisterDependency(Panel.GetBounds(e.RegisterDependency(o, "Bounds")), "AutoHeight").AutoHeight : e.RegisterDependency(Panel.GetBounds(e.RegisterDependency(o, "Bounds")), "AutoWidth").AutoWidth, // AutoSized
+					 (ContentList o, DataEvaluation e) => e.RegisterDependency(o, "Direction").Direction == ListDirection.Vertical ? e.RegisterDependency(Panel.GetBounds(e.RegisterDependency(o, "Bounds")), "AutoHeight").AutoHeight : e.RegisterDependency(Panel.GetBounds(e.RegisterDependency(o, "Bounds")), "AutoWidth").AutoWidth, // AutoSized
 					 (ListView o) => o.AutoSized, // AutoSized
 					 (ListView o, DataEvaluation e, bool v) => e.RegisterBoundProperty(o, null, "AutoSized").AutoSized = v, // AutoSized
 					 null, // (implicit converter)

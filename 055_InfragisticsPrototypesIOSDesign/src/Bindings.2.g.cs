@@ -68,7 +68,7 @@ namespace Infragistics.Prototypes.IOS.Design
                                     DataBindingDefinition.SourceToTarget(
                                         sourceObject: ((global::Infragistics.Prototypes.IOS.Model.TabBar)(null)),
                                         target: ((global::Infragistics.Prototypes.IOS.Design.Controls.TabBar)(null)),
-                                        sourceFunc: ((o, e) => global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(o, "Opacity").Opacity, e.RegisterDependency(o, "IsVisible").IsVisible, global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")), e)),
+                                        sourceFunc: ((o, e) => global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(o, "Opacity").Opacity, e.RegisterDependency(o, "IsVisible").IsVisible, global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")), e)),
                                         targetFunc: ((o) => ((System.Windows.UIElement)(o)).Opacity),
                                         targetAction: ((o, e, v) => { ((System.Windows.UIElement)(e.RegisterBoundProperty(o, null, "Opacity"))).Opacity = v; }),
                                         converter: (IDataConverter)(null),
@@ -76,7 +76,7 @@ namespace Infragistics.Prototypes.IOS.Design
                                     DataBindingDefinition.SourceToTarget(
                                         sourceObject: ((global::Infragistics.Prototypes.IOS.Model.TabBar)(null)),
                                         target: ((global::Infragistics.Prototypes.IOS.Design.Controls.TabBar)(null)),
-                                        sourceFunc: ((o, e) => global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateIsEnabled(e.RegisterDependency(o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")), global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(o, "Opacity").Opacity, e.RegisterDependency(o, "IsVisible").IsVisible, global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")), e))),
+                                        sourceFunc: ((o, e) => global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateIsEnabled(e.RegisterDependency(o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")), global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(o, "Opacity").Opacity, e.RegisterDependency(o, "IsVisible").IsVisible, global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")), e))),
                                         targetFunc: ((o) => global::Infragistics.Prototypes.Controls.CustomAttachedProperties.GetIsEnabled(o)),
                                         targetAction: ((o, e, v) => global::Infragistics.Prototypes.Controls.CustomAttachedProperties.SetIsEnabled(e.RegisterBoundProperty(o, typeof(global::Infragistics.Prototypes.Controls.CustomAttachedProperties), "IsEnabled"), v)),
                                         converter: (IDataConverter)(null),
@@ -105,7 +105,7 @@ namespace Infragistics.Prototypes.IOS.Design
                                                     DataBindingDefinition.SourceToTarget(
                                                         sourceObject: ((global::Infragistics.Prototypes.IOS.Model.TabBarItem)(null)),
                                                         target: ((global::Infragistics.Prototypes.IOS.Design.Controls.TabBarItem)(null)),
-                                                        sourceFunc: ((o, e) => global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(o, "Opacity").Opacity, e.RegisterDependency(o, "IsVisible").IsVisible, e.RegisterDependency(o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(o, "HasDisabledParent")), e)),
+                                                        sourceFunc: ((o, e) => global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(o, "Opacity").Opacity, e.RegisterDependency(o, "IsVisible").IsVisible, e.RegisterDependency(o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(o, "HasDisabledParent")), e)),
                                                         targetFunc: ((o) => ((System.Windows.UIElement)(o)).Opacity),
                                                         targetAction: ((o, e, v) => { ((System.Windows.UIElement)(e.RegisterBoundProperty(o, null, "Opacity"))).Opacity = v; }),
                                                         converter: (IDataConverter)(null),
@@ -121,7 +121,7 @@ namespace Infragistics.Prototypes.IOS.Design
                                                     DataBindingDefinition.SourceToTarget(
                                                         sourceObject: ((global::Infragistics.Prototypes.IOS.Model.TabBarItem)(null)),
                                                         target: ((global::Infragistics.Prototypes.IOS.Design.Controls.TabBarItem)(null)),
-                                                        sourceFunc: ((o, e) => global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateIsEnabled(e.RegisterDependency(o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(o, "Opacity").Opacity, e.RegisterDependency(o, "IsVisible").IsVisible, o.IsEnabled, global::Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(o, "HasDisabledParent")), e))),
+                                                        sourceFunc: ((o, e) => global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateIsEnabled(e.RegisterDependency(o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(o, "Opacity").Opacity, e.RegisterDependency(o, "IsVisible").IsVisible, o.IsEnabled, global::Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(o, "HasDisabledParent")), e))),
                                                         targetFunc: ((o) => global::Infragistics.Prototypes.Controls.CustomAttachedProperties.GetIsEnabled(o)),
                                                         targetAction: ((o, e, v) => global::Infragistics.Prototypes.Controls.CustomAttachedProperties.SetIsEnabled(e.RegisterBoundProperty(o, typeof(global::Infragistics.Prototypes.Controls.CustomAttachedProperties), "IsEnabled"), v)),
                                                         converter: (IDataConverter)(null),
@@ -244,7 +244,7 @@ namespace Infragistics.Prototypes.IOS.Design
                                                                         sourceObject: ((global::Infragistics.Prototypes.Model.Views.Container)(null)),
                                                                         target: ((global::Infragistics.Prototypes.Controls.ScrollableContainer)(null)),
                                                                         sourceFunc: ((o, e) => ((e.RegisterDependency(o, "ParentElement").ParentElement != null) 
-                                                                                        ? e.RegisterDependency(e.RegisterDependency(((global::Infragistics.Prototypes.IOS.Model.TabBarItem)((object)(o.ParentElement))), "TabBar").TabBar, "Background").Background : global::Infragistics.Prototypes.Model.Views.Primitives.Colors.White)),
+                                                                                        ? e.RegisterDependency(e.RegisterDependency(((global::Infragistics.Prototypes.IOS.Model.TabBarItem)((object)(o.ParentElement))), "TabBar").TabBar, "Background").Background : global::System.Windows.Media.Colors.White)),
                                                                         targetFunc: ((o) => ((System.Windows.Controls.Control)(o)).Background),
                                                                         targetAction: ((o, e, v) => { ((System.Windows.Controls.Control)(e.RegisterBoundProperty(o, null, "Background"))).Background = v; }),
                                                                         converter: (IDataConverter)(null),

@@ -40,14 +40,14 @@ namespace Infragistics.Prototypes.IOS.Design
                     // Opacity combines Opacity, IsVisible, IsEnabled and HasDisabledParent. Each
                     // is registered, so a change to any of them re-evaluates the value.
                     bindings1[2] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.Model.Views.Controls.ListItem, global::Infragistics.Prototypes.Controls.ListViewItem, System.Double, System.Double>(null, null,
-                        (@o, e) => global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(@o, "Opacity").Opacity, e.RegisterDependency(@o, "IsVisible").IsVisible, e.RegisterDependency(@o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(@o, "HasDisabledParent")), e),
+                        (@o, e) => global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(@o, "Opacity").Opacity, e.RegisterDependency(@o, "IsVisible").IsVisible, e.RegisterDependency(@o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(@o, "HasDisabledParent")), e),
                         (@o) => @o.Opacity,
                         (@o, e, v) => e.RegisterBoundProperty(@o, null, "Opacity").Opacity = v);
                     // IsEnabled is registered in the first argument, so the inner read of
                     // @o.IsEnabled passed to CalculateControlOpacity has no registration of its
                     // own. The item's enabled state also depends on its computed opacity.
                     bindings1[3] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.Model.Views.Controls.ListItem, global::Infragistics.Prototypes.Controls.ListViewItem, System.Boolean, System.Boolean>(null, null,
-                        (@o, e) => global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateIsEnabled(e.RegisterDependency(@o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(@o, "Opacity").Opacity, e.RegisterDependency(@o, "IsVisible").IsVisible, @o.IsEnabled, global::Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(@o, "HasDisabledParent")), e)),
+                        (@o, e) => global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateIsEnabled(e.RegisterDependency(@o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(@o, "Opacity").Opacity, e.RegisterDependency(@o, "IsVisible").IsVisible, @o.IsEnabled, global::Infragistics.Prototypes.Model.Design.DesignMetadata.GetHasDisabledParent(e.RegisterDependency(@o, "HasDisabledParent")), e)),
                         (@o) => global::Infragistics.Prototypes.Controls.CustomAttachedProperties.GetIsEnabled(@o),
                         (@o, e, v) => global::Infragistics.Prototypes.Controls.CustomAttachedProperties.SetIsEnabled(e.RegisterBoundProperty(@o, typeof(global::Infragistics.Prototypes.Controls.CustomAttachedProperties), "IsEnabled"), v));
                     // Content is passed through the RenderConverter instance taken from the
@@ -63,7 +63,7 @@ namespace Infragistics.Prototypes.IOS.Design
                     // Unlike the rows, the list's enabled state and opacity take the container
                     // EditMode in place of HasDisabledParent.
                     bindings0[1] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.AdvancedSettings, global::Infragistics.Prototypes.Controls.ListView, System.Boolean, System.Boolean>(null, null,
-                        (@o, e) => global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateIsEnabled(e.RegisterDependency(@o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(@o, "EditMode")), global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(@o, "Opacity").Opacity, e.RegisterDependency(@o, "IsVisible").IsVisible, global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(@o, "EditMode")), e)),
+                        (@o, e) => global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateIsEnabled(e.RegisterDependency(@o, "IsEnabled").IsEnabled, global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(@o, "EditMode")), global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(e.RegisterDependency(@o, "Opacity").Opacity, e.RegisterDependency(@o, "IsVisible").IsVisible, global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(@o, "EditMode")), e)),
                         (@o) => global::Infragistics.Prototypes.Controls.CustomAttachedProperties.GetIsEnabled(@o),
                         (@o, e, v) => global::Infragistics.Prototypes.Controls.CustomAttachedProperties.SetIsEnabled(e.RegisterBoundProperty(@o, typeof(global::Infragistics.Prototypes.Controls.CustomAttachedProperties), "IsEnabled"), v));
                     // The Items dependency is registered before the list's Items is bound. Each
@@ -72,22 +72,22 @@ namespace Infragistics.Prototypes.IOS.Design
                         (@o, e) => e.RegisterDependency(@o, "Items").Items,
                         (@o, e) => e.RegisterBoundProperty(e.RegisterDependency(@o, "Items"), null, "Items").Items,
                     bindingGroup0);
-                    bindings0[3] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.AdvancedSettings, global::Infragistics.Prototypes.Controls.ListView, global::Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(null, null,
+                    bindings0[3] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.AdvancedSettings, global::Infragistics.Prototypes.Controls.ListView, global::System.Windows.Media.Color, System.Windows.Media.Brush>(null, null,
                         (@o, e) => e.RegisterDependency(@o, "Background").Background,
                         (@o) => @o.Background,
                         (@o, e, v) => e.RegisterBoundProperty(@o, null, "Background").Background = v);
                     // The source property is named Thickness but targets BorderThickness.
-                    bindings0[4] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.AdvancedSettings, global::Infragistics.Prototypes.Controls.ListView, global::Infragistics.Prototypes.Model.Views.Primitives.Thickness, System.Windows.Thickness>(null, null,
+                    bindings0[4] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.AdvancedSettings, global::Infragistics.Prototypes.Controls.ListView, global::System.Windows.Thickness, System.Windows.Thickness>(null, null,
                         (@o, e) => e.RegisterDependency(@o, "Thickness").Thickness,
                         (@o) => @o.BorderThickness,
                         (@o, e, v) => e.RegisterBoundProperty(@o, null, "BorderThickness").BorderThickness = v);
                     // While EditMode is true the border is Transparent. The other branch is then
                     // not evaluated, so IsEnabled and BorderColor are not registered on that pass.
-                    bindings0[5] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.AdvancedSettings, global::Infragistics.Prototypes.Controls.ListView, global::Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(null, null,
-                        (@o, e) => global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(@o, "EditMode")) ? global::Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent : global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateBorderColor(e.RegisterDependency(@o, "IsEnabled").IsEnabled, e.RegisterDependency(@o, "BorderColor").BorderColor),
+                    bindings0[5] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.AdvancedSettings, global::Infragistics.Prototypes.Controls.ListView, global::System.Windows.Media.Color, System.Windows.Media.Brush>(null, null,
+                        (@o, e) => global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(@o, "EditMode")) ? global::System.Windows.Media.Colors.Transparent : global::Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateBorderColor(e.RegisterDependency(@o, "IsEnabled").IsEnabled, e.RegisterDependency(@o, "BorderColor").BorderColor),
                         (@o) => @o.BorderBrush,
                         (@o, e, v) => e.RegisterBoundProperty(@o, null, "BorderBrush").BorderBrush = v);
-                    bindings0[6] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.AdvancedSettings, global::Infragistics.Prototypes.Controls.ListView, global::Infragistics.Prototypes.Model.Views.Primitives.CornerRadius, System.Windows.CornerRadius>(null, null,
+                    bindings0[6] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.AdvancedSettings, global::Infragistics.Prototypes.Controls.ListView, global::System.Windows.CornerRadius, System.Windows.CornerRadius>(null, null,
                         (@o, e) => e.RegisterDependency(@o, "CornerRadius").CornerRadius,
                         (@o) => @o.CornerRadius,
                         (@o, e, v) => e.RegisterBoundProperty(@o, null, "CornerRadius").CornerRadius = v);
@@ -99,7 +99,7 @@ namespace Infragistics.Prototypes.IOS.Design
                     // The list's EditMode comes from both the container edit mode and the template
                     // edit mode.
                     bindings0[8] = global::Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.AdvancedSettings, global::Infragistics.Prototypes.Controls.ListView, System.Boolean, System.Boolean>(null, null,
-                        (@o, e) => global::Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.EditingItem(global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(@o, "EditMode")), global::Infragistics.Prototypes.Model.Views.Design.ListDesignMetadata.GetTemplateEditMode(e.RegisterDependency(@o, "TemplateEditMode"))),
+                        (@o, e) => global::Infragistics.Prototypes.Controls.Views.BindingsHelper.EditingItem(global::Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(@o, "EditMode")), global::Infragistics.Prototypes.Model.Views.Design.ListDesignMetadata.GetTemplateEditMode(e.RegisterDependency(@o, "TemplateEditMode"))),
                         (@o) => @o.EditMode,
                         (@o, e, v) => e.RegisterBoundProperty(@o, null, "EditMode").EditMode = v);
                     // AutoSized follows the bounds' AutoHeight when Direction is Vertical and

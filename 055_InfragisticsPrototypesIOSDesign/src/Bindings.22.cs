@@ -71,7 +71,7 @@ namespace Infragistics.Prototypes.IOS.Design
                     bindings[3] = aml.DataBindingDefinition.SourceToTarget(
                         (Infragistics.Prototypes.IOS.Model.PasswordField)null,
                         (System.Windows.Controls.PasswordBox)null,
-                        (Infragistics.Prototypes.IOS.Model.PasswordField s, aml.Evaluation.DataEvaluation e) => Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateBorderColor(e.RegisterDependency(s, "IsEnabled").IsEnabled, e.RegisterDependency(s, "Foreground").Foreground),
+                        (Infragistics.Prototypes.IOS.Model.PasswordField s, aml.Evaluation.DataEvaluation e) => Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateBorderColor(e.RegisterDependency(s, "IsEnabled").IsEnabled, e.RegisterDependency(s, "Foreground").Foreground),
                         (System.Windows.Controls.PasswordBox d) => d.Foreground,
                         (System.Windows.Controls.PasswordBox d, aml.Evaluation.DataEvaluation e, System.Windows.Media.Brush v) => { e.RegisterBoundProperty(d, null, "Foreground").Foreground = v; },
                         null,
@@ -134,7 +134,7 @@ namespace Infragistics.Prototypes.IOS.Design
                     bindings[9] = aml.DataBindingDefinition.SourceToTarget(
                         (Infragistics.Prototypes.IOS.Model.PasswordField)null,
                         (System.Windows.Controls.PasswordBox)null,
-                        (Infragistics.Prototypes.IOS.Model.PasswordField s, aml.Evaluation.DataEvaluation e) => Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateBorderColor(e.RegisterDependency(s, "IsEnabled").IsEnabled, e.RegisterDependency(s, "Border").Border),
+                        (Infragistics.Prototypes.IOS.Model.PasswordField s, aml.Evaluation.DataEvaluation e) => Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateBorderColor(e.RegisterDependency(s, "IsEnabled").IsEnabled, e.RegisterDependency(s, "Border").Border),
                         (System.Windows.Controls.PasswordBox d) => d.BorderBrush,
                         (System.Windows.Controls.PasswordBox d, aml.Evaluation.DataEvaluation e, System.Windows.Media.Brush v) => { e.RegisterBoundProperty(d, null, "BorderBrush").BorderBrush = v; },
                         null,

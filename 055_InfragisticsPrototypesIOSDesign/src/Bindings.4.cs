@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.IOS.Design
                         , null
                         /*Children*/
                     );
-                    bindingDefinitions[1] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.ActionSheetButton, Infragistics.Prototypes.IOS.Design.Controls.Button, Infragistics.Prototypes.Model.Views.Primitives.Color, Brush>
+                    bindingDefinitions[1] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.ActionSheetButton, Infragistics.Prototypes.IOS.Design.Controls.Button, System.Windows.Media.Color, Brush>
                         (null
                         , null
                         , (o, e) => (e.RegisterDependency(o, "Background")).Background
@@ -41,7 +41,7 @@ namespace Infragistics.Prototypes.IOS.Design
                         , null
                         /*Children*/
                     );
-                    bindingDefinitions[2] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.ActionSheetButton, Infragistics.Prototypes.IOS.Design.Controls.Button, Infragistics.Prototypes.Model.Views.Primitives.Color, Brush>
+                    bindingDefinitions[2] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.ActionSheetButton, Infragistics.Prototypes.IOS.Design.Controls.Button, System.Windows.Media.Color, Brush>
                         (null
                         , null
                         , (o, e) => (e.RegisterDependency(o, "Foreground")).Foreground
@@ -52,7 +52,7 @@ namespace Infragistics.Prototypes.IOS.Design
                         , null
                         /*Children*/
                     );
-                    bindingDefinitions[3] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.ActionSheetButton, Infragistics.Prototypes.IOS.Design.Controls.Button, Infragistics.Prototypes.Model.Views.Primitives.Color, Brush>
+                    bindingDefinitions[3] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.ActionSheetButton, Infragistics.Prototypes.IOS.Design.Controls.Button, System.Windows.Media.Color, Brush>
                         (null
                         , null
                         , (o, e) => (e.RegisterDependency(o, "BorderColor")).BorderColor
@@ -118,7 +118,7 @@ namespace Infragistics.Prototypes.IOS.Design
                         , null
                         /*Children*/
                     );
-                    bindingDefinitions[9] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.ActionSheetButton, Infragistics.Prototypes.IOS.Design.Controls.Button, Infragistics.Prototypes.Model.Views.Primitives.Thickness, Thickness>
+                    bindingDefinitions[9] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.ActionSheetButton, Infragistics.Prototypes.IOS.Design.Controls.Button, System.Windows.Thickness, Thickness>
                         (null
                         , null
                         , (o, e) => (e.RegisterDependency(o, "BorderThickness")).BorderThickness
@@ -134,7 +134,7 @@ namespace Infragistics.Prototypes.IOS.Design
                         , null
                         , (o, e) => (e.RegisterDependency(o, "GradientType")).GradientType
                         , (o) => (Infragistics.Prototypes.IOS.Design.Controls.IOSControlAttachedProperties.GetGradientType(o))
-                        , (o, e, v) => (Infragistics.Prototypes.IOS.Design.Controls.IOSControlAttachedProperties.SetGradientType((e.RegisterBoundProperty(o, typeof(Infragistics.Prototypes.IOS.Design.Controls.IOSControlAttachedProperties), "GradientType")), v))
+                        , (o, e, v) => Infragistics.Prototypes.IOS.Design.Controls.IOSControlAttachedProperties.SetGradientType((e.RegisterBoundProperty(o, typeof(Infragistics.Prototypes.IOS.Design.Controls.IOSControlAttachedProperties), "GradientType")), v)
                         , null
                         /*Converter*/
                         , null

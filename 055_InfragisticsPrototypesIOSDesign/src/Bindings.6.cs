@@ -3,8 +3,8 @@ using System.Windows.Media;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Bindings.Evaluation;
 using Label = Infragistics.Prototypes.Controls.Label;
-using Color = Infragistics.Prototypes.Model.Views.Primitives.Color;
-using TextAlignment = Infragistics.Prototypes.Model.Views.Primitives.TextAlignment;
+using Color = System.Windows.Media.Color;
+using TextAlignment = System.Windows.TextAlignment;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Design

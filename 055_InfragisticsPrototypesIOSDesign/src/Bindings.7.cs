@@ -66,50 +66,50 @@ namespace Infragistics.Prototypes.IOS.Design
 	 				// All nine slots are filled before the getter returns.
 	 				_linkContent = new DataBindingGroup<CODE_MODEL, CONTROL>( definitions );
 					// Styling group: PropertyName = "FrameworkElement.Style".
-					definitions[0] = DataBindingDefinition.SourceToTarget( source: null as CODE_MODEL, target: null as CONTROL,
-						sourceRead: ( o, e ) => e.RegisterDependency( o, "Style" ).Style,
-						targetRead: ( o ) => o.Style,
-						targetWrite: ( o, e, v ) => e.RegisterBoundProperty( o, null, "Style" ).Style = v );
+					definitions[0] = DataBindingDefinition.SourceToTarget( sourceObject: null as CODE_MODEL, target: null as CONTROL,
+						sourceFunc: ( o, e ) => e.RegisterDependency( o, "Style" ).Style,
+						targetFunc: ( o ) => o.Style,
+						targetAction: ( o, e, v ) => e.RegisterBoundProperty( o, null, "Style" ).Style = v );
 					// Text Content group: PropertyName = "InfragisticsLabel.Text".
-					definitions[1] = DataBindingDefinition.SourceToTarget( source: null as CODE_MODEL, target: null as CONTROL,
-						sourceRead: ( o, e ) => e.RegisterDependency( o, "Text" ).Text,
-						targetRead: ( o ) => o.Text,
-						targetWrite: ( o, e, v ) => e.RegisterBoundProperty( o, null, "Text" ).Text = v );
+					definitions[1] = DataBindingDefinition.SourceToTarget( sourceObject: null as CODE_MODEL, target: null as CONTROL,
+						sourceFunc: ( o, e ) => e.RegisterDependency( o, "Text" ).Text,
+						targetFunc: ( o ) => o.Text,
+						targetAction: ( o, e, v ) => e.RegisterBoundProperty( o, null, "Text" ).Text = v );
 					// Brush group: PropertyName = "Control.Foreground".
-					definitions[2] = DataBindingDefinition.SourceToTarget( source: null as CODE_MODEL, target: null as CONTROL,
-						sourceRead: ( o, e ) => Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateNoEffectsColor( e.RegisterDependency( o, "IsEnabled" ).IsEnabled, e.RegisterDependency( o, "Foreground" ).Foreground ),
-						targetRead: ( o ) => o.Foreground,
-						targetWrite: ( o, e, v ) => e.RegisterBoundProperty( o, null, "Foreground" ).Foreground = v );
+					definitions[2] = DataBindingDefinition.SourceToTarget( sourceObject: null as CODE_MODEL, target: null as CONTROL,
+						sourceFunc: ( o, e ) => Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateNoEffectsColor( e.RegisterDependency( o, "IsEnabled" ).IsEnabled, e.RegisterDependency( o, "Foreground" ).Foreground ),
+						targetFunc: ( o ) => o.Foreground,
+						targetAction: ( o, e, v ) => e.RegisterBoundProperty( o, null, "Foreground" ).Foreground = v );
 					// Slider group: PropertyName = "Control.FontSize".
-					definitions[3] = DataBindingDefinition.SourceToTarget( source: null as CODE_MODEL, target: null as CONTROL,
-						sourceRead: ( o, e ) => e.RegisterDependency( o, "FontSize" ).FontSize,
-						targetRead: ( o ) => o.FontSize,
-						targetWrite: ( o, e, v ) => e.RegisterBoundProperty( o, null, "FontSize" ).FontSize = v );
+					definitions[3] = DataBindingDefinition.SourceToTarget( sourceObject: null as CODE_MODEL, target: null as CONTROL,
+						sourceFunc: ( o, e ) => e.RegisterDependency( o, "FontSize" ).FontSize,
+						targetFunc: ( o ) => o.FontSize,
+						targetAction: ( o, e, v ) => e.RegisterBoundProperty( o, null, "FontSize" ).FontSize = v );
 					// Text Options group: PropertyName = "Control.FontFamily".
-					definitions[4] = DataBindingDefinition.SourceToTarget( source: null as CODE_MODEL, target: null as CONTROL,
-						sourceRead: ( o, e ) => e.RegisterDependency( o, "FontFamily" ).FontFamily,
-						targetRead: ( o ) => o.FontFamily,
-						targetWrite: ( o, e, v ) => e.RegisterBoundProperty( o, null, "FontFamily" ).FontFamily = v );
+					definitions[4] = DataBindingDefinition.SourceToTarget( sourceObject: null as CODE_MODEL, target: null as CONTROL,
+						sourceFunc: ( o, e ) => e.RegisterDependency( o, "FontFamily" ).FontFamily,
+						targetFunc: ( o ) => o.FontFamily,
+						targetAction: ( o, e, v ) => e.RegisterBoundProperty( o, null, "FontFamily" ).FontFamily = v );
 					// Common Link group: PropertyName = "Control.FontWeight".
-					definitions[5] = DataBindingDefinition.SourceToTarget( source: null as CODE_MODEL, target: null as CONTROL,
-						sourceRead: ( o, e ) => e.RegisterDependency( o, "FontStyle" ).FontStyle,
-						targetRead: ( o ) => o.FontWeight,
-						targetWrite: ( o, e, v ) => e.RegisterBoundProperty( o, null, "FontWeight" ).FontWeight = v );
+					definitions[5] = DataBindingDefinition.SourceToTarget( sourceObject: null as CODE_MODEL, target: null as CONTROL,
+						sourceFunc: ( o, e ) => e.RegisterDependency( o, "FontStyle" ).FontStyle,
+						targetFunc: ( o ) => o.FontWeight,
+						targetAction: ( o, e, v ) => e.RegisterBoundProperty( o, null, "FontWeight" ).FontWeight = v );
 					// Common Link group: PropertyName = "Control.FontStyle".
-					definitions[6] = DataBindingDefinition.SourceToTarget( source: null as CODE_MODEL, target: null as CONTROL,
-						sourceRead: ( o, e ) => e.RegisterDependency( o, "FontStyle" ).FontStyle,
-						targetRead: ( o ) => o.FontStyle,
-						targetWrite: ( o, e, v ) => e.RegisterBoundProperty( o, null, "FontStyle" ).FontStyle = v );
+					definitions[6] = DataBindingDefinition.SourceToTarget( sourceObject: null as CODE_MODEL, target: null as CONTROL,
+						sourceFunc: ( o, e ) => e.RegisterDependency( o, "FontStyle" ).FontStyle,
+						targetFunc: ( o ) => o.FontStyle,
+						targetAction: ( o, e, v ) => e.RegisterBoundProperty( o, null, "FontStyle" ).FontStyle = v );
 					// Common Link group: PropertyName = "InfragisticsLabel.TextDecorations".
-					definitions[7] = DataBindingDefinition.SourceToTarget( source: null as CODE_MODEL, target: null as CONTROL,
-						sourceRead: ( o, e ) => e.RegisterDependency( o, "FontStyle" ).FontStyle,
-						targetRead: ( o ) => o.TextDecorations,
-						targetWrite: ( o, e, v ) => e.RegisterBoundProperty( o, null, "TextDecorations" ).TextDecorations = v );
+					definitions[7] = DataBindingDefinition.SourceToTarget( sourceObject: null as CODE_MODEL, target: null as CONTROL,
+						sourceFunc: ( o, e ) => e.RegisterDependency( o, "FontStyle" ).FontStyle,
+						targetFunc: ( o ) => o.TextDecorations,
+						targetAction: ( o, e, v ) => e.RegisterBoundProperty( o, null, "TextDecorations" ).TextDecorations = v );
 					// Common Link group: PropertyName = "InfragisticsLabel.TextAlignment".
-					definitions[8] = DataBindingDefinition.SourceToTarget( source: null as CODE_MODEL, target: null as CONTROL,
-						sourceRead: ( o, e ) => e.RegisterDependency( o, "Align" ).Align,
-						targetRead: ( o ) => o.TextAlignment,
-						targetWrite: ( o, e, v ) => e.RegisterBoundProperty( o, null, "TextAlignment" ).TextAlignment = v );
+					definitions[8] = DataBindingDefinition.SourceToTarget( sourceObject: null as CODE_MODEL, target: null as CONTROL,
+						sourceFunc: ( o, e ) => e.RegisterDependency( o, "Align" ).Align,
+						targetFunc: ( o ) => o.TextAlignment,
+						targetAction: ( o, e, v ) => e.RegisterBoundProperty( o, null, "TextAlignment" ).TextAlignment = v );
 				}
 
 				// Returns the cached group, whether it was built on this call or on an earlier

@@ -20,54 +20,54 @@ namespace Infragistics.Prototypes.IOS.Design {
           var definitions = new DataBindingDefinition[10];
           _passwordFieldContent = new DataBindingGroup<PasswordField, PasswordBox>(definitions);
           definitions[0] = DataBindingDefinition.SourceToTarget<PasswordField, PasswordBox, string, System.Windows.Style>(
-              evaluateSource: (o, e) => e.RegisterDependency(o, "Style").Style,
-              readTarget: (o) => o.Style,
-              setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v
+              sourceFunc: (o, e) => e.RegisterDependency(o, "Style").Style,
+              targetFunc: (o) => o.Style,
+              targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v
             );
           definitions[1] = DataBindingDefinition.SourceToTarget<PasswordField, PasswordBox, string, string>(
-              evaluateSource: (o, e) => e.RegisterDependency(o, "Password").Password,
-              readTarget: (o) => o.Password,
-              setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "Password").Password = v
+              sourceFunc: (o, e) => e.RegisterDependency(o, "Password").Password,
+              targetFunc: (o) => o.Password,
+              targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Password").Password = v
             );
           definitions[2] = DataBindingDefinition.SourceToTarget<PasswordField, PasswordBox, string, string>(
-              evaluateSource: (o, e) => e.RegisterDependency(o, "WatermarkText").WatermarkText,
-              readTarget: (o) => ViewsControlAttachedProperties.GetWatermarkText(o),
-              setTarget: (o, e, v) => ViewsControlAttachedProperties.SetWatermarkText(e.RegisterBoundProperty(o, typeof(ViewsControlAttachedProperties), "WatermarkText"), v)
+              sourceFunc: (o, e) => e.RegisterDependency(o, "WatermarkText").WatermarkText,
+              targetFunc: (o) => ViewsControlAttachedProperties.GetWatermarkText(o),
+              targetAction: (o, e, v) => ViewsControlAttachedProperties.SetWatermarkText(e.RegisterBoundProperty(o, typeof(ViewsControlAttachedProperties), "WatermarkText"), v)
             );
           definitions[3] = DataBindingDefinition.SourceToTarget<PasswordField, PasswordBox, Color, System.Windows.Media.Brush>(
-              evaluateSource: (o, e) => BindingsHelper.CalculateBorderColor(e.RegisterDependency(o, "IsEnabled").IsEnabled, e.RegisterDependency(o, "Foreground").Foreground),
-              readTarget: (o) => o.Foreground,
-              setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "Foreground").Foreground = v
+              sourceFunc: (o, e) => BindingsHelper.CalculateBorderColor(e.RegisterDependency(o, "IsEnabled").IsEnabled, e.RegisterDependency(o, "Foreground").Foreground),
+              targetFunc: (o) => o.Foreground,
+              targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Foreground").Foreground = v
             );
           definitions[4] = DataBindingDefinition.SourceToTarget<PasswordField, PasswordBox, Color, System.Windows.Media.Brush>(
-              evaluateSource: (o, e) => e.RegisterDependency(o, "Background").Background,
-              readTarget: (o) => o.Background,
-              setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v
+              sourceFunc: (o, e) => e.RegisterDependency(o, "Background").Background,
+              targetFunc: (o) => o.Background,
+              targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v
             );
           definitions[5] = DataBindingDefinition.SourceToTarget<PasswordField, PasswordBox, double, double>(
-              evaluateSource: (o, e) => e.RegisterDependency(o, "FontSize").FontSize,
-              readTarget: (o) => o.FontSize,
-              setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "FontSize").FontSize = v
+              sourceFunc: (o, e) => e.RegisterDependency(o, "FontSize").FontSize,
+              targetFunc: (o) => o.FontSize,
+              targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontSize").FontSize = v
             );
           definitions[6] = DataBindingDefinition.SourceToTarget<PasswordField, PasswordBox, string, System.Windows.Media.FontFamily>(
-              evaluateSource: (o, e) => e.RegisterDependency(o, "FontFamily").FontFamily,
-              readTarget: (o) => o.FontFamily,
-              setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "FontFamily").FontFamily = v
+              sourceFunc: (o, e) => e.RegisterDependency(o, "FontFamily").FontFamily,
+              targetFunc: (o) => o.FontFamily,
+              targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontFamily").FontFamily = v
             );
           definitions[7] = DataBindingDefinition.SourceToTarget<PasswordField, PasswordBox, FontStyle, System.Windows.FontWeight>(
-              evaluateSource: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
-              readTarget: (o) => o.FontWeight,
-              setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "FontWeight").FontWeight = v
+              sourceFunc: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
+              targetFunc: (o) => o.FontWeight,
+              targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontWeight").FontWeight = v
             );
           definitions[8] = DataBindingDefinition.SourceToTarget<PasswordField, PasswordBox, FontStyle, System.Windows.FontStyle>(
-              evaluateSource: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
-              readTarget: (o) => o.FontStyle,
-              setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "FontStyle").FontStyle = v
+              sourceFunc: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
+              targetFunc: (o) => o.FontStyle,
+              targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontStyle").FontStyle = v
             );
           definitions[9] = DataBindingDefinition.SourceToTarget<PasswordField, PasswordBox, Color, System.Windows.Media.Brush>(
-              evaluateSource: (o, e) => BindingsHelper.CalculateBorderColor(e.RegisterDependency(o, "IsEnabled").IsEnabled, e.RegisterDependency(o, "Border").Border),
-              readTarget: (o) => o.BorderBrush,
-              setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "BorderBrush").BorderBrush = v
+              sourceFunc: (o, e) => BindingsHelper.CalculateBorderColor(e.RegisterDependency(o, "IsEnabled").IsEnabled, e.RegisterDependency(o, "Border").Border),
+              targetFunc: (o) => o.BorderBrush,
+              targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "BorderBrush").BorderBrush = v
             );
         }
         return _passwordFieldContent;

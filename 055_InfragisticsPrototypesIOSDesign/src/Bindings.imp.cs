@@ -9,9 +9,9 @@ using Infragistics.Prototypes.Model.Views.Primitives;
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Media;
-using Color = Infragistics.Prototypes.Model.Views.Primitives.Color;
+using Color = System.Windows.Media.Color;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
-using TextAlignment = Infragistics.Prototypes.Model.Views.Primitives.TextAlignment;
+using TextAlignment = System.Windows.TextAlignment;
 using Label = Infragistics.Prototypes.Controls.Label;
 
 namespace Infragistics.Prototypes.IOS.Design

@@ -29,7 +29,7 @@ namespace Infragistics.Prototypes.IOS.Design
                             (o) => ((System.Windows.FrameworkElement)o).Style,
                             (o, e, v) => ((System.Windows.FrameworkElement)e.RegisterBoundProperty(o, null, "Style")).Style = v,
                             null, null);
-                    definitions[1] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.ActionButton, Infragistics.Prototypes.IOS.Design.Controls.ActionButton, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+                    definitions[1] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.ActionButton, Infragistics.Prototypes.IOS.Design.Controls.ActionButton, System.Windows.Media.Color, System.Windows.Media.Brush>(
                             null, null,
                             (o, e) => BindingsHelper.CalculateNoEffectsColor(((Infragistics.Prototypes.Model.Views.Control)e.RegisterDependency(o, "IsEnabled")).IsEnabled, ((Infragistics.Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "Foreground")).Foreground),
                             (o) => ((System.Windows.Controls.Control)o).Foreground,

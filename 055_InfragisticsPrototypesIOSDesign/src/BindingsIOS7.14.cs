@@ -32,33 +32,33 @@ namespace Infragistics.Prototypes.IOS.Design
 				if (_switchContent == null) {
 					_switchContent = new DataBindingGroup<IOS7.Switch, Controls.Switch>(
 						DataBindingDefinition.SourceToTarget<IOS7.Switch, Controls.Switch, string, System.Windows.Style>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "Style").Style,
-							target: o => o.Style,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v,
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "Style").Style,
+							targetFunc: o => o.Style,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						),
 						DataBindingDefinition.SourceToTarget<IOS7.Switch, Controls.Switch, bool, bool?>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "On").On,
-							target: o => o.IsChecked,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "IsChecked").IsChecked = v,
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "On").On,
+							targetFunc: o => o.IsChecked,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "IsChecked").IsChecked = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						),
-						DataBindingDefinition.SourceToTarget<IOS7.Switch, Controls.Switch, Infragistics.Prototypes.Model.Views.Primitives.Color, Brush>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => BindingsHelper.CalculateColor(
+						DataBindingDefinition.SourceToTarget<IOS7.Switch, Controls.Switch, System.Windows.Media.Color, Brush>(
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => BindingsHelper.CalculateColor(
                                 e.RegisterDependency(o, "IsEnabled").IsEnabled,
 								e.RegisterDependency(o, "OnBackground").OnBackground),
-							target: o => o.Background,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v,
+							targetFunc: o => o.Background,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						)
 					);
 
@@ -75,85 +75,85 @@ namespace Infragistics.Prototypes.IOS.Design
 				if (_labelContent == null) {
 					_labelContent = new DataBindingGroup<IOS7.Label, Infragistics.Prototypes.Controls.Label>(
 						DataBindingDefinition.SourceToTarget<IOS7.Label, Infragistics.Prototypes.Controls.Label, string, System.Windows.Style>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "Style").Style,
-							target: o => o.Style,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v,
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "Style").Style,
+							targetFunc: o => o.Style,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						),
 						DataBindingDefinition.SourceToTarget<IOS7.Label, Infragistics.Prototypes.Controls.Label, string, string>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "Text").Text,
-							target: o => o.Text,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "Text").Text = v,
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "Text").Text,
+							targetFunc: o => o.Text,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Text").Text = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						),
-						DataBindingDefinition.SourceToTarget<IOS7.Label, Infragistics.Prototypes.Controls.Label, Infragistics.Prototypes.Model.Views.Primitives.Color, Brush>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "Foreground").Foreground,
-							target: o => o.Foreground,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "Foreground").Foreground = v,
+						DataBindingDefinition.SourceToTarget<IOS7.Label, Infragistics.Prototypes.Controls.Label, System.Windows.Media.Color, Brush>(
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "Foreground").Foreground,
+							targetFunc: o => o.Foreground,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "Foreground").Foreground = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						),
 						DataBindingDefinition.SourceToTarget<IOS7.Label, Infragistics.Prototypes.Controls.Label, double, double>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "FontSize").FontSize,
-							target: o => o.FontSize,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "FontSize").FontSize = v,
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "FontSize").FontSize,
+							targetFunc: o => o.FontSize,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontSize").FontSize = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						),
 						DataBindingDefinition.SourceToTarget<IOS7.Label, Infragistics.Prototypes.Controls.Label, string, FontFamily>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "FontFamily").FontFamily,
-							target: o => o.FontFamily,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "FontFamily").FontFamily = v,
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "FontFamily").FontFamily,
+							targetFunc: o => o.FontFamily,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontFamily").FontFamily = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						),
 						DataBindingDefinition.SourceToTarget<IOS7.Label, Infragistics.Prototypes.Controls.Label, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontWeight>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
-							target: o => o.FontWeight,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "FontWeight").FontWeight = v,
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
+							targetFunc: o => o.FontWeight,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontWeight").FontWeight = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						),
 						DataBindingDefinition.SourceToTarget<IOS7.Label, Infragistics.Prototypes.Controls.Label, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.FontStyle>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
-							target: o => o.FontStyle,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "FontStyle").FontStyle = v,
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
+							targetFunc: o => o.FontStyle,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "FontStyle").FontStyle = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						),
 						DataBindingDefinition.SourceToTarget<IOS7.Label, Infragistics.Prototypes.Controls.Label, Infragistics.Prototypes.Model.Views.Controls.FontStyle, System.Windows.TextDecorationCollection>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
-							target: o => o.TextDecorations,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "TextDecorations").TextDecorations = v,
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "FontStyle").FontStyle,
+							targetFunc: o => o.TextDecorations,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "TextDecorations").TextDecorations = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						),
 						DataBindingDefinition.SourceToTarget<IOS7.Label, Infragistics.Prototypes.Controls.Label, TextAlignment, System.Windows.TextAlignment>(
-							sourceToWatch: null,
-							targetToWatch: null,
-							source: (o, e) => e.RegisterDependency(o, "Align").Align,
-							target: o => o.TextAlignment,
-							setTarget: (o, e, v) => e.RegisterBoundProperty(o, null, "TextAlignment").TextAlignment = v,
+							sourceObject: null,
+							target: null,
+							sourceFunc: (o, e) => e.RegisterDependency(o, "Align").Align,
+							targetFunc: o => o.TextAlignment,
+							targetAction: (o, e, v) => e.RegisterBoundProperty(o, null, "TextAlignment").TextAlignment = v,
 							converter: null,
-							bindingDependencies: null
+							children: null
 						)
 					);
 

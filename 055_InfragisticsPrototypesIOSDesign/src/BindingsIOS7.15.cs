@@ -43,7 +43,7 @@ using Infragistics.Models.Data.Bindings;
                         (o, e) => e.RegisterDependency<Model.IOS7.Title>(o, @"Text").Text,
                         o => o.Text,
                         (o, e, v) => e.RegisterBoundProperty<Prototypes.Controls.Label>(o, null, @"Text").Text = v
-                    ), DataBindingDefinition.SourceToTarget<Model.IOS7.Title, Prototypes.Controls.Label, Prototypes.Model.Views.Primitives.Color, Brush>(
+                    ), DataBindingDefinition.SourceToTarget<Model.IOS7.Title, Prototypes.Controls.Label, Color, Brush>(
                         null,
                         null,
                         (o, e) => e.RegisterDependency<Model.IOS7.Title>(o, @"Foreground").Foreground,
@@ -79,7 +79,7 @@ using Infragistics.Models.Data.Bindings;
                         (o, e) => e.RegisterDependency<Model.IOS7.Title>(o, @"FontStyle").FontStyle,
                         o => o.TextDecorations,
                         (o, e, v) => e.RegisterBoundProperty<Prototypes.Controls.Label>(o, null, @"TextDecorations").TextDecorations = v
-                    ), DataBindingDefinition.SourceToTarget<Model.IOS7.Title, Prototypes.Controls.Label, Prototypes.Model.Views.Primitives.TextAlignment, TextAlignment>(
+                    ), DataBindingDefinition.SourceToTarget<Model.IOS7.Title, Prototypes.Controls.Label, TextAlignment, TextAlignment>(
                         null,
                         null,
                         (o, e) => e.RegisterDependency<Model.IOS7.Title>(o, @"Align").Align,

@@ -8,9 +8,9 @@ using System.Windows.Media;
 using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes.Controls.Views.Bindings;
 using Label = Infragistics.Prototypes.Controls.Label;
-using Color = Infragistics.Prototypes.Model.Views.Primitives.Color;
+using Color = System.Windows.Media.Color;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
-using TextAlignment = Infragistics.Prototypes.Model.Views.Primitives.TextAlignment;
+using TextAlignment = System.Windows.TextAlignment;
 
 namespace Infragistics.Prototypes.IOS.Design
 {

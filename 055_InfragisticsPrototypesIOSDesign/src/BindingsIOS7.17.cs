@@ -55,13 +55,13 @@ namespace Infragistics.Prototypes.IOS.Design
 					// The source type is the model Color and the target type is Brush. No
 					// conversion appears in these lambdas; entries 4 and 5 follow the same
 					// pattern.
-					definitions[3] = DataBindingDefinition.SourceToTarget<IOS.SearchBar, Infragistics.Prototypes.Controls.SearchBox, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+					definitions[3] = DataBindingDefinition.SourceToTarget<IOS.SearchBar, Infragistics.Prototypes.Controls.SearchBox, System.Windows.Media.Color, System.Windows.Media.Brush>(
 						null, null,
 						(o, e) => e.RegisterDependency( o, "Foreground" ).Foreground,
 						o => o.Foreground,
 						(o, e, v) => e.RegisterBoundProperty( o, null, "Foreground" ).Foreground = v,
 						null, null );
-					definitions[4] = DataBindingDefinition.SourceToTarget<IOS.SearchBar, Infragistics.Prototypes.Controls.SearchBox, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+					definitions[4] = DataBindingDefinition.SourceToTarget<IOS.SearchBar, Infragistics.Prototypes.Controls.SearchBox, System.Windows.Media.Color, System.Windows.Media.Brush>(
 						null, null,
 						(o, e) => e.RegisterDependency( o, "Background" ).Background,
 						o => o.Background,
@@ -70,7 +70,7 @@ namespace Infragistics.Prototypes.IOS.Design
 					// The border colour is derived from two model properties. Both IsEnabled and
 					// Border are registered as dependencies, so the border is bound to either of
 					// them.
-					definitions[5] = DataBindingDefinition.SourceToTarget<IOS.SearchBar, Infragistics.Prototypes.Controls.SearchBox, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+					definitions[5] = DataBindingDefinition.SourceToTarget<IOS.SearchBar, Infragistics.Prototypes.Controls.SearchBox, System.Windows.Media.Color, System.Windows.Media.Brush>(
 						null, null,
 						(o, e) => BindingsHelper.CalculateBorderColor( e.RegisterDependency( o, "IsEnabled" ).IsEnabled, e.RegisterDependency( o, "Border" ).Border ),
 						o => o.BorderBrush,

@@ -22,9 +22,9 @@ using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Primitives;
 using Brush = System.Windows.Media.Brush;
 using FontFamily = System.Windows.Media.FontFamily;
-using Color = Infragistics.Prototypes.Model.Views.Primitives.Color;
+using Color = System.Windows.Media.Color;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
-using TextAlignment = Infragistics.Prototypes.Model.Views.Primitives.TextAlignment;
+using TextAlignment = System.Windows.TextAlignment;
 namespace Infragistics.Prototypes.IOS.Design
 {
 	/// <summary>

@@ -49,69 +49,69 @@ namespace Infragistics.Prototypes.IOS.Design
                     { 
                        DataBindingDefinition.SourceToTarget
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Control)e.RegisterDependency(o, "Style")).Style,
-                           getter: (WatermarkedTextBox o) => o.Style,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, Style v) => ((FrameworkElement)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "Style")).Style = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Control)e.RegisterDependency(o, "Style")).Style,
+                           targetFunc: (WatermarkedTextBox o) => o.Style,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, Style v) => ((FrameworkElement)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "Style")).Style = v
                        ),
                        DataBindingDefinition.SourceToTarget
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.TextBox)e.RegisterDependency(o, "Text")).Text,
-                           getter: (WatermarkedTextBox o) => o.Text,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, string v) => ((System.Windows.Controls.TextBox)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "Text")).Text = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.TextBox)e.RegisterDependency(o, "Text")).Text,
+                           targetFunc: (WatermarkedTextBox o) => o.Text,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, string v) => ((System.Windows.Controls.TextBox)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "Text")).Text = v
                        ),
                        DataBindingDefinition.SourceToTarget
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.TextBox)e.RegisterDependency(o, "WatermarkText")).WatermarkText,
-                           getter: (WatermarkedTextBox o) => (object)o.WatermarkText,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, object v) => e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "WatermarkText").WatermarkText = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.TextBox)e.RegisterDependency(o, "WatermarkText")).WatermarkText,
+                           targetFunc: (WatermarkedTextBox o) => (object)o.WatermarkText,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, object v) => e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "WatermarkText").WatermarkText = v
                        ),
                        DataBindingDefinition.SourceToTarget
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => BindingsHelper.CalculateBorderColor(((Control)e.RegisterDependency(o, "IsEnabled")).IsEnabled, ((Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "Foreground")).Foreground),
-                           getter: (WatermarkedTextBox o) => o.Foreground,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, Brush v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "Foreground")).Foreground = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => BindingsHelper.CalculateBorderColor(((Control)e.RegisterDependency(o, "IsEnabled")).IsEnabled, ((Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "Foreground")).Foreground),
+                           targetFunc: (WatermarkedTextBox o) => o.Foreground,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, Brush v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "Foreground")).Foreground = v
                        ),
                        DataBindingDefinition.SourceToTarget
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.TextBox)e.RegisterDependency(o, "Background")).Background,
-                           getter: (WatermarkedTextBox o) => o.Background,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, Brush v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "Background")).Background = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.TextBox)e.RegisterDependency(o, "Background")).Background,
+                           targetFunc: (WatermarkedTextBox o) => o.Background,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, Brush v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "Background")).Background = v
                        ),
                        DataBindingDefinition.SourceToTarget
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "FontSize")).FontSize,
-                           getter: (WatermarkedTextBox o) => o.FontSize,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, double v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "FontSize")).FontSize = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "FontSize")).FontSize,
+                           targetFunc: (WatermarkedTextBox o) => o.FontSize,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, double v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "FontSize")).FontSize = v
                        ),
                        DataBindingDefinition.SourceToTarget<Prototypes.IOS.Model.IOS7.TextArea, WatermarkedTextBox, string, FontFamily>
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "FontFamily")).FontFamily,
-                           getter: (WatermarkedTextBox o) => o.FontFamily,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, FontFamily v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "FontFamily")).FontFamily = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "FontFamily")).FontFamily,
+                           targetFunc: (WatermarkedTextBox o) => o.FontFamily,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, FontFamily v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "FontFamily")).FontFamily = v
                        ),
                        DataBindingDefinition.SourceToTarget
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "FontStyle")).FontStyle,
-                           getter: (WatermarkedTextBox o) => o.FontWeight,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, FontWeight v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "FontWeight")).FontWeight = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "FontStyle")).FontStyle,
+                           targetFunc: (WatermarkedTextBox o) => o.FontWeight,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, FontWeight v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "FontWeight")).FontWeight = v
                        ),
                        DataBindingDefinition.SourceToTarget
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "FontStyle")).FontStyle,
-                           getter: (WatermarkedTextBox o) => o.FontStyle,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, System.Windows.FontStyle v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "FontStyle")).FontStyle = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.Text)e.RegisterDependency(o, "FontStyle")).FontStyle,
+                           targetFunc: (WatermarkedTextBox o) => o.FontStyle,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, System.Windows.FontStyle v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "FontStyle")).FontStyle = v
                        ),
                        DataBindingDefinition.SourceToTarget
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.TextBox)e.RegisterDependency(o, "Align")).Align,
-                           getter: (WatermarkedTextBox o) => o.TextAlignment,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, System.Windows.TextAlignment v) => ((System.Windows.Controls.TextBox)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "TextAlignment")).TextAlignment = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => ((Prototypes.Model.Views.Controls.TextBox)e.RegisterDependency(o, "Align")).Align,
+                           targetFunc: (WatermarkedTextBox o) => o.TextAlignment,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, System.Windows.TextAlignment v) => ((System.Windows.Controls.TextBox)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "TextAlignment")).TextAlignment = v
                        ),
                        DataBindingDefinition.SourceToTarget
                        (
-                           source: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => BindingsHelper.CalculateBorderColor(((Control)e.RegisterDependency(o, "IsEnabled")).IsEnabled, ((Prototypes.Model.Views.Controls.TextBox)e.RegisterDependency(o, "Border")).Border),
-                           getter: (WatermarkedTextBox o) => o.BorderBrush,
-                           setter: (WatermarkedTextBox o, DataEvaluation e, Brush v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "BorderBrush")).BorderBrush = v
+                           sourceFunc: (Prototypes.IOS.Model.IOS7.TextArea o, DataEvaluation e) => BindingsHelper.CalculateBorderColor(((Control)e.RegisterDependency(o, "IsEnabled")).IsEnabled, ((Prototypes.Model.Views.Controls.TextBox)e.RegisterDependency(o, "Border")).Border),
+                           targetFunc: (WatermarkedTextBox o) => o.BorderBrush,
+                           targetAction: (WatermarkedTextBox o, DataEvaluation e, Brush v) => ((System.Windows.Controls.Control)e.RegisterBoundProperty<WatermarkedTextBox>(o, null, "BorderBrush")).BorderBrush = v
                        ),
                     });
                 }

@@ -64,7 +64,7 @@ namespace Infragistics.Prototypes.IOS.Design
 							(Infragistics.Models.Data.Bindings.IDataConverter)null,
 							(Infragistics.Models.Data.Bindings.DataBindingDefinition[])null
 						);
-					bindings[2] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Picker, Infragistics.Prototypes.Controls.Label, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>
+					bindings[2] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Picker, Infragistics.Prototypes.Controls.Label, System.Windows.Media.Color, System.Windows.Media.Brush>
 						(
 							null,
 							null,
@@ -159,7 +159,7 @@ namespace Infragistics.Prototypes.IOS.Design
 							(Infragistics.Models.Data.Bindings.IDataConverter)null,
 							(Infragistics.Models.Data.Bindings.DataBindingDefinition[])null
 						);
-					bindings[7] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Picker, Infragistics.Prototypes.Controls.Label, Infragistics.Prototypes.Model.Views.Primitives.TextAlignment, System.Windows.TextAlignment>
+					bindings[7] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Picker, Infragistics.Prototypes.Controls.Label, System.Windows.TextAlignment, System.Windows.TextAlignment>
 						(
 							null,
 							null,

@@ -13,9 +13,7 @@ using System.Windows.Interop;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using ActualResources = Infragistics.Prototypes.IOS.Properties.Resources;
 using WINDOWS = System.Windows;
-using Series = Infragistics.Prototypes.Model.Design.DesignMetadata.DesignableProperty.Category<Infragistics.Prototypes.Model.Views.Controls.IItemsControl>;
 using System.Windows.Controls;
 using TargetObject = Infragistics.Prototypes.Controls.UniformStretchPanel;
 using SourceObject = Infragistics.Prototypes.IOS.Model.IOS7.PageControlButtons;
@@ -81,8 +79,8 @@ namespace Infragistics.Prototypes.IOS.Design
                                 (o) => o.IsChecked,
                                 (o, e, v) => e.RegisterBoundProperty(o, null, "IsChecked").IsChecked = v),
 
-                            DataBindingDefinition.SourceToTarget<SourceItemObject, TargetItemObject, Infragistics.Prototypes.Model.Views.Primitives.Color, Brush>(
-                                (o, e) => e.Validate<SourceItemObject, Infragistics.Prototypes.Model.Views.Primitives.Color>(o != null && e.RegisterDependency<SourceItemObject>(o, "PageControlButtons").PageControlButtons != null, o, (o2, e2) => e2.RegisterDependency<SourceObject>(o2.PageControlButtons, "ButtonsColor").ButtonsColor),
+                            DataBindingDefinition.SourceToTarget<SourceItemObject, TargetItemObject, System.Windows.Media.Color, Brush>(
+                                (o, e) => e.Validate<SourceItemObject, System.Windows.Media.Color>(o != null && e.RegisterDependency<SourceItemObject>(o, "PageControlButtons").PageControlButtons != null, o, (o2, e2) => e2.RegisterDependency<SourceObject>(o2.PageControlButtons, "ButtonsColor").ButtonsColor),
                                 (o) => o.Background,
                                 (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v)))
                     );

@@ -5,6 +5,7 @@ using Infragistics.Prototypes.IOS.Model.IOS7;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Container = Infragistics.Prototypes.Controls.Container;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Primitives;
 

@@ -35,7 +35,7 @@ namespace Infragistics.Prototypes.IOS.Design
 	using Infragistics.Prototypes.IOS.Model.Configuration.Controls;
     using Infragistics.Prototypes.IOS.Design;
 
-	using Color = Infragistics.Prototypes.Model.Views.Primitives.Color;
+	using Color = System.Windows.Media.Color;
 	using Brush = System.Windows.Media.Brush;
 	using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 	#endregion
@@ -278,7 +278,7 @@ namespace Infragistics.Prototypes.IOS.Design
 										null, // targetProperty
 										( o, e ) => e.RegisterDependency( o, "ParentElement" ).ParentElement != null
 											? e.RegisterDependency( e.RegisterDependency( (global::Infragistics.Prototypes.IOS.Model.IOS7.TabBarItem)o.ParentElement, "TabBar" ).TabBar, "Background" ).Background
-											: global::Infragistics.Prototypes.Model.Views.Primitives.Colors.White,
+											: global::System.Windows.Media.Colors.White,
 										o => o.Background,
 										( o, e, v ) => e.RegisterBoundProperty( o, null, "Background" ).Background = v 
 									),

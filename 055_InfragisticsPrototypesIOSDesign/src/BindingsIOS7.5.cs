@@ -1,4 +1,3 @@
-using Res = Infragistics.Prototypes.IOS.Design.Properties.Resources;
 using System.CodeDom.Compiler;
 using System.Linq;
 using System;
@@ -10,7 +9,7 @@ using Infragistics.Models.Data.Bindings.Evaluation;
 using Infragistics.Prototypes.Controls.Views.Bindings;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views;
-using ModelViews = Infragistics.Prototypes.IOS.Model.Views;
+using ModelViews = Infragistics.Prototypes.Model.Views;
 using Infragistics.Models.Presentation;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
@@ -147,34 +146,34 @@ namespace Infragistics.Prototypes.IOS.Design
 						new Action<Prototypes.IOS.Design.Controls.SegmentedControlButton, DataEvaluation, System.Windows.FontStyle>((o, e, v) => e.RegisterBoundProperty(o, null, o2 => o2.FontStyle).FontStyle = v)
 					  )
 					/*Foreground*/,
-					DataBindingDefinition.SourceToTarget<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, Prototypes.IOS.Design.Controls.SegmentedControlButton, ModelViews.Primitives.Color, System.Windows.Media.Brush>(
+					DataBindingDefinition.SourceToTarget<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, Prototypes.IOS.Design.Controls.SegmentedControlButton, Color, System.Windows.Media.Brush>(
 						null,
 						null,
-						new Func<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, DataEvaluation, ModelViews.Primitives.Color>((o, e) => e.RegisterDependency(o, dr => dr.SegmentedToggle).SegmentedToggle == null ? null : e.RegisterDependency(o.SegmentedToggle, r => r.SelectedBackground).SelectedBackground),
+						new Func<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, DataEvaluation, Color>((o, e) => e.RegisterDependency(o, dr => dr.SegmentedToggle).SegmentedToggle == null ? null : e.RegisterDependency(o.SegmentedToggle, r => r.SelectedBackground).SelectedBackground),
 						new Func<Prototypes.IOS.Design.Controls.SegmentedControlButton, System.Windows.Media.Brush>(o => o.Foreground),
 						new Action<Prototypes.IOS.Design.Controls.SegmentedControlButton, DataEvaluation, System.Windows.Media.Brush>((o, e, v) => e.RegisterBoundProperty(o, null, o2 => o2.Foreground).Foreground = v)
 					  )
 					/*SelectedForeground*/,
-					DataBindingDefinition.SourceToTarget<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, Prototypes.IOS.Design.Controls.SegmentedControlButton, ModelViews.Primitives.Color, System.Windows.Media.Brush>(
+					DataBindingDefinition.SourceToTarget<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, Prototypes.IOS.Design.Controls.SegmentedControlButton, Color, System.Windows.Media.Brush>(
 						null,
 						null,
-						new Func<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, DataEvaluation, ModelViews.Primitives.Color>((o, e) => e.RegisterDependency(o, dr => dr.SegmentedToggle).SegmentedToggle == null ? null : e.RegisterDependency(o.SegmentedToggle, r => r.Background).Background),
+						new Func<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, DataEvaluation, Color>((o, e) => e.RegisterDependency(o, dr => dr.SegmentedToggle).SegmentedToggle == null ? null : e.RegisterDependency(o.SegmentedToggle, r => r.Background).Background),
 						new Func<Prototypes.IOS.Design.Controls.SegmentedControlButton, System.Windows.Media.Brush>(o => o.SelectedForeground),
 						new Action<Prototypes.IOS.Design.Controls.SegmentedControlButton, DataEvaluation, System.Windows.Media.Brush>((o, e, v) => e.RegisterBoundProperty(o, null, o2 => o2.SelectedForeground).SelectedForeground = v)
 					  )
 					/*SelectedBackground*/,
-					DataBindingDefinition.SourceToTarget<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, Prototypes.IOS.Design.Controls.SegmentedControlButton, ModelViews.Primitives.Color, System.Windows.Media.Brush>(
+					DataBindingDefinition.SourceToTarget<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, Prototypes.IOS.Design.Controls.SegmentedControlButton, Color, System.Windows.Media.Brush>(
 						null,
 						null,
-						new Func<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, DataEvaluation, ModelViews.Primitives.Color>((o, e) => BindingsHelper.CalculateColor(e.RegisterDependency(o, dr => dr.IsEnabled).IsEnabled, e.RegisterDependency(e.RegisterDependency(o, dr => dr.SegmentedToggle).SegmentedToggle, r => r.SelectedBackground).SelectedBackground)),
+						new Func<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, DataEvaluation, Color>((o, e) => BindingsHelper.CalculateColor(e.RegisterDependency(o, dr => dr.IsEnabled).IsEnabled, e.RegisterDependency(e.RegisterDependency(o, dr => dr.SegmentedToggle).SegmentedToggle, r => r.SelectedBackground).SelectedBackground)),
 						new Func<Prototypes.IOS.Design.Controls.SegmentedControlButton, System.Windows.Media.Brush>(o => o.SelectedBackground),
 						new Action<Prototypes.IOS.Design.Controls.SegmentedControlButton, DataEvaluation, System.Windows.Media.Brush>((o, e, v) => e.RegisterBoundProperty(o, null, o2 => o2.SelectedBackground).SelectedBackground = v)
 					  )
 					/*Background*/,
-					DataBindingDefinition.SourceToTarget<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, Prototypes.IOS.Design.Controls.SegmentedControlButton, ModelViews.Primitives.Color, System.Windows.Media.Brush>(
+					DataBindingDefinition.SourceToTarget<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, Prototypes.IOS.Design.Controls.SegmentedControlButton, Color, System.Windows.Media.Brush>(
 						null,
 						null,
-						new Func<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, DataEvaluation, ModelViews.Primitives.Color>((o, e) => BindingsHelper.CalculateColor(e.RegisterDependency(o, dr => dr.IsEnabled).IsEnabled, e.RegisterDependency(e.RegisterDependency(o, dr => dr.SegmentedToggle).SegmentedToggle, r => r.Background).Background)),
+						new Func<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, DataEvaluation, Color>((o, e) => BindingsHelper.CalculateColor(e.RegisterDependency(o, dr => dr.IsEnabled).IsEnabled, e.RegisterDependency(e.RegisterDependency(o, dr => dr.SegmentedToggle).SegmentedToggle, r => r.Background).Background)),
 						new Func<Prototypes.IOS.Design.Controls.SegmentedControlButton, System.Windows.Media.Brush>(o => o.Background),
 						new Action<Prototypes.IOS.Design.Controls.SegmentedControlButton, DataEvaluation, System.Windows.Media.Brush>((o, e, v) => e.RegisterBoundProperty(o, null, o2 => o2.Background).Background = v)
 					  )

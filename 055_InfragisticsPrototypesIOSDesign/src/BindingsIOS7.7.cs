@@ -16,7 +16,7 @@ namespace Infragistics.Prototypes.IOS.Design
     using Infragistics.Prototypes.Controls.Views.Bindings;
     using Slider = Infragistics.Prototypes.IOS.Model.IOS7.Slider;
     using Toolbar = Infragistics.Prototypes.IOS.Model.IOS7.Toolbar;
-    using Color = Infragistics.Prototypes.Model.Views.Primitives.Color;
+    using Color = System.Windows.Media.Color;
     
     public static partial class BindingsIOS7
     {

@@ -36,11 +36,11 @@ namespace Infragistics.Prototypes.IOS.Design {
                                 e.RegisterBoundProperty(o, null, "Style").Style = v;
                             }
                             , null, null);
-                    bindingDefinitions[1] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Header, System.Windows.Controls.ContentControl, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(null, null, (Infragistics.Prototypes.IOS.Model.IOS7.Header o, Infragistics.Models.Data.Bindings.Evaluation.DataEvaluation e) => {
+                    bindingDefinitions[1] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Header, System.Windows.Controls.ContentControl, System.Windows.Media.Color, System.Windows.Media.Brush>(null, null, (Infragistics.Prototypes.IOS.Model.IOS7.Header o, Infragistics.Models.Data.Bindings.Evaluation.DataEvaluation e) => {
                                 // Both IsEnabled and Background are registered as dependencies, so
                                 // a change to either re-evaluates the brush, not just a change of
                                 // colour.
-                                return Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateColor(e.RegisterDependency(o, "IsEnabled").IsEnabled, e.RegisterDependency(o, "Background").Background);
+                                return Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateColor(e.RegisterDependency(o, "IsEnabled").IsEnabled, e.RegisterDependency(o, "Background").Background);
                             }
                             , (System.Windows.Controls.ContentControl o) => {
                                 return o.Background;
@@ -63,7 +63,7 @@ namespace Infragistics.Prototypes.IOS.Design {
                             , null, null);
                     // The source yields a Color and the target takes a Brush, so the conversion
                     // between them happens outside these lambdas.
-                    bindingDefinitions[3] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Header, System.Windows.Controls.ContentControl, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(null, null, (Infragistics.Prototypes.IOS.Model.IOS7.Header o, Infragistics.Models.Data.Bindings.Evaluation.DataEvaluation e) => {
+                    bindingDefinitions[3] = Infragistics.Models.Data.Bindings.DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Header, System.Windows.Controls.ContentControl, System.Windows.Media.Color, System.Windows.Media.Brush>(null, null, (Infragistics.Prototypes.IOS.Model.IOS7.Header o, Infragistics.Models.Data.Bindings.Evaluation.DataEvaluation e) => {
                                 return e.RegisterDependency(o, "Foreground").Foreground;
                             }
                             , (System.Windows.Controls.ContentControl o) => {

@@ -38,7 +38,7 @@ namespace Infragistics.Prototypes.IOS.Design
 						null,
 						null
 					);
-					definitions[2] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+					definitions[2] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, System.Windows.Media.Color, System.Windows.Media.Brush>(
 						null,
 						null,
 						(o, e) => e.RegisterDependency<Infragistics.Prototypes.IOS.Model.IOS7.Button>(o, @"Foreground").Foreground,
@@ -47,7 +47,7 @@ namespace Infragistics.Prototypes.IOS.Design
 						null,
 						null
 					);
-					definitions[3] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+					definitions[3] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, System.Windows.Media.Color, System.Windows.Media.Brush>(
 						null,
 						null,
 						(o, e) => e.RegisterDependency<Infragistics.Prototypes.IOS.Model.IOS7.Button>(o, @"Background").Background,
@@ -56,7 +56,7 @@ namespace Infragistics.Prototypes.IOS.Design
 						null,
 						null
 					);
-					definitions[4] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, Infragistics.Prototypes.Model.Views.Primitives.Color, System.Windows.Media.Brush>(
+					definitions[4] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, System.Windows.Media.Color, System.Windows.Media.Brush>(
 						null,
 						null,
 						(o, e) => BindingsHelper.CalculateBorderColor(e.RegisterDependency<Infragistics.Prototypes.IOS.Model.IOS7.Button>(o, @"IsEnabled").IsEnabled, e.RegisterDependency<Infragistics.Prototypes.IOS.Model.IOS7.Button>(o, @"BorderColor").BorderColor),
@@ -101,7 +101,7 @@ namespace Infragistics.Prototypes.IOS.Design
 						null,
 						null
 					);
-					definitions[9] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, Infragistics.Prototypes.Model.Views.Primitives.Thickness, System.Windows.Thickness>(
+					definitions[9] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, System.Windows.Thickness, System.Windows.Thickness>(
 						null,
 						null,
 						(o, e) => e.RegisterDependency<Infragistics.Prototypes.IOS.Model.IOS7.Button>(o, @"BorderThickness").BorderThickness,
@@ -110,7 +110,7 @@ namespace Infragistics.Prototypes.IOS.Design
 						null,
 						null
 					);
-					definitions[10] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, Infragistics.Prototypes.Model.Views.Primitives.TextAlignment, System.Windows.TextAlignment>(
+					definitions[10] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, System.Windows.TextAlignment, System.Windows.TextAlignment>(
 						null,
 						null,
 						(o, e) => ((Infragistics.Prototypes.IOS.Model.Button)e.RegisterDependency<Infragistics.Prototypes.IOS.Model.IOS7.Button>(o, @"TextAlignment")).TextAlignment,
@@ -119,7 +119,7 @@ namespace Infragistics.Prototypes.IOS.Design
 						null,
 						null
 					);
-					definitions[11] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, Infragistics.Prototypes.Model.Views.Primitives.CornerRadius, System.Windows.CornerRadius>(
+					definitions[11] = DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.IOS7.Button, Infragistics.Prototypes.IOS.Design.Controls.Button, System.Windows.CornerRadius, System.Windows.CornerRadius>(
 						null,
 						null,
 						(o, e) => e.RegisterDependency<Infragistics.Prototypes.IOS.Model.IOS7.Button>(o, @"CornerRadius").CornerRadius,

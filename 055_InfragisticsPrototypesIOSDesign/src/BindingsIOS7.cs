@@ -1,7 +1,6 @@
 using Infragistics.Models.Data;
 using System.Windows;
 using Infragistics.Models.Presentation;
-using Infragistics.Prototypes.Model.Views.Controls.Tabs;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Editors;
@@ -11,7 +10,6 @@ using Infragistics.Models.Injection;
 using Infragistics.Prototypes.Model.Views.Controls;
 using System.Windows.Controls;
 using Infragistics.Prototypes.Documents.Views;
-using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Ink;
 using System.CodeDom.Compiler;
 using Infragistics.Prototypes.Services;

@@ -1,3 +1,4 @@
+using System.Windows.Media;
 using Infragistics.Prototypes.Model.Views.Primitives;
 
 namespace Infragistics.Prototypes.IOS.Design

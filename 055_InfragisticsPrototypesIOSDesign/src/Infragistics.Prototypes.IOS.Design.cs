@@ -11,21 +11,15 @@ namespace Infragistics.Prototypes.IOS.Design
     using Infragistics.Models.Presentation;
     using Infragistics.Prototypes.Controls;
     using Infragistics.Prototypes.Controls.Design.Commons;
-    using ServicesDesignMetadata = Infragistics.Prototypes.Services.Design.DesignMetadata;
-    using ViewsControlDesignMetadata = Infragistics.Prototypes.Model.Views.Control.Design.DesignMetadata;
     using ModelDesignMetadata = Infragistics.Prototypes.Model.Design.DesignMetadata;
 	using Infragistics.Prototypes.Model.Design;
     using Infragistics.Prototypes.Model.Views.Design;
-	using DataConverters = Infragistics.Models.Presentation.DataConverters;
 	using System.ComponentModel;
 	using Infragistics.Prototypes.Activation;
 	using System.Windows.Interactivity;
 	using Infragistics.Prototypes.Documents.Views;
 	using Infragistics.Prototypes.Documents.Controls;
-	using MiscDocumentsSchema = Infragistics.Prototypes.Documents.Misc.Schema;
 	using System.CodeDom.Compiler;
-	using CoreDataConverters = Infragistics.Models.Presentation.DataConverters;
-	using DocumentsTableSchema = Infragistics.Prototypes.Model.Views.Schema.TableSchema;
 	using LV = Infragistics.Prototypes.Controls.ListView;
 	using LVI = Infragistics.Prototypes.Controls.ListViewItem;
 
@@ -61,19 +55,19 @@ namespace Infragistics.Prototypes.IOS.Design
 					var defs = new DataBindingDefinition[]
 					{
 					    DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
-								destination : (LV)null,
-								getSourceValue : (o, e) => ((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "Style"))).Style,
-								getDestinationValue : o => o.Style,
-								setDestinationValue : (o, e, v) => (e.RegisterBoundProperty(o, null, "Style").Style = v)),
+								sourceObject : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
+								target : (LV)null,
+								sourceFunc : (o, e) => ((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "Style"))).Style,
+								targetFunc : o => o.Style,
+								targetAction : (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v),
 						DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
-								destination : (LV)null,
-								getSourceValue : (o, e) => Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateIsEnabled(((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "IsEnabled"))).IsEnabled, 
-				Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")), Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "Opacity"))).Opacity, ((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "IsVisible"))).IsVisible, 
+								sourceObject : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
+								target : (LV)null,
+								sourceFunc : (o, e) => Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateIsEnabled(((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "IsEnabled"))).IsEnabled, 
+				Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")), Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "Opacity"))).Opacity, ((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "IsVisible"))).IsVisible, 
 				Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")), e)),
-								getDestinationValue : o => Infragistics.Prototypes.Controls.CustomAttachedProperties.GetIsEnabled(o),
-								setDestinationValue : (o, e, v) => (Infragistics.Prototypes.Controls.CustomAttachedProperties.SetIsEnabled(e.RegisterBoundProperty(o, typeof(Infragistics.Prototypes.Controls.CustomAttachedProperties), "IsEnabled"), v))),
+								targetFunc : o => Infragistics.Prototypes.Controls.CustomAttachedProperties.GetIsEnabled(o),
+								targetAction : (o, e, v) => Infragistics.Prototypes.Controls.CustomAttachedProperties.SetIsEnabled(e.RegisterBoundProperty(o, typeof(Infragistics.Prototypes.Controls.CustomAttachedProperties), "IsEnabled"), v)),
 						DataBindingDefinition.SourceItems<Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings, LV>(getItemsEnumerable: (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.ItemsControl<
 								Infragistics.Prototypes.Model.Views.Controls.ListItem, 
 								Infragistics.Prototypes.Model.Views.Controls.ListItemEventArgs>)(e.RegisterDependency(o, "Items"))).Items, 
@@ -81,67 +75,67 @@ namespace Infragistics.Prototypes.IOS.Design
 								converter: new DataBindingGroup<
 									Infragistics.Prototypes.Model.Views.Controls.ListItem, LVI>(
 					    DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.Model.Views.Controls.ListItem)null,
-								destination : (LVI)null,
-								getSourceValue : (o, e) => ((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "Style"))).Style,
-								getDestinationValue : o => o.Style,
-								setDestinationValue : (o, e, v) => (e.RegisterBoundProperty(o, null, "Style").Style = v)),
+								sourceObject : (Infragistics.Prototypes.Model.Views.Controls.ListItem)null,
+								target : (LVI)null,
+								sourceFunc : (o, e) => ((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "Style"))).Style,
+								targetFunc : o => o.Style,
+								targetAction : (o, e, v) => e.RegisterBoundProperty(o, null, "Style").Style = v),
 						DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.Model.Views.Controls.ListItem)null,
-								destination : (LVI)null,
-								getSourceValue : (o, e) => (o),
-								getDestinationValue : o => (Infragistics.Prototypes.Controls.Container.GetControl(o)),
-								setDestinationValue : (o, e, v) => (Infragistics.Prototypes.Controls.Container.SetControl(e.RegisterBoundProperty(o, typeof(Infragistics.Prototypes.Controls.Container), "Control"), v))),
+								sourceObject : (Infragistics.Prototypes.Model.Views.Controls.ListItem)null,
+								target : (LVI)null,
+								sourceFunc : (o, e) => (o),
+								targetFunc : o => (Infragistics.Prototypes.Controls.Container.GetControl(o)),
+								targetAction : (o, e, v) => Infragistics.Prototypes.Controls.Container.SetControl(e.RegisterBoundProperty(o, typeof(Infragistics.Prototypes.Controls.Container), "Control"), v)),
 						DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.Model.Views.Controls.ListItem)null,
-								destination : (LVI)null,
-								getSourceValue : (o, e) => Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateControlOpacity(((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "Opacity"))).Opacity, ((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "IsVisible"))).IsVisible, 
+								sourceObject : (Infragistics.Prototypes.Model.Views.Controls.ListItem)null,
+								target : (LVI)null,
+								sourceFunc : (o, e) => Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateControlOpacity(((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "Opacity"))).Opacity, ((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "IsVisible"))).IsVisible, 
 				((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "IsEnabled"))).IsEnabled, ModelDesignMetadata.GetHasDisabledParent(e.RegisterDependency(o, "HasDisabledParent")), e),
-								getDestinationValue : o => o.Opacity,
-								setDestinationValue : (o, e, v) => (e.RegisterBoundProperty(o, null, "Opacity").Opacity = v)),
+								targetFunc : o => o.Opacity,
+								targetAction : (o, e, v) => e.RegisterBoundProperty(o, null, "Opacity").Opacity = v),
 						DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.Model.Views.Controls.ListItem)null,
-								destination : (LVI)null,
-								getSourceValue : (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.ControlItemBase)(e.RegisterDependency(o, "Content"))).Content,
-								getDestinationValue : o => o.Content,
-								setDestinationValue : (o, e, v) => (e.RegisterBoundProperty(o, null, "Content").Content = v),
+								sourceObject : (Infragistics.Prototypes.Model.Views.Controls.ListItem)null,
+								target : (LVI)null,
+								sourceFunc : (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.ControlItemBase)(e.RegisterDependency(o, "Content"))).Content,
+								targetFunc : o => o.Content,
+								targetAction : (o, e, v) => e.RegisterBoundProperty(o, null, "Content").Content = v,
 								converter: Infragistics.Models.Data.Bindings.DataConverterCatalog.GetConverterInstance(typeof(Infragistics.Models.Presentation.RenderConverter))))),
 						DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
-								destination : (LV)null,
-								getSourceValue : (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.List)(e.RegisterDependency(o, "Background"))).Background,
-								getDestinationValue : o => o.Background,
-								setDestinationValue : (o, e, v) => (e.RegisterBoundProperty(o, null, "Background").Background = v)),
+								sourceObject : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
+								target : (LV)null,
+								sourceFunc : (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.List)(e.RegisterDependency(o, "Background"))).Background,
+								targetFunc : o => o.Background,
+								targetAction : (o, e, v) => e.RegisterBoundProperty(o, null, "Background").Background = v),
 						DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
-								destination : (LV)null,
-								getSourceValue : (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.List)(e.RegisterDependency(o, "Thickness"))).Thickness,
-								getDestinationValue : o => o.BorderThickness,
-								setDestinationValue : (o, e, v) => (e.RegisterBoundProperty(o, null, "BorderThickness").BorderThickness = v)),
+								sourceObject : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
+								target : (LV)null,
+								sourceFunc : (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.List)(e.RegisterDependency(o, "Thickness"))).Thickness,
+								targetFunc : o => o.BorderThickness,
+								targetAction : (o, e, v) => e.RegisterBoundProperty(o, null, "BorderThickness").BorderThickness = v),
 						DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
-								destination : (LV)null,
-								getSourceValue : (o, e) => Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")) ? Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent : Infragistics.Prototypes.Controls.Views.Bindings.BindingsHelper.CalculateBorderColor(((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "IsEnabled"))).IsEnabled, ((Infragistics.Prototypes.Model.Views.Controls.List)(e.RegisterDependency(o, "BorderColor"))).BorderColor),
-								getDestinationValue : o => o.BorderBrush,
-								setDestinationValue : (o, e, v) => (e.RegisterBoundProperty(o, null, "BorderBrush").BorderBrush = v)),
+								sourceObject : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
+								target : (LV)null,
+								sourceFunc : (o, e) => Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")) ? System.Windows.Media.Colors.Transparent : Infragistics.Prototypes.Controls.Views.BindingsHelper.CalculateBorderColor(((Infragistics.Prototypes.Model.Views.Control)(e.RegisterDependency(o, "IsEnabled"))).IsEnabled, ((Infragistics.Prototypes.Model.Views.Controls.List)(e.RegisterDependency(o, "BorderColor"))).BorderColor),
+								targetFunc : o => o.BorderBrush,
+								targetAction : (o, e, v) => e.RegisterBoundProperty(o, null, "BorderBrush").BorderBrush = v),
 						DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
-								destination : (LV)null,
-								getSourceValue : (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.List)(e.RegisterDependency(o, "CornerRadius"))).CornerRadius,
-								getDestinationValue : o => o.CornerRadius,
-								setDestinationValue : (o, e, v) => (e.RegisterBoundProperty(o, null, "CornerRadius").CornerRadius = v)),
+								sourceObject : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
+								target : (LV)null,
+								sourceFunc : (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.List)(e.RegisterDependency(o, "CornerRadius"))).CornerRadius,
+								targetFunc : o => o.CornerRadius,
+								targetAction : (o, e, v) => e.RegisterBoundProperty(o, null, "CornerRadius").CornerRadius = v),
 						DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
-								destination : (LV)null,
-								getSourceValue : (o, e) => !Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")),
-								getDestinationValue : o => Infragistics.Prototypes.Controls.Design.Commons.ViewsControlAttachedProperties.GetClipToBounds(o),
-								setDestinationValue : (o, e, v) => (Infragistics.Prototypes.Controls.Design.Commons.ViewsControlAttachedProperties.SetClipToBounds(e.RegisterBoundProperty(o, typeof(Infragistics.Prototypes.Controls.Design.Commons.ViewsControlAttachedProperties), "ClipToBounds"), v))),
+								sourceObject : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
+								target : (LV)null,
+								sourceFunc : (o, e) => !Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")),
+								targetFunc : o => Infragistics.Prototypes.Controls.Design.Commons.ViewsControlAttachedProperties.GetClipToBounds(o),
+								targetAction : (o, e, v) => Infragistics.Prototypes.Controls.Design.Commons.ViewsControlAttachedProperties.SetClipToBounds(e.RegisterBoundProperty(o, typeof(Infragistics.Prototypes.Controls.Design.Commons.ViewsControlAttachedProperties), "ClipToBounds"), v)),
 						DataBindingDefinition.SourceToTarget(
-								source : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
-								destination : (LV)null,
-								getSourceValue : (o, e) => Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")),
-								getDestinationValue : o => o.EditMode,
-								setDestinationValue : (o, e, v) => (e.RegisterBoundProperty(o, null, "EditMode").EditMode = v))
+								sourceObject : (Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings)null,
+								target : (LV)null,
+								sourceFunc : (o, e) => Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")),
+								targetFunc : o => o.EditMode,
+								targetAction : (o, e, v) => e.RegisterBoundProperty(o, null, "EditMode").EditMode = v)
 					};
 					// The definitions keep their array order inside the group.
 					_advancedSettingsContent = new DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings, LV>(defs);

@@ -172,7 +172,7 @@ namespace Infragistics.Prototypes.IOS.Design {
                     // Data Source Binding for BorderColor=>BorderBrush
                     _d[5] = DataBindingDefinition.SourceToTarget(null, null,
                         // Source Backup Value
-                        (Settings o, DataEvaluation e) => Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode((DataObject) e.RegisterDependency(o, "EditMode")) ? Infragistics.Prototypes.Model.Views.Primitives.Colors.Transparent : BindingsHelper.CalculateBorderColor(((Infragistics.Prototypes.Model.Views.Control) e.RegisterDependency(o, "IsEnabled")).IsEnabled, ((Infragistics.Prototypes.Model.Views.Controls.List) e.RegisterDependency(o, "BorderColor")).BorderColor),
+                        (Settings o, DataEvaluation e) => Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode((DataObject) e.RegisterDependency(o, "EditMode")) ? System.Windows.Media.Colors.Transparent : BindingsHelper.CalculateBorderColor(((Infragistics.Prototypes.Model.Views.Control) e.RegisterDependency(o, "IsEnabled")).IsEnabled, ((Infragistics.Prototypes.Model.Views.Controls.List) e.RegisterDependency(o, "BorderColor")).BorderColor),
                         // Target Backup Value
                         (Infragistics.Prototypes.Controls.ListView o) => o.BorderBrush,
                         // Target Live Value

@@ -28,7 +28,7 @@ namespace Infragistics.Prototypes.IOS.Design
                         (o, e, v) => e.RegisterBoundProperty<global::Infragistics.Prototypes.IOS.Design.Controls.ActivityIndicator>(o, null, "Style").Style = v,
                         null,
                         null);
-                    definitions[1] = DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.ActivityIndicator, global::Infragistics.Prototypes.IOS.Design.Controls.ActivityIndicator, global::Infragistics.Prototypes.Model.Views.Primitives.Color, Brush>(
+                    definitions[1] = DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.IOS.Model.ActivityIndicator, global::Infragistics.Prototypes.IOS.Design.Controls.ActivityIndicator, global::System.Windows.Media.Color, Brush>(
                         null,
                         null,
                         (o, e) => e.RegisterDependency<global::Infragistics.Prototypes.IOS.Model.ActivityIndicator>(o, "Fill").Fill,
@@ -48,7 +48,7 @@ namespace Infragistics.Prototypes.IOS.Design
         {
             if (contentType == SegmentedToggleContentType.Icon)
             {
-                return Infragistics.Prototypes.Controls.Views.Bindings.ControlBindings.GetIconPath(icon != null ? icon.CatalogId : "Star");
+                return Infragistics.Prototypes.Controls.Views.Bindings.ControlBindings.GetIconPath(icon != null ? icon.CatalogId : "Star", null, false);
             }
             else
             {

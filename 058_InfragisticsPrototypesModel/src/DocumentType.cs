@@ -18,5 +18,10 @@ namespace Infragistics.Prototypes.Model
         CustomControl,
 
         View = Page,
+
+        // names the shell uses
+        Screen = Page,
+        Screenpart = ScreenPart,
+        Storyboard = Flow,
     }
 }

@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.Player
             // ignored without any message.
             switch (kind)
             {
-                case ErrorKind.NavigationNotFound:
+                case ErrorKind.NavigateTargetScreenNotFound:
                     _notificationServices.InformPopup(SR.MissingScreenMessage);
                     break;
             }

@@ -139,6 +139,20 @@ namespace Infragistics.Prototypes.Player
 			throw new NotSupportedException();
 		}
 
+		public IFolder GetAssetsFolder( Project project, bool createIfNotExists )
+		{
+			throw new NotSupportedException();
+		}
+
+		public IList<string> GetImages( Project project, IEnumerable<DataObject> objects )
+		{
+			throw new NotSupportedException();
+		}
+
+		public void CleanSelectorCache()
+		{
+		}
+
 		public void MonitorEveryMilliseconds( int milliseconds )
 		{
 			throw new NotSupportedException();

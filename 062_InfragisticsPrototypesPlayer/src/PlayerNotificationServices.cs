@@ -39,6 +39,42 @@ namespace Infragistics.Prototypes.Player
             PopupMessage.Show(WrapText(text));
         }
 
+        public void Confirm(string text, System.Action<NotificationResultEventArgs> callback)
+        {
+            PopupMessage.Confirm(WrapText(text), r => callback(ToNotificationResult(r)));
+        }
+
+        public void ConfirmCancel(string text, System.Action<NotificationResultEventArgs> callback, bool includeNo = true)
+        {
+            PopupMessage.ConfirmCancel(WrapText(text), r => callback(ToNotificationResult(r)));
+        }
+
+        public void Show(NotificationType type, string text, System.Action<NotificationResultEventArgs> callback)
+        {
+            PopupMessage.Show(WrapText(text), r => { if (callback != null) callback(ToNotificationResult(r)); });
+        }
+
+        /// <summary>
+        /// The player shows every error as a popup with its description.
+        /// </summary>
+        public void Error(DialogType type, ErrorData errorData)
+        {
+            PopupMessage.Show(WrapText(errorData.Description));
+        }
+
+        public void Show(DialogType type, NotificationDialogViewModel viewModel)
+        {
+            throw new System.NotSupportedException();
+        }
+
+        private static NotificationResultEventArgs ToNotificationResult(PopupMessageResultEventArgs result)
+        {
+            return result.IsYes ? NotificationResultEventArgs.Yes
+                : result.IsNo ? NotificationResultEventArgs.No
+                : result.IsCancel ? NotificationResultEventArgs.Cancel
+                : NotificationResultEventArgs.Ok;
+        }
+
         private string WrapText(string text)
         {
             return SR.PlayerErrorTextWrap(text);

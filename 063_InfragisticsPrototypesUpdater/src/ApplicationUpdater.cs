@@ -12,6 +12,7 @@ namespace Infragistics.Prototypes.Updater
         private IUpdateDialogsManager _updateDialogsManager;
         private UpdateChecker _updateChecker;
         private bool _installingUpdate;
+        private bool _applyOnClose;
         private List<DownloadedFile> _downloadedUpdateFiles;
         private const int _V2Major = 2;
         private const bool _ForceV2Experience = false;
@@ -144,6 +145,35 @@ namespace Infragistics.Prototypes.Updater
                     callback(1004);
                 });
             });
+        }
+
+        public void ApplyUpdate(int mode, Action<int> callback)
+        {
+            if (_downloadedUpdateFiles == null || _downloadedUpdateFiles.Count == 0)
+            {
+                callback(0);
+                return;
+            }
+
+            // Mode 1 waits for ShellClosing; any other mode applies now, with the unsaved-changes check.
+            if (mode == 1)
+            {
+                _applyOnClose = true;
+            }
+            else
+            {
+                ApplyUpdate();
+            }
+            callback(1);
+        }
+
+        public void ShellClosing()
+        {
+            if (_applyOnClose && !_installingUpdate)
+            {
+                _installingUpdate = true;
+                _updaterCore.ApplyUpdate(_downloadedUpdateFiles, ApplicationBinariesPath);
+            }
         }
 
         #endregion

@@ -125,6 +125,17 @@ namespace Infragistics.Prototypes.Updater
         /// </summary>
         /// <param name="invokedFromStartup">if set to <c>true</c> [invoked from startup].</param>
         /// <param name="callback">The callback.</param>
-		void CheckForUpdate(bool invokedFromStartup, Action<int> callback);        
-	}
+		void CheckForUpdate(bool invokedFromStartup, Action<int> callback);
+
+        /// <summary>
+        /// Applies a downloaded update: mode 1 when the shell closes, mode 2 now.
+        /// The callback receives 1 when an update is applied or pending, 0 when none was downloaded.
+        /// </summary>
+        void ApplyUpdate(int mode, Action<int> callback);
+
+        /// <summary>
+        /// Tells the updater that the shell is closing, so a pending update is applied.
+        /// </summary>
+        void ShellClosing();
+    }
 }

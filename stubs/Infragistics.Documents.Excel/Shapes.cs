@@ -65,14 +65,22 @@ namespace Infragistics.Documents.Excel
     {
         public WorksheetImage(BitmapSource image) { this.Image = image; }
 
+        public WorksheetImage(BitmapSource image, Infragistics.Imaging.PngImageEncoder encoder, IList<Infragistics.Imaging.EncodingProperty> encodingProperties)
+        {
+            this.Image = image;
+            this._encoder = encoder;
+            this._encodingProperties = encodingProperties;
+        }
+
+        private readonly Infragistics.Imaging.PngImageEncoder _encoder;
+        private readonly IList<Infragistics.Imaging.EncodingProperty> _encodingProperties;
+
         public BitmapSource Image { get; private set; }
 
         internal override void WriteTo(IXLWorksheet sheet)
         {
-            var encoder = new PngBitmapEncoder();
-            encoder.Frames.Add(BitmapFrame.Create(this.Image));
             var png = new MemoryStream();
-            encoder.Save(png);
+            (this._encoder ?? new Infragistics.Imaging.PngImageEncoder()).Encode(this.Image, this._encodingProperties, png);
             png.Position = 0;
             var bounds = this.BoundsInTwips;
             sheet.AddPicture(png).MoveTo((int)(bounds.X / 15), (int)(bounds.Y / 15)).WithSize((int)(bounds.Width / 15), (int)(bounds.Height / 15));

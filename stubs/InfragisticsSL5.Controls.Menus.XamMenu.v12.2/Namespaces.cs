@@ -12,3 +12,11 @@ namespace Infragistics.Controls.Menus.Primitives
 	{
 	}
 }
+
+// The dock manager's namespaces (part 008, built by no project yet), which binding files import without using a type of them.
+namespace Infragistics.Controls.Layouts.Primitives
+{
+	internal static class NamespaceMarker
+	{
+	}
+}

@@ -22,6 +22,27 @@ namespace System.Windows.Controls
             return FindScrollViewer(view);
         }
 
+        /// <summary>Selects the item's container, searching nested items; null clears the selection.</summary>
+        public static void SelectItem(this TreeView view, object item)
+        {
+            var container = FindContainer(view, item ?? view.SelectedItem);
+            if (container != null) container.IsSelected = item != null;
+        }
+
+        private static TreeViewItem FindContainer(ItemsControl parent, object item)
+        {
+            if (item == null) return null;
+            var container = parent.ItemContainerGenerator.ContainerFromItem(item) as TreeViewItem;
+            if (container != null) return container;
+            foreach (var child in parent.Items)
+            {
+                var childContainer = parent.ItemContainerGenerator.ContainerFromItem(child) as ItemsControl;
+                var found = childContainer == null ? null : FindContainer(childContainer, item);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
         private static ScrollViewer FindScrollViewer(DependencyObject parent)
         {
             for (var i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)

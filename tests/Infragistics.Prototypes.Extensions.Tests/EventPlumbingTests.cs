@@ -11,6 +11,24 @@ namespace Infragistics.Prototypes.Extensions.Tests
         {
         }
 
+        public class RefreshEndedEvent : CompositePresentationEvent
+        {
+        }
+
+        [Fact]
+        public void PayloadlessEventReachesItsSubscribers()
+        {
+            var aggregator = new EventAggregator();
+            var received = new List<EventArgs>();
+            Action<EventArgs> onEnded = received.Add;
+
+            aggregator.GetEvent<RefreshEndedEvent>().Subscribe(onEnded);
+            aggregator.GetEvent<RefreshEndedEvent>().Publish();
+
+            Assert.Equal(new[] { EventArgs.Empty }, received);
+            GC.KeepAlive(onEnded);
+        }
+
         [Fact]
         public void PublishedPayloadReachesSubscribersUntilTheyUnsubscribe()
         {

@@ -67,6 +67,14 @@ namespace Infragistics.Prototypes.Shell.Win.Tests
             }
         }
 
+        [Fact]
+        public void AnUnsignedUpdateIsRefused()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, new byte[] { 0x4D, 0x5A, 0, 0 });
+            Assert.Equal("false", new NativeInterface(null).IsValidCertificate(file));
+        }
+
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

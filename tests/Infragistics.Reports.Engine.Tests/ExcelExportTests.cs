@@ -16,8 +16,10 @@ namespace Infragistics.Reports.Engine.Tests
             int pageCount = 0;
             processor.PageCount(new AsyncReportProcessorAction<int> { Result = count => pageCount = count });
 
-            // The exporter finds the Excel surface and its renderers among the parts of the Excel exporter's assembly.
-            var exporters = new DirectoryCatalog(AppDomain.CurrentDomain.BaseDirectory, "Infragistics.Reports.Excel.dll");
+            // The exporter finds the Excel surface and its renderers among the parts of the Excel exporter's assembly; the
+            // image renderer, whose methods take WPF bitmaps (not there under Mono), is left out.
+            var exporters = new TypeCatalog(System.Reflection.Assembly.Load("Infragistics.Reports.Excel").GetTypes()
+                .Where(type => !(type.DeclaringType ?? type).Name.StartsWith("ExcelImageRenderer")));
             var stream = new MemoryStream();
             new ReportExporter(processor, exporters).Export(null, stream, "XLSX", Enumerable.Empty<EmbeddedFont>(), pageCount);
 
@@ -26,7 +28,9 @@ namespace Infragistics.Reports.Engine.Tests
             Assert.Equal("Orders", values.First());
             Assert.Contains("Customer 60: 60", values);
             Assert.Equal("Total 1830", values.Last());
-            Assert.Equal(62, values.Count);
+            Assert.Contains("Page 2 of 3", values);
+            Assert.Contains("South", values);
+            Assert.Equal(70, values.Count);
         }
     }
 }

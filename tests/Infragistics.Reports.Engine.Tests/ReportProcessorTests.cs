@@ -15,9 +15,9 @@ namespace Infragistics.Reports.Engine.Tests
             public decimal Amount { get; set; }
         }
 
-        private sealed class Orders : IExternalDataSource
+        private class Orders : IExternalDataSource
         {
-            public string DataSourceName
+            public virtual string DataSourceName
             {
                 get { return "Orders"; }
             }
@@ -25,14 +25,46 @@ namespace Infragistics.Reports.Engine.Tests
             public IEnumerable Data { get; set; }
         }
 
-        // A report listing 60 orders, one 20-pixel detail line each, with a header and a total in the footer.
+        private sealed class Regions : Orders
+        {
+            public override string DataSourceName
+            {
+                get { return "Regions"; }
+            }
+        }
+
+        // A table of two columns over the regions: a header row and a detail row repeated for every region (its group).
+        private static Table RegionsTable()
+        {
+            var table = new Table { DataSourceName = "Regions", Top = new Measure(40, Unit.Pixels), Width = new Measure(200, Unit.Pixels), Height = new Measure(40, Unit.Pixels) };
+            table.ColumnsDefinition.Items.Add(new TabularColumn { ColumnNumber = 0, Width = new Measure(100, Unit.Pixels) });
+            table.ColumnsDefinition.Items.Add(new TabularColumn { ColumnNumber = 1, Width = new Measure(100, Unit.Pixels) });
+            table.RowsDefinition.Items.Add(new HeaderRow { RowNumber = 0, Height = new Measure(20, Unit.Pixels) });
+            table.RowsDefinition.Groups.Add(new Group { Name = "Region", IsDetail = true });
+            table.RowsDefinition.Items.Add(new DetailRow { RowNumber = 1, Height = new Measure(20, Unit.Pixels), GroupName = "Region" });
+            var cells = new[] { new Label { Text = "Region" }, new Label { Text = "Amount" }, new Label(), new Label() };
+            cells[2].Bindings.Add(new Binding { Target = "Text", Source = "=Fields.Customer" });
+            cells[3].Bindings.Add(new Binding { Target = "Text", Source = "=Fields.Amount" });
+            for (int i = 0; i < cells.Length; i++)
+            {
+                Cell.Set(cells[i], i / 2, i % 2);
+                table.Cells.Add(cells[i]);
+            }
+
+            return table;
+        }
+
+        // A report listing 60 orders, one 20-pixel detail line each, with a header, a total in the footer, and a page header and
+        // footer (the page number, evaluated once the pages are known) on the pages between them.
         internal static ReportProcessor ProcessOrdersReport()
         {
             var report = new Report { Name = "Orders", DataSourceName = "Orders" };
             report.DataSources.Add(new DataSource { Name = "Orders" });
+            report.DataSources.Add(new DataSource { Name = "Regions" });
             report.Groups.Add(new Group { Name = "Detail", IsDetail = true });
-            var header = new ReportHeaderSection { Height = new Measure(40, Unit.Pixels) };
+            var header = new ReportHeaderSection { Height = new Measure(80, Unit.Pixels) };
             header.Children.Add(new Label { Text = "Orders", Width = new Measure(300, Unit.Pixels), Height = new Measure(30, Unit.Pixels) });
+            header.Children.Add(RegionsTable());
             var detail = new DetailSection { GroupName = "Detail", Height = new Measure(20, Unit.Pixels) };
             var line = new Label { Width = new Measure(300, Unit.Pixels), Height = new Measure(20, Unit.Pixels) };
             line.Bindings.Add(new Binding { Target = "Text", Source = "=Fields.Customer & \": \" & Fields.Amount" });
@@ -44,17 +76,26 @@ namespace Infragistics.Reports.Engine.Tests
             report.Sections.Add(header);
             report.Sections.Add(detail);
             report.Sections.Add(footer);
+            var pageHeader = new PageHeaderSection { Height = new Measure(20, Unit.Pixels) };
+            pageHeader.Children.Add(new Label { Text = "Order list", Width = new Measure(300, Unit.Pixels), Height = new Measure(20, Unit.Pixels) });
+            report.Sections.Add(pageHeader);
+            var pageFooter = new PageFooterSection { Height = new Measure(20, Unit.Pixels) };
+            var pageNumber = new Label { Width = new Measure(300, Unit.Pixels), Height = new Measure(20, Unit.Pixels) };
+            pageNumber.Bindings.Add(new Binding { Target = "Text", Source = "=\"Page \" & Globals.PageNumber & \" of \" & Globals.TotalPages" });
+            pageFooter.Children.Add(pageNumber);
+            report.Sections.Add(pageFooter);
 
+            var regions = new[] { new Order { Customer = "North", Amount = 10 }, new Order { Customer = "South", Amount = 20 } };
             var data = Enumerable.Range(1, 60).Select(i => new Order { Customer = "Customer " + i, Amount = i }).ToList();
             var configuration = new ServiceModelConfiguration
             {
                 SessionId = "test",
                 ReportDefinition = report,
-                ExternalDataSources = new[] { new Orders { Data = data } },
+                ExternalDataSources = new IExternalDataSource[] { new Orders { Data = data }, new Regions { Data = regions } },
             };
             var processor = new ReportProcessor(ServiceModelBuilder.Setup(configuration));
 
-            // A letter page (8.5 x 11 in, in twips) with half-inch margins leaves 960 pixels of height: 48 lines.
+            // A letter page (8.5 x 11 in, in twips) with half-inch margins leaves 960 pixels of height.
             processor.ProcessReport(new Dictionary<string, string>(), new PageSettingsData { Width = 12240, Height = 15840, LeftMargin = 720, TopMargin = 720, RightMargin = 720, BottomMargin = 720 });
             return processor;
         }
@@ -72,10 +113,15 @@ namespace Infragistics.Reports.Engine.Tests
             processor.GetPageRange("1-" + pageCount, new AsyncReportProcessorAction<IEnumerable<Instance.Page>> { Result = range => pages = range.ToList() });
 
             var texts = pages.SelectMany(p => p.Sections).SelectMany(s => s.Items).OfType<Instance.Label>().Select(l => l.Text).ToList();
-            Assert.Equal(2, pageCount);
+            Assert.Equal(3, pageCount);
             Assert.Equal(1, first.PageNumber);
             Assert.Equal("Orders", texts.First());
             Assert.Contains("Customer 60: 60", texts);
+            Assert.Contains("Order list", texts);
+            Assert.Contains("Page 2 of 3", texts);
+            var table = first.Sections.SelectMany(s => s.Items).OfType<Instance.Table>().Single();
+            var cells = table.Records.Select(r => string.Join("|", r.Fields.Select(f => ((Instance.Label)f.Item).Text)));
+            Assert.Equal(new[] { "Region|Amount", "North|10", "South|20" }, cells);
             Assert.Equal("Total 1830", texts.Last());
         }
     }

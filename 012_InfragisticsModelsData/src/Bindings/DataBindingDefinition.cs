@@ -111,6 +111,32 @@ namespace Infragistics.Models.Data.Bindings
             return new SourceActionBindingDefinition<TTarget, object>(action, subscribe, unsubscribe, null);
         }
 
+        /// <summary>
+        /// Invokes the action of the source object when the target raises the event that <paramref name="subscribe"/> hooks;
+        /// the handler it returns is kept per binding and unbinding calls its Unsubscribe with the target.
+        /// </summary>
+        public static DataBindingDefinition SourceAction<TTarget>(DataAction action,
+            Func<TTarget, IActionInvoker, ICustomEventHandler<TTarget>> subscribe)
+        {
+            var handlers = new System.Runtime.CompilerServices.ConditionalWeakTable<IActionInvoker, ICustomEventHandler<TTarget>>();
+            return new SourceActionBindingDefinition<TTarget, object>(action,
+                (target, invoker) =>
+                {
+                    var handler = subscribe(target, invoker);
+                    if (handler != null) handlers.Add(invoker, handler);
+                },
+                (target, invoker) =>
+                {
+                    ICustomEventHandler<TTarget> handler;
+                    if (handlers.TryGetValue(invoker, out handler))
+                    {
+                        handlers.Remove(invoker);
+                        handler.Unsubscribe(target);
+                    }
+                },
+                null);
+        }
+
         #endregion // Factory methods
     }
 }

@@ -31,6 +31,17 @@ namespace Infragistics.Models.Data.Serialization
             output.Write(SaveToString(obj, settings));
         }
 
+        /// <summary>
+        /// Writes into the stream as UTF-8 and leaves it open.
+        /// </summary>
+        public static void Save(DataObject obj, Stream output, DataXmlWriterSettings settings = null)
+        {
+            DataContract.NotNull(output, "output");
+            var writer = new StreamWriter(output);
+            Save(obj, writer, settings);
+            writer.Flush();
+        }
+
         #endregion
         #region SaveToString
 

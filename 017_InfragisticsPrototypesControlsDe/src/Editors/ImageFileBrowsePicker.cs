@@ -156,7 +156,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
                     var fileInfo = new FileInfo(fullFileName);
                     // Files with a non-image name or zero length reject the whole batch rather
                     // than being skipped.
-                    if (File.IsImage(fileInfo.Name) && fileInfo.Length != 0)
+                    if (File.IsValidImageExtension(fileInfo.Name) && fileInfo.Length != 0)
                     {
                         selectedImages.Add(fileInfo);
                     }

@@ -129,7 +129,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
 						{
 							Name = projectImage.Name,
 							ImagePath = path,
-							LastModified = System.IO.File.GetLastWriteTime(_environmentServices.ImageServices.GetAbsoluteImagePathForProject(projectImage.Name, _environmentServices.ActiveProject))
+							LastModified = System.IO.File.GetLastWriteTime(path)
 						};
 						_projectImages.Add(image);
 

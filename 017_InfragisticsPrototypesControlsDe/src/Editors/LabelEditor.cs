@@ -7,7 +7,17 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
 {
     public class LabelEditor : TextElementBasedEditor
     {
-		private readonly Label _label;
+		private readonly Model.Views.Controls.Label _label;
+
+		/// <summary>
+		/// Edits the label's text over <paramref name="ownerControl"/>, in place of the first TextBlock found in
+		/// <paramref name="textVisual"/>.
+		/// </summary>
+		public LabelEditor(Model.Views.Controls.Label label, UIElement ownerControl, UIElement textVisual)
+			: base(() => new TextBlockElement(textVisual.FindVisualChildByType<System.Windows.Controls.TextBlock>()), ownerControl, label.Text)
+		{
+			_label = label;
+		}
 
 		#region Base class overrides
 

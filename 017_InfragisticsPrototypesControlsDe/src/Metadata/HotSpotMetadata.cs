@@ -3,9 +3,9 @@ using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.Controls.Design.Metadata
 {
-    public class HotSpotMetadata : ViewElementMetadata<HotSpot>
+    public class HotSpotMetadata : ViewElementMetadata<Model.Views.Controls.HotSpot>
 	{
-		public HotSpotMetadata(HotSpot control, IDesignManagerHelper helper)
+		public HotSpotMetadata(Model.Views.Controls.HotSpot control, IDesignManagerHelper helper)
 			: base(control, helper)
 		{ }
 

@@ -79,7 +79,8 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 			                            , element => GetScrollableContainer(element).HorizontalScrollBar
 			                            , element => GetScrollableContainer(element).VerticalScrollBar
 			                            , setSelectedCellHorizontalScroll
-			                            , setSelectedCellVerticalScroll);
+			                            , setSelectedCellVerticalScroll
+			                            , true, false); // scroll parts shown; the setters above make their own transactions
             
             // The hint gets both the model and its visual, after the scrollbars are set up.
             // Deactivate turns it off again.

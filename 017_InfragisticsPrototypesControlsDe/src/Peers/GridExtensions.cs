@@ -12,22 +12,22 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
     {
         private static readonly GridEditor _GridEditor = new GridEditor();
 
-        public static void InsertColumn(Grid grid, int index)
+        public static void InsertColumn(this Grid grid, int index)
         {
             _GridEditor.InsertColumn(grid, index);
         }
 
-        public static void RemoveColumn(Grid grid, int index)
+        public static void RemoveColumn(this Grid grid, int index)
         {
             _GridEditor.RemoveColumn(grid, index);
         }
 
-        public static void RemoveRow(Grid grid, int index)
+        public static void RemoveRow(this Grid grid, int index)
         {
             _GridEditor.RemoveRow(grid, index);
         }
 
-        public static void InsertRow(Grid grid, int index)
+        public static void InsertRow(this Grid grid, int index)
         {
             _GridEditor.InsertRow(grid, index);
         }

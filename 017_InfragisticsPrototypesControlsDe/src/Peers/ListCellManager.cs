@@ -60,7 +60,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 			if (List.Direction == Model.Views.Controls.ListDirection.Horizontal)
 				return ResizeDirections.Right;
 			if (List.Direction == Model.Views.Controls.ListDirection.Vertical)
-				return ResizeDirections.Down;
+				return ResizeDirections.Bottom;
 
 			return ResizeDirections.None;
 		}
@@ -199,7 +199,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 				// Assumes the template content is an IContainer; any other content makes container
 				// null and the Add call fails.
 				var container = template.Content as IContainer;
-				item.Customizations.Add(OperationFactory.Add(item, container.Children, label));
+				item.Customizations.Add(OperationFactory.Add(item, container.Children, label, null));
 			}
 
 			return new ListItem { Content = item };

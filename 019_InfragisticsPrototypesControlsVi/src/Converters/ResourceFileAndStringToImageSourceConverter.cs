@@ -63,8 +63,8 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings.Converters
                 }
 
                 return _environmentServices.ImageServices.GetBitmapImage(
-                    image,
-                    project);
+                    image.SourcePath, image.OwnerView,
+                    project, true);
             }
             else
             {

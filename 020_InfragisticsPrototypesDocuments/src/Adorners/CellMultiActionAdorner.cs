@@ -230,7 +230,7 @@ namespace Infragistics.Prototypes.Documents.Adorners
             return control;
         }
 
-        private void OnOperationBegan(object sender, System.EventArgs e)
+        protected virtual void OnOperationBegan(object sender, System.EventArgs e)
         {
             // The adorner is hidden while an interactive operation runs, so it does not sit over
             // the element being changed.

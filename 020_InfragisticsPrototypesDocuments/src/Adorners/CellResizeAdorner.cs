@@ -12,7 +12,7 @@ namespace Infragistics.Prototypes.Documents.Adorners
     /// <summary>
     /// A resize adorner for the cells.
     /// </summary>
-    public class CellResizeAdorner : CellMultiActionAdorner<Controls.Design.InteractiveOperation>
+    public class CellResizeAdorner : CellMultiActionAdorner<InteractiveOperation>
     {
         #region Constants
 
@@ -154,28 +154,28 @@ namespace Infragistics.Prototypes.Documents.Adorners
             // template may leave any of them out. Re-applying the template replaces all eight
             // references.
             TopLeft = this.GetTemplateChild("TopLeft") as FrameworkElement;
-            SetActionIfNotNull(TopLeft, Controls.Design.InteractiveOperation.ResizeTopLeft);
+            SetActionIfNotNull(TopLeft, InteractiveOperation.ResizeTopLeft);
 
             Top = this.GetTemplateChild("Top") as FrameworkElement;
-            SetActionIfNotNull(Top, Controls.Design.InteractiveOperation.ResizeTop);
+            SetActionIfNotNull(Top, InteractiveOperation.ResizeTop);
 
             TopRight = this.GetTemplateChild("TopRight") as FrameworkElement;
-            SetActionIfNotNull(TopRight, Controls.Design.InteractiveOperation.ResizeTopRight);
+            SetActionIfNotNull(TopRight, InteractiveOperation.ResizeTopRight);
 
             Left = this.GetTemplateChild("Left") as FrameworkElement;
-            SetActionIfNotNull(Left, Controls.Design.InteractiveOperation.ResizeLeft);
+            SetActionIfNotNull(Left, InteractiveOperation.ResizeLeft);
 
             Right = this.GetTemplateChild("Right") as FrameworkElement;
-            SetActionIfNotNull(Right, Controls.Design.InteractiveOperation.ResizeRight);
+            SetActionIfNotNull(Right, InteractiveOperation.ResizeRight);
 
             BottomLeft = this.GetTemplateChild("BottomLeft") as FrameworkElement;
-            SetActionIfNotNull(BottomLeft, Controls.Design.InteractiveOperation.ResizeBottomLeft);
+            SetActionIfNotNull(BottomLeft, InteractiveOperation.ResizeBottomLeft);
 
             Bottom = this.GetTemplateChild("Bottom") as FrameworkElement;
-            SetActionIfNotNull(Bottom, Controls.Design.InteractiveOperation.ResizeBottom);
+            SetActionIfNotNull(Bottom, InteractiveOperation.ResizeBottom);
 
             BottomRight = this.GetTemplateChild("BottomRight") as FrameworkElement;
-            SetActionIfNotNull(BottomRight, Controls.Design.InteractiveOperation.ResizeBottomRight);
+            SetActionIfNotNull(BottomRight, InteractiveOperation.ResizeBottomRight);
         }
         #endregion OnApplyTemplate
 
@@ -319,7 +319,7 @@ namespace Infragistics.Prototypes.Documents.Adorners
         /// </summary>
         /// <param name="obj">The object.</param>
         /// <param name="action">The action.</param>
-        protected void SetActionIfNotNull(DependencyObject obj, Controls.Design.InteractiveOperation action)
+        protected void SetActionIfNotNull(DependencyObject obj, InteractiveOperation action)
         {
             if (obj != null)
             {

@@ -151,8 +151,8 @@ namespace Infragistics.Prototypes.Documents.Adorners
             ManagedInput.TextWrapping = TextWrapping.Wrap;
             ManagedInput.AcceptsReturn = true;
             ManagedInput.HorizontalContentAlignment = HorizontalAlignment.Stretch;
-            ManagedInput.TextBox.Style = EditTextBoxStyle;
-            ManagedInput.PasswordBox.Style = PasswordBoxStyle;
+            ManagedInput.TextBox.Style = (Style)Resources["EditTextBoxStyle"];
+            ManagedInput.PasswordBox.Style = (Style)Resources["PasswordBoxStyle"];
             ManagedInput.BlockArrows = true;
             ManagedInput.BlockBackspace = true;
             ManagedInput.HandleUndoRedo = true;

@@ -48,7 +48,7 @@ namespace Infragistics.Prototypes.Documents.Adorners
         #endregion Fields
 
         #region Constructor
-        public ScrollBarAdorner(DesignerServices services) : base(services, isVisible: false)
+        public ScrollBarAdorner(DesignerServices services) : base(services, false)
         {
             InitializeComponent();
             _horizontalScrollablePart = new Border();

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
+using Infragistics.Designers;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Design;
@@ -12,7 +13,8 @@ using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Extensions;
 using ControlBase = Infragistics.Prototypes.Model.Views.Control;
-using HorizontalAlignment = Infragistics.Prototypes.Model.Views.Primitives.HorizontalAlignment;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
+using Panel = System.Windows.Controls.Panel;
 
 namespace Infragistics.Prototypes.Documents.Adorners
 {

@@ -521,7 +521,7 @@ namespace Infragistics.Prototypes.Documents.Controls
         {
             // The bitmap is created at the requested size with truncated dimensions, and it stays
             // blank when there is no element.
-            var wb = new WriteableBitmap((int)size.Width, (int)size.Height);
+            var wb = new WriteableBitmap((int)size.Width, (int)size.Height, 96, 96, PixelFormats.Pbgra32, null);
 
             if (_zoomableElement != null)
             {

@@ -88,6 +88,15 @@ namespace Infragistics.Prototypes.Documents.Policies
         #region Methods
 
         /// <summary>
+        /// The only selected element when it is a <typeparamref name="T"/>; otherwise null.
+        /// </summary>
+        protected virtual T GetSelected()
+        {
+            var selection = Services.SelectionServices;
+            return selection.IsSingleSelection ? System.Linq.Enumerable.First(selection.Selection) as T : null;
+        }
+
+        /// <summary>
         /// Invoked when <see cref="IsEnabled"/> needs to be re-evaluated.
         /// </summary>
         /// <param name="element">The element to evaluate.</param>

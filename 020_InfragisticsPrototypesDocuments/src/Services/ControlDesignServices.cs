@@ -299,6 +299,26 @@ namespace Infragistics.Prototypes.Documents.Services
             return alreadyInsideTransaction ? manager.DeleteCurrent() : ExecuteInsideTransaction(SR.TransactionDeleteCell, () => manager.DeleteCurrent());
         }
 
+        public bool MoveLeft() { return Move(m => m.MoveLeft()); }
+        public bool MoveRight() { return Move(m => m.MoveRight()); }
+        public bool MoveUp() { return Move(m => m.MoveUp()); }
+        public bool MoveDown() { return Move(m => m.MoveDown()); }
+
+        /// <summary>Swaps the current cell with its neighbour, in a transaction, and keeps the adorner on it.</summary>
+        public bool SwapLeft() { return Move(m => ExecuteInsideTransaction(SR.TransactionSwapCells, m.SwapLeft)); }
+        public bool SwapRight() { return Move(m => ExecuteInsideTransaction(SR.TransactionSwapCells, m.SwapRight)); }
+        public bool SwapUp() { return Move(m => ExecuteInsideTransaction(SR.TransactionSwapCells, m.SwapUp)); }
+        public bool SwapDown() { return Move(m => ExecuteInsideTransaction(SR.TransactionSwapCells, m.SwapDown)); }
+
+        private bool Move(Func<ICellManager, bool> move)
+        {
+            var manager = CellManager;
+            if (manager == null || !move(manager))
+                return false;
+            TurnOn(manager);
+            return true;
+        }
+
         public bool HandleTab()
         {
             // Expects an active peer that manages cells, as does MoveOrInsertNext.

@@ -12,12 +12,12 @@ namespace Infragistics.Prototypes.Documents.Services
     [SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "Generated code.")]
     public static class CopyPasteProcessorsInternals
     {
-        public static string GetSource(Infragistics.Models.Data.DataObject obj)
+        public static string GetSource(this Infragistics.Models.Data.DataObject obj)
         {
             return (string)SourceExtensionProperty.GetValue(obj);
         }
 
-        public static void SetSource(Infragistics.Models.Data.DataObject obj, string value)
+        public static void SetSource(this Infragistics.Models.Data.DataObject obj, string value)
         {
             SourceExtensionProperty.SetValue(obj, value);
         }
@@ -33,11 +33,11 @@ namespace Infragistics.Prototypes.Documents.Services
         /// <summary>
         /// Provides runtime type information for <see cref="Infragistics.Models.Data.DataObject"/> instances that represent 'CopyPasteProcessorsInternals'.
         /// </summary>
-        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Documents.Services", "CopyPasteProcessorsInternals", DataTypeKind.ReferenceType, typeof(CopyPasteProcessorsInternals), typeof(DataObject), null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Documents.Services", "CopyPasteProcessorsInternals", DataTypeKind.CompositeType, typeof(CopyPasteProcessorsInternals), typeof(DataObject), null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
 
         /// <summary>
         /// Provides runtime type information for <see cref="Infragistics.Models.Data.DataProperty"/>.
         /// </summary>
-        public static readonly Infragistics.Models.Data.DataProperty SourceExtensionProperty = DataProperty.Create(DataTypeInstance, "Source", typeof(string), string.Empty, DataPropertyFlags.AddOnMember);
+        public static readonly Infragistics.Models.Data.DataProperty SourceExtensionProperty = DataProperty.Create(DataTypeInstance, "Source", typeof(string), string.Empty, DataPropertyFlags.Extension);
     }
 }

@@ -81,7 +81,7 @@ namespace Infragistics.Prototypes.Documents.Services
             var bounds = _designServices.Tree.GetBounds(dataObject);
             if( bounds.IsEmpty )
             {
-                var controlBounds = dataObject.GetBounds(false);
+                var controlBounds = dataObject is Model.Views.Control control ? control.GetBounds() : null;
                 if( controlBounds != null )
                 {
                     if( controlBounds.AutoHeight || controlBounds.AutoWidth )

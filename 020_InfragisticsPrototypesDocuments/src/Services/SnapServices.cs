@@ -5,7 +5,6 @@ namespace Infragistics.Prototypes.Documents.Services
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
-    using Infragistics.Controls.Layouts.Primitives;
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Documents.Services.Alignment;
     using Infragistics.Prototypes.Extensions;

@@ -375,9 +375,9 @@ namespace Infragistics.Prototypes.Documents.Tasks
         /// Subscribes and activates in one step. It throws like Subscribe if this binding's command
         /// is already subscribed.
         /// </summary>
-        protected void SubscribeAndActivate(InputBinding input, EventHandler<ExecutedToolEventArgs> handler, bool handledCommandsToo = false)
+        protected void SubscribeAndActivate(InputBinding input, EventHandler<ExecutedToolEventArgs> handler, bool blocksOtherTasks = false)
         {
-            this.Subscribe(input, handler, handledCommandsToo);
+            this.Subscribe(input, handler, blocksOtherTasks);
             this.Activate((ToolCommand)input.Command);
         }
         #endregion //SubscribeAndActivate

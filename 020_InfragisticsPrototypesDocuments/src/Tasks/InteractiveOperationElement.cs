@@ -9,6 +9,7 @@ namespace Infragistics.Prototypes.Documents.Tasks
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Controls.Design;
     using Infragistics.Prototypes.Documents.Services;
+    using Infragistics.Prototypes.Model.Design;
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 
@@ -294,13 +295,13 @@ namespace Infragistics.Prototypes.Documents.Tasks
         {
             // Elements that only support proportional resizing count as resizable on both axes,
             // whatever ResizeDirection says.
-            return (this.MetadataManager.ResizeDirection & ResizeDirection.Vertical) != ResizeDirection.None
+            return (this.MetadataManager.ResizeDirection & ResizeDirections.Vertical) != ResizeDirections.None
                 || this.MetadataManager.OnlyProportionalResizeSupported;
         }
 
         protected virtual bool CanResizeX()
         {
-            return (this.MetadataManager.ResizeDirection & ResizeDirection.Horizontal) != ResizeDirection.None
+            return (this.MetadataManager.ResizeDirection & ResizeDirections.Horizontal) != ResizeDirections.None
                 || this.MetadataManager.OnlyProportionalResizeSupported;
         }
 

@@ -20,15 +20,15 @@ namespace Infragistics.Prototypes.Documents.Tasks
 		/// Only the space KeyDown binding is active at construction. The other bindings are
 		/// activated in StartPan and deactivated in EndPan.
 		/// </summary>
-		private static readonly InputBinding _SelectPanInput = new InputBinding(SpaceKeyDownCommand, new KeyboardGesture(GestureAction.KeyDown, Key.Space));
+		private static readonly InputBinding _SelectPanInput = new InputBinding(BaseTask.SpaceKeyDownCommand, new KeyboardGesture(GestureAction.KeyDown, Key.Space));
 		private static readonly InputBinding _PanPressHoldInput = new InputBinding(PanCommand, new MouseGesture(GestureAction.LeftButtonDown));
-		private static readonly InputBinding _PanHoldMoveInput = new InputBinding(PanCommand, new MouseGesture(GestureAction.MouseMove));
-		private static readonly InputBinding _UnselectPanInput = new InputBinding(SpaceKeyUpCommand, new KeyboardGesture(GestureAction.KeyUp, Key.Space));
+		private static readonly InputBinding _PanHoldMoveInput = new InputBinding(PanCommand, new MouseGesture(GestureAction.Move));
+		private static readonly InputBinding _UnselectPanInput = new InputBinding(BaseTask.SpaceKeyUpCommand, new KeyboardGesture(GestureAction.KeyUp, Key.Space));
 		/// <summary>
 		/// Releasing the left button is routed to the same command as space KeyUp, so it also ends
 		/// the pan.
 		/// </summary>
-		private static readonly InputBinding _PanReleaseInput = new InputBinding(SpaceKeyUpCommand, new MouseGesture(GestureAction.LeftButtonUp));
+		private static readonly InputBinding _PanReleaseInput = new InputBinding(BaseTask.SpaceKeyUpCommand, new MouseGesture(GestureAction.LeftButtonUp));
 		#endregion
 
 		#region members
@@ -51,9 +51,9 @@ namespace Infragistics.Prototypes.Documents.Tasks
 			services.InteractiveOperationsServices.Register(_operationHelper);
 
 			Activate(_SelectPanInput);
-			Subscribe(SpaceKeyDownCommand, StartPan);
+			Subscribe(BaseTask.SpaceKeyDownCommand, StartPan);
 			Subscribe(PanCommand, Pan);
-			Subscribe(SpaceKeyUpCommand, EndPan, true);
+			Subscribe(BaseTask.SpaceKeyUpCommand, EndPan, true);
 		}
 		#endregion
 

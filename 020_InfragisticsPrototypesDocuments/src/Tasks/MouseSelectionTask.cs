@@ -220,7 +220,7 @@ namespace Infragistics.Prototypes.Documents.Tasks
 
 			List<Rect> elementsThatBlockSelectionBehind = new List<Rect>();
 			var rootVisualTransform = _services.LayerServices.ModelViewToElementTransformation(Application.Current.RootVisual);
-			foreach (DataObject element in _services.ModelViewServices.GetModelsIn<DataObject>(rect, _services.IsSelectableBySelectionBox))
+			foreach (DataObject element in _services.ModelViewServices.GetModelsIn(rect, _services.IsSelectableBySelectionBox))
 			{
 				if (element == _services.ModelTargetRoot)
 				{

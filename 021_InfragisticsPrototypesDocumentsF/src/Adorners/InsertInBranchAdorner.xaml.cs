@@ -125,21 +125,21 @@ namespace Infragistics.Prototypes.Documents.Flows.Adorners
         /// </summary>
         private static Point GetAdornerPosition(Connector connector)
         {
-            Infragistics.Prototypes.Model.Primitives.Point startPoint = default(Infragistics.Prototypes.Model.Primitives.Point),
-                middlePoint = default(Infragistics.Prototypes.Model.Primitives.Point),
-                endPoint = default(Infragistics.Prototypes.Model.Primitives.Point);
-            connector.LoadPoints(ref startPoint, ref middlePoint, ref endPoint);
+            System.Windows.Point startPoint = default(System.Windows.Point),
+                middlePoint = default(System.Windows.Point),
+                endPoint = default(System.Windows.Point);
+            connector.LoadPoints(out startPoint, out middlePoint, out endPoint);
             // A middle point of (0,0) counts as "no explicit middle point".
             if(connector.MiddleX !=0 || connector.MiddleY != 0)
                 return middlePoint.ToNative();
 
             var segment = new Segment(startPoint.X, startPoint.Y, endPoint.X, endPoint.Y);
             double x, y;
-            var sourceRect = new Infragistics.Prototypes.Model.Primitives.Rect(connector.Source.X, connector.Source.Y, connector.Source.VisualWidth, connector.Source.VisualHeight);
+            var sourceRect = new System.Windows.Rect(connector.Source.X, connector.Source.Y, connector.Source.VisualWidth, connector.Source.VisualHeight);
             if (segment.IntersectRect(sourceRect, out x, out y, true))//Intersect with the Source
             {
                 var intersection = new Point(x, y);
-                var targetRect = new Infragistics.Prototypes.Model.Primitives.Rect(connector.Target.X,connector.Target.Y , connector.Target.VisualWidth, connector.Target.VisualHeight);
+                var targetRect = new System.Windows.Rect(connector.Target.X,connector.Target.Y , connector.Target.VisualWidth, connector.Target.VisualHeight);
                 // Empty target bounds fall back to the middle point.
                 if (!targetRect.IsEmpty)
                 {

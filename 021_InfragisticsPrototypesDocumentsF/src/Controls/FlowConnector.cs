@@ -7,8 +7,8 @@ using System.Windows.Media;
 using Infragistics.Prototypes.Model.Flows.Utils;
 using System.Windows.Shapes;
 using Infragistics.Models.Presentation;
-using ModelRect = Infragistics.Prototypes.Model.Primitives.Rect;
-using ModelPoint = Infragistics.Prototypes.Model.Primitives.Point;
+using ModelRect = System.Windows.Rect;
+using ModelPoint = System.Windows.Point;
 
 namespace Infragistics.Prototypes.Documents.Flows.Controls
 {
@@ -456,7 +456,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Controls
 			ModelPoint startPoint = default(ModelPoint);
 			if (!source.IsEmpty)
 			{
-				bezier.Intersect(source, ref startPoint, ref startSegment, this._flatten, false);
+				bezier.Intersect(source, out startPoint, out startSegment, this._flatten, false);
 				// One end of the crossing flattened segment lies inside the box. The outside end
 				// is kept and joined to the hit point, so the arrowhead's direction follows the
 				// curve at the border and its tip lands on the border.
@@ -486,7 +486,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Controls
 			ModelPoint endPoint = default(ModelPoint);
 			if (!target.IsEmpty)
 			{
-				bezier.Intersect(target, ref endPoint, ref endSegment, this._flatten, true);
+				bezier.Intersect(target, out endPoint, out endSegment, this._flatten, true);
 				if (target.ToNative().Contains(new System.Windows.Point(endSegment.X1, endSegment.Y1)))
 				{
 					endSegment = new Segment(endSegment.X2, endSegment.Y2, endPoint.X, endPoint.Y);

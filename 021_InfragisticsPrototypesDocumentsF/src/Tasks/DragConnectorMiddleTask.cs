@@ -24,7 +24,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks {
         public static readonly ToolCommand DragEndPointCommand = new ToolCommand("DragEndPoint");
         public static readonly ToolCommand SetEndPointCommand = new ToolCommand("SetEndPoint");
 
-        private static readonly InputBinding _SetStartPointInput = new InputBinding(SetStartPointCommand, new MouseGesture(GestureAction.Click));
+        private static readonly InputBinding _SetStartPointInput = new InputBinding(SetStartPointCommand, new MouseGesture(GestureAction.LeftClick));
         private static readonly InputBinding _DragEndPointInput = new InputBinding(DragEndPointCommand, new MouseGesture(GestureAction.Hold));
         private static readonly InputBinding _SetEndPointInput = new InputBinding(SetEndPointCommand, new MouseGesture(GestureAction.Unclick));
 

@@ -281,7 +281,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
 
             if (!rejectChanges && connector != null)
             {
-                Model.Primitives.Rect intersection = connector.Source.GetBoundsRect();
+                System.Windows.Rect intersection = connector.Source.GetBoundsRect();
                 intersection.Intersect(connector.Target.GetBoundsRect());
 
                 // The connector is selected only when its two steps' bounds do not overlap.

@@ -20,6 +20,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Input;
 using Point=System.Windows.Point;
 
 namespace Infragistics.Prototypes.Documents.Flows.Tasks

@@ -3,6 +3,7 @@ using Infragistics.Designers.Services;
 using Infragistics.Designers.Tools;
 using System;
 using System.Windows;
+using System.Windows.Input;
 
 namespace Infragistics.Prototypes.Documents.Flows.Tasks
 {

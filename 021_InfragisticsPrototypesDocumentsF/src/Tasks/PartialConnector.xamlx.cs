@@ -166,7 +166,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
         /// <summary>
         /// The data type instance.
         /// </summary>
-        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Documents.Flows.Tasks", "PartialConnector", DataTypeKind.None, typeof(PartialConnector), typeof(DataObject), null, t => new PartialConnector(), LoadTypeMembers);
+        public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Documents.Flows.Tasks", "PartialConnector", DataTypeKind.CompositeType, typeof(PartialConnector), typeof(DataObject), null, t => new PartialConnector(), LoadTypeMembers);
 
         /// <summary>
         /// A custom illistration point assigned as a connector source

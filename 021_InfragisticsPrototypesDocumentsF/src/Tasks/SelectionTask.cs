@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Windows.Input;
 using Infragistics.Designers.Services;
 using Infragistics.Designers.Tools;
 using Infragistics.Designers.Input;

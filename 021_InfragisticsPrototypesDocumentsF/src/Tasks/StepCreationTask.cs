@@ -12,7 +12,7 @@ using Infragistics.Prototypes.Documents.Flows.Adorners.Policies;
 using Infragistics.Prototypes.Documents.Flows.Services;
 using Infragistics.Prototypes.Documents.Tasks;
 using Infragistics.Prototypes.Model.Flows;
-using Primitives = Infragistics.Prototypes.Model.Primitives;
+using Primitives = System.Windows;
 
 namespace Infragistics.Prototypes.Documents.Flows.Tasks
 {
@@ -297,7 +297,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
         private bool ConnectorAboveStep(Connector modifiedConnector)
         {
             Primitives.Point start = default(Primitives.Point), end = default(Primitives.Point), control = default(Primitives.Point);
-            modifiedConnector.LoadPoints(ref start, ref control, ref end);
+            modifiedConnector.LoadPoints(out start, out control, out end);
             var topLeft = new Point(Math.Min(start.X, end.X), Math.Min(start.Y, end.Y));
             var bottomRight = new Point(Math.Max(start.X, end.X), Math.Max(start.Y, end.Y));
             var stepsBetweenConnector = modifiedConnector.Flow.GetStepsInBounds(new Primitives.Rect(topLeft.X, topLeft.Y, bottomRight.X - topLeft.X, bottomRight.Y - topLeft.Y), false);

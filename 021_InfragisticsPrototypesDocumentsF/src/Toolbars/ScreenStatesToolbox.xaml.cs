@@ -27,7 +27,6 @@ using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
 using Scene = Infragistics.Prototypes.Model.Views.Interactions.Scene;
-using Transition = Infragistics.Prototypes.Model.Views.Interactions.Transition;
 using System.Windows.Controls.Primitives;
 
 namespace Infragistics.Prototypes.Documents.Flows.Toolbars

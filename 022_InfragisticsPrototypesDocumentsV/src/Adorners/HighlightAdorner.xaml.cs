@@ -12,7 +12,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         /// The alternative stroke is an opaque orange.
         /// </summary>
         public HighlightAdorner(HighlightAdornerProvider provider, bool useAlternativeColor = false)
-            : base(provider, designerCanvas: false)
+            : base(provider, false)
         {
             InitializeComponent();
 

@@ -19,7 +19,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         private const double BorderStrokeWidth = 1;
 
         public MultipleItemSelectionAdorner(DesignerServices services)
-            : base(services, designerCanvas: false)
+            : base(services, false)
         {
             SetZIndex(AdornerIndex.SelectionStrokeLayer);
             InitializeComponent();

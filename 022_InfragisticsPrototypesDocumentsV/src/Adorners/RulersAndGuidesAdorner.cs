@@ -14,7 +14,7 @@ using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Orientation = Infragistics.Prototypes.Model.Views.Primitives.Orientation;
+using Orientation = System.Windows.Controls.Orientation;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

@@ -11,6 +11,7 @@ using Infragistics.Models.PropertyEditor.EditControls;
 using Infragistics.Models.PropertyEditor.Utils;
 using Infragistics.Prototypes.Model.Views.Controls;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
+using Button = System.Windows.Controls.Button;
 
 #endregion // Using directives
 

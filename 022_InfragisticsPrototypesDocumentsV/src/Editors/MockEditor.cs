@@ -7,6 +7,7 @@ using Infragistics.Models.PropertyEditor.EditControls;
 using Infragistics.Models.PropertyEditor.Utils;
 using Infragistics.Prototypes.Model.Views.Controls;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
+using Button = System.Windows.Controls.Button;
 
 namespace Infragistics.Prototypes.Documents.Views.Editors
 {

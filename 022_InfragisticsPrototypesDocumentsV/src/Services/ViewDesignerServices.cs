@@ -1139,8 +1139,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
 				// Methods
 
-				public Model.Primitives.Point Transform(
-					Model.Primitives.Point point)
+				public System.Windows.Point Transform(
+					System.Windows.Point point)
 				{
 					return _transform.Transform(point.ToNative()).ToPrimitive();
 				}
@@ -1166,7 +1166,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
 				// Methods
 
-				public Model.Primitives.Point Transform(Model.Primitives.Point point)
+				public System.Windows.Point Transform(System.Windows.Point point)
 				{
 					// The offset is added after the base transform, so it is in the target's
 					// coordinates.
@@ -1287,7 +1287,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 				}
 			}
 
-			public Model.Primitives.Rect GetBounds(
+			public System.Windows.Rect GetBounds(
 				ViewElement element,
 				ViewElement relativeTo = null)
 			{
@@ -1304,13 +1304,13 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 				return bounds.ToModel();
 			}
 
-			public Model.Primitives.Point GetPosition(
+			public System.Windows.Point GetPosition(
 				ViewElement element,
 				ViewElement relativeTo = null)
 			{
 				// The top-left corner of the bounds.
 				var bounds = GetBounds(element, relativeTo);
-				return new Model.Primitives.Point(bounds.X, bounds.Y);
+				return new System.Windows.Point(bounds.X, bounds.Y);
 			}
 
 			/// <summary>

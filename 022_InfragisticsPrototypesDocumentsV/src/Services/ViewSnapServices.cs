@@ -12,7 +12,7 @@ using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 using Infragistics.Prototypes.Model.Views.Design;
 using DataObjectTree = Infragistics.Prototypes.Documents.Services.DataObjectTree;
-using Point = Infragistics.Prototypes.Model.Primitives.Point;
+using Point = System.Windows.Point;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {

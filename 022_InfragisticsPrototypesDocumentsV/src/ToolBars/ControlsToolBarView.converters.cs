@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
+using System.Windows;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Model.Views;

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents.Toolbars;
-using ScrollChangedEventArgs = Infragistics.Prototypes.Controls.ScrollChangedEventArgs;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

@@ -48,6 +48,14 @@ namespace Infragistics.Prototypes.Extensions.Commands
         }
 
         /// <summary>
+        /// Allows us to write myCommand += myAction, as for a delegate.
+        /// </summary>
+        public static DelegateCommand operator +(DelegateCommand c1, Action action)
+        {
+            return c1 + new DelegateCommand(action);
+        }
+
+        /// <summary>
         /// The parameterless form forwards null, the same argument the combined command passes.
         /// </summary>
         public void Execute()

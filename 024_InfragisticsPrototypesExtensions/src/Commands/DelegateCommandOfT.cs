@@ -20,9 +20,27 @@ namespace Infragistics.Prototypes.Extensions.Commands
 
         public event EventHandler CanExecuteChanged;
 
+        private bool _isDisabled;
+
+        /// <summary>
+        /// A disabled command can't execute; a change raises CanExecuteChanged.
+        /// </summary>
+        public bool IsDisabled
+        {
+            get { return _isDisabled; }
+            set
+            {
+                if (_isDisabled == value)
+                    return;
+                _isDisabled = value;
+                if (CanExecuteChanged != null)
+                    CanExecuteChanged(this, EventArgs.Empty);
+            }
+        }
+
         public bool CanExecute(object parameter)
         {
-            return true;
+            return !_isDisabled;
         }
 
         public void Execute(object parameter)

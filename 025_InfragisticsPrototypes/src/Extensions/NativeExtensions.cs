@@ -57,7 +57,7 @@ namespace Infragistics.Prototypes.Extensions
                 TryHtmlPageInvoke("ApplicationLoaded");
         }
 
-        public static string PickFolder(string defaultFolder)
+        public static string PickFolder(this string defaultFolder)
         {
             if (EnvironmentHelper.IsHosted)
                 return TryHtmlPageInvoke("PickFolder", defaultFolder) as string;
@@ -275,7 +275,7 @@ namespace Infragistics.Prototypes.Extensions
         /// " 42\n" gives 42. Returns -1 for an empty result or any failure, including a non-numeric
         /// one.
         /// </summary>
-        public static long Ping(string url)
+        public static long Ping(this string url)
         {
             string result = string.Empty;
             try

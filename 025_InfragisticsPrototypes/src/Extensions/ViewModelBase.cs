@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Linq.Expressions;
 
 namespace Infragistics.Prototypes.Extensions
@@ -9,9 +11,44 @@ namespace Infragistics.Prototypes.Extensions
     /// Base of the view models: raises PropertyChanged, sets backing fields, and brackets the time
     /// a view model is bound to its model between Bind and Unbind.
     /// </summary>
-    public class ViewModelBase : INotifyPropertyChanged
+    public class ViewModelBase : INotifyPropertyChanged, INotifyDataErrorInfo
     {
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>Raised for a validated property whenever it changes, so bindings ask for its errors again.</summary>
+        public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
+
+        private readonly Dictionary<string, Func<ValidateResult>> _validations = new Dictionary<string, Func<ValidateResult>>();
+
+        /// <summary>Whether every validation added with AddValidation passes now.</summary>
+        public bool IsValid
+        {
+            get { return _validations.Values.All(validate => validate().IsOk); }
+        }
+
+        public bool HasErrors
+        {
+            get { return !IsValid; }
+        }
+
+        /// <summary>The message of the property's failing validation, or none.</summary>
+        public IEnumerable GetErrors(string propertyName)
+        {
+            Func<ValidateResult> validate;
+            var result = propertyName != null && _validations.TryGetValue(propertyName, out validate) ? validate() : ValidateResult.Ok();
+            return result.IsOk ? new string[0] : new[] { result.Message };
+        }
+
+        /// <summary>Validates the property with the function (the last one added for it), on every change.</summary>
+        protected void AddValidation(string propertyName, Func<ValidateResult> validate)
+        {
+            _validations[propertyName] = validate;
+        }
+
+        protected void AddValidation<T>(Expression<Func<T>> property, Func<ValidateResult> validate)
+        {
+            AddValidation(((MemberExpression)property.Body).Member.Name, validate);
+        }
 
         public bool IsBound { get; private set; }
 
@@ -57,6 +94,8 @@ namespace Infragistics.Prototypes.Extensions
             var handler = PropertyChanged;
             if (handler != null)
                 handler(this, new PropertyChangedEventArgs(property));
+            if (ErrorsChanged != null && property != null && _validations.ContainsKey(property))
+                ErrorsChanged(this, new DataErrorsChangedEventArgs(property));
         }
 
         /// <summary>

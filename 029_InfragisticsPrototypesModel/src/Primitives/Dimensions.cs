@@ -78,6 +78,33 @@ namespace Infragistics.Prototypes.Model.Primitives
 		public int Height { get { return _height; } }
 		#endregion
 
+		/// <summary>
+		/// Returns the width divided by the height, or 0 when the height is 0.
+		/// </summary>
+		public double GetAspectRatio()
+		{
+			return _height == 0 ? 0 : (double)_width / _height;
+		}
+
+		/// <summary>
+		/// Returns the scale that fits these dimensions into a square of the given side, keeping the aspect ratio.
+		/// </summary>
+		public double GetRatioToFit(double maxSize)
+		{
+			return GetRatioToFit(maxSize, maxSize);
+		}
+
+		/// <summary>
+		/// Returns the scale that fits these dimensions into the given width and height, keeping the aspect ratio;
+		/// 1 when either side is 0.
+		/// </summary>
+		public double GetRatioToFit(double maxWidth, double maxHeight)
+		{
+			if (_width <= 0 || _height <= 0)
+				return 1;
+			return System.Math.Min(maxWidth / _width, maxHeight / _height);
+		}
+
 		#region Overrides
 
 		/// <summary>

@@ -445,7 +445,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
                                         MergeOperations.SwapDown(context, siblingMove, operations, i);
 
                                         if (siblingMove.OldBounds != siblingMove.NewBounds || siblingMove.OldIndex != siblingMove.NewIndex || siblingMove.IsPanelChanged)
-                                            siblingMove.UpdateDefinition(context);
+                                            siblingMove.UpdateDefinition();
                                         else
                                             context.RemoveOperation(siblingMove);
                                     }
@@ -496,7 +496,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
                             else
                             {
                                 siblingMove.NewBounds = this.NewBounds;
-                                siblingMove.UpdateDefinition(context);
+                                siblingMove.UpdateDefinition();
                             }
 
                             return true;
@@ -709,9 +709,9 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
                 previous.Swap(this);
             }
 
-            public void UpdateDefinition(IMergeContext context)
+            public void UpdateDefinition()
             {
-                this._move.UpdateDefinition(context);
+                this._move.UpdateDefinition();
             }
         }
 
@@ -783,15 +783,15 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             }
 
 
-            public void UpdateDefinition(IMergeContext context)
+            public void UpdateDefinition()
             {
-                this._move.UpdateDefinition(context);
+                this._move.UpdateDefinition();
             }
         }
 
         #endregion
 
-        public void UpdateDefinition(IMergeContext context)
+        public void UpdateDefinition()
         {
             if (this.IsApplied)
             {

@@ -35,6 +35,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			Instance.Values.Add(new DataEnumValue("Italic", (int)FontStyle.Italic));
 			Instance.Values.Add(new DataEnumValue("Underline", (int)FontStyle.Underline));
 			Instance.Values.Add(new DataEnumValue("Bold", (int)FontStyle.Bold));
+			Instance.Values.Add(new DataEnumValue("Strike", (int)FontStyle.Strike));
 
 			#endregion //DataTypeInitialization
 		}

@@ -39,6 +39,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// </summary>
         Bold = 8,
 
+        /// <summary>
+        /// Gets the value 'Strike'.
+        /// </summary>
+        Strike = 16,
+
         // Names the iOS controls use for these styles.
         Regular = Normal, Default = Normal, Light = Normal, MediumLight = Normal, Medium = Normal,
         SemiBold = Bold, MediumBold = Bold, Underlined = Underline

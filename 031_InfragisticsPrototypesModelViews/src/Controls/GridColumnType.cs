@@ -25,6 +25,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// <summary>
         /// Gets the value 'Date'.
         /// </summary>
-        Date
+        Date,
+
+        /// <summary>
+        /// Gets the value 'Bool'.
+        /// </summary>
+        Bool
     }
 }

@@ -20,6 +20,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Text" , (int)GridColumnType.Text));
             Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Image" , (int)GridColumnType.Image));
             Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Date" , (int)GridColumnType.Date));
+            Instance.Values.Add(new Infragistics.Models.Data.DataEnumValue("Bool" , (int)GridColumnType.Bool));
         }
     }
 }

@@ -39,11 +39,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		{
 			HotSpot target = (HotSpot)obj;
 			target.Opacity = 0.25;
-			target.StartPoint = new System.Windows.Point { X = 0, Y = 0 };
-			target.Segments.Add(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Segment(new System.Windows.Point { X = 0, Y = 100 }));
-			target.Segments.Add(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Segment(new System.Windows.Point { X = 100, Y = 100 }));
-			target.Segments.Add(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Segment(new System.Windows.Point { X = 100, Y = 0 }));
-			target.Segments.Add(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Segment(new System.Windows.Point { X = 0, Y = 0 }));
+			target.StartPoint = new Infragistics.Prototypes.Model.Views.Controls.Shapes.Point { X = 0, Y = 0 };
+			target.Segments.Add(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Segment(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Point { X = 0, Y = 100 }));
+			target.Segments.Add(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Segment(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Point { X = 100, Y = 100 }));
+			target.Segments.Add(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Segment(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Point { X = 100, Y = 0 }));
+			target.Segments.Add(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Segment(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Point { X = 0, Y = 0 }));
 			target.IsClosed = true;
 			Bounds b = Bounds.Create(0, 0, 100, 100);
 			Infragistics.Prototypes.Model.Design.BoundsHelper.SetBounds((DataObject)target, b);

@@ -54,6 +54,29 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		/// Specifies that the object will maintain its height and width relative to the height and width of its parent.
 		/// </summary>
 		Stretch = HStretch | VStretch,
+
+		/// <summary>
+		/// Specifies that the object will maintain its width relative to the width of its parent (the same as <see cref="HStretch"/>).
+		/// </summary>
+		Horizontal = HStretch,
+
+		/// <summary>
+		/// Specifies that the object keeps its size and position relative to its parent (the same as <see cref="Stretch"/>).
+		/// </summary>
+		MatchContainer = Stretch,
+
+		/// <summary>
+		/// Specifies that the object's place comes from its parent's grid, not its parent's edges (the same as <see cref="None"/>).
+		/// </summary>
+		Grid = None,
+
+		// Names the iOS controls use: the left and top edges are tracked by default.
+		HorizontalLeft = None,
+		VerticalTop = None,
+		StretchToSize = Stretch,
+		CENTER_WIDTH = HStretch,
+		HorizontalStretchToFitEachItemVertically = HStretch,
+		Centered = HCenter | VCenter,
 	}
 
 	/// <summary>

@@ -25,6 +25,19 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
         public static readonly Infragistics.Models.Data.DataType DataTypeInstance;
 
+        /// <summary>
+        /// The data property definition for the <see cref="EmbedCode"/> property.
+        /// </summary>
+        public static readonly Infragistics.Models.Data.DataProperty EmbedCodeProperty;
+
+        private string _embedCode = string.Empty;
+
+        private static void LoadTypeMembers(Infragistics.Models.Data.DataType type, Infragistics.Models.Data.DataCollection<Infragistics.Models.Data.DataMember> collection)
+        {
+            collection.Capacity = 1;
+            collection.Add(EmbedCodeProperty);
+        }
+
         #endregion // Fields
 
         #region Constructor
@@ -36,8 +49,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 Infragistics.Models.Data.DataTypeKind.CompositeType, typeof(MapMock), typeof(MockBase),
                 null,
                 t => { return new MapMock(); },
-                null,
+                LoadTypeMembers,
                 null);
+            MapMock.EmbedCodeProperty = Infragistics.Models.Data.DataProperty.Create(MapMock.DataTypeInstance, "EmbedCode", typeof(string), string.Empty);
             Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(
                 MapMock.DataTypeInstance, 1);
             var typeDM = new Infragistics.Prototypes.Model.Views.Design.ControlDesignMetadata();
@@ -68,6 +82,40 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         public override Infragistics.Models.Data.DataType GetDataType()
         {
             return MapMock.DataTypeInstance;
+        }
+
+        protected override void WriteValues(Infragistics.Models.Data.Serialization.IDataPropertyWriter writer)
+        {
+            writer.WriteString(MapMock.EmbedCodeProperty, this._embedCode);
+            base.WriteValues(writer);
+        }
+
+        protected override object GetValue(Infragistics.Models.Data.DataProperty prop, bool createDefaultInstance)
+        {
+            if ((object)prop == MapMock.EmbedCodeProperty) { return this.EmbedCode; }
+            return base.GetValue(prop, createDefaultInstance);
+        }
+
+        protected override void SetValue(Infragistics.Models.Data.DataProperty prop, object value)
+        {
+            if ((object)prop == MapMock.EmbedCodeProperty) { this.EmbedCode = (string)value; return; }
+            base.SetValue(prop, value);
+        }
+
+        /// <summary>
+        /// Gets or sets the code that embeds a live map in place of the mock picture (empty for none).
+        /// </summary>
+        public string EmbedCode
+        {
+            get { return this._embedCode; }
+            set
+            {
+                if (this._embedCode != value)
+                {
+                    Infragistics.Models.Data.DataObjectImpl.ValidateStringValue(value, "EmbedCode");
+                    Infragistics.Models.Data.DataObjectImpl.SetValue(this, MapMock.EmbedCodeProperty, value, null, ref this._embedCode);
+                }
+            }
         }
 
         #endregion // Methods

@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 	/// Base class for the mock control models.
 	/// </summary>
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public abstract class MockBase : Infragistics.Prototypes.Model.Views.Control
+	public class MockBase : Infragistics.Prototypes.Model.Views.Control
 	{
 		private string _mockType;
 		
@@ -88,9 +88,21 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			mock.MockType = mock.Definitions.First().Description;
 		}
 		
-		public abstract MockElementControlPickerDefinition[] Definitions
+		public virtual MockElementControlPickerDefinition[] Definitions
 		{
-			get;
+			get { return new MockElementControlPickerDefinition[0]; }
+		}
+		
+		/// <summary>
+		/// The picture of the chosen mock kind: the catalog's resource for the entry named <see cref="MockType"/>, or null.
+		/// </summary>
+		public object Resource
+		{
+			get
+			{
+				var definition = MockControlCatalog.GetMockControlDefinition(this.MockType);
+				return definition != null ? definition.Resource : null;
+			}
 		}
 		
 		/// <summary>

@@ -78,6 +78,20 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			}
 		}
 
+		/// <summary>
+		/// The name of the device model with this viewport (for example one phone of a family), or the device's name.
+		/// </summary>
+		public string GetDeviceDescriptionForViewport(Infragistics.Prototypes.Model.Primitives.Dimensions viewportDimension)
+		{
+			Description description;
+			if (this.Descriptions.TryGetValue(new OrientationAgnosticDimension(viewportDimension.Width, viewportDimension.Height), out description))
+			{
+				return description.Name;
+			}
+
+			return Name;
+		}
+
 		public string DisplayName
 		{
 			get
@@ -116,6 +130,7 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			collection.Add(DefaultFolderNameProperty);
 			collection.Add(TargetProperty);
 			collection.Add(KindProperty);
+			collection.Add(DeviceFamilyProperty);
 			collection.Add(ViewportsProperty);
 			collection.Add(PortaitViewportsProperty);
 			collection.Add(LandscapeViewportsProperty);
@@ -139,6 +154,7 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			writer.WriteString(DefaultFolderNameProperty, _defaultFolderName);
 			writer.WriteDataObject(TargetProperty, _target);
 			writer.WriteObject(KindProperty, _kind);
+			writer.WriteObject(DeviceFamilyProperty, _deviceFamily);
 			writer.WriteCollection(ViewportsProperty, _viewports);
 			writer.WriteCollection(PortaitViewportsProperty, _portaitViewports);
 			writer.WriteCollection(LandscapeViewportsProperty, _landscapeViewports);
@@ -155,6 +171,7 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 
 		protected override object GetValue(Infragistics.Models.Data.DataProperty prop, bool createDefaultInstance)
 		{
+			if (prop == DeviceFamilyProperty) return this.DeviceFamily;
 			switch (prop.Name.Length)
 			{
 				case 2:
@@ -208,6 +225,7 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 
 		protected override void SetValue(Infragistics.Models.Data.DataProperty prop, object value)
 		{
+			if (prop == DeviceFamilyProperty) { this.DeviceFamily = (DeviceFamily)value; return; }
 			switch (prop.Name.Length)
 			{
 				case 2:
@@ -370,6 +388,23 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 				if (_kind != value)
 				{
 					DataObjectImpl.SetValue<DeviceKind>(this, KindProperty, value, null, ref _kind);
+				}
+			}
+		}
+
+		private DeviceFamily _deviceFamily;
+		public static readonly DataProperty DeviceFamilyProperty = DataProperty.Create(DataTypeInstance, "DeviceFamily", DeviceFamilyDataType.Instance, DeviceFamily.None, 0);
+		public DeviceFamily DeviceFamily
+		{
+			get
+			{
+				return _deviceFamily;
+			}
+			set
+			{
+				if (_deviceFamily != value)
+				{
+					DataObjectImpl.SetValue<DeviceFamily>(this, DeviceFamilyProperty, value, null, ref _deviceFamily);
 				}
 			}
 		}

@@ -13,6 +13,9 @@ namespace Infragistics.Prototypes.Services.Errors
         /// <summary>
         /// The growl type issue an growl notification.
         /// </summary>
-        Growl
+        Growl,
+        Error,
+        Window,
+        Sidebar
     }
 }

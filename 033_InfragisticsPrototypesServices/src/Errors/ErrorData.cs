@@ -6,6 +6,10 @@ namespace Infragistics.Prototypes.Services.Errors
 {
 	public class ErrorData
 	{
+		/// <summary>The severity and icon an error gets when none is given.</summary>
+		public const ErrorSeverity DefaultSeverity = ErrorSeverity.Undefined;
+		public const ErrorIcon DefaultErrorIcon = ErrorIcon.Undefined;
+
 		public ErrorData()
 		{
 			

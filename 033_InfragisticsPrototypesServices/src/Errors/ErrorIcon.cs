@@ -28,6 +28,10 @@ namespace Infragistics.Prototypes.Services.Errors
         /// <summary>
         /// The information
         /// </summary>
-        Information
+        Information,
+        Stop,
+        WarningRed,
+        Default,
+        Exclamation
     }
 }

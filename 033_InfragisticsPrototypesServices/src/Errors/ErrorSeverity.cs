@@ -9,5 +9,8 @@ namespace Infragistics.Prototypes.Services.Errors
         Error,
         Warning,
         Info,
+        Critical,
+        ContinueSessionUser,
+        Severe
     }
 }

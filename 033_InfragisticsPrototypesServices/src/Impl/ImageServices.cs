@@ -8,6 +8,7 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Services.Events;
 using Infragistics.Prototypes.Services.FileSystem;
+using ChangeType = Infragistics.Prototypes.Services.FileSystem.ChangeType;
 using System;
 using System.Collections.Generic;
 using System.IO;

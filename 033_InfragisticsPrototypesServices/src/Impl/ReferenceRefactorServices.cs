@@ -283,7 +283,7 @@ namespace Infragistics.Prototypes.Services.Impl
         public async Task<RenameResult> ReplaceDiskReferences(string projectRootPath, IEnumerable<string> affectedFiles, IEnumerable<RenamePair> renameSet)
         {
             RenameResult renameResult = new RenameResult();
-            await System.Threading.Tasks.TaskEx.Run(() =>
+            await System.Threading.Tasks.Task.Run(() =>
             {
                 foreach (var file in affectedFiles)
                 {

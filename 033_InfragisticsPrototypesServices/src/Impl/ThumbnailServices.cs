@@ -328,7 +328,7 @@ namespace Infragistics.Prototypes.Services.Impl
             {
                 if (options.ImageFormat == ImageFormat.Bmp)
                 {
-                    bitmap = new WriteableBitmap(options.Width, options.Height);
+                    bitmap = new WriteableBitmap(options.Width, options.Height, 96, 96, System.Windows.Media.PixelFormats.Pbgra32, null);
                 }
                 else
                 {

@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
+using Point = System.Windows.Point;
+using Rect = System.Windows.Rect;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
@@ -378,7 +380,7 @@ namespace Infragistics.Prototypes.Services.NavigationFlow
                 if (string.IsNullOrEmpty(reference.RootPath))
                     reference = new DocRef(reference.Source, _project.ProjectFolder.FullName);
 
-                return _repositoryServices.LoadAsync(reference, Infragistics.Models.Data.RepositoryOptions.Detached)
+                return _repositoryServices.LoadAsync(reference, RepositoryOptions.Detached)
                     .ContinueWith(r => {
                                       // A faulted or cancelled load yields null instead of a
                                       // faulted task.

@@ -14,6 +14,16 @@ namespace Infragistics.Prototypes.Services.ScreenpartLibraries
         PrepareLibraryError,
         LibraryContentIsNewerVersionThanApp,
         PreparedLibraryLoadError,
-        ProjectMergeError
+        ProjectMergeError,
+        Success,
+        DbVersionIncompatible,
+        ProtocolIncompatible,
+        PackEmpty,
+        PackMalformed,
+        PackNotFound,
+        ApplicationError,
+        ProjectIsReadonly,
+        InvalidDore,
+        DestinationProjectConflict
     }
 }

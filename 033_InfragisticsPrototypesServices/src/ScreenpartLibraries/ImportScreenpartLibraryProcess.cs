@@ -167,7 +167,7 @@ namespace Infragistics.Prototypes.Services.ScreenpartLibraries
 
             if (undoSucceed)
             {
-                var files = new DirectoryInfo(_importedFolder.FullName).EnumerateFilesSafe(SearchOption.AllDirectories);
+                var files = new DirectoryInfo(_importedFolder.FullName).EnumerateFilesSafe(SearchOption.AllDirectories, "*");
 
                 if (!files.Any())
                     Directory.Delete(_importedFolder.FullName, true);
@@ -325,7 +325,7 @@ namespace Infragistics.Prototypes.Services.ScreenpartLibraries
             if (_targetProject.AssetsFolder == null)
                 _targetProject.CreateAssetsFolder();
 
-            ReplicateFolder(libraryProject.AssetsFolder, _targetProject.AssetsFolder);
+            ReplicateFolder((Folder)libraryProject.AssetsFolder, (Folder)_targetProject.AssetsFolder);
         }
 
 

@@ -737,7 +737,7 @@ namespace Infragistics.Prototypes.Services.Share
                 var tocBuilder = new ProjectTocBuilder(this.IncludeInToc, this.GetContent);
                 result.Toc = tocBuilder.Build(originalProject);
 
-                result.Options = new ShareOptions
+                result.Options = new Infragistics.Prototypes.Model.Shares.ShareOptions
                 {
                     ShowAnnotations = options.ShowAnnotations,
                     EnableCodeGen = options.EnableCodeGen,

@@ -5,6 +5,11 @@ namespace Infragistics.Prototypes.Services.Update
         private readonly string _udateUrl;
         private readonly string _id;
 
+        public UpdateCheckInfo(string updateUrl)
+            : this(updateUrl, null)
+        {
+        }
+
         public UpdateCheckInfo(string updateUrl, string id)
         {
             _udateUrl = updateUrl;

@@ -14,6 +14,9 @@ namespace Infragistics.Prototypes.Services.Update
         ErrorDownloading = 1005,
         AutomaticUpdateDownloaded = 1006,
         NoUpdateAvailable = 1007,
-        ErrorUpgradingInternals = 1008
+        ErrorUpgradingInternals = 1008,
+        NewMajorVersionAvailable,
+        MaintenanceUpdateFromMaintenanceChannelAvaialble,
+        NoUpdateFound
     }
 }

@@ -66,7 +66,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
         {
             // Requires Prepare first, because _helpAboutViewModel is null until then.
             Clipboard.SetText(_helpAboutViewModel.AllInfo);
-            this.CopiedSupportInfoStoryboard.Begin();
+            ((System.Windows.Media.Animation.Storyboard)this.Resources["CopiedSupportInfoStoryboard"]).Begin();
         }
 
         /// <summary>

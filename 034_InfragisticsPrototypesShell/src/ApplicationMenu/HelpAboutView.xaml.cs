@@ -617,7 +617,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.ComponentModel.ClosingEventArgs"/> instance containing the event data.</param>
-        private void OnFirstTimeIntroWindowClosing(object sender, System.ComponentModel.ClosingEventArgs e)
+        private void OnFirstTimeIntroWindowClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // Detaching and clearing the browser source releases the page. Nulling the field and
             // flag lets the intro be shown again.
@@ -638,7 +638,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.ComponentModel.ClosingEventArgs"/> instance containing the event data.</param>
-        private void OnHelpWindowClosing(object sender, System.ComponentModel.ClosingEventArgs e)
+        private void OnHelpWindowClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             this._helpWindow.Closing -= this.OnHelpWindowClosing;
 

@@ -7,7 +7,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Controls.Primitives;
 using Infragistics.Prototypes.Controls;
 using Infragistics.UX.Logging;
-using Infragistics.Prototypes.Shell.Resources.Localization;
+using Infragistics.Prototypes.Services.Events;
 
 namespace Infragistics.Prototypes.Shell.Controls
 {

@@ -7,6 +7,7 @@ using System.Windows.Media.Animation;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Services;
+using Infragistics.Prototypes.Extensions;
 
 namespace Infragistics.Prototypes.Shell.Controls
 {

@@ -502,9 +502,9 @@ namespace Infragistics.Prototypes.Shell.Controls
             CreateNewDesignInFolder(DocumentType.Storyboard, item);
         }
 
-        internal void NotifyRenameEnded(ProjectTreeItemViewModel item, bool folderNameAlreadyExists = false)
+        internal void NotifyRenameEnded(ProjectTreeItemViewModel item, bool invalidRename = false)
         {
-            OnRenameEnded(new ProjectTreeMoveEndedEventArgs { MovedItem = item, FolderNameAlreadyExists = folderNameAlreadyExists });
+            OnRenameEnded(new ProjectTreeMoveEndedEventArgs { MovedItem = item, FolderNameAlreadyExists = invalidRename });
         }
 
         internal void Refresh(IShellServices services, Project project, bool keepInSync = true, bool loadOnlyFolders = false)

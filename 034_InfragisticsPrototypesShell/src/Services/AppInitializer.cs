@@ -48,6 +48,7 @@ using Infragistics.Prototypes.Shell.ProjectHome;
 using Infragistics.Prototypes.Shell.Promotion;
 using Infragistics.Prototypes.Shell.Services.Update;
 using Infragistics.Prototypes.Shell.Shares;
+using ErrorData = Infragistics.Prototypes.Services.Errors.ErrorData;
 
 namespace Infragistics.Prototypes.Shell.Services
 {

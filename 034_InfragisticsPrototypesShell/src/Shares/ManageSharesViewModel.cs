@@ -21,7 +21,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Input;
 
-using SR = Infragistics.Prototypes.Shell.Resources.Strings.SR;
+using SR = Infragistics.Prototypes.Shell.SR;
 
 namespace Infragistics.Prototypes.Shell.Shares
 {

@@ -9,7 +9,7 @@ using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
 using Infragistics.UX.Logging;
 using Infragistics.Prototypes.Activation;
-using PrototypesSR = Infragistics.Prototypes.Model.Views.SR;
+using PrototypesSR = Infragistics.Prototypes.Shell.SR;
 
 namespace Infragistics.Prototypes.Shell.UnsavedItems
 {

@@ -1110,7 +1110,7 @@ namespace Infragistics.Controls.Reports.Primitives
                     {
                         // The stream is closed on the UI thread whether or not unsubscribing
                         // failed. A close failure is wrapped in ReportViewerException and logged.
-                        Infragistics.Reports.UiThreadHelper.DoInUiThread(
+                        Infragistics.Reports.Engine.UiThreadHelper.DoInUiThread(
                             new Action(() =>
                             {
                                 if (stream != null)

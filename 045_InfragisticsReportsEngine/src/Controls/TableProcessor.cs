@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Reports.Instance;
-using Infragistics.Reports.Utilities;
+using static Infragistics.Reports.Utilities;
 
 namespace Infragistics.Reports.Engine.Controls
 {

@@ -8,7 +8,7 @@ namespace Infragistics.Reports.Instance
     public class Chart : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports.Instance", "Chart", DataTypeKind.Entity, typeof(Chart), typeof(ReportItem), null, null, null, null);
+            = new DataType("Infragistics.Reports.Instance", "Chart", DataTypeKind.Entity, typeof(Chart), typeof(ReportItem), null, t => new Chart(null), DataMembers.Of("ChartSeries"), null);
 
         public Chart(Reports.Chart relatedChart)
             : base(relatedChart)

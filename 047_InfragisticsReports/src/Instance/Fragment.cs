@@ -8,7 +8,7 @@ namespace Infragistics.Reports.Instance
     public class Fragment : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports.Instance", "Fragment", DataTypeKind.Entity, typeof(Fragment), typeof(ReportItem), null, t => new Fragment(), null, null);
+            = new DataType("Infragistics.Reports.Instance", "Fragment", DataTypeKind.Entity, typeof(Fragment), typeof(ReportItem), null, t => new Fragment(), DataMembers.Of("Position", "HeaderAndFooter", "Items"), null);
 
         private DataCollection<ReportItem> _items;
 

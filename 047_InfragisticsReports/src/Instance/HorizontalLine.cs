@@ -8,7 +8,7 @@ namespace Infragistics.Reports.Instance
     public class HorizontalLine : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports.Instance", "HorizontalLine", DataTypeKind.Entity, typeof(HorizontalLine), typeof(ReportItem), null, null, null, null);
+            = new DataType("Infragistics.Reports.Instance", "HorizontalLine", DataTypeKind.Entity, typeof(HorizontalLine), typeof(ReportItem), null, t => new HorizontalLine(null), null, null);
 
         public HorizontalLine(Reports.HorizontalLine relatedHorizontalLine)
             : base(relatedHorizontalLine)

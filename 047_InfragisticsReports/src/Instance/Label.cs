@@ -9,7 +9,12 @@ namespace Infragistics.Reports.Instance
     public class Label : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports.Instance", "Label", DataTypeKind.Entity, typeof(Label), typeof(ReportItem), null, null, null, null);
+            = new DataType("Infragistics.Reports.Instance", "Label", DataTypeKind.Entity, typeof(Label), typeof(ReportItem), null, t => new Label(), DataMembers.Of("Text", "FontFamily", "FontSize", "FontWeight", "FontStyle", "TextDecoration", "Foreground", "Background", "BorderColor", "BorderThickness", "Padding", "HorizontalTextAlignment", "VerticalTextAlignment"), null);
+
+        private Label()
+            : base(null)
+        {
+        }
 
         public Label(Reports.Label relatedLabel)
             : base(relatedLabel)

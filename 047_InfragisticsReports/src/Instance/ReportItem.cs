@@ -3,6 +3,7 @@ namespace Infragistics.Reports.Instance
     using System.Collections.Generic;
     using System.Linq;
     using Infragistics.Models.Data;
+    using Infragistics.Models.Data.Serialization;
     using Infragistics.Reports.Engine;
     using Infragistics.Reports.Expressions;
 
@@ -12,7 +13,7 @@ namespace Infragistics.Reports.Instance
     public abstract class ReportItem : DataObject, IBindable, IRenderableElement
     {
         public static readonly DataType DataTypeInstance
-            = new DataType("Infragistics.Reports.Instance", "ReportItem", DataTypeKind.Entity, typeof(ReportItem), typeof(DataObject), null, null, null, null);
+            = new DataType("Infragistics.Reports.Instance", "ReportItem", DataTypeKind.Entity, typeof(ReportItem), typeof(DataObject), null, null, DataMembers.Of("RelatedReportItem", "PositionXInPx", "PositionYInPx", "WidthInPx", "HeightInPx", "ClipW", "ClipH", "SafeHeight", "Visible", "ZIndex", "RequiresPostProcessing", "SplittedItem", "BelongsToPageHeader", "BelongsToPageFooter", "DataRequirementsProperties", "DataStoreLoaderTypeString", "RequiresDeserialization"), null);
 
         private HashSet<BindingValue> _bindingValues;
 
@@ -25,6 +26,26 @@ namespace Infragistics.Reports.Instance
         public override DataType GetDataType()
         {
             return DataTypeInstance;
+        }
+
+        protected override void WriteValues(IDataPropertyWriter writer)
+        {
+            DataMembers.Write(this, writer);
+            base.WriteValues(writer);
+        }
+
+        protected override object GetValue(DataProperty property, bool createDefaultInstance)
+        {
+            object value;
+            return DataMembers.TryGet(this, property, out value) ? value : base.GetValue(property, createDefaultInstance);
+        }
+
+        protected override void SetValue(DataProperty property, object value)
+        {
+            if (!DataMembers.TrySet(this, property, value))
+            {
+                base.SetValue(property, value);
+            }
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Infragistics.Reports.Instance
     public class Section : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports.Instance", "Section", DataTypeKind.Entity, typeof(Section), typeof(ReportItem), null, null, null, null);
+            = new DataType("Infragistics.Reports.Instance", "Section", DataTypeKind.Entity, typeof(Section), typeof(ReportItem), null, t => new Section(), DataMembers.Of("Items", "HeaderAndFooter", "Continuation", "MeasuringRequired", "OverlappedHeight"), null);
 
         private DataCollection<ReportItem> _items;
 

@@ -8,11 +8,16 @@ namespace Infragistics.Reports.Instance
     public class Table : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports.Instance", "Table", DataTypeKind.Entity, typeof(Table), typeof(ReportItem), null, null, null, null);
+            = new DataType("Infragistics.Reports.Instance", "Table", DataTypeKind.Entity, typeof(Table), typeof(ReportItem), null, t => new Table(null), DataMembers.Of("Records", "ClipX", "ColumnsCount", "GridLinesThickness", "BorderThickness", "Continuation"), null);
 
         public Table(Reports.Table relatedTable)
             : base(relatedTable)
         {
+            if (relatedTable != null)
+            {
+                this.GridLinesThickness = relatedTable.GridLinesThickness;
+                this.BorderThickness = relatedTable.BorderThickness;
+            }
         }
 
         public override DataType GetDataType()
@@ -33,6 +38,24 @@ namespace Infragistics.Reports.Instance
         }
 
         public double ClipX { get; set; }
+
+        public int ColumnsCount { get; set; }
+
+        public Measure GridLinesThickness { get; set; }
+
+        public Thickness BorderThickness { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the table continues one cut on a previous fragment.
+        /// </summary>
+        public bool Continuation { get; set; }
+
+        /// <summary>
+        /// Gets the widths of the columns and the heights of the row definitions, in pixels.
+        /// </summary>
+        public System.Collections.Generic.List<double> ColumnWidths { get; } = new System.Collections.Generic.List<double>();
+
+        public System.Collections.Generic.List<double> RowHeights { get; } = new System.Collections.Generic.List<double>();
 
         public override ReportItem CreateNewEmptyReportItemBasedOn()
         {

@@ -8,11 +8,12 @@ namespace Infragistics.Reports.Instance
     public class TableRecord : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports.Instance", "TableRecord", DataTypeKind.Entity, typeof(TableRecord), typeof(ReportItem), null, null, null, null);
+            = new DataType("Infragistics.Reports.Instance", "TableRecord", DataTypeKind.Entity, typeof(TableRecord), typeof(ReportItem), null, t => new TableRecord(null), DataMembers.Of("RelatedRow", "Row", "IsTableHeader", "ColumnsCount", "Fields"), null);
 
-        public TableRecord(Reports.ReportItem relatedTableRecord)
-            : base(relatedTableRecord)
+        public TableRecord(TabularRow relatedRow)
+            : base(null)
         {
+            this.RelatedRow = relatedRow;
         }
 
         public override DataType GetDataType()
@@ -26,6 +27,20 @@ namespace Infragistics.Reports.Instance
         /// Gets or sets the index of the row of the table definition the record was processed from.
         /// </summary>
         public int Row { get; set; }
+
+        /// <summary>
+        /// Gets the row definition the record was processed from.
+        /// </summary>
+        public TabularRow RelatedRow { get; private set; }
+
+        public bool IsTableHeader { get; set; }
+
+        public int ColumnsCount { get; set; }
+
+        /// <summary>
+        /// The height the record needs for its fields, measured with the rows its fields span.
+        /// </summary>
+        internal double maxHeight;
 
         public DataCollection<TableRecordField> Fields
         {

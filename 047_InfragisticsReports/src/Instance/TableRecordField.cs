@@ -8,10 +8,10 @@ namespace Infragistics.Reports.Instance
     public class TableRecordField : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports.Instance", "TableRecordField", DataTypeKind.Entity, typeof(TableRecordField), typeof(ReportItem), null, null, null, null);
+            = new DataType("Infragistics.Reports.Instance", "TableRecordField", DataTypeKind.Entity, typeof(TableRecordField), typeof(ReportItem), null, t => new TableRecordField(), DataMembers.Of("Item", "Row", "RowSpan", "Column", "ColumnSpan"), null);
 
-        public TableRecordField(Reports.ReportItem relatedTableRecordField)
-            : base(relatedTableRecordField)
+        public TableRecordField()
+            : base(null)
         {
         }
 
@@ -23,12 +23,20 @@ namespace Infragistics.Reports.Instance
         /// <summary>
         /// Gets or sets the instance of the item in the cell.
         /// </summary>
-        public ReportItem Content { get; set; }
+        public ReportItem Item { get; set; }
+
+        public int Row { get; set; }
+
+        public int RowSpan { get; set; }
+
+        public int Column { get; set; }
+
+        public int ColumnSpan { get; set; }
 
         public override void Accept(IReportItemVisitor visitor, IVisited visited)
         {
             visitor.VisitEnter(this);
-            visited.Accept(this.Content);
+            visited.Accept(this.Item);
             visitor.VisitLeave(this);
         }
     }

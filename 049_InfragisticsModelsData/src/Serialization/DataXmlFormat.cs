@@ -6,6 +6,16 @@ namespace Infragistics.Models.Data.Serialization
 	public enum DataXmlFormat
 	{
 		ModelsXml,
-		Xaml
+		Xaml,
+
+		// names the callers use for the model's own format: the reader still detects the format from the document's
+		// processing instruction and namespace, and indentation comes from the writer settings' flag
+		Xml = ModelsXml,
+		Default = ModelsXml,
+		Detect = ModelsXml,
+		Beautified = ModelsXml,
+		Compact = ModelsXml,
+		ElementsMode = ModelsXml,
+		ClassAttributes = ModelsXml
 	}
 }

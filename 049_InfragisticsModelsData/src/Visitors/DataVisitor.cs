@@ -109,7 +109,7 @@ namespace Infragistics.Models.Data.Visitors
         /// <summary>
         /// Filter the specified object hierarchy using the specified predicate.
         /// </summary>
-        public static IEnumerable<T> Filter<T>(DataObject obj, Func<DataObject, DataProperty, object, bool> predicate, Func<DataObject, DataProperty, object, T> selector)
+        public static IEnumerable<T> Filter<T>(this DataObject obj, Func<DataObject, DataProperty, object, bool> predicate, Func<DataObject, DataProperty, object, T> selector)
             where T : class
         {
             DataContract.NotNull(obj, "obj");

@@ -26,6 +26,31 @@ namespace Infragistics.Prototypes.Controls.Design.Commons
         public static readonly DependencyProperty WatermarkTextProperty =
             DependencyProperty.RegisterAttached("WatermarkText", typeof(string), typeof(ViewsControlAttachedProperties), new PropertyMetadata(null));
 
+        /// <summary>
+        /// Whether the element clips its content to its bounds (false by default); on a UIElement it sets ClipToBounds.
+        /// </summary>
+        public static readonly DependencyProperty ClipToBoundsProperty =
+            DependencyProperty.RegisterAttached("ClipToBounds", typeof(bool), typeof(ViewsControlAttachedProperties), new PropertyMetadata(false, OnClipToBoundsChanged));
+
+        public static bool GetClipToBounds(DependencyObject element)
+        {
+            return (bool)element.GetValue(ClipToBoundsProperty);
+        }
+
+        public static void SetClipToBounds(DependencyObject element, bool value)
+        {
+            element.SetValue(ClipToBoundsProperty, value);
+        }
+
+        private static void OnClipToBoundsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var element = d as UIElement;
+            if (element != null)
+            {
+                element.ClipToBounds = (bool)e.NewValue;
+            }
+        }
+
         public static void SetWatermarkText(DependencyObject element, string value)
         {
             element.SetValue(WatermarkTextProperty, value);

@@ -12,7 +12,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
         /// </summary>
         public EditFontSizeControl()
             :
-            base(Controls.SR.CtxPanelFontSizeTooltip)
+            base(SR.CtxPanelFontSizeTooltip)
         {
         }
     }

@@ -57,15 +57,15 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
         protected override void ValueChanged()
         {
             if (Value == null || string.IsNullOrEmpty(Value.ToString()))
-                Value = FontStyle.Regular;
+                Value = Model.Views.Controls.FontStyle.Regular;
 
             var style = (FontStyle)Value;
             _updating = true;
             try
             {
-                _toggleItalic.IsChecked = (style & FontStyle.Italic) == FontStyle.Italic;
-                _toggleBold.IsChecked = (style & FontStyle.Bold) == FontStyle.Bold;
-                _toggleUnderline.IsChecked = (style & FontStyle.Underline) == FontStyle.Underline;
+                _toggleItalic.IsChecked = (style & Model.Views.Controls.FontStyle.Italic) == Model.Views.Controls.FontStyle.Italic;
+                _toggleBold.IsChecked = (style & Model.Views.Controls.FontStyle.Bold) == Model.Views.Controls.FontStyle.Bold;
+                _toggleUnderline.IsChecked = (style & Model.Views.Controls.FontStyle.Underline) == Model.Views.Controls.FontStyle.Underline;
             }
             finally
             {
@@ -78,18 +78,18 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
             if (_updating)
                 return;
 
-            var value = FontStyle.Regular;
+            var value = Model.Views.Controls.FontStyle.Regular;
 
             // The style is rebuilt from all three toggles, not just the one that changed.
             // IsChecked is assumed never to be null.
             if (_toggleBold.IsChecked.Value)
-                value = AddFontStyleToValue(value, FontStyle.Bold);
+                value = AddFontStyleToValue(value, Model.Views.Controls.FontStyle.Bold);
 
             if (_toggleItalic.IsChecked.Value)
-                value = AddFontStyleToValue(value, FontStyle.Italic);
+                value = AddFontStyleToValue(value, Model.Views.Controls.FontStyle.Italic);
 
             if (_toggleUnderline.IsChecked.Value)
-                value = AddFontStyleToValue(value, FontStyle.Underline);
+                value = AddFontStyleToValue(value, Model.Views.Controls.FontStyle.Underline);
 
             // BeginEdit and EndEdit always come as a pair, even if the change handler throws.
             RaiseBeginEdit();
@@ -109,7 +109,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
         /// </summary>
         private static FontStyle AddFontStyleToValue(FontStyle value, FontStyle newValue)
         {
-            return value == FontStyle.Regular
+            return value == Model.Views.Controls.FontStyle.Regular
                        ? newValue
                        : value | newValue;
         }

@@ -92,7 +92,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
         public static bool IsIPhoneLandscape(Page page)
         {
             // A null page counts as not landscape, so callers get the default height.
-            return page != null && page.Device.Orientation == DeviceOrientation.Landscape && page.Device.IsIphone;
+            return page != null && page.Device.Orientation == DeviceOrientation.Landscape && DeviceInfo.IsIphone(page.Device.Id);
         }
 
         public static Corner PerformCornerDocking(Rect movingRect, Rect dockRect, out Coordinate leftCorrection, out Coordinate topCorrection, out int x, out int y)

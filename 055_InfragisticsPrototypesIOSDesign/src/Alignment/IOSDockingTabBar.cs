@@ -16,7 +16,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
         {
 
             // ensure this is the kind of resizing we can manage
-            const BoundParts Acceptance = BoundParts.X | BoundParts.Y | BoundParts.Width | BoundParts.Height;
+            const BoundParts Acceptance = BoundParts.LocationX | BoundParts.LocationY | BoundParts.Width | BoundParts.Height;
             // Only a full move-and-resize of a TabBar is handled; any other bound combination or
             // model leaves snapping to other providers.
             if (Acceptance != boundsPartsBeingUpdated || !(elementBeingUpdated.Model is TabBar))

@@ -23,7 +23,7 @@ using Infragistics.Prototypes.Controls.Converters;
 using Colors = System.Windows.Media.Colors;
 using DoubleCollection = System.Windows.Media.DoubleCollection;
 using Path = System.Windows.Shapes.Path;
-using Rect = Infragistics.Prototypes.Model.Primitives.Rect;
+using Rect = System.Windows.Rect;
 
 namespace Infragistics.Prototypes.IOS.Design.ControlInitializing
 {

@@ -29,7 +29,7 @@ using Colors = System.Windows.Media.Colors;
 using DoubleCollection = System.Windows.Media.DoubleCollection;
 using Label = Infragistics.Prototypes.IOS.Model.Label;
 using Path = System.Windows.Shapes.Path;
-using Rect = Infragistics.Prototypes.Model.Primitives.Rect;
+using Rect = System.Windows.Rect;
 
 namespace Infragistics.Prototypes.IOS.Design.ControlInitializing
 {

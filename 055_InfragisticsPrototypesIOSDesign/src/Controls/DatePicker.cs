@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 	{
 		public static readonly DependencyProperty DateTimeProperty = DependencyProperty.Register("DateTime", typeof(DateTime), typeof(DatePicker), new PropertyMetadata(default(DateTime), PropertyChanged));
 		public static readonly DependencyProperty DisplayCurrentDateProperty = DependencyProperty.Register("DisplayCurrentDate", typeof(bool), typeof(DatePicker), new PropertyMetadata(false, PropertyChanged));
-		public static readonly DependencyProperty FormatProperty = DependencyProperty.Register("Format", typeof(DatePickerFormat), typeof(DatePicker), new PropertyMetadata(DatePickerFormat.DateAndTime, PropertyChanged));
+		public static readonly DependencyProperty FormatProperty = DependencyProperty.Register("Format", typeof(DatePickerFormat), typeof(DatePicker), new PropertyMetadata(DatePickerFormat.DateTime, PropertyChanged));
 
 		/// <summary>
 		/// Fixed culture keeps the text identical on any machine's locale.
@@ -55,7 +55,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 
 			switch (Format)
 			{
-				case DatePickerFormat.DateAndTime:
+				case DatePickerFormat.DateTime:
 					Text = _dateTime.ToString("g", _enUS);
 					break;
 				case DatePickerFormat.Date:

@@ -9,12 +9,12 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 {
 	/// <summary>
 	/// Attached property so templates can choose a gradient style per element; unset elements read
-	/// GradientType.Default.
+	/// GradientType.None.
 	/// </summary>
 	public static class IOSControlAttachedProperties
 	{
 		public static readonly DependencyProperty GradientTypeProperty = DependencyProperty.RegisterAttached("GradientType",
-			typeof(GradientType), typeof(IOSControlAttachedProperties), new PropertyMetadata(GradientType.Default));
+			typeof(GradientType), typeof(IOSControlAttachedProperties), new PropertyMetadata(GradientType.None));
 
 		public static GradientType GetGradientType(DependencyObject obj)
 		{

@@ -108,7 +108,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 
             switch (ItemsMode)
             {
-                case TabBarItemsMode.Proportional:
+                case TabBarItemsMode.Stretch:
                     if (Items.Count == 0)
                     {
                         break;
@@ -124,7 +124,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                         item.Padding = new Thickness(0);
                     }
                     // Every item must be a TabBarItem, or the casts throw.
-                    var lastTab = (TabBarItem)Items.Last();
+                    var lastTab = Items.Cast<TabBarItem>().Last();
                     lastTab.Width += ActualWidth - (int)ActualWidth / Items.Count * Items.Count;
                 break;
 

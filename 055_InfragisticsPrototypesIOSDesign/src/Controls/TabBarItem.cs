@@ -20,12 +20,12 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
         public static readonly DependencyProperty SelectedForegroundProperty = DependencyProperty.Register("SelectedForeground", typeof(Brush), typeof(TabBarItem), null);
 
         /// <summary>
-        /// TabBar reuses this property key, so registering it here sets the default of Light for
+        /// TabBar reuses this property key, so registering it here sets the default of Small for
         /// both classes.
         /// </summary>
         public static readonly DependencyProperty StripHeightProperty =
             DependencyProperty.Register("StripHeight", typeof (StripHeight), typeof (TabBarItem),
-                                        new PropertyMetadata(StripHeight.Light));
+                                        new PropertyMetadata(StripHeight.Small));
 
 
         public StripHeight StripHeight

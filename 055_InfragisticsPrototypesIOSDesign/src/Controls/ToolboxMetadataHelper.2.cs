@@ -440,7 +440,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                 DatePickerFormat format = (DatePickerFormat)value;
                 switch(format)
                 {
-                  case DatePickerFormat.DateAndTime: return SR.DateAndTime;
+                  case DatePickerFormat.DateTime: return SR.DateAndTime;
                   case DatePickerFormat.Date: return SR.Date;
                   case DatePickerFormat.Time: return SR.Time;
                   // A DatePickerFormat outside the three named members throws here, so a new

@@ -1681,7 +1681,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
             // one never reach another.
             var values = new Collection<object>
                              {
-                                 new KeyValuePair<Enum, string>(DatePickerFormat.DateAndTime, SR.DateAndTime),
+                                 new KeyValuePair<Enum, string>(DatePickerFormat.DateTime, SR.DateAndTime),
                                  new KeyValuePair<Enum, string>(DatePickerFormat.Date, SR.Date),
                                  new KeyValuePair<Enum, string>(DatePickerFormat.Time, SR.Time)
                              };

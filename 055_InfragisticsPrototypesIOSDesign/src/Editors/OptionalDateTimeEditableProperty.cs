@@ -37,7 +37,7 @@ namespace Infragistics.Prototypes.IOS.Design.Editors
             return obj is DatePicker;
         }
         #region EditablePropertyBase
-        public override object ConvertFrom(object value, Models.PropertyEditor.MetadataService metadataService)
+        public override object ConvertFrom(object value, IMetadataService metadataService)
         {
             // Values of any other type become null rather than being converted.
             if (value is OptionalDateTimeEditor.Data)

@@ -88,9 +88,9 @@ namespace Infragistics.Prototypes.IOS.Design.Editors
 			{
 				// Values are compared only on the parts their format shows. For example, two
 				// TimeOnly values at 09:30 on different days count as equal.
-				if ((newValueValue.Format == Model.DatePickerFormat.DateOnly && newValueValue.Format == accValue.Format
+				if ((newValueValue.Format == Model.DatePickerFormat.Date && newValueValue.Format == accValue.Format
 					&& newValueValue.DateTime.Value.ToShortDateString() == accValue.DateTime.Value.ToShortDateString())
-				|| (newValueValue.Format == Model.DatePickerFormat.TimeOnly && newValueValue.Format == accValue.Format
+				|| (newValueValue.Format == Model.DatePickerFormat.Time && newValueValue.Format == accValue.Format
 					&& newValueValue.DateTime.Value.ToShortTimeString() == accValue.DateTime.Value.ToShortTimeString())
 				|| (newValueValue.Format == Model.DatePickerFormat.DateTime && accValue.Format == Model.DatePickerFormat.DateTime
 					&& newValueValue.DateTime.Value.ToShortTimeString() == accValue.DateTime.Value.ToShortTimeString()
@@ -290,7 +290,7 @@ namespace Infragistics.Prototypes.IOS.Design.Editors
 				get
 				{
 					return (_format.HasValue) &&
-						((_format == DatePickerFormat.DateOnly) || (_format == DatePickerFormat.DateTime));
+						((_format == DatePickerFormat.Date) || (_format == DatePickerFormat.DateTime));
 				}
 			}
 
@@ -300,7 +300,7 @@ namespace Infragistics.Prototypes.IOS.Design.Editors
 				get
 				{
 					return (_format.HasValue) &&
-						((_format == DatePickerFormat.TimeOnly) || (_format == DatePickerFormat.DateTime));
+						((_format == DatePickerFormat.Time) || (_format == DatePickerFormat.DateTime));
 				}
 			}
 		}

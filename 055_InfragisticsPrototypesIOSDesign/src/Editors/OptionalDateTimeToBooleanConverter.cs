@@ -19,8 +19,8 @@ namespace Infragistics.Prototypes.IOS.Design.Editors
 				var dataValue = (OptionalDateTimeEditor.Data)value;
 				if (dataValue.Format != Model.DatePickerFormat.DateTime)
 				{
-					if ((Model.DatePickerFormat.DateOnly.ToString() == parameter.ToString() && dataValue.Format == Model.DatePickerFormat.DateOnly)
-						|| (Model.DatePickerFormat.TimeOnly.ToString() == parameter.ToString() && dataValue.Format == Model.DatePickerFormat.TimeOnly))
+					if ((Model.DatePickerFormat.Date.ToString() == parameter.ToString() && dataValue.Format == Model.DatePickerFormat.Date)
+						|| (Model.DatePickerFormat.Time.ToString() == parameter.ToString() && dataValue.Format == Model.DatePickerFormat.Time))
 						return true;
 
 					return false;

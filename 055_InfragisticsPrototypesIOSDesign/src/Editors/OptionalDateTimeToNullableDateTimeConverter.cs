@@ -24,7 +24,7 @@ namespace Infragistics.Prototypes.IOS.Design.Editors
 				{
 					// The parameter is compared by its string form, so it must be exactly
 					// "DateOnly" or "TimeOnly". A null parameter throws here.
-					if (Model.DatePickerFormat.DateOnly.ToString() == parameter.ToString() && dataValue.Format == Model.DatePickerFormat.DateOnly || Model.DatePickerFormat.TimeOnly.ToString() == parameter.ToString() && dataValue.Format == Model.DatePickerFormat.TimeOnly)
+					if (Model.DatePickerFormat.Date.ToString() == parameter.ToString() && dataValue.Format == Model.DatePickerFormat.Date || Model.DatePickerFormat.Time.ToString() == parameter.ToString() && dataValue.Format == Model.DatePickerFormat.Time)
 						return dataValue.DateTime;
 
 					return null;

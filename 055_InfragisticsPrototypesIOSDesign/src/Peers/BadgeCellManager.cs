@@ -6,7 +6,7 @@ using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.Controls.Design.Peers;
 using Infragistics.Prototypes.IOS.Design.Controls;
-using Button = Infragistics.Prototypes.IOS.Design.Controls.Button;
+using Button = Infragistics.Prototypes.Model.Views.Controls.Button;
 using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.IOS.Design.Peers

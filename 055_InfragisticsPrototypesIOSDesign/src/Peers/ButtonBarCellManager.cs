@@ -34,9 +34,9 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
 
         public bool ResizeControlWhenAddingOrRemovingItems { get; set; }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Orientation Orientation
+        protected override Infragistics.Prototypes.Model.Views.Controls.Orientation Orientation
         {
-            get { return Infragistics.Prototypes.Model.Views.Primitives.Orientation.Horizontal; }
+            get { return Infragistics.Prototypes.Model.Views.Controls.Orientation.Horizontal; }
         }
 
         private double ItemVisualWidth

@@ -34,9 +34,9 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
             _emptyContainerInvitationManager = emptyContainerInvitationManager;
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Orientation Orientation
+        protected override Infragistics.Prototypes.Model.Views.Controls.Orientation Orientation
         {
-            get { return Infragistics.Prototypes.Model.Views.Primitives.Orientation.Vertical; }
+            get { return Infragistics.Prototypes.Model.Views.Controls.Orientation.Vertical; }
         }
 
         public override ICell GetCurrentCell()

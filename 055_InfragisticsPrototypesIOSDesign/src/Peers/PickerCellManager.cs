@@ -14,7 +14,7 @@ using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Orientation = Infragistics.Prototypes.Model.Views.Primitives.Orientation;
+using Orientation = Infragistics.Prototypes.Model.Views.Controls.Orientation;
 
 namespace Infragistics.Prototypes.IOS.Design.Peers
 {

@@ -11,6 +11,8 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
     using System.Windows.Controls;
     using Infragistics.Models.Data;
     using Infragistics.Prototypes.Controls;
+    using SearchBox = Infragistics.Prototypes.Controls.SearchBox;
+    using SR = Infragistics.Prototypes.IOS.Design.SR;
     using System.Diagnostics.CodeAnalysis;
     using Infragistics.Prototypes.Controls.Design.Peers;
 

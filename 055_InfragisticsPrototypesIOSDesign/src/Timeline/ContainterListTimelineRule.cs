@@ -160,8 +160,7 @@ namespace Infragistics.Prototypes.IOS.Design.Timeline {
         #endregion
 
         #region OperationTimelinePropertyChanged
-        public override void OperationTimelinePropertyChanged(Operation operation, object newValue,
-            Action<Operation, object> setValueAction)
+        public override void OperationTimelinePropertyChanged(Operation operation, Action<Operation> setValueAction)
         {
             // The indexer throws when the operation was never recorded; this assumes only
             // operations shown through this rule reach here.
@@ -175,7 +174,7 @@ namespace Infragistics.Prototypes.IOS.Design.Timeline {
             var hiddenOperation = this._hiddenOperationsByKey[key].FirstOrDefault(op => EquivalentOperations(operation, op) && operation.KeyFrame == op.KeyFrame);
             if (hiddenOperation != null)
             {
-                setValueAction(hiddenOperation, newValue);
+                setValueAction(hiddenOperation);
             }
         }
         #endregion

@@ -7,6 +7,8 @@ using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Controls.Shapes;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Operations;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
+using Point = Infragistics.Prototypes.Model.Views.Controls.Shapes.Point;
 
 namespace Infragistics.Prototypes.IOS.Model.IOS7
 {

@@ -13,7 +13,7 @@ using Infragistics.Prototypes.Model.Views.Operations;
 using System.Windows;
 using System.Windows.Media;
 using Colors = System.Windows.Media.Colors;
-using Point = System.Windows.Point;
+using Point = Infragistics.Prototypes.Model.Views.Controls.Shapes.Point;
 using Polyline = Infragistics.Prototypes.Model.Views.Controls.Shapes.Polyline;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 using Orientation = Infragistics.Prototypes.Model.Views.Controls.Orientation;

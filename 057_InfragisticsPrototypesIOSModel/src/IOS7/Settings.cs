@@ -16,12 +16,11 @@ using System.Windows.Media.Effects;
 using System.Collections.Generic;
 using System.Windows;
 using Colors = System.Windows.Media.Colors;
-using Point = System.Windows.Point;
+using Point = Infragistics.Prototypes.Model.Views.Controls.Shapes.Point;
 using Polyline = Infragistics.Prototypes.Model.Views.Controls.Shapes.Polyline;
 using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 using Orientation = Infragistics.Prototypes.Model.Views.Controls.Orientation;
 using Thickness = System.Windows.Thickness;
-using Size = Infragistics.Prototypes.Model.Primitives.Size;
 
 namespace Infragistics.Prototypes.IOS.Model.IOS7
 {

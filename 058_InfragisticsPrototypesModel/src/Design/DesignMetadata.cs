@@ -573,15 +573,30 @@ namespace Infragistics.Prototypes.Model.Design {
             ZIndexExtensionProperty.SetValue(obj, value);
         }
         
+        /// <summary>
+        /// Gets how the control is clipped by its parent in the design tool.
+        /// </summary>
+        public static ClipToParentOption GetClipToParent(DataObject obj) {
+            return ((ClipToParentOption)(ClipToParentExtensionProperty.GetValue(obj)));
+        }
+        
+        /// <summary>
+        /// Sets how the control is clipped by its parent in the design tool.
+        /// </summary>
+        public static void SetClipToParent(DataObject obj, ClipToParentOption value) {
+            ClipToParentExtensionProperty.SetValue(obj, value);
+        }
+        
         // End of Extensions
         
         private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection) {
-            collection.Capacity = 5;
+            collection.Capacity = 6;
             collection.Add(IsDropSupportedExtensionProperty);
             collection.Add(IgnoreExtensionProperty);
             collection.Add(HasDisabledParentExtensionProperty);
             collection.Add(ParentScreenPartInstanceIsEnabledExtensionProperty);
             collection.Add(ZIndexExtensionProperty);
+            collection.Add(ClipToParentExtensionProperty);
         }
         
         /// <summary>
@@ -623,5 +638,10 @@ namespace Infragistics.Prototypes.Model.Design {
         /// Identifies a <see cref="DataProperty"/> for the <see cref="GetZIndex"/> and <see cref="SetZIndex"/> methods.
         /// </summary>
         public static readonly DataProperty ZIndexExtensionProperty = DataProperty.Create(DataTypeInstance, "ZIndex", typeof(int), 0, DataPropertyFlags.NotPersistent | DataPropertyFlags.Extension);
+        
+        /// <summary>
+        /// Identifies a <see cref="DataProperty"/> for the <see cref="GetClipToParent"/> and <see cref="SetClipToParent"/> methods.
+        /// </summary>
+        public static readonly DataProperty ClipToParentExtensionProperty = DataProperty.Create(DataTypeInstance, "ClipToParent", ClipToParentOptionDataType.Instance, ClipToParentOption.None, DataPropertyFlags.NotPersistent | DataPropertyFlags.Extension);
     }
 }

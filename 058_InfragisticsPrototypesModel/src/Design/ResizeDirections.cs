@@ -26,6 +26,7 @@ namespace Infragistics.Prototypes.Model.Design
 
         // Names the controls of the views model use for the same directions.
         LeftAndRight = Horizontal, Width = Horizontal, UpAndDown = Vertical, Height = Vertical, Both = All,
-        Topleft = Top | Left, Topright = Top | Right, BottomLeft = Bottom | Left, BottomRight = Bottom | Right
+        Topleft = Top | Left, Topright = Top | Right, BottomLeft = Bottom | Left, BottomRight = Bottom | Right,
+        CanResizeLeft = Left, CanResizeRight = Right, CanResizeTop = Top, CanResizeBottom = Bottom
     }
 }

@@ -205,7 +205,23 @@ namespace Infragistics.Prototypes.Model.Files
 		}
 
 		#region Helpers
-		public static bool AreEqualFullNames(File a, File b)
+		public static bool AreEqualFullNames(this File a, File b)
+		{
+			// Two nulls count as equal. Names compare without regard to case.
+			if (ReferenceEquals(a, b))
+			{
+				return true;
+			}
+
+			if (a == null || b == null)
+			{
+				return false;
+			}
+
+			return string.Equals(a.FullName, b.FullName, StringComparison.OrdinalIgnoreCase);
+		}
+
+		public static bool AreEqualFullNames(this IFolder a, IFolder b)
 		{
 			// Two nulls count as equal. Names compare without regard to case.
 			if (ReferenceEquals(a, b))

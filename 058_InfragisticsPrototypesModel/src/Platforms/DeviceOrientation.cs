@@ -20,5 +20,10 @@ namespace Infragistics.Prototypes.Model.Platforms
         /// Landscape.
         /// </summary>
         Landscape,
+
+        /// <summary>
+        /// No device orientation (the same as <see cref="None"/>).
+        /// </summary>
+        Plain = None,
     }
 }

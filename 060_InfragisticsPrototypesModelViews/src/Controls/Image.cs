@@ -1,7 +1,6 @@
 namespace Infragistics.Prototypes.Model.Views.Controls
 {
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.UI;
 
     public partial class Image
     {

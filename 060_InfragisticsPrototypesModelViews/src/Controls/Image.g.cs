@@ -5,7 +5,6 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 	using Infragistics.Models.Data.Bindings;
 	using Infragistics.Models.Data.Bindings.Evaluation;
 	using Infragistics.Models.Data.Serialization;
-	using Infragistics.Models.Data.UI;
 	using Infragistics.Prototypes.Model.Views;
 	using Infragistics.Prototypes.Model.Views.Design;
 

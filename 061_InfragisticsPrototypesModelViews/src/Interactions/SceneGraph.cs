@@ -652,6 +652,16 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             {
                 throw new NotSupportedException();
             }
+
+            public DataObject GetSceneMapping(DataObject source)
+            {
+                throw new NotSupportedException();
+            }
+
+            public void SetSceneMapping(DataObject source, DataObject obj)
+            {
+                throw new NotSupportedException();
+            }
         }
     }
 

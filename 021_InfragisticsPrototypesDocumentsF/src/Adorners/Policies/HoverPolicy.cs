@@ -75,7 +75,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Adorners.Policies
                 return;
             }
 
-            if (args.Gesture.InputGesture.Action == GestureAction.MouseMove)
+            if (args.Gesture.InputGesture.Action == GestureAction.Move)
             {
                 // Any other adorner keeps the current hover. These adorner types let the item
                 // under them become hovered.

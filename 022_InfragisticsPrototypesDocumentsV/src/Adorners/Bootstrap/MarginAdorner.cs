@@ -10,7 +10,7 @@ using Infragistics.Prototypes.Extensions.Behaviors;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
-using Thickness = Infragistics.Prototypes.Model.Views.Primitives.Thickness;
+using Thickness = System.Windows.Thickness;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
 {

@@ -14,7 +14,6 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContainerResize
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Views;
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
-    using UX = Infragistics.UX.Resources;
 
     #endregion // Using Directives
 

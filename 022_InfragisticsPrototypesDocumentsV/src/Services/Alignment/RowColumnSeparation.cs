@@ -166,8 +166,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
                         // When both edges move, the whole element is moved; when only the left
                         // edge moves, it is a resize from the left.
                         var t = (_targetUpdatedBoundParts & BoundParts.Right) != 0 ?
-                            SnapOperation.Target.SnapLeftEdgeToLeft :
-                            SnapOperation.Target.SnapLeftEdgeToRight;
+                            SnapOperation.Target.X :
+                            SnapOperation.Target.Left;
                         var o = new Operation(t, (int)_container.MakeRelativeX(p1.Right + d), m, _data.NearLeft, _data.FarLeft)
                             .PlotLeft();
                         StoreOperation(o);
@@ -183,8 +183,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
                     if (m <= Tolerance)
                     {
                         var t = (_targetUpdatedBoundParts & BoundParts.Bottom) != 0 ?
-                            SnapOperation.Target.SnapTopEdgeToTop :
-                            SnapOperation.Target.SnapTopEdgeToBottom;
+                            SnapOperation.Target.Y :
+                            SnapOperation.Target.Top;
                         var o = new Operation(t, (int)_container.MakeRelativeY(p1.Bottom + d), m, _data.NearTop, _data.FarTop)
                             .PlotTop();
                         StoreOperation(o);
@@ -205,9 +205,9 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
                         // When the whole element moves, the snap is given as a new left edge, so
                         // the width is subtracted from the target right edge.
                         var o = (_targetUpdatedBoundParts & BoundParts.Left) != 0 ?
-                            new Operation(SnapOperation.Target.SnapLeftEdgeToLeft, (int)_container.MakeRelativeX(p1.Left - d - _unconstrainedAbsoluteBounds.Width), m, _data.NearRight, _data.FarRight)
+                            new Operation(SnapOperation.Target.X, (int)_container.MakeRelativeX(p1.Left - d - _unconstrainedAbsoluteBounds.Width), m, _data.NearRight, _data.FarRight)
                                 .PlotRight() :
-                            new Operation(SnapOperation.Target.SnapRightEdgeToLeft, (int)_container.MakeRelativeX(p1.Left - d), m, _data.NearRight, _data.FarRight)
+                            new Operation(SnapOperation.Target.Right, (int)_container.MakeRelativeX(p1.Left - d), m, _data.NearRight, _data.FarRight)
                                 .PlotRight();
                         StoreOperation(o);
                     }
@@ -223,11 +223,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
                     {
                         var o = (_targetUpdatedBoundParts & BoundParts.Top) != 0 ?
                             new Operation(
-                                SnapOperation.Target.SnapTopEdgeToTop,
+                                SnapOperation.Target.Y,
                                 (int)_container.MakeRelativeY(p1.Top - d - _unconstrainedAbsoluteBounds.Height),
                                 m, _data.NearBottom, _data.FarBottom).PlotBottom() :
                             new Operation(
-                                SnapOperation.Target.SnapBottomEdgeToTop,
+                                SnapOperation.Target.Bottom,
                                 (int)_container.MakeRelativeY(p1.Top - d),
                                 m, _data.NearBottom, _data.FarBottom).PlotBottom();
                         StoreOperation(o);
@@ -253,7 +253,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
                         if (m < Tolerance)
                         {
                             o = new Operation(
-                                    SnapOperation.Target.SnapLeftEdgeToLeft, (int)_container.MakeRelativeX(p1.Right + x),
+                                    SnapOperation.Target.X, (int)_container.MakeRelativeX(p1.Right + x),
                                     m, _data.NearLeft, _data.NearRight)
                                 .PlotHorizontalyCentered();
                         }
@@ -267,7 +267,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
                         if (m < Tolerance)
                         {
                             o = new Operation(
-                                    SnapOperation.Target.SnapLeftEdgeToRight, (int)_container.MakeRelativeX(p1.Right + x),
+                                    SnapOperation.Target.Left, (int)_container.MakeRelativeX(p1.Right + x),
                                     m, _data.NearLeft, _data.NearRight)
                                 .PlotHorizontalyCentered();
                         }
@@ -281,7 +281,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
                         if (m < Tolerance)
                         {
                             o = new Operation(
-                                    SnapOperation.Target.SnapRightEdgeToLeft, (int)_container.MakeRelativeX(p2.Left - x),
+                                    SnapOperation.Target.Right, (int)_container.MakeRelativeX(p2.Left - x),
                                     m, _data.NearLeft, _data.NearRight)
                                 .PlotHorizontalyCentered();
                         }
@@ -307,7 +307,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
                         if (m < Tolerance)
                         {
                             o = new Operation(
-                                    SnapOperation.Target.SnapTopEdgeToTop, (int)_container.MakeRelativeY(p1.Bottom + x),
+                                    SnapOperation.Target.Y, (int)_container.MakeRelativeY(p1.Bottom + x),
                                     m, _data.NearTop, _data.NearBottom)
                                 .PlotVerticalyCentered();
                         }
@@ -319,7 +319,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
                         if (m < Tolerance)
                         {
                             o = new Operation(
-                                    SnapOperation.Target.SnapTopEdgeToBottom, (int)_container.MakeRelativeY(p1.Bottom + x),
+                                    SnapOperation.Target.Top, (int)_container.MakeRelativeY(p1.Bottom + x),
                                     m, _data.NearTop, _data.NearBottom)
                                 .PlotVerticalyCentered();
                         }
@@ -331,7 +331,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
                         if (m < Tolerance)
                         {
                             o = new Operation(
-                                    SnapOperation.Target.SnapBottomEdgeToTop, (int)_container.MakeRelativeY(p2.Top - x),
+                                    SnapOperation.Target.Bottom, (int)_container.MakeRelativeY(p2.Top - x),
                                     m, _data.NearTop, _data.NearBottom)
                                 .PlotVerticalyCentered();
                         }

@@ -10,7 +10,7 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Thickness = Infragistics.Prototypes.Model.Views.Primitives.Thickness;
+using Thickness = System.Windows.Thickness;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditServices
 {

@@ -11,7 +11,7 @@ using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames;
 using Infragistics.Prototypes.Model.Design;
-using HorizontalAlignment = Infragistics.Prototypes.Model.Views.Primitives.HorizontalAlignment;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {

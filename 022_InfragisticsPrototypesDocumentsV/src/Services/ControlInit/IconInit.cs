@@ -3,7 +3,7 @@ using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {
-    public class IconInit : ControlInit
+    public class IconInit : ControlInit.ControlInit
     {
         #region Public methods
 
@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
         {
             if (screenSupportsFluid)
             {
-                BootstrapContainer.SetHorizontalAlignment(icon, Model.Views.Primitives.HorizontalAlignment.Center);
+                BootstrapContainer.SetHorizontalAlignment(icon, System.Windows.HorizontalAlignment.Center);
             }
         }
         #endregion

@@ -6,7 +6,7 @@ using Infragistics.Prototypes.Model.Views.Platforms;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {
-    public class PolylineInit : ControlInit
+    public class PolylineInit : ControlInit.ControlInit
     {
         #region Public methods
 

@@ -17,6 +17,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 	using Infragistics.Prototypes.Controls;
 	using DataObject = Infragistics.Models.Data.DataObject;
 	using TextBox = System.Windows.Controls.TextBox;
+	using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 
 	/// <summary>
 	/// Toolbar editor for an element's Bounds. Width, height, left and top are text boxes, and the

@@ -34,7 +34,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             if (flipped) return TargetOrientation;
 
             // Landscape actually means wide
-            return TargetOrientation == DeviceOrientation.Wide ? DeviceOrientation.Narrow : DeviceOrientation.Wide;
+            return TargetOrientation == DeviceOrientation.Landscape ? DeviceOrientation.Portrait : DeviceOrientation.Landscape;
         }
 
     }

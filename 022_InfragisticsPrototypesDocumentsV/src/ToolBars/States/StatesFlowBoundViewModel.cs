@@ -861,7 +861,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
                           {
                               // With no bitmap to reuse, a new one is sized from the render
                               // options, not from the state's size.
-                              bitmap = new WriteableBitmap( result.Options.Width, result.Options.Height );
+                              bitmap = new WriteableBitmap(result.Options.Width, result.Options.Height, 96, 96, System.Windows.Media.PixelFormats.Pbgra32, null);
 
                               byte[] imageBytes = ImageUtilities.IntToByte( result.Output );
 

@@ -9,6 +9,14 @@ namespace Infragistics.Prototypes
         InvalidChars,
         Empty,
         FilePathTooLong,
-        OK
+        OK,
+
+        // The names the newer callers use for the same results.
+        ReservedWords = ReservedWord,
+        ReservedChars = InvalidChars,
+        InvalidCharacters = InvalidChars,
+        EmptyFilename = Empty,
+        TooLong = FilePathTooLong,
+        PathAndFileNameTooLong = FilePathTooLong
     }
 }

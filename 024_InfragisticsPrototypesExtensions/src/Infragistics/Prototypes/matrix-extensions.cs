@@ -209,6 +209,15 @@ namespace Infragistics.Prototypes
             return asc.Start();
         }
 
+        /// <summary>
+        /// Reads the rest of the stream as UTF-8 text (or as its byte order mark says) and closes it.
+        /// </summary>
+        public static async Task<string> ReadAllText(this Stream stream)
+        {
+            using (var reader = new StreamReader(stream))
+                return await reader.ReadToEndAsync();
+        }
+
         internal class AsyncStreamCopy
         {
             #region Internal data
@@ -571,7 +580,7 @@ namespace Infragistics.Prototypes
             }
         }
 
-        public static string GetHash(string baseString, params string[] otherStrings)
+        public static string GetHash(this string baseString, params string[] otherStrings)
         {
             using (SHA1Managed sha1 = new SHA1Managed())
             {
@@ -609,6 +618,15 @@ namespace Infragistics.Prototypes
                 return string.Empty;
 
             return value.ToLowerInvariant();
+        }
+
+        /// <summary>
+        /// Replaces only the last occurrence of <paramref name="find"/>; without one the source comes back unchanged.
+        /// </summary>
+        public static string ReplaceLastOccurrence(this string source, string find, string replace)
+        {
+            int index = source.LastIndexOf(find, StringComparison.Ordinal);
+            return index < 0 ? source : source.Remove(index, find.Length).Insert(index, replace);
         }
     }
 }

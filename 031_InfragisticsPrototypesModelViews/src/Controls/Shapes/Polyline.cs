@@ -8,7 +8,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
     /// A shape drawn from a start point through a list of segments, open or closed.
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public class Polyline : Shape
+    public class Polyline : Shape, ILine
     {
         public static new readonly DataType DataTypeInstance;
 
@@ -104,6 +104,62 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         public override DataType GetDataType()
         {
             return DataTypeInstance;
+        }
+
+        // Points are indexed from the start: 0 is StartPoint and k (k >= 1) is Segments[k - 1].EndPoint.
+        public Point GetStart()
+        {
+            return StartPoint;
+        }
+
+        public Point GetEnd()
+        {
+            int position = GetEndPosition();
+            return position == 0 ? StartPoint : Segments[position - 1].EndPoint;
+        }
+
+        public int GetStartPosition()
+        {
+            return 0;
+        }
+
+        public virtual int GetEndPosition()
+        {
+            return Segments.Count;
+        }
+
+        /// <summary>
+        /// Brings the points that follow the line's direction up to date after an end moved; a plain polyline has none.
+        /// </summary>
+        public virtual void SetRotationAngle()
+        {
+        }
+
+        /// <summary>
+        /// Whether the designer edits the shape by its two ends (a line or an arrow) rather than by its bounds.
+        /// </summary>
+        public bool IsEditedAsLine()
+        {
+            return Type == ShapeType.Line || Type == ShapeType.Arrow;
+        }
+
+        public static double Distance(Point a, Point b)
+        {
+            double dx = b.X - a.X, dy = b.Y - a.Y;
+            return System.Math.Sqrt(dx * dx + dy * dy);
+        }
+
+        public void MovePointTo(int position, double valueX, double valueY)
+        {
+            var point = position == 0 ? StartPoint : Segments[position - 1].EndPoint;
+            if (point == null)
+            {
+                point = new Point();
+                if (position == 0) StartPoint = point;
+                else Segments[position - 1].EndPoint = point;
+            }
+            point.X = valueX;
+            point.Y = valueY;
         }
 
         protected override void WriteValues(IDataPropertyWriter writer)

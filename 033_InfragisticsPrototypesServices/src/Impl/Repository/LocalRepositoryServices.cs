@@ -1490,7 +1490,7 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
             // The directory is created first, because StreamWriter cannot create it.
             directoryName.TryCreateDirectory();
 
-            Export.SetInfo(content, null);
+            Infragistics.Prototypes.Model.Export.SetInfo(content, null);
             // The whole XML is built in memory before the file is opened for truncating. A
             // serialization error leaves the existing file untouched.
             string text = DataXmlWriter.SaveToString(content, this._writerSettings);

@@ -6,6 +6,10 @@ namespace Infragistics.Models.Data.Serialization.Migration
 		/// <summary>
 		/// No migrator path was found between the versions involved.
 		/// </summary>
-		NoAvailableMigrationPath = 1
+		NoAvailableMigrationPath = 1,
+		// names the callers use when a document's version has no migration path here
+		UnsupportedVersion = NoAvailableMigrationPath,
+		UnsupportedDocumentVersion = NoAvailableMigrationPath,
+		UnsupportErrorVersion = NoAvailableMigrationPath
 	}
 }

@@ -20,7 +20,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.DateSelection
         /// Format defaults to DateAndTime, so LoadWheels builds the combined wheel set unless
         /// Format is set first.
         /// </summary>
-        public static readonly DependencyProperty FormatProperty = DependencyProperty.Register("Format", typeof(DatePickerFormat), typeof(DatePicker), new PropertyMetadata(DatePickerFormat.DateAndTime));
+        public static readonly DependencyProperty FormatProperty = DependencyProperty.Register("Format", typeof(DatePickerFormat), typeof(DatePicker), new PropertyMetadata(DatePickerFormat.DateTime));
         /// <summary>
         /// Only IsLandscape has a change callback; it sets Height but does not rebuild the wheels.
         /// </summary>
@@ -102,7 +102,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.DateSelection
             {
                 LoadWheelsTime();
             }
-            else if (Format == DatePickerFormat.DateAndTime)
+            else if (Format == DatePickerFormat.DateTime)
             {
                 LoadWheelsDateTime();
             }
@@ -436,7 +436,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.DateSelection
                 case DatePickerFormat.Time:
                     wheelsWindowWidth = 62 + 52 + 66; // hourWidth + minuteWidth + amPmWidth
                     break;
-                case DatePickerFormat.DateAndTime:
+                case DatePickerFormat.DateTime:
                     wheelsWindowWidth = 147 + 49 + 49 + 49; // monthDayYearWith + hourWidth + minuteWidth + amPmWidth
                     break;
             }

@@ -31,9 +31,9 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
             _helper = helper;
         }
 
-        protected override Infragistics.Prototypes.Model.Views.Primitives.Orientation Orientation
+        protected override Infragistics.Prototypes.Model.Views.Controls.Orientation Orientation
         {
-            get { return Infragistics.Prototypes.Model.Views.Primitives.Orientation.Vertical; }
+            get { return Infragistics.Prototypes.Model.Views.Controls.Orientation.Vertical; }
         }
 
         private PickerAdorner ActiveAdorner

@@ -8,6 +8,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		Default,
 		Visible,
 		Hidden,
-		Undefined = Default
+		Undefined = Default,
+		Visibile = Visible
 	}
 }

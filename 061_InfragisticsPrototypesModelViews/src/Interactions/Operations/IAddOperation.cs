@@ -6,7 +6,5 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
 	internal interface IAddOperation : ISingleCollectionEditorOperation
 	{
 		object Item { get; }
-
-		ViewElement BeforeSceneElement { get; }
 	}
 }

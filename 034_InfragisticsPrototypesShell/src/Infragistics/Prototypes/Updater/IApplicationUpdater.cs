@@ -133,5 +133,16 @@ namespace Infragistics.Prototypes.Updater
         /// <param name="invokedFromStartup">determines whether the check startup method was invoked upon application startup</param>
         /// <param name="callback">result of the check procedure. 1 if new update is available, 0 if it's not available, -1 if check process encountered an error</param>
         void CheckForUpdate(bool invokedFromStartup, Action<int> callback);
+
+        /// <summary>
+        /// Applies a downloaded update: mode 1 when the shell closes, mode 2 now.
+        /// The callback receives 1 when an update is applied or pending, 0 when none was downloaded.
+        /// </summary>
+        void ApplyUpdate(int mode, Action<int> callback);
+
+        /// <summary>
+        /// Tells the updater that the shell is closing, so a pending update is applied.
+        /// </summary>
+        void ShellClosing();
     }
 }

@@ -6,7 +6,7 @@ using Infragistics.Prototypes.Shell.ApplicationMenu;
 using Infragistics.Prototypes.Shell.Services.Update;
 using System.Windows;
 using System.Windows.Controls;
-using UpdateDownloadStatus = Infragistics.Prototypes.Shell.Services.Update.UpdateDownloadStatus;
+using UpdateDownloadStatus = Infragistics.Prototypes.Services.Update.UpdateDownloadStatus;
 
 namespace Infragistics.Prototypes.Updater
 {

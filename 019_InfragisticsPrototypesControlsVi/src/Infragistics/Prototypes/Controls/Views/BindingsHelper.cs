@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 using Infragistics.Models.Data.Bindings.Evaluation;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Controls.Views;
@@ -63,13 +64,95 @@ namespace Infragistics.Prototypes.Controls.Views
             return opacity == 0 ? 0.002 : opacity;
         }
 
+        /// <summary>
+        /// Opacity of a control inside a container: while the container is edited (<paramref name="editMode"/>), a hidden
+        /// control stays shown at its own opacity so that it can be edited.
+        /// </summary>
+        public static double CalculateControlOpacity(double opacity, bool isVisible, bool editMode, DataEvaluation e)
+        {
+            return CalculateControlOpacity(opacity, isVisible || editMode, e);
+        }
+
+        /// <summary>
+        /// Opacity of a control that can be disabled: a disabled control, or one in a disabled parent, is shown at half
+        /// its opacity.
+        /// </summary>
+        public static double CalculateControlOpacity(double opacity, bool isVisible, bool isEnabled, bool hasDisabledParent, DataEvaluation e)
+        {
+            return CalculateControlOpacity(isEnabled && !hasDisabledParent ? opacity : opacity / 2, isVisible, e);
+        }
+
+        public static double CalculateControlOpacity(double opacity, bool isVisible, bool isEnabled, bool hasDisabledParent, bool editMode, DataEvaluation e)
+        {
+            return CalculateControlOpacity(isEnabled && !hasDisabledParent ? opacity : opacity / 2, isVisible, editMode, e);
+        }
+
+        /// <summary>
+        /// Whether a control takes input: an enabled control that can be seen (<paramref name="opacity"/> above 0).
+        /// </summary>
+        public static bool CalculateIsEnabled(bool isEnabled, double opacity)
+        {
+            return isEnabled && opacity > 0;
+        }
+
+        /// <summary>
+        /// As <see cref="CalculateIsEnabled(bool, double)"/>, and always while its container is edited.
+        /// </summary>
+        public static bool CalculateIsEnabled(bool isEnabled, bool editMode, double opacity)
+        {
+            return editMode || CalculateIsEnabled(isEnabled, opacity);
+        }
+
+        /// <summary>
+        /// A fill color: a disabled control's is shown at half its alpha.
+        /// </summary>
+        public static Color CalculateColor(bool isEnabled, Color color)
+        {
+            return isEnabled ? color : Color.FromArgb((byte)(color.A / 2), color.R, color.G, color.B);
+        }
+
+        /// <summary>
+        /// A border or text color, disabled as <see cref="CalculateColor"/>.
+        /// </summary>
+        public static Color CalculateBorderColor(bool isEnabled, Color color)
+        {
+            return CalculateColor(isEnabled, color);
+        }
+
+        /// <summary>
+        /// A color without effects: a disabled control's is its gray of the same brightness.
+        /// </summary>
+        public static Color CalculateNoEffectsColor(bool isEnabled, Color color)
+        {
+            if (isEnabled)
+                return color;
+            var gray = (byte)((color.R * 30 + color.G * 59 + color.B * 11) / 100);
+            return Color.FromArgb(color.A, gray, gray, gray);
+        }
+
+        /// <summary>
+        /// The strip color of a tab bar: while the bar is edited, at half its alpha so that the edited content shows.
+        /// </summary>
+        public static Color CalculateTabBarStripColor(Color stripBackground, bool editMode)
+        {
+            return CalculateColor(!editMode, stripBackground);
+        }
+
+        /// <summary>
+        /// Whether a list's item template is being edited: the list is edited and in its template edit mode.
+        /// </summary>
+        public static bool EditingItem(bool editMode, bool templateEditMode)
+        {
+            return editMode && templateEditMode;
+        }
+
         internal static bool CalculateClipToContainer(bool clipToContainer, ClipToParentOption clipToParentOption)
         {
-            // Only FromTemplate defers to the template's clipToContainer value; any other option
-            // clips exactly when it equals True.
-            return clipToParentOption == ClipToParentOption.FromTemplate
+            // Only None defers to the template's clipToContainer value; any other option
+            // clips exactly when it equals Clip.
+            return clipToParentOption == ClipToParentOption.None
                        ? clipToContainer
-                       : clipToParentOption == ClipToParentOption.True;
+                       : clipToParentOption == ClipToParentOption.Clip;
         }
     }
 }

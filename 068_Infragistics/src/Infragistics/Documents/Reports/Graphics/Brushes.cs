@@ -6,6 +6,8 @@ namespace Infragistics.Documents.Reports.Graphics
 	public static class Brushes
 	{
 		public static readonly Brush Black = new SolidColorBrush(Colors.Black);
+		public static readonly Brush Gray = GetBrush("Gray");
+		public static readonly Brush LightGray = GetBrush("LightGray");
 
 		/// <summary>
 		/// A solid brush of a well-known color, or null when the name is not one.

@@ -1,0 +1,75 @@
+namespace Infragistics.Controls.Reports.Primitives
+{
+    using System.Windows;
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// The viewer's pane that asks for the report parameters; its DataContext is the viewer's ReportParametersViewModel
+    /// and its template holds the parameter editors and the submit button (named "BtnSubmit").
+    /// </summary>
+    [TemplatePart(Name = BtnSubmit, Type = typeof(Button))]
+    public sealed class ReportParametersPaneControl : Control
+    {
+        private const string BtnSubmit = "BtnSubmit";
+
+        public static readonly DependencyProperty PanelVisibilityProperty =
+            DependencyProperty.Register("PanelVisibility", typeof(Visibility), typeof(ReportParametersPaneControl),
+                                        new PropertyMetadata(Visibility.Visible));
+
+        private Button _btnSubmit;
+        private bool _submitEnabled = true;
+
+        public ReportParametersPaneControl()
+        {
+            DefaultStyleKey = typeof(ReportParametersPaneControl);
+        }
+
+        /// <summary>
+        /// Whether the pane is expanded (Visible) or collapsed to its header.
+        /// </summary>
+        public Visibility PanelVisibility
+        {
+            get { return (Visibility)GetValue(PanelVisibilityProperty); }
+            set { SetValue(PanelVisibilityProperty, value); }
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            _btnSubmit = GetTemplateChild(BtnSubmit) as Button;
+            if (_btnSubmit != null)
+            {
+                _btnSubmit.IsEnabled = _submitEnabled;
+                _btnSubmit.Click += BtnSubmitClick;
+            }
+        }
+
+        internal void EnableSubmitButton()
+        {
+            SetSubmitEnabled(true);
+        }
+
+        internal void DisableSubmitButton()
+        {
+            SetSubmitEnabled(false);
+        }
+
+        private void SetSubmitEnabled(bool enabled)
+        {
+            _submitEnabled = enabled;
+            if (_btnSubmit != null)
+            {
+                _btnSubmit.IsEnabled = enabled;
+            }
+        }
+
+        private void BtnSubmitClick(object sender, RoutedEventArgs e)
+        {
+            var viewModel = DataContext as ReportParametersViewModel;
+            if (viewModel != null)
+            {
+                viewModel.Submit();
+            }
+        }
+    }
+}

@@ -1,0 +1,64 @@
+namespace Infragistics.Controls.Reports
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Reflection;
+    using Infragistics.Reports;
+    using Infragistics.Reports.Client;
+    using Infragistics.Reports.Engine;
+
+    /// <summary>
+    /// Creates the report engines of the viewer and its exporters. The local engine is the report engine's ReportProcessor
+    /// over the definition and data given; a remote one needs a report server, which this build has no client for.
+    /// </summary>
+    internal sealed class RenderingEngineFactory : IRenderingEngineFactory
+    {
+        public IReportProcessor CreateRemoteEngine(ReportSource reportSource, Uri reportServerUri)
+        {
+            throw new ReportViewerException("Processing on a report server (" + reportServerUri + ") is not available; use ClientRenderSettings.");
+        }
+
+        public IReportProcessor CreateLocalEngine(ReportSource reportSource, Assembly reportAssembly, IEnumerable<IExternalDataSource> externalDataSources)
+        {
+            var source = reportSource as LocalReportSource;
+            var configuration = new ServiceModelConfiguration
+            {
+                SessionId = Guid.NewGuid().ToString(),
+                ReportSource = reportSource,
+                ReportDefinition = source != null ? source.ReportDefinition : null,
+                ReportAssembly = reportAssembly,
+                ExternalDataSources = externalDataSources ?? new IExternalDataSource[0],
+            };
+            return new ReportProcessor(ServiceModelBuilder.Setup(configuration));
+        }
+
+        /// <summary>
+        /// Loads the report definition from the stream when given, else from the address.
+        /// </summary>
+        internal static Report LoadDefinition(Uri definitionUri, System.IO.Stream definitionStream)
+        {
+            var loader = definitionStream != null ? new ReportLoader(definitionStream) : new ReportLoader(definitionUri);
+            try
+            {
+                return loader.LoadReport();
+            }
+            finally
+            {
+                loader.Dispose();
+            }
+        }
+    }
+
+    /// <summary>
+    /// A report that is processed in this process: its loaded definition.
+    /// </summary>
+    internal sealed class LocalReportSource : ReportSource
+    {
+        public LocalReportSource(Report reportDefinition)
+        {
+            this.ReportDefinition = reportDefinition;
+        }
+
+        public Report ReportDefinition { get; private set; }
+    }
+}

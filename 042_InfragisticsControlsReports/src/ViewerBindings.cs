@@ -1,0 +1,110 @@
+namespace Infragistics.Reports.Render
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Media;
+    using System.Windows.Shapes;
+    using Infragistics.Models.Data;
+    using Infragistics.Models.Data.Bindings;
+    using Infragistics.Models.Presentation;
+    using Infragistics.Reports.Instance;
+    using DataObject = Infragistics.Models.Data.DataObject;
+    using Label = Infragistics.Reports.Instance.Label;
+    using Page = Infragistics.Reports.Instance.Page;
+
+    /// <summary>
+    /// The styles with which the viewer's DataRenderer turns a processed report page into WPF elements: a white canvas of the
+    /// page's size holding its sections, tables and records as canvases, labels as text blocks and lines as lines, each at the
+    /// position the engine gave it within its container.
+    /// </summary>
+    internal static class ViewerBindings
+    {
+        public static readonly DataType DataTypeInstance = new DataType(typeof(ViewerBindings).Namespace, typeof(ViewerBindings).Name, DataTypeKind.Class, typeof(ViewerBindings), typeof(DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+
+        private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
+        {
+            var pageContent = new DataBindingGroup<Page, Canvas>(new DataBindingDefinition[0]);
+            var member = new DataBindings(DataTypeInstance, "PageContent", typeof(Page), typeof(Canvas), () => pageContent);
+            DataObjectImpl.SetMetadataCapacity(member, 1);
+            DataObjectImpl.AddMetadata(member, new StylePartMetadata { CreateInstance = (model, context) => Draw((Page)model) });
+            collection.Add(member);
+        }
+
+        /// <summary>
+        /// The element showing a report item and what it holds.
+        /// </summary>
+        internal static FrameworkElement Draw(ReportItem item)
+        {
+            FrameworkElement element;
+            var label = item as Label;
+            if (label != null)
+            {
+                element = new TextBlock
+                {
+                    Text = label.Text,
+                    TextWrapping = TextWrapping.Wrap,
+                    FontWeight = label.FontWeight == Infragistics.Reports.Instance.Property.FontWeight.Bold ? FontWeights.Bold : FontWeights.Normal,
+                    FontStyle = label.FontStyle == Infragistics.Reports.Instance.Property.FontStyle.Italic ? FontStyles.Italic : FontStyles.Normal,
+                };
+                if (!string.IsNullOrEmpty(label.FontFamily)) ((TextBlock)element).FontFamily = new FontFamily(label.FontFamily);
+                if (label.FontSize.InPixels > 0) ((TextBlock)element).FontSize = label.FontSize.InPixels;
+                ((TextBlock)element).Foreground = ToBrush(label.Foreground) ?? Brushes.Black;
+                ((TextBlock)element).Background = ToBrush(label.Background);
+            }
+            else if (item is HorizontalLine)
+            {
+                element = new Line { X2 = item.WidthInPx, Stroke = Brushes.Black, StrokeThickness = 1 };
+            }
+            else
+            {
+                var canvas = new Canvas { ClipToBounds = true };
+                if (item is Page) canvas.Background = Brushes.White;
+                foreach (var child in Children(item))
+                {
+                    canvas.Children.Add(Draw(child));
+                }
+
+                element = canvas;
+            }
+
+            element.Width = item.WidthInPx;
+            element.Height = item.HeightInPx;
+            element.Visibility = item.Visible || item is Page ? Visibility.Visible : Visibility.Collapsed;
+            Canvas.SetLeft(element, item.PositionXInPx);
+            Canvas.SetTop(element, item.PositionYInPx);
+            Panel.SetZIndex(element, item.ZIndex);
+            return element;
+        }
+
+        /// <summary>
+        /// The brush of a report colour (a name or #AARRGGBB), or null when it has none.
+        /// </summary>
+        private static Brush ToBrush(Infragistics.Reports.Color color)
+        {
+            if (string.IsNullOrEmpty(color.Value)) return null;
+            try
+            {
+                return (Brush)new BrushConverter().ConvertFromInvariantString(color.Value);
+            }
+            catch (System.FormatException)
+            {
+                return null;
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<ReportItem> Children(ReportItem item)
+        {
+            var page = item as Page;
+            if (page != null) return page.Sections;
+            var section = item as Section;
+            if (section != null) return section.Items;
+            var table = item as Table;
+            if (table != null) return table.Records;
+            var record = item as TableRecord;
+            if (record != null) return record.Fields;
+            var field = item as TableRecordField;
+            if (field != null && field.Item != null) return new[] { field.Item };
+            return new ReportItem[0];
+        }
+    }
+}
