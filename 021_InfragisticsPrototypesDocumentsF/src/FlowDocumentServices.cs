@@ -253,7 +253,7 @@ namespace Infragistics.Prototypes.Documents.Flows
                     {
                         // Each child is widened by 2 on every side before the union.
                         var position = new System.Windows.Rect(FlowPanel.GetLeft(childElement) - 2, FlowPanel.GetTop(childElement) - 2, childElement.DesiredSize.Width + 4, childElement.DesiredSize.Height + 4);
-                        flowBounds = flowBounds.Union(position);
+                        flowBounds.Union(position);
                     }
                 }
             }

@@ -27,6 +27,8 @@ using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
+using Grid = System.Windows.Controls.Grid;
+using HotSpot = Infragistics.Prototypes.Model.Views.Controls.HotSpot;
 
 
 namespace Infragistics.Prototypes.Documents.Views.Runner
@@ -411,8 +413,8 @@ namespace Infragistics.Prototypes.Documents.Views.Runner
                         if (task.IsCompleted && task.Result != null)
                         {
                             UIElement e = task.Result;
-                            var highlightEffects = e.GetUseDefaultInteractionHighlightEffect();
-                            var targetName = e.GetInteractionHighlightEffectTarget();
+                            var highlightEffects = BindingExtensions.GetUseDefaultInteractionHighlightEffect(e);
+                            var targetName = BindingExtensions.GetInteractionHighlightEffectTarget(e);
                             // When a named target part exists, its visibility follows the display
                             // flag and the effect goes on the target instead of the element
                             // itself.

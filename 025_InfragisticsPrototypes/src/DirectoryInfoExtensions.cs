@@ -122,6 +122,11 @@ namespace Infragistics.Prototypes
             return EnumerateFilesSafe(directory, global::System.IO.SearchOption.TopDirectoryOnly, searchPatterns);
         }
 
+        public static IEnumerable<DirectoryInfo> EnumerateDirectoriesSafe(this DirectoryInfo directory, string searchPattern)
+        {
+            return EnumerateDirectoriesSafe(directory, searchPattern, global::System.IO.SearchOption.TopDirectoryOnly);
+        }
+
         public static IEnumerable<FileInfo> EnumerateFilesSafe(this DirectoryInfo directory, string searchPattern)
         {
             return EnumerateFilesSafe(directory, global::System.IO.SearchOption.TopDirectoryOnly, searchPattern);

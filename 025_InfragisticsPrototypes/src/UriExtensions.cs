@@ -195,6 +195,32 @@ namespace Infragistics.Prototypes
 		}
 
 		/// <summary>
+		/// Unescapes the text (Uri.UnescapeDataString); text that can't be unescaped comes back as it is.
+		/// </summary>
+		public static string UnescapeDataStringSafe(this string text)
+		{
+			try
+			{
+				return Uri.UnescapeDataString(text);
+			}
+			catch (Exception)
+			{
+				return text;
+			}
+		}
+
+		/// <summary>
+		/// The URI with name=value (escaped) appended to its query.
+		/// </summary>
+		public static Uri AddQueryParameter(this Uri uri, string name, string value)
+		{
+			var builder = new UriBuilder(uri);
+			var parameter = Uri.EscapeDataString(name) + "=" + Uri.EscapeDataString(value ?? string.Empty);
+			builder.Query = string.IsNullOrEmpty(builder.Query) ? parameter : builder.Query.Substring(1) + "&" + parameter;
+			return builder.Uri;
+		}
+
+		/// <summary>
 		/// Converts the url to be used with http instead of https. 
 		/// </summary>
 		/// <param name="url">The URL.</param>

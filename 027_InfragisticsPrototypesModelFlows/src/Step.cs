@@ -263,22 +263,22 @@ namespace Infragistics.Prototypes.Model.Flows
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	public static class StepInternals
 	{
-		public static bool GetIsCommitted(DataObject obj)
+		public static bool GetIsCommitted(this DataObject obj)
 		{
 			return (bool)IsCommittedExtensionProperty.GetValue(obj);
 		}
 
-		public static void SetIsCommitted(DataObject obj, bool value)
+		public static void SetIsCommitted(this DataObject obj, bool value)
 		{
 			IsCommittedExtensionProperty.SetValue(obj, value);
 		}
 
-		public static bool GetBranchIsMarkedToInsert(DataObject obj)
+		public static bool GetBranchIsMarkedToInsert(this DataObject obj)
 		{
 			return (bool)BranchIsMarkedToInsertExtensionProperty.GetValue(obj);
 		}
 
-		public static void SetBranchIsMarkedToInsert(DataObject obj, bool value)
+		public static void SetBranchIsMarkedToInsert(this DataObject obj, bool value)
 		{
 			BranchIsMarkedToInsertExtensionProperty.SetValue(obj, value);
 		}
@@ -288,7 +288,7 @@ namespace Infragistics.Prototypes.Model.Flows
 		/// </summary>
 		/// <param name="obj">The object to retrieve the value for.</param>
 		/// <returns>The extension property value of the given instance.</returns>
-		public static bool GetIsTransparent(DataObject obj)
+		public static bool GetIsTransparent(this DataObject obj)
 		{
 			return (bool)IsTransparentExtensionProperty.GetValue(obj);
 		}
@@ -298,7 +298,7 @@ namespace Infragistics.Prototypes.Model.Flows
 		/// </summary>
 		/// <param name="obj">The object to set the value for.</param>
 		/// <param name="value">The value to set.</param>
-		public static void SetIsTransparent(DataObject obj, bool value)
+		public static void SetIsTransparent(this DataObject obj, bool value)
 		{
 			IsTransparentExtensionProperty.SetValue(obj, value);
 		}

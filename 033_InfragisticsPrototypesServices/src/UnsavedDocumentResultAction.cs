@@ -64,17 +64,27 @@ namespace Infragistics.Prototypes.Services
 		}
 
 
-		public static UnsavedDocumentsResultEventArgs Save(UnsavedProjectResultAction projectAction, Collection<UnsavedDocumentResultAction> documentActions)
+		public static UnsavedDocumentsResultEventArgs Save(UnsavedProjectResultAction projectAction, System.Collections.Generic.ICollection<UnsavedDocumentResultAction> documentActions)
 		{
-			_Save.DocumentActions = documentActions;
+			_Save.DocumentActions = AsCollection(documentActions);
 			_Save.ProjectAction = projectAction;
 			return _Save;
 		} 
 		
-		public static UnsavedDocumentsResultEventArgs DiscardAll(Collection<UnsavedDocumentResultAction> documentActions)
+		public static UnsavedDocumentsResultEventArgs DiscardAll(System.Collections.Generic.ICollection<UnsavedDocumentResultAction> documentActions)
 		{
-			_DiscardAll.DocumentActions = documentActions;
+			_DiscardAll.DocumentActions = AsCollection(documentActions);
 			return _DiscardAll;
+		}
+
+		/// <summary>
+		/// A Collection over the given list itself (not a copy), so removals show in both.
+		/// </summary>
+		private static Collection<UnsavedDocumentResultAction> AsCollection(System.Collections.Generic.ICollection<UnsavedDocumentResultAction> documentActions)
+		{
+			if (documentActions == null) return null;
+			return documentActions as Collection<UnsavedDocumentResultAction>
+				?? new Collection<UnsavedDocumentResultAction>(documentActions as System.Collections.Generic.IList<UnsavedDocumentResultAction> ?? documentActions.ToList());
 		}
 
 		/// <summary>

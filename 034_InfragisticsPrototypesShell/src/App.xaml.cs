@@ -569,7 +569,7 @@ namespace Infragistics.Prototypes.Shell
             }
 
             // First configure logging, allow for startup logging
-            AppConfig.LogLevel = Prototypes.Activation.DeploymentConfig.DeploymentMode == DeploymentMode.Development ?
+            AppConfig.LogLevel = Prototypes.Activation.DeploymentConfig.DeploymentMode == DeploymentMode.Dev ?
                 LogLevel.Debug : LogLevel.Info;
             // Debug in Development, Info otherwise. This is the startup level only;
             // ConfigureLoggingPerProfile replaces it from the profile once the environment is up.
@@ -581,7 +581,7 @@ namespace Infragistics.Prototypes.Shell
             try
             {
                 // Set the system for the environment service
-                AppConfig.RepositoryServicesType = Prototypes.Activation.DeploymentConfig.DeploymentMode == DeploymentMode.Development ?
+                AppConfig.RepositoryServicesType = Prototypes.Activation.DeploymentConfig.DeploymentMode == DeploymentMode.Dev ?
                     (AppConfig.ApplicationSettingsPath != null ? RepositoryServicesType.FileSystem : RepositoryServicesType.StreamStore) :
                     (this.HasElevatedPermissions ? RepositoryServicesType.FileSystem : RepositoryServicesType.StreamStore);
                 

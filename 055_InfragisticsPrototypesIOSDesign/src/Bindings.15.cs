@@ -19,7 +19,6 @@ using Infragistics.Prototypes.Controls.Views.Bindings;
 namespace Infragistics.Prototypes.IOS.Design
 
 {
-	using Views = global::Infragistics.Prototypes.IOS.Design.Views;
 
 	/// <summary>
 	/// A static class containing definition of data bindings which can be used for designer views.
@@ -101,7 +100,7 @@ namespace Infragistics.Prototypes.IOS.Design
 
 					// Content
 					
-					definition[1] = DataBindingDefinition.SourceItems
+					definition[1] = DataBindingDefinition.SourceItems<PageControlButtons, UniformStretchPanel>
 					(
 						(o, e) => e.RegisterDependency(o, "Items").Items, 
 						(o, e) => e.RegisterBoundProperty(

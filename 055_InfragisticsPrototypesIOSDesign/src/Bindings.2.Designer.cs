@@ -4,7 +4,6 @@ using System.Diagnostics.Contracts;
 using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Bindings;
-using Infragistics.Models.Data.Bindings.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Models.Data.Bindings.Evaluation;
@@ -14,8 +13,7 @@ using System.Windows.Media;
 
 namespace Infragistics.Prototypes.IOS.Design
 {
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public static class Bindings
+	public static partial class Bindings
 	{
 		#region NavigationButton
 		static DataBindingGroup<Infragistics.Prototypes.IOS.Model.NavigationButton, Infragistics.Prototypes.IOS.Design.Controls.NavigationButton> _navigationButtonContent;

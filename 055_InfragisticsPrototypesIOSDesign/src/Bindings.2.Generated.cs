@@ -6,13 +6,12 @@ using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Infragistics.Prototypes.Model.Views.Converters;
+using Container = Infragistics.Prototypes.Model.Views.Container;
 
 namespace Infragistics.Prototypes.IOS.Design
 {
 	public static partial class Bindings
 	{
-		private static DataBindingGroup<ContainerList, CustomTabs> _containerListContent;
 		public static DataBindingGroup<ContainerList, CustomTabs> ContainerListContent
 		{
 			get

@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.IOS.Design
 	    /// only its members are loaded, via LoadTypeMembers.
 	    /// </summary>
 	    public static readonly Infragistics.Models.Data.DataType DataTypeInstance = 
-			new Infragistics.Models.Data.DataType("Infragistics.Prototypes.IOS.Design", "Bindings", Infragistics.Models.Data.DataTypeKind.GenericType, typeof(Infragistics.Prototypes.IOS.Design.Bindings), typeof(Infragistics.Models.Data.DataObject), null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
+			new Infragistics.Models.Data.DataType("Infragistics.Prototypes.IOS.Design", "Bindings", Infragistics.Models.Data.DataTypeKind.Bindings, typeof(Infragistics.Prototypes.IOS.Design.Bindings), typeof(Infragistics.Models.Data.DataObject), null, Infragistics.Models.Data.DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
         /// <summary>
         /// Binding group linking a Popover model to its Popover control. It is built once on first
         /// read and then cached, so every caller shares the same six definitions.

@@ -90,7 +90,7 @@ namespace Infragistics.Prototypes.IOS.Design
         public static readonly DataType DataTypeInstance = new DataType(
             "Infragistics.Prototypes.IOS.Design",
             "BindingsIOS7",
-            DataTypeKind.Static,
+            DataTypeKind.Bindings,
             typeof(BindingsIOS7),
             typeof(DataObject),
             (Type[])null,

@@ -27,9 +27,13 @@ namespace Infragistics.Prototypes.IOS.Design
     using SegmentedToggleItem = Infragistics.Prototypes.IOS.Model.IOS7.SegmentedToggleItem;
     using Control = System.Windows.Controls.Control;
     using FontStyle = System.Windows.FontStyle;
+    using ButtonBarItem = Infragistics.Prototypes.IOS.Model.ButtonBarItem;
+    using ButtonBarItemEventArgs = Infragistics.Prototypes.IOS.Model.ButtonBarItemEventArgs;
     
     public static partial class BindingsIOS7
     {
+        private static DataBindingGroup<SegmentedToggle, ItemsControl> _segmentedToggleContent;
+
         public static DataBindingGroup<SegmentedToggle, ItemsControl> SegmentedToggleContent
         {
             get
@@ -126,7 +130,7 @@ namespace Infragistics.Prototypes.IOS.Design
                     // Validate guard, unlike the font and colour slots.
                     all2[12] = DataBindingDefinition.SourceToTarget<SegmentedToggleItem, SegmentedControlButton, string, string>(null, null, delegate(SegmentedToggleItem o, DataEvaluation e)
                     {
-                        string icon = e.RegisterDependency(o, "Icon").Icon;
+                        var icon = e.RegisterDependency(o, "Icon").Icon;
                         // The same icon name can give different path data depending on
                         // ContentType. That is why ContentType is registered as a dependency here
                         // and not only read.

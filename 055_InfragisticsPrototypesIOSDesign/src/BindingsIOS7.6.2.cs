@@ -14,6 +14,8 @@ namespace Infragistics.Prototypes.IOS.Design
     using Infragistics.Prototypes.Model.Views.Interactions;
     using Infragistics.Prototypes.IOS.Model;
     using IOS7 = Infragistics.Prototypes.IOS.Model.IOS7;
+    using ButtonBarItem = Infragistics.Prototypes.IOS.Model.ButtonBarItem;
+    using ButtonBarItemEventArgs = Infragistics.Prototypes.IOS.Model.ButtonBarItemEventArgs;
     
     public static partial class BindingsIOS7
     {

@@ -68,10 +68,10 @@ namespace Infragistics.Prototypes.IOS.Design
 				Infragistics.Prototypes.Model.Views.Design.ContainerDesignMetadata.GetEditMode(e.RegisterDependency(o, "EditMode")), e)),
 								targetFunc : o => Infragistics.Prototypes.Controls.CustomAttachedProperties.GetIsEnabled(o),
 								targetAction : (o, e, v) => Infragistics.Prototypes.Controls.CustomAttachedProperties.SetIsEnabled(e.RegisterBoundProperty(o, typeof(Infragistics.Prototypes.Controls.CustomAttachedProperties), "IsEnabled"), v)),
-						DataBindingDefinition.SourceItems<Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings, LV>(getItemsEnumerable: (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.ItemsControl<
+						DataBindingDefinition.SourceItems<Infragistics.Prototypes.IOS.Model.IOS7.AdvancedSettings, LV>(sourceFunc: (o, e) => ((Infragistics.Prototypes.Model.Views.Controls.ItemsControl<
 								Infragistics.Prototypes.Model.Views.Controls.ListItem, 
 								Infragistics.Prototypes.Model.Views.Controls.ListItemEventArgs>)(e.RegisterDependency(o, "Items"))).Items, 
-								getDestinationItemsList: (o, e) => ((System.Windows.Controls.ItemsControl)(e.RegisterBoundProperty(e.RegisterDependency(o, "Items"), null, "Items"))).Items,
+								targetFunc: (o, e) => ((System.Windows.Controls.ItemsControl)(e.RegisterBoundProperty(e.RegisterDependency(o, "Items"), null, "Items"))).Items,
 								converter: new DataBindingGroup<
 									Infragistics.Prototypes.Model.Views.Controls.ListItem, LVI>(
 					    DataBindingDefinition.SourceToTarget(

@@ -90,7 +90,7 @@ namespace Infragistics.Prototypes.IOS.Model {
         /// <param name="elements">Elements to check with</param>
         /// <returns>True if its part of the <see cref="PageControl"/>, otherwise false</returns>
         public bool OtherPartsPresentIn(IEnumerable<ICompositeControlPart> elements) {
-            var thisKey = this.GetKey();
+            var thisKey = ((DataObject)this).GetKey();
             // A part belongs to the same pager only if it is a ContainerList and has the same key
             // set in PageControl initialization.
             return elements.Any(element => element.GetKey() == thisKey && element is ContainerList);

@@ -78,7 +78,7 @@ new 		public static readonly DataType DataTypeInstance;
 				};
 				Layout layout2 = (Layout)264U;
 				Panel.LayoutExtensionProperty.SetValue(listItemContent1, layout2);
-				BoundsHelper.SetBounds(listItemContent1, Bounds.Create(new int?(0), new int?(0), new int?(0), new int?(44), new int?(0), new int?(2147483647), new int?(0), new int?(2147483647), true, false));
+				BoundsHelper.SetBounds(listItemContent1, Bounds.Create(0, 0, 0, 44, 0, 2147483647, 0, 2147483647, true, false));
 				instance.Template = new Template() 
 				{ 
 					Content = listItemContent1
@@ -90,7 +90,7 @@ new 		public static readonly DataType DataTypeInstance;
 					FontStyle = FontStyle.Bold, 
 					Foreground = Colors.Black
 				};
-				BoundsHelper.SetBounds(label1, Bounds.CreateAutoSize(new int?(10), new int?(10), new int?(0), new int?(0)));
+				BoundsHelper.SetBounds(label1, Bounds.CreateAutoSize(10, 10, 0, 0));
 				content.Add(label1);
 				SharedPart part1 = new SharedPart();
 				part1.Customizations.Add(OperationFactory.Set(instance, listItemContent1, ContainerBox.ThicknessProperty, new Thickness(0.0)));
@@ -105,7 +105,7 @@ new 		public static readonly DataType DataTypeInstance;
 					Content = part2
 				});
 				SharedPart part3 = new SharedPart();
-				part3.Customizations.Add(OperationFactory.Set(instance, listItemContent1, Panel.BoundsExtensionProperty, Bounds.Create(new int?(0), new int?(0), new int?(0), new int?(42), new int?(0), new int?(2147483647), new int?(0), new int?(2147483647), true, false)));
+				part3.Customizations.Add(OperationFactory.Set(instance, listItemContent1, Panel.BoundsExtensionProperty, Bounds.Create(0, 0, 0, 42, 0, 2147483647, 0, 2147483647, true, false)));
 				part3.Customizations.Add(OperationFactory.Set(instance, label1, Label.TextProperty, SR.Item3));
 				instance.Items.Add(new ListItem() 
 				{ 

@@ -49,9 +49,27 @@ namespace Infragistics.Prototypes.Player
             PopupMessage.ConfirmCancel(WrapText(text), r => callback(ToNotificationResult(r)));
         }
 
+        /// <summary>
+        /// Yes/No types ask with a confirm popup, Yes/No/Cancel types with a confirm-cancel popup;
+        /// the others show an OK popup.
+        /// </summary>
         public void Show(NotificationType type, string text, System.Action<NotificationResultEventArgs> callback)
         {
-            PopupMessage.Show(WrapText(text), r => { if (callback != null) callback(ToNotificationResult(r)); });
+            System.Action<PopupMessageResultEventArgs> done = r => { if (callback != null) callback(ToNotificationResult(r)); };
+            switch (type)
+            {
+                case NotificationType.YesNo:
+                case NotificationType.Confirm:
+                    PopupMessage.Confirm(WrapText(text), done);
+                    break;
+                case NotificationType.YesNoCancel:
+                case NotificationType.ConfirmCancel:
+                    PopupMessage.ConfirmCancel(WrapText(text), done);
+                    break;
+                default:
+                    PopupMessage.Show(WrapText(text), done);
+                    break;
+            }
         }
 
         /// <summary>

@@ -14,7 +14,8 @@ namespace Infragistics.Prototypes.Extensions.Tests
             DelegateCommand<string> command = null;
             command += new DelegateCommand<string>(p => log.Add("do " + p));
             command += new DelegateCommand<string>(p => log.Add("record " + p));
-            DelegateCommand plain = (System.Action)(() => log.Add("plain"));
+            DelegateCommand plain = null;
+            plain += () => log.Add("plain");
 
             ICommand asCommand = command;
             Assert.True(asCommand.CanExecute("x"));

@@ -62,7 +62,7 @@ namespace Infragistics.Models.Data.Bindings
         /// Creates new instance of <see cref="DataBindingGroup&lt;TFrom,TTo&gt;"/> class.
         /// </summary>
         /// <param name="definitions">Specifies the array of applicable <see cref="DataBindingDefinition"/> instances.</param>
-        public DataBindingGroup(DataBindingDefinition[] definitions)
+        public DataBindingGroup(params DataBindingDefinition[] definitions)
             : base(definitions)
         {
 

@@ -19,6 +19,9 @@ namespace Infragistics.Prototypes.Documents.Adorners
         private readonly AdornerPool<T> _pool;
         private readonly List<IReusableAdorner> _activeAdorners = new List<IReusableAdorner>();
 
+        /// <summary>The pool the provider takes its adorners from and returns them to.</summary>
+        protected AdornerPool<T> Pool { get { return _pool; } }
+
         protected ReusableAdornerProvider(DesignerServices services)
             : this(services, DefaultPoolSize)
         {

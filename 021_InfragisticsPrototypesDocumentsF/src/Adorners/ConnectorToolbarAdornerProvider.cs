@@ -54,8 +54,8 @@ namespace Infragistics.Prototypes.Documents.Flows.Adorners
 
 			adorner.SetPlacements(_Placement);
 			// Stretch is Fill, while the placement returns no size terms.
-			adorner.SetHorizontalStretch(AdornerStretch.Fill);
-			adorner.SetVerticalStretch(AdornerStretch.Fill);
+			adorner.SetHorizontalStretch(AdornerStretch.Stretch);
+			adorner.SetVerticalStretch(AdornerStretch.Stretch);
 
 			return adorner;
 		}

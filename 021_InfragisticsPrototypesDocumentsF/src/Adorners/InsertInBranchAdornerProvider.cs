@@ -29,8 +29,8 @@ namespace Infragistics.Prototypes.Documents.Flows.Adorners
             // Every pooled adorner shares the one static placement collection. Changing it affects
             // all of them.
             adorner.SetPlacements(_Placement);
-            adorner.SetHorizontalStretch(AdornerStretch.ByAdornedWidth);
-            adorner.SetVerticalStretch(AdornerStretch.ByAdornedWidth);
+            adorner.SetHorizontalStretch(AdornerStretch.Stretch);
+            adorner.SetVerticalStretch(AdornerStretch.Stretch);
 
             return adorner;
         }

@@ -107,7 +107,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Services
 
 		public override void SelectAll()
 		{
-			this.SelectionServices.Select(this.ActiveFlow.Items);
+			this.SelectionServices.Select((IEnumerable<DataObject>)this.ActiveFlow.Items);
 		}
 
 		public override void SelectNone()
@@ -377,7 +377,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Services
 					RepositoryOptions.Tracked, null, options, false, true);
 
 			// Mark as modified to load the image source
-			this.EnvironmentServices.MarkAsModified(this.EnvironmentServices.ActiveDocument.DocumentEditor.Document.File);
+			this.EnvironmentServices.MarkAsModified(((IDocumentEditor)this.EnvironmentServices.ActiveDocument.DocumentEditor).Document.File);
 
 			this.EnvironmentServices.OpenAndActivate(file, result =>
 			{
@@ -385,7 +385,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Services
 					return;
 
 				var page = (Page)result.Data;
-				var designer = this.EnvironmentServices.ActiveDocument.DocumentEditor;
+				var designer = (IDocumentEditor)this.EnvironmentServices.ActiveDocument.DocumentEditor;
 
 				// The linking runs only once the new designer has initialized, so it happens after
 				// the open callback has returned.

@@ -18,13 +18,13 @@ namespace Infragistics.Prototypes.Documents.Flows.Services
             // Connectors are not snap targets themselves, but their children are still visited.
             if (node.Model is Connector)
             {
-                return DataObjectTree.VisitingCriteria.VisitChildren;
+                return DataObjectTree.VisitingCriteria.IgnoreSelfAndVisitChildren;
             }
             // The flow itself is included as a snap target; every other model falls back to the
             // base rule.
             if (node.Model is Flow)
             {
-                return DataObjectTree.VisitingCriteria.Include;
+                return DataObjectTree.VisitingCriteria.Visit;
             }
             return base.ConsiderModelForSnaps(node, snapModels);
         }

@@ -24,9 +24,9 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks {
         public static readonly ToolCommand DragEndPointCommand = new ToolCommand("DragEndPoint");
         public static readonly ToolCommand SetEndPointCommand = new ToolCommand("SetEndPoint");
 
-        private static readonly InputBinding _SetStartPointInput = new InputBinding(SetStartPointCommand, new MouseGesture(GestureAction.LeftClick));
-        private static readonly InputBinding _DragEndPointInput = new InputBinding(DragEndPointCommand, new MouseGesture(GestureAction.Hold));
-        private static readonly InputBinding _SetEndPointInput = new InputBinding(SetEndPointCommand, new MouseGesture(GestureAction.Unclick));
+        private static readonly InputBinding _SetStartPointInput = new InputBinding(SetStartPointCommand, new MouseGesture(GestureAction.LeftButtonDown));
+        private static readonly InputBinding _DragEndPointInput = new InputBinding(DragEndPointCommand, new MouseGesture(GestureAction.PressHoldMove));
+        private static readonly InputBinding _SetEndPointInput = new InputBinding(SetEndPointCommand, new MouseGesture(GestureAction.LeftButtonUp));
 
         #endregion // Tools
 

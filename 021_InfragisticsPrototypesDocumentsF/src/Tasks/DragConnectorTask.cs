@@ -34,9 +34,9 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
         public static readonly ToolCommand SetEndPointCommand = new ToolCommand("SetEndPoint");
         public static readonly ToolCommand EscapeCommand = new ToolCommand("Escape");
 
-        private static readonly InputBinding _SetStartPointInput = new InputBinding(SetStartPointCommand, new MouseGesture(GestureAction.Pressed));
+        private static readonly InputBinding _SetStartPointInput = new InputBinding(SetStartPointCommand, new MouseGesture(GestureAction.LeftButtonDown));
         private static readonly InputBinding _DragEndPointInput = new InputBinding(DragEndPointCommand, new MouseGesture(GestureAction.Move));
-        private static readonly InputBinding _SetEndPointInput = new InputBinding(SetEndPointCommand, new MouseGesture(GestureAction.Released));
+        private static readonly InputBinding _SetEndPointInput = new InputBinding(SetEndPointCommand, new MouseGesture(GestureAction.LeftButtonUp));
         private static readonly InputBinding _EscapeInput = new InputBinding(EscapeCommand, new KeyboardGesture(GestureAction.KeyDown, Key.Escape));
 
         #endregion // Members

@@ -51,7 +51,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
                 // Any of Ctrl, Shift or Alt counts. Rubber-band selection starts only with a
                 // modifier held and only when the press misses a move/resize adorner, so dragging
                 // an adorner still moves or resizes.
-                var modifiersPressed = (mouseGesture.Modifiers & ModifierKeys.ControlShiftAlt) != 0;
+                var modifiersPressed = (mouseGesture.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift | ModifierKeys.Alt)) != 0;
                 if (modifiersPressed)
                 {
                     _services.ToolServices.ActivateTool(new MouseSelectionTool(mouseGesture.MousePosition,
@@ -70,7 +70,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
             var gestureData = (GestureData)args.Parameter;
             var mouseGesture = (MouseGesture)gestureData.InputGesture;
 
-            var modifiersPressed = (mouseGesture.Modifiers & ModifierKeys.ControlShiftAlt) != 0;
+            var modifiersPressed = (mouseGesture.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift | ModifierKeys.Alt)) != 0;
 
             var hitAdorner = gestureData.GetHitAdorner();
 

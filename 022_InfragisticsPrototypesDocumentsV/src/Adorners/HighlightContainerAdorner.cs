@@ -22,7 +22,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             : base(provider, false)
         {
             InitializeComponent();
-            DisplayAdorner.Completed += DisplayAdornerCompleted;
+            ((System.Windows.Media.Animation.Storyboard)Resources["DisplayAdorner"]).Completed += DisplayAdornerCompleted;
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
                 // The handler is attached per flash and detached when the flash ends, so a pooled
                 // adorner never holds it twice.
                 adorner.HighlightEnded += AdornerHighlightEnded;
-                adorner.DisplayAdorner.Begin();
+                ((System.Windows.Media.Animation.Storyboard)adorner.Resources["DisplayAdorner"]).Begin();
             }
         }
 

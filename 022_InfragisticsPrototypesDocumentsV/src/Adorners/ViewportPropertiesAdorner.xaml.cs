@@ -15,6 +15,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
     using Infragistics.Prototypes.Model.Views;
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
     using Infragistics.Designers;
+    using Viewbox = Infragistics.Prototypes.Model.Views.Viewbox;
 
     public partial class ViewportPropertiesAdorner : BaseUserControlAdorner
     {

@@ -22,6 +22,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
     using Infragistics.Prototypes.Model.Views.Interactions;
     using Control = Infragistics.Prototypes.Model.Views.Control;
     using DataObject = Infragistics.Models.Data.DataObject;
+    using Type = System.Type;
 
     public partial class LayersPanel : UserControl, IDisposable
     {

@@ -7,6 +7,7 @@ using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
+using File = Infragistics.Prototypes.Model.Files.File;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.ScreenpartLibraries;
 

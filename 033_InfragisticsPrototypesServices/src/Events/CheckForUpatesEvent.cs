@@ -8,7 +8,7 @@ namespace Infragistics.Prototypes.Services.Events
     /// Requests a check for updates, and carries no payload.
     /// </summary>
     [Export(typeof(CheckForUpatesEvent))]
-    public class CheckForUpatesEvent : CompositePresentationEvent<EventArgs>
+    public class CheckForUpatesEvent : CompositePresentationEvent
     {
     }
 }

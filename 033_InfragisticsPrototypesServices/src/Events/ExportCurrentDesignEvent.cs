@@ -6,7 +6,7 @@ namespace Infragistics.Prototypes.Services.Events
     /// <summary>
     /// Not exported to the container, unlike most events here.
     /// </summary>
-    public class ExportCurrentDesignEvent : CompositePresentationEvent<EventArgs>
+    public class ExportCurrentDesignEvent : CompositePresentationEvent
     {
     }
 }

@@ -6,7 +6,7 @@ namespace Infragistics.Prototypes.Services.Events
     /// <summary>
     /// Not exported to the container, unlike most events here.
     /// </summary>
-    public class ExportCurrentProjectEvent : CompositePresentationEvent<EventArgs>
+    public class ExportCurrentProjectEvent : CompositePresentationEvent
     {
     }
 }

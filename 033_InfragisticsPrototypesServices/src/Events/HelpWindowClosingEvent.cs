@@ -6,7 +6,7 @@ namespace Infragistics.Prototypes.Services.Events
     /// <summary>
     /// Not exported to the container, and it carries no payload.
     /// </summary>
-    public class HelpWindowClosingEvent : CompositePresentationEvent<EventArgs>
+    public class HelpWindowClosingEvent : CompositePresentationEvent
     {
     }
 }

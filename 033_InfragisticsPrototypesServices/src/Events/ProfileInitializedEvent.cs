@@ -13,7 +13,7 @@ namespace Infragistics.Prototypes.Services.Events
     {
     }
 
-    public class ProfileInitializedEventArgs : EventArgs
+    public class ProfileInitializedEventArgs : ProfileChangedEventArgs
     {
         private readonly Profile _profile;
 
@@ -21,11 +21,12 @@ namespace Infragistics.Prototypes.Services.Events
         /// The profile is stored as given, so null is not rejected.
         /// </summary>
         public ProfileInitializedEventArgs(Profile profile)
+            : base(profile)
         {
             _profile = profile;
         }
 
-        public Profile Profile
+        public new Profile Profile
         {
             get
             {

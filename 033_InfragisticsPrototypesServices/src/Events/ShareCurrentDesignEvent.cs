@@ -6,7 +6,7 @@ namespace Infragistics.Prototypes.Services.Events
     /// <summary>
     /// Not exported to the container, unlike most events here.
     /// </summary>
-    public class ShareCurrentDesignEvent : CompositePresentationEvent<EventArgs>
+    public class ShareCurrentDesignEvent : CompositePresentationEvent
     {
     }
 }

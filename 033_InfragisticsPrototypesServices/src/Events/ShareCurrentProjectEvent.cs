@@ -6,7 +6,7 @@ namespace Infragistics.Prototypes.Services.Events
     /// <summary>
     /// Not exported to the container, so subscribers must obtain it some other way.
     /// </summary>
-    public class ShareCurrentProjectEvent : CompositePresentationEvent<EventArgs>
+    public class ShareCurrentProjectEvent : CompositePresentationEvent
     {
     }
 }

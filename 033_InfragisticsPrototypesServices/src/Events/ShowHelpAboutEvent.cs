@@ -9,7 +9,7 @@ namespace Infragistics.Prototypes.Services.Events
     /// Requests that the help/about view be shown.
     /// </summary>
     [Export(typeof(ShowHelpAboutEvent))]
-    public class ShowHelpAboutEvent : CompositePresentationEvent<EventArgs>
+    public class ShowHelpAboutEvent : CompositePresentationEvent
     {
     }
 }

@@ -4,6 +4,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Services;
+using Infragistics.Prototypes.Extensions;
+using Infragistics.Prototypes.Model;
 
 namespace Infragistics.Prototypes.Shell.Controls
 {

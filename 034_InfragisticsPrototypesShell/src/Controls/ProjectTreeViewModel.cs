@@ -617,7 +617,7 @@ namespace Infragistics.Prototypes.Shell.Controls
         {
 
             // The root item passes no folder.
-            _services.NewDocument(_services.EnvironmentServices.ActiveProject, documentType, folder:  !item.IsRoot ? item.Folder : null);
+            _services.NewDocument(_services.EnvironmentServices.ActiveProject, documentType, null, null, customFolder: !item.IsRoot ? item.Folder : null);
             
         }
 

@@ -17,6 +17,9 @@ using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Flows;
+using Page = Infragistics.Prototypes.Model.Views.Page;
+using Control = System.Windows.Controls.Control;
+using Enum = System.Enum;
 namespace Infragistics.Prototypes.Shell.Services
 {
     /// <summary>
@@ -540,8 +543,8 @@ namespace Infragistics.Prototypes.Shell.Services
         public void Run()
         {
             if ((Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) == 0)
-                 this._services.Run(isAutoRun : true, isInline : false);
-            else this._services.Run(isAutoRun : (Keyboard.Modifiers & ModifierKeys.Shift) != 0, isInline : true);
+                 this._services.Run(fromStart : true, tryToUseActiveDocument : false);
+            else this._services.Run(fromStart : (Keyboard.Modifiers & ModifierKeys.Shift) != 0, tryToUseActiveDocument : true);
         }
 
         public void Exit()
@@ -662,7 +665,7 @@ namespace Infragistics.Prototypes.Shell.Services
 
         public void SaveAs()
         {
-            this._services.SaveAs(null);
+            this._services.SaveAs();
         }
 
         public bool CanSaveAs()

@@ -97,6 +97,16 @@ namespace Infragistics.Models.Data.Transactions
         }
 
         /// <summary>
+        /// Gets a value indicating whether the data object has an active transaction.
+        /// </summary>
+        /// <param name="obj">Data object on which the test is performed.</param>
+        public static bool IsTransactionInProgress( DataObject obj )
+        {
+            var ctx = obj.DataContext as TransactionContext;
+            return ctx != null && ctx.ActiveTransaction != null;
+        }
+
+        /// <summary>
         /// Attaches a transaction manager to the root data object specified.
         /// </summary>
         /// <param name="obj">Root data object to which a transaction manager will be attached.</param>

@@ -162,7 +162,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
 
       public override Type PropertyType
       {
-        get { return typeof(Infragistics.Prototypes.Model.Views.Primitives.HorizontalAlignment); }
+        get { return typeof(HorizontalAlignment); }
       }
 
       public override object GetValue(object obj)
@@ -182,8 +182,8 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
       {
         DataObject dataObject = (DataObject)obj;
         IDesignMetadata metadata = _peerFactory.GetPeer<IDesignMetadata>(dataObject);
-        var horizontalAlignment = (Infragistics.Prototypes.Model.Views.Primitives.HorizontalAlignment)value;
-        if (horizontalAlignment == Infragistics.Prototypes.Model.Views.Primitives.HorizontalAlignment.Stretch && metadata.AutoHeightOnStretch)
+        var horizontalAlignment = (HorizontalAlignment)value;
+        if (horizontalAlignment == HorizontalAlignment.Stretch && metadata.AutoHeightOnStretch)
         {
           //When horizontal alignment is Stretch, auto Height is (likely) to be more desirable than flexible.
           BoundsHelper.SetAutoHeight(dataObject, true);

@@ -4,6 +4,7 @@ using Infragistics.Prototypes.Documents;
 using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.IOS.Design.Controls;
+using Slider = Infragistics.Prototypes.IOS.Design.Controls.Slider;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -4,6 +4,7 @@ using Infragistics.Prototypes.Documents.Views;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Platforms;
+using Infragistics.Prototypes.Model.Primitives;
 
 namespace Infragistics.Prototypes.IOS.Design.ControlInitializing
 {

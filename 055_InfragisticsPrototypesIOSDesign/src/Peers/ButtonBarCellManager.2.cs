@@ -14,6 +14,9 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
 	using global::System.Windows;
 	using global::System.Windows.Controls;
 	using Orientation = global::Infragistics.Prototypes.Model.Views.Controls.Orientation;
+	using ButtonBarItem = global::Infragistics.Prototypes.IOS.Model.ButtonBarItem;
+	using ButtonBarItemEventArgs = global::Infragistics.Prototypes.IOS.Model.ButtonBarItemEventArgs;
+	using SR = global::Infragistics.Prototypes.IOS.Design.SR;
 
 	/// <summary>
 	/// Manages the cells of a horizontal button bar. By default, adding or removing an item grows

@@ -4,7 +4,6 @@ using Infragistics.Prototypes.Controls.Design.Editors;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Views.Controls;
 using System.Windows;
-using Infragistics.Prototypes.Controls.Design.Interactivity;
 using Infragistics.Prototypes.IOS.Model.Editors;
 using System.Windows.Controls;
 

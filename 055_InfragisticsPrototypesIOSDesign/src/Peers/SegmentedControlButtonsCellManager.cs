@@ -55,7 +55,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
             return false;
         }
 
-        public override Controls.Design.ICell GetCurrentCell()
+        public override ICell GetCurrentCell()
         {
             // The item is captured now, while its visuals are resolved lazily.
             var item = this.Control.Items[this.CurrentState];

@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
             return false;
         }
 
-        public override Controls.Design.ICell GetCurrentCell()
+        public override ICell GetCurrentCell()
         {
             var item = this.Control.Items[this.CurrentState];
 

@@ -174,7 +174,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			{
 				// notification latch
 				if(_background == value) return;
-				this.SetValue( BackgroundProperty, value, ref  _background );
+				DataObjectImpl.SetValue( this, BackgroundProperty, value, ref _background );
 			}
 		}
 		///<summary>
@@ -196,7 +196,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			{
 				// notification latch
 				if(_selectedForeground == value) return;
-				this.SetValue( SelectedForegroundProperty, value, ref  _selectedForeground );
+				DataObjectImpl.SetValue( this, SelectedForegroundProperty, value, ref _selectedForeground );
 			}
 		}
 		///<summary>
@@ -218,7 +218,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			{
 				// notification latch
 				if(_selectedBackground == value) return;
-				this.SetValue( SelectedBackgroundProperty, value, ref  _selectedBackground );
+				DataObjectImpl.SetValue( this, SelectedBackgroundProperty, value, ref _selectedBackground );
 			}
 		}
 		///<summary>
@@ -240,7 +240,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			{
 				// notification latch
 				if(_gradientType == value) return;
-				this.SetValue( GradientTypeProperty, value, ref  _gradientType );
+				DataObjectImpl.SetValue( this, GradientTypeProperty, value, ref _gradientType );
 			}
 		}
 		///<summary>
@@ -262,7 +262,7 @@ namespace Infragistics.Prototypes.IOS.Model
 			{
 				// notification latch
 				if(_contentType == value) return;
-				this.SetValue( ContentTypeProperty, value, ref  _contentType );
+				DataObjectImpl.SetValue( this, ContentTypeProperty, value, ref _contentType );
 			}
 		}
 		///<summary>
@@ -292,11 +292,11 @@ namespace Infragistics.Prototypes.IOS.Model
 		static SegmentedToggle()
 		{
 			DataTypeInstance = new DataType( "Infragistics.Prototypes.IOS.Model", "SegmentedToggle", DataTypeKind.Custom, typeof(SegmentedToggle), typeof(Infragistics.Prototypes.Model.Views.Controls.TextItemsControl<ButtonBarItem, ButtonBarItemEventArgs>), null, t => new SegmentedToggle(),LoadTypeMembers,null);
-			BackgroundProperty = DataProperty.Create<SegmentedToggle, System.Windows.Media.Color>(DataTypeInstance, "Background", ColorDataType.Instance, obj => GetDefaultBackgroundFor(obj));
+			BackgroundProperty = DataProperty.Create<SegmentedToggle, System.Windows.Media.Color>(DataTypeInstance, "Background", ColorDataType.Instance, obj => GetDefaultBackgroundFor(obj), DataPropertyFlags.None);
 
-			SelectedForegroundProperty = DataProperty.Create<SegmentedToggle, System.Windows.Media.Color>(DataTypeInstance, "SelectedForeground", ColorDataType.Instance, (obj) => GetDefaultSelectedForegroundFor(obj));
+			SelectedForegroundProperty = DataProperty.Create<SegmentedToggle, System.Windows.Media.Color>(DataTypeInstance, "SelectedForeground", ColorDataType.Instance, (obj) => GetDefaultSelectedForegroundFor(obj), DataPropertyFlags.None);
 
-			SelectedBackgroundProperty = DataProperty.Create<SegmentedToggle, System.Windows.Media.Color>(DataTypeInstance, "SelectedBackground", ColorDataType.Instance, obj => GetDefaultSelectedBackgroundFor(obj));
+			SelectedBackgroundProperty = DataProperty.Create<SegmentedToggle, System.Windows.Media.Color>(DataTypeInstance, "SelectedBackground", ColorDataType.Instance, obj => GetDefaultSelectedBackgroundFor(obj), DataPropertyFlags.None);
 
 			GradientTypeProperty = DataProperty.Create(DataTypeInstance, "GradientType", GradientTypeDataType.Instance, GradientType.Smooth);
 

@@ -221,6 +221,11 @@ namespace Infragistics.Prototypes.Model.Files
 			return string.Equals(a.FullName, b.FullName, StringComparison.OrdinalIgnoreCase);
 		}
 
+		public static bool AreEqualFullNames(this Folder a, Folder b)
+		{
+			return AreEqualFullNames((IFolder)a, (IFolder)b);
+		}
+
 		public static bool AreEqualFullNames(this IFolder a, IFolder b)
 		{
 			// Two nulls count as equal. Names compare without regard to case.

@@ -13,6 +13,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContainerResize
     using Infragistics.Prototypes.Documents.Views.Services;
     using Infragistics.Prototypes.Model.Primitives;
     using Infragistics.Prototypes.Model.Views;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 
     #endregion // Using Directives

@@ -7,7 +7,7 @@ using Infragistics.Prototypes.Model.Platforms;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {
-    public class ArrowInit : ControlInit.ControlInit
+    public class ArrowInit : ControlInit
     {
         /// <summary>
         /// Arrows are centred in a fluid layout whatever their resize direction. The base rule is

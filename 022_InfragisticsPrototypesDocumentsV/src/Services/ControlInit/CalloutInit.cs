@@ -7,7 +7,7 @@ using Infragistics.Prototypes.Model.Platforms;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {
-    public class CalloutInit : ControlInit.ControlInit
+    public class CalloutInit : ControlInit
     {
         /// <summary>
         /// Callouts are centred in a fluid layout whatever their resize direction. The base rule is

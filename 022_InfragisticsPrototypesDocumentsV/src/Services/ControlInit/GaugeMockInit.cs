@@ -3,7 +3,7 @@ using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {
-    public class GaugeMockInit : ControlInit.ControlInit
+    public class GaugeMockInit : ControlInit
     {
         #region Public methods
 

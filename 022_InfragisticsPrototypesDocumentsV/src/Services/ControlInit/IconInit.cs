@@ -3,7 +3,7 @@ using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {
-    public class IconInit : ControlInit.ControlInit
+    public class IconInit : ControlInit
     {
         #region Public methods
 

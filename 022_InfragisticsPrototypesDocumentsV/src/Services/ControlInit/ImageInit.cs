@@ -8,7 +8,7 @@ using Infragistics.Prototypes.Activation;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {
-    public class ImageInit : ControlInit.ControlInit
+    public class ImageInit : ControlInit
     {
         public override Size InitForDevice(DataObject obj, Device device, DeviceInfo deviceInfo, Dimensions viewportSize, 
                                            ViewDesignSurface.InsertKind insertKind, Size defaultCreationSize)

@@ -6,7 +6,7 @@ using Infragistics.Prototypes.Model.Views.Platforms;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {
-    public class PolylineInit : ControlInit.ControlInit
+    public class PolylineInit : ControlInit
     {
         #region Public methods
 

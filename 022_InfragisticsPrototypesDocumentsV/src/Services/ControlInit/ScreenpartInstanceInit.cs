@@ -3,7 +3,7 @@ using Infragistics.Prototypes.Model.Views;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {
-    public class ScreenpartInstanceInit : ControlInit.ControlInit
+    public class ScreenpartInstanceInit : ControlInit
     {
         /// <summary>
         /// Screenpart instances get a content name view model bound to the element instead of the

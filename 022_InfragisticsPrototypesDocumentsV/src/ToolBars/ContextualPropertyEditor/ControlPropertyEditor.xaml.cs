@@ -10,6 +10,7 @@ using Infragistics.Models.PropertyEditor.EditControls;
 using Infragistics.Prototypes.Documents.Views.Adorners.ContextMenu;
 using Infragistics.Prototypes.Documents.Views.Editors;
 using Infragistics.Prototypes.Extensions;
+using Type = System.Type;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {

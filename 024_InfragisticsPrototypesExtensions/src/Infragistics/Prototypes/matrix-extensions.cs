@@ -621,6 +621,14 @@ namespace Infragistics.Prototypes
         }
 
         /// <summary>
+        /// Whether the value occurs in the source under the comparison.
+        /// </summary>
+        public static bool Contains(this string source, string value, StringComparison comparison)
+        {
+            return source.IndexOf(value, comparison) >= 0;
+        }
+
+        /// <summary>
         /// Replaces only the last occurrence of <paramref name="find"/>; without one the source comes back unchanged.
         /// </summary>
         public static string ReplaceLastOccurrence(this string source, string find, string replace)

@@ -9,6 +9,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
     using Infragistics.Prototypes.Controls.Design.Peers;
     using Infragistics.Prototypes.IOS.Model;
     using ButtonBarItem = Infragistics.Prototypes.IOS.Model.ButtonBarItem;
+    using SR = Infragistics.Prototypes.IOS.Design.SR;
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Prototypes.IOS.Model.Editors;
 

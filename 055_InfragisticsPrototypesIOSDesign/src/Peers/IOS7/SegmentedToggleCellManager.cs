@@ -9,6 +9,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Prototypes.IOS.Model;
     using ButtonBarItem = Infragistics.Prototypes.IOS.Model.ButtonBarItem;
+    using SR = Infragistics.Prototypes.IOS.Design.SR;
 
     /// <summary>
     /// IOS7 variant that differs only in the item type it creates.

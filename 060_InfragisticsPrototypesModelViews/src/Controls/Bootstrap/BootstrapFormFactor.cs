@@ -12,6 +12,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		Xs = ExtraSmall,
 		Sm = Small,
 		Md = Medium,
-		Lg = Large
+		Lg = Large,
+		Tiny = ExtraSmall
 	}
 }
