@@ -41,6 +41,11 @@ namespace Infragistics.Models.Presentation
 		{
 		}
 
+		public DataRenderer(DataObject settings)
+			: this(false, null, settings)
+		{
+		}
+
 		public DataRenderer(bool isDesignMode, ICustomRender customRender, DataObject settings)
 			: this(isDesignMode, customRender, settings, null)
 		{

@@ -54,7 +54,7 @@ namespace Infragistics.Models.PropertyEditor
         /// the default key. The first entry for a name wins, so more specific sources shadow less
         /// specific ones. Providers bypass both registry and cache.
         /// </summary>
-        public IEnumerable<IEditableProperty> GetConfiguredProperties(object obj, string propertyEditorKey)
+        public virtual IEnumerable<IEditableProperty> GetConfiguredProperties(object obj, string propertyEditorKey)
         {
             var provider = obj as IPropertyEditorMetadataProvider;
             if (provider != null)

@@ -1,5 +1,7 @@
 using Infragistics.Prototypes.Documents.Services;
+using System;
 using Infragistics.Prototypes.Services;
+using Infragistics.Prototypes.Services.Events;
 
 namespace Infragistics.Prototypes.Documents
 {
@@ -10,10 +12,57 @@ namespace Infragistics.Prototypes.Documents
         private INotificationServices _notificationServices;
         private IRepositoryServices _repositoryServices;
         private IClipboardServices _clipboardServices;
+        private IThumbnailServices _thumbnailServices;
 
         public IEnvironmentServices EnvironmentServices { get { return _environmentServices ?? (_environmentServices = ContainerServices.GetExportedValue<IEnvironmentServices>()); } }
         public INotificationServices NotificationServices { get { return _notificationServices ?? (_notificationServices = ContainerServices.GetExportedValue<INotificationServices>()); } }
         public IRepositoryServices RepositoryServices { get { return _repositoryServices ?? (_repositoryServices = ContainerServices.GetExportedValue<IRepositoryServices>()); } }
         public IClipboardServices ClipboardServices { get { return _clipboardServices ?? (_clipboardServices = ContainerServices.GetExportedValue<IClipboardServices>()); } }
+        public IThumbnailServices ThumbnailServices { get { return _thumbnailServices ?? (_thumbnailServices = ContainerServices.GetExportedValue<IThumbnailServices>()); } }
+
+        private EventHandler<ActiveDocumentChangedEventArgs> _activeDocumentChanged;
+        private EventHandler<DocumentClosedEventArgs> _documentClosed;
+
+        /// <summary>The application's ActiveDocumentChangedEvent, relayed while the designer has handlers.</summary>
+        public event EventHandler<ActiveDocumentChangedEventArgs> ActiveDocumentChanged
+        {
+            add
+            {
+                if (_activeDocumentChanged == null) EnvironmentServices.EventAggregator.GetEvent<ActiveDocumentChangedEvent>().Subscribe(OnActiveDocumentChanged, true);
+                _activeDocumentChanged += value;
+            }
+            remove
+            {
+                _activeDocumentChanged -= value;
+                if (_activeDocumentChanged == null) EnvironmentServices.EventAggregator.GetEvent<ActiveDocumentChangedEvent>().Unsubscribe(OnActiveDocumentChanged);
+            }
+        }
+
+        /// <summary>The application's DocumentClosedEvent, relayed while the designer has handlers.</summary>
+        public event EventHandler<DocumentClosedEventArgs> DocumentClosed
+        {
+            add
+            {
+                if (_documentClosed == null) EnvironmentServices.EventAggregator.GetEvent<DocumentClosedEvent>().Subscribe(OnDocumentClosed, true);
+                _documentClosed += value;
+            }
+            remove
+            {
+                _documentClosed -= value;
+                if (_documentClosed == null) EnvironmentServices.EventAggregator.GetEvent<DocumentClosedEvent>().Unsubscribe(OnDocumentClosed);
+            }
+        }
+
+        private void OnActiveDocumentChanged(ActiveDocumentChangedEventArgs e)
+        {
+            var handler = _activeDocumentChanged;
+            if (handler != null) handler(this, e);
+        }
+
+        private void OnDocumentClosed(DocumentClosedEventArgs e)
+        {
+            var handler = _documentClosed;
+            if (handler != null) handler(this, e);
+        }
     }
 }

@@ -26,6 +26,7 @@ namespace Infragistics.Prototypes.Documents
         private IModelServices _modelServices;
         private IModelViewServices _modelViewServices;
         private INotifyChangesService _notifyChangesServices;
+        private IContextMenuService _contextMenuServices;
         private AdornerHandlingServices _adornerHandlingServices;
         private AdapterService _adapterService;
 
@@ -44,6 +45,7 @@ namespace Infragistics.Prototypes.Documents
         public IModelServices ModelServices { get { return _modelServices ?? (_modelServices = _containerServices.GetExportedValue<IModelServices>()); } }
         public IModelViewServices ModelViewServices { get { return _modelViewServices ?? (_modelViewServices = _containerServices.GetExportedValue<IModelViewServices>()); } }
         public INotifyChangesService NotifyChangesServices { get { return _notifyChangesServices ?? (_notifyChangesServices = _containerServices.GetExportedValue<INotifyChangesService>()); } }
+        public IContextMenuService ContextMenuServices { get { return _contextMenuServices ?? (_contextMenuServices = _containerServices.GetExportedValue<IContextMenuService>()); } }
         public AdornerHandlingServices AdornerHandlingServices { get { return _adornerHandlingServices ?? (_adornerHandlingServices = _containerServices.GetExportedValue<AdornerHandlingServices>()); } }
         public AdapterService AdapterService { get { return _adapterService ?? (_adapterService = _containerServices.GetExportedValue<AdapterService>()); } }
 

@@ -14,6 +14,9 @@ namespace Infragistics.Prototypes.Documents
     /// </summary>
     public class TransactionalMouseMoveOperationHelper : MouseMoveOperationHelper
     {
+        /// <summary>The viewport margin the flow designer's drag tasks keep while auto-scrolling.</summary>
+        public const int DefaultMovementComponent = 15;
+
         private readonly DesignerServices _services;
         private IDataTransaction _currentTransaction;
 

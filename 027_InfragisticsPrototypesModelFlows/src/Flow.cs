@@ -246,6 +246,14 @@ namespace Infragistics.Prototypes.Model.Flows
 			}
 		}
 
+		/// <summary>
+		/// The project file the flow was loaded from (the same as <see cref="FlowFile"/>).
+		/// </summary>
+		public File File
+		{
+			get { return this.FlowFile; }
+		}
+
 		#endregion
 
 		#region Static Methods

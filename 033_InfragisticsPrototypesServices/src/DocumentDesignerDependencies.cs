@@ -39,6 +39,16 @@ namespace Infragistics.Prototypes.Services
         }
 
         /// <summary>
+        /// Called by the designers once their surface is set up. Every binding and adaptation made
+        /// through this class goes straight to the shared factory and adapter registry when it is
+        /// made (the WhenCreating initializers run as this instance is created), so nothing is left
+        /// to set up here.
+        /// </summary>
+        public void InitializeServices()
+        {
+        }
+
+        /// <summary>
         /// Binds to an instance.
         /// </summary>
         /// <typeparam name="T">The requested type.</typeparam>

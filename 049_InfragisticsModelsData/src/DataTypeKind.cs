@@ -22,6 +22,8 @@ namespace Infragistics.Models.Data
 		Standard = CompositeType,
 		Instance = CompositeType,
 		Entity = CompositeType,
-		Struct = CompositeType
+		Struct = CompositeType,
+		// the older name of the bindings kind
+		DataTypeBehavior = Bindings
 	}
 }

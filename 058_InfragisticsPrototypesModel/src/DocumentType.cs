@@ -23,5 +23,6 @@ namespace Infragistics.Prototypes.Model
         Screen = Page,
         Screenpart = ScreenPart,
         Storyboard = Flow,
+        FlowControl = Flow,
     }
 }

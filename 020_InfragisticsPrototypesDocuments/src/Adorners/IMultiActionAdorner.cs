@@ -11,6 +11,10 @@ namespace Infragistics.Prototypes.Documents.Adorners
     {
         DataObject TargetModel { get; }
 
+        DataObject AdornedModel { get; }
+
+        Rect GetAdornerBounds();
+
         AdornerHitInfo<T> HitTest(Point position);
     }
 }

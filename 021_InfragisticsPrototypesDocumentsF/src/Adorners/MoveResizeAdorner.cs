@@ -13,6 +13,7 @@ using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Flows.Controls;
 using Infragistics.Prototypes.Model.Flows;
 using SelectionChangedEventArgs = Infragistics.Designers.Services.SelectionChangedEventArgs;
+using ResizeDirection = Infragistics.Prototypes.Model.Design.ResizeDirections;
 
 namespace Infragistics.Prototypes.Documents.Flows.Adorners
 {

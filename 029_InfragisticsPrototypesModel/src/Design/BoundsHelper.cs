@@ -83,6 +83,15 @@ namespace Infragistics.Prototypes.Model.Design
 		}
 
 		/// <summary>
+		/// Makes the specified <see cref="DataObject"/>'s height automatic (sized to its content) or fixed, keeping the rest of its <see cref="Bounds"/>.
+		/// </summary>
+		public static void SetAutoHeight(this DataObject obj, bool autoHeight)
+		{
+			var bounds = GetBounds(obj);
+			SetBounds(obj, bounds.ResizeTo(bounds.Width, bounds.Height, bounds.AutoWidth, autoHeight));
+		}
+
+		/// <summary>
 		/// Moves the specified <see cref="DataObject"/>'s <see cref="Bounds"/>.
 		/// </summary>
 		/// <param name="obj">The object for which to move <see cref="Bounds"/>.</param>

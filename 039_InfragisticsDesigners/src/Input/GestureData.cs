@@ -22,6 +22,12 @@ namespace Infragistics.Designers.Input
 
         public IAdorner Adorner { get; set; }
 
+        /// <summary>The adorners the gesture hit: the hit adorner, or none.</summary>
+        public IAdorner[] Adorners
+        {
+            get { return Adorner == null ? new IAdorner[0] : new[] { Adorner }; }
+        }
+
         public DataObject ModelItem { get; set; }
 
         public InputGesture InputGesture { get; set; }

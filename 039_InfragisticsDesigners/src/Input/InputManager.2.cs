@@ -39,6 +39,10 @@ namespace Infragistics.Designers.Input
         DragFeedback,
         DragComplete,
         DragOutside,
+        /// <summary>Older names the flow designer's policies use for the same gestures.</summary>
+        MouseRight = RightButtonDown,
+        MouseRight2Up = RightButtonUp,
+        Down = LeftButtonDown,
     }
 
     /// <summary>

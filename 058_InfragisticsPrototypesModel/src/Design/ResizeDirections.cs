@@ -27,6 +27,8 @@ namespace Infragistics.Prototypes.Model.Design
         // Names the controls of the views model use for the same directions.
         LeftAndRight = Horizontal, Width = Horizontal, UpAndDown = Vertical, Height = Vertical, Both = All,
         Topleft = Top | Left, Topright = Top | Right, BottomLeft = Bottom | Left, BottomRight = Bottom | Right,
-        CanResizeLeft = Left, CanResizeRight = Right, CanResizeTop = Top, CanResizeBottom = Bottom
+        CanResizeLeft = Left, CanResizeRight = Right, CanResizeTop = Top, CanResizeBottom = Bottom,
+        // Names the flow and view designers use: the corners are the pairs of edges; a diagonal resize is both axes at once, no flag of its own.
+        NorthEast = Top | Right, SouthWest = Bottom | Left, HorizontalMask = Horizontal, VerticalMask = Vertical, Diagonal = None
     }
 }
