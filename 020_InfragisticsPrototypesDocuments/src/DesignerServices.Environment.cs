@@ -13,12 +13,14 @@ namespace Infragistics.Prototypes.Documents
         private IRepositoryServices _repositoryServices;
         private IClipboardServices _clipboardServices;
         private IThumbnailServices _thumbnailServices;
+        private IDocumentTypeServices _documentTypeServices;
 
         public IEnvironmentServices EnvironmentServices { get { return _environmentServices ?? (_environmentServices = ContainerServices.GetExportedValue<IEnvironmentServices>()); } }
         public INotificationServices NotificationServices { get { return _notificationServices ?? (_notificationServices = ContainerServices.GetExportedValue<INotificationServices>()); } }
         public IRepositoryServices RepositoryServices { get { return _repositoryServices ?? (_repositoryServices = ContainerServices.GetExportedValue<IRepositoryServices>()); } }
         public IClipboardServices ClipboardServices { get { return _clipboardServices ?? (_clipboardServices = ContainerServices.GetExportedValue<IClipboardServices>()); } }
         public IThumbnailServices ThumbnailServices { get { return _thumbnailServices ?? (_thumbnailServices = ContainerServices.GetExportedValue<IThumbnailServices>()); } }
+        public IDocumentTypeServices DocumentTypeServices { get { return _documentTypeServices ?? (_documentTypeServices = ContainerServices.GetExportedValue<IDocumentTypeServices>()); } }
 
         private EventHandler<ActiveDocumentChangedEventArgs> _activeDocumentChanged;
         private EventHandler<DocumentClosedEventArgs> _documentClosed;

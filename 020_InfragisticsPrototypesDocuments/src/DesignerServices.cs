@@ -188,6 +188,35 @@ namespace Infragistics.Prototypes.Documents
             return bounds;
         }
 
+        public void TranslateToCover(Bounds bounds, double margin)
+        {
+            TranslateToCover(bounds, margin, margin, Direction.Any);
+        }
+
+        /// <summary>
+        /// Scrolls the viewport so that the bounds, widened by the margins, are in view. A negative
+        /// margin leaves that axis alone. When the widened bounds are larger than the viewport, the
+        /// side they move towards (Right/Down) is kept in view, otherwise the left/top side.
+        /// </summary>
+        public void TranslateToCover(Bounds bounds, double horizontalMargin, double verticalMargin, Direction direction)
+        {
+            Rect viewport = ViewportServices.Viewport;
+            double dx = horizontalMargin < 0 ? 0 : CoverOffset(viewport.Left, viewport.Right, bounds.Left - horizontalMargin, bounds.Right + horizontalMargin, direction == Direction.Right);
+            double dy = verticalMargin < 0 ? 0 : CoverOffset(viewport.Top, viewport.Bottom, bounds.Top - verticalMargin, bounds.Bottom + verticalMargin, direction == Direction.Down);
+            if (dx != 0 || dy != 0)
+            {
+                Point center = ViewportServices.ViewportCenter;
+                ViewportServices.ViewportCenter = new Point(center.X + dx, center.Y + dy);
+            }
+        }
+
+        private static double CoverOffset(double viewStart, double viewEnd, double start, double end, bool keepEnd)
+        {
+            double toEnd = end > viewEnd ? end - viewEnd : 0;
+            double toStart = start < viewStart + toEnd ? start - viewStart : toEnd;
+            return keepEnd ? (end > viewEnd ? toEnd : toStart) : toStart;
+        }
+
         public virtual void ToggleGuidesVisibility() { }
 
         public virtual void SendToBack(ICollection<DataObject> elements) { }

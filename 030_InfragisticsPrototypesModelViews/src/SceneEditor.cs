@@ -407,7 +407,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 var oldCommandId = ObjectReference.Combine(scope, oldCommand.Id);
                 var newCommandId = ObjectReference.Combine(scope, newCommand.Id);
 
-                foreach (var remove in ScenesGraph.GetBasedOnScenes(CurrentScene, true).SelectMany(s => s.KeyFrames).SelectMany(k=> k.Operations).OfType<Remove>().Where(op => op.Target == oldCommandId))
+                foreach (var remove in ScenesGraph.GetScenesBasedOn(CurrentScene, true).SelectMany(s => s.KeyFrames).SelectMany(k=> k.Operations).OfType<Remove>().Where(op => op.Target == oldCommandId))
                 {
                     remove.Target = newCommandId;
                 }
@@ -711,7 +711,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             // The scenes that depend on the target are copied with new ids through the writer,
             // which maps the target itself onto the new child scene. The copies are added only
             // after all ids exist, so parent and based-on references can be remapped.
-            var descendants = _scenesGraph.GetDependentScenes(targetScene, true).ToArray();
+            var descendants = _scenesGraph.GetScenesDependentOn(targetScene, true).ToArray();
             var copies = new List<Scene>();
             foreach (var s in descendants)
             {
@@ -2343,7 +2343,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             var scene = startKeyFrame.Scene;
             var keyFrames = scene.KeyFrames;
             var indexInScene = keyFrames.IndexOf(startKeyFrame);
-            var visitedKeyFrames = new HashSet<KeyFrame>(_scenesGraph.GetBasedOnScenes(scene, true).Prefix(scene).SelectMany(s => s.KeyFrames).Skip(indexInScene));
+            var visitedKeyFrames = new HashSet<KeyFrame>(_scenesGraph.GetScenesBasedOn(scene, true).Prefix(scene).SelectMany(s => s.KeyFrames).Skip(indexInScene));
             foreach (var id in ids)
             {
                 foreach (var operation in ScenesGraph.GetDependentOperations(id).ToList())

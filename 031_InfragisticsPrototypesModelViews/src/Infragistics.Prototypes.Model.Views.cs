@@ -71,6 +71,11 @@ namespace Infragistics.Prototypes.Model.Views
 			return GetOwnerScene(element, throwExceptionIfNotFound);
 		}
 
+		public static T ToSourceObject<T>(T sceneObject) where T : DataObject
+		{
+			return GetSceneMapping(sceneObject);
+		}
+
 		public static T GetSceneMapping<T>(T sceneObject) where T : DataObject
 		{
 			var or = GetOwnerObject(sceneObject);

@@ -26,6 +26,115 @@ namespace Infragistics.Prototypes.Model.Views
 			return !string.IsNullOrEmpty(scope) ? scope + ScopeSeparator + id : id;
 		}
 
+		public static int PathLength(string path)
+		{
+			if (path.Length == 0)
+				return 0;
+
+			int count = 0;
+			int index = 0;
+			do
+			{
+				count++;
+				// Each search starts after the previous separator. On the first pass it starts at
+				// 1, so a separator at position 0 is not counted: "a.b" gives 2 and ".a" gives 1.
+				index = path.IndexOf(ScopeSeparator, index + 1);
+			} while (index != -1);
+
+			return count;
+		}
+
+		public static bool MatchPath(string path, string[] tokens, int startIndex = 0, int count = -1)
+		{
+			return MatchPath(path, 0, tokens, startIndex, count);
+		}
+
+		public static bool MatchPath(string path, int pathStart, string[] tokens, int tokensStart = 0, int count = -1)
+		{
+			DataContract.NotNull(path, "path");
+			DataContract.NotNull(tokens, "tokens");
+			// A count of -1 means every token from the start index to the end of the array.
+			DataContract.Requires(count == -1 || tokensStart + count <= tokens.Length, "tokens");
+			DataContract.Requires(pathStart >= 0);
+
+			if (path.Length == 0)
+			{
+				// An empty path matches only when there is nothing to match.
+				if (tokens.Length == 0 || count == 0)
+					return true;
+				return false;
+			}
+
+			int pathIndex = 0;
+
+			// Skip to the start
+			if (pathStart > 0)
+			{
+				for (int i = 0; i < pathStart; i++)
+				{
+					if (pathIndex >= path.Length)
+						break;
+
+					var next = path.IndexOf(ScopeSeparator, pathIndex);
+					// The skip reached the last component. This counts as a match only when
+					// exactly every component was skipped and no tokens were requested.
+					if (next == -1)
+						return pathStart == i + 1 && count == 0;
+
+					pathIndex = next + 1;
+				}
+
+				// The skip ran past the end of the path, which happens with a trailing separator,
+				// so there is nothing left to match.
+				if (pathIndex >= path.Length)
+					return false;
+			}
+
+			var tokensCount = count != -1 ? count : (tokens.Length - tokensStart);
+
+			for (int i = tokensStart; i < tokensStart + tokensCount && pathIndex < path.Length; i++)
+			{
+				string token = tokens[i];
+
+				int pathTokenEnd = pathIndex + token.Length;
+				if (pathTokenEnd > path.Length)
+					return false;
+
+				// The token that reaches the end of the path must be the last requested one.
+				// Otherwise the path is shorter than the tokens.
+				if (pathTokenEnd == path.Length)
+					return i == tokensStart + tokensCount - 1 &&
+						string.CompareOrdinal(path, pathIndex, token, 0, token.Length) == 0;
+
+				// The token must be followed by a separator, so "ab.c" does not match the token
+				// "a". The comparison is ordinal and case-sensitive.
+				if (path[pathTokenEnd] != ScopeSeparator ||
+					string.CompareOrdinal(path, pathIndex, token, 0, token.Length) != 0)
+					return false;
+
+				pathIndex = pathTokenEnd + 1;
+			}
+
+			// A match must consume the rest of the path exactly, so reaching here means the tokens
+			// ran out before the path did. For example, "a.b.c" against ["a","b"] is false, but
+			// MatchPath("a.b.c", 1, ["b","c"]) is true.
+			return false;
+		}
+
+		public static string CombinePath(string[] path, int startIndex = 0, int count = -1)
+		{
+			DataContract.NotNull(path, "path");
+			DataContract.Requires(count == -1 || startIndex + count <= path.Length, "path");
+
+			// A count of -1 joins every component from startIndex to the end.
+			return string.Join(ScopeSeparator.ToString(), path, startIndex, count != -1 ? count : path.Length - startIndex);
+		}
+
+		public static string Build(ViewElement target)
+		{
+			return Build(null, target);
+		}
+
 		/// <summary>
 		/// Splits the specified path in parts.
 		/// </summary>

@@ -92,6 +92,19 @@ namespace Infragistics.Prototypes.Model.Views
             return this.ParentElement;
         }
 
+        public IEnumerable<TElement> VisualAncestors<TElement>(bool checkLastParent = false) where TElement : class
+        {
+            var element = this;
+            while ((element = element.GetVisualParent() ?? (checkLastParent ? element.LastParent : null)) != null)
+                if (element is TElement match)
+                    yield return match;
+        }
+
+        public virtual IBindScopeRoot GetBindScopeRoot(bool checkLastParent = false)
+        {
+            return this.VisualAncestors<IBindScopeRoot>(checkLastParent).FirstOrDefault();
+        }
+
         public virtual ViewElement GetLogicalParent()
         {
             return this.ParentElement;

@@ -11,6 +11,7 @@ namespace Infragistics.Models.Data
 		Clear,
 		Replace,
 		ReplaceAll,
-		Move
+		Move,
+		Reset
 	}
 }

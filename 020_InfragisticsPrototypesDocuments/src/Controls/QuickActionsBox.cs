@@ -10,6 +10,11 @@ namespace Infragistics.Prototypes.Documents.Controls
     {
         public DesignerServices Services { get; private set; }
 
+        // Whether the zoom slider, zoom-to-fit and normal-zoom actions show (the flow designer hides them).
+        public bool ZoomSliderVisible { get; set; } = true;
+        public bool ZoomFitVisible { get; set; } = true;
+        public bool ZoomNormalVisible { get; set; } = true;
+
         public void Initialize(DesignerServices services)
         {
             Services = services;

@@ -104,7 +104,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
                                                                                           newStep.ConnectTo(nextStep);
                                                                                       }
 
-                                                                                      IEnumerable<Step> movedSteps = new List<Step> { newStep };
+                                                                                      IList<Step> movedSteps = new List<Step> { newStep };
                                                                                       // Later steps are pushed right by the new step's
                                                                                       // width plus the margin, e.g. 120 + 50 = 170.
                                                                                       FlowDesignerHelper.MoveNextStepsToDirection(newStep, movedSteps, MoveDirection.Right, newStep.Width + DefaultMargin);

@@ -27,6 +27,7 @@ using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Events;
 using Scene = Infragistics.Prototypes.Model.Views.Interactions.Scene;
+using Image = System.Windows.Controls.Image;
 using System.Windows.Controls.Primitives;
 
 namespace Infragistics.Prototypes.Documents.Flows.Toolbars
@@ -90,7 +91,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Toolbars
         /// </summary>
         public static IEnumerable<SceneToolboxItem> LoadSceneItems()
         {
-            return FlowStep.GetScenes().Select(s => new SceneToolboxItem(s.Name, s));
+            return FlowStep.GetScenes().Select(s => new SceneToolboxItem(s.Name, s, MaxSize, MaxSize));
         }
 
         /// <summary>
@@ -375,7 +376,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Toolbars
         /// </summary>
         private void InsertCategory(HeaderedContentControl categoryContent)
         {
-            foreach (var widget in WidgetContainer.Children)
+            foreach (UIElement widget in WidgetContainer.Children)
             {
                 var hcc = (HeaderedContentControl)widget;
                 // string.CompareTo compares using the current culture, not ordinally.
@@ -741,11 +742,11 @@ namespace Infragistics.Prototypes.Documents.Flows.Toolbars
             // height shrinks it.
             if (FilterGrid.Height == 0)
             {
-                sbGrow.Begin();
+                ((Storyboard)Resources["sbGrow"]).Begin(this);
             }
             else
             {
-                sbShrink.Begin();
+                ((Storyboard)Resources["sbShrink"]).Begin(this);
             }
         }
 

@@ -9,6 +9,16 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
 	{
 		#region SWAP METHODS
 
+		public static void SwapAfter(IMergeContext context, ICollectionEditorOperation deapplyed, IList<IEditorOperation> operations, int operationIndex, int end = -1)
+		{
+			SwapUp(context, deapplyed, operations, operationIndex, end < 0 ? operations.Count : end);
+		}
+
+		public static void SwapBefore(IMergeContext context, ICollectionEditorOperation applyed, IList<IEditorOperation> operations, int @from, int to)
+		{
+			SwapDown(context, applyed, operations, @from, to);
+		}
+
 		/// <summary>
 		/// Moves a de-applied operation from operationIndex past every later collection operation
 		/// up to the end, rebasing each one in order.
@@ -29,7 +39,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
 				if (candidate != null)
 				{
 					candidate.SwapBack(deapplyed);
-					candidate.UpdateDefinition(context);
+					candidate.UpdateDefinition();
 				}
 			}
 		}
@@ -54,7 +64,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
 				if (candidate != null)
 				{
 					applyed.SwapBack(candidate);
-					candidate.UpdateDefinition(context);
+					candidate.UpdateDefinition();
 				}
 			}
 		}
@@ -98,11 +108,11 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
 				// Left and right are the lower and upper ends of each move's index range. With
 				// previous moving 5 to 2, previousLeft is index 2 and previousRight is index 5.
 				bool forwards = next.Source.Index < next.Target.Index;
-				var nextLeft = forwards ? next.Source : next.Target;
-				var nextRight = forwards == false ? next.Source : next.Target;
+				var nextLeft = forwards ? (ISingleCollectionEditorOperation)next.Source : next.Target;
+				var nextRight = forwards == false ? (ISingleCollectionEditorOperation)next.Source : next.Target;
 				var backwards = previous.Source.Index < previous.Target.Index;
-				var previousLeft = backwards == false ? previous.Target : previous.Source;
-				var previousRight = backwards == false ? previous.Source : previous.Target;
+				var previousLeft = backwards == false ? (ISingleCollectionEditorOperation)previous.Target : previous.Source;
+				var previousRight = backwards == false ? (ISingleCollectionEditorOperation)previous.Source : previous.Target;
 
 				// The next move's bounds are captured before any shift, so the overlap tests below
 				// use the original positions even after nextLeft or nextRight change.

@@ -255,6 +255,11 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 			get { return _newItem; }
 		}
 
+		public object Value
+		{
+			get { return _newItem; }
+		}
+
 		/// <summary>Gets the item that was replaced.</summary>
 		public object ReplacedItem
 		{

@@ -25,6 +25,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
         /// Indicates whether the operation is performed without applying the results to the View. Only valid in a context where a View object is known.
         /// </summary>
         public bool IsInvalid { get; set; }
+        public bool IsTemplateInvalidOperation { get; set; }
 
         /// <summary>
         /// Gets the <see cref="IBindScopeRoot"/> instance that is the root of the <see cref="Data.BindScope"/> that contains this Operation. 

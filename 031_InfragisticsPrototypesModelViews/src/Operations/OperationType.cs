@@ -10,6 +10,9 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		Set,
 		Move,
 		Resize,
-		Invoke
+		Invoke,
+		Delete,
+		Invalidate,
+		TargetKeyFrame
 	}
 }

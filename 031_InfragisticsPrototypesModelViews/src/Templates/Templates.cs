@@ -8,7 +8,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 {
 	public static class Templates
 	{
-		public static SharedControl GetInstanceRoot( DataObject instanceObject )
+		public static SharedControl GetInstanceRoot( this DataObject instanceObject )
 		{
 			DataContract.NotNull( instanceObject, "instanceObject" );
 
@@ -44,14 +44,14 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 			return false;
 		}
 
-		public static bool IsTemplateInstance( DataObject obj )
+		public static bool IsTemplateInstance( this DataObject obj )
 		{
 			DataContract.NotNull( obj, "obj" );
 
 			return TemplateInternals.GetSourceObject( obj ) != null;
 		}
 
-		public static bool WasAddedByInstantiatedTemplate( DataObject obj )
+		public static bool WasAddedByInstantiatedTemplate( this DataObject obj )
 		{
 			DataContract.NotNull( obj, "obj" );
 
@@ -67,7 +67,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 			return instanceObjectOwner != null && !IsTemplatePart( instanceObjectOwner.Source );
 		}
 
-		public static bool IsApplyingTemplateOver( DataObject obj )
+		public static bool IsApplyingTemplateOver( this DataObject obj )
 		{
 			DataContract.NotNull( obj, "obj" );
 
@@ -86,7 +86,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 			return false;
 		}
 
-		public static T ToTemplateObject<T>( T instanceObject ) where T : DataObject
+		public static T ToTemplateObject<T>( this T instanceObject ) where T : DataObject
 		{
 			DataContract.NotNull( instanceObject, "instanceObject" );
 

@@ -91,7 +91,7 @@ namespace Infragistics.Models.Data.Transactions
         /// Gets a value indicating whether the data object supports transactions.
         /// </summary>
         /// <param name="obj">Data object on which the test is performed.</param>
-        public static bool SupportsTransactions( DataObject obj )
+        public static bool SupportsTransactions( this DataObject obj )
         {
             return obj.DataContext is TransactionContext;
         }
@@ -100,7 +100,7 @@ namespace Infragistics.Models.Data.Transactions
         /// Gets a value indicating whether the data object has an active transaction.
         /// </summary>
         /// <param name="obj">Data object on which the test is performed.</param>
-        public static bool IsTransactionInProgress( DataObject obj )
+        public static bool IsTransactionInProgress( this DataObject obj )
         {
             var ctx = obj.DataContext as TransactionContext;
             return ctx != null && ctx.ActiveTransaction != null;
@@ -132,7 +132,7 @@ namespace Infragistics.Models.Data.Transactions
         /// without applying the operations contained.
         /// </para>
         /// </remarks>
-        public static void DetachTransactionManager(DataObject obj)
+        public static void DetachTransactionManager(this DataObject obj)
         {
             var tc = obj.DataContext as TransactionContext;
             // Objects without a transactional context are left as they are.
@@ -195,7 +195,7 @@ namespace Infragistics.Models.Data.Transactions
         /// is <see langword="false"/>, this method returns null.</returns>
         /// <exception cref="InvalidOperationException">The <see cref="DataObject"/> has no
         /// transaction manager attached to it.</exception>
-        public static ITransactionManager GetTransactionManager( DataObject obj, bool throwExceptionIfNotFound = true )
+        public static ITransactionManager GetTransactionManager( this DataObject obj, bool throwExceptionIfNotFound = true )
         {
             // Throws by default. With throwExceptionIfNotFound set to false, an unmanaged object
             // gives null.

@@ -48,13 +48,13 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 			var exportedBorderedContent = branchView.Content as BorderedContent;
 			if (exportedBorderedContent != null)
 			{
-				var operations = docRef.GetObjects().OfType<Operations.Operation>();
+				var operations = docRef.GetObjects().OfType<Views.Operations.Operation>();
 				foreach (var operation in operations.Where(o => o.Target == exportedBorderedContent.Id))
 				{
 					DataProperty operationProperty = null;
-					var setOperation = operation as Operations.Set;
+					var setOperation = operation as Views.Operations.Set;
 					if (setOperation != null) operationProperty = setOperation.Property;
-					var addOperation = operation as Operations.Add;
+					var addOperation = operation as Views.Operations.Add;
 					if (addOperation != null) operationProperty = addOperation.Property;
 					// Set or Add operations on a property that the Page content type doesn't
 					// declare are dropped from their key frame.

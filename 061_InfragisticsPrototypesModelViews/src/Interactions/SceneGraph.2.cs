@@ -627,7 +627,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
                         }
 
                         if (operation.OperationType == OperationType.Add) {
-                            RemoveDependentOperations((Operations.Add)operation, containingKeyFrame);
+                            RemoveDependentOperations((Views.Operations.Add)operation, containingKeyFrame);
                         }
                     }
                 }
@@ -1148,8 +1148,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
                     }
                     return;
                 }
-                if (e.Property == Operations.Set.ValueProperty) {
-                    var opSet = sender as Operations.Set;
+                if (e.Property == Views.Operations.Set.ValueProperty) {
+                    var opSet = sender as Views.Operations.Set;
                     if (opSet != null && opSet.Property == SharedControl.StateProperty) {
                         var screenPartInstance = GetViewElement(opSet.Target, false) as ScreenPartInstance;
                         if (screenPartInstance != null) {
@@ -1382,7 +1382,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
         /// </summary>
         private void ReloadInvalidOperations(bool visitNewInvalidOperations) {
             // Snapshot taken before the reload, which replaces InvalidOperations.
-            var oldInvalidOperations = new HashSet<Operations.Operation>(_viewBuilder.InvalidOperations);
+            var oldInvalidOperations = new HashSet<Views.Operations.Operation>(_viewBuilder.InvalidOperations);
             _viewBuilder.ReloadInvalidOperations();
             foreach (var operation in _viewBuilder.InvalidOperations.Except(oldInvalidOperations)) {
                 if (visitNewInvalidOperations) {

@@ -104,7 +104,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             if (includeScreenPartNavigations && Scene != null)
             {
                 var list = new List<SceneTransition>(_transitions);
-                foreach (var item in Scene.Operations.OfType<Operations.Add>())
+                foreach (var item in Scene.Operations.OfType<Views.Operations.Add>())
                 {
                     var itemElement = item.Item as ViewElement;
                     if (itemElement != null)

@@ -67,8 +67,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
 				}
 			}
 
-			if (result == null && Template.IsTemplateInstance(sceneObject)) {
-				var templateObject = Template.ToTemplateObject(sceneObject);
+			if (result == null && Templates.Templates.IsTemplateInstance(sceneObject)) {
+				var templateObject = Templates.Templates.ToTemplateObject(sceneObject);
 
 				if (templateObject == null) {
 					// this means that the instance is the template of other scene

@@ -284,7 +284,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 					return null;
 				}
 				// Null when the trigger element can't be resolved.
-				return TriggerObject.GetDataType().GetEvent(EventName, queryOverrides: false);
+				return TriggerObject.GetDataType().GetEvent(EventName, true, false);
 			}
 		}
 		
@@ -393,7 +393,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 			
 			if (childGraph != null)
             {
-                ViewElement element = childGraph.GetViewElement(screenPartTransition.Trigger, queryOverrides: false);
+                ViewElement element = childGraph.GetViewElement(screenPartTransition.Trigger, throwIfNotFound: false);
                 if (element != null)
                 {
                     // Callers pass only navigation transitions, whose Target is a NavigateTarget;

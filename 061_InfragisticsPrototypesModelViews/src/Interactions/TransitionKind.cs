@@ -14,6 +14,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 		Url,
 		Back,
 		Close,
-		Disconnected
+		Disconnected,
+		Next,
+		Forward
 	}
 }

@@ -143,7 +143,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 				if ( existingNextTransition == null )
 				{
 					if ( removedTransition.TargetScene.Title == triggerName )
-						removedTransition.TargetScene.Title = SceneEditor.GetDefaultDisconnectedSceneName();
+						removedTransition.TargetScene.Title = _editor.GetDefaultDisconnectedSceneName();
 				}
 				else
 				{

@@ -151,7 +151,7 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         /// <param name="dataEvent">The data event in which the commands are defined.</param>
         /// <param name="condition">The condition for which the command is supposed to handle.</param>
         /// <returns>The command that has been removed or null if no command, matching the condition, was found</returns>
-        public static Command RemoveCommand(DataObject dataObject, DataEvent dataEvent, CommandCondition condition)
+        public static Command RemoveCommand(this DataObject dataObject, DataEvent dataEvent, CommandCondition condition)
         {
             dataObject = VirtualElement.Get(dataObject);
             if (dataObject == null)
@@ -273,6 +273,27 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         #endregion //GetIndex
 
         #region Creators
+
+        public static CommandCondition GetCondition(this Command command)
+        {
+            var cmd = command as ConditionalCommand;
+            return cmd != null ? cmd.Condition : null;
+        }
+
+        public static IEnumerable<Command> GetCommands(this DataObject obj)
+        {
+            DataContract.NotNull(obj, "obj");
+            foreach (DataEvent dataEvent in obj.GetDataType().GetMembers<DataEvent>(true))
+                foreach (var command in dataEvent.EnumerateCommands(obj).OfType<Command>())
+                    yield return command;
+        }
+
+        public static IEnumerable<KeyValuePair<DataEvent, IEnumerable<Command>>> GetEventCommands(this DataObject obj)
+        {
+            DataContract.NotNull(obj, "obj");
+            foreach (DataEvent dataEvent in obj.GetDataType().GetMembers<DataEvent>(true))
+                yield return new KeyValuePair<DataEvent, IEnumerable<Command>>(dataEvent, dataEvent.EnumerateCommands(obj).OfType<Command>().ToArray());
+        }
 
         #region Next
         public static CommandNext Next(string sceneId, DataEvent autoRevert, int autoRevertDuration)
