@@ -62,6 +62,27 @@ namespace Infragistics.Prototypes.Model.Views
         /// <param name="control">The control.</param>
         /// <returns>The 0-based index.</returns>
         int IndexOf(Control control);
+
+        /// <summary>
+        /// The control that is the container (a container box, not the content panel it shows its children in).
+        /// </summary>
+        Control Owner { get; }
+
+        /// <summary>
+        /// The offset of the children from the container's origin.
+        /// </summary>
+        double OffsetX { get; }
+        double OffsetY { get; }
+
+        /// <summary>
+        /// Whether the container clips its children to its bounds.
+        /// </summary>
+        bool ClipsChildren { get; }
+
+        /// <summary>
+        /// Gets the child at the specified index.
+        /// </summary>
+        Control ControlAt(int index);
     }
 
     /// <summary>
@@ -122,6 +143,11 @@ namespace Infragistics.Prototypes.Model.Views
         /// </summary>
         void UpdateDependenciesForSelected();
     }
+
+    /// <summary>
+    /// An <see cref="IItemsControl"/> whose items are of type <typeparamref name="T"/>.
+    /// </summary>
+    public interface IItemsControl<T> : IItemsControl { }
 
     /// <summary>
     /// Part of a control shared through a template, linking the template, its shared control and

@@ -284,6 +284,11 @@ namespace Infragistics.Prototypes.Model.Views
 			}
 		}
 
+		Control IContainer.Owner { get { return this; } }
+		double IContainer.OffsetX { get { return 0; } }
+		double IContainer.OffsetY { get { return 0; } }
+		bool IContainer.ClipsChildren { get { return true; } }
+		Control IContainer.ControlAt(int index) { return this.Children[index]; }
 		Control IContainer.Control
 		{
 			get

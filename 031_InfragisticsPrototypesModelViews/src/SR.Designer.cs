@@ -664,6 +664,10 @@ namespace Infragistics.Prototypes.Model.Views {
             return string.Format(SR._resourceCulture, SR.ResourceManager.GetString("GridSampleColumnName", SR._resourceCulture), arg0);
         }
 
+        internal static string BackgroundImage { get { return SR.ResourceManager.GetString("BackgroundImage", SR._resourceCulture); } }
+
+        internal static string BackgroundImageSize { get { return SR.ResourceManager.GetString("BackgroundImageSize", SR._resourceCulture); } }
+
         internal static string HeaderBackground {
             get {
                 return SR.ResourceManager.GetString("HeaderBackground", SR._resourceCulture);

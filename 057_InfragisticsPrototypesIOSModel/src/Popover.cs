@@ -254,6 +254,12 @@ namespace Infragistics.Prototypes.IOS.Model
 		}
 		#endregion // GetDataType
 
+		Control IContainer.Owner { get { return this; } }
+		double IContainer.OffsetX { get { return Viewbox.GetHorizontalOffset( this ); } }
+		double IContainer.OffsetY { get { return Viewbox.GetVerticalOffset( this ); } }
+		bool IContainer.ClipsChildren { get { return true; } }
+		Control IContainer.ControlAt( int index ) { return ( (Panel)Content ).Children[index]; }
+
 		#region IContainer.Control
 		Control IContainer.Control
 		{

@@ -861,7 +861,7 @@ namespace Infragistics.Prototypes.Controls.Bootstrap
         /// Unwraps a ScrollableContainer to its inner container. Returns null when neither form
         /// applies.
         /// </summary>
-        public static BootstrapContainer FromScrollableContainer(UIElement control)
+        public static BootstrapContainer FromScrollableContainer(this UIElement control)
         {
             if (control != null)
             {

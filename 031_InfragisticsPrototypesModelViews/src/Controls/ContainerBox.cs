@@ -373,6 +373,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
         #region IContainer Members
 
+        Control IContainer.Owner { get { return this; } }
+        double IContainer.OffsetX { get { return Viewbox.GetHorizontalOffset(this); } }
+        double IContainer.OffsetY { get { return Viewbox.GetVerticalOffset(this); } }
+        bool IContainer.ClipsChildren { get { return true; } }
+        Control IContainer.ControlAt(int index) { return this.Content.Children[index]; }
         Control IContainer.Control
         {
             get { return this.Content; }

@@ -19,6 +19,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         #endregion
         private Infragistics.Models.Data.DataCollection<TChildItem> _children;
         #region Implementation of IContainer
+        Control IContainer.Owner { get { return this; } }
+        double IContainer.OffsetX { get { return 0; } }
+        double IContainer.OffsetY { get { return 0; } }
+        bool IContainer.ClipsChildren { get { return true; } }
+        Control IContainer.ControlAt(int index) { return this.Children[index]; }
         Control IContainer.Control
         {
             get

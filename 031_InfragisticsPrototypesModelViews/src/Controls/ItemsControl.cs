@@ -178,6 +178,11 @@ namespace   Infragistics.Prototypes.Model.Views.Controls
         }
 
         #region Define IContainer Members
+        Control IContainer.Owner { get { return this; } }
+        double IContainer.OffsetX { get { return 0; } }
+        double IContainer.OffsetY { get { return 0; } }
+        bool IContainer.ClipsChildren { get { return true; } }
+        Control IContainer.ControlAt(int index) { return this.Items[index]; }
         Control IContainer.Control { get { return this; } }
 
         int IContainer.Count { get { return this.Items.Count; } }

@@ -25,6 +25,11 @@ namespace Infragistics.Prototypes.Model.Views.Design
 		public bool SupportsResponsive { get; set; }
 
 		/// <summary>
+		/// Whether the control can be selected while its container is being edited.
+		/// </summary>
+		public bool IsSelectableAcrossEditMode { get; set; }
+
+		/// <summary>
 		/// Returns the definition of the type
 		/// </summary>
 		public override DataType GetDataType()

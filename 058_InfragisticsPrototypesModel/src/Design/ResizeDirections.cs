@@ -29,6 +29,8 @@ namespace Infragistics.Prototypes.Model.Design
         Topleft = Top | Left, Topright = Top | Right, BottomLeft = Bottom | Left, BottomRight = Bottom | Right,
         CanResizeLeft = Left, CanResizeRight = Right, CanResizeTop = Top, CanResizeBottom = Bottom,
         // Names the flow and view designers use: the corners are the pairs of edges; a diagonal resize is both axes at once, no flag of its own.
-        NorthEast = Top | Right, SouthWest = Bottom | Left, HorizontalMask = Horizontal, VerticalMask = Vertical, Diagonal = None
+        NorthEast = Top | Right, SouthWest = Bottom | Left, HorizontalMask = Horizontal, VerticalMask = Vertical, Diagonal = None,
+        // Names the bootstrap column uses: the middle handles of the top and bottom edges; a width resized across the grid's columns.
+        TopMiddle = Top, BottomMiddle = Bottom, HorizontalInterpolate = Horizontal
     }
 }

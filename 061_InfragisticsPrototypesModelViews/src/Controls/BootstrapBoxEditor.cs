@@ -38,12 +38,12 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
         public BootstrapBox GetBox(Infragistics.Prototypes.Model.Views.Controls.Bootstrap.Column column)
         {
-            return column.GetFirstAncestor<BootstrapBox>(includeSelf: false);
+            return column.GetFirstAncestor<BootstrapBox>();
         }
 
         public BootstrapBox GetBox(Infragistics.Prototypes.Model.Views.Controls.Bootstrap.Row row)
         {
-            return row.GetFirstAncestor<BootstrapBox>(includeSelf: false);
+            return row.GetFirstAncestor<BootstrapBox>();
         }
 
         public int RowCount(Infragistics.Prototypes.Model.Views.Controls.Bootstrap.BootstrapBox box)

@@ -224,7 +224,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 
 		bool IItemsControl.AcceptsChild(Infragistics.Models.Data.DataObject child)
 		{
-			return child is Rows.Row;
+			return child is Row;
 		}
 
 		void IItemsControl.UpdateDependenciesForSelected()

@@ -20,10 +20,37 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		public static readonly DataProperty HorizontalAlignmentExtensionProperty = DataProperty.Create(
 			DataTypeInstance, "HorizontalAlignment", typeof(HorizontalAlignment), HorizontalAlignment.Left, DataPropertyFlags.Extension);
 
+		/// <summary>
+		/// How many of the grid's columns an element spans, and by how many it is pushed right, per form factor; -1 takes the smaller form factor's value.
+		/// </summary>
+		public static readonly DataProperty SpanXsExtensionProperty = Extension("SpanXs", typeof(int), 12), SpanSmExtensionProperty = Extension("SpanSm", typeof(int), -1),
+			SpanMdExtensionProperty = Extension("SpanMd", typeof(int), -1), SpanLgExtensionProperty = Extension("SpanLg", typeof(int), -1),
+			OffsetXsExtensionProperty = Extension("OffsetXs", typeof(int), 0), OffsetSmExtensionProperty = Extension("OffsetSm", typeof(int), -1),
+			OffsetMdExtensionProperty = Extension("OffsetMd", typeof(int), -1), OffsetLgExtensionProperty = Extension("OffsetLg", typeof(int), -1);
+
+		/// <summary>
+		/// Whether an element shows at each form factor.
+		/// </summary>
+		public static readonly DataProperty VisibilityXsExtensionProperty = Extension("VisibilityXs", typeof(BootstrapVisibility), BootstrapVisibility.Default),
+			VisibilitySmExtensionProperty = Extension("VisibilitySm", typeof(BootstrapVisibility), BootstrapVisibility.Default),
+			VisibilityMdExtensionProperty = Extension("VisibilityMd", typeof(BootstrapVisibility), BootstrapVisibility.Default),
+			VisibilityLgExtensionProperty = Extension("VisibilityLg", typeof(BootstrapVisibility), BootstrapVisibility.Default);
+
+		/// <summary>
+		/// The element's margin inside its column.
+		/// </summary>
+		public static readonly DataProperty MarginExtensionProperty = Extension("Margin", typeof(Thickness), new Thickness(0));
+
+		private static DataProperty Extension(string name, System.Type type, object defaultValue)
+		{
+			return DataProperty.Create(DataTypeInstance, name, type, defaultValue, DataPropertyFlags.Extension);
+		}
+
 		private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
 		{
-			collection.Capacity = 1;
-			collection.Add(HorizontalAlignmentExtensionProperty);
+			collection.AddRange(new DataMember[] { HorizontalAlignmentExtensionProperty, SpanXsExtensionProperty, SpanSmExtensionProperty, SpanMdExtensionProperty,
+				SpanLgExtensionProperty, OffsetXsExtensionProperty, OffsetSmExtensionProperty, OffsetMdExtensionProperty, OffsetLgExtensionProperty,
+				VisibilityXsExtensionProperty, VisibilitySmExtensionProperty, VisibilityMdExtensionProperty, VisibilityLgExtensionProperty, MarginExtensionProperty });
 		}
 
 		public override DataType GetDataType()

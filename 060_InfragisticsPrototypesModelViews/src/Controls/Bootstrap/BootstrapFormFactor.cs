@@ -13,6 +13,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		Sm = Small,
 		Md = Medium,
 		Lg = Large,
-		Tiny = ExtraSmall
+		Tiny = ExtraSmall,
+		XS = ExtraSmall, SM = Small, MD = Medium, LG = Large
 	}
 }

@@ -154,7 +154,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 				case 7:
 					if (object.ReferenceEquals(prop, Row.PaddingProperty))
 					{
-						this.Padding = (Prototypes.Model.Views.Primitives.Thickness)value;
+						this.Padding = (System.Windows.Thickness)value;
 						return;
 					}
 					break;
@@ -172,14 +172,14 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 
 		private void Initialize()
 		{
-			Prototypes.Model.Views.Primitives.Thickness defPaddingValue = new Prototypes.Model.Views.Primitives.Thickness(0, 0, 0, 15);
+			System.Windows.Thickness defPaddingValue = new System.Windows.Thickness(0, 0, 0, 15);
 			this.Background = Colors.Transparent;
 			this.Padding = defPaddingValue;
 		}
 
 		private static System.Windows.Thickness CreatePaddingPropertyDefaultValue()
 		{
-			Prototypes.Model.Views.Primitives.Thickness sharedPropertyInstance = new Prototypes.Model.Views.Primitives.Thickness(0, 0, 0, 15);
+			System.Windows.Thickness sharedPropertyInstance = new System.Windows.Thickness(0, 0, 0, 15);
 
 			return sharedPropertyInstance;
 		}
