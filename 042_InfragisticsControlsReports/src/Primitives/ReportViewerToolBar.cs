@@ -1086,7 +1086,7 @@ namespace Infragistics.Controls.Reports.Primitives
                 catch (Exception ex)
                 {
                     Infragistics.Reports.Logging.ILogger logger = Infragistics.Reports.Logging.LogManager.GetLogger(new string[] { "Viewer", "Export" });
-                    logger.Error(LogSR.ReportViewerToolbar_UnableToDeleteFile, ex);
+                    logger.Error(Infragistics.Reports.Logging.LogSR.ReportViewerToolbar_UnableToDeleteFile, ex);
                 }
 
                 // The cancel's error is still passed to the state machine after cleanup.
@@ -1123,7 +1123,7 @@ namespace Infragistics.Controls.Reports.Primitives
                     catch (ReportViewerException ex)
                     {
                         Infragistics.Reports.Logging.ILogger logger = Infragistics.Reports.Logging.LogManager.GetLogger(new string[] { "Viewer", "Export" });
-                        logger.Error(LogSR.ReportViewerToolbar_UnableToCloseStream, ex);
+                        logger.Error(Infragistics.Reports.Logging.LogSR.ReportViewerToolbar_UnableToCloseStream, ex);
                     }
                 }
             }
