@@ -41,6 +41,11 @@ namespace Infragistics.Models.PropertyEditor
             set;
         }
 
+        /// <summary>
+        /// Gets or sets whether setting a data property to its default value resets it rather than storing the value.
+        /// </summary>
+        public Boolean RemoveValueOnDefault { get; set; }
+
         #region Property
 
         /// <summary>
@@ -91,14 +96,20 @@ namespace Infragistics.Models.PropertyEditor
                                                                String description = null, Type editorType = null, Func<PropertyEditorControl> createEditor = null,
                                                                String editorStyle = null, Func<Object, IEnumerable<Object>, Boolean> validationFunction = null,
                                                                String validationMessage = null, Func<IEnumerable<Object>, Boolean> isEnabled = null,
-                                                               Func<IEnumerable<Object>, Boolean> isVisible = null, Func<Object, Object> targetSelector = null)
+                                                               Func<IEnumerable<Object>, Boolean> isVisible = null, Func<Object, Object> targetSelector = null,
+                                                               String controlLabelOverride = null, Func<PropertyEditorControl> editor = null, String customEditTemplateName = null,
+                                                               Int32? position = null, Int32? group = null, Func<PropertyEditorControl> editorSite = null,
+                                                               String editorMapKey = null, Func<Object, Object> displaySource = null,
+                                                               Func<PropertyEditorControl> controlFactory = null, String controlCachingKey = null)
         {
             // Properties built from a getter and a setter are always browsable and have no
             // dependencies. DeclaringType is not set for them, so the overrides below check the
             // target's type with TTarget instead.
-            return Create(new GetSetEditableProperty<TTarget, TValue>(getter, setter), name, category, column, row, columnSpan,
-                          verticalAlignment, horizontalAlignment, caption, description, editorType, createEditor,
-                          editorStyle, validationFunction, validationMessage, isEnabled, isVisible, targetSelector, true, null);
+            // The later names: controlLabelOverride is the label shown; editor, editorSite and controlFactory the factory;
+            // customEditTemplateName, editorMapKey and controlCachingKey the style; position the row and group the column of the grid; displaySource the target selector.
+            return Create(new GetSetEditableProperty<TTarget, TValue>(getter, setter), name, category, group ?? column, position ?? row, columnSpan,
+                          verticalAlignment, horizontalAlignment, caption ?? controlLabelOverride, description, editorType, createEditor ?? editor ?? editorSite ?? controlFactory,
+                          editorStyle ?? customEditTemplateName ?? editorMapKey ?? controlCachingKey, validationFunction, validationMessage, isEnabled, isVisible, targetSelector ?? displaySource, true, null);
         }
 
         /// <summary>
@@ -124,7 +135,7 @@ namespace Infragistics.Models.PropertyEditor
         /// <param name="isBrowsable">Whether this property should be browsable.</param>
         /// <param name="propertyDependencies">Other properties this property depends on.</param>
         /// <returns>An editable property.</returns>
-        public static EditableProperty Create(DataProperty property, EditablePropertyCategory category, Int32 column = 0, Int32 row = 0,
+        public static EditableProperty Create(DataProperty property, EditablePropertyCategory category = null, Int32 column = 0, Int32 row = 0,
                                               Int32 columnSpan = 0, VerticalAlignment? verticalAlignment = null,
                                               HorizontalAlignment? horizontalAlignment = null, String caption = null,
                                               String description = null, Type editorType = null,
@@ -133,13 +144,22 @@ namespace Infragistics.Models.PropertyEditor
                                               String validationMessage = null, Func<IEnumerable<Object>, Boolean> isEnabled = null,
                                               Func<IEnumerable<Object>, Boolean> isVisible = null, Func<Object, Object> targetSelector = null
                                               , Boolean isBrowsable = true
-                                              , String[] propertyDependencies = null)
+                                              , String[] propertyDependencies = null
+                                              , Int32? position = null, Int32? group = null, Func<PropertyEditorControl> editorSite = null
+                                              , String editorMapKey = null, Boolean removeValueOnDefault = false, Func<Object, Object> displaySource = null
+                                              , Type editor = null, Func<PropertyEditorControl> editorFactory = null, String propertyPeerName = null
+                                              , Func<PropertyEditorControl> controlFactory = null, String controlCachingKey = null)
         {
             // The name comes from the data property. DeclaringType is set by the
             // DataPropertyEditableProperty constructor.
-            return Create(new DataPropertyEditableProperty(property), property.Name, category, column, row, columnSpan,
-                          verticalAlignment, horizontalAlignment, caption, description, editorType, createEditor, editorStyle,
-                          validationFunction, validationMessage, isEnabled, isVisible, targetSelector, isBrowsable, propertyDependencies);
+            // The later names as in the overload above (editor is the editor's type, editorFactory a factory, propertyPeerName
+            // the style); removeValueOnDefault resets the property instead of storing its default.
+            var editableProperty = Create(new DataPropertyEditableProperty(property), property.Name, category, group ?? column, position ?? row, columnSpan,
+                          verticalAlignment, horizontalAlignment, caption, description, editorType ?? editor, createEditor ?? editorSite ?? editorFactory ?? controlFactory,
+                          editorStyle ?? editorMapKey ?? propertyPeerName ?? controlCachingKey,
+                          validationFunction, validationMessage, isEnabled, isVisible, targetSelector ?? displaySource, isBrowsable, propertyDependencies);
+            editableProperty.RemoveValueOnDefault = removeValueOnDefault;
+            return editableProperty;
         }
         
         /// <summary>
@@ -476,6 +496,12 @@ namespace Infragistics.Models.PropertyEditor
                 if (this.OnSetValue != null)
                 {
                     this.OnSetValue(obj, value);
+                }
+
+                if (this.RemoveValueOnDefault && Object.Equals(value, _dataProperty.GetDefaultValue((DataObject)obj)))
+                {
+                    _dataProperty.Reset((DataObject)obj);
+                    return;
                 }
 
                 _dataProperty.SetValue((DataObject)obj, value);

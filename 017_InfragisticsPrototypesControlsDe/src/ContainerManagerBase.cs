@@ -31,6 +31,50 @@ namespace Infragistics.Prototypes.Controls.Design {
 
         #endregion ICanDropItems
 
+        #region IContainerManager, later form (the items' bounds are the union of their design bounds)
+
+        public IContainer Container {
+            get { return _control; }
+        }
+
+        public virtual bool DragOutEnabledOnClickDrag {
+            get { return true; }
+        }
+
+        public bool DragEnabledForImmediateChildren {
+            get { return false; }
+        }
+
+        public bool CanDrop(IEnumerable<DataObject> items) {
+            return CanDrop(items, ItemsBounds(items));
+        }
+
+        public IEnumerable<DataObject> Drop(IEnumerable<DataObject> items, Point mousePosition) {
+            return Drop(items, ItemsBounds(items), mousePosition);
+        }
+
+        public bool DragOver(IEnumerable<DataObject> items, Point mousePosition) {
+            return DragOver(items, ItemsBounds(items), mousePosition);
+        }
+
+        public virtual void DraggingOver(Point mousePosition) {
+        }
+
+        IEnumerable<DataObject> IContainerManager.Insert(DataObject element, IContainer defaultContainer, bool translate, int? index) {
+            var inserted = Insert(element, defaultContainer, translate, index);
+            return inserted == null ? new DataObject[0] : new[] { inserted };
+        }
+
+        private Rect ItemsBounds(IEnumerable<DataObject> items) {
+            var bounds = Rect.Empty;
+            foreach (var item in items) {
+                bounds.Union(Helper.GetBounds(item));
+            }
+            return bounds;
+        }
+
+        #endregion
+
         #region ContainerManager
 
         /// <summary>

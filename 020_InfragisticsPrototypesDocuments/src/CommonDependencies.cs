@@ -18,6 +18,7 @@ namespace Infragistics.Prototypes.Documents
     {
         public virtual void RegisterDependencies(DependenciesFactory factory)
         {
+            DesignersDependenciesFactory.Compose(factory);
             factory.Bind<AdapterService>().AsSingleton();
             factory.Bind<AdornerHandlingServices>().AsSingleton();
             factory.Bind<ExtendedSelectionServices>().AsSingleton();

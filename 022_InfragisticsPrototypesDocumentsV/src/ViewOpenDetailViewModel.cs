@@ -1,5 +1,6 @@
 using System;
 using Infragistics.Models.Injection;
+using Infragistics.Prototypes.Documents.Views.ToolBars;
 using Infragistics.Prototypes.Documents.Views.ToolBars.States;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Commands;

@@ -37,5 +37,29 @@ namespace Infragistics.Prototypes
             var repeated = new HashSet<TKey>(items.GroupBy(keySelector).Where(g => g.Count() > 1).Select(g => g.Key));
             return items.Where(item => repeated.Contains(keySelector(item)));
         }
+
+        /// <summary>
+        /// Sorts the items by a comparison; items that compare equal keep their order.
+        /// </summary>
+        public static IEnumerable<T> OrderBy<T>(this IEnumerable<T> source, Func<T, T, int> comparison)
+        {
+            return source.OrderBy(item => item, Comparer<T>.Create((a, b) => comparison(a, b)));
+        }
+
+        /// <summary>
+        /// The only item, or the default when there is none or more than one.
+        /// </summary>
+        public static T FirstIfSingle<T>(this IEnumerable<T> source)
+        {
+            T first = default(T);
+            int count = 0;
+            foreach (var item in source)
+            {
+                if (++count > 1)
+                    return default(T);
+                first = item;
+            }
+            return first;
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Transactions;
@@ -16,7 +17,7 @@ using Infragistics.Prototypes.Model.Views.Templates;
 
 namespace Infragistics.Prototypes.Model.Views.Interactions
 {
-    public class SceneEditor : ISceneEditor, IDisposable
+    public class SceneEditor : ISceneEditor, ISceneGraphLoader, IDisposable
     {
         public static readonly DataProperty EditorExtensionProperty = DataProperty.Create(View.DataTypeInstance, "Editor", typeof(object), null, DataPropertyFlags.Extension);
 
@@ -189,12 +190,48 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         public static SceneEditor Create(View view)
         {
-            return Create(view, null);
+            return Create(view, (Func<ViewHost>)null);
+        }
+
+        public static SceneEditor Create(View view, IViewContext viewContext)
+        {
+            var viewDocument = DocumentTransactionManager.GetOwnerDocument(view) ?? new DataDocument(view);
+            var document = viewDocument.RootObject.SupportsTransactions() ? viewDocument.RootObject.GetTransactionManager() : DocumentTransactionManager.ManageDocument(viewDocument, true);
+            var editor = new SceneEditor(viewDocument, document, null, new SceneGraph(viewDocument, viewContext), HostFactory(viewContext));
+            editor.Bind();
+            return editor;
+        }
+
+        public static SceneEditor WithUndoSupport(DataDocument viewDocument, ITransactionManager transactionManager, IDataUndoManager undoManager, SceneGraph sceneGraph, IViewContext viewContext)
+        {
+            return WithUndoSupport(viewDocument, transactionManager, undoManager, sceneGraph, HostFactory(viewContext));
+        }
+
+        /// <summary>
+        /// The view context of the host the scene view is attached to, if any.
+        /// </summary>
+        public IVisualContext ViewContext
+        {
+            get
+            {
+                var host = ViewHost.GetViewHost(SceneView);
+                return host == null ? null : host.ViewContext as IVisualContext;
+            }
+        }
+
+        private static Func<ViewHost> HostFactory(IViewContext viewContext)
+        {
+            return viewContext == null ? (Func<ViewHost>)null : () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler);
+        }
+
+        Task<SceneGraph> ISceneGraphLoader.GetChildGraph(ScreenPartInstance screenPartInstance)
+        {
+            return _scenesGraph.GetChildGraph(screenPartInstance);
         }
 
         public static SceneEditor Create(View view, Func<ViewHost> viewHostFactory)
         {
-            var document = view.GetOwnerDocument() ?? new DataDocument(view);
+            var document = DocumentTransactionManager.GetOwnerDocument(view) ?? new DataDocument(view);
 
             return Create(document, viewHostFactory);
         }
@@ -210,7 +247,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         /// </summary>
         public static SceneEditor Create(DataDocument viewDocument, Func<ViewHost> viewHostFactory)
         {
-            var document = viewDocument.RootObject.SupportsTransactions() ? viewDocument.RootObject.GetTransactionManager() : viewDocument.ManageDocument(true);
+            var document = viewDocument.RootObject.SupportsTransactions() ? viewDocument.RootObject.GetTransactionManager() : DocumentTransactionManager.ManageDocument(viewDocument, true);
             var editor = new SceneEditor(viewDocument, document, null, new SceneGraph(viewDocument), null);
             editor.Bind();
 
@@ -224,7 +261,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         public static SceneEditor WithUndoSupport(View view, Func<ViewHost> host)
         {
-            return WithUndoSupport(view.GetOwnerDocument() ?? new DataDocument(view), host);
+            return WithUndoSupport(DocumentTransactionManager.GetOwnerDocument(view) ?? new DataDocument(view), host);
         }
 
         public static SceneEditor WithUndoSupport(DataDocument viewDocument, Func<ViewHost> host)
@@ -234,7 +271,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         public static SceneEditor WithUndoSupport(DataDocument viewDocument, IDataUndoManager undoManager, Func<ViewHost> host)
         {
-            var document = viewDocument.RootObject.SupportsTransactions() ? viewDocument.RootObject.GetTransactionManager() : viewDocument.ManageDocument(true);
+            var document = viewDocument.RootObject.SupportsTransactions() ? viewDocument.RootObject.GetTransactionManager() : DocumentTransactionManager.ManageDocument(viewDocument, true);
             return WithUndoSupport(viewDocument, document, undoManager, host);
         }
 
@@ -245,7 +282,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         public static SceneEditor WithUndoSupport(DataDocument viewDocument, ITransactionManager transactionManager, IDataUndoManager undoManager, Func<ViewHost> host)
         {
-            return WithUndoSupport(viewDocument, transactionManager, undoManager, new SceneGraph(viewDocument, undoManager), host);
+            return WithUndoSupport(viewDocument, transactionManager, undoManager, new SceneGraph(viewDocument, undoManager, null), host);
         }
 
         public static SceneEditor WithUndoSupport(DataDocument viewDocument, ITransactionManager transactionManager, IDataUndoManager undoManager, SceneGraph sceneGraph, Func<ViewHost> host)
@@ -790,7 +827,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             // The revert goes to the scene that follows the given scene on the forward path to the
             // current scene, or to the current scene when the path has one element. The call
             // throws when no path exists.
-            var sceneFlow = _scenesGraph.GetForwardPathTo(scene, CurrentScene, false, true);
+            var pathToCurrent = _scenesGraph.GetPathTo(CurrentScene);
+            var sceneFlow = scene == CurrentScene ? new List<Scene>() : pathToCurrent.Contains(scene) ? pathToCurrent.SkipWhile(s => s != scene).ToList() : null;
             if (sceneFlow == null)
             {
                 throw new ArgumentException(EX.NoPathFromSceneToScene(scene.Title, CurrentScene.Title));
@@ -837,7 +875,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         public ViewElement ResolveTrigger(SceneTransition transition, bool throwIfNotFound = true)
         {
-            return transition.ResolveTrigger(SceneView.BindScope, throwIfNotFound);
+            return ToSceneObject(transition.Trigger, throwIfNotFound);
         }
 
         public bool IsExclusive(Scene scene)
@@ -1181,7 +1219,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
             if (transition.SourceKeyFrame == CurrentKeyFrame)
             {
-                var trigger = ResolveTrigger(transition.Root, transition.Trigger);
+                var trigger = ResolveTrigger(transition);
 
                 // if the command is defined in this keyframe, we simply remove
                 if (GetOwner(trigger) == CurrentKeyFrame)
@@ -1221,12 +1259,12 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         }
         public View GetViewAtScene(Scene target)
         {
-            return _scenesGraph.GetViewAtScene(target, _viewHostFactory);
+            return _scenesGraph.GetViewAtScene(target);
         }
 
         public View GetViewAtKeyFrame(KeyFrame keyFrame)
         {
-            return _scenesGraph.GetViewAtKeyFrame(keyFrame, _viewHostFactory);
+            return _scenesGraph.GetViewAtKeyFrame(keyFrame);
         }
 
         public string GetReference(ViewElement sceneElement)
@@ -1614,7 +1652,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         {
             // Retrieve element in scene
             var element = this.ToSceneObject(dataObject, throwIfSceneObjectNotFound);
-            if (element != null && !applyOverTemplate && element.IsTemplateInstance() && !element.WasAddedByCustomization())
+            if (element != null && !applyOverTemplate && element.IsTemplateInstance() && !Templates.Templates.WasAddedByCustomization(element))
             {
                 var owner = this.GetOwner(element);
                 var elementInScene = element as ViewElement;
@@ -2470,11 +2508,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 }
                 else
                 {
-                    IEditorOperation c = Factory.CreateOperationFrom(appliedAction, _sceneToView);
-                    if (c != null)
-                    {
-                        AddAppliedSceneOperation(c);
-                    }
+                    _sceneToView.AddAppliedSceneOperation(appliedAction);
                 }
             }
             else if (context.SceneInstance.Id == this.CurrentScene.Id)
@@ -2485,18 +2519,9 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             }
         }
 
-        private void AddAppliedSceneOperation(params IEditorOperation[] operations)
-        {
-            for (var i = 0; i < operations.Length; i++)
-            {
-                var op = operations[i];
-                _sceneToView.InternalAdd(op);
-            }
-        }
-
         private OperationContext CreateOperationContext(SceneInstance sceneInstance, ViewElement trigger)
         {
-            return OperationContext.CreateOperationContext(this.SceneBindScope, sceneInstance, trigger, false);
+            return OperationContext.CreateOperationContext(this.SceneBindScope, sceneInstance.Instance, trigger, false);
         }
 
         private void RaiseBound()
@@ -2614,7 +2639,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             {
                 if (IgnoreObject(e.Object)) return;
 
-                ControlMap.AddSceneMapping(_editor.CurrentSceneInstance, _attachedObjects[_count], e.Object);
+                ControlMap.AddSceneMapping(_editor.CurrentSceneInstance.Instance, _attachedObjects[_count], e.Object);
                 _count++;
             }
 
@@ -2688,8 +2713,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 var copy = base.CreateInstance(source, property, out isNew);
                 if (isNew)
                 {
-                    ControlMap.AddSceneMapping(_sourceScene, source, copy);
-                    _sourceScene.SetSceneMapping(source, copy);
+                    ControlMap.AddSceneMapping(_sourceScene.Instance, source, copy);
                 }
 
                 return copy;
@@ -2724,8 +2748,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 {
                     result = base.CreateInstance(source, property, out isNew);
                     DataContract.Assert(isNew, "If not previously mapped, the object must be new");
-                    ControlMap.AddSceneMapping(_sourceScene, result, source);
-                    _sourceScene.SetSceneMapping(result, source);
+                    ControlMap.AddSceneMapping(_sourceScene.Instance, result, source);
                 }
                 else
                 {

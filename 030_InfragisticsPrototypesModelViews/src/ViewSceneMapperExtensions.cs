@@ -17,16 +17,5 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
 
             return null;
         }
-
-        public static IDataCollection ToSceneCollection(this IViewSceneMapper mapper, IDataCollection viewObject, bool throwIfNotFound = true) {
-            DataContract.Requires(viewObject.OwnerObject != null);
-
-            DataObject ownerObject = mapper.ToSceneObject<DataObject>(viewObject.OwnerObject, throwIfNotFound);
-            if (ownerObject != null) {
-                return (IDataCollection)viewObject.OwnerProperty.GetValue(ownerObject);
-            }
-
-            return null;
-        }
     }
 }

@@ -19,6 +19,9 @@ namespace Infragistics.Prototypes.Model.Views
 	{
 		private global::System.Int32 _width;
 		private global::System.Int32 _height;
+		private bool _autoHeight;
+		private bool _autoWidth;
+		private LayoutGrid _layoutGrid;
 		private global::Infragistics.Models.Data.DataCollection<global::Infragistics.Prototypes.Model.Views.Layer> _layers;
 		private global::System.Windows.Media.Color _background;
 		private global::System.String _style;
@@ -48,6 +51,21 @@ namespace Infragistics.Prototypes.Model.Views
 		/// The data property definition for the <see cref="Height"/> property.
 		/// </summary>
 		public static readonly global::Infragistics.Models.Data.DataProperty HeightProperty;
+		
+		/// <summary>
+		/// The data property definition for the <see cref="AutoHeight"/> property.
+		/// </summary>
+		public static readonly global::Infragistics.Models.Data.DataProperty AutoHeightProperty;
+		
+		/// <summary>
+		/// The data property definition for the <see cref="AutoWidth"/> property.
+		/// </summary>
+		public static readonly global::Infragistics.Models.Data.DataProperty AutoWidthProperty;
+		
+		/// <summary>
+		/// The data property definition for the <see cref="LayoutGrid"/> property.
+		/// </summary>
+		public static readonly global::Infragistics.Models.Data.DataProperty LayoutGridProperty;
 		
 		/// <summary>
 		/// The data property definition for the <see cref="Layers"/> property.
@@ -92,6 +110,7 @@ namespace Infragistics.Prototypes.Model.Views
 			this.Background = System.Windows.Media.Colors.White;
 			this.Style = string.Empty;
 			this.Viewbox = new Viewbox();
+			this.LayoutGrid = new LayoutGrid();
 		}
 		
 		static Content()
@@ -99,6 +118,9 @@ namespace Infragistics.Prototypes.Model.Views
 			DataTypeInstance = new global::Infragistics.Models.Data.DataType("Infragistics.Prototypes.Model.Views", "Content", global::Infragistics.Models.Data.DataTypeKind.Class, typeof(global::Infragistics.Prototypes.Model.Views.Content), typeof(global::Infragistics.Prototypes.Model.Views.ViewElement), null, (t) => { return new global::Infragistics.Prototypes.Model.Views.Content(); }, (t, collection) => LoadTypeMembers(t, collection), null);
 			WidthProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Width", typeof(global::System.Int32), 0, 0);
 			HeightProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Height", typeof(global::System.Int32), 0, 0);
+			AutoHeightProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "AutoHeight", typeof(bool), false, 0);
+			AutoWidthProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "AutoWidth", typeof(bool), false, 0);
+			LayoutGridProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "LayoutGrid", typeof(LayoutGrid), new LayoutGrid(), 0);
 			LayersProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Layers", typeof(global::Infragistics.Models.Data.DataCollection<global::Infragistics.Prototypes.Model.Views.Layer>), null, 0);
 			BackgroundProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Background", global::Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Colors.White, 0);
 			StyleProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Style", typeof(global::System.String), System.String.Empty, 0);
@@ -135,6 +157,11 @@ namespace Infragistics.Prototypes.Model.Views
 				ShowOnlyDescriptionInTimeline = true,
 				CanDefineAnimationDuration = false,
 			});
+			// Setting either auto-size flag is not shown as an operation in the timeline.
+			global::Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(AutoHeightProperty, 1);
+			global::Infragistics.Models.Data.DataObjectImpl.AddMetadata(AutoHeightProperty, new global::Infragistics.Prototypes.Model.Views.Design.PropertyDesignMetadata() { SetOperationDisplaysInTimeline = false });
+			global::Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(AutoWidthProperty, 1);
+			global::Infragistics.Models.Data.DataObjectImpl.AddMetadata(AutoWidthProperty, new global::Infragistics.Prototypes.Model.Views.Design.PropertyDesignMetadata() { SetOperationDisplaysInTimeline = false });
 			global::Infragistics.Models.Data.DataObjectImpl.SetMetadataCapacity(global::Infragistics.Prototypes.Model.Views.Content.SceneAppliedEvent, 1);
 			global::Infragistics.Models.Data.DataObjectImpl.AddMetadata(global::Infragistics.Prototypes.Model.Views.Content.SceneAppliedEvent, new global::Infragistics.Prototypes.Model.Views.Design.DesignEventMetadata(global::Infragistics.Prototypes.Model.Views.Content.SceneAppliedEvent)
 			{
@@ -168,14 +195,17 @@ namespace Infragistics.Prototypes.Model.Views
 		/// </summary>
 		private static void LoadTypeMembers(global::Infragistics.Models.Data.DataType type, global::Infragistics.Models.Data.DataCollection<global::Infragistics.Models.Data.DataMember> collection)
 		{
-			collection.Capacity = 9;
+			collection.Capacity = 12;
 			collection.Add(WidthProperty);
 			collection.Add(HeightProperty);
+			collection.Add(AutoHeightProperty);
+			collection.Add(AutoWidthProperty);
 			collection.Add(LayersProperty);
 			collection.Add(BackgroundProperty);
 			collection.Add(StyleProperty);
 			collection.Add(ViewboxProperty);
 			collection.Add(TemplatesProperty);
+			collection.Add(LayoutGridProperty);
 			collection.Add(DoSceneAppliedAction);
 			collection.Add(SceneAppliedEvent);
 		}
@@ -187,11 +217,14 @@ namespace Infragistics.Prototypes.Model.Views
 		{
 			writer.WriteInt(Content.WidthProperty, this._width);
 			writer.WriteInt(Content.HeightProperty, this._height);
+			writer.WriteBool(Content.AutoHeightProperty, this._autoHeight);
+			writer.WriteBool(Content.AutoWidthProperty, this._autoWidth);
 			writer.WriteCollection(Content.LayersProperty, this._layers);
 			writer.WriteObject(Content.BackgroundProperty, this._background);
 			writer.WriteString(Content.StyleProperty, this._style);
 			writer.WriteDataObject(Content.ViewboxProperty, this._viewbox);
 			writer.WriteCollection(Content.TemplatesProperty, this._templates);
+			writer.WriteDataObject(Content.LayoutGridProperty, this._layoutGrid);
 			base.WriteValues(writer);
 		}
 		
@@ -222,11 +255,14 @@ namespace Infragistics.Prototypes.Model.Views
 				case 9:
 				{
 					if ((object)prop == Content.TemplatesProperty) { return this.Templates; }
+					if ((object)prop == Content.AutoWidthProperty) { return this.AutoWidth; }
 					break;
 				}
 				case 10:
 				{
 					if ((object)prop == Content.BackgroundProperty) { return this.Background; }
+					if ((object)prop == Content.AutoHeightProperty) { return this.AutoHeight; }
+					if ((object)prop == Content.LayoutGridProperty) { return this.LayoutGrid; }
 					break;
 				}
 			}
@@ -260,11 +296,14 @@ namespace Infragistics.Prototypes.Model.Views
 				case 9:
 				{
 					if ((object)prop == Content.TemplatesProperty) { Infragistics.Models.Data.DataObjectImpl.ThrowCannotSetCollectionProperty("Templates"); }
+					if ((object)prop == Content.AutoWidthProperty) { this.AutoWidth = (bool)value; return; }
 					break;
 				}
 				case 10:
 				{
 					if ((object)prop == Content.BackgroundProperty) { this.Background = (System.Windows.Media.Color)value; return; }
+					if ((object)prop == Content.AutoHeightProperty) { this.AutoHeight = (bool)value; return; }
+					if ((object)prop == Content.LayoutGridProperty) { this.LayoutGrid = (LayoutGrid)value; return; }
 					break;
 				}
 			}
@@ -308,6 +347,36 @@ namespace Infragistics.Prototypes.Model.Views
 				if (this._height != value)
 				{
 					Infragistics.Models.Data.DataObjectImpl.SetValue(this, global::Infragistics.Prototypes.Model.Views.Content.HeightProperty, value, null, ref this._height);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Whether the Height of the content is determined automatically.
+		/// </summary>
+		public bool AutoHeight
+		{
+			get { return this._autoHeight; }
+			set
+			{
+				if (this._autoHeight != value)
+				{
+					Infragistics.Models.Data.DataObjectImpl.SetValue(this, AutoHeightProperty, value, null, ref this._autoHeight);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Whether the Width of the content is determined automatically.
+		/// </summary>
+		public bool AutoWidth
+		{
+			get { return this._autoWidth; }
+			set
+			{
+				if (this._autoWidth != value)
+				{
+					Infragistics.Models.Data.DataObjectImpl.SetValue(this, AutoWidthProperty, value, null, ref this._autoWidth);
 				}
 			}
 		}
@@ -430,6 +499,64 @@ namespace Infragistics.Prototypes.Model.Views
 			remove
 			{
 				Infragistics.Models.Data.DataObjectImpl.Unsubscribe(this, value);
+			}
+		}
+		
+		/// <summary>
+		/// The layout grid shown over the content.
+		/// </summary>
+		public LayoutGrid LayoutGrid
+		{
+			get { return this._layoutGrid; }
+			set
+			{
+				if ((object)this._layoutGrid != (object)value)
+				{
+					Infragistics.Models.Data.DataObjectImpl.SetDataObjectValue(this, LayoutGridProperty, value, null, ref this._layoutGrid);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// The first layer (the aesthetic portion of the view), or null when there is none.
+		/// </summary>
+		public Layer RootLayer
+		{
+			get { return this.Layers.Count > 0 ? this.Layers[0] : null; }
+		}
+		
+		/// <summary>
+		/// The second layer (the markers on the view) when it is an annotations layer, otherwise null.
+		/// </summary>
+		public AnnotationsLayer AnnotationsLayer
+		{
+			get { return this.Layers.Count > 1 ? this.Layers[1] as AnnotationsLayer : null; }
+		}
+		
+		/// <summary>
+		/// The raw Width and Height, ignoring the Viewbox and any visual transform.
+		/// </summary>
+		public Infragistics.Prototypes.Model.Primitives.Dimensions CanvasSize
+		{
+			get { return new Infragistics.Prototypes.Model.Primitives.Dimensions(this.Width, this.Height); }
+		}
+		
+		/// <summary>
+		/// The size measured by the view context (truncated to int); CanvasSize when there is no view host, no view context,
+		/// or the bounds are empty.
+		/// </summary>
+		public Infragistics.Prototypes.Model.Primitives.Dimensions VisualCanvasSize
+		{
+			get
+			{
+				ViewHost viewHost = ViewHost.GetViewHost(this);
+				if (viewHost != null && viewHost.ViewContext != null)
+				{
+					Rect bounds = ((IVisualContext)viewHost.ViewContext).GetBounds(this, null);
+					if (!bounds.IsEmpty)
+						return new Infragistics.Prototypes.Model.Primitives.Dimensions((int)bounds.Width, (int)bounds.Height);
+				}
+				return this.CanvasSize;
 			}
 		}
 	}

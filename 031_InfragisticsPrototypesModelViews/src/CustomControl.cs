@@ -50,6 +50,11 @@ namespace Infragistics.Prototypes.Model.Views
 		public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views", "CustomControl", DataTypeKind.CompositeType, typeof(CustomControl), typeof(View), null, extype => new CustomControl(), null, null);
 		#endregion //Public Static 
 
+		ViewElement ITemplate.Control
+		{
+			get { return this; }
+		}
+
 		ViewElement ITemplate.Content
 		{
 			get { return this.Content; }

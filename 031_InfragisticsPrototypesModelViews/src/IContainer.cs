@@ -186,6 +186,11 @@ namespace Infragistics.Prototypes.Model.Views
         /// <seealso cref="Template.Content"/>
         /// <seealso cref="Repeater.Template"/>
         ViewElement Content { get; }
+
+        /// <summary>
+        /// Gets the control that defines the template.
+        /// </summary>
+        ViewElement Control { get; }
     }
 #endregion // IContainer
 }

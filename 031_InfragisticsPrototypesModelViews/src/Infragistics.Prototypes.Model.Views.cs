@@ -102,6 +102,13 @@ namespace Infragistics.Prototypes.Model.Views
 			}
 		}
 
+		internal static void MapInstanceToSource(IKeyFrameInstance keyFrameInstance, DataObject source, DataObject target)
+		{
+			// The owner is stored as a weak extension property on the target. Calling this again
+			// replaces the earlier owner.
+			ControlMapInternals.SetOwnerObject(target, new SceneObjectOwner { Source = source, KeyFrame = keyFrameInstance, Scene = keyFrameInstance == null ? null : keyFrameInstance.SceneInstance });
+		}
+
 		internal void Load(DataObject content)
 		{
 			if (_visitor == null)

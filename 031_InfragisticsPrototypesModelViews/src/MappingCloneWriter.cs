@@ -176,6 +176,14 @@ namespace Infragistics.Prototypes.Model.Views
 		}
 
 		/// <summary>
+		/// Sets the new mapped id of a scene (060's form); this writer keeps scene ids in the one id map.
+		/// </summary>
+		public void SetSceneId(string originalId, string newId)
+		{
+			SetId(originalId, newId);
+		}
+
+		/// <summary>
 		/// Get the mapped id
 		/// </summary>
 		/// <param name="originalId"></param>
@@ -249,7 +257,7 @@ namespace Infragistics.Prototypes.Model.Views
 			return mappedId;
 		}
 
-		private void RemapOperations(DataObject obj)
+		public void RemapOperations(DataObject obj)
 		{
 			if (_copyInteractions)
 			{

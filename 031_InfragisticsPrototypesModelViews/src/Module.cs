@@ -146,6 +146,7 @@ namespace Infragistics.Prototypes.Model.Views
                     Target = targets.Get(TargetKind.Neutral),
                     SupportsOrientation = false,
                     ChromePropertiesOffsetLeft = 1,
+                    DefaultGridLayoutColumns = 12,
                 }, 
                 new Device() { 
                     Id = "Browser", 
@@ -165,6 +166,9 @@ namespace Infragistics.Prototypes.Model.Views
                     SupportsOrientation = false,
                     ChromeId = "StencilBrowser",
                     ChromePropertiesOffsetLeft = 2,
+                    DefaultGridLayoutColumns = 12,
+                    FitCanvasToViewportWidth = true,
+                    MinChromeWidth = 150,
                     ChromePropertiesOffsetTop = 34,
                 },
                 new Device() { 
@@ -185,6 +189,7 @@ namespace Infragistics.Prototypes.Model.Views
                     SupportsOrientation = true,
                     ChromeId = "StencilIpad",
                     ChromePropertiesOffsetLeft = 1,
+                    DefaultGridLayoutColumns = 12,
                     ChromePropertiesOffsetTop = 21,
                 },
                 new Device() { 
@@ -205,6 +210,8 @@ namespace Infragistics.Prototypes.Model.Views
                     SupportsOrientation = true,
                     ChromeId = "StencilIphone5",
                     ChromePropertiesOffsetLeft = 1,
+                    StatusBarHeight = 20,
+                    DefaultGridLayoutColumns = 4,
                     ChromePropertiesOffsetTop = 21,
                 },
                 new Device() { 
@@ -225,6 +232,7 @@ namespace Infragistics.Prototypes.Model.Views
                     SupportsOrientation = true,
                     ChromeId = "StencilIphone4",
                     ChromePropertiesOffsetLeft = 1,
+                    DefaultGridLayoutColumns = 4,
                     ChromePropertiesOffsetTop = 21,
                 },
                 new Device() { 
@@ -258,6 +266,7 @@ namespace Infragistics.Prototypes.Model.Views
                     ChromeId = "StencilGenericTablet",
                     ChromePropertiesOffsetTop = 0,
                     ChromePropertiesOffsetLeft = 1,
+                    DefaultGridLayoutColumns = 4,
                 },
                 new Device() { 
                     Id = "GenericPhone", 
@@ -293,6 +302,7 @@ namespace Infragistics.Prototypes.Model.Views
                     ChromeId = "StencilGenericPhone",
                     ChromePropertiesOffsetTop = 0,
                     ChromePropertiesOffsetLeft = 1,
+                    DefaultGridLayoutColumns = 4,
                 } 
             };
 

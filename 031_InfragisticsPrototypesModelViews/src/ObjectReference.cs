@@ -214,6 +214,15 @@ namespace Infragistics.Prototypes.Model.Views
 			}
 		}
 
+		/// <summary>
+		/// Gets the parent scope of the specified view element (060's form).
+		/// </summary>
+		public static string GetScope(ViewElement target, ViewElement relativeTo = null)
+		{
+			// 031's Build takes (relativeTo, target).
+			return GetScope(Build(relativeTo, target));
+		}
+
 		public static bool IsInnerScope(string childScope, string parentScope)
 		{
 			if (childScope.Length == 0)

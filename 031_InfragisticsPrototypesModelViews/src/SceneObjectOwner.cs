@@ -70,9 +70,10 @@ using global::Infragistics.Prototypes.Model.Views.Interactions;
         private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
         {
             // Two members follow, so the collection is sized exactly once.
-            collection.Capacity = 2;
+            collection.Capacity = 3;
             collection.Add(SceneProperty);
             collection.Add(SourceProperty);
+            collection.Add(KeyFrameProperty);
         }
 
         #endregion // Type Member Loading
@@ -184,6 +185,10 @@ using global::Infragistics.Prototypes.Model.Views.Interactions;
                     if (prop == SourceProperty)
                         return this.Source;
                     break;
+                case 8:
+                    if (prop == KeyFrameProperty)
+                        return this.KeyFrame;
+                    break;
             }
             // Properties not declared here fall through to the base class.
             return base.GetValue(prop, createDefaultInstance);
@@ -209,11 +214,33 @@ using global::Infragistics.Prototypes.Model.Views.Interactions;
                         return;
                     }
                     break;
+                case 8:
+                    if (prop == KeyFrameProperty)
+                    {
+                        this.KeyFrame = (IKeyFrameInstance)value;
+                        return;
+                    }
+                    break;
             }
             base.SetValue(prop, value);
         }
 
         #endregion // Data Methods
+
+        /// <summary>
+        /// The key frame that owns the object (060's key-frame form, beside <see cref="Scene"/>).
+        /// </summary>
+        public IKeyFrameInstance KeyFrame
+        {
+            get { return this._keyFrame; }
+            set
+            {
+                if (this._keyFrame != value)
+                    DataObjectImpl.SetValue(this, KeyFrameProperty, value, null, ref this._keyFrame);
+            }
+        }
+        private IKeyFrameInstance _keyFrame;
+        public static readonly DataProperty KeyFrameProperty = DataProperty.Create(DataTypeInstance, "KeyFrame", typeof(IKeyFrameInstance), (IKeyFrameInstance)null, DataPropertyFlags.ReadOnly | DataPropertyFlags.None);
     }
 
     #pragma warning restore

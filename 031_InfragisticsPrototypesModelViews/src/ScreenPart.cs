@@ -12,6 +12,7 @@ namespace Infragistics.Prototypes.Model.Views {
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	public partial class ScreenPart : View, ITemplate {
 		ViewElement ITemplate.Content => Content;
+		ViewElement ITemplate.Control => this;
 
 		protected override IBindScope CreateBindScope() {
 			return new ViewBindScope(this);

@@ -57,11 +57,29 @@ namespace Infragistics.Prototypes.Model.Views {
 			DataPropertyFlags.None | DataPropertyFlags.NotSetParent
 		);
 
+		/// <summary>
+		/// The identifier of the current state (060's newer core); a Set of this property is how a scene
+		/// switches a shared control's state.
+		/// </summary>
+		public static readonly DataProperty StateProperty = DataProperty.Create(DataTypeInstance, "State", typeof(string), string.Empty, DataPropertyFlags.None);
+		string _state = string.Empty;
+
+		public string State {
+			get { return _state; }
+			set {
+				if (_state != value) {
+					DataObjectImpl.ValidateStringValue(value, "State");
+					DataObjectImpl.SetValue<string>(this, StateProperty, value, null, ref _state);
+				}
+			}
+		}
+
 		private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection) {
-			collection.Capacity = 3;
+			collection.Capacity = 4;
 			collection.Add(CustomizationsProperty);
 			collection.Add(SceneCustomizationsProperty);
 			collection.Add(InstanceProperty);
+			collection.Add(StateProperty);
 		}
 
 		public override DataType GetDataType() {
@@ -72,11 +90,13 @@ namespace Infragistics.Prototypes.Model.Views {
 			writer.WriteCollection(CustomizationsProperty, _customizations);
 			writer.WriteCollection(SceneCustomizationsProperty, _sceneCustomizations);
 			writer.WriteDataObject(InstanceProperty, _instance);
+			writer.WriteString(StateProperty, _state);
 
 			base.WriteValues(writer);
 		}
 
 		protected override object GetValue(DataProperty prop, bool createDefaultInstance) {
+			if (prop == StateProperty) return this.State;
 			switch(prop.Name.Length) {
 				case 8: {
 					if(prop == InstanceProperty) {
@@ -102,6 +122,10 @@ namespace Infragistics.Prototypes.Model.Views {
 		}
 
 		protected override void SetValue(DataProperty prop, object value) {
+			if (prop == StateProperty) {
+				this.State = (string)value;
+				return;
+			}
 			switch(prop.Name.Length) {
 				case 8: {
 					if(prop == InstanceProperty) {

@@ -82,6 +82,7 @@ namespace Infragistics.Prototypes.Model.Views {
 			}
 			
 			_templateInstance.Reapply();
+			NotifyTemplateApplied();
 			return true;
 		}
 
@@ -92,6 +93,7 @@ namespace Infragistics.Prototypes.Model.Views {
 				if(_templateInstance != null) {
 					Instance = _templateInstance.Value;
 				}
+				NotifyTemplateApplied();
 			}
 		}
 
@@ -108,6 +110,37 @@ namespace Infragistics.Prototypes.Model.Views {
 		}
 
 		internal virtual void TemplateReapplied() {
+		}
+
+		// 060's newer core: invalid customizations, MoveAppliedCustomization, the key-frame form and TemplateApplied
+
+		/// <summary>
+		/// Gets the customizations that could not be applied.
+		/// </summary>
+		public IEnumerable<Operation> InvalidCustomizations {
+			get {
+				if (_templateInstance == null)
+					throw DataContract.RaiseInvalidOperationException("Template must be applied before invalid customizations can be detected.");
+				if (_templateInstance.Value == null) {
+					IBindScopeRoot root = GetBindScopeRoot(false);
+					return root == null ? this.Customizations : root.BindScope.ToViewObject<SharedControl>(this).Customizations;
+				}
+				return _templateInstance.InvalidCustomizations;
+			}
+		}
+
+		internal int MoveAppliedCustomization(int fromIndex, int toIndex) {
+			return EditableTemplateInstance.MoveAppliedCustomization(fromIndex, toIndex);
+		}
+
+		internal T CreateTemplateObjectFromInstance<T>(IKeyFrameInstance keyFrameInstance, T dataObject) where T : DataObject {
+			return EditableTemplateInstance.CreateTemplateObjectFromInstance<T>(keyFrameInstance, dataObject);
+		}
+
+		public event EventHandler<EventArgs> TemplateApplied;
+
+		void NotifyTemplateApplied() {
+			if (TemplateApplied != null) TemplateApplied(this, EventArgs.Empty);
 		}
 
 		protected override void SetParent(DataObject parent, DataProperty property) {

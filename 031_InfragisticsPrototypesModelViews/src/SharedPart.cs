@@ -153,7 +153,7 @@ using global::Infragistics.Prototypes.Model.Design;
         /// control ancestor, then the owner content template whose Id equals Template. Returns null
         /// if none of these exists.
         /// </summary>
-        private Template TemplateControl
+        public Template TemplateControl
         {
             get
             {

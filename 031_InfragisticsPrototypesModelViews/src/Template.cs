@@ -87,6 +87,11 @@ namespace Infragistics.Prototypes.Model.Views
             internal set;
         }
 
+        ViewElement ITemplate.Control
+        {
+            get { return this; }
+        }
+
         ViewElement ITemplate.Content
         {
             get

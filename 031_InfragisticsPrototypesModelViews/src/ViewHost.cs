@@ -40,8 +40,9 @@ namespace Infragistics.Prototypes.Model.Views
         /// </summary>
         private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
         {
-            collection.Capacity = 1;
+            collection.Capacity = 2;
             collection.Add(ViewProperty);
+            collection.Add(HostExtensionProperty);
         }
 
         /// <summary>
@@ -171,8 +172,38 @@ namespace Infragistics.Prototypes.Model.Views
             return new ViewHost(viewContext, handler) {View = view};
         }
 
+        /// <summary>
+        /// Attaches with the default error handler, which throws on errors.
+        /// </summary>
+        public static ViewHost Attach(View view, IViewContext viewContext)
+        {
+            return Attach(view, viewContext, _DefaultErrorHandler);
+        }
+
+        /// <summary>
+        /// The host given to an element that is not in a hosted view (a copy being templated, for
+        /// instance) by <see cref="Attach(ViewElement, ViewHost)"/>; callers Reset it when done.
+        /// </summary>
+        public static readonly DataProperty HostExtensionProperty = DataProperty.Create(DataTypeInstance, "Host", typeof(ViewHost), null,
+            DataPropertyFlags.Extension | DataPropertyFlags.NotPersistent | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotUndoable);
+
+        /// <summary>
+        /// Lends the host to an element outside the hosted view, until HostExtensionProperty is reset on it.
+        /// </summary>
+        public static void Attach(ViewElement element, ViewHost host)
+        {
+            HostExtensionProperty.SetValue(element, host);
+        }
+
         public static ViewHost GetViewHost(ViewElement element)
         {
+            for (var e = element; e != null; e = e.ParentElement)
+            {
+                var host = (ViewHost)HostExtensionProperty.GetValue(e);
+                if (host != null)
+                    return host;
+            }
+
             var view = element.OwnerView;
             return view == null ? null : (view.ParentElement as ViewHost);
         }

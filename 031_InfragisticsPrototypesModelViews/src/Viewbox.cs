@@ -67,6 +67,66 @@ namespace Infragistics.Prototypes.Model.Views
             VerticalOffsetExtensionProperty.SetValue(obj, value);
         }
 
+        /// <summary>
+        /// The width an element's content is sized to inside a viewport; NaN when the content fills it (060's newer core).
+        /// </summary>
+        /// <summary>
+        /// Whether the viewport spans the content's width from its left edge (060's newer core).
+        /// </summary>
+        public bool FitWidth
+        {
+            get
+            {
+                var content = ParentElement as Content;
+                if (content != null)
+                    return ActualSize.Width == content.Width && Offset.X == 0;
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Whether the viewport spans the content's height from its top edge.
+        /// </summary>
+        public bool FitHeight
+        {
+            get
+            {
+                var content = ParentElement as Content;
+                if (content != null)
+                    return ActualSize.Height == content.Height && Offset.Y == 0;
+
+                return false;
+            }
+        }
+
+        public static readonly DataProperty ContentWidthExtensionProperty = DataProperty.Create(DataTypeInstance, "ContentWidth", typeof(double), double.NaN, DataPropertyFlags.Extension);
+
+        /// <summary>
+        /// The height an element's content is sized to inside a viewport; NaN when the content fills it.
+        /// </summary>
+        public static readonly DataProperty ContentHeightExtensionProperty = DataProperty.Create(DataTypeInstance, "ContentHeight", typeof(double), double.NaN, DataPropertyFlags.Extension);
+
+        public static double GetContentWidth(DataObject obj)
+        {
+            return (double)ContentWidthExtensionProperty.GetValue(obj);
+        }
+
+        public static void SetContentWidth(DataObject obj, double value)
+        {
+            ContentWidthExtensionProperty.SetValue(obj, value);
+        }
+
+        public static double GetContentHeight(DataObject obj)
+        {
+            return (double)ContentHeightExtensionProperty.GetValue(obj);
+        }
+
+        public static void SetContentHeight(DataObject obj, double value)
+        {
+            ContentHeightExtensionProperty.SetValue(obj, value);
+        }
+
 
         static Viewbox()
         {
@@ -99,12 +159,14 @@ namespace Infragistics.Prototypes.Model.Views
         /// </summary>
         private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
         {
-            collection.Capacity = 5;
+            collection.Capacity = 7;
             collection.Add(OffsetProperty);
             collection.Add(SizeProperty);
             collection.Add(ScrollProperty);
             collection.Add(HorizontalOffsetExtensionProperty);
             collection.Add(VerticalOffsetExtensionProperty);
+            collection.Add(ContentWidthExtensionProperty);
+            collection.Add(ContentHeightExtensionProperty);
         }
 
         /// <summary>

@@ -57,6 +57,16 @@ namespace Infragistics.Prototypes.Services
         }
 
         /// <summary>
+        /// The outcome as a whole: every document renamed, some of them, or none.
+        /// </summary>
+        public enum InternalResult { Success, PartialSuccess, Failure }
+
+        public InternalResult Result
+        {
+            get { return Succeeded ? InternalResult.Success : SucceedCount > 0 ? InternalResult.PartialSuccess : InternalResult.Failure; }
+        }
+
+        /// <summary>
         /// List of file references, and respective exception errors, that couldn't be renamed
         /// </summary>
         public List<Tuple<Model.DocRef, Exception>> FailedDocuments { get; set; }

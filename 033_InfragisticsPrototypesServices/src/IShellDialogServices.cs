@@ -52,5 +52,15 @@ namespace Infragistics.Prototypes.Services
         void ShowMoveErrorOverwriteConfirmationDialog(File file, bool isTargetFileOpen, Action<ConfirmCancelDialogResult> callback);
 
         void ShowMoveErrorOverwriteScreenPartConfirmationDialog(File targetScreenpart, bool isTargetFileOpen, ReferenceCountResult screenPartReferenceCountResult, Action<ConfirmCancelDialogResult> callback);
+
+        /// <summary>
+        /// Lists the files another process holds open, which refused a move.
+        /// </summary>
+        void ShowMoveErrorFilesAreNotAvailable(IEnumerable<File> files);
+
+        /// <summary>
+        /// Tells that a folder was renamed and how many documents had their references updated.
+        /// </summary>
+        void ShowFolderRenameSucceessDialog(RenameResult result, int renamedCount);
     }
 }

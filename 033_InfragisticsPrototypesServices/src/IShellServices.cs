@@ -84,6 +84,11 @@ namespace Infragistics.Prototypes.Services
         /// </summary>
         IFolderPickerDialog FolderPicker { get; }
 
+        /// <summary>
+        /// Gets the sharing services of the older share server.
+        /// </summary>
+        Infragistics.Prototypes.Services.Share.LegacyVersion.ILegacySharingServices LegacySharingServices { get; }
+
         #region Integration with Shell
         /// <summary>
         /// Closes the active document in the shell.

@@ -10,5 +10,8 @@ namespace Infragistics.Prototypes.Services
         public DataObject DataObject { get; set; }
 
         public bool IsNew { get; set; }
+
+        /// <summary>Set when the load was canceled before a data object was read.</summary>
+        public bool IsCanceled { get; set; }
     }
 }

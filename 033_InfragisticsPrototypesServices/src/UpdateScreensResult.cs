@@ -12,6 +12,7 @@ namespace Infragistics.Prototypes.Services
         private static readonly UpdateScreensResult _UpdateAllScreens = new UpdateScreensResult();
         private static readonly UpdateScreensResult _DontUpdateScreens = new UpdateScreensResult();
         private static readonly UpdateScreensResult _Canceled = new UpdateScreensResult();
+        private static readonly UpdateScreensResult _NoReferencesResolved = new UpdateScreensResult();
 
         private UpdateScreensResult()
         {
@@ -40,6 +41,12 @@ namespace Infragistics.Prototypes.Services
         public static UpdateScreensResult DontUpdateScreens
         {
             get { return _DontUpdateScreens; }
+        }
+
+        /// <summary>Nothing was saved or closed, so no screen references had to be resolved.</summary>
+        public static UpdateScreensResult NoReferencesResolved
+        {
+            get { return _NoReferencesResolved; }
         }
 
         /// <summary>

@@ -347,13 +347,12 @@ namespace Infragistics.Prototypes.Shell
                             _DefaultErrorHandler.ShowModal(
                                     ServiceError.Unknown,
                                     ErrorSeverity.ContinueSessionUser,
-                                    ErrorIcon.Error,            
-                                    tag: null,
-                                    title: SR.ErrorDialog_ThereWasAnUnexpectedError,
+                                    ErrorIcon.Error,
+                                    dialogTitle: SR.ErrorDialog_ThereWasAnUnexpectedError,
                                     description: SR.ErrorDialog_ThereWasAnUnexpecterErrorDescription,
                                     detail: null,
-                                    exception: unhandledException,
-                                    interactionCallback: (x) =>
+                                    error: unhandledException,
+                                    ok: (x) =>
                                     {
                                         // Before initialization finishes, continuing closes the
                                         // out-of-browser main window. In the browser, or once
@@ -363,12 +362,7 @@ namespace Infragistics.Prototypes.Shell
                                             Application.Current.MainWindow.Close();
                                         }
                                     },
-                                    caption: SR.ErrorDialog_Continue,
-                                    severeInteractionCallback: null,
-                                    severeCaption: null,
-                                    previewInteractionCallback: null,
-                                    previewCaption: null,
-                                    previewCallback: null);
+                                    okTitle: SR.ErrorDialog_Continue);
                             // Set only after ShowModal returns without throwing, so any failure
                             // there falls through to the basic ErrorDialog.
                             usingErrorManager = true;
@@ -387,23 +381,18 @@ namespace Infragistics.Prototypes.Shell
                             ServiceError.Unknown,
                             ErrorSeverity.ContinueSessionUser,
                             ErrorIcon.Error,
-                            tag: null,
-                            title: SR.ErrorDialog_ThereWasAnUnexpectedError,
+                            dialogTitle: SR.ErrorDialog_ThereWasAnUnexpectedError,
                             description: SR.ErrorDialog_ThereWasAnUnexpecterErrorDescription,
                             detail: null,
-                            exception: unhandledExceptionEventArgs.ExceptionObject,
-                            wouldYouLikeToSendCallback: (x) =>
+                            error: unhandledExceptionEventArgs.ExceptionObject,
+                            ok: (x) =>
                             {
                                 if(!App.IsInitialized && Application.Current.IsRunningOutOfBrowser)
                                 {
                                     Application.Current.MainWindow.Close();
                                 }
                             },
-                            caption: SR.ErrorDialog_Continue,
-                            severeInteractionCallback: null,
-                            severeCaption: null,
-                            previewInteractionCallback: null,
-                            previewCaption: null);
+                            okTitle: SR.ErrorDialog_Continue);
                         dialog.ShowDialog(false);
                     }
                 };
@@ -935,7 +924,7 @@ namespace Infragistics.Prototypes.Shell
 
                             if(AppConfig.AllowUpdates && this._environmentServices.UserRoot.Profile.CheckForUpdatesOnStartup)
                             {
-                                mainPage.CheckForUpdates(isSilent: true);
+                                mainPage.CheckForUpdates(invokedFromStartup: true);
                             }
                         }
                         else
@@ -957,7 +946,7 @@ namespace Infragistics.Prototypes.Shell
 
                     if(AppConfig.AllowUpdates && this._environmentServices.UserRoot.Profile.CheckForUpdatesOnStartup)
                     {
-                        mainPage.CheckForUpdates(isSilent: true);
+                        mainPage.CheckForUpdates(invokedFromStartup: true);
                     }
                 }
             }
@@ -971,7 +960,7 @@ namespace Infragistics.Prototypes.Shell
 
                 if(AppConfig.AllowUpdates && this._environmentServices.UserRoot.Profile.CheckForUpdatesOnStartup)
                 {
-                    mainPage.CheckForUpdates(isSilent: true);
+                    mainPage.CheckForUpdates(invokedFromStartup: true);
                 }
             }
 

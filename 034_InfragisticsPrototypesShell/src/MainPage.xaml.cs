@@ -130,7 +130,7 @@ namespace Infragistics.Prototypes.Shell
             
             updateService.BusyIndicator = MainBusyIndicator;
 
-            _services.StartSession(() =>
+            _services.StartSession(_ =>
             {
                 helpAboutViewModel.CheckForApplicationUpdatesSilently();
                 helpAboutViewModel.CheckForContentUpdatesSilently();
@@ -225,7 +225,7 @@ namespace Infragistics.Prototypes.Shell
         }
         
         #region wr
-        public void OnFlashLight(EventArgs e)
+        public void OnFlashLight(System.Windows.Media.Imaging.BitmapSource e)
         {
             ((Storyboard)Resources["FlashAnimation"]).Begin();
         }

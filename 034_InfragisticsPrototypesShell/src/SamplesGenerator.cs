@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Impl;
@@ -195,7 +196,7 @@ namespace Infragistics.Prototypes.Shell
                 }
             }
 
-            _environmentServices.UpdateUserProfile();
+            _environmentServices.UpdateUserProfile(null, null, null, null);
         }
 
         /// <summary>

@@ -32,6 +32,7 @@ namespace Infragistics.Models.Data
 		Readable = None,
 		Basic = None,
 		TwoWayBinding = None,
-		DefaultFlags = None
+		DefaultFlags = None,
+		Cached = None
 	}
 }

@@ -24,5 +24,9 @@ namespace Infragistics.Prototypes.Model
         Screenpart = ScreenPart,
         Storyboard = Flow,
         FlowControl = Flow,
+        Gui = Page,
+        PrototypeDocument = Page,
+        ControlDocument = ScreenPart,
+        None = Dummy,
     }
 }

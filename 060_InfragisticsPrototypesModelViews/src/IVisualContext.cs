@@ -12,5 +12,10 @@ namespace Infragistics.Prototypes.Model.Views
 		Point GetPosition(ViewElement element, ViewElement relativeTo);
 
 		ITransform GetTransform(ViewElement from, ViewElement to);
+
+		/// <summary>
+		/// Lays the elements out again, so the bounds reflect the latest changes.
+		/// </summary>
+		void UpdateLayout();
 	}
 }

@@ -16,7 +16,7 @@ namespace Infragistics.Prototypes.Model.Views
         /// </summary>
         public static void SetPosition(this IVisualContext visualContext, ViewElement element, Position point)
         {
-            var bounds = element.GetBounds();
+            var bounds = element.GetBounds(false);
 
             if (bounds == null)
                 return;
@@ -208,9 +208,17 @@ namespace Infragistics.Prototypes.Model.Views
 
             // Only the location is transformed. Width and height are kept, so any scaling in the
             // transform does not resize the control.
-            var newPosition = transform.Transform(bounds.Location).ToPosition();
+            var newPosition = transform.Transform(bounds.Location.ToNative()).ToPosition();
             control.SetBounds(bounds.MoveTo(newPosition));
         }
         #endregion // TranslateToContainer
+
+        /// <summary>
+        /// The model position of a measured point; fractions are truncated toward zero.
+        /// </summary>
+        public static Position ToPosition(this Point point)
+        {
+            return new Position((int)point.X, (int)point.Y);
+        }
     }
 }

@@ -68,7 +68,7 @@ namespace Infragistics.Prototypes.Model.Views
 
         #region Position
 
-        public static readonly Infragistics.Models.Data.DataProperty PositionExtensionProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Position", Primitives.PositionDataType.Instance,
+        public static readonly Infragistics.Models.Data.DataProperty PositionExtensionProperty = Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Position", Infragistics.Prototypes.Model.Primitives.PositionDataType.Instance,
             default(Position),
             (Infragistics.Models.Data.DataPropertyFlags.Extension | Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.NotPersistent));
 

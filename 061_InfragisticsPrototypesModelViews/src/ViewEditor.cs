@@ -33,7 +33,7 @@ namespace Infragistics.Prototypes.Model.Views
 
         public View View => _editor.View;
 
-        public IViewContext ViewContext => _editor.ViewContext;
+        public IVisualContext ViewContext => _editor.ViewContext;
 
         /// <summary>
         /// Returns the controls placed in target; for items from another scope these are copies. An
@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.Model.Views
             IContainer defaultParent = null, Func<string, string> idGenerator = null)
         {
             var viewContext = _editor.ViewContext;
-            var targetBounds = viewContext.GetBounds(target.Control);
+            var targetBounds = viewContext.GetBounds(target.Control, null);
             // Each movable item together with its composite components, with duplicates removed so
             // nothing is inserted twice.
             var all = ViewElementTreeHelper.InOrderTraversal(items)
@@ -68,7 +68,7 @@ namespace Infragistics.Prototypes.Model.Views
                     {
                         foreach (var c in group)
                         {
-                            var g = viewContext.GetBounds(c);
+                            var g = viewContext.GetBounds(c, null);
                             if (!g.IsEmpty)
                             {
                                 // Only the top-left corner is mapped from scene content space into

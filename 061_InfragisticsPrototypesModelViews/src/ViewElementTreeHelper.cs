@@ -79,6 +79,15 @@ namespace Infragistics.Prototypes.Model.Views
             return elements.Where(element => !IsAncestorIncludedInSet(element, elements, getParent, root));
         }
 
+        /// <summary>
+        /// Keeps, in their order, the elements that have no ancestor among the others.
+        /// </summary>
+        public static IEnumerable<T> GetTopLevelElements<T>(this IEnumerable<T> elements) where T : ViewElement
+        {
+            var set = new HashSet<DataObject>(elements);
+            return elements.Where(element => !IsAncestorIncludedInSet(element, set, GetParent));
+        }
+
         public static bool IsAncestorIncludedInSet(DataObject element, ISet<DataObject> collection, Func<DataObject, DataObject> getParent, DataObject root = null)
         {
             if (collection.Count == 0)
@@ -230,7 +239,7 @@ namespace Infragistics.Prototypes.Model.Views
             return parent;
         }
 
-        public static IContainer GetCommonParentContainer(IEnumerable<ViewElement> iElements)
+        public static IContainer GetCommonParentContainer(this IEnumerable<ViewElement> iElements)
         {
             var commonAncestor = GetCommonAncestor(iElements);
 
@@ -352,7 +361,7 @@ namespace Infragistics.Prototypes.Model.Views
             }
         }
 
-        public static int GetMinChildZOrder(IContainer parent, IEnumerable<DataObject> topElementsToGroup)
+        public static int GetMinChildZOrder(this IContainer parent, IEnumerable<DataObject> topElementsToGroup)
         {
             // Starts at Children.Count, so with no match the result is the end of the list.
             var minIndex = parent.Children.Count;

@@ -41,6 +41,8 @@ namespace Infragistics.Prototypes.Player
 
         private readonly IShareRemoteClient _shareClient;
 
+        private readonly ShareServerConfig _shareServerConfig = new ShareServerConfig { ShareServerUrl = UriExtensions.ServerRoot };
+
         private readonly DownloadNotifier _notifier;
 
         private readonly Preview _preview;
@@ -102,9 +104,7 @@ namespace Infragistics.Prototypes.Player
             // must not run in that mode.
             if (!prototypeIsEmbedded)
             {
-                _shareClient = new ShareClient(AppConfig.ShareServiceUrl,
-                    AppConfig.DeploymentMode == DeploymentMode.Cloud,
-                    new ShareOptions(true, false, false));
+                _shareClient = new ShareClient(_shareServerConfig, null, null, null, null);
 
                 // This marks the first download attempt, so a credentials failure asks for a
                 // password instead of reporting a wrong one.
@@ -122,7 +122,7 @@ namespace Infragistics.Prototypes.Player
                 {
                     // An empty or null id is reported as a not-found prototype without contacting
                     // the service.
-                    HandleError(ShareServiceResult.Failed);
+                    HandleError(ShareServiceResult.NotFound);
                 }
             }
             else
@@ -151,29 +151,30 @@ namespace Infragistics.Prototypes.Player
 
         private void DownloadProject(string prototypeId, string password)
         {
-            // A null or empty password takes the unprotected call, so a blank entry is sent as no
-            // password.
-            if (string.IsNullOrEmpty(password))
-            {
-                // The service callbacks can arrive off the UI thread, so both paths are marshalled
-                // to the dispatcher before touching controls.
-                _shareClient.GetProject(prototypeId,
-                    s => Deployment.Current.Dispatcher.BeginInvoke(() => ProcessDownloadedPrototype(_shareClient.GetServerShareUri(prototypeId).ToString(), s)),
-                    code => Deployment.Current.Dispatcher.BeginInvoke(() => HandleError(code)));
-            }
-            else
-            {
-                _shareClient.GetProject(prototypeId, password,
-                    s => Deployment.Current.Dispatcher.BeginInvoke(() => ProcessDownloadedPrototype(_shareClient.GetServerShareUri(prototypeId).ToString(), s)),
-                    code => Deployment.Current.Dispatcher.BeginInvoke(() => HandleError(code)));
-            }
+            // A null or empty password is sent as no password. The download completes off the UI
+            // thread, so both paths are marshalled to the dispatcher before touching controls; a
+            // refused request (401/403) asks for the password, anything else is a missing prototype.
+            var location = _shareServerConfig.GetShare(prototypeId);
+            _shareClient.GetResource(location, password).ContinueWith(t =>
+                Deployment.Current.Dispatcher.BeginInvoke(() =>
+                {
+                    if (t.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
+                    {
+                        ProcessDownloadedPrototype(location.ToString(), t.Result);
+                        return;
+                    }
+
+                    var status = ((t.Exception.GetBaseException() as System.Net.WebException)?.Response as System.Net.HttpWebResponse)?.StatusCode;
+                    HandleError(status == System.Net.HttpStatusCode.Unauthorized || status == System.Net.HttpStatusCode.Forbidden
+                        ? ShareServiceResult.Forbidden : ShareServiceResult.NotFound);
+                }));
         }
 
         private void HandleError(ShareServiceResult result)
         {
             // Every result except invalid credentials, including a plain failure, is shown as a
             // missing prototype.
-            if (result != ShareServiceResult.InvalidAccessCredentials)
+            if (result != ShareServiceResult.Forbidden)
             {
                 ShowMessage(SR.PrototypeNotFound);
 
@@ -213,9 +214,9 @@ namespace Infragistics.Prototypes.Player
             {
                 // The embedded flag and root path are set before the repository load, presumably
                 // so resources resolve under the packaged folder.
-                projectModel.SetIsEmbedded(true);
+                PlayerProjectExtensions.SetIsEmbedded(projectModel, true);
 
-                projectModel.SetEmbedRootPath(EmbeddedPrototypeFolder);
+                PlayerProjectExtensions.SetEmbedRootPath(projectModel, EmbeddedPrototypeFolder);
             }
 
             // A default DocRef means the loader could not read the stream.
@@ -239,7 +240,7 @@ namespace Infragistics.Prototypes.Player
                 }
                 else
                 {
-                    OpenPreview(result.Data.DataObject);
+                    OpenPreview(result.Data.DataObject as Page);
                 }
             });
         }
@@ -314,9 +315,9 @@ namespace Infragistics.Prototypes.Player
 
             // The opposite storyboard is stopped first so that two animations do not fight over
             // ImageMessage.Opacity.
-            HideLoading.Stop();
+            ((Storyboard)Resources["HideLoading"]).Stop(this);
 
-            ShowLoading.Begin();
+            ((Storyboard)Resources["ShowLoading"]).Begin(this, true);
         }
 
         /// <summary>
@@ -333,9 +334,9 @@ namespace Infragistics.Prototypes.Player
             // hidden.
             _messageShown = false;
 
-            ShowLoading.Stop();
+            ((Storyboard)Resources["ShowLoading"]).Stop(this);
 
-            HideLoading.Begin();
+            ((Storyboard)Resources["HideLoading"]).Begin(this, true);
         }
 
         private void NotifierOnImageCountChanged(object sender, EventArgs eventArgs)

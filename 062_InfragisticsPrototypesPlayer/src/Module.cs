@@ -45,6 +45,8 @@ namespace Infragistics.Prototypes.Player
             // The thumbnail service is bound to one fixed instance created here, not created by
             // the factory.
             factory.Bind<IThumbnailServices>(new PlayerThumbnailServices());
+            factory.Bind<IUpdateServices>().To<PlayerUpdateServices>().AsSingleton();
+            factory.Bind<IFileUndoServices>().To<FileUndoServices>().AsSingleton();
             factory.Bind<IEnvironmentServices>().To<EnvironmentServices>().AsSingleton();
 
             factory.Bind<PlayerProjectLoader>().AsSingleton();

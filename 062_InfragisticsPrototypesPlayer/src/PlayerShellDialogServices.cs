@@ -73,6 +73,16 @@ namespace Infragistics.Prototypes.Player
 			throw new System.NotSupportedException();
 		}
 
+		public void ShowMoveErrorFilesAreNotAvailable( IEnumerable<File> files )
+		{
+			throw new System.NotSupportedException();
+		}
+
+		public void ShowFolderRenameSucceessDialog( RenameResult result, int renamedCount )
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 }

@@ -9,6 +9,8 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
     using Infragistics.Prototypes.Model.Views;
     using Infragistics.Prototypes.Model.Views.Controls;
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
+    using BootstrapContainer = Infragistics.Prototypes.Model.Views.Controls.Bootstrap.BootstrapContainer;
+    using SR = Infragistics.Prototypes.Controls.Design.SR;
     using Infragistics.Models.Data;
     using Infragistics.Models.PropertyEditor;
     using Infragistics.Models.PropertyEditor.EditControls;
@@ -59,7 +61,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
                     removeValueOnDefault: true),
 
                 // Padding
-                EditableProperty.Create(GetPadding, SetPadding, "Padding", PropertyEditorCategories.Layout,
+                EditableProperty.Create<BootstrapContainer, int>(GetPadding, SetPadding, "Padding", PropertyEditorCategories.Layout,
                     caption: "Padding",
                     position: 0,
                     group: 0,
@@ -106,7 +108,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
         {
             // Only the horizontal sides are set, and top and bottom are reset to 0, so a padding
             // of 15 becomes Thickness(15, 0, 15, 0) and any earlier vertical padding is lost.
-            box.Padding = new Infragistics.Prototypes.Model.Views.Primitives.Thickness(padding, 0, padding, 0);
+            box.Padding = new Thickness(padding, 0, padding, 0);
         }
 
         private class AddRowEditorAction : EditorAction<BootstrapBox>

@@ -24,6 +24,7 @@ using System.Windows.Media.Animation;
 using Infragistics.Prototypes.Controls.Design.Services;
 using ImageSize = Infragistics.Prototypes.Model.Views.Controls.Bootstrap.ImageSize;
 using BootstrapContainer = Infragistics.Prototypes.Model.Views.Controls.Bootstrap.BootstrapContainer;
+using ColorEditor = Infragistics.Prototypes.Controls.Design.Editors.ColorEditor;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using VerticalAlignment = System.Windows.VerticalAlignment;
 
@@ -737,7 +738,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 
             // Controls whose metadata asks for it get auto height when stretched horizontally
             // before they are inserted.
-            if (AutoHeightOnStretch(control) && BootstrapContainer.GetHorizontalAlignment(control) == Infragistics.Prototypes.Model.Views.Primitives.HorizontalAlignment.Stretch && !control.GetBounds().AutoHeight)
+            if (AutoHeightOnStretch(control) && BootstrapContainer.GetHorizontalAlignment(control) == HorizontalAlignment.Stretch && !control.GetBounds().AutoHeight)
             {
                 control.SetAutoHeight(true);
             }
@@ -773,7 +774,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
         private bool ResizesHorizontally(Control control)
         {
             var metadata = _helper.GetMetadata(control);
-            return (((ResizeMode.Left | ResizeMode.Right) & metadata.ResizeDirection) != 0);
+            return (((ResizeDirections.Left | ResizeDirections.Right) & metadata.ResizeDirection) != 0);
         }
 
         /// <summary>

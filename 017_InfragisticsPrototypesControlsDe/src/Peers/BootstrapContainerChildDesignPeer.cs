@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Controls.Bootstrap;
 using Infragistics.Prototypes.Model.Design;

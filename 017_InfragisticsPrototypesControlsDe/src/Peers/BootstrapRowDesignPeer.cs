@@ -17,6 +17,10 @@ using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes.Extensions;
 using Control = Infragistics.Prototypes.Model.Views.Control;
+using BootstrapContainer = Infragistics.Prototypes.Model.Views.Controls.Bootstrap.BootstrapContainer;
+using ColorEditor = Infragistics.Prototypes.Controls.Design.Editors.ColorEditor;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
+using VerticalAlignment = System.Windows.VerticalAlignment;
 
 namespace Infragistics.Prototypes.Controls.Design.Peers
 {

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows;
 using Infragistics.Prototypes.Controls.Design.Services;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Primitives;
@@ -39,7 +40,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             // a default (zero) Thickness.
             var itemsContainer = _itemsControl.Children
                 .OfType<ViewElement>()
-                    .Select(x => x.GetContentPadding())
+                    .Select(x => ContainerDesignMetadata.GetContentPadding(x))
                         .Where(p => p != default(Thickness))
                 .FirstOrDefault();
 

@@ -2,6 +2,7 @@ using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Model.Design;
+using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.Controls.Design.Peers
 {
@@ -24,11 +25,24 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             _viewElement = viewElement;
         }
 
+        /// <summary>
+        /// The form the derived peers (items control, video player) are built with; protected, so the adapter registry
+        /// (which takes the public constructor with the most parameters) keeps building this peer with the one above.
+        /// </summary>
+        protected ViewElementDesignPeer(ViewElement viewElement, IDesignManagerHelper helper, BootstrapBoxEditor editor)
+            : this(viewElement)
+        {
+        }
+
         void IResizePeer.Reset() { }
 
-        Bounds IResizePeer.GetBounds() { return BoundsHelper.GetBounds(_viewElement); }
+        Bounds IResizePeer.GetBounds() { return this.GetBounds(); }
 
-        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds, InteractiveOperation operation)
+        void IResizePeer.Resize(Bounds oldBounds, Bounds newBounds, InteractiveOperation operation) { this.Resize(oldBounds, newBounds, operation); }
+
+        public virtual Bounds GetBounds() { return BoundsHelper.GetBounds(_viewElement); }
+
+        public virtual void Resize(Bounds oldBounds, Bounds newBounds, InteractiveOperation operation)
         {
             // Only the new bounds are applied; the old bounds are ignored, so the element always
             // ends up exactly at the rectangle passed in.

@@ -4,6 +4,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 	using Infragistics.Prototypes.Extensions;
 	using Infragistics.Prototypes.Model.Views.Primitives;
 	using System;
+	using System.Windows.Media;
 	using System.Linq;
 
 

@@ -165,6 +165,14 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             HeightLabel.Text = Convert.ToInt32(rect.Height / (_services.ViewportServices.Zoom / 100)).ToString();
         }
 
+        /// <summary>
+        /// Drawing out a new control with the mouse.
+        /// </summary>
+        public InteractiveOperation Operation
+        {
+            get { return InteractiveOperation.Create; }
+        }
+
         public event EventHandler OperationBegan;
 
         public event EventHandler OperationEnded;

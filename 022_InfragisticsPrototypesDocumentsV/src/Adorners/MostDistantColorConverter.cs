@@ -1,5 +1,6 @@
 using Infragistics.Prototypes.Model.Views.Primitives;
 using System;
+using System.Windows.Media;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

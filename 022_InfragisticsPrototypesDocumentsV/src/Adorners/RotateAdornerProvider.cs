@@ -1,3 +1,4 @@
+using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
 using Infragistics.Designers;
 using Infragistics.Prototypes.Documents.Views.Services;

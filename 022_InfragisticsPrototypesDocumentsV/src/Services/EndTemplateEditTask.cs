@@ -7,7 +7,7 @@ using Infragistics.Prototypes.Model.Views.Interactions;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {
-    public partial class EndTemplateEditTask : Tasks.BaseTask
+    public partial class EndTemplateEditTask : Documents.Tasks.BaseTask
     {
         /// <summary>
         /// Kept so the handler can reach the template editor services.

@@ -3,7 +3,7 @@ using Infragistics.Designers.Tools;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {
-    public class EscEndTemplateEditTask : Tasks.BaseTask
+    public class EscEndTemplateEditTask : Documents.Tasks.BaseTask
     {
         readonly ViewDesignerServices _services;
 

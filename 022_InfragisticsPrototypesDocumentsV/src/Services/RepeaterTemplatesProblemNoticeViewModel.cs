@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Visitors;
+using Infragistics.Prototypes.Documents.Views.Services.Notices;
 using Infragistics.Prototypes.Documents.Views.ToolBars;
 using Infragistics.Prototypes.Extensions.Commands;
 using Infragistics.Prototypes.Model.Views;

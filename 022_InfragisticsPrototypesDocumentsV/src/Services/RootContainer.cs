@@ -128,6 +128,20 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             this.Resume(editSource);
         }
 
+        /// <summary>
+        /// Restores what Suspend remembered: the sub-selection when there was one, otherwise the
+        /// selection.
+        /// </summary>
+        public virtual void Resume(ControlContentsEditServices.ContainerEditSource editSource)
+        {
+            if (!this.RememberSelection)
+                return;
+            if (this._subSelection != null)
+                this._services.SelectionServices.SetSubselectionWhenOwnerIsSelected(this._subSelection);
+            else if (this._selection != null)
+                this._services.SelectionServices.SelectOnly(this._selection);
+        }
+
         public virtual void Activate(ControlContentsEditServices.ContainerEditSource editSource)
         {
             // The tip appears only when the subclass allows it and the user's profile still

@@ -302,9 +302,9 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         {
             #region Overrides of CloneWriter
             // The IsEventCommand evaluation would not be necessary anymore if the EventCommand attribute were replaced with the replace mode attribute.
-            protected override bool IgnoreProperty(DataProperty property, Infragistics.Models.Data.Clone.CloneRuleMetadata rules)
+            protected override bool IgnoreProperty(DataProperty property)
             {
-                return base.IgnoreProperty(property, rules) || property.IsEventCommand;
+                return base.IgnoreProperty(property) || property.IsEventCommand;
             }
             #endregion
         }

@@ -1,4 +1,5 @@
 using System;
+using Infragistics.Designers;
 using Infragistics.Designers.Input;
 using Infragistics.Designers.Services;
 using Infragistics.Designers.Tools;

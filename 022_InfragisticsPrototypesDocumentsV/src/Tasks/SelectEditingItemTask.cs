@@ -9,7 +9,7 @@ using Infragistics.Prototypes.Documents.Tasks;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
-using Page = Infragistics.Prototypes.Model.Views.Controls.Page;
+using Page = Infragistics.Prototypes.Model.Views.Page;
 using Infragistics.UX.Logging;
 
 namespace Infragistics.Prototypes.Documents.Views.Tasks {

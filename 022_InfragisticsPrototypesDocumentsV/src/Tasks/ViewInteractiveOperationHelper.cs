@@ -26,7 +26,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
         /// A model counts as taking part through its parent when any ancestor is in the participant
         /// set.
         /// </summary>
-        protected override bool ParentParticipatesInOperation(DataObject model, ISet<DataObject> participantElements) {
+        protected internal override bool ParentParticipatesInOperation(DataObject model, ISet<DataObject> participantElements) {
             return ((ViewDesignerServices)Services).TreeHelper.IsAncestorIncludedInSet(model, participantElements);
         }
 

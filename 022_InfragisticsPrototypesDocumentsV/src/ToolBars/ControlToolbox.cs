@@ -26,6 +26,7 @@ using Infragistics.Prototypes.Model.Views.Controls.Shapes;
 using Infragistics.Prototypes.Services;
 using Infragistics.Models.Data.Transactions;
 using Control = Infragistics.Prototypes.Model.Views.Control;
+using Point = System.Windows.Point;
 #endregion
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars

@@ -172,7 +172,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             IsInputValid(forceBindingUpdate:true);
         }
 
-        void PickerSelectedFolderChanged(object sender, Services.SelectedFolderChangedEventArgs e) {
+        void PickerSelectedFolderChanged(object sender, Prototypes.Services.SelectedFolderChangedEventArgs e) {
             // Plain concatenation adds no separator, so RelativeFolder must begin with one.
             UnderPath = _project.ProjectFolder.FullName + e.RelativeFolder;
         }

@@ -13,7 +13,7 @@ using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Analytics;
 using Infragistics.Prototypes.Services.Events;
 using Infragistics.Prototypes.Services.ScreenpartLibraries;
-using Microsoft.Runtime.CompilerServices;
+using System.Runtime.CompilerServices;
 
 #endregion
 

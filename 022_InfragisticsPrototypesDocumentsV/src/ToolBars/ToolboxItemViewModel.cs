@@ -142,6 +142,15 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         /// Gets a value indicating if an instance of the control represented by the item
         /// can be inserted into a screen part.
         /// </summary>
+        /// <summary>
+        /// Handles a double click on the item in the toolbox; false leaves it to the default
+        /// insertion.
+        /// </summary>
+        public virtual bool TryHandleDoubleClick(Infragistics.Prototypes.Documents.Views.Services.ViewDesignerServices services)
+        {
+            return false;
+        }
+
         public virtual bool CanBeInserted
         {
             get

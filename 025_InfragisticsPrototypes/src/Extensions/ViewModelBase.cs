@@ -110,5 +110,24 @@ namespace Infragistics.Prototypes.Extensions
             RaisePropertyChanged(propertyNames);
             return true;
         }
+
+        /// <summary>SetValue naming the properties to raise by lambdas (() =&gt; Name).</summary>
+        protected bool SetValue<T>(ref T field, T value, Expression<Func<object>> property, params Expression<Func<object>>[] properties)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+                return false;
+            field = value;
+            RaisePropertyChanged(property, properties);
+            return true;
+        }
+
+        public void RaisePropertyChanged(Expression<Func<object>> property, params Expression<Func<object>>[] properties)
+        {
+            foreach (var p in new[] { property }.Concat(properties))
+            {
+                var convert = p.Body as UnaryExpression;
+                OnPropertyChanged(((MemberExpression)(convert != null ? convert.Operand : p.Body)).Member.Name);
+            }
+        }
     }
 }

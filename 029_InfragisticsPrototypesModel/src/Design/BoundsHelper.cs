@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Model.Design
 		/// <param name="obj">The object for which to get <see cref="Bounds"/>.</param>
 		/// <returns>The <see cref="Bounds"/> associated with the specified object.</returns>
 		/// <exception cref="ArgumentException">The specified object doesn't have <see cref="Bounds"/>.</exception>
-		public static Bounds GetBounds(DataObject obj)
+		public static Bounds GetBounds(this DataObject obj)
 		{
 			// Throws when obj does not implement ICustomBounds.
 			return GetBounds(obj, true);
@@ -28,7 +28,7 @@ namespace Infragistics.Prototypes.Model.Design
 		/// <param name="throwIfNotSupported"><c>True</c> to throw an exception when an object has no bounds; otherwise <c>false</c> and simply returns null.</param>
 		/// <returns>The <see cref="Bounds"/> associated with the specified object.</returns>
 		/// <exception cref="ArgumentException">The specified object doesn't have <see cref="Bounds"/> and <paramref name="throwIfNotSupported"/> is true.</exception>
-		public static Bounds GetBounds(DataObject obj, bool throwIfNotSupported)
+		public static Bounds GetBounds(this DataObject obj, bool throwIfNotSupported)
 		{
 			DataContract.NotNull(obj, "obj");
 
@@ -67,7 +67,7 @@ namespace Infragistics.Prototypes.Model.Design
 		/// <param name="obj">The object for which to set <see cref="Bounds"/>.</param>
 		/// <param name="bounds">The <see cref="Bounds"/> with which to initialize the object.</param>
 		/// <exception cref="ArgumentException">The specified object doesn't have <see cref="Bounds"/>.</exception>
-		public static void SetBounds(DataObject obj, Bounds bounds)
+		public static void SetBounds(this DataObject obj, Bounds bounds)
 		{
 			DataContract.NotNull(obj, "obj");
 

@@ -316,5 +316,13 @@ namespace Infragistics.Prototypes.Model.Primitives
         {
             return ((_left&0xff)<<24) | ((_top & 0xff) << 16) | ((_width & 0xff) << 8) | (_height & 0xff);
         }
+
+        /// <summary>
+        /// Keeps the rectangle and replaces the limits and auto-size flags; goes through Create, so the subtype can change.
+        /// </summary>
+        public Bounds ChangeAutoSize(bool autoWidth, int minWidth, int maxWidth, bool autoHeight, int minHeight, int maxHeight)
+        {
+            return Create(Left, Top, Width, Height, minWidth, maxWidth, minHeight, maxHeight, autoWidth, autoHeight);
+        }
     }
 }

@@ -68,6 +68,18 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 			return SR.OperationAdd(this.Item);
 		}
 
+		/// <summary>
+		/// Gets the objects of the item this operation adds (060's newer core).
+		/// </summary>
+		public IEnumerable<DataObject> GetAddedObjects()
+		{
+			DataObject dataObject = this.Item as DataObject;
+			if (null != dataObject)
+				return DataVisitor.GetObjects(dataObject);
+
+			return DataPool.Empty<DataObject>();
+		}
+
 		#endregion //Overrides
 
 		#region IViewValue Members

@@ -17,7 +17,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 	/// </summary>
 	internal class DifferenceWriter : VisitorWriter
 	{
-		private readonly CloneWriter _cloneWriter;
+		private readonly DifferenceCloneWriter _cloneWriter;
 		private readonly List<Operation> _operations;
 		private readonly List<Operation> _removes;
 		private readonly HashSet<ViewElement> _addedElements;
@@ -53,7 +53,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 			_removedElements = new Dictionary<string, List<ViewElement>>();
 			_keptElements = new Dictionary<string, List<Pair>>();
 
-			_cloneWriter = new CloneWriter(true, true);
+			_cloneWriter = new DifferenceCloneWriter(this);
 		}
 
 		/// <summary>
@@ -363,6 +363,71 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
 			// A null property, as with the root object, is never ignored.
 			return property != null && (property.IsCalculated || !property.IsCloneable || property.IsWeak);
+		}
+
+		/// <summary>
+		/// Gets the view element that a shared control's customizations are the differences from
+		/// (060's newer core).
+		/// </summary>
+		protected virtual ViewElement GetSharedControlTemplate(SharedControl control)
+		{
+			ViewElement viewElement = null;
+
+			var sharedPart = control as SharedPart;
+			if (sharedPart != null && sharedPart.TemplateControl != null)
+			{
+				viewElement = sharedPart.TemplateControl.Content;
+			}
+
+			var screenPart = control as ScreenPartInstance;
+			if (screenPart != null && screenPart.Template != null)
+			{
+				// The template is cloned before the scene switch, so the shared template is left
+				// unchanged. An empty State selects the default scene.
+				var scene = screenPart.Template.Clone(true);
+				Interactions.SceneManager.SwitchTo(string.IsNullOrEmpty(screenPart.State) ? scene.DefaultScene.Id : screenPart.State, scene, null);
+				viewElement = scene.Content;
+			}
+
+			return viewElement;
+		}
+
+		/// <summary>
+		/// Records originals for its clones, so TryGetSource can map clones back. For shared
+		/// controls it rebuilds Customizations as the differences between the template and the
+		/// instance.
+		/// </summary>
+		private class DifferenceCloneWriter : CloneWriter
+		{
+			private readonly DifferenceWriter _writer;
+
+			public DifferenceCloneWriter(DifferenceWriter writer)
+				: base(true, true)
+			{
+				_writer = writer;
+			}
+
+			protected override void CopyTo(DataProperty property, DataObject source, DataObject target)
+			{
+				base.CopyTo(property, source, target);
+
+				var c = source as SharedControl;
+				if (c != null)
+				{
+					var template = _writer.GetSharedControlTemplate(c);
+					if (template != null)
+					{
+						c.ApplyTemplate();
+						var diffs = Differences.GetDifferences(template, c.Instance);
+						((SharedControl)target).Customizations.AddRange(diffs);
+					}
+				}
+			}
+
+			protected override bool IgnoreProperty(DataProperty property)
+			{
+				return base.IgnoreProperty(property) || property == SharedControl.CustomizationsProperty;
+			}
 		}
 
 		/// <summary>

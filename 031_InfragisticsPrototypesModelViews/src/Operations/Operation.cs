@@ -310,6 +310,33 @@ namespace Infragistics.Prototypes.Model.Views.Operations
         }
 
         /// <summary>
+        /// 060's form of <see cref="PerformExecute"/>: the view is marked as applying an operation
+        /// unless the context tracks it.
+        /// </summary>
+        internal IAppliedOperation Perform(OperationContext context)
+        {
+            DataContract.NotNull(context, "context");
+
+            var isApplyingOperation = false;
+            var view = context.View;
+            if (view != null)
+            {
+                isApplyingOperation = view.IsApplyingOperation;
+                view.IsApplyingOperation = !context.TrackOperation;
+            }
+
+            try
+            {
+                return Execute(context);
+            }
+            finally
+            {
+                if (view != null)
+                    view.IsApplyingOperation = isApplyingOperation;
+            }
+        }
+
+        /// <summary>
         /// Execute must be called through here so the view knows an operation is running.
         /// </summary>
         internal IAppliedOperation PerformExecute(OperationContext context)

@@ -57,7 +57,10 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 				var value = base.CreateInstance<T>(source, property, out isNew);
 				// Every created instance is mapped, including nested objects reached during the
 				// clone, not only the root value.
-				ControlMap.AddSceneMapping(_context.SceneInstance, source, value);
+				if (_context._keyFrameInstance != null)
+					_context._keyFrameInstance.SetSceneToInstance(source, value);
+				else
+					ControlMap.AddSceneMapping(_context.SceneInstance, source, value);
 				// AddCachedObject requires IsCacheEnabled, so this check keeps cloning without a
 				// scene instance from failing.
 				if (_context.IsCacheEnabled)
@@ -71,6 +74,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
 		private readonly IBindScope _bindScope;
 		private readonly ISceneInstance _sceneInstance;
+		private readonly IKeyFrameInstance _keyFrameInstance;
 		private readonly ViewElement _targetElement;
 		private readonly Boolean _applyEffects;
 		private readonly Boolean _isExternalOperation;
@@ -219,7 +223,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		{
 			// The cache lives in the scene instance's mappings, so there is nothing to cache
 			// without one.
-			get { return SceneInstance != null; }
+			get { return SceneInstance != null || _keyFrameInstance != null; }
 		}
 		#endregion //IsCacheEnabled
 
@@ -290,11 +294,52 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		{
 			return CreateOperationContext(bindScope, sceneInstance, targetElement, applyEffects, false);
 		}
+
+		/// <summary>
+		/// The key-frame form (060's newer core): clones are mapped and cached through the key frame
+		/// instance instead of a scene instance; there is no target element.
+		/// </summary>
+		protected OperationContext(IBindScope bindScope, IKeyFrameInstance keyFrameInstance, Boolean applyEffects)
+			: this(bindScope, null, null, applyEffects, false)
+		{
+			_keyFrameInstance = keyFrameInstance;
+		}
+
+		public static OperationContext CreateOperationContext(IBindScope bindScope, Boolean applyEffects)
+		{
+			DataContract.NotNull(bindScope, "bindScope");
+
+			return new OperationContext(bindScope, (IKeyFrameInstance)null, applyEffects);
+		}
+
+		public static OperationContext CreateOperationContext(IBindScope bindScope, IKeyFrameInstance keyFrameInstance, Boolean applyEffects)
+		{
+			DataContract.NotNull(bindScope, "bindScope");
+			DataContract.NotNull(keyFrameInstance, "keyFrameInstance");
+
+			return new OperationContext(bindScope, keyFrameInstance, applyEffects);
+		}
+
+		/// <summary>
+		/// Gets the key frame instance of a context made by the key-frame form.
+		/// </summary>
+		public IKeyFrameInstance KeyFrameInstance
+		{
+			get { return _keyFrameInstance; }
+		}
+
+		/// <summary>
+		/// Gets or sets whether the operation being performed is tracked (for undo and so on).
+		/// </summary>
+		public Boolean TrackOperation { get; set; }
 		#endregion //CreateOperationContext
 
 		#region GetCachedObject
 		public virtual T GetCachedObject<T>(T dataObject) where T : DataObject
 		{
+			if (_keyFrameInstance != null)
+				return Module.EditorMode.HasFlag(EditorMode.NoCache) ? null : _keyFrameInstance.GetSceneMapping(dataObject);
+
 			if (SceneInstance == null)
 			{
 				return null;
@@ -311,7 +356,10 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		{
 			// Throws when there is no scene instance. Callers check IsCacheEnabled first.
 			DataContract.RequiresState(IsCacheEnabled, "IsCacheEnabled");
-			SceneInstance.SetSceneMapping(dataObject, cachedObject);
+			if (_keyFrameInstance != null)
+				_keyFrameInstance.SetSceneToInstance(dataObject, cachedObject);
+			else
+				SceneInstance.SetSceneMapping(dataObject, cachedObject);
 		}
 		#endregion //AddCachedObject
 

@@ -131,7 +131,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		/// <summary>
 		/// Creates a new instance of the add operation.
 		/// </summary>
-		public static Add Add(ViewElement root, IDataCollection collection, Object addedItem, ViewElement before)
+		public static Add Add(ViewElement root, IDataCollection collection, Object addedItem, ViewElement before = null)
 		{
 			DataContract.NotNull(collection, "collection");
 			DataContract.NotNull(addedItem, "addedItem");

@@ -122,7 +122,7 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 		LoadTypeMembers, null);
 		private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
 		{
-			collection.Capacity = 17;
+			collection.Capacity = 26;
 
 			collection.Add(IdProperty);
 			collection.Add(NameProperty);
@@ -142,6 +142,15 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			collection.Add(ChromeIdProperty);
 			collection.Add(ChromePropertiesOffsetTopProperty);
 			collection.Add(ChromePropertiesOffsetLeftProperty);
+			collection.Add(DefaultGridLayoutColumnsProperty);
+			collection.Add(ShowGridLayoutByDefaultProperty);
+			collection.Add(FitCanvasToViewportWidthProperty);
+			collection.Add(FitCanvasToViewportHeightProperty);
+			collection.Add(MinChromeWidthProperty);
+			collection.Add(MinChromeHeightProperty);
+			collection.Add(CanvasAutoHeightProperty);
+			collection.Add(CanvasAutoWidthProperty);
+			collection.Add(StatusBarHeightProperty);
 		}
 
 		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
@@ -166,12 +175,30 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			writer.WriteString(ChromeIdProperty, _chromeId);
 			writer.WriteInt(ChromePropertiesOffsetTopProperty, _chromePropertiesOffsetTop);
 			writer.WriteInt(ChromePropertiesOffsetLeftProperty, _chromePropertiesOffsetLeft);
+			writer.WriteInt(DefaultGridLayoutColumnsProperty, _defaultGridLayoutColumns);
+			writer.WriteBool(ShowGridLayoutByDefaultProperty, _showGridLayoutByDefault);
+			writer.WriteBool(FitCanvasToViewportWidthProperty, _fitCanvasToViewportWidth);
+			writer.WriteBool(FitCanvasToViewportHeightProperty, _fitCanvasToViewportHeight);
+			writer.WriteInt(MinChromeWidthProperty, _minChromeWidth);
+			writer.WriteInt(MinChromeHeightProperty, _minChromeHeight);
+			writer.WriteBool(CanvasAutoHeightProperty, _canvasAutoHeight);
+			writer.WriteBool(CanvasAutoWidthProperty, _canvasAutoWidth);
+			writer.WriteDouble(StatusBarHeightProperty, _statusBarHeight);
 			base.WriteValues(writer);
 		}
 
 		protected override object GetValue(Infragistics.Models.Data.DataProperty prop, bool createDefaultInstance)
 		{
 			if (prop == DeviceFamilyProperty) return this.DeviceFamily;
+			if (prop == DefaultGridLayoutColumnsProperty) return this.DefaultGridLayoutColumns;
+			if (prop == ShowGridLayoutByDefaultProperty) return this.ShowGridLayoutByDefault;
+			if (prop == FitCanvasToViewportWidthProperty) return this.FitCanvasToViewportWidth;
+			if (prop == FitCanvasToViewportHeightProperty) return this.FitCanvasToViewportHeight;
+			if (prop == MinChromeWidthProperty) return this.MinChromeWidth;
+			if (prop == MinChromeHeightProperty) return this.MinChromeHeight;
+			if (prop == CanvasAutoHeightProperty) return this.CanvasAutoHeight;
+			if (prop == CanvasAutoWidthProperty) return this.CanvasAutoWidth;
+			if (prop == StatusBarHeightProperty) return this.StatusBarHeight;
 			switch (prop.Name.Length)
 			{
 				case 2:
@@ -226,6 +253,15 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 		protected override void SetValue(Infragistics.Models.Data.DataProperty prop, object value)
 		{
 			if (prop == DeviceFamilyProperty) { this.DeviceFamily = (DeviceFamily)value; return; }
+			if (prop == DefaultGridLayoutColumnsProperty) { this.DefaultGridLayoutColumns = (int)value; return; }
+			if (prop == ShowGridLayoutByDefaultProperty) { this.ShowGridLayoutByDefault = (bool)value; return; }
+			if (prop == FitCanvasToViewportWidthProperty) { this.FitCanvasToViewportWidth = (bool)value; return; }
+			if (prop == FitCanvasToViewportHeightProperty) { this.FitCanvasToViewportHeight = (bool)value; return; }
+			if (prop == MinChromeWidthProperty) { this.MinChromeWidth = (int)value; return; }
+			if (prop == MinChromeHeightProperty) { this.MinChromeHeight = (int)value; return; }
+			if (prop == CanvasAutoHeightProperty) { this.CanvasAutoHeight = (bool)value; return; }
+			if (prop == CanvasAutoWidthProperty) { this.CanvasAutoWidth = (bool)value; return; }
+			if (prop == StatusBarHeightProperty) { this.StatusBarHeight = (double)value; return; }
 			switch (prop.Name.Length)
 			{
 				case 2:
@@ -586,6 +622,107 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 				{
 					DataObjectImpl.SetValue<int>(this, ChromePropertiesOffsetLeftProperty, value, null, ref _chromePropertiesOffsetLeft);
 				}
+			}
+		}
+
+		// 060's newer core: the chrome, grid and canvas defaults of the device
+		private int _defaultGridLayoutColumns;
+		public static readonly DataProperty DefaultGridLayoutColumnsProperty = DataProperty.Create(DataTypeInstance, "DefaultGridLayoutColumns", typeof(int), 0, DataPropertyFlags.None);
+		public int DefaultGridLayoutColumns
+		{
+			get { return _defaultGridLayoutColumns; }
+			set
+			{
+				if (_defaultGridLayoutColumns != value)
+					DataObjectImpl.SetValue<int>(this, DefaultGridLayoutColumnsProperty, value, null, ref _defaultGridLayoutColumns);
+			}
+		}
+		private bool _showGridLayoutByDefault;
+		public static readonly DataProperty ShowGridLayoutByDefaultProperty = DataProperty.Create(DataTypeInstance, "ShowGridLayoutByDefault", typeof(bool), false, DataPropertyFlags.None);
+		public bool ShowGridLayoutByDefault
+		{
+			get { return _showGridLayoutByDefault; }
+			set
+			{
+				if (_showGridLayoutByDefault != value)
+					DataObjectImpl.SetValue<bool>(this, ShowGridLayoutByDefaultProperty, value, null, ref _showGridLayoutByDefault);
+			}
+		}
+		private bool _fitCanvasToViewportWidth;
+		public static readonly DataProperty FitCanvasToViewportWidthProperty = DataProperty.Create(DataTypeInstance, "FitCanvasToViewportWidth", typeof(bool), false, DataPropertyFlags.None);
+		public bool FitCanvasToViewportWidth
+		{
+			get { return _fitCanvasToViewportWidth; }
+			set
+			{
+				if (_fitCanvasToViewportWidth != value)
+					DataObjectImpl.SetValue<bool>(this, FitCanvasToViewportWidthProperty, value, null, ref _fitCanvasToViewportWidth);
+			}
+		}
+		private bool _fitCanvasToViewportHeight;
+		public static readonly DataProperty FitCanvasToViewportHeightProperty = DataProperty.Create(DataTypeInstance, "FitCanvasToViewportHeight", typeof(bool), false, DataPropertyFlags.None);
+		public bool FitCanvasToViewportHeight
+		{
+			get { return _fitCanvasToViewportHeight; }
+			set
+			{
+				if (_fitCanvasToViewportHeight != value)
+					DataObjectImpl.SetValue<bool>(this, FitCanvasToViewportHeightProperty, value, null, ref _fitCanvasToViewportHeight);
+			}
+		}
+		private int _minChromeWidth;
+		public static readonly DataProperty MinChromeWidthProperty = DataProperty.Create(DataTypeInstance, "MinChromeWidth", typeof(int), 0, DataPropertyFlags.None);
+		public int MinChromeWidth
+		{
+			get { return _minChromeWidth; }
+			set
+			{
+				if (_minChromeWidth != value)
+					DataObjectImpl.SetValue<int>(this, MinChromeWidthProperty, value, null, ref _minChromeWidth);
+			}
+		}
+		private int _minChromeHeight;
+		public static readonly DataProperty MinChromeHeightProperty = DataProperty.Create(DataTypeInstance, "MinChromeHeight", typeof(int), 0, DataPropertyFlags.None);
+		public int MinChromeHeight
+		{
+			get { return _minChromeHeight; }
+			set
+			{
+				if (_minChromeHeight != value)
+					DataObjectImpl.SetValue<int>(this, MinChromeHeightProperty, value, null, ref _minChromeHeight);
+			}
+		}
+		private bool _canvasAutoHeight;
+		public static readonly DataProperty CanvasAutoHeightProperty = DataProperty.Create(DataTypeInstance, "CanvasAutoHeight", typeof(bool), false, DataPropertyFlags.None);
+		public bool CanvasAutoHeight
+		{
+			get { return _canvasAutoHeight; }
+			set
+			{
+				if (_canvasAutoHeight != value)
+					DataObjectImpl.SetValue<bool>(this, CanvasAutoHeightProperty, value, null, ref _canvasAutoHeight);
+			}
+		}
+		private bool _canvasAutoWidth;
+		public static readonly DataProperty CanvasAutoWidthProperty = DataProperty.Create(DataTypeInstance, "CanvasAutoWidth", typeof(bool), false, DataPropertyFlags.None);
+		public bool CanvasAutoWidth
+		{
+			get { return _canvasAutoWidth; }
+			set
+			{
+				if (_canvasAutoWidth != value)
+					DataObjectImpl.SetValue<bool>(this, CanvasAutoWidthProperty, value, null, ref _canvasAutoWidth);
+			}
+		}
+		private double _statusBarHeight;
+		public static readonly DataProperty StatusBarHeightProperty = DataProperty.Create(DataTypeInstance, "StatusBarHeight", typeof(double), (double)0, DataPropertyFlags.None);
+		public double StatusBarHeight
+		{
+			get { return _statusBarHeight; }
+			set
+			{
+				if (_statusBarHeight != value)
+					DataObjectImpl.SetValue<double>(this, StatusBarHeightProperty, value, null, ref _statusBarHeight);
 			}
 		}
 	}

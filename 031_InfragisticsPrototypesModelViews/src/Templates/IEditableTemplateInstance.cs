@@ -24,5 +24,12 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 		/// Maps an object created in a scene back to a matching object in the template.
 		/// </summary>
 		T CreateTemplateObjectFromInstance<T>( ISceneInstance sourceScene, T sceneObject ) where T : DataObject;
+
+		/// <summary>
+		/// The key-frame form: the created objects are mapped through the key frame instance.
+		/// </summary>
+		T CreateTemplateObjectFromInstance<T>( IKeyFrameInstance sourceKeyFrame, T sceneObject ) where T : DataObject;
+
+		int MoveAppliedCustomization( int fromIndex, int toIndex );
 	}
 }

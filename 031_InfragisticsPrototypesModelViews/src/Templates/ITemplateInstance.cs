@@ -19,6 +19,11 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 
 		bool IsApplyingTemplate { get; }
 
+		/// <summary>
+		/// The customizations that could not be applied.
+		/// </summary>
+		IEnumerable<Operation> InvalidCustomizations { get; }
+
 		void Reapply();
 
 		void ApplyCustomizations();

@@ -92,6 +92,18 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 				get { return this._sharedControl; }
 			}
 
+			IEnumerable<Operation> ITemplateInstance.InvalidCustomizations
+			{
+				get
+				{
+					var customizations = this.AppliedCustomizations;
+					if ( customizations != null )
+						return customizations.OfType<AppliedInvalid>().Select( a => a.Definition );
+
+					return DataPool.Empty<Operation>();
+				}
+			}
+
 			public ViewElement Value
 			{
 				get { return this._value; }
@@ -203,6 +215,23 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 				this.AppliedCustomizations.RemoveAt( index );
 
 				RemoveCustomizationFromTargetObject( appliedCustomization );
+			}
+
+			int IEditableTemplateInstance.MoveAppliedCustomization( int fromIndex, int toIndex )
+			{
+				// Like Insert/Remove above, the control's customizations move with the applied list.
+				this._sharedControl.Customizations.Move( fromIndex, toIndex );
+				return this.AppliedCustomizations.Move( fromIndex, toIndex );
+			}
+
+			T IEditableTemplateInstance.CreateTemplateObjectFromInstance<T>( IKeyFrameInstance sourceKeyFrame, T sceneObject )
+			{
+				if ( this._instanceToTemplateCloneWriter == null )
+					this._instanceToTemplateCloneWriter = new InstanceToTemplateCloneWriter( this );
+
+				this._instanceToTemplateCloneWriter.SetSourceScene( null, sourceKeyFrame );
+
+				return sceneObject.Clone( this._instanceToTemplateCloneWriter );
 			}
 
 			T IEditableTemplateInstance.CreateTemplateObjectFromInstance<T>( ISceneInstance sourceScene, T sceneObject )
@@ -627,6 +656,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 			{
 				readonly TemplateInstance _templateInstance;
 				ISceneInstance _sourceScene;
+				IKeyFrameInstance _sourceKeyFrame;
 
 				public InstanceToTemplateCloneWriter( TemplateInstance templateInstance )
 					: base( true )
@@ -634,9 +664,10 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 					this._templateInstance = templateInstance;
 				}
 
-				public void SetSourceScene( ISceneInstance sourceScene )
+				public void SetSourceScene( ISceneInstance sourceScene, IKeyFrameInstance sourceKeyFrame = null )
 				{
 					this._sourceScene = sourceScene;
+					this._sourceKeyFrame = sourceKeyFrame;
 				}
 
 				protected override T CreateInstance<T>( T source, DataProperty property, out bool isNew )
@@ -657,8 +688,13 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 						// it.
 						this._templateInstance.Map( templateObject, source );
 						TemplateInstance.MarkInstanceObjectOwner( this._templateInstance, templateObject, source );
-						TemplateInstance.AddSceneMapping( this._sourceScene, templateObject, source );
-						this._sourceScene.SetSceneMapping( templateObject, source );
+						if ( this._sourceKeyFrame != null )
+							this._sourceKeyFrame.SetSceneToInstance( templateObject, source );
+						else
+						{
+							TemplateInstance.AddSceneMapping( this._sourceScene, templateObject, source );
+							this._sourceScene.SetSceneMapping( templateObject, source );
+						}
 
 						return templateObject;
 					}

@@ -8,6 +8,48 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 {
 	public static class Templates
 	{
+		/// <summary>
+		/// Applies the templates of the shared controls in the specified object's tree (060's newer core).
+		/// </summary>
+		public static void ApplyTemplates( DataObject dataObject, bool reapply = false )
+		{
+			ApplyTemplates( new DataObject[] { dataObject }, reapply );
+		}
+
+		public static void ApplyTemplates( IEnumerable<DataObject> dataObjects, bool reapply = false )
+		{
+			foreach ( var dataObject in dataObjects )
+			{
+				Infragistics.Models.Data.Visitors.DataVisitor.Visit( dataObject, ( parent, property, value ) =>
+				{
+					// Calculated and weak property values are never walked.
+					if ( property != null && ( property.IsCalculated || property.IsWeak ) )
+						return Infragistics.Models.Data.Visitors.VisitorAction.Skip;
+
+					// Templated items containers apply their own template first and then each
+					// ViewElement child, each as a separate root.
+					var listContainer = value as ITemplatedItemsControl;
+					if ( listContainer != null )
+					{
+						ApplyTemplates( listContainer.Template, reapply );
+						foreach ( var child in System.Linq.Enumerable.OfType<ViewElement>( listContainer.Children ) )
+							ApplyTemplates( child, reapply );
+						return Infragistics.Models.Data.Visitors.VisitorAction.Skip;
+					}
+
+					var control = value as SharedControl;
+					if ( control != null )
+					{
+						if ( !reapply || !control.Reapply() )
+							control.ApplyTemplate();
+						return Infragistics.Models.Data.Visitors.VisitorAction.Skip;
+					}
+
+					return Infragistics.Models.Data.Visitors.VisitorAction.Continue;
+				} );
+			}
+		}
+
 		public static SharedControl GetInstanceRoot( this DataObject instanceObject )
 		{
 			DataContract.NotNull( instanceObject, "instanceObject" );

@@ -31,6 +31,7 @@ namespace Infragistics.Prototypes.Services.Errors
 			Exception error = null,
 			Action<ErrorData> report = null, 
 			string reportTitle = null, 
+			string reportSubtitle = null,
 			Action<ErrorData> ok=null,
 			string okTitle=null,
 			Action<ErrorData> retry = null, 
@@ -53,7 +54,7 @@ namespace Infragistics.Prototypes.Services.Errors
 			// Each instance gets a new unique Tag.
 			this.Tag = Guid.NewGuid().ToString();
 			this.Close = close;
-			this.Report = report != null || !string.IsNullOrEmpty(reportTitle) ? new ErrorAction { Title = reportTitle, Action = report} : null;
+			this.Report = report != null || !string.IsNullOrEmpty(reportTitle) ? new ErrorAction { Title = reportTitle, Subtitle = reportSubtitle, Action = report} : null;
 			this.Ok = ok != null || !string.IsNullOrEmpty(okTitle) ? new ErrorAction { Title = okTitle, Action = ok }: null;
 			this.Cancel = cancel != null || !string.IsNullOrEmpty(cancelTitle) ? new ErrorAction { Title = cancelTitle, Action = cancel } :null;
 			this.Retry = retry != null || !string.IsNullOrEmpty(retryTitle) ? new ErrorAction { Title = retryTitle, Action = retry } :null;

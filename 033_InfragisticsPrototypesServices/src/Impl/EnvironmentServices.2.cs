@@ -233,7 +233,7 @@ namespace Infragistics.Prototypes.Services.Impl
                                                 callback.Ok(SaveResult.Saved);
                                             else
                                                 callback.Error(result);
-                                        } );
+                                        }, invokedFromSaveDialog: true );
             }
         }
 
@@ -313,7 +313,7 @@ namespace Infragistics.Prototypes.Services.Impl
             // invoked for them.
             if ( file.Extension == Project.FileExtension )
             {
-                OpenProject( file, (AsyncResult<Project> x)=> { } , showDialogOnError: false);
+                OpenProject( file, (AsyncResult<Project> x)=> { } );
             }
             else
             {
@@ -866,7 +866,7 @@ namespace Infragistics.Prototypes.Services.Impl
                         item.Project,
                         new List<OpenItem> { item },
                         callback,
-                        askAboutClosing: true );
+                        invokedFromCloseAction: true );
             }
             else
             {
@@ -1018,7 +1018,7 @@ namespace Infragistics.Prototypes.Services.Impl
             if (askToSave && this.HasUncommitedChanges(project))
             {
                 var openItems = this.GetProjectUncommitedItems(project);
-                ShowUnsavedDocumentsWindow( project, openItems, callback, askAboutClosing: true );
+                ShowUnsavedDocumentsWindow( project, openItems, callback, invokedFromCloseAction: true );
             }
             else
             {
@@ -1039,7 +1039,7 @@ namespace Infragistics.Prototypes.Services.Impl
                         // The project-file flag is false only for the loose-files project, so the
                         // repository can tell loose documents from file-store project documents
                         // when it releases them.
-                        _repositoryServices.Close( BuildReference(item), is_fileStoreProject: (project != _looseFilesProject) );
+                        _repositoryServices.Close( BuildReference(item), project != _looseFilesProject );
 
                         _workspace.OpenItems.RemoveAt( index );
                     }

@@ -697,7 +697,7 @@ namespace Infragistics.Prototypes.Services.Impl
                                 this._shellDialogServices.ShowFolderRenameSucceessDialog(result.Result, result.Result.SucceededDocuments.Count);
                             }
 
-                            NotifyReferenceRefactorFinished();
+                            NotifyReferenceRefactorEnded(result.Result);
                             NotifyHomeOperationEnded();
                             renameTask.SetResult(renameFolderResult);
                         });

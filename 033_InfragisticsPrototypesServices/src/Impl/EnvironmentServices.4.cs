@@ -202,9 +202,9 @@ namespace Infragistics.Prototypes.Services.Impl
             int currentFileIndex = 0;
             nextRenameFolderTask = moveResult =>
             {
-                if (moveResult.Result.Result.Succeeded)
+                if (moveResult.Result.Succeeded)
                 {
-                    renameFolderResult.AddSucceededDocument(moveResult.Result.SourceContent, moveResult.Result.TargetContent);
+                    renameFolderResult.Merge(moveResult.Result);
                     currentFileIndex++;
 
                     //Only when there are files to rename
@@ -228,12 +228,12 @@ namespace Infragistics.Prototypes.Services.Impl
                 }
                 else // Failed Move
                 {
-                    var refactorException = moveResult.Result.Result.Exception;
-                    // A ReferenceAlreadyExists failure skips that file. It is not recorded as
+                    var refactorException = moveResult.Result.FailedDocuments.Select(f => f.Item2).FirstOrDefault();
+                    // A DocumentAlreadyExists failure skips that file. It is not recorded as
                     // succeeded, the chain continues, and the source folder is still deleted at
                     // the end.
-                    if (refactorException is InvalidOperationException &&
-                    refactorException.Message == ErrorManagerKeys.Refactor.ReferenceAlreadyExists)
+                    if (refactorException != null &&
+                    refactorException.Message == ServiceError.DocumentAlreadyExists.ToString())
                     {
                         currentFileIndex++;
 
@@ -255,7 +255,9 @@ namespace Infragistics.Prototypes.Services.Impl
                     else
                     {
                         //Fail with the current failed file.
-                        completionSource.SetResult(new MoveFolderResult(allFolderFiles[currentFileIndex], moveResult.Result.Result));
+                        var failedResult = new MoveFolderResult();
+                        failedResult.Merge(moveResult.Result);
+                        completionSource.SetResult(failedResult);
                     }
                 }
             };
@@ -652,7 +654,7 @@ namespace Infragistics.Prototypes.Services.Impl
 
             switch (e.ChangeFile.ChangeType)
             {
-                case ChangeType.Add:
+                case Services.FileSystem.ChangeType.Add:
                     var addedFileName = e.ChangeFile.FileInfo.FullName;
                     var addedFolder = Path.GetDirectoryName(addedFileName);
                     if (this._imageServices.EqualFiles(addedFolder, this.ActiveProject.AssetsFolderPath))
@@ -675,7 +677,7 @@ namespace Infragistics.Prototypes.Services.Impl
                         
                     }
                     break;
-                case ChangeType.Delete:
+                case Services.FileSystem.ChangeType.Delete:
                     var removedFileName = e.ChangeFile.FileInfo.FullName;
                     var removedFolder = Path.GetDirectoryName(removedFileName);
                     if (this._imageServices.EqualFiles(removedFolder, this.ActiveProject.AssetsFolderPath))
@@ -713,7 +715,7 @@ namespace Infragistics.Prototypes.Services.Impl
                                 callback.Ok(SaveResult.Saved);
                             else
                                 callback.Error(result);
-                        });
+                        }, invokedFromSaveDialog: true);
                         return;
                     }
                 }
@@ -724,7 +726,7 @@ namespace Infragistics.Prototypes.Services.Impl
 
         private void ShowUpdateScreensDialog(IEnumerable<OpenItem> items, AsyncCallback<UpdateScreensResult> callback, bool invokedFromSaveDialog = false, bool invokedFromCloseAction = false)
         {
-            var screenParts = items.Where(x => x.File.DocType == DocType.Screenparts);
+            var screenParts = items.Where(x => x.File.IsScreenPart);
             bool hasScreenParts = screenParts.Any();
 
             // invokedFromSaveDialog takes precedence over invokedFromCloseAction. With neither

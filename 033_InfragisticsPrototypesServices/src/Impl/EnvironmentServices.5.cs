@@ -312,7 +312,7 @@ namespace Infragistics.Prototypes.Services.Impl
                     // A close action does not save the project; only Saved is reported.
                     if (!invokedFromCloseAction)
                     {
-                        this.Save(finalProject, updateImageReferences: true, invokedFromSaveAsAction, (AsyncResult<SaveResult> r) =>
+                        this.SaveProject(finalProject, finalProject.ProjectFile, (AsyncResult<SaveResult> r) =>
                         {
                             callback(r);
                         });
@@ -334,11 +334,11 @@ namespace Infragistics.Prototypes.Services.Impl
                     result.DocumentActions.ForEach(documentAction =>
                     {
                         var item = documentAction.Item;
-                        if (documentAction.Commit)
+                        if (!documentAction.Discard)
                         {
                             // Deleted items are not written. They are closed as discarded but
                             // still counted toward the project save.
-                            if (item.IsDeleted)
+                            if (!item.IsNew && !System.IO.File.Exists(item.File.FullName))
                             {
                                 this.CloseConfirmed(item, true);
                                 afterSaveAction();
@@ -374,7 +374,7 @@ namespace Infragistics.Prototypes.Services.Impl
                 {
                     // With no document actions only the project is saved. Saved is reported
                     // whatever that save returns.
-                    this.Save(project, updateImageReferences: true, invokedFromSaveAsAction, (AsyncResult<SaveResult> saveProjectResult) =>
+                    this.SaveProject(project, project.ProjectFile, (AsyncResult<SaveResult> saveProjectResult) =>
                     {
                         callback.Ok(SaveResult.Saved);
                     });
@@ -385,7 +385,7 @@ namespace Infragistics.Prototypes.Services.Impl
             {
                 // A new project always updates images; otherwise it depends on the update-screens
                 // answer.
-                var updateImages = project.IsNew || updateScreens != UpdateScreensResult.DoNotUpdateScreens;
+                var updateImages = project.IsNew || updateScreens != UpdateScreensResult.DontUpdateScreens;
                 // Saving to a new location writes the project file first, then renames, file
                 // copies, structure merge and image references. finishSave runs last in both
                 // paths, so documents are written into a structure that is already in place.
@@ -395,7 +395,7 @@ namespace Infragistics.Prototypes.Services.Impl
                     {
                         if (projectCallback.Succeeded)
                         {
-                            this.SaveRenameChangesAndContinueWith(saveRenamesCallback =>
+                            this.SaveRenameChangesAndContinueWith(renameChanges, saveRenamesCallback =>
                             {
                                 if (saveRenamesCallback.Succeeded)
                                 {
@@ -415,19 +415,19 @@ namespace Infragistics.Prototypes.Services.Impl
                                                         }
                                                         else
                                                         {
-                                                            this.HandleError(imagesCallback);
+                                                            callback.Error(imagesCallback);
                                                         }
                                                     });
                                                 }
                                                 else
                                                 {
-                                                    callback(mergingCallback.CreateResult<SaveResult>());
+                                                    callback.Error(mergingCallback);
                                                 }
                                             });
                                         }
                                         else
                                         {
-                                            this.HandleError<SaveResult>(surfaceCopyCallback);
+                                            callback.Error(surfaceCopyCallback);
                                         }
                                     });
                                 }
@@ -439,7 +439,7 @@ namespace Infragistics.Prototypes.Services.Impl
                         }
                         else
                         {
-                            this.HandleError(projectCallback);
+                            callback.Error(projectCallback);
                         }
                     });
                 }
@@ -449,7 +449,7 @@ namespace Infragistics.Prototypes.Services.Impl
                     {
                         if (mergingCallback.Succeeded)
                         {
-                            this.SaveRenameChangesAndContinueWith(saveRenamesCallback =>
+                            this.SaveRenameChangesAndContinueWith(renameChanges, saveRenamesCallback =>
                             {
                                 if (saveRenamesCallback.Succeeded)
                                 {
@@ -461,7 +461,7 @@ namespace Infragistics.Prototypes.Services.Impl
                                         }
                                         else
                                         {
-                                            this.HandleError(imagesCallback);
+                                            callback.Error(imagesCallback);
                                         }
                                     });
                                 }
@@ -473,7 +473,7 @@ namespace Infragistics.Prototypes.Services.Impl
                         }
                         else
                         {
-                            callback(mergingCallback.CreateResult<SaveResult>());
+                            callback.Error(mergingCallback);
                         }
                     });
                 }
@@ -783,6 +783,32 @@ namespace Infragistics.Prototypes.Services.Impl
         private void NotifyReferenceRefactorEnded(RenameResult result)
         {
             this._eventAggregator.GetEvent<Infragistics.Prototypes.Services.Events.ReferenceRefactorEndedEvent>().Publish(new Infragistics.Prototypes.Services.Events.ReferenceRefactorEndedEventArgs() { RenameResult = result });
+        }
+
+        private void NotifyReferenceRefactorStarted()
+        {
+            this._eventAggregator.GetEvent<Infragistics.Prototypes.Services.Events.ReferenceRefactorStartedEvent>().Publish();
+        }
+
+        // An undo entry without an archive folder has nothing to restore from: the undo chain
+        // stops here, the entry is reported and the visual lock is released.
+        private void NotifyArchiveExists(Tuple<System.Threading.Tasks.Task, string, string> archive)
+        {
+            _Log.Warn("Nothing archived to restore for '{0}'", archive.Item2);
+            this.NotifyHomeOperationEnded();
+            this._shellDialogServices.ShowUndoDeleteErrorDialog(new System.Collections.Generic.List<string> { archive.Item2 });
+        }
+
+        // The undo chain restores the project's deleted files in the order the undo service keeps
+        // them, so the first kept entry is the one just restored: it is no longer undoable.
+        private void NotifyArchiveUndoCompleted()
+        {
+            var deletedFiles = this._fileUndoServices.GetDeletedFiles(this.ActiveProject);
+            if (deletedFiles.Count > 0)
+            {
+                deletedFiles.RemoveAt(0);
+                this._fileUndoServices.UpdateDeletedFiles(this.ActiveProject, deletedFiles);
+            }
         }
 
         private void Save(Infragistics.Prototypes.Model.Files.File file, bool closeAfterSave, bool overwrite, bool enableCancel, AsyncCallback<SaveResult> callback)

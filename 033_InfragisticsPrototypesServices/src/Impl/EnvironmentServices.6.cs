@@ -213,7 +213,7 @@ namespace Infragistics.Prototypes.Services.Impl
                                                             .ToList();
     
                     callback.OkAfterParallel(project, openDocs,
-                      (item, openCallback) => OpenAndActivate(item.Item1, openCallback));
+                      (Tuple<File, string> item, AsyncCallback<DataObject> openCallback) => OpenAndActivate(item.Item1, openCallback));
     
                     return;
                 }
@@ -230,7 +230,7 @@ namespace Infragistics.Prototypes.Services.Impl
                         if (!data.IsCanceled)
                         {
                             var project = data.DataObject as Project;
-                            AddProject(project);
+                            project = ResolveProject(project);
     
                             var preferences = UserRoot.Profile.GetPreferences(project);
                             var importedCategories = new Dictionary<File, Export>();
@@ -244,10 +244,9 @@ namespace Infragistics.Prototypes.Services.Impl
                                 var task = _repositoryServices.LoadAsync(screenpart, RepositoryOptions.Detached)
                                                               .ContinueWith(loadResult =>
                                                                             {
-                                                                                var result2 = loadResult.Result;
-                                                                                if (result2.Succeeded)
+                                                                                if (loadResult.Status == TaskStatus.RanToCompletion)
                                                                                 {
-                                                                                    var info = Export.GetInfo(result2.Data.DataObject);
+                                                                                    var info = Export.GetInfo(loadResult.Result.DataObject);
                                                                                     if (info != null)
                                                                                         importedCategories[screenpart] = info;
                                                                                 }
@@ -266,10 +265,9 @@ namespace Infragistics.Prototypes.Services.Impl
                                                   ImportCategories(importedCategories, project);
                                                   HandleProjectLoadedIndigoVersionCompatibility(project, callback, () =>
                                                   {
-                                                      // EndOperation runs before any document opens. Per
-                                                      // the cancel branch below, the project-opened event
-                                                      // is raised there.
-                                                      EndOperation(requireFileReload: true);
+                                                      // The project is announced and activated before any
+                                                      // document opens.
+                                                      NotifyProjectOpened(project, true);
     
                                                       if (shouldOpenDocuments)
                                                       {
@@ -279,9 +277,9 @@ namespace Infragistics.Prototypes.Services.Impl
                                                                                     .Where(item => item.IsOpened)
                                                                                     .Select(item =>
                                                                                             {
-                                                                                                var file = project.FindFile(item.Reference);
+                                                                                                var file = project.GetFile(item.Reference);
                                                                                                 if (file != null)
-                                                                                                    return new Tuple<File, string, bool>(file, string.Empty, item.IsExtraDoc);
+                                                                                                    return new Tuple<File, string>(file, string.Empty);
     
                                                                                                 return null;
                                                                                             })
@@ -289,7 +287,7 @@ namespace Infragistics.Prototypes.Services.Impl
                                                                                     .ToList();
     
                                                           callback.OkAfterParallel(project, openDocs,
-                                                            (item, openCallback) => OpenAndActivate(item.Item1, openCallback, item.Item3 ? File.ScreenpartExtDoc : null, isExtraDoc: item.Item3));
+                                                            (Tuple<File, string> item, AsyncCallback<DataObject> openCallback) => OpenAndActivate(item.Item1, openCallback));
                                                       }
                                                       else
                                                       {
@@ -302,8 +300,8 @@ namespace Infragistics.Prototypes.Services.Impl
                         else
                         {
                             // In case of cancel just trigger the project opened event.
-                            // otherwise it happens in EndOperation.
-                            OnProjectOpened(data.DataObject as Project);
+                            // otherwise it happens before the documents open.
+                            NotifyProjectOpened(data.DataObject as Project, false);
                             // On cancel, callers get Ok with a null project, not an error, so they
                             // must check for null.
                             callback.Ok(null);

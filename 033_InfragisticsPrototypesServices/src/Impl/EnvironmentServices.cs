@@ -332,7 +332,7 @@ namespace Infragistics.Prototypes.Services.Impl
 
 				for (int j = 0; j < openDocs.Count; j++)
 				{
-					var reference = preferences.RecentlyUsedItems.FirstOrDefault(x => x.DocRef == openDocs[j]);
+					var reference = preferences.RecentlyUsedItems.FirstOrDefault(x => x.Reference == openDocs[j]);
 
 					if (reference != null)
 					{
@@ -352,7 +352,7 @@ namespace Infragistics.Prototypes.Services.Impl
 			NotifyRefreshStarted();
 			// The continuation runs on the caller's synchronization context.
 			// TaskScheduler.FromCurrentSynchronizationContext throws when there is none.
-			_repositoryServices.RefreshProject(ActiveProject).ContinueWith(OnActiveProjectRefreshed, TaskScheduler.FromCurrentSynchronizationContext());
+			_repositoryServices.RefreshProject(ActiveProject).ContinueWith(OnRefreshFinished, TaskScheduler.FromCurrentSynchronizationContext());
 		}
 
 		public void OnFirstTimeIntroCompleted(FirstTimeIntroEventArgs eventArgs)
@@ -477,7 +477,7 @@ namespace Infragistics.Prototypes.Services.Impl
 		
 		public string GetProjectRootPath(DataObject element)
 		{
-			DocRef reference = element.GetDocumentId();
+			DocRef reference = DocRef.GetDocumentId(element);
 			
 			// Returns an empty string when the element has no owning document.
 			if (reference == null || !(reference is DocRef))
@@ -553,7 +553,7 @@ namespace Infragistics.Prototypes.Services.Impl
 
 			// Set prototype start screen
 			if (project != null &&
-				extension.Extension == _documentTypeServices.GetDocumentServices(DocumentType.Prototype).FileExtension.Extension &&
+				extension.Extension == _documentTypeServices.GetDocumentServices(DocumentType.Screen).FileExtension.Extension &&
 				project.StartScreens.Count == 0)
 			{
 				// Only a prototype created while the project has no start screens becomes one

@@ -16,6 +16,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
     using Infragistics.Prototypes.Services.Events;
     using Infragistics.Prototypes.Services.Share;
     using Infragistics.Prototypes.Shell.Licensing;
+    using Infragistics.Prototypes.Shell.Services.Update;
 
     #endregion
 
@@ -35,6 +36,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
 
         private readonly IShellServices _services;
         private readonly LicensingViewModel _licensingViewModel;
+        private readonly UpdateServices _updateServices;
 
         private bool _collectInfo, _checkForUpdatesOnStartup;
         private bool _isInternetAvailable, _isFirstTimeIntroShowing, _isHelpShowing, _networkCheckCompleted, _showFirstTimeIntroAfterNetworkCheck;
@@ -44,10 +46,11 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
 
         #endregion
 
-        public HelpAboutViewModel(IShellServices services, LicensingViewModel licensingViewModel)
+        public HelpAboutViewModel(IShellServices services, LicensingViewModel licensingViewModel, UpdateServices updateServices)
         {
             _services = services;
             _licensingViewModel = licensingViewModel;
+            _updateServices = updateServices;
             // Assigns the string computed at this moment. The logger keeps that value and does not
             // re-read the property later.
             Infragistics.UX.Logging.LogBase.BuildInfo = this.VersionInfoForLogger;
@@ -78,6 +81,30 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
             // Without repository services, no check runs and the network check never completes.
             // ShowFirstTimeIntroWindow handles that case before it looks at connectivity.
             if(AppConfig.RepositoryServicesType != RepositoryServicesType.None)
+            {
+                this.CheckInternetConnection();
+            }
+        }
+
+        /// <summary>
+        /// Checks for a newer application in the background, with no dialog, when updates are
+        /// allowed and the profile asks for a check on startup.
+        /// </summary>
+        public void CheckForApplicationUpdatesSilently()
+        {
+            if (AppConfig.AllowUpdates && this.CheckForUpdatesOnStartup)
+            {
+                _updateServices.CheckForUpdates(result => { }, true);
+            }
+        }
+
+        /// <summary>
+        /// Reads the update server's version info again in the background, with no dialog; the
+        /// outcome shows as NetworkConnectivity.
+        /// </summary>
+        public void CheckForContentUpdatesSilently()
+        {
+            if (AppConfig.RepositoryServicesType != RepositoryServicesType.None)
             {
                 this.CheckInternetConnection();
             }

@@ -242,7 +242,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
             {
                 if (OpenItem != null)
                 {
-                    _content = OpenItem.DocumentEditor.EditorControl;
+                    _content = ((IDocumentEditor)OpenItem.DocumentEditor).EditorControl;
                 }
                 else
                 {

@@ -42,16 +42,12 @@ namespace Infragistics.Prototypes.Shell.Controls
 						description,
 						detail,
 						error,
-						ok,
-						okTitle,
-						null,
-						retry,
-						retryTitle,
-						cancel,
-						cancelTitle,
-						null,
-						null,
-						null))
+						ok: ok,
+						okTitle: okTitle,
+						retry: retry,
+						retryTitle: retryTitle,
+						cancel: cancel,
+						cancelTitle: cancelTitle))
 		{
 		}
 

@@ -33,7 +33,7 @@ namespace Infragistics.Prototypes.Shell.Controls
 		/// file is never in both sets: adding a file cancels its pending removal, and removing it
 		/// cancels its pending add.
 		/// </summary>
-		private static readonly ILog _Log = LogFactory.GetLogger(typeof(EnvironmentServices));
+		private static readonly ILog _Log = LogFactory.GetLogger(typeof(ProjectTreeSynchronizer));
 		private readonly HashSet<File> _added;
 		private readonly HashSet<File> _removed;
 
@@ -348,7 +348,7 @@ namespace Infragistics.Prototypes.Shell.Controls
 					var folder = file as Folder;
 					if (folder != null)
 					{
-						parent.Children.AddFolder(parent, folder, _shellServices, _projectTreeViewModel, keepSorted: true);
+						parent.Children.AddFolder(parent, folder, _shellServices, _projectTreeViewModel);
 					}
 					else
 					{
@@ -369,7 +369,7 @@ namespace Infragistics.Prototypes.Shell.Controls
 
 				if (info._projectFileViewModel != null)
 				{
-					info._projectFileViewModel.UpdateStates(includeHome: true);
+					info._projectFileViewModel.UpdateStates();
 				}
 			}
 		}

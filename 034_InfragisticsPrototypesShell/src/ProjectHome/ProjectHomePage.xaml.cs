@@ -270,7 +270,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                 this.ProjectHomepageViewModel.SortOptionsViewModel.SortCollection.IndexOf(
                     this.ProjectHomepageViewModel.SortOptionsViewModel.SortCollection.Single(
                         soi =>
-                        soi.SortOption == (projectHomeSortType == ProjectHomeSortType.Chalkboard ? SortType.Chalkboard : SortType.Name) ) );
+                        soi.SortOption == (projectHomeSortType == ProjectHomeSortType.RecentlyChanged ? SortType.ByRecentlyChanged : SortType.ByName) ) );
             // Set only after SelectedIndex is assigned, so the selection change caused by loading
             // is not written back as a new saved choice.
             _isProjectHomeSortTypeLoaded = true;
@@ -294,8 +294,8 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                 var services = this.ProjectHomepageViewModel.ProjectHomeFilesViewModel.Services.EnvironmentServices;
                 var sortType = ( ( SortOptionItemViewModel )this.SortOptions.SelectedItem ).SortOption;
                 // Only Chalkboard and Name are stored; every other sort option is saved as Name.
-                services.SetProjectHomeSortType( services.ActiveProject, sortType == SortType.Chalkboard
-                ? ProjectHomeSortType.Chalkboard : ProjectHomeSortType.Name);
+                services.SetProjectHomeSortType( services.ActiveProject, sortType == SortType.ByRecentlyChanged
+                ? ProjectHomeSortType.RecentlyChanged : ProjectHomeSortType.Name);
             }
         }
 
@@ -510,7 +510,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
         #endregion
 
-        private void FilesWithoutStatesOnVerticalScrollChanged(object sender, ScrollEventArgs e)
+        private void FilesWithoutStatesOnVerticalScrollChanged(object sender, ExtendedListBox.ScrollEventArgs e)
         {
             // Show plays at the end of the list or when there is no scrollbar; Hide plays
             // otherwise.

@@ -84,7 +84,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
             var files = config.Where(f => f.IsScreenPart).Select(f => f.File).ToList();
             if (files.Count > 0)
             {
-                ShowDialog(homepageViewModel.Project, shellServices, selected ? ProjectShareKind.ShareSelectedScreenpartLibrary : ProjectShareKind.ShareAllScreenpartLibrary, files);
+                ShowDialog(homepageViewModel.Project, shellServices, selected ? ProjectShareKind.ShareSelectedScreenpartLibrary : ProjectShareKind.ShareScreenpartLibrary, files);
             }
             else
             {

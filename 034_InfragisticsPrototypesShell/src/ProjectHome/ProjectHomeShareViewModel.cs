@@ -935,7 +935,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
         private bool IsUnlicensedItem(DataObject owner, DataProperty property, object value)
         {
             return (owner != null && !Features.SupportsControl(owner.GetDataType().FullName)) ||
-                   (property == NavigateTransition.TypeProperty && (NavigateTransitionType)value != NavigateTransitionType.FadeIn);
+                   (property == NavigateTransition.TypeProperty && (NavigateTransitionType)value != NavigateTransitionType.Crossfade);
         }
 
         private void OnOverwriteFilesAction(Action<bool> callback, List<string> files)

@@ -61,7 +61,7 @@ namespace Infragistics.Prototypes.Shell.Services
                     // selected state. The query is deferred, so it reflects the selection at
                     // enumeration time. With no view model the result is empty.
                     return dataContext.ProjectHomeFilesViewModel.SearchedProjectFiles
-                                      .SelectMany(fileViewModel => fileViewModel.States.Concat(fileViewModel.HomeState))
+                                      .SelectMany(fileViewModel => fileViewModel.States)
                                       .Where(state => state.IsSelected)
                                       .Select(state => new FileEntry(state.ParentFile, state.StateId));
                 }
@@ -166,12 +166,7 @@ namespace Infragistics.Prototypes.Shell.Services
             var model = new ProjectFileViewModel(
                 file,
                 _shellServices.ActiveProject,
-                _shellServices,
-                isHome: false,
-                isDashboard: false,
-                showTitle: true,
-                iconSize: null,
-                isMiniaturePanel: false)
+                _shellServices)
                 {
                     IsRenamable = canRename,
                     SelectStateCommand =

@@ -54,7 +54,7 @@ namespace Infragistics.Prototypes.Shell.Services
         public void ResetResults(IEnumerable<ProjectFileViewModel> files)
         {
             // Both the home size and the grid columns are recalculated on every reset.
-            this.ProjectHomeFilesViewModel.ResetResults(files, calculateNewProjectHomeSize: true, calculateGridColumns: true);
+            this.ProjectHomeFilesViewModel.ResetResults(files);
         }
         #endregion Public members
 

@@ -142,6 +142,47 @@ namespace Infragistics.Prototypes.Shell.Services
                 false
             );
         }
+        public void ShowMoveErrorFilesAreNotAvailable(IEnumerable<File> files)
+        {
+            // The files are listed by name; the move is refused as a whole, so there is nothing to
+            // choose and the callback does nothing.
+            var names = files.Select(x => x.Name).ToList();
+            UIElementExtensions.RunOnUi(() =>
+            ProjectManagementConflictDialog.Show(
+                "The following files are in use by another program and could not be moved:",
+                SR.ProjectManagement_Ok,
+                string.Empty,
+                (PopupMessageResultEventArgs x) => { },
+                string.Empty,
+                names,
+                "Close them in the other program and try again.",
+                false,
+                null),
+                false
+            );
+        }
+
+        public void ShowFolderRenameSucceessDialog(RenameResult result, int renamedCount)
+        {
+            // Lists the renamed documents by their new names.
+            var names = result.SucceededDocuments.Select(x => x.Item2.GetDisplayName()).ToList();
+            UIElementExtensions.RunOnUi(() =>
+            ProjectManagementConflictDialog.Show(
+                renamedCount == 1
+                    ? "The folder was renamed and 1 document was updated to refer to it:"
+                    : $"The folder was renamed and {renamedCount} documents were updated to refer to it:",
+                SR.ProjectManagement_Ok,
+                string.Empty,
+                (PopupMessageResultEventArgs x) => { },
+                string.Empty,
+                names,
+                null,
+                false,
+                null),
+                false
+            );
+        }
+
         public void ShowMoveErrorOverwriteConfirmationDialog(File targetFile, bool isTargetFileOpen, Action<ConfirmCancelDialogResult> callback)
         {
             var folderName = targetFile.ParentFolder is Project ? @"\" : (targetFile.ParentFolder as Folder).Name;

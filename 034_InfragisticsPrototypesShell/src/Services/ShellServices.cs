@@ -259,7 +259,7 @@ namespace Infragistics.Prototypes.Shell.Services {
 				LibraryImported.ShowDialog(screenpart.Name, ((File)databaseLocation).FullName);
 			} else {
 				NotificationServices.WarningPopup(
-					Documents.Views.SR.Error_UnableToOpenOrCopyLibraryFile(screenpart.Name, ((File)databaseLocation).FullName));
+					SR.Error_UnableToOpenOrCopyLibraryFile(screenpart.Name, ((File)databaseLocation).FullName));
 			}
 		}
 
@@ -552,7 +552,7 @@ namespace Infragistics.Prototypes.Shell.Services {
 
 			this.EventAggregator
 				.GetEvent<BeforeSaveAsEvent>()
-				.Publish();
+				.Publish(EventArgs.Empty);
 
 			this.EnvironmentServices.SaveCurrentAs(
 				(result) => {
@@ -579,7 +579,7 @@ namespace Infragistics.Prototypes.Shell.Services {
 
 			this.EventAggregator
 				.GetEvent<BeforeSaveAsEvent>()
-				.Publish();
+				.Publish(EventArgs.Empty);
 
 			this.EnvironmentServices.SaveAs(item,
 				(result) => {
@@ -1088,7 +1088,7 @@ namespace Infragistics.Prototypes.Shell.Services {
 					                       this.EventAggregator.GetEvent<TakeSnapshotEvent>().Publish(folder);
 					                       var source = new BitmapImage();
 					                       source.SetSource(new MemoryStream(imageBytes));
-					                       this.EventAggregator.GetEvent<FlashLightEvent>().Publish();
+					                       this.EventAggregator.GetEvent<FlashLightEvent>().Publish(source);
 				                       });
 			                       }, false);
 		}

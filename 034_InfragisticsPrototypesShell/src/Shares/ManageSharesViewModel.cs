@@ -76,7 +76,7 @@ namespace Infragistics.Prototypes.Shell.Shares
 
             // Status is set manually by LoadRemoteShares: Connecting, then Connected, or
             // ConnectionError on failure.
-            ConnectionViewModel = new ConnectionViewModel(manualConnectionControl: true);
+            ConnectionViewModel = new ConnectionViewModel(showErrorsAsDialogs: false, showConnectedStatus: true);
         }
 
         /// <summary>
@@ -522,14 +522,14 @@ namespace Infragistics.Prototypes.Shell.Shares
                 else
                 {
                     newShareUrl = await _sharingServices.ReplaceShare(_project, info.ShareId, info.IsAnonymous,
-                        _newShare, progressHandler);
+                        _newShare, progressHandler, System.Threading.CancellationToken.None);
                 }
                 // Progress is cleared before ShareReplaced is raised, so handlers see the screen
                 // idle.
                 Progress = null;
                 if (ShareReplaced != null)
                 {
-                    ShareReplaced(this, new ShareReplacedEventArgs(newShareUrl, isForReplace: true, isLegacyShare: isLegacyShare));
+                    ShareReplaced(this, new ShareReplacedEventArgs(newShareUrl, succeeded: true, isLegacyShare: isLegacyShare));
                 }
             },
             (int errorCode) =>

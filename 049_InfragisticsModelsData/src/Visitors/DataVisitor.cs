@@ -147,7 +147,7 @@ namespace Infragistics.Models.Data.Visitors
         /// <summary>
         /// Get all objects of the hierarchy.
         /// </summary>
-        public static IEnumerable<DataObject> GetObjects(DataObject obj)
+        public static IEnumerable<DataObject> GetObjects(this DataObject obj)
         {
             DataContract.NotNull(obj, "obj");
             // By default, objects that can be reached only through calculated properties are left
@@ -158,7 +158,7 @@ namespace Infragistics.Models.Data.Visitors
         /// <summary>
         /// Get all objects of the hierarchy.
         /// </summary>
-        public static IEnumerable<DataObject> GetObjects(DataObject obj, Func<DataProperty, bool> ignoreProperties)
+        public static IEnumerable<DataObject> GetObjects(this DataObject obj, Func<DataProperty, bool> ignoreProperties)
         {
             DataContract.NotNull(obj, "obj");
 

@@ -13,6 +13,7 @@ using Infragistics.Models.PropertyEditor.EditControls;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Platforms;
+using Platforms = Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Controls;
 

@@ -83,7 +83,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners
 		{
 			get
 			{
-				return Canvas.GetZIndex(this) == (int)AdornerIndex.TopAdorners;
+				return Canvas.GetZIndex(this) == (int)AdornerIndex.Second;
 			}
 		}
 
@@ -91,7 +91,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners
 		{
 			get
 			{
-				return Canvas.GetZIndex(this) == (int)AdornerIndex.BehindElements;
+				return Canvas.GetZIndex(this) == (int)AdornerIndex.Default;
 			}
 		}
 
@@ -238,17 +238,17 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners
 
 		public void SendToBackDisabled()
 		{
-			SetZIndex(AdornerIndex.BehindElements);
+			SetZIndex(AdornerIndex.Default);
 		}
 
 		public void SendToBackEnabled()
 		{
-			SetZIndex(AdornerIndex.RootElement);
+			SetZIndex(AdornerIndex.First);
 		}
 
 		public void BringToFront()
 		{
-			SetZIndex(AdornerIndex.TopAdorners);
+			SetZIndex(AdornerIndex.Second);
 		}
 
 		/// <summary>

@@ -28,7 +28,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners
             InitializeComponent();
             Tasks.Add(new PopoverArrowPlacementTask(this));
 
-            SetZIndex(AdornerIndex.Higher);
+            SetZIndex(AdornerIndex.Handles);
 
             // These handlers collapse the marker while the owning popover adorner runs an
             // operation and show it again when the operation ends.

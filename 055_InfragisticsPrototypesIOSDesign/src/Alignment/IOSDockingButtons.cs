@@ -180,7 +180,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
                     double leftDiff = Math.Abs(currentRect.Left - targetAbsoluteRect.Left);
                     double topDiff = Math.Abs(currentRect.Top - targetAbsoluteRect.Top);
 
-                    var block = new SnapOperationBlock(Bias.Proximity, new SnapOperation[] {
+                    var block = new SnapOperationBlock(new SnapOperation[] {
                         
                         new Operation(targetHeight, SnapOperation.Target.Left, (int)targetRelativeRect.Left, leftDiff, targetHeader), 
                         new Operation(targetHeight, SnapOperation.Target.Top, (int)targetRelativeRect.Top, topDiff, targetHeader).Plot((int)targetAbsoluteRect.Left, (int)targetAbsoluteRect.Top, true) 
@@ -191,7 +191,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
                 }
                 else
                 {
-                    StoreOperation(new Operation(targetHeight, SnapOperation.Target.Label, 0, 0, targetHeader).Plot((int)targetAbsoluteRect.Left, (int)targetAbsoluteRect.Top, false));
+                    StoreOperation(new Operation(targetHeight, SnapOperation.Target.None, 0, 0, targetHeader).Plot((int)targetAbsoluteRect.Left, (int)targetAbsoluteRect.Top, false));
                 }
             }
 

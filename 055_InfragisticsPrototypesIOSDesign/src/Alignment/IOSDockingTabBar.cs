@@ -185,8 +185,8 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
                     // only the height one draws the matched rectangle.
                     SnapOperationBlock block = new SnapOperationBlock((byte)10,
                         // dimensions
-                        new Operation(_content.Width, _content.Height, SnapOperation.Target.Width, xRelativeToParent, unconstrainedWidth),
-                        new Operation(_content.Width, _content.Height, SnapOperation.Target.Height, yRelativeToParent, unconstrainedHeight)
+                        new Operation(_content.Width, _content.Height, SnapOperation.Target.Right, xRelativeToParent, unconstrainedWidth),
+                        new Operation(_content.Width, _content.Height, SnapOperation.Target.Bottom, yRelativeToParent, unconstrainedHeight)
                             .PlotMatch(xRelativeToParent, yRelativeToParent)
                         );
                     StoreOperationBlock(block);
@@ -195,7 +195,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
                 {
                     // With no corner hit, a bounds operation with zero magnitude still draws the
                     // content outline as a non-matching guide.
-                    StoreOperation(new Operation(_content.Width, _content.Height, SnapOperation.Target.HasBounds, 0, 0)
+                    StoreOperation(new Operation(_content.Width, _content.Height, SnapOperation.Target.None, 0, 0)
                         .Plot());
                 }
             }

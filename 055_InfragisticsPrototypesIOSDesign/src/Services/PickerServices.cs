@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.ComponentModel.Composition;
 using Infragistics.Designers.Features;
 using Infragistics.Designers.Layers;
 using Infragistics.Designers.Services;

@@ -8,5 +8,9 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 		ISceneInstance SceneInstance { get; }
 
 		string Id { get; }
+
+		T GetSceneMapping<T>(T source) where T : Infragistics.Models.Data.DataObject;
+
+		void SetSceneToInstance<T>(T source, T target) where T : Infragistics.Models.Data.DataObject;
 	}
 }

@@ -4,8 +4,20 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
     /// Class describing metadata reflecting
     /// how the setting of values need to be applied.
     /// </summary>
-    public class SetMetadata
+    public class SetMetadata : Infragistics.Models.Data.DataObject
     {
+        /// <summary>
+        /// The type information of <see cref="SetMetadata"/>: member metadata of this model are data objects.
+        /// </summary>
+        public static readonly Infragistics.Models.Data.DataType DataTypeInstance = new Infragistics.Models.Data.DataType(
+            "Infragistics.Prototypes.Model.Views.Interactions", "SetMetadata", Infragistics.Models.Data.DataTypeKind.Class,
+            typeof(SetMetadata), typeof(Infragistics.Models.Data.DataObject), null, t => new SetMetadata(), null, null);
+
+        public override Infragistics.Models.Data.DataType GetDataType()
+        {
+            return DataTypeInstance;
+        }
+
         /// <summary>
         /// Indicates whether the old value should merge into the new.
         /// </summary>

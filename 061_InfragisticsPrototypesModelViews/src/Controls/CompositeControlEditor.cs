@@ -115,7 +115,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls {
 			// filter out parts without other parts present in editing objects
 			var filteredParts = parts
 				.Where(p => p.CompositeParts != null && p.CompositeParts
-					.Any(cp => !parts.Contains(cp)))
+					.Any(cp => !parts.Contains(cp as ICompositeControlPart)))
 				.ToList();
 
 			if (filteredParts.Count == 0) {
@@ -126,7 +126,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls {
 			// and surround it
 			foreach (var otherPart in filteredParts) {
 
-				foreach (var part in otherPart.CompositeParts.Where(cp => !parts.Contains(cp))) {
+				foreach (var part in otherPart.CompositeParts.Where(cp => !parts.Contains(cp as ICompositeControlPart))) {
 
 					if (part.IsAncestorOf(container)) {
 						return false;
@@ -135,7 +135,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls {
 					// getting absolute bounds of part
 					// this is needed because of the drag adoner weird logic
 
-					if (!VisualContext.GetBounds(container).Contains(VisualContext.GetBounds(part))) {
+					if (!VisualContext.GetBounds(container, null).Contains(VisualContext.GetBounds(part, null))) {
 						return false;
 					}
 				}

@@ -31,7 +31,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             _sceneEditor = sceneEditor;
         }
 
-        private IViewContext ViewContext
+        private IVisualContext ViewContext
         {
             get
             {
@@ -75,7 +75,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
             // Ancestors are walked nearest first. Reaching the group before any SharedControl
             // means the control already sits inside it.
-            foreach (var ancestor in model.Ancestors())
+            foreach (var ancestor in model.Ancestors<ViewElement>())
             {
                 if (Object.ReferenceEquals(ancestor, group))
                 {
@@ -86,12 +86,12 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 // whose own nearest SharedControl is that same instance.
                 if (ancestor is SharedControl)
                 {
-                    return Object.ReferenceEquals(group.FirstAncestor<SharedControl>(), ancestor);
+                    return Object.ReferenceEquals(group.GetFirstAncestor<SharedControl>(), ancestor);
                 }
             }
 
             // A control outside every SharedControl may not join a group that lives inside one.
-            if (group.FirstAncestor<SharedControl>() != null)
+            if (group.GetFirstAncestor<SharedControl>() != null)
             {
                 return false;
             }
@@ -295,7 +295,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 // The unfiltered input is passed on; AddToGroup applies the grouping filter
                 // itself.
-                var otherElements = elementsToGroup.ExcludeItem(group);
+                var otherElements = elementsToGroup.Where(e => e != group);
 
                 AddToGroup(@group, otherElements);
                 return group;

@@ -34,7 +34,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     	/// <summary>
     	/// Gets the view context.
     	/// </summary>
-    	public IViewContext ViewContext
+    	public IVisualContext ViewContext
     	{
     		get { return _editor.ViewContext; }
     	}
@@ -121,7 +121,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             {
                 // The target's components are checked as well as the target itself, since they are
                 // extracted along with it.
-                foreach (var control in target.GetControlComponents().Concat(target))
+                foreach (var control in CompositeControlEditor.GetControlComponents(target).Concat(new[] { target }))
                 {
                     // Check for nested screen part -> can't extract
                     if (DataVisitor.GetObjects(control).OfType<ScreenPartInstance>().Any())
@@ -199,7 +199,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         {
             // Components of each selected control join the selection, so they move into the part
             // and are removed with it.
-            controls = controls.Union(controls.SelectMany(e => e.GetControlComponents())).ToList();
+            controls = controls.Union(controls.SelectMany(e => CompositeControlEditor.GetControlComponents(e))).ToList();
             var array = controls.GetTopLevelElements<Control>().ToList();
             if (array.Count > 0)
             {
@@ -216,7 +216,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 {
                     throw DataContract.RaiseInvalidOperationException("ViewHost is not configured on edited view.");
                 }
-                var viewContext = viewHost.ViewContext;
+                var viewContext = (IVisualContext)viewHost.ViewContext;
 
                 var newScreenPart = CreateScreenPart(array);
                 // Elements that share no parent container go to the scene's root layer.
@@ -363,12 +363,12 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 Opacity = containerBox.Opacity
             };
 
-            var childSize = this.ViewContext.GetBounds(containerBox);
+            var childSize = this.ViewContext.GetBounds(containerBox, null);
             // Children keep their offsets within the box, with no move to zero, and shift by the
             // padding. For example, a left padding of 10.6 and a top padding of 5 move a child at
             // (0,0) to (10,5).
             var childrenTranslate = new Position((int)containerBox.Padding.Left, (int)containerBox.Padding.Top);
-            return this.CreateScreenpartFrom(new HashSet<Control>(containerBox.Content.Children), childSize.Dimensions, containerBox.ParentContainer, options, false, childrenTranslate);
+            return this.CreateScreenpartFrom(new HashSet<Control>(containerBox.Content.Children), new Dimensions((int)childSize.Width, (int)childSize.Height), containerBox.ParentContainer, options, false, childrenTranslate);
         }
 
         private ScreenPart CreateScreenpartFrom(IEnumerable<Control> controls, Dimensions screenPartSize = default(Dimensions), IContainer parent = null, CreateScreenPartOptions options = null, bool translateToZero = true, Position translateChildren = default)
@@ -376,7 +376,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             // Components are added, nested elements are dropped, and the rest are ordered by
             // z-order so the key-frame operations keep the stacking order.
             var models = controls
-                .Union(controls.SelectMany(e => e.GetControlComponents()))
+                .Union(controls.SelectMany(e => CompositeControlEditor.GetControlComponents(e)))
                 .GetTopLevelElements<Control>()
                 .OrderBy(Infragistics.Prototypes.Model.Views.ViewElementTreeHelper.CompareZOrder)
                 .ToList();
@@ -385,11 +385,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             if (screenPartSize == Dimensions.Zero)
             {
                 var size = this.ViewContext.GetBounds(models);
-                screenPartSize = size.Dimensions;
+                screenPartSize = new Dimensions((int)size.Width, (int)size.Height);
             }
 
             // ToZero is used unless the caller keeps positions, as the container-box path does.
-            var copyOptions = new CopyOptions(CopyInteractions.Navigations, translateToZero ? CopyOptions.Translate.ToZero : CopyOptions.Translate.Keep, isScreenPart: false);
+            var copyOptions = new CopyOptions(CopyInteractions.Navigations, translateToZero ? CopyOptions.Translate.Zero : CopyOptions.Translate.None, false, null);
 
             // Copies are made so the originals stay in the scene until the caller removes them.
             var spInstanceModels = this._copyPasteEditor.Copy(models, copyOptions).ToList();
@@ -434,7 +434,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             for (int i = 0; i < models.Count; i++)
             {
                 var model = models[i];
-                model.Visit((owner, prop, value) =>
+                DataVisitor.Visit(model, (owner, prop, value) =>
                 {
                     // prop is null when the value is the root model itself.
                     if (prop != null)

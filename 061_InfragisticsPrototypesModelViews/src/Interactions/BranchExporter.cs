@@ -1,6 +1,7 @@
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Transactions;
+using Infragistics.Models.Data.Visitors;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.Prototypes.Model.Views.Primitives;
@@ -281,7 +282,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 		{
 			if (scene != editor.View.DefaultScene)
 			{
-				editor.ChangeBasedOnScene(scene, editor.View.MainScene);
+				editor.ChangeBasedOnScene(scene, editor.View.MainScene, false);
 				editor.RemoveScene(editor.View.DefaultScene, true);
 			}
 		}

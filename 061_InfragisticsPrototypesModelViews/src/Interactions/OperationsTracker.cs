@@ -692,7 +692,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 // Scanning starts after index 0, so an operation already first stays where it is.
                 // The cast throws unless the property is a DataMember.
                 SwapBefore(0, op => (op.Kind == OperationType.Set) &&
-                                 (((DataMember)((SetOperation)op).Property).GetMetadata<SetMetadata>().Order
+                                 ((((DataMember)((SetOperation)op).Property).GetMetadata<SetMetadata>() ?? SetMetadata.GetDefault()).Order
                                      == SetOrder.First));
             }
             internal void SwapAfterRemoveOperations()

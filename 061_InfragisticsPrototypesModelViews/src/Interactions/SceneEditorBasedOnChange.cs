@@ -77,7 +77,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             var intoSceneTransitions = editor.ScenesGraph.GetTransitionsTo(scene).Where(t => t.IsNext).ToArray();
             foreach(var transition in intoSceneTransitions)
             {
-                editor.RemoveTransition(transition, null);
+                editor.RemoveTransition(transition);
                 removedToSceneTransitions.Add(transition);
             }
             return removedToSceneTransitions;
@@ -250,7 +250,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                         {
                             editor.EditKeyFrame(kfTrigger);
                         }
-                        var trigger = editor.ResolveTrigger(t, null, false);
+                        var trigger = editor.ResolveTrigger(t, false);
                         if (trigger != null)
                         {
                             var existingTransition = editor.GetTransition(newParent, trigger, t.DataEvent, t.Condition);
@@ -261,7 +261,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                             {
                                 if (existingTransition != null)
                                 {
-                                    editor.RemoveTransition(existingTransition, null);
+                                    editor.RemoveTransition(existingTransition);
                                 }
                                 editor.AddSwitchToScene(
                                     trigger,
@@ -286,7 +286,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                     if (!handledTransitions.Contains(t) || !oldParentBased)
                     {
                         editor.EditKeyFrame(t.SourceKeyFrame);
-                        var trigger = editor.ResolveTrigger(t, null, true);
+                        var trigger = editor.ResolveTrigger(t, true);
                         var tx = editor.GetTransition(t.SourceKeyFrame.Scene, trigger, t.DataEvent, t.Condition);
                         // When the new parent is based on the old parent, no transition with the
                         // same trigger, event and condition may already exist at the source.

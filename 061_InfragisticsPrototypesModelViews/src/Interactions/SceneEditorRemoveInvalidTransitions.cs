@@ -70,6 +70,21 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
         }
 
         /// <summary>
+        /// Drops the commands of the element and its descendants that switch to missing scenes.
+        /// </summary>
+        public static void RemoveInvalidTransitions(SceneEditor editor, DataObject element) {
+            foreach (DataObject newObject in DataVisitor.GetObjects(element)) {
+                foreach (var newObjectCommandsForEvent in newObject.GetEventCommands().ToList()) {
+                    foreach (Command command in newObjectCommandsForEvent.Value.ToList()) {
+                        if (!SceneEditorRemoveInvalidTransitions.IsValidCommand(editor, command)) {
+                            newObject.RemoveCommand(newObjectCommandsForEvent.Key, command.GetCondition());
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// Collects templates added by operations in the default scene and its descendant scenes,
         /// then the operations each template claims as invalid. Results come as one tuple per scene
         /// per template. Loading runs at once, but marking and grouping run only when the result is

@@ -54,7 +54,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
                 // removal changes the graph being enumerated.
                 foreach (SceneTransition transition in editor.ScenesGraph.GetTransitionsTo(s).ToList()) {
                     if (!transition.IsDisconnected) {
-                        editor.RemoveTransition(transition, null);
+                        editor.RemoveTransition(transition);
                         editor.Flush();
                     }
 
@@ -89,7 +89,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
                     // transitions of moved children are not touched.
                     foreach (SceneTransition transition in editor.ScenesGraph.GetTransitionsFrom(s, false).ToList()) {
                         if (!transition.IsDisconnected) {
-                            editor.RemoveTransition(transition, null);
+                            editor.RemoveTransition(transition);
                             editor.Flush();
                         }
 

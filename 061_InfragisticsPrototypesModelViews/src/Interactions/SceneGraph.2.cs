@@ -802,7 +802,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
                 }
             }
             else {
-                IEnumerable<KeyFrame> targetNotDependentKeyFrames = target.Scene.KeyFrames.TakeWhile(k => k != target).Concat(target);
+                IEnumerable<KeyFrame> targetNotDependentKeyFrames = target.Scene.KeyFrames.TakeWhile(k => k != target).Concat(new[] { target });
                 bool sourceFound = source == null;
                 IEnumerable<SceneInstance> dependsOn = GetBasedOnPathTo(target.Scene, includeTarget: false);
                 foreach (KeyFrame keyFrame in dependsOn.SelectMany(i => i.Scene.KeyFrames).Concat(targetNotDependentKeyFrames)) {
@@ -841,7 +841,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
             DataContract.NotNull(viewElement, "viewElement");
             ViewElement current = viewElement;
             do {
-                ViewElement parent = current.GetVisualParent(useChildTemplates: false);
+                ViewElement parent = current.GetVisualParent();
                 if (parent == null) {
                     if (current is View) {
                         return null;
@@ -971,7 +971,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
         private void RemoveActionTransition(Scene source, string relativeTrigger, string dataEventName, Command command, CommandCondition condition, TransitionKind kind) {
             string trigger = GetTriggerPath(command, relativeTrigger);
             SceneInstance sceneInstance = GetSceneInstance(source);
-            SceneTransition change = sceneInstance.RemoveChildTransition(trigger, dataEventName, condition, kind, targetSceneId: null, tryResurrect: false);
+            SceneTransition change = sceneInstance.RemoveChildTransition(trigger, dataEventName, condition, kind, null, false);
             if (change != null) {
                 NotifyTransitionRemoved(change);
             }
@@ -1430,6 +1430,10 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
                 }
                 owner = GetTemplateAncestor(GetParentInDocument(owner.Control));
             }
+        }
+
+        public IEnumerable<Operation> GetDependentOperations(string id) {
+            return _dependentOperationTracker.GetDependentOperations(id);
         }
 
         /// <summary>

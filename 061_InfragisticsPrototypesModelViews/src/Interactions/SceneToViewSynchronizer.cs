@@ -13,6 +13,7 @@ using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Templates;
 using Infragistics.Prototypes.Model.Views.Interactions.Operations;
 using Infragistics.Prototypes.Model.Views.Operations;
+using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Models.Injection;
 
 namespace Infragistics.Prototypes.Model.Views.Interactions
@@ -222,6 +223,65 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             }
         }
 
+        internal void BeforeRenderingControl(Control control)
+        {
+            _sceneTracker.GetViewObject(control, true);
+        }
+
+        /// <summary>
+        /// The view root maps to the scene root. An object not found in the scene bind scope may
+        /// have moved to the scope of the instance of the shared control that owns it.
+        /// </summary>
+        public T ToSceneObject<T>(T viewObject, bool throwIfNotFound = true) where T : DataObject
+        {
+            return ToSceneObject(_sceneTracker.SceneBindScope, viewObject, throwIfNotFound);
+        }
+
+        private T ToSceneObject<T>(IBindScope bindScope, T viewObject, bool throwIfNotFound) where T : DataObject
+        {
+            DataContract.NotNull(viewObject, "viewObject");
+            if (viewObject == _sceneTracker.View)
+                return _sceneTracker.SceneView as T;
+
+            if (_rootEditor.SceneViewDocument.Contains(viewObject))
+                return viewObject;
+
+            var result = bindScope.ToSceneObject(viewObject, null, false);
+            if (result == null)
+            {
+                var root = _rootEditor.ViewDocument.GetAncestors<Operation>(viewObject, true).FirstOrDefault();
+                var owner = root == null ? null : root.ParentElement as SharedControl;
+                if (owner != null)
+                {
+                    var mapping = ToSceneObject(bindScope, owner, throwIfNotFound);
+                    var otherBindScope = mapping == null ? null : DataBindingResolver.GetBindScope(mapping.Instance, false);
+                    if (otherBindScope != null && otherBindScope != bindScope)
+                    {
+                        return ToSceneObject(otherBindScope, viewObject, throwIfNotFound);
+                    }
+                }
+            }
+
+            if (result != null && Templates.Templates.IsTemplatePart(result, false))
+            {
+                // The nearest shared part turns the template part into its instance object.
+                for (var part = result as ViewElement; part != null; part = part.ParentElement)
+                {
+                    var shared = part as SharedPart;
+                    if (shared != null)
+                    {
+                        result = Templates.Templates.ToInstanceObject(shared, result);
+                        break;
+                    }
+                }
+            }
+
+            if (result == null && throwIfNotFound)
+                throw new ArgumentException(EX.SceneObjectNotFound);
+
+            return result;
+        }
+
         internal void Clear()
         {
             // Shared-control trackers are dropped, but the cached scene editors are kept.
@@ -294,7 +354,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             this.ProcessAttachDetachElements();
         }
 
-        private OperationsTracker GetSharedControlTracker(SharedControl control)
+        internal OperationsTracker GetSharedControlTracker(SharedControl control)
         {
             SharedControlTracker result;
             // A tracker whose template has been reapplied is unbound and replaced by a new, bound

@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         private static readonly PasteOptions _PasteDefaultsForExistingElements = new PasteOptions(CopyInteractions.All);
         private static readonly PasteOptions _PasteDefaultsForNewElements = new PasteOptions(CopyInteractions.None);
         private static readonly CopyOptions _CopyDefaults = new CopyOptions(
-            CopyInteractions.All, CopyOptions.Translate.Absolute, true);
+            CopyInteractions.All, CopyOptions.Translate.Absolute, true, null);
 
         #region Construction
 
@@ -57,7 +57,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             _basePath = basePath;
             _elementIdGenerator = elementIdGenerator;
         }
-        private IViewContext ViewContext
+        private IVisualContext ViewContext
         {
             get { return _editor.ViewContext; }
         }
@@ -184,7 +184,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             }
 
             List<Control> copiedControls = new List<Control>();
-            CopyCloneWriter copyWriter = new CopyCloneWriter(_editor, options, options.CloneContext ?? new CloneContext(trackPhantoms: true));
+            CopyCloneWriter copyWriter = new CopyCloneWriter(_editor, options, options.CloneContext ?? new CloneContext(true));
             foreach (Control element in controls)
             {
                 Control copiedElement = (Control)element.Clone(copyWriter);
@@ -344,7 +344,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 // keyframe are replayed on it.
                 if (removedControls != null && removedControls.TryGetValue(control, out entry))
                 {
-                    Control clone = (Control)entry.OperationResult.Value;
+                    Control clone = (Control)entry.OperationResult.OldItem;
                     Insert(container, clone);
 
                     OperationContext context = _editor.CurrentOperationContext;
@@ -670,12 +670,12 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         /// </summary>
         private class RemovedControlEntry
         {
-            private readonly IOperationResult _operationResult;
+            private readonly AppliedRemove _operationResult;
             private readonly string _operationTarget;
             private readonly Control _pastedControl;
             private readonly List<Operation> _differences;
 
-            public RemovedControlEntry(IOperationResult operationResult, string operationTarget, Control pastedControl)
+            public RemovedControlEntry(AppliedRemove operationResult, string operationTarget, Control pastedControl)
             {
                 _operationResult = operationResult;
                 _operationTarget = operationTarget;
@@ -683,7 +683,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 _differences = new List<Operation>();
             }
 
-            public IOperationResult OperationResult
+            public AppliedRemove OperationResult
             {
                 get { return _operationResult; }
             }
@@ -773,7 +773,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             // ToDictionary throws if two applied remove operations share a target. Paste catches
             // that and returns an empty result.
             var keyFrameOperations = _editor.GetAppliedOperations(_editor.CurrentKeyFrame);
-            var removeOperations = keyFrameOperations.Where((o) => o.Definition.OperationType == OperationType.Remove)
+            var removeOperations = keyFrameOperations.OfType<AppliedRemove>()
                 .ToDictionary((o) => o.Definition.Target);
 
             foreach (Control control in controls)
@@ -781,7 +781,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 // Only a pasted control whose id, combined with the target container's scope,
                 // matches a remove applied in the current keyframe is a candidate for restoring.
                 string target = ObjectReference.Combine(scope, control.Id);
-                IOperationResult operationResult;
+                AppliedRemove operationResult;
                 if (removeOperations.TryGetValue(target, out operationResult))
                 {
                     removedControls.Add(new RemovedControlEntry(operationResult, target, control));
@@ -1021,7 +1021,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
                     if (target.Instance != null)
                     {
-                        var differences = Operations.Differences.GetDifferences(target.Instance, source.Instance);
+                        var differences = Differences.GetDifferences(target.Instance, source.Instance);
                         target.Customizations.AddRange(PreProcessCustomizations(differences));
                         target.Reapply();
                     }
@@ -1036,7 +1036,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             {
                 // For a shared part, the customizations are the differences from its template
                 // content to its current instance.
-                var differences = Operations.Differences.GetDifferences(source.TemplateControl.Content, source.Instance);
+                var differences = Differences.GetDifferences(source.TemplateControl.Content, source.Instance);
                 target.Customizations.ReplaceWith(PreProcessCustomizations(differences));
             }
 

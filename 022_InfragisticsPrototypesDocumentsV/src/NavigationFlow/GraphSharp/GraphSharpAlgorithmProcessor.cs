@@ -100,7 +100,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow.GraphSharp
 			bool flag = OverlapRemovalAlgorithmFactory<PocVertex>.IsValidAlgorithm(OverlapRemovalAlgorithmType);
 			// Positions are returned untouched when removal is skipped, when the algorithm name is
 			// invalid, or when Automatic mode and the layout reports it needs no removal.
-			if (OverlapRemovalConstraint == AlgorithmConstraints.Skip || (OverlapRemovalConstraint == AlgorithmConstraints.Automatic && (!LayoutAlgorithmFactory.NeedOverlapRemoval(layoutAlgorithmType) || !flag)) || (OverlapRemovalConstraint == AlgorithmConstraints.Custom && !flag))
+			if (OverlapRemovalConstraint == AlgorithmConstraints.Skip || (OverlapRemovalConstraint == AlgorithmConstraints.Automatic && (!LayoutAlgorithmFactory.NeedOverlapRemoval(layoutAlgorithmType) || !flag)) || (OverlapRemovalConstraint == AlgorithmConstraints.Must && !flag))
 			{
 				return positions;
 			}

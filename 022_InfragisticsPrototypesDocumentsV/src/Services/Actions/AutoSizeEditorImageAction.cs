@@ -10,7 +10,6 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Services;
-using TextBlock = Infragistics.Prototypes.Model.Views.Controls.TextBlock;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.Actions
 {

@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Actions
             this.Services.Surface.FocusDesignSurface();
         }
 
-        protected override bool OnLoading(DataObject model, System.Action<Controls.Design.EditorAction> reloadActionCallback)
+        protected override bool OnLoading(DataObject model, System.Action<Prototypes.Controls.Design.EditorAction> reloadActionCallback)
         {
             _group = model as Group;
             // Only groups qualify; any other model makes the action unavailable.

@@ -3,7 +3,6 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Windows;
-    using Documents.Model;
     using Documents.Services;
     using Documents.Services.Alignment;
     using Infragistics.Controls.Primitives;

@@ -19,6 +19,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
     using Infragistics.Prototypes.Model.Views.Primitives;
     using Infragistics.Prototypes.Model.Views.Templates;
     using Infragistics.Designers.Services;
+    using Infragistics.Prototypes.Model.Views.Data;
+    using Page = Infragistics.Prototypes.Model.Views.Page;
 
     /// <summary>
     /// Encapsulates services used to edit design-time templates.

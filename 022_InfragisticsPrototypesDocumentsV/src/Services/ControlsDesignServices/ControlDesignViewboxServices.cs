@@ -1,3 +1,4 @@
+using System.Windows;
 using Infragistics.Prototypes.Controls.Design.Services;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;

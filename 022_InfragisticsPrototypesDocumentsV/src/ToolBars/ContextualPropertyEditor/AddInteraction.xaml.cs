@@ -13,7 +13,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using Control = Infragistics.Prototypes.Model.Views.Control;
-using SR = Infragistics.Prototypes.Model.Views.Interactions.SR;
+using SR = Infragistics.Prototypes.Documents.Views.SR;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {

@@ -59,7 +59,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             return isDefined;
         }
 
-        public override object ConvertFrom(object value, MetadataService metadataService)
+        public override object ConvertFrom(object value, IMetadataService metadataService)
         {
             if (value is Data)
             {

@@ -573,7 +573,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                 return obj is Infragistics.Prototypes.Model.Views.Content;
             }
 
-            public override object ConvertFrom(object value, Infragistics.Models.PropertyEditor.MetadataService metadataService)
+            public override object ConvertFrom(object value, Infragistics.Models.PropertyEditor.IMetadataService metadataService)
             {
                 if (value is Dimensions)
                 {

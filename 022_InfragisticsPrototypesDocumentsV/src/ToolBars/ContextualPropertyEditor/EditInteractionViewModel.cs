@@ -12,6 +12,7 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Data;
 using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.Prototypes.Model.Views.Interactions;
+using ErrorKind = Infragistics.Prototypes.Documents.Views.ToolBars.States.ErrorKind;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {

@@ -43,7 +43,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			base.OnUnbind();
 		}
 
-		protected override ImageSource LoadThumbnail()
+		protected override ImageSource LoadThumbnail(ThumbnailPriority priority = ThumbnailPriority.Low)
 		{
 			if (this.Services != null && Scene != null)
 			{

@@ -75,8 +75,26 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 	/// <summary>
 	/// Class implementing async loading of target information.
 	/// </summary>
-	public static class TargetInfoLoader
+	public class TargetInfoLoader
     {
+        private readonly ViewDesignerServices _services;
+
+        /// <summary>
+        /// The loader the designer's container hands out, bound to the designer's services.
+        /// </summary>
+        public TargetInfoLoader(ViewDesignerServices services)
+        {
+            _services = services;
+        }
+
+        /// <summary>
+        /// Asynchronously loads the <see cref="TargetInfo"/> of the target with this designer's services.
+        /// </summary>
+        public void GetTargetInfo(SceneInstance target, AsyncCallback<TargetInfo> callback)
+        {
+            GetTargetInfo(_services, target, callback);
+        }
+
         /// <summary>
         /// Asynchronously loads a <see cref="TargetInfo"/> object, using the specified services and target.
         /// </summary>

@@ -25,6 +25,27 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         /// <param name="dataEvent">The data event in which the commands are defined.</param>
         /// <param name="condition">The condition for which the command is supposed to handle.</param>
         /// <returns><status>True</status> if a handler is defined, otherwise <status>False</status></returns>
+        /// <summary>
+        /// Removes the commands of every event of the object that the selector picks; entries that
+        /// are not a Command are always removed (060's newer core).
+        /// </summary>
+        public static void RemoveCommands(DataObject obj, Func<Command, bool> selector)
+        {
+            foreach (DataEvent dataEvent in obj.GetDataType().GetMembers<DataEvent>(true))
+            {
+                if (dataEvent.HasCommand(obj))
+                {
+                    var commands = dataEvent.GetCommands(obj);
+                    for (int i = commands.Count - 1; i >= 0; i--)
+                    {
+                        var command = commands[i] as Command;
+                        if (command == null || selector(command))
+                            commands.RemoveAt(i);
+                    }
+                }
+            }
+        }
+
         public static bool HasHandler(DataObject dataObject, DataEvent dataEvent, CommandCondition condition)
         {
             // The element is mapped to its virtual element; when none exists yet there can be no

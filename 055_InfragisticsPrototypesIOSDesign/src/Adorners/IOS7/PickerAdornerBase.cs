@@ -191,17 +191,17 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.IOS7
 
         public void SendToBackDisabled()
         {
-            SetZIndex(AdornerIndex.Level0);
+            SetZIndex(AdornerIndex.Default);
         }
 
         public void SendToBackEnabled()
         {
-            SetZIndex(AdornerIndex.Level1);
+            SetZIndex(AdornerIndex.First);
         }
 
         public void BringToFront()
         {
-            SetZIndex(AdornerIndex.Level2);
+            SetZIndex(AdornerIndex.Second);
         }
 
         public override void UpdateRelativeProperties(DataObject model, FrameworkElement visual)

@@ -41,6 +41,64 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// </summary>
 		public static readonly DataProperty MarginExtensionProperty = Extension("Margin", typeof(Thickness), new Thickness(0));
 
+		/// <summary>
+		/// Whether the designer shows an element that its form factor visibility hides.
+		/// </summary>
+		public static readonly DataProperty IgnoreFormFactorVisibilityExtensionProperty = Extension("IgnoreFormFactorVisibility", typeof(bool), false);
+
+		/// <summary>
+		/// The space between the contents of side by side columns (the visual container's default, 30), and the space between
+		/// the container's vertical borders and its rows.
+		/// </summary>
+		public static readonly DataProperty GutterProperty = DataProperty.Create(DataTypeInstance, "Gutter", typeof(int), 30),
+			PaddingProperty = DataProperty.Create(DataTypeInstance, "Padding", Primitives.ThicknessDataType.Instance, new Thickness(0));
+
+		private int _gutter = 30;
+		private Thickness _padding;
+
+		public int Gutter
+		{
+			get { return _gutter; }
+			set { if (_gutter != value) DataObjectImpl.SetValue(this, GutterProperty, value, null, ref _gutter); }
+		}
+
+		public Thickness Padding
+		{
+			get { return _padding; }
+			set { if (_padding != value) DataObjectImpl.SetValue(this, PaddingProperty, value, null, ref _padding); }
+		}
+
+		public static bool GetIgnoreFormFactorVisibility(DataObject obj)
+		{
+			return (bool)IgnoreFormFactorVisibilityExtensionProperty.GetValue(obj);
+		}
+
+		public static void SetIgnoreFormFactorVisibility(DataObject obj, bool value)
+		{
+			IgnoreFormFactorVisibilityExtensionProperty.SetValue(obj, value);
+		}
+
+		protected override object GetValue(DataProperty prop, bool createDefaultInstance)
+		{
+			if (prop == GutterProperty) return Gutter;
+			if (prop == PaddingProperty) return Padding;
+			return base.GetValue(prop, createDefaultInstance);
+		}
+
+		protected override void SetValue(DataProperty prop, object value)
+		{
+			if (prop == GutterProperty) Gutter = (int)value;
+			else if (prop == PaddingProperty) Padding = (Thickness)value;
+			else base.SetValue(prop, value);
+		}
+
+		protected override void WriteValues(Infragistics.Models.Data.Serialization.IDataPropertyWriter writer)
+		{
+			writer.WriteInt(GutterProperty, _gutter);
+			writer.WriteObject(PaddingProperty, _padding);
+			base.WriteValues(writer);
+		}
+
 		private static DataProperty Extension(string name, System.Type type, object defaultValue)
 		{
 			return DataProperty.Create(DataTypeInstance, name, type, defaultValue, DataPropertyFlags.Extension);
@@ -50,7 +108,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		{
 			collection.AddRange(new DataMember[] { HorizontalAlignmentExtensionProperty, SpanXsExtensionProperty, SpanSmExtensionProperty, SpanMdExtensionProperty,
 				SpanLgExtensionProperty, OffsetXsExtensionProperty, OffsetSmExtensionProperty, OffsetMdExtensionProperty, OffsetLgExtensionProperty,
-				VisibilityXsExtensionProperty, VisibilitySmExtensionProperty, VisibilityMdExtensionProperty, VisibilityLgExtensionProperty, MarginExtensionProperty });
+				VisibilityXsExtensionProperty, VisibilitySmExtensionProperty, VisibilityMdExtensionProperty, VisibilityLgExtensionProperty, MarginExtensionProperty,
+				IgnoreFormFactorVisibilityExtensionProperty, GutterProperty, PaddingProperty });
 		}
 
 		public override DataType GetDataType()

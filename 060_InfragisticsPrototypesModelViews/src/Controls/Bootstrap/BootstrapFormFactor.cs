@@ -5,6 +5,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 	/// </summary>
 	public enum BootstrapFormFactor
 	{
+		/// <summary>No form factor, e.g. for content outside a scrollable container.</summary>
+		None = -1,
 		ExtraSmall,
 		Small,
 		Medium,

@@ -7,6 +7,9 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 	{
 		SizeToImage,
 		Uniform,
-		UniformToFill
+		UniformToFill,
+		// the later names the designer offers
+		StretchToFill = UniformToFill,
+		Stretch = Uniform
 	}
 }

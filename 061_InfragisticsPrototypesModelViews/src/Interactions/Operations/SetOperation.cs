@@ -76,7 +76,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
                         {
                             // The earlier step is dropped only when the metadata allows it.
                             // Otherwise it stays unchanged, but this step is still absorbed.
-                            if (this.Property.GetMetadata<SetMetadata>().MergeOldValue)
+                            if ((this.Property.GetMetadata<SetMetadata>() ?? SetMetadata.GetDefault()).MergeOldValue)
                                 context.RemoveOperation(oldOperation);
                         }
                         else if (this.EqualValues(oldOperation.SceneNewValue, this.SceneNewValue) == false)
