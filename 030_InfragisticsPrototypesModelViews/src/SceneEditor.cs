@@ -2795,5 +2795,35 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 }
             }
         }
+
+        // Members the CopyPasteEditor chain (061 Views.Editors.cs, ViewportEditor.cs) calls.
+
+        /// <summary>
+        /// The operation context of the key frame being edited.
+        /// </summary>
+        public OperationContext CurrentOperationContext
+        {
+            get { return _currentOperationContext; }
+        }
+
+        /// <summary>
+        /// The applied operations whose definitions belong to the key frame.
+        /// </summary>
+        public IEnumerable<IAppliedOperation> GetAppliedOperations(KeyFrame keyFrame)
+        {
+            return _rollbackActions.Operations.Where(o => o.Definition.KeyFrame == keyFrame);
+        }
+
+        /// <summary>
+        /// Updates the view object when the first key frame of a root scene is edited; otherwise
+        /// sets the value on the element directly (the copy stands in 022 ViewDesignerServices.2.cs).
+        /// </summary>
+        public void SetValueOrUpdateViewObjectIfFirstSceneAndKeyframe<T>(T element, Action<T> setter) where T : DataObject
+        {
+            if (CurrentScene.IsRootScene && CurrentKeyFrame == CurrentScene.KeyFrames.First())
+                UpdateViewObject(element, setter);
+            else
+                setter(element);
+        }
     }
 }

@@ -64,6 +64,12 @@ namespace Infragistics.Prototypes.Model.Views {
 		public static readonly DataProperty StateProperty = DataProperty.Create(DataTypeInstance, "State", typeof(string), string.Empty, DataPropertyFlags.None);
 		string _state = string.Empty;
 
+		static SharedControl() {
+			// 060: a State set is applied first and does not merge into the earlier set.
+			DataObjectImpl.SetMetadataCapacity(StateProperty, 1);
+			DataObjectImpl.AddMetadata(StateProperty, new SetMetadata() { MergeOldValue = false, Order = SetOrder.First });
+		}
+
 		public string State {
 			get { return _state; }
 			set {

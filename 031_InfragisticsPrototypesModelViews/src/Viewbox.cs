@@ -68,9 +68,6 @@ namespace Infragistics.Prototypes.Model.Views
         }
 
         /// <summary>
-        /// The width an element's content is sized to inside a viewport; NaN when the content fills it (060's newer core).
-        /// </summary>
-        /// <summary>
         /// Whether the viewport spans the content's width from its left edge (060's newer core).
         /// </summary>
         public bool FitWidth
@@ -100,6 +97,9 @@ namespace Infragistics.Prototypes.Model.Views
             }
         }
 
+        /// <summary>
+        /// The width an element's content is sized to inside a viewport; NaN when the content fills it (060's newer core).
+        /// </summary>
         public static readonly DataProperty ContentWidthExtensionProperty = DataProperty.Create(DataTypeInstance, "ContentWidth", typeof(double), double.NaN, DataPropertyFlags.Extension);
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Infragistics.Prototypes.Model.Views
         /// </summary>
         public static void SetPosition(this IVisualContext visualContext, ViewElement element, Position point)
         {
-            var bounds = element.GetBounds(false);
+            var bounds = element.GetBounds();
 
             if (bounds == null)
                 return;

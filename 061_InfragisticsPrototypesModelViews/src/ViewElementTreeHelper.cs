@@ -142,7 +142,7 @@ namespace Infragistics.Prototypes.Model.Views
             return false;
         }
 
-        public static T FirstAncestor<T>(ViewElement element) where T : class
+        public static T FirstAncestor<T>(this ViewElement element) where T : class
         {
             return
                 Ancestors<T>(element).FirstOrDefault();
@@ -166,7 +166,7 @@ namespace Infragistics.Prototypes.Model.Views
             }
         }
 
-        public static IEnumerable<ViewElement> Ancestors(ViewElement element)
+        public static IEnumerable<ViewElement> Ancestors(this ViewElement element)
         {
             return Ancestors<ViewElement>(element);
         }

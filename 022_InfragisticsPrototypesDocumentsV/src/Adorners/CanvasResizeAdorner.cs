@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Infragistics.Controls.Interactions;
 using Infragistics.Designers;
 using Infragistics.Designers.Features;
 using Infragistics.Designers.Input;

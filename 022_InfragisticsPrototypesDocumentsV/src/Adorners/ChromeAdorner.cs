@@ -69,7 +69,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 					return;
 				var gestureData = (GestureData)e.Parameter;
 				var g = (PressHoldMoveGesture)gestureData.InputGesture;
-				var hitModel = _services.GetHitModel(g.MouseHostPosition);
+				var hitModel = _services.GetHitModel(g.MouseHostPosition, null);
 				// A press on a selected element is left for that element's own move, not the
 				// frame's.
 				if (hitModel != null && _services.SelectionServices.IsSelected(hitModel))
@@ -162,7 +162,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 					else if (y + size.Height > viewSize.Height)
 						y = Math.Max(0, viewSize.Height - size.Height);
 
-					services.PageViewportServices.ChangeOffset(new Position(x, y), false);
+					services.PageViewportServices.ChangeOffset(new Infragistics.Prototypes.Model.Primitives.Position(x, y), false);
 				}
 			}
 		}

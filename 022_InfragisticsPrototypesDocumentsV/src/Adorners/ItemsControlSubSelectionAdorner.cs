@@ -5,6 +5,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
     using System.Windows;
     using System.Windows.Controls;
     using Infragistics.Prototypes.Model.Views.Controls;
+    using Infragistics.Prototypes.Model.Views;
 
     /// <summary>
     /// Adorner for a sub selection item that is also an item control.

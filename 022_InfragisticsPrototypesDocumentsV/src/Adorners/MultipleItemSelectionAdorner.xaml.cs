@@ -34,7 +34,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             base.Configure(adornedModel, adornedVisual);
 
             var selectedItem = Services.SelectionServices.Selection.First();
-            var designMetadata = selectedItem.GetDataType().GetMetadata<DesignMetadata>(inherit: true);
+            var designMetadata = selectedItem.GetDataType().GetMetadata<DesignMetadata>(true);
             var direction = designMetadata.ResizeDirection;
 
             Top.Visibility = GetVisibility(ResizeDirections.Top, direction);

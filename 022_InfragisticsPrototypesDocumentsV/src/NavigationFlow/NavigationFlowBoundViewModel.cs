@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
     using Localization;
     using Model;
     using Model.Views;
-    using NavigationFlow.GraphSharp;
+    using GraphSharp;
     using RectanglePacking;
     using Services;
     using System.Windows.Controls;
@@ -25,9 +25,9 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
     using Infragistics.Models.Data;
     using global::QuikGraph;
     using Services.Configuration.Settings;
-    using GraphSharp.Algorithms.Layout.Simple.Tree;
-    using NavigationFlow.GraphSharp.Algorithms.Layout;
-    using NavigationFlow.GraphSharp.Algorithms.Layout.Simple.Tree;
+    using global::GraphSharp.Algorithms.Layout.Simple.Tree;
+    using global::GraphSharp.Algorithms.Layout;
+    using global::GraphSharp.Algorithms.Layout.Simple.Tree;
     using Model.Files;
     using Model.Ide;
 

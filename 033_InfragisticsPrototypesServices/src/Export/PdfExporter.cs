@@ -63,7 +63,7 @@ namespace Infragistics.Prototypes.Services.Export
         private string SavePdfFile(PdfExportViewModel pdfModel, string folder, string fileName, PdfProgressReporter exportProgressReport)
         {
             Report report = new Report();
-            report.Preferences.Printing.PaperOrientation = PaperOrientation.Landscape;
+            report.Preferences.Printing.PaperOrientation = PaperOrientation.Default;
 
             //The following loop is a workaround
             //to ensure that PdfBookmarkLevelCollection.Add works fine
@@ -85,7 +85,7 @@ namespace Infragistics.Prototypes.Services.Export
             }
 
             this.CreateStatesSection(report, pdfModel, exportProgressReport);
-            string fullFileName = Path.Combine(folder, fileName);
+            string fullFileName = System.IO.Path.Combine(folder, fileName);
             // The reporter is attached after all sections are built and before Publish, so it can
             // observe publishing. It is detached only after Finish.
             exportProgressReport.AttachToReport(report, tocEntryList.Count);
@@ -113,7 +113,7 @@ namespace Infragistics.Prototypes.Services.Export
             float bandWidth = pageWidth - (TitleMargins * 2);
 
             //This band object using TitleMargins - Regarding Title and hyperlink
-            IBand band = header.AddBand(TitleMargins, TitleMargins);
+            IBand band = header.AddBand(TitleMargins, TitleMargins, 0);
             band.Width = new FixedWidth(bandWidth);
 
             IText headerText = band.AddText();
@@ -123,7 +123,7 @@ namespace Infragistics.Prototypes.Services.Export
             IText appInfoText = band.AddText();
             appInfoText.Alignment = TextAlignment.Center;
             appInfoText.AddContent(projectName.ToUpperInvariant(), this._pdfStyles.TitleStyle);
-            appInfoText.Heading = TextHeading.Heading1;
+            appInfoText.Heading = TextHeading.H1;
 
             //The objective here is to center the horizontal rule using as its width the text width + 2 * its text padding 
             appInfoText.Width = AutoWidth.Instance;
@@ -160,8 +160,8 @@ namespace Infragistics.Prototypes.Services.Export
             footer.Height = 30;
             footer.Repeat = true;
 
-            IRule footerLine = footer.AddRule(0, 5);
-            footerLine.Pen = new Pen(Colors.LightGray, DashStyle.DashDotDot);
+            IRule footerLine = footer.AddRule(0, 5, 0);
+            footerLine.Pen = new Pen(Colors.GetColor("LightGray"), DashStyle.DashDotDot);
               
             return footer;
         }
@@ -169,7 +169,7 @@ namespace Infragistics.Prototypes.Services.Export
         private void AddTableOfContentsFooter(ISection section, PdfExportViewModel pdfExportModel)
         {
             ISectionFooter footer = this.AddCommonFooter(section);
-            IGrid grid = footer.AddGrid(0, 10);
+            IGrid grid = footer.AddGrid(0, 10, 0);
             IGridColumn leftColumn = grid.AddColumn();
             // The two columns together span the landscape page width. The date always gets the
             // last 70 points, even when no footnote cell is added.
@@ -235,7 +235,7 @@ namespace Infragistics.Prototypes.Services.Export
         {
             ISectionFooter footer = this.AddCommonFooter(section);
 
-            IGrid grid = footer.AddGrid(0, 10);
+            IGrid grid = footer.AddGrid(0, 10, 0);
             IGridColumn firstColumn = grid.AddColumn();
             firstColumn.Width = new FixedWidth(FooterDateWidth);
 
@@ -382,7 +382,7 @@ namespace Infragistics.Prototypes.Services.Export
 
             IRule rule = band.AddRule();
             rule.Margins = new VerticalMargins(0);
-            rule.Pen = Pens.LightGray;
+            rule.Pen = new Pen(Colors.GetColor("LightGray"));
         }
 
         #endregion
@@ -398,7 +398,7 @@ namespace Infragistics.Prototypes.Services.Export
             stateHeader.Repeat = false;
             stateHeader.Height = 40;
 
-            IText stateHeaderName = stateHeader.AddText(20, 25);
+            IText stateHeaderName = stateHeader.AddText(20, 25, 0);
             // A null display name is written as empty text.
             stateHeaderName.AddContent(entry.DisplayName ?? string.Empty, this._pdfStyles.PageHeaderStyle);
             if (entry.HyperlinkAnchor != null)
@@ -441,7 +441,7 @@ namespace Infragistics.Prototypes.Services.Export
             // The cache lives as long as this exporter instance, across exports.
             if (! this._imageCache.TryGetValue(entry.ThumbnailId, out image))
             {
-                image = new LazyLoadedImage(System.Drawing.Image.FromFuncWriteableBitmap(entry.ScreenShootBitmap, entry.ImageWidth, entry.ImageHeight), false);
+                image = new LazyLoadedImage(ToDrawingImage(entry.ScreenShootBitmap()), false);
                 this._imageCache.Add(entry.ThumbnailId, image);
             }
 
@@ -457,9 +457,20 @@ namespace Infragistics.Prototypes.Services.Export
             // after centering, so the image sits slightly below true center.
             float horizontalMargin = 10 + Converter.PixelsToPoints((float) ((usablePageSize.Width - screenshotSize.Height) / 2));
 
-            IImage image2 = page.AddImage(image, verticalMargin, horizontalMargin);
+            IImage image2 = page.AddImage(image, verticalMargin, horizontalMargin, 0);
             image2.Height = new FixedHeight(Converter.PixelsToPoints((float) screenshotSize.Height));
             image2.Width = new FixedWidth(Converter.PixelsToPoints((float) screenshotSize.Width));
+        }
+
+        // The report library takes a GDI+ image: the rendered screenshot goes through PNG.
+        private static System.Drawing.Image ToDrawingImage(System.Windows.Media.Imaging.BitmapSource bitmap)
+        {
+            var encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
+            encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(bitmap));
+            var stream = new System.IO.MemoryStream();
+            encoder.Save(stream);
+            stream.Position = 0;
+            return System.Drawing.Image.FromStream(stream);
         }
 
         private System.Windows.Size GetUsableAreaInPixels(ISection section)

@@ -80,13 +80,13 @@ namespace Infragistics.Prototypes.Services.Export
             {
                 KeyValuePair<DocRef, IEnumerable<string>> pair = enumerator.Current;
 
-                var file = project.GetFile(pair.Key, throwIfDoesNotExist: false);
+                var file = project.GetFile(pair.Key);
                 if (file.IsStoryboard)
                 {
                     DataObject dataObject;
                     try
                     {
-                        dataObject = await this._environmentServices.OpenAsync(project.GetFile(pair.Key, throwIfDoesNotExist: false), RepositoryOptions.Detached);
+                        dataObject = await this._environmentServices.OpenAsync(project.GetFile(pair.Key), RepositoryOptions.Detached);
                     }
                     catch (Exception e)
                     {

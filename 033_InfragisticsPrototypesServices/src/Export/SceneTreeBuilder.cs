@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.Services.Export
             {
                 // Forward transitions plus Disconnect transitions. Used only to discover
                 // disconnected states.
-                return transition => NavigationTransitions(transition) || transition.Kind == TransitionKind.Disconnect;
+                return transition => NavigationTransitions(transition) || transition.Kind == TransitionKind.Disconnected;
             }
         }
 
@@ -99,7 +99,7 @@ namespace Infragistics.Prototypes.Services.Export
                 // Disconnected targets are recorded and each gets its own forward subtree. The
                 // walk continues through every target either way, so disconnects lying beyond
                 // other transitions are found too.
-                if (transition.Kind == TransitionKind.Disconnect)
+                if (transition.Kind == TransitionKind.Disconnected)
                 {
                     disconnectedStates.Add(item);
                     GetSceneTree(sceneGraph, item);

@@ -487,8 +487,9 @@ namespace Infragistics.Prototypes.Services.Impl
             }
             else
             {
+                // The documents are written by finishSave, so the dialog step itself saves nothing.
                 var documents = result.DocumentActions.Select(x => x.Item);
-                this.ShowUpdateScreensDialog(documents, (AsyncResult<UpdateScreensResult> r) => afterUpdateScreensDialogAction(r.Data), true, invokedFromCloseAction);
+                this.ShowUpdateScreensDialog(documents, (AsyncResult<UpdateScreensResult> r) => afterUpdateScreensDialogAction(r.Data));
             }
         }
 

@@ -1,5 +1,6 @@
 using System.Windows.Input;
 using Infragistics.Prototypes.Documents.Views.Services;
+using Infragistics.Prototypes.Documents.Views.Services.Notices;
 
 namespace Infragistics.Prototypes.IOS.Design.Converter
 {

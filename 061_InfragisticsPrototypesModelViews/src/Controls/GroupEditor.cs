@@ -75,7 +75,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
             // Ancestors are walked nearest first. Reaching the group before any SharedControl
             // means the control already sits inside it.
-            foreach (var ancestor in model.Ancestors<ViewElement>())
+            foreach (var ancestor in model.Ancestors())
             {
                 if (Object.ReferenceEquals(ancestor, group))
                 {
@@ -86,12 +86,12 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 // whose own nearest SharedControl is that same instance.
                 if (ancestor is SharedControl)
                 {
-                    return Object.ReferenceEquals(group.GetFirstAncestor<SharedControl>(), ancestor);
+                    return Object.ReferenceEquals(group.FirstAncestor<SharedControl>(), ancestor);
                 }
             }
 
             // A control outside every SharedControl may not join a group that lives inside one.
-            if (group.GetFirstAncestor<SharedControl>() != null)
+            if (group.FirstAncestor<SharedControl>() != null)
             {
                 return false;
             }

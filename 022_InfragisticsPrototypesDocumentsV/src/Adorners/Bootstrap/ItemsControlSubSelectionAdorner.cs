@@ -4,6 +4,7 @@ using Infragistics.Prototypes.Extensions.Behaviors;
 using Infragistics.Prototypes.Model.Views.Controls;
 using System.Windows;
 using System.Windows.Controls;
+using Infragistics.Prototypes.Model.Views;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
 {

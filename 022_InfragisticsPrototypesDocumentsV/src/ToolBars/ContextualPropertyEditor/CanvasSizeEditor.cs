@@ -451,8 +451,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                 {
                     // Only the width box is checked because BindTo always sets both boxes
                     // together.
-                    _widthTextBox.SetBinding(TextBox.TextProperty, null);
-                    _heightTextBox.SetBinding(TextBox.TextProperty, null);
+                    System.Windows.Data.BindingOperations.ClearBinding(_widthTextBox, TextBox.TextProperty);
+                    System.Windows.Data.BindingOperations.ClearBinding(_heightTextBox, TextBox.TextProperty);
                 }
             }
 

@@ -16,15 +16,6 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
     {
         #region Public API
 
-        #region HasHandler
-
-        /// <summary>
-        /// Defines whether a command handler has been registered for a particular event with the specified condition.
-        /// </summary>
-        /// <param name="dataObject">The owner object to check down. Use null for design time data objects</param>
-        /// <param name="dataEvent">The data event in which the commands are defined.</param>
-        /// <param name="condition">The condition for which the command is supposed to handle.</param>
-        /// <returns><status>True</status> if a handler is defined, otherwise <status>False</status></returns>
         /// <summary>
         /// Removes the commands of every event of the object that the selector picks; entries that
         /// are not a Command are always removed (060's newer core).
@@ -46,6 +37,15 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
             }
         }
 
+        #region HasHandler
+
+        /// <summary>
+        /// Defines whether a command handler has been registered for a particular event with the specified condition.
+        /// </summary>
+        /// <param name="dataObject">The owner object to check down. Use null for design time data objects</param>
+        /// <param name="dataEvent">The data event in which the commands are defined.</param>
+        /// <param name="condition">The condition for which the command is supposed to handle.</param>
+        /// <returns><status>True</status> if a handler is defined, otherwise <status>False</status></returns>
         public static bool HasHandler(DataObject dataObject, DataEvent dataEvent, CommandCondition condition)
         {
             // The element is mapped to its virtual element; when none exists yet there can be no

@@ -73,11 +73,6 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 			return (bool)IgnoreFormFactorVisibilityExtensionProperty.GetValue(obj);
 		}
 
-		public static void SetIgnoreFormFactorVisibility(DataObject obj, bool value)
-		{
-			IgnoreFormFactorVisibilityExtensionProperty.SetValue(obj, value);
-		}
-
 		protected override object GetValue(DataProperty prop, bool createDefaultInstance)
 		{
 			if (prop == GutterProperty) return Gutter;

@@ -116,7 +116,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
         {
             _sceneItem = sceneItem;
             _viewItem = viewItem;
-            this.Scope = ObjectReference.GetScope(ObjectReference.Build((ViewElement)sceneCollection.OwnerObject, mapper.NamescopeRoot));
+            this.Scope = ObjectReference.GetScope(ObjectReference.Build(mapper.NamescopeRoot, (ViewElement)sceneCollection.OwnerObject));
             this.ViewCollection = viewCollection;
             this.SceneCollection = sceneCollection;
             this.Index = index;

@@ -133,7 +133,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.RulersAndGuides.Snaps
 			return new GuidesToRulerAlignmentSnap(this._services, elementBeingUpdated,
 				boundsPartsBeingUpdated, unconstrainedBounds,
 				GuidesToRulerAlignment.Tolerance,
-				guide.Orientation == System.Windows.Controls.Orientation.Horizontal ?
+				guide.Orientation == Infragistics.Prototypes.Model.Views.Controls.Orientation.Horizontal ?
 				_rulerHorizontalMarks.Values : _rulerVerticalMarks.Values);
 		}
 
