@@ -5,7 +5,7 @@ using Infragistics.Prototypes.Services.Events;
 
 namespace Infragistics.Prototypes.Documents
 {
-    /// <summary>The application services the designer reaches: environment, notifications, repository and clipboard.</summary>
+    /// <summary>The application services the designer reaches: environment, notifications, repository, clipboard, profile, errors, screenpart libraries and export.</summary>
     public abstract partial class DesignerServices
     {
         private IEnvironmentServices _environmentServices;
@@ -21,6 +21,13 @@ namespace Infragistics.Prototypes.Documents
         public IClipboardServices ClipboardServices { get { return _clipboardServices ?? (_clipboardServices = ContainerServices.GetExportedValue<IClipboardServices>()); } }
         public IThumbnailServices ThumbnailServices { get { return _thumbnailServices ?? (_thumbnailServices = ContainerServices.GetExportedValue<IThumbnailServices>()); } }
         public IDocumentTypeServices DocumentTypeServices { get { return _documentTypeServices ?? (_documentTypeServices = ContainerServices.GetExportedValue<IDocumentTypeServices>()); } }
+        public Infragistics.Prototypes.Services.Errors.IErrorHandlerServices ErrorHandlerServices { get { return ContainerServices.GetExportedValue<Infragistics.Prototypes.Services.Errors.IErrorHandlerServices>(); } }
+        public Infragistics.Prototypes.Services.ScreenpartLibraries.IScreenpartLibraryServices ScreenpartLibraryServices { get { return ContainerServices.GetExportedValue<Infragistics.Prototypes.Services.ScreenpartLibraries.IScreenpartLibraryServices>(); } }
+        private IProfileServices _profileServices;
+        public IProfileServices ProfileServices { get { return _profileServices ?? (_profileServices = ContainerServices.GetExportedValue<IProfileServices>()); } }
+        private Infragistics.Prototypes.Services.Impl.ExportServices _exportServices;
+        /// <summary>The export of documents as images and PDF (the designers' snapshots).</summary>
+        public Infragistics.Prototypes.Services.Impl.ExportServices ExportServices { get { return _exportServices ?? (_exportServices = ContainerServices.GetExportedValue<Infragistics.Prototypes.Services.Impl.ExportServices>()); } }
 
         private EventHandler<ActiveDocumentChangedEventArgs> _activeDocumentChanged;
         private EventHandler<DocumentClosedEventArgs> _documentClosed;

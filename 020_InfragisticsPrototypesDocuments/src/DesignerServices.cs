@@ -39,6 +39,7 @@ namespace Infragistics.Prototypes.Documents
 
         public IViewportServices ViewportServices { get { return _viewportServices ?? (_viewportServices = _containerServices.GetExportedValue<IViewportServices>()); } }
         public ILayerServices LayerServices { get { return _layerServices ?? (_layerServices = _containerServices.GetExportedValue<ILayerServices>()); } }
+        public IGestureDispatchServices GestureDispatchServices { get { return _containerServices.GetExportedValue<IGestureDispatchServices>(); } }
         public IUndoRedoServices UndoRedoServices { get { return _undoRedoServices ?? (_undoRedoServices = _containerServices.GetExportedValue<IUndoRedoServices>()); } }
         public IToolServices ToolServices { get { return _toolServices ?? (_toolServices = _containerServices.GetExportedValue<IToolServices>()); } }
         public IInputServices InputServices { get { return _inputServices ?? (_inputServices = _containerServices.GetExportedValue<IInputServices>()); } }
@@ -97,6 +98,12 @@ namespace Infragistics.Prototypes.Documents
             if (handler != null) handler(this, new ShouldCloseOpenedTransactionEventArgs(reason));
         }
 
+        /// <summary>Raises ShouldCloseOpenedTransaction for the reason, on behalf of the sender of the event that calls for it.</summary>
+        public void NotifyShouldCloseOpenedTransaction(object sender, CloseOpenedTransactionReason reason)
+        {
+            RaiseShouldCloseOpenedTransaction(reason);
+        }
+
         /// <summary>Called when the first handler subscribes to ShouldCloseOpenedTransaction.</summary>
         protected virtual void ShouldCloseOpenedTransactionNotEmpty() { }
 
@@ -140,6 +147,9 @@ namespace Infragistics.Prototypes.Documents
         public virtual bool IsValidChild(DataObject obj) { return false; }
 
         public virtual bool OnRemoveChild(DataObject obj) { return false; }
+
+        /// <summary>Removes the element from its parent, as the designer does it (OnRemoveChild); false when it cannot.</summary>
+        public bool RemoveChild(DataObject obj) { return OnRemoveChild(obj); }
 
         public virtual DataObject GetParent(DataObject target)
         {

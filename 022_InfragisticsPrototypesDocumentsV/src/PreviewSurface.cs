@@ -46,8 +46,8 @@ namespace Infragistics.Prototypes.Documents.Views
         }
         protected override object GetMetadataKey()
         {
-            // Each call returns a new dependencies instance rather than a shared one.
-            return new Designers.DesignerLibraryDependencies();
+            // Only the designer library's own dependencies, which DesignSurface registers itself.
+            return null;
         }
 	}
 }

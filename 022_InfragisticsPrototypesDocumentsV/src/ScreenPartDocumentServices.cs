@@ -137,7 +137,7 @@ namespace Infragistics.Prototypes.Documents.Views
                         new Layer(),
                         new AnnotationsLayer()
                     },
-                    Background = Colors.Transparent
+                    Background = System.Windows.Media.Colors.Transparent
                 },
                 Scenes =
                 {

@@ -33,6 +33,7 @@ using Infragistics.Prototypes.Services.Analytics;
 using Infragistics.UX.Logging;
 using Point = System.Windows.Point;
 using Control = Infragistics.Prototypes.Model.Views.Control;
+using ResizeDirection = Infragistics.Prototypes.Model.Design.ResizeDirections;
 
 namespace Infragistics.Prototypes.Documents.Views
 {
@@ -46,7 +47,9 @@ namespace Infragistics.Prototypes.Documents.Views
 			AltClick,
 			Other,
 			ImageDrop,
-			ImageFromStoryboard
+			ImageFromStoryboard,
+			Click,
+			Draw
 		}
 
 		/// <summary>
@@ -160,7 +163,7 @@ namespace Infragistics.Prototypes.Documents.Views
 
 			Services.SceneEditorServices.Initialize();
 
-			ControlContentsEditServices.ContainerEditServices.RootContainerUndoManager.Register(_services);
+			Views.Services.ControlContentsEditServices.ContainerEditServices.RootContainerUndoManager.Register(_services);
 			ViewUndoRedoSelectionManager.Register( _services );		
 			ViewUndoRedoDirectManipulationManager.Register( _services );
 			UndoRedoPolylineEditionManager.Register(_services, _services.ContainerServices.GetExportedValue<PolylineEditionAdornerProvider>());
@@ -549,7 +552,7 @@ namespace Infragistics.Prototypes.Documents.Views
 
 			IDesignMetadata customMetadata = Services.ControlDesignServices.GetMetadata( control );
 
-			ITransform xform = Services.ViewContext.GetTransform(
+			ITransform xform = ((IVisualContext)Services.ViewContext).GetTransform(
 				Services.SceneEditorServices.CurrentView.Content,
 				inContainer.Control);
 

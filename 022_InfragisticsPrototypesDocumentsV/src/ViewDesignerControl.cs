@@ -127,7 +127,7 @@ namespace Infragistics.Prototypes.Documents.Views
 
 			this.DataContext = null;
 
-			this.Surface.UnregisterHorizontalMouseWheel(this.OnHorizontalMouseWheel);
+			HorizontalMouseWheelHelper.UnregisterHorizontalMouseWheel(this.Surface, this.OnHorizontalMouseWheel);
 			this.Surface.RemoveHandler(MouseWheelEvent, new MouseWheelEventHandler(this.OnVerticalMouseWheel));
 
 			this.Toolbox.Dispose();
@@ -373,10 +373,10 @@ namespace Infragistics.Prototypes.Documents.Views
 				var repeatersWithWrongOperations = sceneEditorServices.GetRepeatersWithWrongOperations().ToList();
 				if (repeatersWithWrongOperations.Count > 0)
 				{
-					var viewModel = new RepeaterTemplatesProblemNoticeViewModel(this._viewDesignerViewModel.TimelineViewModel, this.Surface.Services);
+					var viewModel = this._repeaterNotice = new RepeaterTemplatesProblemNoticeViewModel(this._viewDesignerViewModel.TimelineViewModel, this.Surface.Services);
 					foreach (var repeater in repeatersWithWrongOperations)
 					{
-						viewModel.RepeaterStateItems.Add(new RepeaterStateItem(viewModel, this.Surface.Services)
+						viewModel.RepeaterStateItems.Add(new RepeaterStateItem(this.Surface.Services, () => this.Surface.Services.ViewDesignerShellServices.IsTimelineOpen = true)
 						{
 							State = repeater.Item1,
 							Repeater = repeater.Item2,
@@ -404,7 +404,7 @@ namespace Infragistics.Prototypes.Documents.Views
 				surface.ViewportChanged += this.SurfaceViewportChanged;
 				surface.Services.ScreenSizeServices.ScreenSizeChanged += this.TreeServicesScreenSizeChanged;
 
-				var quickActions = this.Surface.Container.GetExportedValue<QuickActionsBox>();
+				var quickActions = this.Surface.Container.GetExportedValue<Documents.Controls.QuickActionsBox>();
 				quickActions.Initialize(this.Surface.Services);
 				this.QuickActionsBoxContainer.Content = quickActions;
 
@@ -418,7 +418,7 @@ namespace Infragistics.Prototypes.Documents.Views
 
 				this.UpdateScrolls();
 				this.HeaderLip.Visibility = Visibility.Visible;
-				this.Surface.RegisterHorizontalMouseWheel(this.OnHorizontalMouseWheel, true);
+				HorizontalMouseWheelHelper.RegisterHorizontalMouseWheel(this.Surface, this.OnHorizontalMouseWheel, true);
 				// handledEventsToo is true, so wheel events already handled by elements inside the
 				// surface still pan.
 				this.Surface.AddHandler(MouseWheelEvent, new MouseWheelEventHandler(this.OnVerticalMouseWheel), true);
@@ -732,15 +732,19 @@ namespace Infragistics.Prototypes.Documents.Views
 		/// </summary>
 		private void StatesFlowGridSizeChanged(object sender, EventArgs args)
 		{
-			this.StatesFlowExpandStartWidth.Value = this.StatesPreview.ActualWidth;
-			this.StatesFlowExpandEndWidth.Value = this.StatesFlowGrid.ActualWidth;
-			this.StatesFlowExpandStartHeight.Value = this.StatesPreview.ActualHeight;
-			this.StatesFlowExpandEndHeight.Value = this.StatesFlowGrid.ActualHeight;
+			// WPF names no fields for the key frames inside the resources: they are reached through
+			// their storyboards (animation 0 is the width, 1 the height; frame 0 the start, 1 the end).
+			System.Windows.Media.Animation.DoubleKeyFrame Frame(string storyboard, int animation, int frame) =>
+				((System.Windows.Media.Animation.DoubleAnimationUsingKeyFrames)((System.Windows.Media.Animation.Storyboard)this.Resources[storyboard]).Children[animation]).KeyFrames[frame];
+			Frame("ExpandStatesFlow", 0, 0).Value = this.StatesPreview.ActualWidth;
+			Frame("ExpandStatesFlow", 0, 1).Value = this.StatesFlowGrid.ActualWidth;
+			Frame("ExpandStatesFlow", 1, 0).Value = this.StatesPreview.ActualHeight;
+			Frame("ExpandStatesFlow", 1, 1).Value = this.StatesFlowGrid.ActualHeight;
 
-			this.StatesFlowCollapseStartWidth.Value = this.StatesFlowGrid.ActualWidth;
-			this.StatesFlowCollapseEndWidth.Value = this.StatesPreview.ActualWidth;
-			this.StatesFlowCollapseStartHeight.Value = this.StatesFlowGrid.ActualHeight;
-			this.StatesFlowCollapseEndHeight.Value = this.StatesPreview.ActualHeight;
+			Frame("CollapseStatesFlow", 0, 0).Value = this.StatesFlowGrid.ActualWidth;
+			Frame("CollapseStatesFlow", 0, 1).Value = this.StatesPreview.ActualWidth;
+			Frame("CollapseStatesFlow", 1, 0).Value = this.StatesFlowGrid.ActualHeight;
+			Frame("CollapseStatesFlow", 1, 1).Value = this.StatesPreview.ActualHeight;
 		}
 
 		private void ExpandStatesFlowCompleted(object sender, EventArgs e)
@@ -847,6 +851,8 @@ namespace Infragistics.Prototypes.Documents.Views
 		/// Exposes this control to surface services. Every member tolerates a missing view model,
 		/// before binding and after Dispose.
 		/// </summary>
+		private RepeaterTemplatesProblemNoticeViewModel _repeaterNotice;
+
 		private class ControlShellServices : IViewDesignerShellServices
 		{
 			private readonly ViewDesignerControl _control;
@@ -854,6 +860,12 @@ namespace Infragistics.Prototypes.Documents.Views
 			public ControlShellServices(ViewDesignerControl control)
 			{
 				this._control = control;
+			}
+
+			public void RemoveNoticesFromState(string id)
+			{
+				if (this._control._repeaterNotice != null)
+					this._control._repeaterNotice.RemoveItemsFromState(id);
 			}
 
 			public bool IsMiniExplorerVisible
@@ -925,7 +937,7 @@ namespace Infragistics.Prototypes.Documents.Views
 			{
 				switch (kind)
 				{
-					case ToolboxId.Screen:
+					case ToolboxId.ScreenParts:
 						if (this._control.Toolbox != null)
 						{
 							// Returns false instead of throwing when the toolbox has already been

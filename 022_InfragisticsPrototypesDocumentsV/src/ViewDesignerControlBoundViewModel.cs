@@ -59,7 +59,7 @@ namespace Infragistics.Prototypes.Documents.Views
             SelectState += new DelegateCommand<StateSelectedEventArgs>((args) =>
                 {
                     TargetViewModel target = args.Target;
-                    if (target != null && target.ErrorKind == TargetErrorKind.None)
+                    if (target != null && target.ErrorKind == ToolBars.States.ErrorKind.None)
                     {
                         if (target.Transition == null || Services.SceneEditorServices.CanEdit(target.Transition))
                         {
@@ -401,7 +401,7 @@ namespace Infragistics.Prototypes.Documents.Views
 
             var project = Services.EnvironmentServices.ActiveProject;
 
-            var designMode = new Dictionary<DocRef, IEnumerable<string>>()
+            var designMode = new Dictionary<Infragistics.Prototypes.Model.DocRef, IEnumerable<string>>()
                 {{Services.EnvironmentServices.ActiveDocument.File.Content, transitionIdsToExport}};
 
             _shellservices.ShowExportDialog(project, designMode, false);
@@ -684,14 +684,11 @@ namespace Infragistics.Prototypes.Documents.Views
                 TimelineViewModel.AddAnimationGroup.Execute();
                 UpdateIsTimelineVisible();
             }
-            if (!Services.View.GetShowOpeningAnimation())
+            if (!Design.GetShowOpeningAnimation(Services.View))
             {
                 Services.ExecuteInsideTransaction(Design.ShowOpeningAnimationExtensionProperty.Name, () =>
                                                                                                          {
-                                                                                                             Services.
-                                                                                                                 View.
-                                                                                                                 SetShowOpeningAnimation
-                                                                                                                 (true);
+                                                                                                             Design.SetShowOpeningAnimation(Services.View, true);
                                                                                                          });
             }
         }
@@ -827,7 +824,7 @@ namespace Infragistics.Prototypes.Documents.Views
         private void UpdateIsTimelineVisible()
         {
             IsTimelineVisible = Services.SceneEditorServices.IsEditingTransition ||
-                                Services.View.GetShowOpeningAnimation();
+                                Design.GetShowOpeningAnimation(Services.View);
         }
 
         #endregion methods

@@ -32,6 +32,7 @@ using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
 using Infragistics.Prototypes.Model.Views.Controls.Shapes;
 using Infragistics.Prototypes.Services;
+using MultipleSelectionAdornerProvider = Infragistics.Prototypes.Documents.Views.Adorners.MultipleSelectionAdornerProvider;
 
 namespace Infragistics.Prototypes.Documents.Views
 {

@@ -352,7 +352,7 @@ namespace Infragistics.Prototypes.Documents.Views
                         ? this.GetState(view, stateOfInterest.ParentScene)
                         : stateOfInterest;
 
-                    viewState = SceneManager.GoTo(preState.Id, view);
+                    viewState = SceneManager.GoTo(preState.Id, view, false, false);
                     var dataRenderer = _dataRenderServices.GetDataRenderer(RenderStyle.DeviceDependent);
                     using (Profiling.Start("render to keyframe"))
                     {
@@ -389,11 +389,11 @@ namespace Infragistics.Prototypes.Documents.Views
                     {
                         if (stateOfInterest.ParentScene == _lastRenderedState.CurrentState.Id)
                         {
-                            viewState = SceneManager.Next(stateOfInterest.Id, view, _lastRenderedState.CurrentInstance);
+                            viewState = SceneManager.Next(stateOfInterest.Id, view, _lastRenderedState.CurrentInstance, false, false);
                         }
                         else
                         {
-                            viewState = SceneManager.SwitchTo(stateOfInterest.Id, view, _lastRenderedState.CurrentInstance);
+                            viewState = SceneManager.SwitchTo(stateOfInterest.Id, view, _lastRenderedState.CurrentInstance, false, false);
                         }
                     }
                 }
@@ -420,7 +420,7 @@ namespace Infragistics.Prototypes.Documents.Views
                     using (Profiling.Start("render fresh view"))
                     {
                         renderedObject = dataRenderer.Render(view, UIElementExtensions.RootVisual as FrameworkElement, true);
-                        viewState = SceneManager.GoTo(stateOfInterest.Id, view);
+                        viewState = SceneManager.GoTo(stateOfInterest.Id, view, false, false);
                     }
                 }
 

@@ -110,7 +110,7 @@ namespace Infragistics.Prototypes.Documents.Views
       // Refreshed and bound before it is published through StateFlowViewModel.
       stateFlowViewModel.RefreshFlow();
       stateFlowViewModel.Bind();
-      stateFlowViewModel.SelectState += this.OnSelectState;
+      stateFlowViewModel.SelectState = new DelegateCommand<StateSelectedEventArgs>(this.OnSelectState);
       this.StateFlowViewModel = stateFlowViewModel;
     }
 

@@ -634,9 +634,18 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         public string GetDefaultSceneName(Scene sourceScene, DataEvent dataEvent, ViewElement trigger, string triggerName)
         {
+            return GetDefaultSceneName(this.View.CurrentDevice, sourceScene, dataEvent, trigger, triggerName);
+        }
+
+        /// <summary>
+        /// The default name of a scene reached from sourceScene by the trigger's event, worded for the device
+        /// (the static form 022 StateBoundViewModel calls without an editor).
+        /// </summary>
+        public static string GetDefaultSceneName(Infragistics.Prototypes.Model.Views.Platforms.Device device, Scene sourceScene, DataEvent dataEvent, ViewElement trigger, string triggerName)
+        {
             var controlLabel = string.IsNullOrWhiteSpace(triggerName) ? ViewElementModel.ControlLabel.Get(trigger) : triggerName;
-            var pastForm = dataEvent.GetPastFormOnTrigger(this.View.CurrentDevice, sourceScene.Title, controlLabel);
-            return this.GetNewSceneName(pastForm);
+            var pastForm = dataEvent.GetPastFormOnTrigger(device, sourceScene.Title, controlLabel);
+            return pastForm ?? SR.DefaultSceneBaseName;
         }
 
         public Scene AddNextScene(ViewElement target, DataEvent dataEvent, CommandCondition condition, Scene targetScene, DataEvent autoRevert, int autoRevertDuration)
@@ -2127,12 +2136,17 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
             var oldTransition = CurrentTransition;
             var oldKeyFrame = _currentKeyFrameInstance;
-            this.RaiseBeforeKeyFrameChange(oldTransition, oldKeyFrame, transition, keyFrame, reloadOption != ReloadOption.None);
+            _isChangingState = true;
+            try
+            {
+                this.RaiseBeforeKeyFrameChange(oldTransition, oldKeyFrame, transition, keyFrame, reloadOption != ReloadOption.None);
 
-            // The transition is set before the keyframe is edited, because the asserts below
-            // require both to match the request once EditKeyFramePrivate returns.
-            _currentTransition = transition;
-            this.EditKeyFramePrivate(keyFrame, reloadOption);
+                // The transition is set before the keyframe is edited, because the asserts below
+                // require both to match the request once EditKeyFramePrivate returns.
+                _currentTransition = transition;
+                this.EditKeyFramePrivate(keyFrame, reloadOption);
+            }
+            finally { _isChangingState = false; }
 
             // edit key frame will change the transition to null if it's not explicitly specified, and we need the editor to be set to the specified transition in this method.
             DataContract.Assert(this.CurrentTransition == transition, "CurrentTransition == transition");
@@ -2824,6 +2838,116 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 UpdateViewObject(element, setter);
             else
                 setter(element);
+        }
+
+        private bool _isChangingState;
+
+        /// <summary>
+        /// Whether a key frame or transition is being loaded for editing (from the raised
+        /// BeforeKeyFrameChange until the key frame is applied); editor state is unreliable then.
+        /// </summary>
+        public bool IsChangingState { get { return _isChangingState; } }
+
+        /// <summary>
+        /// The root scene of the state group of the edited scene (its ParentScene chain followed up).
+        /// </summary>
+        public Scene CurrentRootScene
+        {
+            get
+            {
+                var scene = CurrentScene;
+                while (scene != null && !scene.IsRootScene)
+                    scene = _scenesGraph.GetScene(scene.ParentScene);
+                return scene;
+            }
+        }
+
+        /// <summary>
+        /// A Set operation on an event (an event handler set on a screen part instance).
+        /// </summary>
+        public bool IsSetHandlerOperation(Operation operation)
+        {
+            return operation.OperationType == OperationType.Set && IsOperationOverEvent(operation);
+        }
+
+        /// <summary>
+        /// Removes the operations (those still in a key frame) and flushes once.
+        /// </summary>
+        public void RemoveOperations(IEnumerable<Operation> operations)
+        {
+            foreach (var operation in operations.Where(o => o.ParentElement != null).ToList())
+                _sceneToView.Deapply(operation);
+            Flush();
+        }
+
+        /// <summary>
+        /// Sets the state (a scene id of its template) of a shared control in the edited key frame.
+        /// </summary>
+        public void SetSharedControlState(SharedControl instance, string state)
+        {
+            SetValueOrUpdateViewObjectIfFirstSceneAndKeyframe(instance, i => i.State = state);
+        }
+
+        /// <summary>
+        /// Reloads the child graphs and editors of the instances of the screen parts, without a full
+        /// reload. Returns false when no instance in the scene view uses them.
+        /// </summary>
+        public bool InvalidateScreenParts(params DocRef[] screenParts)
+        {
+            var refs = new HashSet<DocRef>(screenParts);
+            if (!SceneView.GetObjects().OfType<ScreenPartInstance>().Any(i => refs.Contains(i.TemplateReference)))
+                return false;
+            _scenesGraph.InvalidateChildGraph(screenParts);
+            _sceneToView.InvalidateEditor(refs);
+            Flush();
+            return true;
+        }
+
+        public Page ExtractBranch(IEnumerable<Scene> scenes, Func<View, DocRef> createViewDocument)
+        {
+            return BranchExporter.ExtractBranch(this, scenes, createViewDocument);
+        }
+
+        public ScreenPart ExportBranchAsScreenPart(Scene scene, bool excludeNestedScreenParts)
+        {
+            return BranchExporter.ExportBranchAsScreenPart(View, ViewContext, scene, excludeNestedScreenParts);
+        }
+
+        public ScreenPart ExportBranchesAsScreenPart(IEnumerable<Scene> scenes, bool excludeNestedScreenParts)
+        {
+            return BranchExporter.ExportBranchesAsScreenPart(View, ViewContext, scenes, excludeNestedScreenParts);
+        }
+
+        /// <summary>
+        /// The trigger of the transition, resolved in the bind scope of the screen part instance
+        /// when one is given (a trigger of a scene of its shared scene), else in the scene view.
+        /// </summary>
+        public ViewElement ResolveTrigger(SceneTransition transition, ScreenPartInstance instance, bool throwIfNotFound = true)
+        {
+            return instance == null ? ResolveTrigger(transition, throwIfNotFound) : ResolveTrigger(instance, transition.Trigger, throwIfNotFound);
+        }
+
+        /// <summary>
+        /// The active transitions, with the navigations of the screen part instances of the scene view when asked.
+        /// </summary>
+        public IEnumerable<SceneTransition> GetActiveTransitions(bool includeScreenPartInstances)
+        {
+            var transitions = GetActiveTransitions();
+            return includeScreenPartInstances ? transitions.Concat(GetScreenPartInstanceNavigations(SceneView)) : transitions;
+        }
+
+        /// <summary>
+        /// The active transitions of the trigger, with the navigations of the screen part instances in it when asked.
+        /// </summary>
+        public IEnumerable<SceneTransition> GetActiveTransitions(ViewElement trigger, bool includeScreenPartInstances)
+        {
+            var transitions = GetActiveTransitions(trigger);
+            return includeScreenPartInstances ? transitions.Concat(GetScreenPartInstanceNavigations(trigger)) : transitions;
+        }
+
+        private IEnumerable<SceneTransition> GetScreenPartInstanceNavigations(ViewElement root)
+        {
+            return root.GetObjects().OfType<ScreenPartInstance>().SelectMany(i => _scenesGraph.GetScreenPartInstanceNavigations(i));
         }
     }
 }

@@ -22,6 +22,7 @@ namespace Infragistics.Prototypes.Model.Views
 		private bool _autoHeight;
 		private bool _autoWidth;
 		private LayoutGrid _layoutGrid;
+		private GuidesInfo _guidesInfo;
 		private global::Infragistics.Models.Data.DataCollection<global::Infragistics.Prototypes.Model.Views.Layer> _layers;
 		private global::System.Windows.Media.Color _background;
 		private global::System.String _style;
@@ -68,6 +69,11 @@ namespace Infragistics.Prototypes.Model.Views
 		public static readonly global::Infragistics.Models.Data.DataProperty LayoutGridProperty;
 		
 		/// <summary>
+		/// The data property definition for the <see cref="GuidesInfo"/> property (060's Content).
+		/// </summary>
+		public static readonly global::Infragistics.Models.Data.DataProperty GuidesInfoProperty;
+		
+		/// <summary>
 		/// The data property definition for the <see cref="Layers"/> property.
 		/// </summary>
 		public static readonly global::Infragistics.Models.Data.DataProperty LayersProperty;
@@ -111,6 +117,7 @@ namespace Infragistics.Prototypes.Model.Views
 			this.Style = string.Empty;
 			this.Viewbox = new Viewbox();
 			this.LayoutGrid = new LayoutGrid();
+			this.GuidesInfo = new GuidesInfo();
 		}
 		
 		static Content()
@@ -121,6 +128,7 @@ namespace Infragistics.Prototypes.Model.Views
 			AutoHeightProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "AutoHeight", typeof(bool), false, 0);
 			AutoWidthProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "AutoWidth", typeof(bool), false, 0);
 			LayoutGridProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "LayoutGrid", typeof(LayoutGrid), new LayoutGrid(), 0);
+			GuidesInfoProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "GuidesInfo", typeof(GuidesInfo), new GuidesInfo(), 0);
 			LayersProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Layers", typeof(global::Infragistics.Models.Data.DataCollection<global::Infragistics.Prototypes.Model.Views.Layer>), null, 0);
 			BackgroundProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Background", global::Infragistics.Prototypes.Model.Views.Primitives.ColorDataType.Instance, System.Windows.Media.Colors.White, 0);
 			StyleProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "Style", typeof(global::System.String), System.String.Empty, 0);
@@ -195,7 +203,7 @@ namespace Infragistics.Prototypes.Model.Views
 		/// </summary>
 		private static void LoadTypeMembers(global::Infragistics.Models.Data.DataType type, global::Infragistics.Models.Data.DataCollection<global::Infragistics.Models.Data.DataMember> collection)
 		{
-			collection.Capacity = 12;
+			collection.Capacity = 13;
 			collection.Add(WidthProperty);
 			collection.Add(HeightProperty);
 			collection.Add(AutoHeightProperty);
@@ -206,6 +214,7 @@ namespace Infragistics.Prototypes.Model.Views
 			collection.Add(ViewboxProperty);
 			collection.Add(TemplatesProperty);
 			collection.Add(LayoutGridProperty);
+			collection.Add(GuidesInfoProperty);
 			collection.Add(DoSceneAppliedAction);
 			collection.Add(SceneAppliedEvent);
 		}
@@ -225,6 +234,7 @@ namespace Infragistics.Prototypes.Model.Views
 			writer.WriteDataObject(Content.ViewboxProperty, this._viewbox);
 			writer.WriteCollection(Content.TemplatesProperty, this._templates);
 			writer.WriteDataObject(Content.LayoutGridProperty, this._layoutGrid);
+			writer.WriteDataObject(Content.GuidesInfoProperty, this._guidesInfo);
 			base.WriteValues(writer);
 		}
 		
@@ -263,6 +273,7 @@ namespace Infragistics.Prototypes.Model.Views
 					if ((object)prop == Content.BackgroundProperty) { return this.Background; }
 					if ((object)prop == Content.AutoHeightProperty) { return this.AutoHeight; }
 					if ((object)prop == Content.LayoutGridProperty) { return this.LayoutGrid; }
+					if ((object)prop == Content.GuidesInfoProperty) { return this.GuidesInfo; }
 					break;
 				}
 			}
@@ -304,6 +315,7 @@ namespace Infragistics.Prototypes.Model.Views
 					if ((object)prop == Content.BackgroundProperty) { this.Background = (System.Windows.Media.Color)value; return; }
 					if ((object)prop == Content.AutoHeightProperty) { this.AutoHeight = (bool)value; return; }
 					if ((object)prop == Content.LayoutGridProperty) { this.LayoutGrid = (LayoutGrid)value; return; }
+					if ((object)prop == Content.GuidesInfoProperty) { this.GuidesInfo = (GuidesInfo)value; return; }
 					break;
 				}
 			}
@@ -500,6 +512,37 @@ namespace Infragistics.Prototypes.Model.Views
 			{
 				Infragistics.Models.Data.DataObjectImpl.Unsubscribe(this, value);
 			}
+		}
+		
+		/// <summary>
+		/// The guides of the content (060's Content).
+		/// </summary>
+		public GuidesInfo GuidesInfo
+		{
+			get { return this._guidesInfo; }
+			set
+			{
+				if ((object)this._guidesInfo != (object)value)
+				{
+					Infragistics.Models.Data.DataObjectImpl.SetDataObjectValue(this, GuidesInfoProperty, value, null, ref this._guidesInfo);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// The width of the viewport: the viewbox's actual width, or the content's Width without a viewbox (060's Content).
+		/// </summary>
+		public int ViewportWidth
+		{
+			get { return this._viewbox != null ? this._viewbox.ActualSize.Width : this.Width; }
+		}
+		
+		/// <summary>
+		/// The height of the viewport: the viewbox's actual height, or the content's Height without a viewbox.
+		/// </summary>
+		public int ViewportHeight
+		{
+			get { return this._viewbox != null ? this._viewbox.ActualSize.Height : this.Height; }
 		}
 		
 		/// <summary>

@@ -190,6 +190,7 @@ namespace Infragistics.Prototypes.Model.Views
                     ChromeId = "StencilIpad",
                     ChromePropertiesOffsetLeft = 1,
                     DefaultGridLayoutColumns = 12,
+                    DefaultDevicePixelRatio = 0.5,
                     ChromePropertiesOffsetTop = 21,
                 },
                 new Device() { 
@@ -212,6 +213,7 @@ namespace Infragistics.Prototypes.Model.Views
                     ChromePropertiesOffsetLeft = 1,
                     StatusBarHeight = 20,
                     DefaultGridLayoutColumns = 4,
+                    DefaultDevicePixelRatio = 0.5,
                     ChromePropertiesOffsetTop = 21,
                 },
                 new Device() { 
@@ -233,6 +235,8 @@ namespace Infragistics.Prototypes.Model.Views
                     ChromeId = "StencilIphone4",
                     ChromePropertiesOffsetLeft = 1,
                     DefaultGridLayoutColumns = 4,
+                    DefaultDevicePixelRatio = 0.5,
+                    IsHidden = true,
                     ChromePropertiesOffsetTop = 21,
                 },
                 new Device() { 

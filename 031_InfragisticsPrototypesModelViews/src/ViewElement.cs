@@ -164,6 +164,14 @@ namespace Infragistics.Prototypes.Model.Views
             return self != null ? new[] { self }.Concat(Ancestors<TElement>(checkLastParent)) : Ancestors<TElement>(checkLastParent);
         }
 
+        /// <summary>
+        /// The element itself (when a TElement) and its ancestors (060's ViewElement).
+        /// </summary>
+        public IEnumerable<TElement> AncestorsAndSelf<TElement>() where TElement : class
+        {
+            return this.Ancestors<TElement>(false, true);
+        }
+
         public TElement GetFirstAncestor<TElement>(bool checkLastParent = false) where TElement : class
         {
             return Ancestors<TElement>(checkLastParent).FirstOrDefault();

@@ -341,7 +341,12 @@ namespace Infragistics.Prototypes.Model.Views
 
         IOS = 1,
 
-        IOS7 = 2
+        IOS7 = 2,
+
+        // Names 022's toolboxes use: the default (essentials) pack and the iOS packs.
+        Default = Essentials,
+        iOS = IOS,
+        iOS7 = IOS7
     }
     #endregion // ViewHost
 }

@@ -25,6 +25,7 @@ namespace Infragistics.Prototypes.Model
         Storyboard = Flow,
         FlowControl = Flow,
         Gui = Page,
+        Views = Page,
         PrototypeDocument = Page,
         ControlDocument = ScreenPart,
         None = Dummy,

@@ -164,7 +164,7 @@ namespace Infragistics.Prototypes.Documents.Services
             return _factory.GetPeer<TPeer>(control);
         }
 
-        public void ActivateCell(DataObject cell, bool updateIfRequired)
+        public void ActivateCell(DataObject cell, bool updateIfRequired = true)
         {
             // Null when no ancestor is selectable; TryBeginEdit then ends the current edit and
             // returns false.
@@ -204,7 +204,7 @@ namespace Infragistics.Prototypes.Documents.Services
             TurnOff();
         }
 
-        public void StartDesigningNewControl(DataObject control, bool alreadyInsideTransaction)
+        public void StartDesigningNewControl(DataObject control, bool alreadyInsideTransaction = false)
         {
             if (TryBeginEdit(control))
             {
@@ -288,6 +288,15 @@ namespace Infragistics.Prototypes.Documents.Services
                     });
 
             return false;
+        }
+
+        /// <summary>Adds a cell after the last one, in a transaction of its own unless one is already open.</summary>
+        public bool InsertLast(bool alreadyInsideTransaction)
+        {
+            var manager = CellManager;
+            if (manager == null)
+                return false;
+            return alreadyInsideTransaction ? manager.InsertLastCell() : ExecuteInsideTransaction(SR.TransactionInsertCell, () => manager.InsertLastCell());
         }
 
         /// <summary>Deletes the current cell, in a transaction of its own unless one is already open.</summary>

@@ -463,7 +463,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners {
 			_dismissibleContent.IsOpen = true;
 			_positionText.Focus();
 			// TopLimit is the upper bound reported to the user.
-			ErrorMessage = SR.PositionMustBeBetween0AndSize(TopLimit);
+			ErrorMessage = Views.SR.PositionMustBeBetween0AndSize(TopLimit);
 			VisualStateManager.GoToState(this, "InvalidTextInput", true);
 		}
 

@@ -10,6 +10,7 @@ using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes.Services.Analytics;
+using Orientation = Infragistics.Prototypes.Model.Views.Controls.Orientation;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {

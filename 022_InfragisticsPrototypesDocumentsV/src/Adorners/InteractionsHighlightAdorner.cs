@@ -204,7 +204,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
                 StatePreview.TargetInfo = info;
                 // The hovered text is marked valid only when the target has a scene or is a
                 // navigation, and no error was reported.
-                StatePreview.UpdateHoveredTargetText(target.Scene, services.SceneEditorServices.CurrentScene, (target.Scene != null || target is NavigateTarget) && info.ErrorKind == ErrorKind.None);
+                StatePreview.UpdateHoveredTargetText(target.Scene, services.SceneEditorServices.CurrentScene, (target.Scene != null || target is NavigateTarget) && info.ErrorKind == ToolBars.States.ErrorKind.None);
 
                 var point = e.GetPosition(StatePreviewPopup);
                 // Offsets the preview 10 pixels right and down from the pointer so the popup does

@@ -21,6 +21,7 @@ using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.UX.Logging;
 using Infragistics.Designers;
+using Panel = System.Windows.Controls.Panel;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {
@@ -569,7 +570,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         private void PropertyEditorConfigClick(object sender, RoutedEventArgs e)
         {
             this.Services.EnvironmentServices.UserRoot.Profile.DisplayPropertyEditorOnRightClickOnly = false;
-            this.Services.EnvironmentServices.UpdateUserProfile();
+            this.Services.EnvironmentServices.UpdateUserProfile(null, null, null, null);
             _services.InputServices.SetFocus();
         }
 

@@ -122,7 +122,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         {
             var control = AdornedModel as Model.Views.Control;
             return control != null && control.ParentControl is Model.Views.Controls.Bootstrap.Column &&
-                   Model.Views.Controls.Bootstrap.BootstrapContainer.GetHorizontalAlignment(AdornedModel) == Common.HorizontalAlignment.Stretch;
+                   Model.Views.Controls.Bootstrap.BootstrapContainer.GetHorizontalAlignment(AdornedModel) == HorizontalAlignment.Stretch;
         }
     }
 }

@@ -14,12 +14,21 @@ using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Primitives;
-using Orientation = System.Windows.Controls.Orientation;
+using Orientation = Infragistics.Prototypes.Model.Views.Controls.Orientation;
 
 namespace Infragistics.Prototypes.Documents.Views.Adorners
 {
     public partial class RulersAndGuidesAdorner : BaseUserControlAdorner
     {
+        // WPF makes no fields for named resources: the storyboards are read from LayoutRoot.Resources.
+        private Storyboard ShowHorizontalGuideAddIndicator { get { return (Storyboard)LayoutRoot.Resources["ShowHorizontalGuideAddIndicator"]; } }
+        private Storyboard ShowVerticalGuideAddIndicator { get { return (Storyboard)LayoutRoot.Resources["ShowVerticalGuideAddIndicator"]; } }
+        private Storyboard HideGuideAddIndicator { get { return (Storyboard)LayoutRoot.Resources["HideGuideAddIndicator"]; } }
+        private Storyboard HorizontalRulerHoverState { get { return (Storyboard)LayoutRoot.Resources["HorizontalRulerHoverState"]; } }
+        private Storyboard HorizontalRulerMouseOutState { get { return (Storyboard)LayoutRoot.Resources["HorizontalRulerMouseOutState"]; } }
+        private Storyboard VerticalRulerHoverState { get { return (Storyboard)LayoutRoot.Resources["VerticalRulerHoverState"]; } }
+        private Storyboard VerticalRulerMouseOutState { get { return (Storyboard)LayoutRoot.Resources["VerticalRulerMouseOutState"]; } }
+
         /// <summary>
         /// Initial hint margins match what ViewportServicesViewportChanged sets when the viewport
         /// is not scrolled, so both hints start just past the 7-unit ruler strip.

@@ -12,7 +12,6 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
     using Documents.Views.ToolBars.States;
     using Extensions;
     using Extensions.Commands;
-    using Localization;
     using Model;
     using Model.Views;
     using GraphSharp;
@@ -24,7 +23,6 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
     using Model.Flows;
     using Infragistics.Models.Data;
     using global::QuikGraph;
-    using Services.Configuration.Settings;
     using global::GraphSharp.Algorithms.Layout.Simple.Tree;
     using global::GraphSharp.Algorithms.Layout;
     using global::GraphSharp.Algorithms.Layout.Simple.Tree;
@@ -69,7 +67,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
                 StateVerticalSpacing = 100
             };
 
-            ScreenDoubleClicked += new DelegateCommand<ScreenSelectedEventArgs>((args) => { var screen = args.DataContext as ScreenViewModel; if (screen != null && screen.ErrorKind == ErrorKinds.None) { OnEditState(screen); } });
+            ScreenDoubleClicked += new DelegateCommand<ScreenSelectedEventArgs>((args) => { var screen = args.DataContext as ScreenViewModel; if (screen != null && screen.ErrorKind == ErrorKind.None) { OnEditState(screen); } });
             ShowTargetDetail = new DelegateCommand<ScreenViewModel>(this.SetTargetDetail);
             ClearTargetDetail = new DelegateCommand(this.OnClearTargetDetail);
         }
@@ -466,6 +464,14 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
                 perRow++;
             }
             return perRow;
+        }
+
+        /// <summary>
+        /// Once the screens have moved to their places, the group borders around them are shown.
+        /// </summary>
+        private void OnAnimationFinished(List<LayoutGroupBorder> borders)
+        {
+            borders.ForEach(Items.Add);
         }
 
         private Rect GetNewBounds(List<LayoutGroupBorder> borders)

@@ -116,6 +116,17 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
 		}
 
 		/// <summary>
+		/// Puts a screen that <see cref="LoadScreen"/> has filled, and its connectors, into the flow's items.
+		/// </summary>
+		internal static void LoadScreenFile(File file, ScreenViewModel screenVM, Dictionary<File, ScreenViewModel> screens, NavigationFlowViewModel flow)
+		{
+			if (!flow.Items.Contains(screenVM))
+				flow.Items.Add(screenVM);
+			foreach (var connector in screenVM.Connectors.Where(c => !flow.Items.Contains(c)))
+				flow.Items.Add(connector);
+		}
+
+		/// <summary>
 		/// Collects the node and everything reachable from it through connectors, in depth-first
 		/// order.
 		/// </summary>

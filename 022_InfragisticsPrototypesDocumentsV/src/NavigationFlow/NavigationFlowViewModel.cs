@@ -71,9 +71,9 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
         public Rect Bounds { get; set; }
 
         /// <summary>
-        /// Setting this also notifies ShowInfoBox, which depends on the zoom.
+        /// The zoom of the flow.
         /// </summary>
-        public Int32 CurrentZoom { get { return _currentZoom; } set { SetValue(ref _currentZoom, value, () => CurrentZoom, () => ShowInfoBox); } }
+        public Int32 CurrentZoom { get { return _currentZoom; } set { SetValue(ref _currentZoom, value, () => CurrentZoom); } }
 
         public IShellServices Services { get; set; }
 

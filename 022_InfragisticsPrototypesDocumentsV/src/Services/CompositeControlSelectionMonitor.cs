@@ -64,6 +64,18 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             this.SelectionServices.SelectionChanged -= this.OnSelectionChanged;
         }
 
+        /// <summary>
+        /// Highlights the other parts of the composite controls the selection holds.
+        /// </summary>
+        private void OnSelectionChanged(object sender, EventArgs e)
+        {
+            this.HighlightServices.StopHighlighting();
+            foreach (var part in CompositeControlEditor.GetCompositeControlParts(this.SelectionServices.Selection))
+                foreach (var control in part.CompositeParts ?? new Control[0])
+                    if (!this.SelectionServices.Selection.Contains(control))
+                        this.HighlightServices.HighlightControl(control);
+        }
+
         #endregion
 
         #endregion

@@ -22,5 +22,10 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 			// the moment it is built.
 			SubscribeAndActivate(DoubleClickInput, OnEndEdit);
 		}
+
+		private void OnEndEdit(object sender, ExecutedToolEventArgs e)
+		{
+			_services.GroupingServices.ExitGroupEdit();
+		}
 	}
 }

@@ -21,6 +21,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             // this partial class.
             SubscribeAndActivate(DoubleClickInput, EndEditTemplate);
         }
+
+        private void EndEditTemplate(object sender, Infragistics.Designers.Tools.ExecutedToolEventArgs e)
+        {
+            _services.TemplateEditorServices.ExitTemplateEdit();
+        }
        
     }
 }

@@ -20,7 +20,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
             // Exits through the interactive path, then marks the gesture handled so no other task
             // also reacts to this Escape press.
-            _services.TemplateEditorServices.ExitEditInteractively();
+            _services.TemplateEditorServices.ExitTemplateEdit();
             gestureData.Handled = true;
         }
        

@@ -51,6 +51,12 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         private GroupEditor Editor { get { return _services.SceneEditorServices.GroupEditor; } }
         private ViewEditor ViewEditor { get { return _services.SceneEditorServices.ViewEditor; } }
 
+        public void ExitGroupEdit()
+        {
+            if (CurrentEditingGroup != null)
+                _services.ContainerEditServices.EndEditCurrentContainer(ControlContentsEditServices.ContainerEditSource.UserInteractive);
+        }
+
         public void EditGroup(Group group)
         {
             DataContract.NotNull(group, "group");
@@ -184,7 +190,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
             // The control goes into the group's own parent at the group's current index there, and
             // whatever was moved is then unselected.
-            IContainer parent = CurrentEditingGroup.ParentContainer;
+            Model.Views.IContainer parent = CurrentEditingGroup.ParentContainer;
             int index = parent.Children.IndexOf(CurrentEditingGroup);
 
             IEnumerable<Control> moved = ViewEditor.MoveToContainter(new[] { control }, parent, index, true);

@@ -95,6 +95,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         bool RemoveNotice(IDesignerNotice notice);
 
         /// <summary>
+        /// Removes what the notices hold about the state with the given id.
+        /// </summary>
+        void RemoveNoticesFromState(string id);
+
+        /// <summary>
         /// Returns true if the current Document contains version compatibility notices.
         /// </summary>
         bool HasVersionCompatibilityProblems();

@@ -305,7 +305,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             // visual canvas bounds differ.
             var canvasSlackRect = Rect.Empty;
             var visualCanvasSlackRect = Rect.Empty;
-            _services.Tree.GetBounds(_services.SceneView.Content, ref canvasSlackRect, ref visualCanvasSlackRect);
+            _services.Tree.GetBounds(_services.SceneView.Content, out canvasSlackRect, out visualCanvasSlackRect);
             if (canvasSlackRect != visualCanvasSlackRect)
                 NotifyViewportChanged();
         }

@@ -85,7 +85,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		public DeviceOrientation CurrentOrientation
 		{
 			// Unknown when the view has no device, so callers need no null check.
-			get { return _services.View.Device == null ? DeviceOrientation.Unknown : _services.View.Device.Orientation; }
+			get { return _services.View.Device == null ? DeviceOrientation.None : _services.View.Device.Orientation; }
 		}
 
 		/// <summary>
@@ -119,7 +119,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 				// An event is kept if its input kinds include Unknown, which matches any device,
 				// or share at least one kind with the current device's target inputs. For example,
 				// a touch-only event is dropped on a device whose target lists only mouse input.
-				if (!metadata.InputKinds.Contains(InputKind.Unknown) &&
+				if (!metadata.InputKinds.Contains(InputKind.Any) &&
 					!metadata.InputKinds.Any(i => CurrentDevice.Target.Inputs.Contains(i)))
 				{
 					continue;

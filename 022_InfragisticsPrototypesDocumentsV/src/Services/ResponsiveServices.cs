@@ -218,7 +218,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                 return;
             
             //Otherwise change the viewport size
-            this.PageViewportServices.ChangeViewportSize(false, viewport.Width, viewport.Height, createTX, forceRefresh: false);
+            this.PageViewportServices.ChangeViewportSize(false, viewport.Width, viewport.Height, createTX);
         } 
         #endregion
 

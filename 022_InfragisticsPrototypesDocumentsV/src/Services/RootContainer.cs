@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.Services
 {
+    using SR = Infragistics.Prototypes.Documents.Views.SR;
     using System.Collections.Generic;
     using System.Linq;
     using Infragistics.Models.Data;
@@ -158,7 +159,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                        SR.ContainerEditionTipTitle, 
                        SR.ContainerEditionTipDescription,
                        this.Container.Control,
-                       NoticeSeverity.Informational,
+                       NoticeSeverity.Info,
                        SR.ContainerEditionTipCheckBoxText, 
                        true, 
                        null, 

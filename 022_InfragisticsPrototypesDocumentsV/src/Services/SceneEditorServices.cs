@@ -489,11 +489,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                         {
                             // A forced reload always reloads. Otherwise the editor reloads only
                             // when the trigger differs.
-                            Editor.EditTransition(EditedTransition, keyFrame, reloadIfAlreadyEditing ? ReloadOption.AlwaysReload : ReloadOption.ReloadOnlyIfTriggerDifferent);
+                            Editor.EditTransition(EditedTransition, keyFrame, reloadIfAlreadyEditing ? ReloadOption.All : ReloadOption.None);
                         }
                         else
                         {
-                            Editor.EditKeyFrame(keyFrame, reloadIfAlreadyEditing ? ReloadOption.AlwaysReload : ReloadOption.ReloadOnlyIfTriggerDifferent);
+                            Editor.EditKeyFrame(keyFrame, reloadIfAlreadyEditing ? ReloadOption.All : ReloadOption.None);
                         }
                     }
                     finally
@@ -623,7 +623,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
                     if (editNewKeyFrame)
                     {
-                        if (Module.EditorMode.HasFlag(EditorMode.Standalone))
+                        if (Model.Views.Module.EditorMode.HasFlag(EditorMode.Standalone))
                         {
                             EditKeyFrame(animationKeyFrame);
                         }
@@ -672,7 +672,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
                         if (editNewKeyFrame)
                         {
-                            if (Module.EditorMode.HasFlag(EditorMode.Standalone))
+                            if (Model.Views.Module.EditorMode.HasFlag(EditorMode.Standalone))
                             {
                                 EditKeyFrame(newKeyFrame);
                             }
@@ -909,7 +909,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             // events marked Ignore. SceneApplied counts as handled only under a condition for the
             // current scene, so on-load handlers of other scenes do not hide it.
             return events.Where(dataEvent => dataEvent.GetMetadata<DesignEventMetadata, bool>(metadata => !metadata.Ignore, false) &&
-                                        !HasHandler(element, dataEvent, dataEvent == SceneEvents.SceneAppliedEvent ? new SceneCondition(CurrentScene.Id) : null));
+                                        !HasHandler(element, dataEvent, dataEvent == Content.SceneAppliedEvent ? new SceneCondition(CurrentScene.Id) : null));
         }
         /// <summary>
         /// Adds a new <see cref="Scene"/> that inherits from <see cref="CurrentScene"/> and 
@@ -1281,11 +1281,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         {
             this._services.ExecuteInsideTransaction(SR.TransactionResetItemTemplate, () =>
                 {
-                    this.Editor.ResetTemplate(sharedControl);
+                    this.Editor.ResetTemplate((ISharedPart)sharedControl);
                     // Keeps the control's left and top after the template reset, but makes it
                     // auto-sized so that its size follows its content again.
                     var bounds = BoundsHelper.GetBounds(sharedControl);
-                    BoundsHelper.SetBounds(sharedControl, Bounds.CreateAutoSize(bounds.Left, bounds.Top));
+                    BoundsHelper.SetBounds(sharedControl, Bounds.CreateAutoSize(bounds.Left, bounds.Top, 0, 0));
                 });
         }
 
@@ -1437,7 +1437,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         {
             this._services.ExecuteInsideTransaction(SR.TransactionRemoveAllInvalidOperations, () =>
                 {
-                    this.Editor.RemoveInvalidOperations();
+                    foreach (var scene in View.Scenes.ToList())
+                        this.Editor.RemoveInvalidOperations(scene);
                 });
         }
 
@@ -1501,7 +1502,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
         public IEnumerable<SceneTransition> GetDisabledTransitions(ViewElement trigger, bool includeScreenPartInstances = false)
         {
-            return Editor.GetDisabledTransitions(trigger, includeScreenPartInstances);
+            return Editor.GetDisabledTransitions(trigger);
         }
 
         /// <summary>
@@ -1541,7 +1542,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             var condition = new SceneCondition(CurrentScene.Id);
 
             return _services.SceneEditorServices.GetTransitionsFrom(CurrentScene)
-                .FirstOrDefault(t => t.DataEvent == SceneEvents.SceneAppliedEvent && t.MatchesCondition(condition));
+                .FirstOrDefault(t => t.DataEvent == Content.SceneAppliedEvent && t.MatchesCondition(condition));
         }
 
         /// <summary>
@@ -1551,7 +1552,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         /// <returns></returns>
         public bool IsCurrentOnLoadTransition(SceneTransition transition)
         {
-            return transition.DataEvent == SceneEvents.SceneAppliedEvent && transition.MatchesCondition(new SceneCondition(CurrentScene.Id));
+            return transition.DataEvent == Content.SceneAppliedEvent && transition.MatchesCondition(new SceneCondition(CurrentScene.Id));
         }
 
         /// <summary>
@@ -1582,7 +1583,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         /// <returns>The transition or <c>null</c> if the command, specified by a <paramref name="dataEvent"/> and <paramref name="condition"/>, does not exist.</returns>
         public IEnumerable<SceneTransition> GetTransitions(ViewElement sceneTrigger, DataEvent dataEvent, CommandCondition condition)
         {
-            return Editor.GetTransitions(sceneTrigger, dataEvent, condition, false);
+            return Editor.GetTransitions(sceneTrigger, dataEvent, condition);
         }
 
         #endregion
@@ -1602,7 +1603,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             // SceneApplied is matched by identity.
             return dataEvent.Name == "KeyDown" ||
                    dataEvent.Name == "ZoomChanged" ||
-                   dataEvent == SceneEvents.SceneAppliedEvent;
+                   dataEvent == Content.SceneAppliedEvent;
         }
 
         /// <summary>
@@ -1689,7 +1690,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         /// <exception cref="KeyNotFoundException"></exception>
         public ViewElement Get(string id, bool throwIfNotFound = true)
         {
-            return this.Editor.Get(id, throwIfNotFound);
+            return this.Editor.ToSceneObject(id, throwIfNotFound);
         }
         #endregion
 
@@ -1730,7 +1731,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             // Restores the selection again the next time the undo/redo services raise Ended, and
             // the handler detaches after one call. The last argument tells OneShot whether no
             // transaction is in progress.
-            _services.UndoRedoServices.Ended.OneShot(
+            EventExtensions.OneShot<UndoableTransactionEndedEventArgs>(
                 () => this._store.RestoreSelection(),
                 handler => _services.UndoRedoServices.Ended += handler,
                 handler => _services.UndoRedoServices.Ended -= handler,
@@ -1745,6 +1746,26 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         /// <param name="trigger">The trigger element.</param>
         /// <param name="transition">The transition whose command is updated.</param>
         /// <param name="updateAction">The action to perform.</param>
+        private T ExtractCommandAs<T>(object command) where T : Command
+        {
+            return command as T;
+        }
+
+        public T ToSceneObject<T>(T viewObject, bool throwIfNotFound = true) where T : DataObject
+        {
+            return this.Editor.ToSceneObject(viewObject, throwIfNotFound);
+        }
+
+        public ViewElement ToSceneObject(string id, bool throwIfNotFound = true)
+        {
+            return this.Editor.ToSceneObject(id, throwIfNotFound);
+        }
+
+        public string GetDefaultDisconnectedSceneName()
+        {
+            return this.Editor.GetDefaultDisconnectedSceneName();
+        }
+
         public void UpdateCommand<T>(ViewElement trigger, SceneTransition transition, Action<T> updateAction) where T : Command
         {
             // set it on the existing transition.
@@ -1916,7 +1937,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                 folder = currentFile.ParentFolder;
             }
 
-            var file = _services.EnvironmentServices.CreateNewDocument(folder, DocumentType.View, RepositoryOptions.Tracked, baseName, new CreatePageDocumentOptions { Content = view }, addToProject: true);
+            var file = _services.EnvironmentServices.CreateNewDocument(folder, DocumentType.View, RepositoryOptions.Tracked, baseName, new CreatePageDocumentOptions { Content = view });
 
             return file;
         }
@@ -1937,7 +1958,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             // The screen parts folder is created when the project has none.
             var folder = project.ScreenPartsFolder ?? project.CreateScreenPartsFolder();
 
-            var file = _services.EnvironmentServices.CreateNewDocument(folder, DocumentType.ScreenPart, RepositoryOptions.Tracked, baseName, new CreateScreenPartDocumentOptions { Content = screenPart }, addToProject: true);
+            var file = _services.EnvironmentServices.CreateNewDocument(folder, DocumentType.ScreenPart, RepositoryOptions.Tracked, baseName, new CreateScreenPartDocumentOptions { Content = screenPart });
             this._services.EnvironmentServices.OpenAndActivateAsync(file, null, true, true);
         }
 
@@ -1968,7 +1989,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                 // The fixer records what it finds in FixReport, which this class exposes as the
                 // report of invalid content or content with warnings.
                 var result = fixer.Fix((View)view.RootObject, this.FixReport);
-                if (result.FixResult == FixResult.Failed)
+                if (result.FixResult == FixResult.CannotFix)
                 {
                     throw new InvalidViewDocumentException(ex);
                 }
@@ -2050,7 +2071,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                                                                            // which scene and keyframe to edit next.
                                                                            // AddOpeningAnimation and NewKeyFrame make the same
                                                                            // split.
-                                                                           if (Module.EditorMode.HasFlag(EditorMode.Standalone))
+                                                                           if (Model.Views.Module.EditorMode.HasFlag(EditorMode.Standalone))
                                                                            {
                                                                                this.EditTransition(transition, transition.TargetScene.KeyFrames[0]);
                                                                            }
@@ -2127,7 +2148,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         {
             AnalyticsTracker.Track(AnalyticsTracker.CScreenInteractions, AnalyticsTracker.ACreateNav);
             _Log.Debug("Add transition NAVIGATE on {0}.{1} (condition {2}) to {3}#{4}", trigger, dataEvent, condition, targetScreen, scene, transitionType, duration, direction);
-            Editor.AddNavigateToScreen(trigger, dataEvent, condition, targetScreen, scene, transitionType, duration, direction);
+            Editor.AddNavigateToScreen(trigger, dataEvent, condition, targetScreen, scene, transitionType, duration,
+                (Model.Views.Data.Commands.Direction)System.Enum.Parse(typeof(Model.Views.Data.Commands.Direction), direction == Direction.Any ? "None" : direction.ToString()));
         }
 
         private void AddOpenUrl(ViewElement trigger, DataEvent dataEvent, CommandCondition condition, string url)

@@ -112,10 +112,10 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		public void EditSourceScreenPart(DocRef reference, string state = null)
 		{
 			// Open the screen part to edit
-			File file = _services.EnvironmentServices.ActiveProject.GetFile(reference, fromRoot: false);
+			File file = _services.EnvironmentServices.ActiveProject.GetFile(reference);
 			// An empty callback is passed because nothing needs to happen after the document
 			// opens.
-			_services.EnvironmentServices.OpenAndActivate(file, x => { }, state, improveQuality: true, enforceSameDocType: false);
+			_services.EnvironmentServices.OpenAndActivate(file, x => { }, state);
 		}
 
 		private void ShowNotice()

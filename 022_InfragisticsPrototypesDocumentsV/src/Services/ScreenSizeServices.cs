@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 			_nodes = new HashSet<DataObjectTreeNode>();
 			_dirtyNodes = new HashSet<DataObjectTreeNode>();
 			_notifyQueued = false;
-			foreach (var node in _treeServices.Tree.GetNodes(n => DataObjectTree.VisitingCriteria.Continue))
+			foreach (var node in _treeServices.Tree.GetNodes(n => DataObjectTree.VisitingCriteria.Visit))
 			{
 				RegisterNode(node);
 			}

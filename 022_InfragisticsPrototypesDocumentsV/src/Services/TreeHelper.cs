@@ -68,6 +68,17 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         }
 
         /// <summary>
+        /// Returns true when an ancestor of the model is in the set.
+        /// </summary>
+        public bool IsAncestorIncludedInSet(DataObject model, System.Collections.Generic.ISet<DataObject> set)
+        {
+            for (var parent = (model as ViewElement)?.ParentElement; parent != null; parent = parent.ParentElement)
+                if (set.Contains(parent))
+                    return true;
+            return false;
+        }
+
+        /// <summary>
         /// Groups the specified collection by their direct parents.
         /// </summary>
         /// <param name="elements">The element collection.</param>

@@ -63,7 +63,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 			{
 				// The design-time parent wins. Otherwise the model must be a ViewElement or the
 				// cast throws.
-				return o.GetDesignTimeParent() ?? ((ViewElement)o).ParentElement;
+				return ControlExtensions.GetDesignTimeParent(o) ?? ((ViewElement)o).ParentElement;
 			}
 
 			public int GetPositionInParent(DataObject o)
@@ -236,12 +236,12 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		public bool IsLocked(DataObject sceneModel)
 		{
 			// A model also counts as locked when its type's full name is not a supported control.
-			return sceneModel.GetLocked() || !Activation.Features.SupportsControl(sceneModel.GetDataType().FullName);
+			return ControlExtensions.GetLocked(sceneModel) || !Activation.Features.SupportsControl(sceneModel.GetDataType().FullName);
 		}
 
 		public void SetLocked(DataObject sceneModel, bool locked)
 		{
-			_services.SceneEditorServices.UpdateViewObject<DataObject>(sceneModel, model => model.SetLocked(locked), null, true);
+			_services.SceneEditorServices.UpdateViewObject<DataObject>(sceneModel, model => ControlExtensions.SetLocked(model, locked), null, true);
 		}
 
 		public bool IsAnyAncestorOrSelfLocked(DataObject model)
@@ -568,7 +568,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 			if (control != null)
 			{
 				bool hasDisabledParent = HasDisabledParent(control);
-				control.SetHasDisabledParent(hasDisabledParent);
+				DesignMetadata.SetHasDisabledParent(control, hasDisabledParent);
 				UpdateHasDisabledParent(node, !hasDisabledParent);
 			}
 		}
@@ -622,7 +622,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 			{
 				// A descendant has a disabled parent if the changed node is disabled or any of its
 				// own ancestors is disabled.
-				control.SetHasDisabledParent(!isTreeNodeEnabled || this.HasDisabledParent(control));
+				DesignMetadata.SetHasDisabledParent(control, !isTreeNodeEnabled || this.HasDisabledParent(control));
 			}
 		}
 

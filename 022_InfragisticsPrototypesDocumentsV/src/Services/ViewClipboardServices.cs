@@ -19,8 +19,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 	public class ViewClipboardServices : IClipboardServices
 	{
 		private static readonly ILog _Log = Log.GetLogger(typeof(ViewClipboardServices));
-		private static readonly DataXmlWriterSettings _WriterSettings = new DataXmlWriterSettings(true, DataXmlFormat.Prototype2012);
-		private static readonly DataXmlReaderSettings _ReaderSettings = new DataXmlReaderSettings(DataXmlFormat.Prototype2012);
+		private static readonly DataXmlWriterSettings _WriterSettings = new DataXmlWriterSettings(true, DataXmlFormat.ModelsXml);
+		private static readonly DataXmlReaderSettings _ReaderSettings = new DataXmlReaderSettings(DataXmlFormat.ModelsXml);
 
 		private readonly ViewDesignerServices _services;
 		private readonly IFormatServices _formatServices;

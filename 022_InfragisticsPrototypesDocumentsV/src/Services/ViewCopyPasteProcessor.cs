@@ -69,7 +69,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                 // Handle Customization collection on SharedPart copy
                 SharedPart sheredPartCopy = (SharedPart)copy;
                 SharedControl originalSharedControl = (SharedControl)originalSharedPart.Copy();
-                originalSharedControl.Customizations.MoveTo(sheredPartCopy.Customizations);
+                originalSharedControl.Customizations.MoveTo(sheredPartCopy.Customizations, false);
                 return false;
             }
             return true;
@@ -266,7 +266,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                     if (elementCopyAsGroup != null)
                     {
                         Group elementOriginalAsGroup = (Group)(elementOriginal);
-                        Bounds groupBounds = _services.GroupingServices.GetElementsRelativeBounds(elementOriginalAsGroup);
+                        System.Windows.Rect groupRect = ((IVisualContext)_services.ViewContext).GetElementsRelativeBounds(elementOriginalAsGroup);
+                        Bounds groupBounds = Bounds.Create((int)groupRect.X, (int)groupRect.Y, (int)groupRect.Width, (int)groupRect.Height);
                         foreach (Control child in elementCopyAsGroup.Children)
                         {
                             Bounds childBounds = BoundsHelper.GetBounds(child);
@@ -339,7 +340,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         }
 
         public static readonly DataType DataTypeInstance = new DataType("Infragistics.Prototypes.Documents.Views.Services",
-            "ViewCopyPasteProcessorsInternals", DataTypeKind.ExternalType,
+            "ViewCopyPasteProcessorsInternals", DataTypeKind.CompositeType,
             typeof (ViewCopyPasteProcessorsInternals), typeof (DataObject), null, DataObjectImpl.ThrowCreateInstanceNotSupported, LoadTypeMembers, null);
 
         private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
@@ -350,10 +351,10 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         }
 
         public static readonly DataProperty TemplateIdExtensionProperty = DataProperty.Create(DataTypeInstance, "TemplateId",
-            typeof (string), string.Empty, DataPropertyFlags.RelationshipRelatedProperty | DataPropertyFlags.ExtensionProperty);
+            typeof (string), string.Empty, DataPropertyFlags.ExtensionProperty);
 
         public static readonly DataProperty ScopeExtensionProperty =
             DataProperty.Create(DataTypeInstance, "Scope", typeof (string), string.Empty,
-                DataPropertyFlags.RelationshipRelatedProperty | DataPropertyFlags.ExtensionProperty);
+                DataPropertyFlags.ExtensionProperty);
     }
 }

@@ -37,6 +37,7 @@ using Infragistics.Prototypes.Services.Analytics;
 using Infragistics.Prototypes.Services;
 using Infragistics.UX.Logging;
 using PrimitiveExtensions = Infragistics.Prototypes.PrimitiveExtensions;
+using IContainerManager = Infragistics.Prototypes.Controls.Design.IContainerManager;
 
 namespace Infragistics.Prototypes.Documents.Views.Services
 {
@@ -127,6 +128,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		public EditActionsServices EditActionsServices { get { return this._editActionsServices ?? (this._editActionsServices = this.ContainerServices.GetExportedValue<EditActionsServices>().LoadActions()); } }
 
 		public TreeServices TreeServices { get { return this._treeServices ?? (this._treeServices = this.ContainerServices.GetExportedValue<TreeServices>()); } }
+		public CurrentThemeServices CurrentThemeServices { get { return this.ContainerServices.GetExportedValue<CurrentThemeServices>(); } }
 
 		public IImageServices ImageServices { get { return this._imageServices ?? (this._imageServices = this.ContainerServices.GetExportedValue<IImageServices>()); } }
 
@@ -250,6 +252,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		/// Raised when the root container of the <see cref="ContainerEditServices"/> changes.
 		/// </summary>
 		public event EventHandler<EventArgs> RootContainerChanged;
+
+		/// <summary>
+		/// Raised when a model has been removed from its container.
+		/// </summary>
+		public event EventHandler<EventArgsFor<DataObject>> ModelRemoved;
 		#endregion
 
 		#region public methods
@@ -321,7 +328,10 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 			}
 
 			var container = this.GetParent(obj) as IContainer;
-			return container != null && container.Remove((Control)obj);
+			var removed = container != null && container.Remove((Control)obj);
+			if (removed)
+				this.ModelRemoved?.Invoke(this, new EventArgsFor<DataObject>(obj));
+			return removed;
 		}
 
 		public override void FocusDesignSurface()
@@ -683,13 +693,13 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		/// </summary>
 		public override void DeleteSelectedElements()
 		{
-			_Log.Debug("Delete on: {0}", this.SelectionServices.Selection.ToStringList());
+			_Log.Debug("Delete on: {0}", this.SelectionServices.Selection.ToStringList(','));
 
 			this.DeleteElementsAndLayersSelectedElements();
 
 			// The snapshot is taken before UnselectAll clears the selection. Objects that are not
 			// deletable are selected again, so they stay selected after the delete.
-			var objectsToDelete = this.TreeHelper.GetTopLevelElements(this.SelectionServices.Selection).ToArray();
+			var objectsToDelete = this.TreeHelper.GetTopLevelElements(this.SelectionServices.Selection.OfType<ViewElement>()).ToArray();
 			this.SelectionServices.UnselectAll();
 			for (var i = 0; i < objectsToDelete.Length; i++)
 			{
@@ -733,7 +743,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
 		public override DataObject GetHitModel(Point position, Func<DataObject, bool> acceptCondition)
 		{
-			return this.ModelViewServices.GetModelsAt<DataObject>(position, acceptCondition).FirstOrDefault();
+			return this.ModelViewServices.GetModelsAt(position, acceptCondition).FirstOrDefault();
 		}
 
 		public IHittableAdorner GetHitAdorner(Point position, Func<IHittableAdorner, bool> condition)
@@ -827,7 +837,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 				return false;
 
 			var modelMetadataType = control.GetDataType();
-			var containerMetadata = modelMetadataType.GetMetadata<ContainerDesignMetadata>(inspectBaseTypesMetadata: true);
+			var containerMetadata = modelMetadataType.GetMetadata<ContainerDesignMetadata>(checkOnAncestorsTypes: true);
 			var isEditedContentItem = model is IContentItem && model == ContainerEditServices.EditingObject;
 
 			// While a container is being edited, three rules apply. The edited content item is
@@ -966,7 +976,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
 		private void DeleteElementsAndLayersSelectedElements()
 		{
-			var objectsToDelete = this.TreeHelper.GetTopLevelElements(new HashSet<DataObject>(SelectedOnlyOnElementsAndLayers)).ToArray();
+			var objectsToDelete = this.TreeHelper.GetTopLevelElements(new HashSet<DataObject>(SelectedOnlyOnElementsAndLayers).OfType<ViewElement>()).ToArray();
 
 			for (var i = 0; i < objectsToDelete.Length; i++)
 			{
@@ -1001,7 +1011,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		/// </summary>
 		private void MoveElements(HashSet<DataObject> elements, int dx, int dy, Direction direction)
 		{
-			var elementsToMove = this.TreeHelper.GetTopLevelElements(elements).ToArray();
+			var elementsToMove = this.TreeHelper.GetTopLevelElements(elements.OfType<ViewElement>()).ToArray();
 
 			if (elementsToMove.All(e => this.ControlDesignServices.GetMetadata(e).IsMovable))
 			{
@@ -1050,7 +1060,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 					foreach (var image in images.Where(image => this._imageServices.EqualFiles(((System.IO.FileSystemInfo)e.ChangeFile.FileInfo).Name, System.IO.Path.GetFileName(image.SourcePath.FullName))))
 					{
 						_Log.Debug("FileSystemMonitor: Add or delete image {0}", ((System.IO.FileSystemInfo) e.ChangeFile.FileInfo).FullName);
-						image.UpdateImageDependencies();
+						if (image is Model.Views.Controls.Image i) i.UpdateImageDependencies(); else (image as Model.Views.Controls.Bootstrap.Column)?.UpdateImageDependencies();
 					}
 				}
 			}, true);
@@ -1210,7 +1220,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 				lock (_fileCache)
 				{
 					if (_fileCache.TryGetValue(reference, out entry))
-						return entry.Data.CompletedTask();
+						return TaskEx.CompletedTask(entry.Data);
 				}
 
 				// Else, load the document from the local file if possible
@@ -1339,13 +1349,13 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 				var toGroup = toElement as Group;
 				if (toGroup != null)
 				{
-					correction = Model.Views.ViewContextHelper.GetElementsRelativePosition(_services.ViewContext, toGroup).ToNative();
+					correction = Model.Views.ViewContextHelper.GetElementsRelativePosition((IVisualContext)_services.ViewContext, toGroup).ToNative();
 				}
 
 				var fromGroup = fromElement as Group;
 				if (fromGroup != null)
 				{
-					var groupCorrection = Model.Views.ViewContextHelper.GetElementsRelativePosition(_services.ViewContext, fromGroup);
+					var groupCorrection = Model.Views.ViewContextHelper.GetElementsRelativePosition((IVisualContext)_services.ViewContext, fromGroup);
 					correction = new Point(correction.X - groupCorrection.X, correction.Y - groupCorrection.Y);
 				}
 

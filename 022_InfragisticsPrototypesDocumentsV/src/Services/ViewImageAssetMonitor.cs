@@ -6,6 +6,7 @@ using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Files;
+using File = System.IO.File;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.UX.Logging;

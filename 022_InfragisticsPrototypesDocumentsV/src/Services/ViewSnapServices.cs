@@ -85,14 +85,14 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             var group = element as Group;
             if (group != null)
             {
-                Point groupViewRelativePosition = ViewContextHelper.GetElementsRelativePosition(_viewDesignerServices.ViewContext, group);
+                Point groupViewRelativePosition = ViewContextHelper.GetElementsRelativePosition((IVisualContext)_viewDesignerServices.ViewContext, group);
                 result = result.Move(-(int)groupViewRelativePosition.X, -(int)groupViewRelativePosition.Y);  // we need to use the relative position of the parent group as snapping elements are absolutly positioned
             }
 
             var viewElement = element as ViewElement;
             if (viewElement != null && viewElement.ParentElement is Group)  
             {
-                Point elementsRelativePosition = ViewContextHelper.GetElementsRelativePosition(_viewDesignerServices.ViewContext, (Group)viewElement.ParentElement);
+                Point elementsRelativePosition = ViewContextHelper.GetElementsRelativePosition((IVisualContext)_viewDesignerServices.ViewContext, (Group)viewElement.ParentElement);
                 result = result.Move((int) elementsRelativePosition.X, (int) elementsRelativePosition.Y);
             }
 
@@ -107,14 +107,14 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             var group = element as Group;
             if (group != null)
             {
-                Point groupViewRelativePosition = ViewContextHelper.GetElementsRelativePosition(_viewDesignerServices.ViewContext, group);
+                Point groupViewRelativePosition = ViewContextHelper.GetElementsRelativePosition((IVisualContext)_viewDesignerServices.ViewContext, group);
                 result = result.Move((int)groupViewRelativePosition.X, (int)groupViewRelativePosition.Y); // we need to use the relative position of the parent group as snapping elements are absolutly positioned
             }
 
             var viewElement = element as ViewElement;
             if (viewElement != null && viewElement.ParentElement is Group)
             {
-                Point elementsRelativePosition = ViewContextHelper.GetElementsRelativePosition(_viewDesignerServices.ViewContext, (Group)viewElement.ParentElement);
+                Point elementsRelativePosition = ViewContextHelper.GetElementsRelativePosition((IVisualContext)_viewDesignerServices.ViewContext, (Group)viewElement.ParentElement);
                 result = result.Move(-(int)elementsRelativePosition.X, -(int)elementsRelativePosition.Y);
             }
 
@@ -179,7 +179,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                 // A group is a snap target only when it is itself among the snap models.
                 if (snapModels == null || !snapModels.Contains((DataObject) node.Model))
                 {
-                    return DataObjectTree.VisitingCriteria.Skip;
+                    return DataObjectTree.VisitingCriteria.IgnoreSelfAndVisitChildren;
                 }
             }
             var control = node.Model as Control;
@@ -187,17 +187,17 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             {
                 // SkipBranch drops the whole subtree for hidden or clipped nodes. The Skip cases
                 // below exclude only the node itself.
-                return DataObjectTree.VisitingCriteria.SkipBranch;
+                return DataObjectTree.VisitingCriteria.Ignore;
             }
 
             if (_viewDesignerServices.TreeServices.IsBeingClipped(node))
             {
-                return DataObjectTree.VisitingCriteria.SkipBranch;
+                return DataObjectTree.VisitingCriteria.Ignore;
             }
 
             if (node.Model is IItem || node.Model is ISharedPart)
             {
-                return DataObjectTree.VisitingCriteria.Skip;
+                return DataObjectTree.VisitingCriteria.IgnoreSelfAndVisitChildren;
             }
 
             // A node counts as being moved when it is the content of a moved content item, or the
@@ -205,7 +205,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             bool isModelBeingMoved = snapModels != null && snapModels.OfType<IContentItem>().Any(ci => ci.Content == (DataObject) node.Model || ci.Content is IContainer && ((IContainer)ci.Content).Control == (DataObject) node.Model);
             if (isModelBeingMoved)
             {
-                return DataObjectTree.VisitingCriteria.Skip;
+                return DataObjectTree.VisitingCriteria.IgnoreSelfAndVisitChildren;
             }
 
             if (node.Parent != null)
@@ -228,7 +228,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                             (modelBounds.Height - controlBounds.Height) / 2);
                         if (margin.Bottom < 4 && margin.Top < 4 && margin.Right < 4 && margin.Left < 4)
                         {
-                            return DataObjectTree.VisitingCriteria.Skip;
+                            return DataObjectTree.VisitingCriteria.IgnoreSelfAndVisitChildren;
                         }
                     }
                 }

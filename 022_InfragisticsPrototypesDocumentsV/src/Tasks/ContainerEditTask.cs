@@ -83,7 +83,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             var context = _services.ContainerEditServices.EditingObject;
             // A press on an adorner or a visible control inside the current editing context
             // belongs to normal editing, so no candidate is recorded.
-            if (_services.GetHitAdornerModel(mousePosition, adorner => context.IsAncestorOf(adorner.AdornedModel)) != null)
+            if (_services.GetHitAdornerModel(mousePosition, adorner => adorner.AdornedModel is ViewElement adorned && context.IsAncestorOf(adorned)) != null)
                 return;
 
             if (_services.GetHitModel(mousePosition,
@@ -123,7 +123,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             // A click steps in only if the release hits the same control as the press. The current
             // editing object must also share an items control with it.
             if (_control == control)
-                if ((_services.ContainerEditServices.EditingObject as Control).SameItemsControl(_control))
+                if (SameItemsControl(_services.ContainerEditServices.EditingObject as Control, _control))
                     if (EditContainer(_control, mousePosition))
                         gestureData.Handled = true;
             // Reset whether or not the click stepped in, so a stale press never pairs with a later
@@ -328,7 +328,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
                 // After entering, the element under the pointer becomes the only selection. With
                 // nothing there, the selection is cleared. The Enter path uses the overload
                 // without a position and keeps the selection.
-                var topmostModel = _services.GetTopmostModelAt(gesturePosition);
+                var topmostModel = _services.ModelViewServices.GetTopmostModelAt(gesturePosition);
                 if (topmostModel != null)
                     _services.SelectionServices.SelectOnly(topmostModel);
                 else _services.SelectionServices.UnselectAll();
@@ -336,5 +336,13 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             return result;
         }
 
+        /// <summary>
+        /// True when both controls lie in the same nearest items control.
+        /// </summary>
+        private static bool SameItemsControl(Control first, Control second)
+        {
+            var itemsControl = first == null ? null : first.Ancestors<IItemsControl>(false).FirstOrDefault();
+            return itemsControl != null && second != null && second.Ancestors<IItemsControl>(false).FirstOrDefault() == itemsControl;
+        }
     }
 }

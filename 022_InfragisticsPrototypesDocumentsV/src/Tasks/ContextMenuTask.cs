@@ -160,17 +160,16 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             // hidden but outside editable containers or directly inside the container being
             // edited.
             Func<ViewElement, bool> isControl = m => Features.SupportsControl(m.GetDataType().FullName)
-                && (this._services.IsSelectable(
-                    m, eagerSelection: true, unlockingLockedControl: false, unhidingHiddenControl: false, descendInEditingContainer: true)
+                && (this._services.IsSelectable(m)
                         || (this._services.TreeServices.IsLocked(m) || (m is Control && !((Control)m).IsVisible))
                                 && (_services.TreeHelper.FirstAncestor<IEditableContainer>(m) == null || m.ParentElement == _services.ContainerEditServices.CurrentContainer.Control));
 
             var hitModels = this._services
-                .GetHitAdornerModels(position, a => a.HittableOnRightClick, isControl)
+                .GetHitAdornerModels(position, a => a.HittableOnRightClick, o => o is ViewElement v && isControl(v))
                 .ToList();
 
             var modelsUnderMouse = this._services.ModelViewServices
-                .GetModelsAt<ViewElement>(position, isControl)
+                .GetModelsAt<ViewElement>(position, o => o is ViewElement v && isControl(v))
                 .ToList();
 
             // When an adorner was hit, the sub-selection is left as is and the menu targets the

@@ -86,7 +86,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
 			_selectionBounds = Rect.Empty;
 			for (int i = _itemFirstIndex; i <= _itemLastIndex; i++)
 			{
-				var itemBounds = _services.Tree.GetBounds(_itemsControl.Children[i]);
+				var itemBounds = _services.Tree.GetBounds((DataObject)_itemsControl.Children[i]);
 				if (_selectionBounds == Rect.Empty)
 				{
 					_selectionBounds = itemBounds;
@@ -286,7 +286,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
 				}
                 // Select the last item.
                 // Without this the first painting by sketcher finishes up with other control selected than last painted.
-				_services.ControlDesignServices.MoveTo(_itemsControl.Children[_itemLastIndex]);
+				_services.ControlDesignServices.MoveTo((DataObject)_itemsControl.Children[_itemLastIndex]);
 			}
 		}
 

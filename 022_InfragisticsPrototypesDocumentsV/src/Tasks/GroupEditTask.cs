@@ -23,5 +23,13 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             // _services gives it the designer services it needs to enter group editing.
             SubscribeAndActivate(DoubleClickInput, OnDoubleClick);
         }
+
+        private void OnDoubleClick(object sender, ExecutedToolEventArgs e)
+        {
+            var position = ((MouseGesture)((GestureData)e.Parameter).InputGesture).MouseHostPosition;
+            var group = _services.GetHitModel(position, o => o is Group) as Group;
+            if (group != null)
+                _services.GroupingServices.EditGroup(group);
+        }
     }
 }

@@ -134,13 +134,13 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             _services.InteractiveOperationSnapServices.EndSnap();
 
             bool isResponsiveLayout = _services.ResponsiveServices.IsResponsiveEnabled;
-            if (Platforms.Devices.IsIOS(_services.View.CurrentDevice.Id))
+            if (Model.Views.Platforms.Devices.IsIOS(_services.View.CurrentDevice.Id))
             {
                 _adornerProvider.InteractiveCreationAdorner.ShowQuickAdd(
                     isAltDrag,
                     this.Insert,
                     this.Select,
-                    () => _services.Surface.PackManager.GetToolboxControls(!Features.IsFull(), true, isResponsiveLayout),
+                    () => _services.Surface.PackManager.GetToolboxControls(!Features.IsFull(), true),
                     true);
             }
             else
@@ -149,7 +149,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
                     isAltDrag,
                     this.Insert,
                     this.Select,
-                    () => _services.Surface.PackManager.GetToolboxControls(!Features.IsFull(), false, isResponsiveLayout),
+                    () => _services.Surface.PackManager.GetToolboxControls(!Features.IsFull(), false),
                     false);
             }  
 

@@ -76,7 +76,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
             _containerAfterDropNotificationPolicy = containerAfterDropNotificationPolicy;
 
             SubscribeAndActivate(BaseTask.LeftButtonDownInput, new EventHandler<ExecutedToolEventArgs>(OnLeftButtonDown));
-            SubscribeAndActivate(BaseTask.PressHoldMoveInput, new EventHandler<ExecutedToolEventArgs>(OnPressHoldAndMove));
+            SubscribeAndActivate(BaseTask.PressHoldMoveInput, new EventHandler<ExecutedToolEventArgs>(OnHoldAndMove));
             SubscribeAndActivate(BaseTask.SpaceKeyUpInput, new EventHandler<ExecutedToolEventArgs>(OnSpaceKeyUp));
             SubscribeAndActivate(BaseTask.SpaceKeyDownInput, new EventHandler<ExecutedToolEventArgs>(OnSpaceKeyDown));
             // Ctrl+Space shares the plain Space handlers.
@@ -256,9 +256,9 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
                 return;
             }
 
-            Func<DataObject> GetHitAnyModel = () => _services.GetHitModel(_lastMouseDownGesturePosition);
+            Func<DataObject> GetHitAnyModel = () => _services.GetHitModel(_lastMouseDownGesturePosition, o => true);
             Func<DataObject> GetHitSelectableModel = () => ((DesignerServices) _services).GetHitModel(_lastMouseDownGesturePosition, 
-                o => _services.IsSelectable(o, isRilConstrained: false, isResizableRequired: false, isMovableRequired: true, checkSceneState: true)) as ViewElement;
+                o => _services.IsSelectable(o)) as ViewElement;
 
             // Adorners that can be hit on button down win. In space mode only selectable, movable
             // models pass, and a hit that is not a ViewElement becomes null.
@@ -325,7 +325,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
         }
 
         private bool CanBeMoved(DataObject obj) {
-            var metadata = obj.GetDataType().GetMetadata<ControlDesignMetadata>(inherit: true);
+            var metadata = obj.GetDataType().GetMetadata<ControlDesignMetadata>(checkOnAncestorsTypes: true);
             return (_services.SelectionServices.IsSelected(obj) ||
                    _services.IsSelectable(obj)) &&
                    (metadata == null || metadata.IsMovable);
@@ -357,7 +357,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
         }
 
         private bool IsMovable(DataObject operationElement) {
-            var metadata = operationElement.GetDataType().GetMetadata<ControlDesignMetadata>(inherit: true);
+            var metadata = operationElement.GetDataType().GetMetadata<ControlDesignMetadata>(checkOnAncestorsTypes: true);
             return metadata == null || metadata.IsMovable;
         }
 
@@ -375,7 +375,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
                 }
 
                 var hasAnyNotMovable = _interactiveOperationHelper.OperationElements
-                    .Select(oe => oe.GetDataType().GetMetadata<ControlDesignMetadata>(inherit: true))
+                    .Select(oe => oe.GetDataType().GetMetadata<ControlDesignMetadata>(checkOnAncestorsTypes: true))
                     .Any(metadata => metadata != null && !metadata.IsMovable);
                 return !hasAnyNotMovable;
             }

@@ -44,6 +44,14 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
                 .FirstOrDefault();
         }
 
+        private void LeftButtonUp(object sender, ExecutedToolEventArgs e) {
+            var item = _designerServices.GetRootContainer().Control?.ParentElement as TItem;
+            var parent = item?.ParentElement as TParent;
+            var toEdit = parent == null ? null : GetItemToEdit((MouseGesture)((GestureData)e.Parameter).InputGesture, parent);
+            if (toEdit != null && toEdit != item)
+                SelectItem(parent, toEdit);
+        }
+
         protected virtual void SelectItem(TParent parent, TItem item) {
             parent.SelectItem(item);
         }
@@ -53,16 +61,16 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
         /// it stops being one, the command is deactivated again.
         /// </summary>
         private void RootContainerChanged(object sender, EventArgs e) {
-            ViewElement parent = _designerServices.GetRootContainer().ParentElement;
+            ViewElement parent = _designerServices.GetRootContainer().Control?.ParentElement;
             var item = parent as TItem;
             if (item != null) {
                 if (!_active) {
-                    Activate(LeftButtonUpInput.Command);
+                    Activate(LeftButtonUpInput);
                     _active = true;
                 }
                 
             } else if (_active) {   
-                Deactivate(LeftButtonUpInput.Command);
+                Deactivate(LeftButtonUpInput);
                 _active = false;
             }
         }

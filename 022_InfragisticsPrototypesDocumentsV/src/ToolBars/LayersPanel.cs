@@ -619,7 +619,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                                 {
                                     if (this._services.ControlDesignServices.TryBeginEdit(modelToSelect, false))
                                     {
-                                        this._services.ExecuteInsideTransaction(SR.TransactionSwitchCell, () => this._services.ControlDesignServices.MoveTo(subSelection));
+                                        this._services.ExecuteInsideTransaction(Views.SR.TransactionSwitchCell, () => this._services.ControlDesignServices.MoveTo(subSelection));
                                     }
                                 }
                                 else

@@ -68,7 +68,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
             set
             {
-                this.SetValue(ref _name, value, toCheckName: "Name");
+                this.SetValue(ref _name, value, "Name");
             }
         }
 
@@ -93,7 +93,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
             set
             {
-                this.SetValue(ref _isChecked, value, toCheckName: "IsChecked");
+                this.SetValue(ref _isChecked, value, "IsChecked");
             }
         }
 
@@ -106,7 +106,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
             set
             {
-                this.SetValue(ref _isRenaming, value, toCheckName: "IsRenaming");
+                this.SetValue(ref _isRenaming, value, "IsRenaming");
             }
         }
         #endregion

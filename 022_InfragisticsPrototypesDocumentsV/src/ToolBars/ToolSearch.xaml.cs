@@ -13,6 +13,8 @@ using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.UX;
 using Control = Infragistics.Prototypes.Model.Views.Control;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
+using Label = Infragistics.Prototypes.Model.Views.Controls.Label;
+using TextBox = System.Windows.Controls.TextBox;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

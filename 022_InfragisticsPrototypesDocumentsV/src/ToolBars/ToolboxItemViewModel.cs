@@ -267,7 +267,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
             set
             {
-                this.SetValue(ref _isSelected, value, toCheckName: "IsSelected");
+                this.SetValue(ref _isSelected, value, "IsSelected");
             }
         }
 
@@ -280,7 +280,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
             set
             {
-                this.SetValue(ref _isRenaming, value, toCheckName: "IsRenaming");
+                this.SetValue(ref _isRenaming, value, "IsRenaming");
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Models.PropertyEditor;
 using Infragistics.Models.PropertyEditor.EditControls;

@@ -84,7 +84,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         {
             get
             {
-                return Services.TreeHelper.GetTopLevelElements(new HashSet<DataObject>(ApplyOnElementsModel)).ToList();
+                return Services.TreeHelper.GetTopLevelElements(new HashSet<ViewElement>(ApplyOnElementsModel.OfType<ViewElement>())).ToList<DataObject>();
             }
         }
 

@@ -51,6 +51,11 @@ namespace Infragistics.Prototypes.Documents.Views.Tools
             this.PopTask(ref this._inteactiveCreationTask);
         }
 
+        private void PopTask<T>(ref T task) where T : Task
+        {
+            task = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<T>(this.Tasks));
+        }
+
         /// <summary>
         /// Returns false and starts nothing if the task cannot take focus. On success the task
         /// starts at initialPosition.

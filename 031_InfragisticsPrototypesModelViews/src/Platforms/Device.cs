@@ -50,13 +50,21 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 		{
 			private readonly string _os;
 			private readonly string _name;
+			private readonly double _devicePixelRatio;
 
 			public Description(
 				string name,
-				string os)
+				string os,
+				double devicePixelRatio = 1.0)
 			{
 				_name = name;
 				_os = os;
+				_devicePixelRatio = devicePixelRatio;
+			}
+
+			public double DevicePixelRatio
+			{
+				get { return _devicePixelRatio; }
 			}
 
 			public string Name
@@ -81,6 +89,17 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 		/// <summary>
 		/// The name of the device model with this viewport (for example one phone of a family), or the device's name.
 		/// </summary>
+		public double GetDevicePixelRatioForViewport(Infragistics.Prototypes.Model.Primitives.Dimensions viewportDimension)
+		{
+			Description description;
+			if (this.Descriptions.TryGetValue(new OrientationAgnosticDimension(viewportDimension.Width, viewportDimension.Height), out description))
+			{
+				return description.DevicePixelRatio;
+			}
+
+			return DefaultDevicePixelRatio;
+		}
+
 		public string GetDeviceDescriptionForViewport(Infragistics.Prototypes.Model.Primitives.Dimensions viewportDimension)
 		{
 			Description description;
@@ -122,7 +141,7 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 		LoadTypeMembers, null);
 		private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
 		{
-			collection.Capacity = 26;
+			collection.Capacity = 28;
 
 			collection.Add(IdProperty);
 			collection.Add(NameProperty);
@@ -151,6 +170,8 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			collection.Add(CanvasAutoHeightProperty);
 			collection.Add(CanvasAutoWidthProperty);
 			collection.Add(StatusBarHeightProperty);
+			collection.Add(DefaultDevicePixelRatioProperty);
+			collection.Add(IsHiddenProperty);
 		}
 
 		public override Infragistics.Models.Data.DataType GetDataType() { return DataTypeInstance; }
@@ -184,6 +205,8 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			writer.WriteBool(CanvasAutoHeightProperty, _canvasAutoHeight);
 			writer.WriteBool(CanvasAutoWidthProperty, _canvasAutoWidth);
 			writer.WriteDouble(StatusBarHeightProperty, _statusBarHeight);
+			writer.WriteDouble(DefaultDevicePixelRatioProperty, _defaultDevicePixelRatio);
+			writer.WriteBool(IsHiddenProperty, _isHidden);
 			base.WriteValues(writer);
 		}
 
@@ -199,6 +222,8 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			if (prop == CanvasAutoHeightProperty) return this.CanvasAutoHeight;
 			if (prop == CanvasAutoWidthProperty) return this.CanvasAutoWidth;
 			if (prop == StatusBarHeightProperty) return this.StatusBarHeight;
+			if (prop == DefaultDevicePixelRatioProperty) return this.DefaultDevicePixelRatio;
+			if (prop == IsHiddenProperty) return this.IsHidden;
 			switch (prop.Name.Length)
 			{
 				case 2:
@@ -262,6 +287,8 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			if (prop == CanvasAutoHeightProperty) { this.CanvasAutoHeight = (bool)value; return; }
 			if (prop == CanvasAutoWidthProperty) { this.CanvasAutoWidth = (bool)value; return; }
 			if (prop == StatusBarHeightProperty) { this.StatusBarHeight = (double)value; return; }
+			if (prop == DefaultDevicePixelRatioProperty) { this.DefaultDevicePixelRatio = (double)value; return; }
+			if (prop == IsHiddenProperty) { this.IsHidden = (bool)value; return; }
 			switch (prop.Name.Length)
 			{
 				case 2:
@@ -723,6 +750,34 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			{
 				if (_statusBarHeight != value)
 					DataObjectImpl.SetValue<double>(this, StatusBarHeightProperty, value, null, ref _statusBarHeight);
+			}
+		}
+		private double _defaultDevicePixelRatio = 1;
+		public static readonly DataProperty DefaultDevicePixelRatioProperty = DataProperty.Create(DataTypeInstance, "DefaultDevicePixelRatio", typeof(double), (double)1, DataPropertyFlags.None);
+		/// <summary>
+		/// The device pixel ratio of viewports that have no description of their own (060's Device).
+		/// </summary>
+		public double DefaultDevicePixelRatio
+		{
+			get { return _defaultDevicePixelRatio; }
+			set
+			{
+				if (_defaultDevicePixelRatio != value)
+					DataObjectImpl.SetValue<double>(this, DefaultDevicePixelRatioProperty, value, null, ref _defaultDevicePixelRatio);
+			}
+		}
+		private bool _isHidden;
+		public static readonly DataProperty IsHiddenProperty = DataProperty.Create(DataTypeInstance, "IsHidden", typeof(bool), false, DataPropertyFlags.None);
+		/// <summary>
+		/// A device kept in the catalogue for existing documents but not offered for new ones.
+		/// </summary>
+		public bool IsHidden
+		{
+			get { return _isHidden; }
+			set
+			{
+				if (_isHidden != value)
+					DataObjectImpl.SetValue<bool>(this, IsHiddenProperty, value, null, ref _isHidden);
 			}
 		}
 	}

@@ -39,6 +39,14 @@ namespace Infragistics.Prototypes.Model.Views.Primitives
         /// </summary>
         /// <param name="str">The string to convert.</param>
         /// <returns>A <see cref="Color"/> instance.</returns>
+        /// <summary>
+        /// Reads "#AARRGGBB" hex or a colour name (060's static form of <see cref="ValueFromString"/>).
+        /// </summary>
+        public static Color GetColor(string str)
+        {
+            return Instance.ValueFromString(str);
+        }
+
         protected override Color ValueFromString(string str)
         {
             if (str.Length > 0) {

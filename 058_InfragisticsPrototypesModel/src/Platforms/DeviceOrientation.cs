@@ -25,5 +25,8 @@ namespace Infragistics.Prototypes.Model.Platforms
         /// No device orientation (the same as <see cref="None"/>).
         /// </summary>
         Plain = None,
+
+        // The name 022 ViewportPropertiesViewModel uses for "no orientation chosen".
+        Unknown = None,
     }
 }

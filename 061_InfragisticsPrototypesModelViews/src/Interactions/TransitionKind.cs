@@ -16,6 +16,10 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 		Close,
 		Disconnected,
 		Next,
-		Forward
+		Forward,
+		// Names 022 StatesPreview/StatesMiniExplorer use for the same kinds.
+		NavigateTo = Navigate,
+		OpenUrl = Url,
+		Switch = SwitchTo
 	}
 }

@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Actions
                     Bounds bounds = this.Model.GetBounds();
 
                     // Left and Top are kept, and only the size becomes automatic.
-                    this.Model.SetBounds(Bounds.CreateAutoSize(bounds.Left, bounds.Top));
+                    this.Model.SetBounds(Bounds.CreateAutoSize(bounds.Left, bounds.Top, 0, 0));
 
                     Image img = (Image) this.Model;
 

@@ -30,8 +30,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Actions
             Tooltip = SR.CtxPanelRemoveItemTooltip;
             // The secondary text differs on Mac.
             SecondaryText = EnvironmentHelper.IsMac
-                ? Controls.Design.SR.RemoveItemActionSecondaryTextMac
-                : Controls.Design.SR.RemoveItemActionSecondaryText;
+                ? global::Infragistics.Prototypes.Controls.Design.SR.RemoveItemActionSecondaryTextMac
+                : global::Infragistics.Prototypes.Controls.Design.SR.RemoveItemActionSecondaryText;
             
         }
         #endregion

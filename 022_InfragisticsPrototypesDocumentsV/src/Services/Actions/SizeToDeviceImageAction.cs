@@ -35,7 +35,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Actions
                 {
                     Bounds bounds = this.Model.GetBounds();
 
-                    this.Model.SetBounds(Bounds.CreateAutoSize(bounds.Left, bounds.Top));
+                    this.Model.SetBounds(Bounds.CreateAutoSize(bounds.Left, bounds.Top, 0, 0));
 
                     Image img = (Image) this.Model;
 

@@ -593,7 +593,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Actions
 		        // Keeps the position and replaces only the size. For example, bounds at Left 40,
 		        // Top 20 become auto-size bounds anchored at 40, 20.
 		        var bounds = BoundsHelper.GetBounds(_model);
-		        BoundsHelper.SetBounds(_model, Bounds.CreateAutoSize(bounds.Left, bounds.Top));
+		        BoundsHelper.SetBounds(_model, Bounds.CreateAutoSize(bounds.Left, bounds.Top, 0, 0));
 			};
 
 			if (!insideTransaction)
@@ -840,7 +840,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Actions
                 // notification exposes a ready flow.
                 svm.RefreshFlow();
                 svm.Bind();
-                svm.SelectState += OnSelectState;
+                svm.SelectState = new Infragistics.Prototypes.Extensions.Commands.DelegateCommand<Documents.Views.ToolBars.States.StateSelectedEventArgs>(OnSelectState);
                 
 
                 StateFlowViewModel = svm;

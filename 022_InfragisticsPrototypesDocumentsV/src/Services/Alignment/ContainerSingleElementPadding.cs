@@ -101,7 +101,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 						{
 							operationBlock = new SnapOperationBlock(new SnapOperation [] {
 								new Operation(SnapOperation.Target.Top, rightDistance, magnitude).PlotTop(),
-								new Operation(SnapOperation.Target.Width, this.UnconstrainedBounds.Right, 0).PlotRight()
+								new Operation(SnapOperation.Target.Right, this.UnconstrainedBounds.Right, 0).PlotRight()
 							});
 						}
 					}
@@ -110,15 +110,15 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 						if (CanUpdateOneDimension(bottomDistance, leftDistance, out magnitude))
 						{
 							operationBlock = new SnapOperationBlock(new SnapOperation [] {
-								new Operation(SnapOperation.Target.Height, (int)geometryHelper.ShiftBottom(leftDistance), magnitude).PlotBottom(),
+								new Operation(SnapOperation.Target.Bottom, (int)geometryHelper.ShiftBottom(leftDistance), magnitude).PlotBottom(),
 								new Operation(SnapOperation.Target.Left, leftDistance, 0).PlotLeft()
 							});
 						}
 						else if (CanUpdateOneDimension(bottomDistance, rightDistance, out magnitude))
 						{
 							operationBlock = new SnapOperationBlock(new SnapOperation [] {
-								new Operation(SnapOperation.Target.Height, (int)geometryHelper.ShiftBottom(rightDistance), magnitude).PlotBottom(),
-								new Operation(SnapOperation.Target.Width, this.UnconstrainedBounds.Right, 0).PlotRight()
+								new Operation(SnapOperation.Target.Bottom, (int)geometryHelper.ShiftBottom(rightDistance), magnitude).PlotBottom(),
+								new Operation(SnapOperation.Target.Right, this.UnconstrainedBounds.Right, 0).PlotRight()
 							});
 						}
 					}
@@ -140,7 +140,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 						{
 							operationBlock = new SnapOperationBlock(new SnapOperation [] {
 								new Operation(SnapOperation.Target.Left, bottomDistance, magnitude).PlotLeft(),
-								new Operation(SnapOperation.Target.Height, this.UnconstrainedBounds.Bottom, 0).PlotBottom()
+								new Operation(SnapOperation.Target.Bottom, this.UnconstrainedBounds.Bottom, 0).PlotBottom()
 							});
 						}
 					}
@@ -149,15 +149,15 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 						if (CanUpdateOneDimension(rightDistance, topDistance, out magnitude))
 						{
 							operationBlock = new SnapOperationBlock(new SnapOperation [] {
-								new Operation(SnapOperation.Target.Width, (int)geometryHelper.ShiftRight(topDistance), magnitude).PlotRight(),
+								new Operation(SnapOperation.Target.Right, (int)geometryHelper.ShiftRight(topDistance), magnitude).PlotRight(),
 								new Operation(SnapOperation.Target.Top, topDistance, 0).PlotTop(),
 							});
 						}
 						else if (CanUpdateOneDimension(rightDistance, bottomDistance, out magnitude))
 						{
 							operationBlock = new SnapOperationBlock(new SnapOperation [] {
-								new Operation(SnapOperation.Target.Width, (int)geometryHelper.ShiftRight(bottomDistance), magnitude).PlotRight(),
-								new Operation(SnapOperation.Target.Height, this.UnconstrainedBounds.Bottom, 0).PlotBottom()
+								new Operation(SnapOperation.Target.Right, (int)geometryHelper.ShiftRight(bottomDistance), magnitude).PlotRight(),
+								new Operation(SnapOperation.Target.Bottom, this.UnconstrainedBounds.Bottom, 0).PlotBottom()
 							});
 						}
 					}
@@ -187,7 +187,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 						if (isFlexibleWidth)
 						{
 							operationBlock = new SnapOperationBlock(new SnapOperation [] {
-								new Operation(SnapOperation.Target.Width, (int)geometryHelper.ShiftRight(targetValue), d1).PlotRight(),
+								new Operation(SnapOperation.Target.Right, (int)geometryHelper.ShiftRight(targetValue), d1).PlotRight(),
 								new Operation(SnapOperation.Target.Top, (int)targetValue, d2).PlotTop(),
 							});
 						}
@@ -207,7 +207,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 						{
 							operationBlock = new SnapOperationBlock(new SnapOperation [] {
 								new Operation(SnapOperation.Target.Left, (int)targetValue, d1).PlotLeft(),
-								new Operation(SnapOperation.Target.Height, (int)geometryHelper.ShiftBottom(targetValue), d2).PlotBottom(),
+								new Operation(SnapOperation.Target.Bottom, (int)geometryHelper.ShiftBottom(targetValue), d2).PlotBottom(),
 							});
 						}
 						else
@@ -225,8 +225,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 						if (isFlexibleWidth)
 						{
 							operationBlock = new SnapOperationBlock(new SnapOperation [] {
-								new Operation(SnapOperation.Target.Width, (int)geometryHelper.ShiftRight(targetValue), d1).PlotRight(),
-								new Operation(SnapOperation.Target.Height, (int)geometryHelper.ShiftBottom(targetValue), d2).PlotBottom(),
+								new Operation(SnapOperation.Target.Right, (int)geometryHelper.ShiftRight(targetValue), d1).PlotRight(),
+								new Operation(SnapOperation.Target.Bottom, (int)geometryHelper.ShiftBottom(targetValue), d2).PlotBottom(),
 							});
 						}
 						else
@@ -250,7 +250,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 			/// </summary>
 			static private bool CanUpdateOneDimension(int dimension, int fixedDimension, out int magnitude)
 			{
-				magnitude = MathExtensions.SafeAbs(dimension - fixedDimension);
+				magnitude = System.Math.Abs(dimension - fixedDimension);
 
 				return dimension > 0 && magnitude <= Tolerance && dimension < MinimumMargin;
 			}
@@ -264,11 +264,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 			{
 				target = (dimension1 + dimension2) / 2;
 
-				dimension1Magnitude = MathExtensions.SafeAbs(target - dimension1);
-				dimension2Magnitude = MathExtensions.SafeAbs(target - dimension2);
+				dimension1Magnitude = System.Math.Abs(target - dimension1);
+				dimension2Magnitude = System.Math.Abs(target - dimension2);
 
 				return dimension1 > 0 && dimension2 > 0 && dimension1 < MinimumMargin && dimension2 < MinimumMargin &&
-					MathExtensions.SafeAbs(dimension2 - dimension1) < Tolerance * 2;
+					System.Math.Abs(dimension2 - dimension1) < Tolerance * 2;
 			}
 		}
 

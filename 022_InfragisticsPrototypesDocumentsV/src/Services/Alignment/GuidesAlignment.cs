@@ -95,7 +95,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 				Dimensions contentSize = content.VisualCanvasSize;
 
 				// horz guide
-				foreach (Model.Views.Guide guide in content.GuidesInfo.Guides.Where(guide => guide.Show && guide.Orientation == System.Windows.Controls.Orientation.Vertical))
+				foreach (Model.Views.Guide guide in content.GuidesInfo.Guides.Where(guide => guide.Show && guide.Orientation == Model.Views.Controls.Orientation.Vertical))
 				{
 					// A guide with Vertical orientation becomes a strip one unit tall across the
 					// canvas width at Y = Position.
@@ -108,7 +108,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 					base.SiblingOrAncestorVisited(guideNode);
 				}
 				// vert guide
-				foreach (Model.Views.Guide guide in content.GuidesInfo.Guides.Where(guide => guide.Show && guide.Orientation == System.Windows.Controls.Orientation.Horizontal))
+				foreach (Model.Views.Guide guide in content.GuidesInfo.Guides.Where(guide => guide.Show && guide.Orientation == Model.Views.Controls.Orientation.Horizontal))
 				{
 					Rect bounds = new Rect();
 					bounds.Width = 1;

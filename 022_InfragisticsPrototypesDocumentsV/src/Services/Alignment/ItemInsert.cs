@@ -91,9 +91,9 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Alignment
 					var relativeBounds = new Rect(operationBounds.Left - _unconstrainedAbsoluteBounds.Left, operation.Bounds.Top - _unconstrainedAbsoluteBounds.Top, operation.Bounds.Width, operation.Bounds.Height);
 
 					if (operation.Direction.HasFlag(ItemDirection.Vertical))
-						canvas.HorizontalSegment(relativeBounds.Left, relativeBounds.Right, relativeBounds.Top);
+						canvas.HorizontalSegment(relativeBounds.Left, relativeBounds.Right, relativeBounds.Top, false);
 					else if (operation.Direction.HasFlag(ItemDirection.Horizontal))
-						canvas.HorizontalSegment(relativeBounds.Left, relativeBounds.Right, relativeBounds.Bottom);
+						canvas.HorizontalSegment(relativeBounds.Left, relativeBounds.Right, relativeBounds.Bottom, false);
 				}
 			}
 

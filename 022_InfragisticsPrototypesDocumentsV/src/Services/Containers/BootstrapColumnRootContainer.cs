@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.Services.Containers
 {
+    using SR = Infragistics.Prototypes.Documents.Views.SR;
     using Infragistics.Prototypes.Model.Views;
     using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
     using Infragistics.Prototypes.Model.Views.Design;

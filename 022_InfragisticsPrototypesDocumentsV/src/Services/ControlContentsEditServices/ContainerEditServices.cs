@@ -109,7 +109,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
 		public IRootContainer GetRootContainer(ViewElement element)
 		{
 			return element
-				.Ancestors(false, false)
+				.Ancestors<ViewElement>(false, false)
 				.Select(_services.AdapterService.Get<IRootContainer>)
 				.FirstOrDefault(c => c != null);
 		}

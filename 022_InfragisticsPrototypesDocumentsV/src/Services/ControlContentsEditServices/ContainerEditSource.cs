@@ -9,6 +9,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
         UndoRedo,
         UserInteractive,
         ElementsAndLayers,
-        Other
+        Other,
+        None
     }
 }

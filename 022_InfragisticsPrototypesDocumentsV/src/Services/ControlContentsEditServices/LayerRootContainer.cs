@@ -33,7 +33,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
 
                 // When that last Content ancestor is the layer's own content, the layer manager's
                 // active layer is edited instead of this layer.
-                return topParentContainer != _layer.Content ? _layer : _services.LayerManager.ActiveLayer;
+                return topParentContainer != _layer.Content ? _layer : _services.LayerManager.ActiveLayer as Layer;
             }
         }
 

@@ -1,5 +1,6 @@
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditServices
 {
+    using SR = Infragistics.Prototypes.Documents.Views.SR;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -21,6 +22,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
     using Infragistics.Designers.Services;
     using Infragistics.Prototypes.Model.Views.Data;
     using Page = Infragistics.Prototypes.Model.Views.Page;
+    using DataObject = Infragistics.Models.Data.DataObject;
+    using Color = System.Windows.Media.Color;
 
     /// <summary>
     /// Encapsulates services used to edit design-time templates.
@@ -193,14 +196,9 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
                     SR.TemplateEditorEditTemplateWarningTitle,
                     SR.TemplateEditorEditTemplateOnAnotherStateWarningDescription(controlName),
                     template.TemplateOwner,
-                    NoticeSeverity.Information,
-                    expirationInterval: null,
-                    hasOk: true,
+                    NoticeSeverity.Info,
                     okLabel: SR.TemplateEditorEditTemplateOnAnotherStateWarningOkLabel,
-                    closeLabel: null,
-                    onOk: () => _services.ContainerEditServices.EditContainer(template as ViewElement, ContainerEditSource.Other),
-                    expireCallback:null,
-                    isTransient: true);
+                    okAction: () => _services.ContainerEditServices.EditContainer(template as ViewElement, ContainerEditSource.Other));
 
                 return false;
             }
@@ -217,7 +215,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
 
             Rect editBounds = container.TemplateEditBounds;
             // With empty edit bounds, the overlay is placed at the canvas origin.
-            this.AddEditTemplateView(this.CreateTemplateEditView(container.State), editBounds.IsEmpty ? default(Point) : editBounds.GetTopLeftPosition());
+            this.AddEditTemplateView(this.CreateTemplateEditView(container.State), editBounds.IsEmpty ? default(Point) : new Point(editBounds.X, editBounds.Y));
             // Unsubscribed in ExitEdit. Each EnterEdit must be paired with one ExitEdit, or the
             // handler is attached more than once.
             _services.InteractiveOperationsServices.OperationBegan += this.InteractiveOperationsServicesBegan;
@@ -324,7 +322,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
                 if (bounds.AutoHeight)
                 {
                     Rect templateBounds = _services.Tree.GetBounds(this.EditedTemplate.Content);
-                    this.EditedTemplate.Content.SetBounds(Bounds.Create(0, 0, (int)templateBounds.Width, (int)templateBounds.Height, 0, int.MaxValue, 0, int.MaxValue, autoWidth: true));
+                    this.EditedTemplate.Content.SetBounds(Bounds.Create(0, 0, (int)templateBounds.Width, (int)templateBounds.Height, 0, int.MaxValue, 0, int.MaxValue, autoWidth: true, autoHeight: false));
                 }
             };
 
@@ -443,7 +441,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
             _services.ModelServices.AddAsModelRoot(templateView.Content);
             // After AddAsModelRoot, the template content is the last root content, so that is what
             // gets activated.
-            _services.LayerManager.ActivateContent(_services.LayerManager.RootContents.Count - 1);
+            _services.LayerManager.ActivateContent(_services.LayerManager.RootContents.Count - 1, 0);
 
             // Positioned after attaching, because the visual for the new content is looked up
             // through the services.

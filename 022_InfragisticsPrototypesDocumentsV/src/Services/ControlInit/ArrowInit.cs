@@ -17,7 +17,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
         {
             if (screenSupportsFluid)
             {
-                BootstrapContainer.SetHorizontalAlignment(arrow, HorizontalAlignment.Center);
+                BootstrapContainer.SetHorizontalAlignment(arrow, System.Windows.HorizontalAlignment.Center);
             }
         }
     }

@@ -17,7 +17,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
         {
             if (screenSupportsFluid)
             {
-                BootstrapContainer.SetHorizontalAlignment(icon, HorizontalAlignment.Center);
+                BootstrapContainer.SetHorizontalAlignment(icon, System.Windows.HorizontalAlignment.Center);
             }
         }
     }

@@ -12,6 +12,7 @@ using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames;
 using Infragistics.Prototypes.Model.Design;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
+using ResizeDirection = Infragistics.Prototypes.Model.Design.ResizeDirections;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.ControlInit
 {

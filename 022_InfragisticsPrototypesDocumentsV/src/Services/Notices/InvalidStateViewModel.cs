@@ -4,6 +4,7 @@ using System.Linq;
 
 namespace Infragistics.Prototypes.Documents.Views.Services.Notices
 {
+    using SR = Infragistics.Prototypes.Documents.Views.SR;
     using Extensions.Commands;
     using Model.Views.Interactions;
     using Model.Views.Operations;

@@ -111,10 +111,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
         {
             get
             {
-                // IsBackVisible is false only in the NewBack state with no transition being
+                // IsBackVisible is false only in the SelectTarget (first) state with no transition being
                 // overridden and ShowBackOnFirstState off. In every other dialog state it is true.
-                Contract.Ensures(this.DialogState == DialogState.NewBack && (OverridenTransition != null || _showBackOnFirstState) || this.DialogState != DialogState.NewBack);
-                return this.DialogState != DialogState.NewBack || OverridenTransition != null || _showBackOnFirstState;
+                Contract.Ensures(this.DialogState == DialogState.SelectTarget && (OverridenTransition != null || _showBackOnFirstState) || this.DialogState != DialogState.SelectTarget);
+                return this.DialogState != DialogState.SelectTarget || OverridenTransition != null || _showBackOnFirstState;
             }
         }
 

@@ -4,6 +4,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
     using Infragistics.Prototypes.Documents.Views.Services;
     using Infragistics.Prototypes.Documents.Views.ToolBars.States;
     using Infragistics.Prototypes.Extensions;
+    using Infragistics.Prototypes.Model;
     using Infragistics.Prototypes.Model.Design;
     using Infragistics.Prototypes.Model.Files;
     using Infragistics.Prototypes.Model.Views;
@@ -218,13 +219,13 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             {
                 if (string.IsNullOrEmpty(this.Url))
                 {
-                    return ValidateResult.Fail(SR.AddInteractionURLIsRequired);
+                    return ValidateResult.Fail(Views.SR.AddInteractionURLIsRequired);
                 }
 
                 Uri uri;
                 if (!Uri.TryCreate(this.Url, UriKind.Absolute, out uri))
                 {
-                    return ValidateResult.Fail(SR.AddInteractionInvalidURLFormat);
+                    return ValidateResult.Fail(Views.SR.AddInteractionInvalidURLFormat);
                 }
             }
 
@@ -244,22 +245,22 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                 {
                     if (string.IsNullOrEmpty(newName))
                     {
-                        return ValidateResult.Fail(SR.AddInteractionErrorDocumentNameEmpty);
+                        return ValidateResult.Fail(Views.SR.AddInteractionErrorDocumentNameEmpty);
                     }
                     else if (newName.IsReservedWord())
                     {
-                        return ValidateResult.Fail(SR.AddInteractionErrorDocumentNameWordsNotValid(Infragistics.Prototypes.FileExtensions.PrintReservedWords(" ")));
+                        return ValidateResult.Fail(Views.SR.AddInteractionErrorDocumentNameWordsNotValid(Infragistics.Prototypes.Extensions.FileExtensions.PrintReservedWords(" ")));
                     }
                     else
                     {
-                        return ValidateResult.Fail(SR.AddInteractionErrorDocumentNameCharsNotValid(Infragistics.Prototypes.FileExtensions.PrintReservedChars(" ")));
+                        return ValidateResult.Fail(Views.SR.AddInteractionErrorDocumentNameCharsNotValid(Infragistics.Prototypes.Extensions.FileExtensions.PrintReservedChars(" ")));
                     }
                 }
 
                 // A missing active project fails with the same message as an existing file.
                 if (this._services.EnvironmentServices.ActiveProject == null || this._services.EnvironmentServices.ActiveProject.GetFile(newName, true))
                 {
-                    return ValidateResult.Fail(SR.EditInteractionFileNameAlreadyExists);
+                    return ValidateResult.Fail(Views.SR.EditInteractionFileNameAlreadyExists);
                 }
             }
 
@@ -304,7 +305,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                             // don't update the element name on empty.
                             if (string.IsNullOrWhiteSpace(ControlName))
                             {
-                                ControlName = this.Trigger.GetDefaultDescription();
+                                ControlName = ViewElementModel.GetDefaultDescription(this.Trigger);
                             }
                         }, true);
                     }
@@ -312,7 +313,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                     {
                         // A name equal to the default description is stored as empty, so the
                         // element keeps its generated description rather than a fixed copy of it.
-                        var defaultDescription = ControlName != this.Trigger.GetDefaultDescription() ? ControlName : string.Empty;
+                        var defaultDescription = ControlName != ViewElementModel.GetDefaultDescription(this.Trigger) ? ControlName : string.Empty;
                         this._services.SceneEditorServices.UpdateElementName(Trigger, defaultDescription);
                     }
                 }
@@ -336,7 +337,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 
         private string GetNewTriggerName()
         {
-            var defaultDescription = this.Trigger.GetDefaultDescription();
+            var defaultDescription = ViewElementModel.GetDefaultDescription(this.Trigger);
             // Same rule as the rename path: the default description is passed on as an empty name.
             return ControlName == defaultDescription ? string.Empty : ControlName;
         }
@@ -414,7 +415,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             var browser = this._services.ContainerServices.GetExportedValue<IDocumentBrowser>();
             browser.IsMultipleSelection = false;
             browser.CurrentFile = _services.File;
-            browser.OpenDetailText = SR.AddInteractionPickState;
+            browser.OpenDetailText = Views.SR.AddInteractionPickState;
             browser.PanelId = PanelId.Documents;
             browser.BrowseFiles(this._services.EnvironmentServices.ActiveProject.EnumerateFiles(f => f.Extension == docsService.FileExtension.Extension), false);
             // The handler is attached after BrowseFiles. Opening a file goes straight to creating

@@ -11,6 +11,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 	using Infragistics.Models.Data.Transactions;
 	using Infragistics.Prototypes.Controls.Design;
 	using Infragistics.Prototypes.Documents.Services;
+	using Infragistics.Prototypes.Extensions;
 	using Infragistics.Prototypes.Extensions.Commands;
 	using Infragistics.Prototypes.Model.Views;
 	using Infragistics.Prototypes.Model.Views.Interactions;
@@ -292,7 +293,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 					: null;
 				// A single ViewElement shows its label; any other selection shows the generic
 				// selection text.
-				return control != null ? ViewElementModel.ControlLabel.Get(control) : SR.Selection;
+				return control != null ? ViewElementModel.ControlLabel.Get(control) : Views.SR.Selection;
 			}
 		}
 
@@ -646,7 +647,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 				.Select(n => n.Model)
 				.OfType<Control>();
 
-			Services.ExecuteInsideTransaction<Group>(SR.TransactionGroup, () => Services.Group(models));
+			Services.ExecuteInsideTransaction<Group>(Views.SR.TransactionGroup, () => Services.Group(models));
 
 			Services.FocusDesignSurface();
 		}

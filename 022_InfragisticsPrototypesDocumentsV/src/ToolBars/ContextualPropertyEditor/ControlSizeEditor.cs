@@ -18,6 +18,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 	using DataObject = Infragistics.Models.Data.DataObject;
 	using TextBox = System.Windows.Controls.TextBox;
 	using KeyEventArgs = System.Windows.Input.KeyEventArgs;
+	using ResizeDirection = Infragistics.Prototypes.Model.Design.ResizeDirections;
+	using SR = Infragistics.Prototypes.Documents.Views.SR;
 
 	/// <summary>
 	/// Toolbar editor for an element's Bounds. Width, height, left and top are text boxes, and the

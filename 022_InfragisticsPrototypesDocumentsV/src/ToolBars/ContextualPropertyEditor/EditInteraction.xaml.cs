@@ -13,6 +13,14 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 	// not publicly exposed
 	public partial class EditInteraction
 	{
+		// WPF makes no fields for named resources: the storyboards are read from Resources.
+		private Storyboard PushAnimation { get { return (Storyboard)Resources["PushAnimation"]; } }
+		private Storyboard PushAnimationRevert { get { return (Storyboard)Resources["PushAnimationRevert"]; } }
+		private Storyboard SlideAnimation { get { return (Storyboard)Resources["SlideAnimation"]; } }
+		private Storyboard SlideAnimationRevert { get { return (Storyboard)Resources["SlideAnimationRevert"]; } }
+		private Storyboard PopAnimation { get { return (Storyboard)Resources["PopAnimation"]; } }
+		private Storyboard PopAnimationRevert { get { return (Storyboard)Resources["PopAnimationRevert"]; } }
+
 		#region Nested Class
 
 		// not publicly exposed

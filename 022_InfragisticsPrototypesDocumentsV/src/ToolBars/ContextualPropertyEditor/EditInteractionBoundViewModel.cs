@@ -64,7 +64,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             // When neither flag is set, InteractionChangeText keeps its default.
             if (isNew)
             {
-                InteractionChangeText = SR.EditInteractionInteractionAddedPopup;
+                InteractionChangeText = Views.SR.EditInteractionInteractionAddedPopup;
             }
             else if (isOverriden)
             {
@@ -72,11 +72,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                 // another state is current reads as an override.
                 if (isEditAtCurrentState)
                 {
-                    InteractionChangeText = SR.EditInteractionInteractionModifiedPopup;
+                    InteractionChangeText = Views.SR.EditInteractionInteractionModifiedPopup;
                 }
                 else
                 {
-                    InteractionChangeText = SR.EditInteractionInteractionOverridenPopup;
+                    InteractionChangeText = Views.SR.EditInteractionInteractionOverridenPopup;
                 }
             }
 
@@ -181,7 +181,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             {
                 if (EditedTransition.Command is IWithAutoRevertCommand)
                 {
-                    _services.ExecuteInsideTransaction(SR.TransactionChangeToggleOption, () =>
+                    _services.ExecuteInsideTransaction(Views.SR.TransactionChangeToggleOption, () =>
                     {
                         _services.SceneEditorServices.UpdateCommand<Command>(Trigger, EditedTransition, (element) =>
                         {
@@ -199,7 +199,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                 // initialization.
                 if (commandNavigate != null && commandNavigate.Transition.Type != TransitionType)
                 {
-                    _services.ExecuteInsideTransaction(SR.TransactionChangeToggleOption, () =>
+                    _services.ExecuteInsideTransaction(Views.SR.TransactionChangeToggleOption, () =>
                     {
                         _services.SceneEditorServices.UpdateCommand<CommandNavigate>(Trigger, EditedTransition, (navigateCommand) =>
                         {
@@ -242,7 +242,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                         return;
                     }
 
-                    _services.ExecuteInsideTransaction(SR.TransactionChangeToggleOption, () =>
+                    _services.ExecuteInsideTransaction(Views.SR.TransactionChangeToggleOption, () =>
                     {
                         _services.SceneEditorServices.UpdateCommand<CommandNavigate>(Trigger, EditedTransition, (navigateCommand) =>
                         {
@@ -259,7 +259,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                 var duration = double.Parse(TransitionDuration);
                 if (commandNavigate != null && commandNavigate.Transition.Duration != duration)
                 {
-                    _services.ExecuteInsideTransaction(SR.TransactionChangeToggleOption, () =>
+                    _services.ExecuteInsideTransaction(Views.SR.TransactionChangeToggleOption, () =>
                     {
                         _services.SceneEditorServices.UpdateCommand<CommandNavigate>(Trigger, EditedTransition, (navigateCommand) =>
                         {
@@ -325,7 +325,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                     {
                         if (result.Succeeded)
                         {
-                            if (result.Data.ErrorKind == TargetKind.None)
+                            if (result.Data.ErrorKind == States.ErrorKind.None)
                             {
                                 StateLabel = result.Data.Label;                                
                             }
@@ -517,13 +517,13 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             {
                 if (string.IsNullOrEmpty(Url))
                 {
-                    return ValidateResult.Fail(SR.AddInteractionURLIsRequired);
+                    return ValidateResult.Fail(Views.SR.AddInteractionURLIsRequired);
                 }
 
                 Uri uri;
                 if (!Uri.TryCreate(Url, UriKind.Absolute, out uri))
                 {
-                    return ValidateResult.Fail(SR.AddInteractionInvalidURLFormat);
+                    return ValidateResult.Fail(Views.SR.AddInteractionInvalidURLFormat);
                 }
             }
 

@@ -16,6 +16,8 @@ using ErrorKind = Infragistics.Prototypes.Documents.Views.ToolBars.States.ErrorK
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {
+    using Direction = Infragistics.Prototypes.Model.Views.Data.Commands.Direction;
+
     /// <summary>
     /// View model for editing a property interaction.
     /// </summary>
@@ -92,7 +94,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
         /// ShowBackOnFirstState is false; every other state always shows it.
         /// </summary>
         public bool IsBackVisible {
-            get { return DialogState != EditDialogState.Edit || _showBackOnFirstState; }
+            get { return DialogState != EditDialogState.Editing || _showBackOnFirstState; }
         }
 
         /// <summary>
@@ -119,6 +121,24 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
         public bool IsMovable {
             get { return _isMovable; }
             set { SetValue(ref _isMovable, value, () => IsMovable); }
+        }
+
+        private bool _isChangeEventEnabled = true;
+        /// <summary>
+        /// Whether the trigger event of the interaction can be changed (false when its source scene is another view's).
+        /// </summary>
+        public bool IsChangeEventEnabled {
+            get { return _isChangeEventEnabled; }
+            set { SetValue(ref _isChangeEventEnabled, value, () => IsChangeEventEnabled); }
+        }
+
+        private bool _isOptionsButtonEnabled = true;
+        /// <summary>
+        /// Whether the options of the interaction can be opened (false when its source scene is another view's).
+        /// </summary>
+        public bool IsOptionsButtonEnabled {
+            get { return _isOptionsButtonEnabled; }
+            set { SetValue(ref _isOptionsButtonEnabled, value, () => IsOptionsButtonEnabled); }
         }
 
         /// <summary>
@@ -357,7 +377,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 
                 // Types that use a direction start at Right instead of Unspecified, so a direction
                 // is always shown once it becomes enabled.
-                if ( TypeSupportsDirection(value) && TransitionDirection == Direction.Unspecified)
+                if ( TypeSupportsDirection(value) && TransitionDirection == Direction.None)
                     TransitionDirection = Direction.Right;
             }
         }
@@ -367,7 +387,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             // switching back to another type restores it.
             get {
                 if ( TransitionType == NavigateTransitionType.Fade || TransitionType == NavigateTransitionType.Failed)
-                    return Direction.Unspecified;
+                    return Direction.None;
                 return _transitionDirection; 
             }
             set { 

@@ -126,7 +126,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             // if it is the lookup devices hyperlink launch a browser going to that site
             if (hyper != null && hyper.Name == "LookupDevices")
             {
-                HyperlinkLoader.Open(new Uri(SR.DeviceSizesUrl));
+                HyperlinkLoader.Open(new Uri(Views.SR.DeviceSizesUrl));
             }
             else // we clicked on other item, so show/update the popup
             if (comboBoxItem.DataContext == custom)

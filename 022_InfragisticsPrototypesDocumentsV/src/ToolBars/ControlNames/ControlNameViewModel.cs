@@ -57,7 +57,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
                 {
                     // Text equal to the default description counts as an empty name. The rename
                     // call is skipped when this matches the current Name.
-                    var elementName = value != Control.GetDefaultDescription() ? value : string.Empty;
+                    var elementName = value != ViewElementModel.GetDefaultDescription(Control) ? value : string.Empty;
                     if (elementName != Control.Name)
                     {
                         Services.SceneEditorServices.UpdateElementName(Control, value);

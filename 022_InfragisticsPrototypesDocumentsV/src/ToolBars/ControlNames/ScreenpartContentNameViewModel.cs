@@ -16,9 +16,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
     {
         public override string ControlName
         {
-            get { return SR.Content(string.IsNullOrEmpty(base.ControlName) ? SR.Screenpart : base.ControlName); }
+            get { return Views.SR.Content(string.IsNullOrEmpty(base.ControlName) ? Views.SR.Screenpart : base.ControlName); }
             // Any set throws, so bindings to this property must be one-way.
-            set { throw new Exception(SR.TryingToSetAReadonlyProperty); }
+            set { throw new Exception(Views.SR.TryingToSetAReadonlyProperty); }
         }
 
         protected override void OnBind()

@@ -8,6 +8,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
     {
         Right,
         Bottom,
-        Center
+        Center,
+        Top
     }
 }

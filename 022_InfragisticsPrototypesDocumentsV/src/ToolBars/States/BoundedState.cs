@@ -74,7 +74,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 					}
 					else if (Transition.IsDisconnected)
 					{
-						newLabel = this.Services.SceneEditorServices.GetDefaultDisconnectedSceneName();
+						newLabel = SceneEditor.DisconnectedStateDefaultName;
 					}
 					else
 					{

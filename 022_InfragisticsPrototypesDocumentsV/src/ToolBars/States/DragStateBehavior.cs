@@ -59,12 +59,12 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
         #region Private Properties
 
         /// <summary>
-        /// Gets the current <see cref="StatesFlowBoundViewModel"/>.
+        /// Gets the current <see cref="ViewDesignerStatesFlowViewModel"/>.
         /// </summary>
-        private StatesFlowBoundViewModel ViewModel
+        private ViewDesignerStatesFlowViewModel ViewModel
         {
             // Casts without checking, so a DataContext of another type throws here.
-            get { return (StatesFlowBoundViewModel)AssociatedObject.DataContext; }
+            get { return (ViewDesignerStatesFlowViewModel)AssociatedObject.DataContext; }
         }
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
             {
                 // SetStateRoot acts on the state stored in DraggedState, so this must run before
                 // EndDrag clears it.
-                ViewModel.SetStateRoot.Execute(dropTarget);
+                ViewModel.DropOver.Execute(dropTarget);
             }
 
             #endregion // SetStateRoot

@@ -98,7 +98,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 					}
 					else if (this.Transition.IsDisconnected)
 					{
-						newLabel = SceneEditor.GetDefaultDisconnectedSceneName();
+						newLabel = SceneEditor.DisconnectedStateDefaultName;
 					}
 					else
 					{

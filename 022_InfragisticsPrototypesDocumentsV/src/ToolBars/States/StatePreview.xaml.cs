@@ -44,6 +44,22 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
             ((StatePreview)d).UpdateCurrentScene();
         }
 
+        public void UpdateHoveredTargetText(Scene targetScene, Scene currentScene, bool inviteToOpen)
+        {
+            // Both hints are hidden first so a previous hover leaves nothing visible.
+            this.InviteToOpenText.Visibility = Visibility.Collapsed;
+            this.ActiveDesignText.Visibility = Visibility.Collapsed;
+            // Hovering the scene already shown marks it active and never shows the open
+            // invitation, even when inviteToOpen is set.
+            if (targetScene == currentScene)
+            {
+                this.ActiveDesignText.Visibility = Visibility.Visible;
+                return;
+            }
+            if (inviteToOpen)
+                this.InviteToOpenText.Visibility = Visibility.Visible;
+        }
+
         void UpdateTargetInfo()
         {
             // The info panel is bound to the new target before the hints are worked out again.
@@ -63,7 +79,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
             this.InviteToOpenText.Visibility = Visibility.Collapsed;
             this.ActiveDesignText.Visibility = Visibility.Collapsed;
 
-            if (this.TargetInfo != null && this.TargetInfo.ErrorKind == TargetErrorKind.None)
+            if (this.TargetInfo != null && this.TargetInfo.ErrorKind == ErrorKind.None)
             {
                 // The target scene is the one already open, so the hint says it is active.
                 if (this.TargetInfo.Scene != null && this.TargetInfo.Scene == this.CurrentScene)

@@ -5,6 +5,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
     /// </summary>
     public class StateThumbViewModel : StateBoundViewModel
     {
+        public StateThumbViewModel(DesignerServices services, Infragistics.Prototypes.Services.IThumbnailServices thumbnailServices, Services.PreviewServices previewServices)
+            : base(services, thumbnailServices, previewServices)
+        {
+        }
+
 
     }
 }

@@ -312,7 +312,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			// Resets the flag so that the first child of this scene stays on the parent's row and
 			// only later siblings move down a row.
 			hasChildren = false;
-			foreach (var transition in sceneInstance.Transitions)
+			foreach (var transition in sceneInstance.GetTransitions())
 			{
 				Step child = null;
 				// Forward or disconnected transitions lead to scenes owned by this one, so they

@@ -349,7 +349,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			var statesFlow = (StatesFlow)sender;
 			statesFlow.UpdateSelectedItem();
 
-			ContextMenuService.CloseActiveContextMenu();
+			Infragistics.Controls.Menus.ContextMenuService.CloseActiveContextMenu();
 		}
 
 		private static void OnFlowLayoutChanged(object sender, DependencyPropertyChangedEventArgs e)

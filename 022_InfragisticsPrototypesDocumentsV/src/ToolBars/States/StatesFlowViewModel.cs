@@ -38,7 +38,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
         /// <summary>
         /// The default alert text comes from the string resources until a caller sets another.
         /// </summary>
-        private string _targetStateAlertText = SR.StatesFlowYouAreHere;
+        private string _targetStateAlertText = Views.SR.StatesFlowYouAreHere;
 
         /// <summary>
         /// Creates a new instance of StatesFlowViewModel.

@@ -24,6 +24,13 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 {
     public partial class StatesMiniExplorer : UserControl
     {
+        // WPF makes no fields for named resources: the storyboard and its animations are read from Resources.
+        private Storyboard AddDescriptionStoryboard { get { return (Storyboard)Resources["AddDescriptionStoryboard"]; } }
+        private DoubleAnimation WidthAnimation { get { return (DoubleAnimation)AddDescriptionStoryboard.Children[0]; } }
+        private DoubleAnimation HeightAnimation { get { return (DoubleAnimation)AddDescriptionStoryboard.Children[1]; } }
+        private DoubleAnimation LeftAnimation { get { return (DoubleAnimation)AddDescriptionStoryboard.Children[2]; } }
+        private DoubleAnimation TopAnimation { get { return (DoubleAnimation)AddDescriptionStoryboard.Children[3]; } }
+
         public const int MaxThumbWidth = 260;
         public const int MaxThumbHeight = 195;
         public const int DefaultLabelHeight = 55;
@@ -462,7 +469,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
             Image.Height = ah;
             PopupHost.Width = Image.Width;
             PopupHost.Height = Image.Height;
-            _canvas.SetSize((int)Image.Width, (int)Image.Height);
+            _canvas.SetSize((int)Image.Width, (int)Image.Height, false);
             _statesRenderer.Update();
         }
 
@@ -561,7 +568,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 
                 if (oldTarget != null && newTarget != null)
                 {
-                    _selectAnimation = StatesRendererAnimations.AnimateChangeSelection(_statesRenderer, _animationManager, oldConnector, oldTarget, newConnector, newTarget);
+                    _selectAnimation = StatesRendererAnimations.AnimateChangeSelection(_statesRenderer, _animationManager, oldConnector, oldTarget, newConnector, newTarget, 0L, 0d);
                 }
             }
         }

@@ -23,6 +23,13 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 {
     public partial class StatesPreview
     {
+        // WPF makes no fields for named resources: the storyboard and its animations are read from Resources.
+        private Storyboard AddDescriptionStoryboard { get { return (Storyboard)Resources["AddDescriptionStoryboard"]; } }
+        private DoubleAnimation WidthAnimation { get { return (DoubleAnimation)AddDescriptionStoryboard.Children[0]; } }
+        private DoubleAnimation HeightAnimation { get { return (DoubleAnimation)AddDescriptionStoryboard.Children[1]; } }
+        private DoubleAnimation LeftAnimation { get { return (DoubleAnimation)AddDescriptionStoryboard.Children[2]; } }
+        private DoubleAnimation TopAnimation { get { return (DoubleAnimation)AddDescriptionStoryboard.Children[3]; } }
+
         public const Int32 DefaultWidth = 260;
         public const Int32 DefaultHeight = 195;
         public const Int32 DefaultLabelHeight = 55;
@@ -1035,7 +1042,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
         {
             // Transitions are sorted by creation time and then grouped by target, so each target
             // gets one node and one connector. Revert transitions never produce connectors.
-            foreach (IGrouping<SceneInstance, SceneTransition> targetTransitions in sceneInstance.Transitions.Where(IncludeTransition).OrderBy(GetSortIndex).GroupBy(t => t.Target).ToArray())
+            foreach (IGrouping<SceneInstance, SceneTransition> targetTransitions in sceneInstance.GetTransitions().Where(IncludeTransition).OrderBy(GetSortIndex).GroupBy(t => t.Target).ToArray())
             {
                 // In case there are multiple transitions to the same target, draw ONLY one transition.
                 SceneTransition[] sortedTransitions = targetTransitions.ToArray();

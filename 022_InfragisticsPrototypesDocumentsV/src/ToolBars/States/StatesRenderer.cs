@@ -70,7 +70,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
             // read them.
             _canvas.Scale = scale;
             _canvas.Start();
-            _canvas.Clear();
+            _canvas.Clear(0);
 
             foreach (var node in _model.Nodes)
             {

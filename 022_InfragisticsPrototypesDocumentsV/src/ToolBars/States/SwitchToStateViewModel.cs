@@ -2,6 +2,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 {
     public class SwitchToStateViewModel : StateBoundViewModel
     {
+        public SwitchToStateViewModel(DesignerServices services, Infragistics.Prototypes.Services.IThumbnailServices thumbnailServices, Services.PreviewServices previewServices)
+            : base(services, thumbnailServices, previewServices)
+        {
+        }
+
         /// <summary>
         /// Always true for this type, whatever the base returns.
         /// </summary>

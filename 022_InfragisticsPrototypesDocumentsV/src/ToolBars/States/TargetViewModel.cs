@@ -49,7 +49,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 				}
 				else
 				{
-					return this.Connectors.Concat(this.BasedOn);
+					return this.Connectors.Concat<IEdge>(new IEdge[] { this.BasedOn });
 				}
 			}
 		}
@@ -120,8 +120,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			{
 				// Each highlight flag also raises IsHighlighted and HighlightKind because both are
 				// computed from these flags. A new flag must list both too.
-				this.SetValue(ref this._isTriggerHighlighted, value, "IsTriggerHighlighted", new string[]
-				{
+				this.SetValue(ref this._isTriggerHighlighted, value, new string[]
+				{ "IsTriggerHighlighted",
 					"IsHighlighted",
 					"HighlightKind"
 				});
@@ -140,8 +140,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			}
 			set
 			{
-				this.SetValue(ref this._isSourceHighlighted, value, "IsSourceHighlighted", new string[]
-				{
+				this.SetValue(ref this._isSourceHighlighted, value, new string[]
+				{ "IsSourceHighlighted",
 					"IsHighlighted",
 					"HighlightKind"
 				});
@@ -160,8 +160,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			}
 			set
 			{
-				this.SetValue(ref this._isTargetHighlighted, value, "IsTargetHighlighted", new string[]
-				{
+				this.SetValue(ref this._isTargetHighlighted, value, new string[]
+				{ "IsTargetHighlighted",
 					"IsHighlighted",
 					"HighlightKind"
 				});
@@ -177,8 +177,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			}
 			set
 			{
-				this.SetValue(ref this._isSameStateHighlighted, value, "IsSameStateHighlighted", new string[]
-				{
+				this.SetValue(ref this._isSameStateHighlighted, value, new string[]
+				{ "IsSameStateHighlighted",
 					"IsHighlighted",
 					"HighlightKind"
 				});
@@ -194,8 +194,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			}
 			set
 			{
-				this.SetValue(ref this._isSelected, value, "IsSelected", new string[]
-				{
+				this.SetValue(ref this._isSelected, value, new string[]
+				{ "IsSelected",
 					"IsHighlighted",
 					"HighlightKind"
 				});
@@ -388,8 +388,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			}
 			set
 			{
-				this.SetValue(ref this._errorKind, value, "ErrorKind", new string[]
-				{
+				this.SetValue(ref this._errorKind, value, new string[]
+				{ "ErrorKind",
 					"Error"
 				});
 			}
@@ -516,8 +516,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			}
 			set
 			{
-				this.SetValue(ref this._isRenamable, value, "IsRenamable", new string[]
-				{
+				this.SetValue(ref this._isRenamable, value, new string[]
+				{ "IsRenamable",
 					"IsNameReadOnly"
 				});
 			}

@@ -55,7 +55,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 
         // IsDragging, IsHighlightPathEnabled and ZIndex depend on DraggedState, so they are raised
         // too. Both the old and the new state raise IsDragged so each redraws.
-        this.SetValue<StateViewModel>(ref _draggedState, value, "DraggedState", new[] { "IsDragging", "IsHighlightPathEnabled", "ZIndex" });
+        this.SetValue<StateViewModel>(ref _draggedState, value, new[] { "DraggedState", "IsDragging", "IsHighlightPathEnabled", "ZIndex" });
 
         if(prevState != null)
         {

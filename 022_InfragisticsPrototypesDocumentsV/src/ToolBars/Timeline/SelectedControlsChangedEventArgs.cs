@@ -7,7 +7,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
 	public class SelectedControlsChangedEventArgs : SelectionChangedEventArgs
 	{
 		public SelectedControlsChangedEventArgs(IList removedItems, IList addedItems) :
-			base(removedItems, addedItems)
+			base(System.Windows.Controls.Primitives.Selector.SelectionChangedEvent, removedItems, addedItems)
 		{
 		}
 

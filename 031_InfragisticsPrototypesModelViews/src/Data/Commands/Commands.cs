@@ -145,7 +145,7 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
             Command command = GetCommand(dataObject, dataEvent, condition, false);
             return command is CommandRevert;
         }
-        public static int GetRevertDuration(Command command)
+        public static int GetRevertDuration(this Command command)
         {
             // Checked before CommandRevert because the two types keep their duration in
             // differently named properties; anything else gives -1.

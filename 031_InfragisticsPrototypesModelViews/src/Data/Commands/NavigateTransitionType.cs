@@ -35,6 +35,11 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         /// <summary>
         /// Gets the value 'Crossfade'.
         /// </summary>
-        Crossfade
+        Crossfade,
+        // Names 022 AddInteraction uses: a cut (no animation) and the horizontal slide (Direction picks the side).
+        Cut = None,
+        SlideHorizontal = Slide,
+        // 022 EditInteraction's preview: its Pop storyboard fades one ellipse out and the other in (the crossfade).
+        Pop = Crossfade
     }
 }

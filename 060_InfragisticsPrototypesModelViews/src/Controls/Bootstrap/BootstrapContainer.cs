@@ -122,6 +122,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 			HorizontalAlignmentExtensionProperty.SetValue(obj, value);
 		}
 
+		public static Thickness GetMargin(DataObject obj)
+		{
+			return (Thickness)MarginExtensionProperty.GetValue(obj);
+		}
+
 		/// <summary>
 		/// Whether the element is laid out by a bootstrap container's grid rather than placed by its bounds.
 		/// </summary>

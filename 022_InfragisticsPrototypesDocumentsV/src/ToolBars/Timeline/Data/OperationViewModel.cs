@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline.Data
       }
       set
       {
-        this.SetValue<int>(ref _start, value, "Start", new string[0]);
+        this.SetValue<int>(ref _start, value, "Start");
       }
     }
 
@@ -35,7 +35,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline.Data
       }
       set
       {
-        this.SetValue<int>(ref _duration, value, "Duration", new string[0]);
+        this.SetValue<int>(ref _duration, value, "Duration");
       }
     }
 
@@ -47,7 +47,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline.Data
       }
       set
       {
-        this.SetValue<string>(ref _description, value, "Description", new string[0]);
+        this.SetValue<string>(ref _description, value, "Description");
       }
     }
 
