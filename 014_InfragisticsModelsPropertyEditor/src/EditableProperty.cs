@@ -106,8 +106,9 @@ namespace Infragistics.Models.PropertyEditor
             // dependencies. DeclaringType is not set for them, so the overrides below check the
             // target's type with TTarget instead.
             // The later names: controlLabelOverride is the label shown; editor, editorSite and controlFactory the factory;
-            // customEditTemplateName, editorMapKey and controlCachingKey the style; position the row and group the column of the grid; displaySource the target selector.
-            return Create(new GetSetEditableProperty<TTarget, TValue>(getter, setter), name, category, group ?? column, position ?? row, columnSpan,
+            // customEditTemplateName, editorMapKey and controlCachingKey the style; position the row and group the column span of the grid
+            // (BootstrapBox's "Highlight Hidden Rows" passes position 1, group 5 where its siblings pass row 1/2, columnSpan 5); displaySource the target selector.
+            return Create(new GetSetEditableProperty<TTarget, TValue>(getter, setter), name, category, column, position ?? row, group ?? columnSpan,
                           verticalAlignment, horizontalAlignment, caption ?? controlLabelOverride, description, editorType, createEditor ?? editor ?? editorSite ?? controlFactory,
                           editorStyle ?? customEditTemplateName ?? editorMapKey ?? controlCachingKey, validationFunction, validationMessage, isEnabled, isVisible, targetSelector ?? displaySource, true, null);
         }
@@ -154,7 +155,7 @@ namespace Infragistics.Models.PropertyEditor
             // DataPropertyEditableProperty constructor.
             // The later names as in the overload above (editor is the editor's type, editorFactory a factory, propertyPeerName
             // the style); removeValueOnDefault resets the property instead of storing its default.
-            var editableProperty = Create(new DataPropertyEditableProperty(property), property.Name, category, group ?? column, position ?? row, columnSpan,
+            var editableProperty = Create(new DataPropertyEditableProperty(property), property.Name, category, column, position ?? row, group ?? columnSpan,
                           verticalAlignment, horizontalAlignment, caption, description, editorType ?? editor, createEditor ?? editorSite ?? editorFactory ?? controlFactory,
                           editorStyle ?? editorMapKey ?? propertyPeerName ?? controlCachingKey,
                           validationFunction, validationMessage, isEnabled, isVisible, targetSelector ?? displaySource, isBrowsable, propertyDependencies);

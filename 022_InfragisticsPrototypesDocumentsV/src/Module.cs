@@ -107,7 +107,7 @@ namespace Infragistics.Prototypes.Documents.Views
 
             // Code that looks up these resource managers must use exactly these key strings.
             factory.Get<ResourceManagerRegistry>().Register("SRViews", SR.ResourceManager);
-            factory.Get<ResourceManagerRegistry>().Register("SRModelViews", new System.Resources.ResourceManager("Infragistics.Prototypes.Model.Views.SR", typeof(ViewElement).Assembly));
+            factory.Get<ResourceManagerRegistry>().Register("SRModelViews", Prototypes.Model.Views.SR.ResourceManager);
 
             var resourceRegistry = factory.Get<ResourceRegistry>();
             // Register Resources

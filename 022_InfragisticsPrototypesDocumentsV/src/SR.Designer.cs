@@ -1771,37 +1771,13 @@ namespace Infragistics.Prototypes.Documents.Views {
                 return ResourceManager.GetString("Container", _resourceCulture);
             }
         }
-            
-        /// <summary>
-        ///    Looks up a localized string similar to Duration (ms).
-        /// </summary>
-        internal static string DurationMS {
-            get {
-                return ResourceManager.GetString("DurationMS", _resourceCulture);
-            }
-        }
         
         /// <summary>
-        ///    Looks up a localized string similar to Easing.
-        /// </summary>
-        internal static string Easing {
-            get {
-                return ResourceManager.GetString("Easing", _resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///    Looks up a localized string similar to Start Time (ms).
+        ///    Looks up a localized string similar to Transaction Add Sample Data.
         /// </summary>
         internal static string TransactionAddSampleData {
             get {
                 return ResourceManager.GetString("TransactionAddSampleData", _resourceCulture);
-            }
-        }
-
-        internal static string StartTimeMS {
-            get {
-                return ResourceManager.GetString("StartTimeMS", _resourceCulture);
             }
         }
     }

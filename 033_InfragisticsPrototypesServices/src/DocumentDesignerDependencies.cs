@@ -12,6 +12,7 @@ namespace Infragistics.Prototypes.Services
         private readonly DocumentType _documentType;
         private readonly DependenciesFactory _factory;
         private readonly AdapterRegistry _adapterRegistry;
+        private readonly System.Collections.Generic.List<Type> _services = new System.Collections.Generic.List<Type>();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="DocumentDesignerDependencies"/> class.
@@ -41,11 +42,27 @@ namespace Infragistics.Prototypes.Services
         /// <summary>
         /// Called by the designers once their surface is set up. Every binding and adaptation made
         /// through this class goes straight to the shared factory and adapter registry when it is
-        /// made (the WhenCreating initializers run as this instance is created), so nothing is left
-        /// to set up here.
+        /// made (the WhenCreating initializers run as this instance is created); what is left is to
+        /// create the services registered with RegisterService, in the order they were registered.
         /// </summary>
         public void InitializeServices()
         {
+            foreach (var type in this._services)
+            {
+                this._factory.Get(type);
+            }
+        }
+
+        /// <summary>
+        /// Registers a service the designer creates, through the factory, once its surface is set up.
+        /// </summary>
+        /// <typeparam name="T">The service type.</typeparam>
+        public void RegisterService<T>() where T : class
+        {
+            if (!this._services.Contains(typeof(T)))
+            {
+                this._services.Add(typeof(T));
+            }
         }
 
         /// <summary>

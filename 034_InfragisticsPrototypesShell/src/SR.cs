@@ -25,7 +25,6 @@ namespace Infragistics.Prototypes.Shell {
         internal static string DeleteShareConfirmDialogMessage => ResourceManager.GetString("DeleteShareConfirmDialogMessage", _resourceCulture);
         internal static string DeleteShareConfirmDialogOkText => ResourceManager.GetString("DeleteShareConfirmDialogOkText", _resourceCulture);
         internal static string DeviceGeneric => ResourceManager.GetString("DeviceGeneric", _resourceCulture);
-        internal static string Error_UnableToOpenOrCopyLibraryFile(object arg0, object arg1) => string.Format(_resourceCulture, ResourceManager.GetString("Error_UnableToOpenOrCopyLibraryFile", _resourceCulture), arg0, arg1);
         internal static string ErrorDialog_Cancel => ResourceManager.GetString("ErrorDialog_Cancel", _resourceCulture);
         internal static string ErrorDialog_Continue => ResourceManager.GetString("ErrorDialog_Continue", _resourceCulture);
         internal static string ErrorDialog_DefaultShortTitle => ResourceManager.GetString("ErrorDialog_DefaultShortTitle", _resourceCulture);

@@ -162,12 +162,5 @@ namespace Infragistics.Prototypes.Controls.Design
         SizeTopRight,
         SizeBottomRight,
         Start,
-
-        /// <summary>
-        /// The bottom handles by their later names: the same operations as ResizeBottomLeft, ResizeBottom and ResizeBottomRight.
-        /// </summary>
-        BottomLeft = ResizeBottomLeft,
-        BottomCenter = ResizeBottom,
-        BottomRight = ResizeBottomRight,
     }
 }

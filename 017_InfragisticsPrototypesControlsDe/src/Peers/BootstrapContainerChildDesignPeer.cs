@@ -212,21 +212,21 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
         /// </summary>
         private bool IsBottom(InteractiveOperation operation)
         {
-            return operation == InteractiveOperation.BottomCenter ||
-                   operation == InteractiveOperation.BottomLeft ||
-                   operation == InteractiveOperation.BottomRight;
+            return operation == InteractiveOperation.ResizeBottom ||
+                   operation == InteractiveOperation.ResizeBottomLeft ||
+                   operation == InteractiveOperation.ResizeBottomRight;
         }
 
         private bool IsRight(InteractiveOperation operation)
         {
             return operation == InteractiveOperation.ResizeRight ||
-                   operation == InteractiveOperation.BottomRight;
+                   operation == InteractiveOperation.ResizeBottomRight;
         }
 
         private bool IsLeft(InteractiveOperation operation)
         {
             return operation == InteractiveOperation.ResizeLeft ||
-                   operation == InteractiveOperation.BottomLeft;
+                   operation == InteractiveOperation.ResizeBottomLeft;
         }
     }
 }

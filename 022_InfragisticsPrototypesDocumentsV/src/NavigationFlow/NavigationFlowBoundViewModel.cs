@@ -25,7 +25,6 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
     using global::QuikGraph;
     using global::GraphSharp.Algorithms.Layout.Simple.Tree;
     using global::GraphSharp.Algorithms.Layout;
-    using global::GraphSharp.Algorithms.Layout.Simple.Tree;
     using Model.Files;
     using Model.Ide;
 

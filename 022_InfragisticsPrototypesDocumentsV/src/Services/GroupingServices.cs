@@ -51,10 +51,15 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         private GroupEditor Editor { get { return _services.SceneEditorServices.GroupEditor; } }
         private ViewEditor ViewEditor { get { return _services.SceneEditorServices.ViewEditor; } }
 
+        /// <summary>
+        /// Stops the group edit: ends the operation in progress, clears the selection and leaves the container.
+        /// </summary>
         public void ExitGroupEdit()
         {
-            if (CurrentEditingGroup != null)
-                _services.ContainerEditServices.EndEditCurrentContainer(ControlContentsEditServices.ContainerEditSource.UserInteractive);
+            if (_services.InteractiveOperationsServices.OperationInProgress)
+                _services.InteractiveOperationHelper.EndOperation();
+            _services.SelectionServices.UnselectAll();
+            _services.ContainerEditServices.EndEditCurrentContainer(ControlContentsEditServices.ContainerEditSource.UserInteractive);
         }
 
         public void EditGroup(Group group)

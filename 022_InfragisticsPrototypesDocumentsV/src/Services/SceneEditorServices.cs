@@ -1739,13 +1739,6 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
         }
 
-        /// <summary>
-        /// Updates the command of the <paramref name="trigger"/> that corresponds to the command of the <paramref name="transition"/>.
-        /// </summary>
-        /// <typeparam name="T">The type of the command.</typeparam>
-        /// <param name="trigger">The trigger element.</param>
-        /// <param name="transition">The transition whose command is updated.</param>
-        /// <param name="updateAction">The action to perform.</param>
         private T ExtractCommandAs<T>(object command) where T : Command
         {
             return command as T;
@@ -1766,6 +1759,13 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             return this.Editor.GetDefaultDisconnectedSceneName();
         }
 
+        /// <summary>
+        /// Updates the command of the <paramref name="trigger"/> that corresponds to the command of the <paramref name="transition"/>.
+        /// </summary>
+        /// <typeparam name="T">The type of the command.</typeparam>
+        /// <param name="trigger">The trigger element.</param>
+        /// <param name="transition">The transition whose command is updated.</param>
+        /// <param name="updateAction">The action to perform.</param>
         public void UpdateCommand<T>(ViewElement trigger, SceneTransition transition, Action<T> updateAction) where T : Command
         {
             // set it on the existing transition.

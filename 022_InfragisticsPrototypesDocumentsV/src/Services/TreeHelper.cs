@@ -68,14 +68,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         }
 
         /// <summary>
-        /// Returns true when an ancestor of the model is in the set.
+        /// Returns true when an ancestor of the model, below the model root, is in the set.
         /// </summary>
         public bool IsAncestorIncludedInSet(DataObject model, System.Collections.Generic.ISet<DataObject> set)
         {
-            for (var parent = (model as ViewElement)?.ParentElement; parent != null; parent = parent.ParentElement)
-                if (set.Contains(parent))
-                    return true;
-            return false;
+            return ViewElementTreeHelper.IsAncestorIncludedInSet(model, set, _services.GetParent, _services.ModelRoot);
         }
 
         /// <summary>

@@ -139,10 +139,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         public bool IsInCurrentToolbox { get; set; }
 
         /// <summary>
-        /// Gets a value indicating if an instance of the control represented by the item
-        /// can be inserted into a screen part.
-        /// </summary>
-        /// <summary>
         /// Handles a double click on the item in the toolbox; false leaves it to the default
         /// insertion.
         /// </summary>
@@ -151,6 +147,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             return false;
         }
 
+        /// <summary>
+        /// Gets a value indicating if an instance of the control represented by the item
+        /// can be inserted into a screen part.
+        /// </summary>
         public virtual bool CanBeInserted
         {
             get

@@ -53,7 +53,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tools
 
         private void PopTask<T>(ref T task) where T : Task
         {
-            task = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<T>(this.Tasks));
+            task = (T)this.FindTask(typeof(T));
         }
 
         /// <summary>

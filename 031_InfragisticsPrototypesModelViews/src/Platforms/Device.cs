@@ -87,7 +87,7 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 		}
 
 		/// <summary>
-		/// The name of the device model with this viewport (for example one phone of a family), or the device's name.
+		/// The device pixel ratio of the device model with this viewport, or DefaultDevicePixelRatio (060's Device).
 		/// </summary>
 		public double GetDevicePixelRatioForViewport(Infragistics.Prototypes.Model.Primitives.Dimensions viewportDimension)
 		{
@@ -100,6 +100,9 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			return DefaultDevicePixelRatio;
 		}
 
+		/// <summary>
+		/// The name of the device model with this viewport (for example one phone of a family), or the device's name.
+		/// </summary>
 		public string GetDeviceDescriptionForViewport(Infragistics.Prototypes.Model.Primitives.Dimensions viewportDimension)
 		{
 			Description description;

@@ -35,11 +35,6 @@ namespace Infragistics.Prototypes.Model.Views.Primitives
 
 
         /// <summary>
-        /// Converts a string to a <see cref="Color"/> instance.
-        /// </summary>
-        /// <param name="str">The string to convert.</param>
-        /// <returns>A <see cref="Color"/> instance.</returns>
-        /// <summary>
         /// Reads "#AARRGGBB" hex or a colour name (060's static form of <see cref="ValueFromString"/>).
         /// </summary>
         public static Color GetColor(string str)
@@ -47,6 +42,11 @@ namespace Infragistics.Prototypes.Model.Views.Primitives
             return Instance.ValueFromString(str);
         }
 
+        /// <summary>
+        /// Converts a string to a <see cref="Color"/> instance.
+        /// </summary>
+        /// <param name="str">The string to convert.</param>
+        /// <returns>A <see cref="Color"/> instance.</returns>
         protected override Color ValueFromString(string str)
         {
             if (str.Length > 0) {

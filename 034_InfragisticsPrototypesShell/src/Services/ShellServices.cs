@@ -259,7 +259,7 @@ namespace Infragistics.Prototypes.Shell.Services {
 				LibraryImported.ShowDialog(screenpart.Name, ((File)databaseLocation).FullName);
 			} else {
 				NotificationServices.WarningPopup(
-					SR.Error_UnableToOpenOrCopyLibraryFile(screenpart.Name, ((File)databaseLocation).FullName));
+					Documents.Views.SR.Error_UnableToOpenOrCopyLibraryFile(screenpart.Name, ((File)databaseLocation).FullName));
 			}
 		}
 

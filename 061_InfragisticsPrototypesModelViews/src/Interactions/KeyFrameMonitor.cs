@@ -10,7 +10,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
     /// <summary>
     /// Provides methods for monitoring the propagation of operation property changes to parent key frames.
     /// </summary>
-    public abstract class KeyFrameMonitor
+    internal abstract class KeyFrameMonitor
     {
         #region Fields
 

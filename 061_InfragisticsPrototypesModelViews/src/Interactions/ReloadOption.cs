@@ -7,10 +7,6 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 	{
 		None = 0,
 		KeyFrame = 1,
-		All = 2,
-		// Names 022 SceneEditorServices uses: a forced reload, and the default that reloads only when
-		// the edited key frame or transition (its trigger) differs.
-		AlwaysReload = All,
-		ReloadOnlyIfTriggerDifferent = None
+		All = 2
 	}
 }

@@ -74,7 +74,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 					}
 					else if (Transition.IsDisconnected)
 					{
-						newLabel = SceneEditor.DisconnectedStateDefaultName;
+						newLabel = this.Services.SceneEditorServices.GetDefaultDisconnectedSceneName();
 					}
 					else
 					{

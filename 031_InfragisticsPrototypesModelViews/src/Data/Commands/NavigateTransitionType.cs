@@ -39,7 +39,8 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         // Names 022 AddInteraction uses: a cut (no animation) and the horizontal slide (Direction picks the side).
         Cut = None,
         SlideHorizontal = Slide,
-        // 022 EditInteraction's preview: its Pop storyboard fades one ellipse out and the other in (the crossfade).
+        // 022 EditInteraction's fourth preview, after Push, Slide and Flip (the model's fourth type); matched by position
+        // only: its storyboard is the same fade as Push's and Slide's, and 022's newer EditInteractionViewModel also has a Fade.
         Pop = Crossfade
     }
 }

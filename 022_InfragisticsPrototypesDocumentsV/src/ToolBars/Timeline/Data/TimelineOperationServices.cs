@@ -185,7 +185,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline.Data
                         Name = Operation.StartTimeMillisecondsProperty.Name,
                         IsBrowsable = true,
                         PropertyEditorKey = PropertyEditorKey,
-                        Description = SR.StartTimeMS,
+                        Description = Infragistics.Prototypes.Model.Views.SR.StartTimeMS,
                         Editor = new EditorAttribute(typeof (TextEditor), "StartTimeDurationTextEditors"),
                         ValidationAttribute = new ValidationAttribute(ValidateStartTimeMilliseconds, SR.InvalidAnimationAndStartTimeDuration(100) + " " + SR.InvalidAnimationStartTime)
                     },
@@ -197,7 +197,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline.Data
                         IsBrowsable = true,
                         PropertyEditorKey = PropertyEditorKey,
                         IsEnabledFunc = CanResizeMultipleOperations,
-                        Description = SR.DurationMS,
+                        Description = Infragistics.Prototypes.Model.Views.SR.DurationMS,
                         ValidationAttribute = new ValidationAttribute(ValidateDuration, SR.InvalidAnimationAndStartTimeDuration(100)),
                         Editor = new EditorAttribute(typeof (TextEditor), "StartTimeDurationTextEditors")
                     },
@@ -209,7 +209,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline.Data
                         IsBrowsable = true,
                         PropertyEditorKey = PropertyEditorKey,
                         IsEnabledFunc = CanResizeMultipleOperations,
-                        Description = SR.Easing,
+                        Description = Infragistics.Prototypes.Model.Views.SR.Easing,
                         Editor = new EditorAttribute(typeof (EasingEditor))
                     }
             };
