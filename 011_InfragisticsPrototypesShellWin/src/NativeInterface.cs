@@ -88,26 +88,7 @@ namespace Infragistics.Prototypes.Shell.Win
         /// </summary>
         public string PickImages(string multiselect)
         {
-            try
-            {
-                using (var dialog = new OpenFileDialog
-                {
-                    Filter = "Images|*.png;*.jpg;*.jpeg;*.gif;*.bmp",
-                    Multiselect = multiselect == "1"
-                })
-                {
-                    if (dialog.ShowDialog() == DialogResult.OK)
-                    {
-                        return string.Join(" ", Array.ConvertAll(dialog.FileNames, Uri.EscapeDataString));
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                _Log.Warn(ex, "[Native Method][PickImages] failed");
-            }
-
-            return string.Empty;
+            return PickFiles("Images|*.png;*.jpg;*.jpeg;*.gif;*.bmp", multiselect, "PickImages");
         }
 
         /// <summary>
@@ -115,11 +96,16 @@ namespace Infragistics.Prototypes.Shell.Win
         /// </summary>
         public string PickFiles(string extensions, string multiselect)
         {
+            return PickFiles("Files|" + string.Join(";", Array.ConvertAll(extensions.Split(','), e => "*." + e)), multiselect, "PickFiles");
+        }
+
+        private static string PickFiles(string filter, string multiselect, string method)
+        {
             try
             {
                 using (var dialog = new OpenFileDialog
                 {
-                    Filter = "Files|" + string.Join(";", Array.ConvertAll(extensions.Split(','), e => "*." + e)),
+                    Filter = filter,
                     Multiselect = multiselect == "1"
                 })
                 {
@@ -131,7 +117,7 @@ namespace Infragistics.Prototypes.Shell.Win
             }
             catch (Exception ex)
             {
-                _Log.Warn(ex, "[Native Method][PickFiles] failed");
+                _Log.Warn(ex, "[Native Method][{0}] failed", method);
             }
 
             return string.Empty;
