@@ -5,13 +5,18 @@ using System.Windows.Media;
 namespace Infragistics.Prototypes.Controls
 {
     /// <summary>
-    /// A popup whose content floats below the element given as RelativeToX (for example the
-    /// button that opened it). Elements inside it find it with GetFloatingPanel.
+    /// A popup whose content floats below the element given as RelativeToY (for example the
+    /// button that opened it, or the item it tells about), aligned on the left with the element
+    /// given as RelativeToX; either one alone places it below that element. Elements inside it
+    /// find it with GetFloatingPanel.
     /// </summary>
     public class FloatingPanel : Popup
     {
         public static readonly DependencyProperty RelativeToXProperty =
-            DependencyProperty.Register("RelativeToX", typeof(FrameworkElement), typeof(FloatingPanel), new PropertyMetadata(null, OnRelativeToXChanged));
+            DependencyProperty.Register("RelativeToX", typeof(FrameworkElement), typeof(FloatingPanel), new PropertyMetadata(null, OnRelativeToChanged));
+
+        public static readonly DependencyProperty RelativeToYProperty =
+            DependencyProperty.Register("RelativeToY", typeof(FrameworkElement), typeof(FloatingPanel), new PropertyMetadata(null, OnRelativeToChanged));
 
         public FrameworkElement RelativeToX
         {
@@ -19,11 +24,28 @@ namespace Infragistics.Prototypes.Controls
             set { SetValue(RelativeToXProperty, value); }
         }
 
-        private static void OnRelativeToXChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        public FrameworkElement RelativeToY
+        {
+            get { return (FrameworkElement)GetValue(RelativeToYProperty); }
+            set { SetValue(RelativeToYProperty, value); }
+        }
+
+        private static void OnRelativeToChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var panel = (FloatingPanel)d;
-            panel.PlacementTarget = (UIElement)e.NewValue;
-            panel.Placement = PlacementMode.Bottom;
+            FrameworkElement x = panel.RelativeToX ?? panel.RelativeToY;
+            FrameworkElement y = panel.RelativeToY ?? panel.RelativeToX;
+            panel.PlacementTarget = x;
+            if (x == y || x == null || !x.IsAncestorOf(y) && !y.IsAncestorOf(x))
+            {
+                panel.Placement = PlacementMode.Bottom;
+                panel.VerticalOffset = 0;
+                return;
+            }
+
+            // Placed at the top left of RelativeToX, moved down to the bottom of RelativeToY.
+            panel.Placement = PlacementMode.Relative;
+            panel.VerticalOffset = y.TransformToVisual(x).Transform(new Point(0, y.ActualHeight)).Y;
         }
 
         /// <summary>

@@ -84,6 +84,15 @@ namespace Infragistics.Prototypes.Controls
             get { return _renderContext.IsDesignMode; }
         }
 
+        /// <summary>
+        /// The layout grid drawn over the content (the column lines the designer snaps to); null
+        /// while the template holds none.
+        /// </summary>
+        public LayoutGrid LayoutGrid
+        {
+            get { return FindVisualChildByType<LayoutGrid>(this); }
+        }
+
         public IAnimationHost AnimationHost
         {
             get { return _animationHost; }

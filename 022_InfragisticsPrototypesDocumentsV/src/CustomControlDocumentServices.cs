@@ -1,5 +1,6 @@
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Ide;
+using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
@@ -79,6 +80,15 @@ namespace Infragistics.Prototypes.Documents.Views
 
 		#endregion // IsRunnerSupported
 
+		#region IsOpenDetailSupported
+
+		public bool IsOpenDetailSupported
+		{
+			get { return false; }
+		}
+
+		#endregion // IsOpenDetailSupported
+
         #endregion // Properties
 
         #region Methods
@@ -126,7 +136,7 @@ namespace Infragistics.Prototypes.Documents.Views
 
 		#region CreateNewContent
 
-		public IDocument CreateNewContent()
+		public IDocument CreateNewContent(IFolder parent, CreateDocumentOptions options = null)
 		{
 			return CreateEmptyCustomControl();
 		}
@@ -220,6 +230,30 @@ namespace Infragistics.Prototypes.Documents.Views
             return bitmap;
         }
 		#endregion // RenderBitmap
+
+		#region GetRenderedElementSize
+
+        /// <summary>
+        /// The size RenderBitmap gives: the requested size, where -1 means the canvas size.
+        /// </summary>
+        public Size GetRenderedElementSize(IDocument document, ThumbnailRenderOptions options)
+        {
+            DataContract.NotNull(document, "document");
+
+            var content = ((View)document.Content).Content;
+            return new Size(options.Width == -1 ? (int)content.Width : options.Width, options.Height == -1 ? (int)content.Height : options.Height);
+        }
+
+		#endregion // GetRenderedElementSize
+
+		#region GetDocumentOpenDetail
+
+		public IDocumentOpenDetailViewModel GetDocumentOpenDetail(PanelId panel, IDocument document)
+		{
+			throw new NotSupportedException();
+		}
+
+		#endregion // GetDocumentOpenDetail
         
         #endregion // Methods
     }

@@ -49,7 +49,13 @@ namespace Infragistics.Prototypes.Documents.Views
 			ImageDrop,
 			ImageFromStoryboard,
 			Click,
-			Draw
+			Draw,
+			// Kinds under which 055's initializers keep the size they are given: a control swapped,
+			// replaced or moved in place, and New (a freshly created control, not a pasted one).
+			Swap,
+			Replace,
+			New,
+			Move
 		}
 
 		/// <summary>

@@ -19,6 +19,29 @@ namespace Infragistics.Prototypes.Model.Views {
 
 		public static Func<DocRef, ScreenPart> PlatformTemplateLoader { get; set; }
 
+		/// <summary>
+		/// The first layer of the instance's content: where the instance's own elements are edited;
+		/// null while the template is not applied.
+		/// </summary>
+		public IContainer EditableContent {
+			get {
+				var content = Instance as Content;
+				if (content != null) {
+					return content.Layers[0];
+				}
+				return null;
+			}
+		}
+
+		public string NameWithoutExtension {
+			get {
+				if (TemplateReference == null) {
+					return string.Empty;
+				}
+				return TemplateReference.FileNameWithoutExtension;
+			}
+		}
+
 		internal override void TemplateReapplied() {
 			base.TemplateReapplied();
 			GoToDefaultScene();

@@ -8,6 +8,7 @@ namespace Infragistics.Prototypes.Model.Views
     using global::System.Collections.Generic;
     using global::System.Diagnostics.CodeAnalysis;
     using global::Infragistics.Models.Data;
+    using global::Infragistics.Models.Data.Clone;
     using global::Infragistics.Models.Data.Serialization;
     using global::Infragistics.Models.Data.Visitors;
     using global::System.Runtime.CompilerServices;
@@ -185,6 +186,28 @@ using global::Infragistics.Prototypes.Model.Design;
         }
 
         #endregion // Properties
+
+
+        #region Public Methods
+
+        /// <summary>
+        /// Clones the part. The ids of its template's elements are mapped to themselves, so the
+        /// customizations of the copy still refer to the template's elements.
+        /// </summary>
+        public DataObject Copy()
+        {
+            var writer = new MappingCloneWriter();
+            Template template = this.TemplateControl;
+
+            if (template != null)
+            {
+                this.AddTemplateMap(template, new HashSet<Template>(), writer);
+            }
+
+            return this.Clone(writer);
+        }
+
+        #endregion // Public Methods
 
 
         #region Base Class Overrides

@@ -160,9 +160,11 @@ namespace Infragistics.Prototypes.Services
         void Open(File file, RepositoryOptions options, AsyncCallback<DataObject> callback);
 
         /// <summary>
-        /// Opens the content of the specified file, and activates it, if it's a known canvas type
+        /// Opens the content of the specified file, and activates it, if it's a known canvas type.
+        /// With tryActivateFirst, a document that is already open is activated at once,
+        /// without resolving the file in the active project first.
         /// </summary>
-        void OpenAndActivate(File file, AsyncCallback<DataObject> callback, object parameter = null, bool setAsActive = true, bool setAsModified = false);
+        void OpenAndActivate(File file, AsyncCallback<DataObject> callback, object parameter = null, bool setAsActive = true, bool setAsModified = false, bool tryActivateFirst = false);
 
         /// <summary>
         /// Activates the specified file as the current document. This only works for files that were opened using any Open* method.

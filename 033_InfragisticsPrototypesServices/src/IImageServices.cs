@@ -86,6 +86,13 @@ namespace Infragistics.Prototypes.Services
 		ResourceFile ProcessNewImageFile(ResourceFile imageFile, Project activeProject);
 
 		/// <summary>
+		/// Prepares the image provided for serialization.
+		/// </summary>
+		/// <param name="imageToSerialize">The image to serialize.</param>
+		/// <param name="activeProject">The active project.</param>
+		void ProcessImageForSerialization(Model.Views.Controls.Image imageToSerialize, Project activeProject);
+
+		/// <summary>
 		/// Saves the images folder.
 		/// </summary>
 		/// <param name="project">The project.</param>

@@ -6,9 +6,10 @@ namespace Infragistics.Prototypes.Services
     public interface IProjectSubFolderPicker
     {
         /// <summary>
-        /// Opens at a screen position for a project-relative path. renderOnLeft defaults to false.
+        /// Opens at a screen position for a project-relative path. With alignRight (false by
+        /// default) the picker's right edge is at the position, so it opens on its left.
         /// </summary>
-        void SelectAndOpen(string relativePath, Point position, bool renderOnLeft = false);
+        void SelectAndOpen(string relativePath, Point position, bool alignRight = false);
 
         event EventHandler<SelectedFolderChangedEventArgs> SelectedFolderChanged;
 

@@ -19,7 +19,7 @@ namespace Infragistics.Prototypes.Services
     /// user experience shell (Indigo Studio) for designing, presenting, executing, managing a variety of scenarios
     /// supporting interaction design.
     /// </summary>
-    public interface IShellServices : ISharingServices
+    public interface IShellServices : ISharingServices, IProjectSubFolderPickerCreator
     {
         /// <summary>
         /// Gets the active project.

@@ -125,6 +125,23 @@ namespace Infragistics.Prototypes.Services
         ImageSource GetThumbnail(DocRef reference, ThumbnailRenderOptions renderOptions);
 
         /// <summary>
+        /// Loads the thumbnail for the reference provided into the bitmap provided, which is marked as waiting, updated and
+        /// available (or canceled) as the render goes.
+        /// </summary>
+        /// <param name="reference">The reference.</param>
+        /// <param name="options">The options.</param>
+        /// <param name="bitmap">The bitmap.</param>
+        void LoadThumbnail(DocRef reference, ThumbnailRenderOptions options, BitmapSource bitmap);
+
+        /// <summary>
+        /// Renders the document provided on the client, bypassing the caches, and calls back with its pixels.
+        /// </summary>
+        /// <param name="document">The document, usually a detached copy of the one being edited.</param>
+        /// <param name="options">The render options.</param>
+        /// <param name="renderCallback">Called with the rendered pixels, or with a canceled result if the render failed.</param>
+        void GetThumbnailAsync(IDocument document, ThumbnailRenderOptions options, Action<ThumbnailRenderResult> renderCallback);
+
+        /// <summary>
         /// Gets the server thumbnail path.
         /// </summary>
         /// <param name="reference">The reference.</param>

@@ -10,6 +10,7 @@ using Infragistics.Prototypes.Documents;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views;
 using Infragistics.Prototypes.Documents.Views.Services;
+using Infragistics.Prototypes.Documents.Views.ToolBars;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Extensions.Events;
 using Infragistics.Prototypes.Model.Views;
@@ -217,7 +218,7 @@ namespace Infragistics.Prototypes.DevTools
 					Opacity = _thumbCompareOpacity,
 					Scale = services.ViewportServices.Zoom / 100.0
 				};
-				_thumbCompareNotice = services.ViewDesignerShellServices.AddNotice(NotificationArea.Canvas, _thumbCompare);
+				_thumbCompareNotice = services.ViewDesignerShellServices.AddNotice(NotificationArea.Surface, _thumbCompare);
 			}
 		}
 
@@ -267,7 +268,7 @@ namespace Infragistics.Prototypes.DevTools
 			if (imageNode == null)
 			{
 				image = new Image { IsVisible = false, Name = "designtime_image" };
-				surface.InsertControl(image);
+				surface.InsertAutopositionedControl(image, false, false);
 			}
 			else
 			{
@@ -280,7 +281,7 @@ namespace Infragistics.Prototypes.DevTools
 			if (toggleNode == null)
 			{
 				icon = new Icon { Opacity = .1, Name = "designtime_image_toggle", IsVisible = false };
-				surface.InsertControl(icon);
+				surface.InsertAutopositionedControl(icon, false, false);
 				services.ExecuteInsideTransaction("[dev] eye", () => icon.CatalogId = "Eye");
 				services.SceneEditorServices.NewScene(icon, Control.ClickEvent, null, null, null, false, Control.ClickEvent, 0, "designtime_image_toggle");
 				services.ExecuteInsideTransaction("[dev] setters", () =>
@@ -336,8 +337,8 @@ namespace Infragistics.Prototypes.DevTools
 					// instance.
 					image = services.SceneEditorServices.Get(imageId) as Image;
 					image.SourcePath = new DocRef("assets/" + Path.GetFileName(path));
-					services.BringToFront(image);
-					services.BringToFront(services.SceneEditorServices.Get(iconId));
+					ZOrderActions.BringToFront(services, image);
+					ZOrderActions.BringToFront(services, services.SceneEditorServices.Get(iconId));
 				});
 			}
 		}
@@ -412,7 +413,7 @@ namespace Infragistics.Prototypes.DevTools
 		{
 			// Every node model is cast to ViewElement, and the first node in visiting order with
 			// the name is returned, or null.
-			return services.Tree.GetNodes(node => (((ViewElement)node.Model).Name == name ? DataObjectTree.VisitingCriteria.Return : DataObjectTree.VisitingCriteria.Continue)).FirstOrDefault();
+			return services.Tree.GetNodes(node => (((ViewElement)node.Model).Name == name ? DataObjectTree.VisitingCriteria.Visit : DataObjectTree.VisitingCriteria.IgnoreSelfAndVisitChildren)).FirstOrDefault();
 		}
 
 		private void RefreshShowHtmlThumbCompare()

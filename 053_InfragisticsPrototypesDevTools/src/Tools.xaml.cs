@@ -85,13 +85,13 @@ namespace Infragistics.Prototypes.DevTools
 				return;
 
 			_scrollPending = true;
-			this.RunOnUi( () =>
+			UIElementExtensions.RunOnUi( () =>
 			{
 				_scrollPending = false;
 				var scroller = LogConsole.FindVisualChildByType<ScrollViewer>();
 				if ( scroller != null )
 					scroller.ScrollToVerticalOffset( scroller.ScrollableHeight );
-			} );
+			}, true );
 		}
 
 		#endregion // ScrollToBottom
@@ -135,7 +135,7 @@ namespace Infragistics.Prototypes.DevTools
 			// Checked and Unchecked also fire when RefreshThumbOptions sets IsChecked. Until the
 			// first profile has been applied, nothing is written back to it.
 			if ( _profileLoaded )
-				_services.UpdateProfile<Profile>( profile =>
+				_services.UpdateProfile( profile =>
 				{
 					// Set all the profile properties
 					profile.EnableServerThumbnails = this.UseHTMLThumbnails.IsChecked == true;
@@ -235,7 +235,7 @@ namespace Infragistics.Prototypes.DevTools
 
 		private void ShowWhySignInClick( object sender, RoutedEventArgs e )
 		{
-			_services.UpdateProfile<Profile>( profile => profile.ShowWhySignInInfo = true );
+			_services.UpdateProfile( profile => profile.ShowWhySignInInfo = true );
 		}
 
 		#endregion // ShowWhySignInClick

@@ -92,7 +92,7 @@ namespace Infragistics.Prototypes.DevTools
 					var counters = Infragistics.Prototypes.Extensions.Profiling.GetCounters();
 					// The leading line break starts the list on its own line, with one counter per
 					// line.
-					_Log.Info( "\r\n" + string.Join( "\r\n", counters ) );
+					_Log.Info( "\r\n" + string.Join<Infragistics.Prototypes.Extensions.Counter>( "\r\n", counters ) );
 				} );
 			}
 		}

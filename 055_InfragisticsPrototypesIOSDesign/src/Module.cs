@@ -86,11 +86,11 @@ namespace Infragistics.Prototypes.IOS.Design
             // when AddiOSControls enumerates the sequence. Every further enumeration repeats the
             // lookup.
             var ios5DataTypes = Bindings.DataTypeInstance
-                .GetMembers(true)
+                .GetMembers<DataBindings>(true)
                 .Select((db) => DataTypeCatalog.GetDataType(db.SourceType));
 
             var ios7DataTypes = BindingsIOS7.DataTypeInstance
-                .GetMembers(true)
+                .GetMembers<DataBindings>(true)
                 .Select((db) => DataTypeCatalog.GetDataType(db.SourceType));
 
             // These generic controls go into both packs, and the same list instance is passed to
@@ -253,10 +253,11 @@ namespace Infragistics.Prototypes.IOS.Design
                 return;
             }
 
-            // The predicate limits these adapters and services to designer dependencies of iOS
-            // documents. Other document types never see them.
+            // The predicate limits these adapters and services to designer dependencies of the
+            // screen and screen part documents, the ones whose designers show iOS controls.
+            // Other document types never see them.
             factory.WhenCreating<DocumentDesignerDependencies>(
-                (deps) => deps.DocumentType == Infragistics.Prototypes.Model.DocumentType.iOS,
+                (deps) => deps.DocumentType == Infragistics.Prototypes.Model.DocumentType.Page || deps.DocumentType == Infragistics.Prototypes.Model.DocumentType.ScreenPart,
                 (deps) =>
                 {
                     // A null configure argument leaves the cell manager at its defaults. A lambda
@@ -683,10 +684,10 @@ namespace Infragistics.Prototypes.IOS.Design
                     // The condition is a lambda, so it is evaluated every time snapping runs, not
                     // once here. The iOS docking providers apply only while the current device is
                     // an iOS device and no template is being edited.
-                    var sp = new SnapConditionalProviders(() => ss.Services.PageViewportServices.CurrentDevice.Id.IsIOS() && !ss.Services.TemplateEditorServices.IsEditingTemplate);
+                    var sp = new SnapConditionalProviders(() => Devices.IsIOS(ss.Services.PageViewportServices.CurrentDevice.Id) && !ss.Services.TemplateEditorServices.IsEditingTemplate);
                     sp.Providers.Add(new IOSDockingHeaderToolbar(ss.Services));
-                    sp.Providers.Add(new IOSDockingButtons(ss.Services));
-                    sp.Providers.Add(new IOSDockingTabBar(ss.Services));
+                    sp.Providers.Add(new IOSDockingButtons());
+                    sp.Providers.Add(new IOSDockingTabBar());
                     sp.Providers.Add(new IOSDockingModalMenu(ss.Services));
                     // The four providers are grouped so the single condition above switches them
                     // on or off together.

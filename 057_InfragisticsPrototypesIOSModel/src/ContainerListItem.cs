@@ -43,6 +43,11 @@ namespace Infragistics.Prototypes.IOS.Model
             return DataTypeInstance;
         }
 
+        /// <summary>
+        /// Gets the parent container list.
+        /// </summary>
+        public ContainerList ContainerList { get { return this.ParentElement as ContainerList; } }
+
         public Container Content
         {
             get { return _content; }

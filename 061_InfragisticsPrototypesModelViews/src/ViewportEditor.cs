@@ -158,13 +158,19 @@ namespace Infragistics.Prototypes.Model.Views
 			}
 		}
 
-		public void ChangeViewportSize(bool empty, int width, int height, bool forceFitWidth = false, bool forceFitHeight = false, bool everywhere = false)
+		/// <summary>
+		/// The suppress flags keep the canvas from being fitted to the viewport on that axis even when
+		/// the viewbox fits it (or a force flag asks for it); the canvas then only grows to cover the
+		/// viewport.
+		/// </summary>
+		public void ChangeViewportSize(bool empty, int width, int height, bool forceFitWidth = false, bool forceFitHeight = false, bool everywhere = false,
+		                               bool suppressVerticalFitting = false, bool suppressHorizontalFitting = false)
 		{
 			if (everywhere)
-				_sceneEditor.UpdateViewObject(this.SceneContent, content => DoChangeViewportSize(content, empty, width, height, forceFitWidth, forceFitHeight));
+				_sceneEditor.UpdateViewObject(this.SceneContent, content => DoChangeViewportSize(content, empty, width, height, forceFitWidth, forceFitHeight, suppressVerticalFitting, suppressHorizontalFitting));
 			else
 			{
-				_sceneEditor.SetValueOrUpdateViewObjectIfFirstSceneAndKeyframe(this.SceneContent, content => DoChangeViewportSize(content, empty, width, height, forceFitWidth, forceFitHeight));
+				_sceneEditor.SetValueOrUpdateViewObjectIfFirstSceneAndKeyframe(this.SceneContent, content => DoChangeViewportSize(content, empty, width, height, forceFitWidth, forceFitHeight, suppressVerticalFitting, suppressHorizontalFitting));
 			}
 		}
 
@@ -176,7 +182,8 @@ namespace Infragistics.Prototypes.Model.Views
 		}
 
 		// separate methods for updating Viewbox and Device to ensure there is no recursion
-		private void DoChangeViewportSize(Content content, bool empty, int width, int height, bool forceFitWidth, bool forceFitHeight)
+		private void DoChangeViewportSize(Content content, bool empty, int width, int height, bool forceFitWidth, bool forceFitHeight,
+		                                  bool suppressVerticalFitting, bool suppressHorizontalFitting)
 		{
 			var _ = content.Viewbox.ActualSize;
 			// The fit flags are read before Size is replaced, so the canvas follows the viewbox's
@@ -208,7 +215,7 @@ namespace Infragistics.Prototypes.Model.Views
 				content.Viewbox.Size = new Dimensions(width, height);
 			}
 			// The canvas is sized first, then the offset is clamped against the final canvas size.
-			AdjustCanvasToViewport(content, fitWidth || forceFitWidth, fitHeight || forceFitHeight);
+			AdjustCanvasToViewport(content, (fitWidth || forceFitWidth) && !suppressHorizontalFitting, (fitHeight || forceFitHeight) && !suppressVerticalFitting);
 
 			AdjustViewboxOffsetToContent(content);
 		}

@@ -95,6 +95,16 @@ namespace Infragistics.Prototypes.Player
 		{
 			throw new NotSupportedException();
 		}
+
+		public void LoadThumbnail( DocRef reference, ThumbnailRenderOptions options, BitmapSource bitmap )
+		{
+			throw new NotSupportedException();
+		}
+
+		public void GetThumbnailAsync( IDocument document, ThumbnailRenderOptions options, Action<ThumbnailRenderResult> renderCallback )
+		{
+			throw new NotSupportedException();
+		}
 		#endregion
 	}
 }

@@ -879,7 +879,7 @@ namespace Infragistics.Prototypes.Controls.Bootstrap
         /// parent, or the element two levels up from a column. Returns null for other model types
         /// or when the visual is not a BootstrapContainer.
         /// </summary>
-        public static BootstrapContainer TopFromModel(DataObject bootrapControl, Func<DataObject, UIElement> toVisual)
+        public static BootstrapContainer TopFromModel(this DataObject bootrapControl, Func<DataObject, UIElement> toVisual)
         {
             var box = bootrapControl as BootstrapBox;
             if (box != null)

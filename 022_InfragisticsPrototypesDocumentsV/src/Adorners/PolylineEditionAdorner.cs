@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -58,7 +59,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         private Canvas _layoutRoot;
         private bool _creationPointEnabled;
         private bool _creationPointShown;
-        private bool _closeHidden;
+        private bool _closeShown;
 
         public PolylineEditionAdorner(PolylineEditionAdornerProvider provider, ViewDesignerServices services)
             : base(provider)
@@ -97,7 +98,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         {
             base.Configure(adornedModel, adornedVisual);
             _selectedControlPoints.Clear();
-            _closeHidden = false;
+            _closeShown = false;
             _services.MainTool.AddTaskForSingleSelectedModel(adornedModel.GetDataType(), _task);
             UpdateRelativeProperties(adornedModel, adornedVisual);
         }
@@ -158,17 +159,17 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         }
 
         /// <summary>
-        /// Closing joins the last point to the first: a polyline that is open, has two segments
-        /// or more, and whose close handle has not been put away.
+        /// Closing joins the last point to the first: offered on an open polyline of two segments
+        /// or more while the preview line from one of its ends reaches the other end.
         /// </summary>
         public bool AllowClose()
         {
-            return Polyline != null && !Polyline.IsClosed && Polyline.Segments.Count > 1 && !_closeHidden;
+            return Polyline != null && !Polyline.IsClosed && Polyline.Segments.Count > 1 && _closeShown;
         }
 
         public void HideCloseAdorner()
         {
-            _closeHidden = true;
+            _closeShown = false;
         }
 
         public void EnableCreationPoint()
@@ -185,6 +186,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         public void HideCreationPoint()
         {
             _creationPointShown = false;
+            _closeShown = false;
             _creationLine.Visibility = Visibility.Collapsed;
         }
 
@@ -213,6 +215,9 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             _creationLine.Y2 = to.Y - Canvas.GetTop(this);
             _creationLine.Visibility = Visibility.Visible;
             _creationPointShown = true;
+            var last = Polyline.Segments.Count;
+            var other = GetHandleCenter(index == 0 ? last : 0);
+            _closeShown = (index == 0 || index == last) && Math.Abs(_creationLine.X2 - other.X) <= HandleSize / 2 && Math.Abs(_creationLine.Y2 - other.Y) <= HandleSize / 2;
         }
 
         /// <summary>
@@ -272,19 +277,19 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         }
 
         /// <summary>
-        /// The point's place in the adorner: the points' extent stretched over the adorner's size.
+        /// The point's place in the adorner: the polyline's limits stretched over the adorner's size.
         /// </summary>
         private Point GetHandleCenter(int index)
         {
             var polyline = Polyline;
             if (polyline == null || index < 0 || index > polyline.Segments.Count)
                 return new Point();
-            var points = new[] { polyline.StartPoint }.Concat(polyline.Segments.Select(segment => segment.EndPoint)).ToList();
-            double minX = points.Min(p => p.X), maxX = points.Max(p => p.X);
-            double minY = points.Min(p => p.Y), maxY = points.Max(p => p.Y);
-            double scaleX = maxX > minX && !double.IsNaN(Width) ? Width / (maxX - minX) : 1;
-            double scaleY = maxY > minY && !double.IsNaN(Height) ? Height / (maxY - minY) : 1;
-            return new Point((points[index].X - minX) * scaleX, (points[index].Y - minY) * scaleY);
+            int left = 0, top = 0, right = 0, bottom = 0;
+            Polyline.GetLimits(polyline, ref left, ref top, ref right, ref bottom);
+            var point = index == 0 ? polyline.StartPoint : polyline.Segments[index - 1].EndPoint;
+            double scaleX = right > left && !double.IsNaN(Width) ? Width / (right - left) : 1;
+            double scaleY = bottom > top && !double.IsNaN(Height) ? Height / (bottom - top) : 1;
+            return new Point((point.X - left) * scaleX, (point.Y - top) * scaleY);
         }
     }
 }

@@ -80,6 +80,25 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             adorner.SizeChanged -= new SizeChangedEventHandler(DependentAdornerSizeChanged);
         }
 
+        public void AddAdornerToConsiderForPositioning(BaseUserControlAdorner adorner)
+        {
+            // A duplicate add would subscribe SizeChanged twice and reposition twice per resize.
+            if (_adornersToConsiderForPositioning.Contains(adorner))
+                return;
+
+            _adornersToConsiderForPositioning.Add(adorner);
+            adorner.SizeChanged += new SizeChangedEventHandler(DependentAdornerSizeChanged);
+            // Repositions immediately so a newly added adorner is taken into account before its
+            // first size change.
+            Adorner.UpdatePosition(false, false);
+        }
+
+        public void RemoveAdornerToConsiderForPositioning(BaseUserControlAdorner adorner)
+        {
+            _adornersToConsiderForPositioning.Remove(adorner);
+            adorner.SizeChanged -= new SizeChangedEventHandler(DependentAdornerSizeChanged);
+        }
+
         private void DependentAdornerSizeChanged(object sender, SizeChangedEventArgs e)
         {
             Adorner.UpdatePosition(false, false);

@@ -133,6 +133,19 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         }
 
         /// <summary>
+        /// Returns the closest <see cref="Group"/> that contains the element, or null if there is none.
+        /// </summary>
+        public Group GroupAncestorForElement(ViewElement element)
+        {
+            if (element.ParentElement == null)
+            {
+                return null;
+            }
+
+            return element.ParentElement as Group ?? GroupAncestorForElement(element.ParentElement);
+        }
+
+        /// <summary>
         /// Replaces each group in the collection, in place, by its direct children and repeats
         /// until no group is left, so nested groups are flattened too. Example: [G1{A, G2{B}}]
         /// becomes [A, B] with resizedGroups [G1, G2].

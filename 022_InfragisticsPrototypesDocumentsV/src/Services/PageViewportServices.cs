@@ -192,10 +192,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         }
 
         public void ChangeViewportSize(bool empty, int width, int height, bool createTx = true,
-                                       bool forceFitWidth = false, bool forceFitHeight = false)
+                                       bool forceFitWidth = false, bool forceFitHeight = false,
+                                       bool suppressVerticalFitting = false, bool suppressHorizontalFitting = false)
         {
             Action op = () =>
-                _viewportEditor.ChangeViewportSize(empty, width, height, forceFitWidth, forceFitHeight, true);
+                _viewportEditor.ChangeViewportSize(empty, width, height, forceFitWidth, forceFitHeight, true, suppressVerticalFitting, suppressHorizontalFitting);
             
 
             _isUpdating = true;

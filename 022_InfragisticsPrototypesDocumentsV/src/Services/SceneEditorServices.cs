@@ -803,6 +803,16 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         }
 
         /// <summary>
+        /// Resolves the root trigger of the transition to an actual <see cref="ViewElement"/>.
+        /// </summary>
+        /// <param name="transition">The transition.</param>
+        /// <param name="throwIfNotFound">if set to <c>true</c> [throw if not found].</param>
+        public ViewElement ResolveTrigger(SceneTransition transition, bool throwIfNotFound)
+        {
+            return this.Editor.ResolveTrigger(transition, throwIfNotFound: throwIfNotFound);
+        }
+
+        /// <summary>
         /// Gets the scene instance that represents the state in the overall view.
         /// </summary>
         /// <param name="scene"></param>
@@ -915,65 +925,65 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         /// Adds a new <see cref="Scene"/> that inherits from <see cref="CurrentScene"/> and 
         /// a <see cref="BackwardTransition"/>.
         /// </summary>
-        /// <param name="trigger">The element that triggers the transition.</param>
+        /// <param name="source">The element that triggers the transition.</param>
         /// <param name="newTriggerName">The new name of the element</param>
         /// <param name="dataEvent">The event to listen and react on.</param>
         /// <param name="condition">Condition for the reaction.</param>
-        /// <param name="oldDataEvent">Event on the <paramref name="trigger"/> for the command that should be replaced.</param>
+        /// <param name="oldDataEvent">Event on the <paramref name="source"/> for the command that should be replaced.</param>
         /// <param name="oldCondition">Command condition of the command that should be replaced.</param>
-        /// <param name="addToDefaultStateGroup">If <c>true</c> added scene is a part of the <see cref="View.DefaultSceneGroup"/>.</param>
-        /// <param name="autoRevertEvent">Auto-revert <paramref name="dataEvent"/>. If set to <c>null</c> auto-revert is disabled.</param>
-        /// <param name="autoRevertDuration">Duration of the auto-revert.</param>
-        /// <param name="baseName">New scene's base name.</param>
+        /// <param name="resetEventOnBack">If <c>true</c> added scene is a part of the <see cref="View.DefaultSceneGroup"/>.</param>
+        /// <param name="autoReverseEvent">Auto-revert <paramref name="dataEvent"/>. If set to <c>null</c> auto-revert is disabled.</param>
+        /// <param name="size">Duration of the auto-revert.</param>
+        /// <param name="newSceneTitle">New scene's base name.</param>
         /// <returns></returns>
-        public SceneTransition NewScene(ViewElement trigger, 
+        public SceneTransition NewScene(ViewElement source, 
             DataEvent dataEvent, CommandCondition condition, DataEvent oldDataEvent, CommandCondition oldCondition,
-            bool addToDefaultStateGroup, DataEvent autoRevertEvent, int autoRevertDuration, 
-            string baseName = null, string newTriggerName = null)
+            bool resetEventOnBack, DataEvent autoReverseEvent, int size, 
+            string newSceneTitle = null, string newTriggerName = null)
         {
-            DataContract.NotNull(trigger, "trigger");
+            DataContract.NotNull(source, "source");
             DataContract.NotNull(dataEvent, "dataEvent");
 
             // A new scene always asks for its target scene to be edited.
-            return UpdateInteraction(trigger, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, true,
-                        () => AddNew(trigger, dataEvent, condition, autoRevertEvent, autoRevertDuration, addToDefaultStateGroup, baseName));
+            return UpdateInteraction(source, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, true,
+                        () => AddNew(source, dataEvent, condition, autoReverseEvent, size, resetEventOnBack, newSceneTitle));
         }
 
         /// <summary>
-        /// Changes the <paramref name="trigger"/> to have a forward transition to <paramref name="targetScene"/>.
+        /// Changes the <paramref name="source"/> to have a forward transition to <paramref name="targetScene"/>.
         /// If  <paramref name="targetScene"/> is <c>null</c> removes the interaction.
         /// <see cref="InteractionOperation.AutoRevertEvent"/> of the new interaction is <c>null</c>.
         /// </summary>
-        /// <param name="trigger">The element that triggers the transition.</param>
+        /// <param name="source">The element that triggers the transition.</param>
         /// <param name="dataEvent">The new event to listen and react on.</param>
         /// <param name="condition">Condition of the new command.</param>
         /// <param name="targetScene">Target scene of the transition.</param>
         /// <param name="newTriggerName">The new name of the element</param>
-        /// <param name="oldDataEvent">Event on the <paramref name="trigger"/> for the command that should be replaced.</param>
+        /// <param name="oldDataEvent">Event on the <paramref name="source"/> for the command that should be replaced.</param>
         /// <param name="oldCondition">Command condition of the command that should be replaced.</param>
-        /// <param name="autoRevertEvent">Auto-revert <paramref name="dataEvent"/>. If set to <c>null</c> auto-revert is disabled.</param>
-        /// <param name="autoRevertDuration">Duration of the auto-revert.</param>
-        /// <param name="editTargetScene">If <c>true</c> and a <see cref="ForwardTransition"/> is added the target scene's first <see cref="KeyFrame"/> is edited.</param>
+        /// <param name="autoReverseEvent">Auto-revert <paramref name="dataEvent"/>. If set to <c>null</c> auto-revert is disabled.</param>
+        /// <param name="size">Duration of the auto-revert.</param>
+        /// <param name="tweakTargetState">If <c>true</c> and a <see cref="ForwardTransition"/> is added the target scene's first <see cref="KeyFrame"/> is edited.</param>
         /// <returns>The modified transition.</returns>
         /// <exception cref="System.ArgumentNullException">
         /// <list type="number">
-        ///  <item><paramref name="trigger"/> must not be <c>null</c>.</item>
+        ///  <item><paramref name="source"/> must not be <c>null</c>.</item>
         ///  <item><paramref name="dataEvent"/> must not be <c>null</c>.</item>
         /// </list>
         /// </exception>
         /// <exception cref="System.ArgumentException"><paramref name="targetScene"/> must belong to the current view.</exception>
-        public SceneTransition SwitchToScene(ViewElement trigger, 
+        public SceneTransition SwitchToScene(ViewElement source, 
             DataEvent dataEvent, CommandCondition condition, Scene targetScene, 
-            DataEvent oldDataEvent, CommandCondition oldCondition, DataEvent autoRevertEvent, int autoRevertDuration, 
-            string newTriggerName = null, bool editTargetScene = true)
+            DataEvent oldDataEvent, CommandCondition oldCondition, DataEvent autoReverseEvent, int size, 
+            string newTriggerName = null, bool tweakTargetState = true)
         {
-            DataContract.NotNull(trigger, "trigger");
+            DataContract.NotNull(source, "source");
             DataContract.NotNull(dataEvent, "dataEvent");
             DataContract.NotNull(targetScene, "targetScene");
             DataContract.Requires(View.Scenes.Contains(targetScene), "View.Scenes.Contains(targetScene)");
 
-            return UpdateInteraction(trigger, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, editTargetScene,
-                () => AddSwitchTo(trigger, dataEvent, condition, targetScene, autoRevertEvent, autoRevertDuration));
+            return UpdateInteraction(source, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, tweakTargetState,
+                () => AddSwitchTo(source, dataEvent, condition, targetScene, autoReverseEvent, size));
         }
 
         /// <summary>
@@ -1008,53 +1018,53 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         }
 
         /// <summary>
-        /// Adds a new <see cref="Scene"/> that inherits from <paramref name="targetScene"/> and 
+        /// Adds a new <see cref="Scene"/> that inherits from <paramref name="sceneToCopy"/> and 
         /// a <see cref="ForwardTransition"/>  that does not inherit from them.
         /// </summary>
-        /// <param name="trigger">The element that triggers the transition.</param>
+        /// <param name="source">The element that triggers the transition.</param>
         /// <param name="newTriggerName">The new name of the element</param>
         /// <param name="dataEvent">The event to listen and react on.</param>
         /// <param name="condition">Condition for the reaction.</param>
-        /// <param name="targetScene">Target scene of the transition.</param>
-        /// <param name="oldDataEvent">Event on the <paramref name="trigger"/> for the command that should be replaced.</param>
+        /// <param name="sceneToCopy">Target scene of the transition.</param>
+        /// <param name="oldDataEvent">Event on the <paramref name="source"/> for the command that should be replaced.</param>
         /// <param name="oldCondition">Command condition of the command that should be replaced.</param>
-        /// <param name="autoRevertEvent">Auto-revert <paramref name="dataEvent"/>. If set to <c>null</c> auto-revert is disabled.</param>
-        /// <param name="autoRevertDuration">Duration of the auto-revert.</param>
-        /// <param name="baseName">New scene's base name.</param>
-        /// <param name="editTargetScene">If <c>true</c> and a <see cref="ForwardTransition"/> is added the target scene's first <see cref="KeyFrame"/> is edited.</param>
+        /// <param name="autoReverseEvent">Auto-revert <paramref name="dataEvent"/>. If set to <c>null</c> auto-revert is disabled.</param>
+        /// <param name="size">Duration of the auto-revert.</param>
+        /// <param name="newSceneTitle">New scene's base name.</param>
+        /// <param name="useOldVizProperties">If <c>true</c> and a <see cref="ForwardTransition"/> is added the target scene's first <see cref="KeyFrame"/> is edited.</param>
         /// <returns>New <see cref="SceneTransition"/>.</returns>
-        public SceneTransition CopyScene(ViewElement trigger, DataEvent dataEvent, CommandCondition condition, Scene targetScene,
-            DataEvent oldDataEvent, CommandCondition oldCondition, DataEvent autoRevertEvent, int autoRevertDuration, 
-            string baseName = null, string newTriggerName = null, bool editTargetScene = true)
+        public SceneTransition CopyScene(ViewElement source, DataEvent dataEvent, CommandCondition condition, Scene sceneToCopy,
+            DataEvent oldDataEvent, CommandCondition oldCondition, DataEvent autoReverseEvent, int size, 
+            string newSceneTitle = null, string newTriggerName = null, bool useOldVizProperties = true)
         {
-            DataContract.NotNull(trigger, "trigger");
+            DataContract.NotNull(source, "source");
             DataContract.NotNull(dataEvent, "dataEvent");
-            DataContract.NotNull(targetScene, "targetScene");
-            DataContract.Requires(View.Scenes.Contains(targetScene), "View.Scenes.Contains(targetScene)");
-            return UpdateInteraction(trigger, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, editTargetScene,
-                        () => AddNewSceneCopiedFrom(trigger, dataEvent, condition, targetScene, autoRevertEvent, autoRevertDuration, baseName));
+            DataContract.NotNull(sceneToCopy, "sceneToCopy");
+            DataContract.Requires(View.Scenes.Contains(sceneToCopy), "View.Scenes.Contains(sceneToCopy)");
+            return UpdateInteraction(source, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, useOldVizProperties,
+                        () => AddNewSceneCopiedFrom(source, dataEvent, condition, sceneToCopy, autoReverseEvent, size, newSceneTitle));
         }
 
         /// <summary>
-        /// Adds <see cref="BackwardTransition"/> to <paramref name="trigger"/> or changes the target
-        /// of the <paramref name="trigger"/>s transition to <see cref="PreviousScene"/>.
+        /// Adds <see cref="BackwardTransition"/> to <paramref name="source"/> or changes the target
+        /// of the <paramref name="source"/>s transition to <see cref="PreviousScene"/>.
         /// </summary>
-        /// <param name="trigger">The element that triggers the transition.</param>
+        /// <param name="source">The element that triggers the transition.</param>
         /// <param name="newTriggerName">The new name of the element</param>
         /// <param name="dataEvent">The event to listen and react on.</param>
         /// <param name="condition">Condition for the reaction.</param>
-        /// <param name="oldDataEvent">Event on the <paramref name="trigger"/> for the command that should be replaced.</param>
+        /// <param name="oldDataEvent">Event on the <paramref name="source"/> for the command that should be replaced.</param>
         /// <param name="oldCondition">Command condition of the command that should be replaced.</param>
         /// <returns>Modified transition.</returns>
-        public SceneTransition Back(ViewElement trigger, DataEvent dataEvent, CommandCondition condition, 
+        public SceneTransition Back(ViewElement source, DataEvent dataEvent, CommandCondition condition, 
             DataEvent oldDataEvent, CommandCondition oldCondition, string newTriggerName = null)
         {
-            DataContract.NotNull(trigger, "trigger");
+            DataContract.NotNull(source, "source");
             DataContract.NotNull(dataEvent, "dataEvent");
             // Back never asks for a target scene to be edited. Close, NavigateToScreen and OpenUrl
             // do the same.
-            return UpdateInteraction(trigger, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, false,
-                                        () => AddBack(trigger, dataEvent, condition));
+            return UpdateInteraction(source, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, false,
+                                        () => AddBack(source, dataEvent, condition));
         }
 
         /// <summary>
@@ -1078,100 +1088,100 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         }
 
         /// <summary>
-        /// Adds <see cref="NavigateTarget"/>  to <paramref name="trigger"/> or changes the target
-        /// of the <paramref name="trigger"/>s transition to <see cref="PreviousScene"/> or a new scene.
+        /// Adds <see cref="NavigateTarget"/>  to <paramref name="source"/> or changes the target
+        /// of the <paramref name="source"/>s transition to <see cref="PreviousScene"/> or a new scene.
         /// </summary>
-        /// <param name="trigger">The element that triggers the transition.</param>
+        /// <param name="source">The element that triggers the transition.</param>
         /// <param name="newTriggerName">The new name of the element</param>
         /// <param name="dataEvent">The event to listen and react on.</param>
-        /// <param name="targetScreen">Screen to navigate to.</param>
-        /// <param name="stateId">Optional scene within <paramref name="targetScreen"/> to navigate to.</param>
+        /// <param name="targetContent">Screen to navigate to.</param>
+        /// <param name="screenUri">Optional scene within <paramref name="targetContent"/> to navigate to.</param>
         /// <param name="condition">Condition for the reaction.</param>
-        /// <param name="oldDataEvent">Event on the <paramref name="trigger"/> for the command that should be replaced.</param>
+        /// <param name="oldDataEvent">Event on the <paramref name="source"/> for the command that should be replaced.</param>
         /// <param name="oldCondition">Command condition of the command that should be replaced.</param>
-        /// <param name="transitionType">Type of the transition.</param>
-        /// <param name="duration">Defines how long by the animation will be.</param>
-        /// <param name="direction">Direction of the view transition.</param>
+        /// <param name="animation">Type of the transition.</param>
+        /// <param name="animationDuration">Defines how long by the animation will be.</param>
+        /// <param name="slideDirection">Direction of the view transition.</param>
         /// <returns>Modified transition.</returns>
         /// <exception cref="System.ArgumentNullException">
         /// <list type="number">
-        ///  <item><paramref name="trigger"/> must not be <c>null</c>.</item>
+        ///  <item><paramref name="source"/> must not be <c>null</c>.</item>
         ///  <item><paramref name="dataEvent"/> must not be <c>null</c>.</item>
-        ///  <item><paramref name="targetScreen"/> must not be <c>null</c>.</item>
+        ///  <item><paramref name="targetContent"/> must not be <c>null</c>.</item>
         /// </list>
         /// </exception>
-        public SceneTransition NavigateToScreen(ViewElement trigger, DataEvent dataEvent, Model.DocRef targetScreen, string stateId, 
+        public SceneTransition NavigateToScreen(ViewElement source, DataEvent dataEvent, Model.DocRef targetContent, string screenUri, 
             CommandCondition condition, DataEvent oldDataEvent, CommandCondition oldCondition, 
-            NavigateTransitionType transitionType, double duration, Direction direction, string newTriggerName = null)
+            NavigateTransitionType animation, double animationDuration, Model.Views.Data.Commands.Direction slideDirection, string newTriggerName = null)
         {
-            DataContract.NotNull(trigger, "trigger");
+            DataContract.NotNull(source, "source");
             DataContract.NotNull(dataEvent, "dataEvent");
-            DataContract.NotNull(targetScreen, "targetScreen");
+            DataContract.NotNull(targetContent, "targetContent");
 
-            return UpdateInteraction(trigger, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, false,
-                        () => AddNavigate(trigger, dataEvent, condition, targetScreen, stateId, transitionType, duration, direction));
+            return UpdateInteraction(source, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, false,
+                        () => AddNavigate(source, dataEvent, condition, targetContent, screenUri, animation, animationDuration, slideDirection));
         }
 
         /// <summary>
-        /// Adds <see cref="UrlTarget"/>  to <paramref name="trigger"/> or changes the target
-        /// of the <paramref name="trigger"/>s transition to <see cref="PreviousScene"/> or a new scene.
+        /// Adds <see cref="UrlTarget"/>  to <paramref name="source"/> or changes the target
+        /// of the <paramref name="source"/>s transition to <see cref="PreviousScene"/> or a new scene.
         /// </summary>
-        /// <param name="trigger">The element that triggers the transition.</param>
+        /// <param name="source">The element that triggers the transition.</param>
         /// <param name="newTriggerName">The new name of the element</param>
         /// <param name="dataEvent">The event to listen and react on.</param>
         /// <param name="url">Relative or absolute url.</param>
         /// <param name="condition">Condition for the reaction.</param>
-        /// <param name="oldDataEvent">Event on the <paramref name="trigger"/> for the command that should be replaced.</param>
+        /// <param name="oldDataEvent">Event on the <paramref name="source"/> for the command that should be replaced.</param>
         /// <param name="oldCondition">Command condition of the command that should be replaced.</param>
         /// <returns>Modified transition.</returns>
         /// <exception cref="System.ArgumentNullException">
         /// <list type="number">
-        ///  <item><paramref name="trigger"/> must not be <c>null</c>.</item>
+        ///  <item><paramref name="source"/> must not be <c>null</c>.</item>
         ///  <item><paramref name="dataEvent"/> must not be <c>null</c>.</item>
         /// </list>
         /// </exception>
         /// <exception cref="System.ArgumentException"><paramref name="url"/> must not <c>null</c> or empty.</exception>
-        public SceneTransition OpenUrl(ViewElement trigger, DataEvent dataEvent, string url, 
+        public SceneTransition OpenUrl(ViewElement source, DataEvent dataEvent, string url, 
             CommandCondition condition, DataEvent oldDataEvent, CommandCondition oldCondition, string newTriggerName = null)
         {
-            DataContract.NotNull(trigger, "trigger");
+            DataContract.NotNull(source, "source");
             DataContract.NotNull(dataEvent, "dataEvent");
             DataContract.NotNullOrEmpty(url, "url");
 
-            return UpdateInteraction(trigger, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, false,
-                                        () => AddOpenUrl(trigger, dataEvent, condition, url));
+            return UpdateInteraction(source, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, false,
+                                        () => AddOpenUrl(source, dataEvent, condition, url));
         }
 
         /// <summary>
         /// Changes the target scene's base to <see cref="CurrentScene"/> and
-        /// modifies the <see cref="SceneTransition"/> from <paramref name="trigger"/> to lead to <paramref name="targetScene"/>.
+        /// modifies the <see cref="SceneTransition"/> from <paramref name="source"/> to lead to <paramref name="scene"/>.
         /// </summary>
-        /// <param name="trigger">The trigger.</param>
+        /// <param name="source">The trigger.</param>
         /// <param name="newTriggerName">The new name of the element</param>
         /// <param name="dataEvent">The event to listen and react on.</param>
         /// <param name="condition">The new condition of the command.</param>
-        /// <param name="targetScene">The target scene.</param>
-        /// <param name="oldDataEvent">Event on the <paramref name="trigger"/> for the command that should be replaced.</param>
+        /// <param name="scene">The target scene.</param>
+        /// <param name="oldDataEvent">Event on the <paramref name="source"/> for the command that should be replaced.</param>
         /// <param name="oldCondition">Command condition of the command that should be replaced.</param>
         /// <returns></returns>
         /// <exception cref="System.ArgumentNullException">
         /// <list type="number">
-        ///  <item><paramref name="trigger"/> must not be <c>null</c>.</item>
+        ///  <item><paramref name="source"/> must not be <c>null</c>.</item>
         ///  <item><paramref name="dataEvent"/> must not be <c>null</c>.</item>
-        ///  <item><paramref name="targetScene"/> must not be <c>null</c>.</item>
+        ///  <item><paramref name="scene"/> must not be <c>null</c>.</item>
         /// </list>
         /// </exception>
-        public SceneTransition ReparentScene(ViewElement trigger, DataEvent dataEvent, CommandCondition condition,
-            Scene targetScene, DataEvent oldDataEvent, CommandCondition oldCondition, 
-            DataEvent autoRevertEvent, int autoRevertDuration, 
-            string newTriggerName = null, bool editTargetScene = true)
+        public SceneTransition ReparentScene(ViewElement source, DataEvent dataEvent, CommandCondition condition,
+            Scene scene, DataEvent oldDataEvent, CommandCondition oldCondition, 
+            DataEvent autoReverseEvent, int size, 
+            string newTriggerName = null, bool updateElementNames = true)
         {
-            DataContract.NotNull(trigger, "trigger");
+            DataContract.NotNull(source, "source");
             DataContract.NotNull(dataEvent, "dataEvent");
-            DataContract.NotNull(targetScene, "targetScene");
+            DataContract.NotNull(scene, "scene");
 
-            return UpdateInteraction(trigger, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, editTargetScene,
-                () => ReparentSceneAndAddNext(trigger, dataEvent, condition, targetScene, autoRevertEvent, autoRevertDuration));
+            return UpdateInteraction(source, dataEvent, condition, oldDataEvent, oldCondition, newTriggerName, updateElementNames,
+                () => ReparentSceneAndAddNext(source, dataEvent, condition, scene, autoReverseEvent, size));
         }
 
         /// <summary>
@@ -1495,12 +1505,12 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         /// </summary>
         /// <param name="element">Element to check.</param>
         /// <returns><c>IEnumerable</c> of transitions that are active.</returns>
-        public IEnumerable<SceneTransition> GetActiveTransitions(ViewElement element, bool includeScreenPartInstances = false)
+        public IEnumerable<SceneTransition> GetActiveTransitions(ViewElement element, bool includeDerivedTransitions = false)
         {
-            return Editor.GetActiveTransitions(element, includeScreenPartInstances);
+            return Editor.GetActiveTransitions(element, includeDerivedTransitions);
         }
 
-        public IEnumerable<SceneTransition> GetDisabledTransitions(ViewElement trigger, bool includeScreenPartInstances = false)
+        public IEnumerable<SceneTransition> GetDisabledTransitions(ViewElement trigger, bool includeDerivedTransitions = false)
         {
             return Editor.GetDisabledTransitions(trigger);
         }
@@ -1713,7 +1723,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         /// <param name="updateAction">The action to perform.</param>
         /// <param name="updateSceneObject">The method that determines if the scene object is updated</param>
         /// <param name="throwIfSceneObjectNotFound">If <c>true</c> method throws; otherwise, <c>false</c>.</param>
-        public void UpdateViewObject<T>(T sceneObject, Action<T> updateAction, Func<T, T, bool> updateSceneObject = null, bool throwIfSceneObjectNotFound = true)
+        /// <param name="setDirty">If <c>true</c> the view's file is marked as modified right after the update.</param>
+        public void UpdateViewObject<T>(T sceneObject, Action<T> updateAction, Func<T, T, bool> updateSceneObject = null, bool throwIfSceneObjectNotFound = true, bool setDirty = false)
             where T : DataObject
         {
             // The update runs between a selection save and a restore in finally.
@@ -1726,6 +1737,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             finally
             {
                 this._store.RestoreSelection();
+            }
+
+            if (setDirty)
+            {
+                _services.EnvironmentServices.MarkAsModified(_services.File);
             }
 
             // Restores the selection again the next time the undo/redo services raise Ended, and
@@ -2144,12 +2160,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
         private void AddNavigate(ViewElement trigger, DataEvent dataEvent, CommandCondition condition,
             Model.DocRef targetScreen, string scene, 
-            NavigateTransitionType transitionType, double duration, Direction direction)
+            NavigateTransitionType transitionType, double duration, Model.Views.Data.Commands.Direction direction)
         {
             AnalyticsTracker.Track(AnalyticsTracker.CScreenInteractions, AnalyticsTracker.ACreateNav);
             _Log.Debug("Add transition NAVIGATE on {0}.{1} (condition {2}) to {3}#{4}", trigger, dataEvent, condition, targetScreen, scene, transitionType, duration, direction);
-            Editor.AddNavigateToScreen(trigger, dataEvent, condition, targetScreen, scene, transitionType, duration,
-                (Model.Views.Data.Commands.Direction)System.Enum.Parse(typeof(Model.Views.Data.Commands.Direction), direction == Direction.Any ? "None" : direction.ToString()));
+            Editor.AddNavigateToScreen(trigger, dataEvent, condition, targetScreen, scene, transitionType, duration, direction);
         }
 
         private void AddOpenUrl(ViewElement trigger, DataEvent dataEvent, CommandCondition condition, string url)

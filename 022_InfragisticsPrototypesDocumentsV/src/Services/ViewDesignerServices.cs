@@ -878,6 +878,27 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		}
 
 		/// <summary>
+		/// The check for a model about to be added to the selection from outside the surface (the
+		/// Elements and Layers panel), whose container is entered afterwards: when addingToSelection
+		/// is set, the model need not lie in the current root container. Locked and hidden models
+		/// are refused unless ignoreLocked or ignoreHidden is set, and a model whose ancestor is
+		/// selected unless ignoreParentSelected is set. checkSelectableIfOnEditMode is as in the
+		/// overload above (with five arguments given positionally, that overload is the one called).
+		/// </summary>
+		public bool IsSelectable(DataObject model, bool addingToSelection, bool ignoreLocked, bool ignoreParentSelected, bool ignoreHidden, bool checkSelectableIfOnEditMode = true)
+		{
+			var control = model as Control;
+			if (control == null || !Activation.Features.SupportsControl(control.GetDataType().FullName))
+				return false;
+			if ((!ignoreLocked && this.TreeServices.IsAnyAncestorOrSelfLocked(control)) || (!ignoreHidden && this.TreeServices.IsAnyAncestorOrSelfHidden(control)))
+				return false;
+			if (!ignoreParentSelected && this.TreeHelper.IsAncestorIncludedInSet(control, this.SelectionServices.Selection))
+				return false;
+
+			return this.IsSelectable(model, false, !addingToSelection, false, checkSelectableIfOnEditMode);
+		}
+
+		/// <summary>
 		/// Items are left out of selection by box.
 		/// </summary>
 		public sealed override bool IsSelectableBySelectionBox(DataObject model)

@@ -143,7 +143,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             ClearActionsForElement();
 
             // A locked element shows no actions. The lists stay empty after the clear.
-            if (_element.Model.GetLocked())
+            if (ControlExtensions.GetLocked(_element.Model))
                 return;
 
             foreach (var action in _services.EditActionsServices.GetSpecificActions(_element.Model))

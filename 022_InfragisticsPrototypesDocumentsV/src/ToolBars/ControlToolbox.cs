@@ -385,20 +385,20 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         }
 
         /// <summary>
-        /// Returns the grab point inside the dragged item, measured from its top-left. Bottom grabs
-        /// at bottom centre, and every other position grabs at the centre. Then the metadata offset
-        /// is added. For a 120x40 item, Bottom gives (60,40) and the default gives (60,20). With no
-        /// metadata, the default case applies with a zero offset.
+        /// Returns the grab point inside the dragged item, measured from its top-left. CenterBottom
+        /// grabs at bottom centre, and every other position grabs at the centre. Then the metadata
+        /// offset is added. For a 120x40 item, CenterBottom gives (60,40) and the default gives
+        /// (60,20). With no metadata, the centre applies with a zero offset.
         /// </summary>
         static Point GetDraggingPositionDelta(DesignerServices services, Control controlModel, double width, double height)
         {
             Point position = new Point();
             var metadata = services.ControlDesignServices.GetMetadata(controlModel);
-            var loc = metadata != null ? metadata.ToolboxDraggingPosition : ToolboxDraggingPositions.TopLeft;
+            var loc = metadata != null ? metadata.ToolboxDraggingPosition : ToolboxDraggingPositions.Center;
             var delta = metadata == null ? new Position() : metadata.ToolboxDraggingOffset;
             switch (loc)
             {
-                case ToolboxDraggingPositions.Bottom:
+                case ToolboxDraggingPositions.CenterBottom:
                     position.X = width / 2;
                     position.Y = height;
                     break;

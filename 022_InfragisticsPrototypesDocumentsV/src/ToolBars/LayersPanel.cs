@@ -597,7 +597,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                                 if (this.ElementsTree.SelectedItems.Count == 1)
                                 {
                                     this._editingParentContainer = true;                                   
-                                    this._services.ContainerEditServices.EditParentContainer(control, ControlContentsEditServices.ContainerEditSource.ElementsAndLayers);
+                                    this._services.ContainerEditServices.EditParentContainer(control, Services.ControlContentsEditServices.ContainerEditSource.ElementsAndLayers);
                                     this._editingParentContainer = false;
                                     selectedContainer = control.ParentControl != null;
                                 }

@@ -93,14 +93,16 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             AnimateExpand = true;
         }
         /// <summary>
-        /// A known text box is focused and its text selected. Otherwise FocusOnInput is pulsed so
-        /// the view can focus the input.
+        /// A known text box is focused and, with autoSelect, its text selected. Otherwise
+        /// FocusOnInput is pulsed so the view can focus the input.
         /// </summary>
-        public void Focus(bool delay = false) {
+        public void Focus(bool delay = false, bool autoSelect = true) {
             UIElementExtensions.RunOnUi(() => {
                 if (_textBox != null) {
                     _textBox.Focus();
-                    _textBox.SelectAll();
+                    if (autoSelect) {
+                        _textBox.SelectAll();
+                    }
                 }
                 else {
                     FocusOnInput = true;

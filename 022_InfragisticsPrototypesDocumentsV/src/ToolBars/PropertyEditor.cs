@@ -240,7 +240,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             this._currentEditingProperty.UpdatesMultipleProperties == true &&
             this._currentEditingProperty.Name != e.Property.Name)
         {
-            this.UpdateProperty( e.Property.Name, promoteTransaction: false );
+            this.UpdateProperty( e.Property.Name, false );
         }
 
         // Dependent editors are refreshed on every change. The editing property is null when no

@@ -436,7 +436,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             var control = GetSelectedControls().FirstOrDefault();
             if (control != null)
             {
-                _services.EnvironmentServices.OpenAndActivate(control.ScreenPartFile, x => { }, annotation: null, tryActivateFirst: true);
+                _services.EnvironmentServices.OpenAndActivate(control.ScreenPartFile, x => { }, tryActivateFirst: true);
             }
 
             ContextMenuIsOpen = false;

@@ -12,6 +12,13 @@ using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Controls.Design.Editors;
+using Color = System.Windows.Media.Color;
+using Dock = System.Windows.Controls.Dock;
+using Key = System.Windows.Input.Key;
+using ModifierKeys = System.Windows.Input.ModifierKeys;
+using ColorEditor = Infragistics.Prototypes.Controls.Design.Editors.ColorEditor;
+using FontEditor = Infragistics.Prototypes.Controls.Design.Editors.FontEditor;
+using FontInfo = Infragistics.Prototypes.Controls.Design.Editors.FontEditor.FontInfo;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {

@@ -11,7 +11,10 @@ using Infragistics.Prototypes.Model.Views.Controls.Shapes;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Model.Views.Editors;
 using System;
+using System.Collections.ObjectModel;
 using System.Windows;
+using ColorEditor = Infragistics.Prototypes.Controls.Design.Editors.ColorEditor;
+using TextAlignEditor = Infragistics.Prototypes.Controls.Design.Editors.TextAlignEditor;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {
@@ -31,11 +34,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 		{
 			// Each AddPropertyMetadata call pairs a DeclaringType with a property Name. An entry
 			// with IsBrowsable false carries only those two (plus a key where set) and hides that
-			// property for that type. The chart entry reads through ((DataItem)o).Content, so any
-			// object handed to that accessor that is not a DataItem makes the cast throw
+			// property for that type. The chart entry reads through ((MockBase)o).MockType, so any
+			// object handed to that accessor that is not a MockBase makes the cast throw
 			// InvalidCastException. metadataService is first dereferenced here, so a null argument
 			// throws before anything is registered.
-			metadataService.AddPropertyMetadata(new ElementAssignmentsEditableProperty(o => ((DataItem)o).Content)
+			metadataService.AddPropertyMetadata(new ElementAssignmentsEditableProperty(o => ((Controls.MockBase)o).MockType)
 			{
 				DeclaringType = typeof(Controls.ChartMock),
 				Definitions = Controls.ChartMock.ElementList,
@@ -43,13 +46,13 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Column = 0, Row = 3, ColumnSpan = 10 },
 				Category = TypeCategory,
-				Editor = new EditorAttribute(() => new ElementAssignmentsEditorControl())
+				Editor = new EditorAttribute(() => new ElementTypeEditor(SR.PickChartToolip) { Definitions = Controls.ChartMock.ElementList })
 			});
 
 			// Gauge
-			metadataService.AddPropertyMetadata(new ElementAssignmentsEditableProperty(o => ((DataItem)o).Content)
+			metadataService.AddPropertyMetadata(new ElementAssignmentsEditableProperty(o => ((Controls.MockBase)o).MockType)
 			{
-				// Same shape as the chart entry: values are read through the DataItem cast, and
+				// Same shape as the chart entry: values are read through the MockBase cast, and
 				// the entry spans ten columns at Row 3.
 				DeclaringType = typeof(Controls.GaugeMock),
 				Definitions = Controls.GaugeMock.ElementList,
@@ -57,13 +60,13 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Category = TypeCategory,
 				Position = new GridPosition { Column = 0, Row = 3, ColumnSpan = 10 },
-				Editor = new EditorAttribute(() => new ElementAssignmentsEditorControl())
+				Editor = new EditorAttribute(() => new ElementTypeEditor(SR.PickGaugeToolip) { Definitions = Controls.GaugeMock.ElementList })
 			});
 
 
 			// The second argument is true only for Label, EditableText and Link. It is false for
 			// Text, Tree, Tabs, ListBox, ComboBox, OptionGroup and ButtonBar.
-			this.AddTextProperties(metadataService, typeof(Controls.Text), false);
+			AddTextProperties(metadataService, typeof(Controls.Text), false);
 
 			// Note 
 			metadataService.AddPropertyMetadata(new EditableProperty
@@ -99,7 +102,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Editor = new EditorAttribute(typeof(ColorEditor), "BackgroundPropertyColorControl")
 			});
 			// Text properties for Tree are registered before the Tree block, not inside it.
-			this.AddTextProperties(metadataService, typeof(Controls.Tree), false);
+			AddTextProperties(metadataService, typeof(Controls.Tree), false);
 
 			// Tree
 			metadataService.AddPropertyMetadata(new TreeIconEditableProperty()
@@ -109,7 +112,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Category = DefaultIconCategory,
 				Position = new GridPosition { Column = 0, Row = 3, ColumnSpan = 10 },
-				Editor = new EditorAttribute(() => new ToolBars.ContextualPropertyEditor.IconEditorControl())
+				Editor = new EditorAttribute(() => new TreeIconEditor())
 			});
 
 			// bg
@@ -141,7 +144,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 0, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = System.Windows.HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditorControl(), "ThicknessEditor"),
+				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
 				Caption = "Thickness"
 			});
 
@@ -154,7 +157,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 0, Column = 3, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditorControl(), "RoundingEditor"),
+				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
 			});
 
 			// TreeItem
@@ -165,7 +168,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Category = IconCategory,
 				Position = new GridPosition { Column = 0, Row = 2, ColumnSpan = 10 },
-				Editor = new EditorAttribute(() => new ToolBars.ContextualPropertyEditor.IconEditorControl())
+				Editor = new EditorAttribute(() => new TreeItemIconEditor())
 			});
 
 			// bounds
@@ -226,7 +229,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 0, Column = 3 },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new SingleBorderThicknessSizeEditorControl(), "SingleBorderThicknessSizeEditor")
+				Editor = new EditorAttribute(CreateThicknessEditor, "SingleBorderThicknessSizeEditor")
 			});
 
 			// TabItem
@@ -238,7 +241,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 			});
 
 			// Text properties for Tabs are added after the TabItem bounds entry.
-			this.AddTextProperties(metadataService, typeof(Controls.Tabs), false);
+			AddTextProperties(metadataService, typeof(Controls.Tabs), false);
 
 			// textbox
 			metadataService.AddPropertyMetadata(new EditableProperty
@@ -272,7 +275,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Column = 0, Row = 0, ColumnSpan = 2 },
 				Description = SR.TypeHint,
 				Category = WatermarkCategory,
-				Editor = new EditorAttribute(() => new SingleLineTextEditorControl(), "SingleLineTextEditor")
+				Editor = new EditorAttribute(() => new TextEditor(), "SingleLineTextEditor")
 			});
 
 			// This IsEnabled entry (Column 2, Row 0, DisableThis caption, IsEnabledCheckBoxEditor,
@@ -334,7 +337,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Column = 0, Row = 0, ColumnSpan = 2 },
 				Description = SR.TypeHint,
 				Category = WatermarkCategory,
-				Editor = new EditorAttribute(() => new SingleLineTextEditorControl(), "SingleLineTextEditor")
+				Editor = new EditorAttribute(() => new TextEditor(), "SingleLineTextEditor")
 			});
 
 			// Same IsEnabled entry as on TextBox.
@@ -402,7 +405,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 			});
 
 			// SL only properties on Text
-			this.AddTextProperties(metadataService, typeof(Controls.Label), true);
+			AddTextProperties(metadataService, typeof(Controls.Label), true);
 
 			// Label
 			metadataService.AddPropertyMetadata(new EditableProperty
@@ -416,7 +419,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 			});
 
 			// SL only properties on Text
-			this.AddTextProperties(metadataService, typeof(Controls.EditableText), true);
+			AddTextProperties(metadataService, typeof(Controls.EditableText), true);
 
 			// EditableText
 			metadataService.AddPropertyMetadata(new EditableProperty
@@ -456,7 +459,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 0, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = System.Windows.HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditorControl(), "ThicknessEditor"),
+				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
 				Caption = SR.Thickness
 			});
 
@@ -469,7 +472,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 0, Column = 3, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditorControl(), "RoundingEditor"),
+				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
 			});
 
 			// IsEnabled has no Category. The thickness entry also uses Column 2, Row 0, but in
@@ -485,7 +488,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 			});
 
 			// Link is one of the three types that pass true.
-			this.AddTextProperties(metadataService, typeof(Controls.Link), true);
+			AddTextProperties(metadataService, typeof(Controls.Link), true);
 
 			// Same IsEnabled entry as on TextBox.
 			metadataService.AddPropertyMetadata(new EditableProperty
@@ -499,7 +502,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 			});
 
 
-			this.LoadMultilineButtonProps(metadataService);
+			LoadMultilineButtonProps(metadataService);
 
 			// layout radio buttons
 			metadataService.AddPropertyMetadata(new EditableProperty
@@ -542,7 +545,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 1, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditorControl(), "ThicknessEditor"),
+				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
 			});
 
 			// rounding
@@ -554,11 +557,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 1, Column = 3, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditorControl(), "RoundingEditor"),
+				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
 			});
 
 			// ListBox
-			this.AddTextProperties(metadataService, typeof(Controls.ListBox), false);
+			AddTextProperties(metadataService, typeof(Controls.ListBox), false);
 
 			// bg
 			metadataService.AddPropertyMetadata(new EditableProperty
@@ -589,7 +592,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 0, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = System.Windows.HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditorControl(), "ThicknessEditor"),
+				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
 				Caption = "Thickness"
 			});
 
@@ -602,11 +605,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 0, Column = 3, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditorControl(), "RoundingEditor"),
+				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
 			});
 
 			// ComboBox
-			this.AddTextProperties(metadataService, typeof(Controls.ComboBox), false);
+			AddTextProperties(metadataService, typeof(Controls.ComboBox), false);
 
 			// bg
 			metadataService.AddPropertyMetadata(new EditableProperty
@@ -692,7 +695,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 			});
 
 			// Text properties for OptionGroup follow its orientation entry.
-			this.AddTextProperties(metadataService, typeof(Controls.OptionGroup), false);
+			AddTextProperties(metadataService, typeof(Controls.OptionGroup), false);
 
 			// Expander
 			metadataService.AddPropertyMetadata(new EditableProperty
@@ -786,8 +789,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Column = 0, Row = 0 },
 				Description = SR.Value
 			});
-			// IsIndeterminate is edited through ProgressTypeEditor with the ProgressType caption,
-			// in Column 1 beside Value.
+			// IsIndeterminate is edited with true/false radio buttons in the ProgressTypeEditor
+			// style, with the ProgressType caption, in Column 1 beside Value.
 			metadataService.AddPropertyMetadata(new EditableProperty
 			{
 				DeclaringType = typeof(Controls.ProgressBar),
@@ -795,7 +798,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Category = BehaviorCategory,
 				Position = new GridPosition { Column = 1, Row = 0 },
-				Editor = new EditorAttribute(() => new ProgressTypeEditor(), "ProgressTypeEditor"),
+				Editor = new EditorAttribute(() => new RadioButtonEditor
+				{
+					RadioButtonStyle = (Style)Application.Current.Resources["ProgressTypeEditorRadioButton"],
+					Values = new Collection<object> { true, false }
+				}, "ProgressTypeEditor"),
 				Caption = SR.ProgressType
 			});
 
@@ -841,7 +848,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 1, Column = 0, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditorControl(), "ThicknessEditor")
+				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor")
 			});
 
 			// rounding
@@ -853,7 +860,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 1, Column = 1, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditorControl(), "RoundingEditor"),
+				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
 			});
 
 			// padding
@@ -865,7 +872,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 1, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Padding,
-				Editor = new EditorAttribute(() => new ThicknessEditorControl(), "ThicknessEditor"),
+				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
 			});
 
 			// Opacity, Bounds and Tooltip are declared against the base Control type rather than
@@ -881,7 +888,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 					Column = 1,
 					Row = 0
 				},
-				Editor = new EditorAttribute(() => new OpacityEditorControl()),
+				Editor = new EditorAttribute(CreateOpacityEditor),
 				Description = SR.Transparency
 			});
 
@@ -968,7 +975,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Column = 2, Row = 0 },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new SingleBorderThicknessSizeEditorControl(), "SingleBorderThicknessSizeEditor"),
+				Editor = new EditorAttribute(CreateThicknessEditor, "SingleBorderThicknessSizeEditor"),
 			});
 
 			// The name comes from Polyline, but the entry applies to Arrow through DeclaringType.
@@ -997,12 +1004,12 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 0, Column = 2 },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new SingleBorderThicknessSizeEditorControl(), "SingleBorderThicknessSizeEditor"),
+				Editor = new EditorAttribute(CreateThicknessEditor, "SingleBorderThicknessSizeEditor"),
 			});
 
 			// The name is taken from Polyline.ThicknessProperty. Rectangle uses
-			// ThicknessEditorControl, while Polyline and Ellipse use
-			// SingleBorderThicknessSizeEditorControl.
+			// ThicknessEditor, while Polyline and Ellipse use the
+			// SingleBorderThicknessSizeEditor combo box.
 			metadataService.AddPropertyMetadata(new EditableProperty
 			{
 				DeclaringType = typeof(Rectangle),
@@ -1010,7 +1017,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 0, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = System.Windows.HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditorControl(), "ThicknessEditor"),
+				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
 			});
 
 			// Rounding sits in Column 3, next to the thickness in Column 2, as it does for Tree,
@@ -1023,7 +1030,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 0, Column = 3, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditorControl(), "RoundingEditor")
+				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor")
 			});
 
 			// Line keeps the Shape border colour but has its background hidden.
@@ -1263,7 +1270,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 1, Column = 0, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Thickness,
-				Editor = new EditorAttribute(() => new ThicknessEditorControl(), "ThicknessEditor")
+				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor")
 			});
 
 			// rounding
@@ -1275,7 +1282,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 1, Column = 1, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditorControl(), "RoundingEditor"),
+				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
 			});
 
 			// opacity slider
@@ -1289,7 +1296,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 					Column = 1,
 					Row = 0
 				},
-				Editor = new EditorAttribute(() => new OpacityEditorControl()),
+				Editor = new EditorAttribute(CreateOpacityEditor),
 				Description = SR.Transparency
 			});
 
@@ -1403,7 +1410,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				},
 				Category = PropertyEditorCategories.Canvas,
 				Caption = SR.Thickness,
-				Editor = new EditorAttribute(() => new ThicknessEditorControl(), "ThicknessEditor")
+				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor")
 			};
 
 			// Keyed counterpart of the unkeyed BorderedContent thickness, in the Canvas category.
@@ -1424,7 +1431,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				},
 				Category = PropertyEditorCategories.Canvas,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditorControl(), "RoundingEditor"),
+				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
 			};
 
 			// Keyed counterpart of the unkeyed BorderedContent rounding, in the Canvas category.
@@ -1444,13 +1451,13 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 			metadataService.AddPropertyMetadata(screenPartViewportBoundsPropertyEditor);
 
 			// ButtonBar
-			this.AddTextProperties(metadataService, typeof(ButtonBar), false);
+			AddTextProperties(metadataService, typeof(ButtonBar), false);
 
 			// The caption is built once, here, from the shortcut text the action manager reports
 			// for ShowGuides when this method runs; nothing in this method rebuilds it afterwards.
 			// This is also the first use of environmentServices, so a null argument throws only
 			// after every earlier entry has already been added to metadataService.
-			string showGuidesCationShortcut = SR.ShowGuides(environmentServices.ActionManager.ShortcutActionToString(Services.ShortcutAction.ShowGuides));
+			string showGuidesCationShortcut = SR.ShowGuides(environmentServices.ActionManager.ShortcutActionToString(ShortcutAction.ToggleGuideLineOverlay));
 			// All controls: Show Guides
 
 			ShowGuidesEditor.EditableProperty showGuidesProperty = new ShowGuidesEditor.EditableProperty()

@@ -40,6 +40,14 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             }
         }
 
+        Infragistics.Models.Data.IDataCollection IHierarchicalItem.Children
+        {
+            get
+            {
+                return this.Children;
+            }
+        }
+
         int IContainer.Count
         {
             get

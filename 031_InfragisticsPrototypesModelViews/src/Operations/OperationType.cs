@@ -13,6 +13,9 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		Invoke,
 		Delete,
 		Invalidate,
-		TargetKeyFrame
+		TargetKeyFrame,
+		// A change of a control's style, which 022's timeline (StatePhaseEditorBoundViewModel) keeps out of the
+		// selection; no operation of the model is of this type yet.
+		Style
 	}
 }

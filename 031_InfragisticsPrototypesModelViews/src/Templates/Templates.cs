@@ -58,7 +58,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 			return sourceObjectOwner != null ? sourceObjectOwner.Root : null;
 		}
 
-		public static bool IsTemplatePart( DataObject obj, bool checkLastParent = false )
+		public static bool IsTemplatePart( this DataObject obj, bool checkLastParent = false )
 		{
 			DataContract.NotNull( obj, "obj" );
 

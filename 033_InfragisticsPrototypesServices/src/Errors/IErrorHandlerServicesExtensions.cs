@@ -74,6 +74,12 @@ namespace Infragistics.Prototypes.Services.Errors
 		/// <param name="error">
 		/// <see cref="Exception"/> that occurred, if any. May be <c>null</c>.
 		/// </param>
+		/// <param name="innerException">
+		/// Another name for <paramref name="error"/>, used when <paramref name="error"/> is <c>null</c>.
+		/// </param>
+		/// <param name="onOK">
+		/// Another name for <paramref name="ok"/>, used when <paramref name="ok"/> is <c>null</c>.
+		/// </param>
 		public static void ShowModal<TError>(this IErrorHandlerServices services,
 			TError errorCode,
 			ErrorSeverity severity = ErrorSeverity.Undefined,
@@ -91,7 +97,9 @@ namespace Infragistics.Prototypes.Services.Errors
 			string retryTitle = null,
 			Action<ErrorData> cancel = null,
 			string cancelTitle = null,
-			Action close = null
+			Action close = null,
+			Exception innerException = null,
+			Action<ErrorData> onOK = null
 			)
 			where TError : struct
 		{
@@ -101,7 +109,7 @@ namespace Infragistics.Prototypes.Services.Errors
 
 			// Identical to Show, except that the close callback is passed through as the last
 			// argument.
-			var errorData = new ErrorData(typeof(TError), errorCode as Enum, severity, icon, dialogTitle, shortTitle, description, detail, error, report, reportTitle, null, ok, okTitle, retry, retryTitle, cancel, cancelTitle, close);
+			var errorData = new ErrorData(typeof(TError), errorCode as Enum, severity, icon, dialogTitle, shortTitle, description, detail, error ?? innerException, report, reportTitle, null, ok ?? onOK, okTitle, retry, retryTitle, cancel, cancelTitle, close);
 
 			// Always modal; callers cannot pick the dialog type through this overload.
 			services.Show(DialogType.Modal, errorData);

@@ -295,7 +295,8 @@ namespace Infragistics.Prototypes.Services.Impl
 
         #region Open
         public void OpenAndActivate( File file, AsyncCallback<DataObject> callback,
-                                               object parameter = null, bool setAsActive = true, bool setAsModified = false)
+                                               object parameter = null, bool setAsActive = true, bool setAsModified = false,
+                                               bool tryActivateFirst = false )
         {
             // A null file returns without invoking callback.
             if ( file == null )
@@ -309,6 +310,13 @@ namespace Infragistics.Prototypes.Services.Impl
                 return;
             }
             
+            // A document that is already open is activated as it is.
+            if ( tryActivateFirst && _workspace.OpenItems.Any( o => o.File.Content == file.Content ) )
+            {
+                OpenAndActivateItem( file, callback, parameter, setAsActive, setAsModified );
+                return;
+            }
+
             // Project files go through OpenProject, where errors show no dialog; callback is not
             // invoked for them.
             if ( file.Extension == Project.FileExtension )

@@ -566,6 +566,37 @@ namespace Infragistics.Prototypes.Services.Impl
 			return images.ToList();
 		}
 
+		/// <summary>
+		/// Embeds the image bytes in SourceFile so copied content carries its data. Does nothing if
+		/// bytes are already present or there is no source path. A missing file gives a null Source
+		/// rather than an exception.
+		/// </summary>
+		public void ProcessImageForSerialization(Model.Views.Controls.Image image, Project activeProject)
+		{
+			if (image.SourceFile != null && image.SourceFile.Source != null && image.SourceFile.Source.Length > 0)
+			{
+				return;
+			}
+
+			if (image.SourcePath == null || String.IsNullOrEmpty(image.SourcePath.FullName))
+			{
+				return;
+			}
+
+			var fullPath = GetAbsoluteImagePathForProject(image.SourcePath.FullName, activeProject);
+
+			image.SourceFile = new ResourceFile()
+							   {
+								   Name = Path.GetFileName(image.SourcePath.FullName),
+								   Directory = Path.GetDirectoryName(fullPath),
+								   Source = XIO.File.Exists(fullPath) ? XIO.File.ReadAllBytes(fullPath) : null
+							   };
+
+			// Marks the embedded data as temporary, to be turned back into a path reference on
+			// paste.
+			image.TemporaryImageSource = true;
+		}
+
 		private static string GetAbsoluteImagePathForProject(string relativeToProjectRootImagePath, Project activeProject)
 		{
 			return activeProject.GetAssetAbsolutePath(relativeToProjectRootImagePath);

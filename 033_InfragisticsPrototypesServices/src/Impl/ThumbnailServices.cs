@@ -253,6 +253,39 @@ namespace Infragistics.Prototypes.Services.Impl
             this.AddToMemoryCache(reference, options, source, lastModificationTime);
         }
 
+        public void GetThumbnailAsync(IDocument document, ThumbnailRenderOptions options, Action<ThumbnailRenderResult> renderCallback)
+        {
+            DataContract.NotNull(document, "document");
+            DataContract.NotNull(options, "options");
+            DataContract.NotNull(renderCallback, "renderCallback");
+
+            IDocumentServices documentServices = _documentTypeServices.GetDocumentServices(document.DocumentType);
+            if (!documentServices.IsThumbnailSupported)
+            {
+                renderCallback(new ThumbnailRenderResult(options, null, true));
+                return;
+            }
+
+            UIElementExtensions.RunOnUi(
+                () => documentServices.RenderBitmap(
+                    document,
+                    options,
+                    null,
+                    result =>
+                    {
+                        // The options given back carry the size the document was rendered at.
+                        if (result.Succeeded && result.Data != null)
+                        {
+                            renderCallback(new ThumbnailRenderResult(options.Resize(result.Data.PixelWidth, result.Data.PixelHeight), GetPixels(result.Data), false));
+                        }
+                        else
+                        {
+                            renderCallback(new ThumbnailRenderResult(options, null, true));
+                        }
+                    }),
+                false);
+        }
+
         public Uri GetServerThumbnailUri(DocRef reference, ThumbnailRenderOptions options)
         {
             Uri uriToCreate;
@@ -563,7 +596,7 @@ namespace Infragistics.Prototypes.Services.Impl
             }
         }
 
-        private void LoadThumbnail(DocRef reference, ThumbnailRenderOptions options, BitmapSource bitmap)
+        public void LoadThumbnail(DocRef reference, ThumbnailRenderOptions options, BitmapSource bitmap)
         {
             DataContract.NotNull(reference, "reference");
             DataContract.NotNull(bitmap, "bitmap");

@@ -63,8 +63,8 @@ namespace Infragistics.Prototypes.IOS.Design.Actions
                     Bounds cellBounds = BoundsHelper.GetBounds(containerList);
                     double containerWidth = _services.ToVisual(containerList).ActualWidth;
 
-                    Bounds headerBounds = BoundsHelper.GetBounds(containerList.Header);
-                    double headerWidth = _services.ToVisual(containerList.Header).ActualWidth;
+                    Bounds headerBounds = BoundsHelper.GetBounds((Control)containerList.Header);
+                    double headerWidth = _services.ToVisual((Control)containerList.Header).ActualWidth;
 
                     // The header counts as centred when its centre is within 5 units of the list's
                     // centre. The cast binds before the halving, so a width of 301.6 gives 150.
@@ -131,7 +131,7 @@ namespace Infragistics.Prototypes.IOS.Design.Actions
                         // width per page. With 10-unit buttons and 2 added pages it moves left 10;
                         // with fewer pages it moves right.
                         double buttonWidth = _services.ToVisual(containerList.Header.ElementAt(0)).ActualWidth;
-                        BoundsHelper.SetBounds(containerList.Header, headerBounds.Move((int)(-(buttonWidth*difference))/2,0));
+                        BoundsHelper.SetBounds((Control)containerList.Header, headerBounds.Move((int)(-(buttonWidth*difference))/2,0));
                     }
                 });
             }, presentlySelectedImagePaths);

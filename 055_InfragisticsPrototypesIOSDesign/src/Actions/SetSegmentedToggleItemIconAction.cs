@@ -29,7 +29,7 @@ namespace Infragistics.Prototypes.IOS.Design.Actions
             if (_item == null || _item.SegmentedToggle == null)
                 return false;
 
-            if (_item != null && _item.SegmentedToggle.ContentType == SegmentedToggleContentType.Images)
+            if (_item != null && _item.SegmentedToggle.ContentType == SegmentedToggleContentType.Icon)
             {
                 // The picker starts from a new Icon rather than the item's current one.
                 IconModel = new Icon();

@@ -112,7 +112,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners
 
 		public bool IsForIphone()
 		{
-			return _services.View.Device.IsIphone;
+			return DeviceInfo.IsIphone(_services.View.Device.Id);
 		}
 
 		/// <summary>

@@ -180,7 +180,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
 
                 // When no corner matches, this operation has zero value and magnitude, so it only
                 // draws the unmatched outline at the current bounds.
-                StoreOperation(new Operation(_content.Width, _content.Height, SnapOperation.Target.LeftTop, 0, 0).Plot());
+                StoreOperation(new Operation(_content.Width, _content.Height, SnapOperation.Target.None, 0, 0).Plot());
             }
         }
 

@@ -311,7 +311,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
 							shouldDock = true;
 							int relativeDockX = (int)_container.MakeRelativeX(rect.Left);
 
-							var snapOperationContainer = new SnapOperationBlock(SnapOperation.AvailableFlags.Auto,
+							var snapOperationContainer = new SnapOperationBlock(10,
 								new IOSDockingHeaderToolbar.Operation((int)rect.Width, dockHeight, SnapOperation.Target.Left,
 									relativeDockX, distanceX),
 								new IOSDockingHeaderToolbar.Operation((int)rect.Width, dockHeight, SnapOperation.Target.Top, relativeDockY, distanceY)
@@ -321,7 +321,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
 						else
 						{
 							base.StoreOperation(
-								new IOSDockingHeaderToolbar.Operation((int)rect.Width - 10, dockHeight - 10, SnapOperation.Target.Unspecified, 0, 0)
+								new IOSDockingHeaderToolbar.Operation((int)rect.Width - 10, dockHeight - 10, SnapOperation.Target.None, 0, 0)
 									.Plot(5, targetDockY + 5));
 						}
 					}
@@ -343,7 +343,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
 
 							int relativeDockX = (int)_container.MakeRelativeX(rect.Left);
 
-							var snapOperationContainer = new SnapOperationBlock(SnapOperation.AvailableFlags.Auto,
+							var snapOperationContainer = new SnapOperationBlock(10,
 							new IOSDockingHeaderToolbar.Operation((int)rect.Width, dockHeight, SnapOperation.Target.Left,
 								relativeDockX, distanceX),
 							new IOSDockingHeaderToolbar.Operation((int)rect.Width, dockHeight, SnapOperation.Target.Top, relativeDockY, distanceY)
@@ -352,7 +352,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
 						}
 						else
 						{
-							base.StoreOperation(new IOSDockingHeaderToolbar.Operation((int)rect.Width, dockHeight, SnapOperation.Target.Unspecified, 0, 0)
+							base.StoreOperation(new IOSDockingHeaderToolbar.Operation((int)rect.Width, dockHeight, SnapOperation.Target.None, 0, 0)
 								.Plot((int)rect.Left, targetDockY));
 						}
 					}
@@ -374,7 +374,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
 						{
 							int relativeDockX = (int)_container.MakeRelativeX(rect.Left);
 
-							var snapOperationContainer = new SnapOperationBlock(SnapOperation.AvailableFlags.Auto,
+							var snapOperationContainer = new SnapOperationBlock(10,
 								new IOSDockingHeaderToolbar.Operation(_content.Width, dockHeight, SnapOperation.Target.Left, relativeDockX, distanceX),
 								new IOSDockingHeaderToolbar.Operation(_content.Width, dockHeight, SnapOperation.Target.Top, relativeDockY, distanceY)
 									.PlotMatch((int)_container.ContainerBounds.Left, (int)_container.ContainerBounds.Top));
@@ -382,7 +382,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
 						}
 						else
 						{
-							base.StoreOperation(new IOSDockingHeaderToolbar.Operation(_content.Width, dockHeight, SnapOperation.Target.Unspecified, 0, 0)
+							base.StoreOperation(new IOSDockingHeaderToolbar.Operation(_content.Width, dockHeight, SnapOperation.Target.None, 0, 0)
 								.Plot(0, targetDockY));
 						}
 					}

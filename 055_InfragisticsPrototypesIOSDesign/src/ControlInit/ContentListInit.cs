@@ -18,6 +18,8 @@ using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Prototypes.IOS.Model;
 using Size = System.Windows.Size;
 using Label = Infragistics.Prototypes.IOS.Model.Label;
+using Button = Infragistics.Prototypes.Model.Views.Controls.Button;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Design.ControlInit
 {
@@ -69,7 +71,7 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit
 
 				// Set its height to 78 pixels, which is to match the mostly-default,
 				// desired height of the app.
-				Panel.LayoutExtensionProperty.SetValue(listItemTemplate, Layout.HLeft | Layout.VTop);
+				Panel.LayoutExtensionProperty.SetValue(listItemTemplate, Layout.HorizontalLeft | Layout.VerticalTop);
 				BoundsHelper.SetBounds(listItemTemplate, Bounds.Create(0, 0, 0, 78, 0, int.MaxValue, 0, int.MaxValue, true, false));
 				control.Template = new Template { Content = listItemTemplate };
 
@@ -152,7 +154,7 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit
 					FontSize = 16.0,
 					FontStyle = FontStyle.Bold,
 					Text = "12",
-					Type = Badge.GetTypeName(BadgeType.WithOutline),
+					Type = Badge.GetTypeName(BadgeType.TableView),
 				};
 				// The badge is right-anchored the same way, 40 from the edge, so a width of 480
 				// gives 440. Otherwise x is 280.

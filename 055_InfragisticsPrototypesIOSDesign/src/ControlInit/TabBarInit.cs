@@ -21,11 +21,11 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit
 
 			if (tabBar != null)
 			{
-				// Non-phones and landscape iPhone 6 Plus get unaligned items. Only non-phones also
+				// Non-phones and landscape iPhone 6 Plus get fixed-width items. Only non-phones also
 				// get the small strip and, for iOS7 bars, font size 13.
 				if (!DeviceInfo.IsPhone(deviceInfo.Id) || isLandscapeIPhone6Plus)
 				{
-					tabBar.ItemsMode = TabBarItemsMode.Unaligned;
+					tabBar.ItemsMode = TabBarItemsMode.Fixed;
 					if (!isLandscapeIPhone6Plus)
 					{
 						tabBar.StripHeight = StripHeight.Small;

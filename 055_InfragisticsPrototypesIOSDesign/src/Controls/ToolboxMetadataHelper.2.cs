@@ -180,7 +180,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
             metadataService.AddPropertyMetadata(new EditableProperty
             {
                 DeclaringType = typeof(IOS.Model.IOS7.ActionButton),
-                Name = ActionButton.GradientTypeProperty.Name,
+                Name = IOS.Model.ActionButton.GradientTypeProperty.Name,
                 IsBrowsable = false,
             });
             // The IOS7 action button hides both its gradient type and the Background declared on
@@ -200,7 +200,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
             })
             {
                 DeclaringType = typeof(IOS.Model.IOS7.ActionButton),
-                Name = ActionButton.ButtonTypeProperty.Name,
+                Name = IOS.Model.ActionButton.ButtonTypeProperty.Name,
                 IsBrowsable = false,
             });
             metadataService.AddPropertyMetadata(new AppliedThemeEditableProperty(controlInitializingServices)
@@ -217,7 +217,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
             metadataService.AddPropertyMetadata(new EditableProperty
             {
                 DeclaringType = typeof(IOS.Model.IOS7.NavigationButton),
-                Name = NavigationButton.GradientTypeProperty.Name,
+                Name = IOS.Model.NavigationButton.GradientTypeProperty.Name,
                 IsBrowsable = false,
             });
             metadataService.AddPropertyMetadata(new EditableProperty
@@ -271,7 +271,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                 // Unlike the button pickers, which return the raw ButtonType, the badge property
                 // returns a description looked up from its Type in the same ElementList the picker
                 // is given.
-                var desc = IOS.Model.IOS7.Badge.GetTypeDescription(((Badge)(IOS.Model.IOS7.Badge)obj).Type, IOS.Model.IOS7.Badge.ElementList);
+                var desc = IOS.Model.IOS7.Badge.GetTypeDescription(((IOS.Model.Badge)(IOS.Model.IOS7.Badge)obj).Type, IOS.Model.IOS7.Badge.ElementList);
                 return desc;
             })
             {
@@ -279,7 +279,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                 // collide because each belongs to a different declaring type.
                 DeclaringType = typeof(IOS.Model.IOS7.Badge),
                 Definitions = IOS.Model.IOS7.Badge.ElementList,
-                Name = Badge.TypeProperty.Name,
+                Name = IOS.Model.Badge.TypeProperty.Name,
                 IsBrowsable = true,
 				Position = new GridPosition
 				{
@@ -332,38 +332,38 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
             metadataService.AddPropertyMetadata(new EditableProperty
             {
                 DeclaringType = typeof(IOS.Model.IOS7.Switch),
-                Name = Switch.FontFamilyProperty.Name,
+                Name = IOS.Model.Switch.FontFamilyProperty.Name,
                 IsBrowsable = false,
             });
             metadataService.AddPropertyMetadata(new EditableProperty
             {
                 DeclaringType = typeof(IOS.Model.IOS7.Switch),
-                Name = Switch.FontSizeProperty.Name,
+                Name = IOS.Model.Switch.FontSizeProperty.Name,
                 IsBrowsable = false,
             });
             metadataService.AddPropertyMetadata(new EditableProperty
             {
                 DeclaringType = typeof(IOS.Model.IOS7.Switch),
-                Name = Switch.FontStyleProperty.Name,
+                Name = IOS.Model.Switch.FontStyleProperty.Name,
                 IsBrowsable = false,
             });
             metadataService.AddPropertyMetadata(new EditableProperty
             {
                 DeclaringType = typeof(IOS.Model.IOS7.Switch),
-                Name = Switch.OnForegroundProperty.Name,
+                Name = IOS.Model.Switch.OnForegroundProperty.Name,
                 IsBrowsable = false,
             });
             metadataService.AddPropertyMetadata(new EditableProperty
             {
                 DeclaringType = typeof(IOS.Model.IOS7.Switch),
-                Name = Switch.OffForegroundProperty.Name,
+                Name = IOS.Model.Switch.OffForegroundProperty.Name,
                 IsBrowsable = false,
             });
 
             metadataService.AddPropertyMetadata(new EditableProperty
             {
                 DeclaringType = typeof(IOS.Model.IOS7.TabBar),
-                Name = TabBar.GradientTypeProperty.Name,
+                Name = IOS.Model.TabBar.GradientTypeProperty.Name,
                 IsBrowsable = false,
             });
 

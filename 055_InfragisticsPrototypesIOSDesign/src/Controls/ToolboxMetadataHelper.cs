@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
@@ -17,6 +18,9 @@ using Infragistics.Prototypes.IOS.Design.Editors;
 using Infragistics.Prototypes.IOS.Design.EditableProperties;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Views;
+using ColorEditor = Infragistics.Prototypes.Controls.Design.Editors.ColorEditor;
+using FontEditor = Infragistics.Prototypes.Controls.Design.Editors.FontEditor;
+using TextAlignEditor = Infragistics.Prototypes.Controls.Design.Editors.TextAlignEditor;
 
 namespace Infragistics.Prototypes.IOS.Design.Controls
 {
@@ -56,7 +60,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(ActionButton),
+				            DeclaringType = typeof(IOS.Model.ActionButton),
 				            Name = Prototypes.Model.Views.Controls.Button.BackgroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 0 },
@@ -70,18 +74,18 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(ActionButton),
+				            DeclaringType = typeof(IOS.Model.ActionButton),
 				            Name = Prototypes.Model.Views.Controls.Text.FontSizeProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0, ColumnSpan = 2 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20")
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20")
 				        });
 
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(ActionButton),
+				            DeclaringType = typeof(IOS.Model.ActionButton),
 				            Name = Prototypes.Model.Views.Controls.Text.ForegroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 1 },
@@ -97,7 +101,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(ActionButton),
+				            DeclaringType = typeof(IOS.Model.ActionButton),
 				            Name = Prototypes.Model.Views.Controls.Button.BorderColorProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -105,7 +109,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(ActionButton),
+				            DeclaringType = typeof(IOS.Model.ActionButton),
 				            Name = Prototypes.Model.Views.Controls.Button.CornerRadiusProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -113,7 +117,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(ActionButton),
+				            DeclaringType = typeof(IOS.Model.ActionButton),
 				            Name = Prototypes.Model.Views.Controls.Button.BorderThicknessProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -123,15 +127,15 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                     // only be handed ActionButton instances. ColumnSpan 10 makes row 2 far wider
                     // than any other ActionButton entry, which all end by column 3.
                     metadataService.AddPropertyMetadata(
-                      new ElementAssignmentsEditableProperty(e => (e as ActionButton).ButtonType)
+                      new ElementAssignmentsEditableProperty(e => (e as IOS.Model.ActionButton).ButtonType)
                       {
-                          DeclaringType = typeof(ActionButton),
-                          Definitions = ActionButton.ElementList,
-                          Name = ActionButton.ButtonTypeProperty.Name,
+                          DeclaringType = typeof(IOS.Model.ActionButton),
+                          Definitions = IOS.Model.ActionButton.ElementList,
+                          Name = IOS.Model.ActionButton.ButtonTypeProperty.Name,
                           IsBrowsable = true,
                           Position = new GridPosition() { Column = 0, Row = 2, ColumnSpan = 10 },
                           Category = TypeCategory,
-                          Editor = new EditorAttribute(() => new ElementAssignmentsEditor())
+                          Editor = new EditorAttribute(() => new ElementTypeEditor(SR.PickButtonToolip) { Definitions = IOS.Model.ActionButton.ElementList })
                       });
 
                     // The theme entry sets no Name. The theme entries are the only ones built from
@@ -141,7 +145,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                     metadataService.AddPropertyMetadata(
                         new AppliedThemeEditableProperty(controlInitializingServices)
                         {
-                            DeclaringType = typeof(ActionButton),
+                            DeclaringType = typeof(IOS.Model.ActionButton),
                             IsBrowsable = true,
                             Category = ThemeCategory,
                             Editor = new EditorAttribute(() => new ThemeEditor { Themes = themes }, "ThemeEditorStyle")
@@ -154,8 +158,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                     metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(ActionButton),
-				            Name = ActionButton.GradientTypeProperty.Name,
+				            DeclaringType = typeof(IOS.Model.ActionButton),
+				            Name = IOS.Model.ActionButton.GradientTypeProperty.Name,
 				            IsBrowsable = true,
 				            Category = GradientCategory,
 				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(), "ReadonlyComboBoxEditor")
@@ -166,7 +170,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(ActionButton),
+				            DeclaringType = typeof(IOS.Model.ActionButton),
 				            Name = Control.IsEnabledProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -193,7 +197,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0, ColumnSpan = 2 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20")
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20")
 				        });
 
 				    metadataService.AddPropertyMetadata(
@@ -242,7 +246,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                           IsBrowsable = true,
                           Position = new GridPosition() { Column = 0, Row = 2, ColumnSpan = 10 },
                           Category = TypeCategory,
-                          Editor = new EditorAttribute(() => new ElementAssignmentsEditor())
+                          Editor = new EditorAttribute(() => new ElementTypeEditor(SR.PickButtonToolip) { Definitions = ActionSheetButton.ElementList })
                       });
 
 				    metadataService.AddPropertyMetadata(
@@ -267,7 +271,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                             IsBrowsable = true,
                             Position = new GridPosition() { Column = 0, Row = 3, ColumnSpan = 10 },
                             Category = TypeCategory,
-                            Editor = new EditorAttribute(() => new ElementAssignmentsEditor())
+                            Editor = new EditorAttribute(() => new ElementTypeEditor(SR.PickButtonToolip) { Definitions = IconButton.ElementList })
                         });
 
 					// ActivityIndicator shows only its fill colour, at column 0, row 0 of the
@@ -275,8 +279,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(ActivityIndicator),
-				            Name = ActivityIndicator.FillProperty.Name,
+				            DeclaringType = typeof(IOS.Model.ActivityIndicator),
+				            Name = IOS.Model.ActivityIndicator.FillProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 0 },
 				            Category = PropertyEditorCategories.Shape,
@@ -286,7 +290,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Button),
+				            DeclaringType = typeof(IOS.Model.Button),
 				            Name = Prototypes.Model.Views.Controls.Button.BackgroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 0 },
@@ -297,7 +301,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Button),
+				            DeclaringType = typeof(IOS.Model.Button),
 				            Name = Prototypes.Model.Views.Controls.Button.BorderColorProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 0 },
@@ -311,7 +315,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Button),
+				            DeclaringType = typeof(IOS.Model.Button),
 				            Name = Prototypes.Model.Views.Controls.Button.BorderThicknessProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Row = 0, Column = 2, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Right },
@@ -326,7 +330,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Button),
+				            DeclaringType = typeof(IOS.Model.Button),
                             Name = Prototypes.Model.Views.Controls.Button.CornerRadiusProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Row = 0, Column = 3, VerticalAlignment = VerticalAlignment.Top },
@@ -338,8 +342,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Button),
-				            Name = Button.TextAlignmentProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Button),
+				            Name = IOS.Model.Button.TextAlignmentProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 1 },
 				            Category = PropertyEditorCategories.Text,
@@ -351,14 +355,14 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(DatePicker),
-                            Name = DatePicker.DisplayCurrentDateProperty.Name,
-				            PropertyDependendcies = new[] { DatePicker.DateTimeProperty.Name },
+				            DeclaringType = typeof(IOS.Model.DatePicker),
+                            Name = IOS.Model.DatePicker.DisplayCurrentDateProperty.Name,
+				            PropertyDependendcies = new[] { IOS.Model.DatePicker.DateTimeProperty.Name },
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 0 },
 				            Category = BehaviorCategory,
 				            Caption = SR.DisplayCurrentDate,
-				            Editor = new EditorAttribute(() => new GenericCheckBoxEditor(), "GenericCheckBoxEditor"),
+				            Editor = new EditorAttribute(() => new CheckBoxEditor(), "GenericCheckBoxEditor"),
 				        });
 
 				    // ShowPicker sits at row 1, under DisplayCurrentDate at row 0 in the same
@@ -367,8 +371,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(DatePicker),
-				            Name = DatePicker.ShowPickerProperty.Name,
+				            DeclaringType = typeof(IOS.Model.DatePicker),
+				            Name = IOS.Model.DatePicker.ShowPickerProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 1 },
 				            Category = BehaviorCategory,
@@ -379,8 +383,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(DatePicker),
-				            Name = DatePicker.FormatProperty.Name,
+				            DeclaringType = typeof(IOS.Model.DatePicker),
+				            Name = IOS.Model.DatePicker.FormatProperty.Name,
 				            IsBrowsable = true,
 				            Category = FormatCategory,
 				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(), "ReadonlyComboBoxEditor"),
@@ -391,7 +395,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(DatePicker),
+				            DeclaringType = typeof(IOS.Model.DatePicker),
 				            Name = Prototypes.Model.Views.Controls.Text.FontStyleProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 1 },
@@ -405,9 +409,9 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new OptionalDateTimeEditableProperty()
 				        {
-				            DeclaringType = typeof(DatePicker),
+				            DeclaringType = typeof(IOS.Model.DatePicker),
 				            Name = "DatePickerEditableProperty",
-				            PropertyDependendcies = new[] { DatePicker.DateTimeProperty.Name, DatePicker.FormatProperty.Name },
+				            PropertyDependendcies = new[] { IOS.Model.DatePicker.DateTimeProperty.Name, IOS.Model.DatePicker.FormatProperty.Name },
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 0, ColumnSpan = 2 },
 				            Category = DateAndTimeCategory,
@@ -419,8 +423,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(NavigationButton),
-				            Name = NavigationButton.DirectionProperty.Name,
+				            DeclaringType = typeof(IOS.Model.NavigationButton),
+				            Name = IOS.Model.NavigationButton.DirectionProperty.Name,
 				            IsBrowsable = true,
 				            Category = DirectionCategory,
 				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(), "ReadonlyComboBoxEditor")
@@ -429,18 +433,18 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(NavigationButton),
+				            DeclaringType = typeof(IOS.Model.NavigationButton),
                             Name = Prototypes.Model.Views.Controls.Text.FontSizeProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0, ColumnSpan = 2 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20")
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20")
 				        });
 
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(NavigationButton),
+				            DeclaringType = typeof(IOS.Model.NavigationButton),
 				            Name = Prototypes.Model.Views.Controls.Button.BorderThicknessProperty.Name,
 				            IsBrowsable = false,
 				        });
@@ -448,7 +452,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(NavigationButton),
+				            DeclaringType = typeof(IOS.Model.NavigationButton),
 				            Name = Prototypes.Model.Views.Controls.Button.CornerRadiusProperty.Name,
 				            IsBrowsable = false,
 				        });
@@ -456,7 +460,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(NavigationButton),
+				            DeclaringType = typeof(IOS.Model.NavigationButton),
 				            Name = Prototypes.Model.Views.Controls.Button.BorderColorProperty.Name,
 				            IsBrowsable = false,
 				        });
@@ -464,7 +468,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
                         new AppliedThemeEditableProperty(controlInitializingServices)
                         {
-                            DeclaringType = typeof(NavigationButton),
+                            DeclaringType = typeof(IOS.Model.NavigationButton),
                             IsBrowsable = true,
                             Category = ThemeCategory,
                             Editor = new EditorAttribute(() => new ThemeEditor { Themes = themes }, "ThemeEditorStyle")
@@ -473,8 +477,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 						new EditableProperty
 						{
-							DeclaringType = typeof(NavigationButton),
-							Name = NavigationButton.GradientTypeProperty.Name,
+							DeclaringType = typeof(IOS.Model.NavigationButton),
+							Name = IOS.Model.NavigationButton.GradientTypeProperty.Name,
 							IsBrowsable = true,
 							Category = GradientCategory,
 							Editor = new EditorAttribute(() => new EditableComboBoxEditor(), "ReadonlyComboBoxEditor")
@@ -483,7 +487,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(NavigationButton),
+				            DeclaringType = typeof(IOS.Model.NavigationButton),
 				            Name = Control.IsEnabledProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -493,8 +497,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(ProgressView),
-				            Name = ProgressView.ProgressColorProperty.Name,
+				            DeclaringType = typeof(IOS.Model.ProgressView),
+				            Name = IOS.Model.ProgressView.ProgressColorProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 0 },
 				            Category = PropertyEditorCategories.Shape,
@@ -504,8 +508,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(ProgressView),
-				            Name = ProgressView.TrackColorProperty.Name,
+				            DeclaringType = typeof(IOS.Model.ProgressView),
+				            Name = IOS.Model.ProgressView.TrackColorProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 0 },
 				            Category = PropertyEditorCategories.Shape,
@@ -515,7 +519,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(ProgressView),
+				            DeclaringType = typeof(IOS.Model.ProgressView),
 				            Name = Prototypes.Model.Views.Controls.ProgressBar.ForegroundProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -523,7 +527,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(ProgressView),
+				            DeclaringType = typeof(IOS.Model.ProgressView),
 				            Name = Prototypes.Model.Views.Controls.ProgressBar.BackgroundProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -531,7 +535,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(ProgressView),
+				            DeclaringType = typeof(IOS.Model.ProgressView),
 				            Name = Prototypes.Model.Views.Controls.ProgressBar.IsIndeterminateProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -541,7 +545,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
                         new AppliedThemeEditableProperty(controlInitializingServices)
                         {
-                            DeclaringType = typeof(ProgressView),
+                            DeclaringType = typeof(IOS.Model.ProgressView),
                             IsBrowsable = true,
                             Category = ThemeCategory,
                             Editor = new EditorAttribute(() => new ThemeEditor { Themes = themesAndBrightBlue }, "ThemeEditorStyle")
@@ -558,7 +562,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20")
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20")
 				        });
 
 				    metadataService.AddPropertyMetadata(
@@ -585,7 +589,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20")
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20")
 				        });
 
 				    metadataService.AddPropertyMetadata(
@@ -596,7 +600,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20")
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20")
 				        });
 
 				    metadataService.AddPropertyMetadata(
@@ -607,7 +611,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20")
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20")
 				        });
 
 				    metadataService.AddPropertyMetadata(
@@ -623,8 +627,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(Slider),
-				            Name = Slider.DecreaseBackgroundProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Slider),
+				            Name = IOS.Model.Slider.DecreaseBackgroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 0 },
 				            Category = PropertyEditorCategories.Shape,
@@ -634,7 +638,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(Slider),
+				            DeclaringType = typeof(IOS.Model.Slider),
 				            Name = Prototypes.Model.Views.Controls.Slider.ThumbBackgroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 0 },
@@ -645,8 +649,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(Slider),
-				            Name = Slider.IncreaseBackgroundProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Slider),
+				            Name = IOS.Model.Slider.IncreaseBackgroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 0 },
 				            Category = PropertyEditorCategories.Shape,
@@ -656,7 +660,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(Slider),
+				            DeclaringType = typeof(IOS.Model.Slider),
 				            Name = Prototypes.Model.Views.Controls.Slider.TrackBackgroundProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -666,8 +670,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Switch),
-				            Name = Switch.FontFamilyProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Switch),
+				            Name = IOS.Model.Switch.FontFamilyProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 0, ColumnSpan = 2 },
 				            Category = PropertyEditorCategories.Text,
@@ -677,19 +681,19 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Switch),
-				            Name = Switch.FontSizeProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Switch),
+				            Name = IOS.Model.Switch.FontSizeProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0, ColumnSpan = 2 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20")
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20")
 				        });
 
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Switch),
-				            Name = Switch.FontStyleProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Switch),
+				            Name = IOS.Model.Switch.FontStyleProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 1 },
 				            Category = PropertyEditorCategories.Text,
@@ -701,8 +705,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Switch),
-				            Name = Switch.OnForegroundProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Switch),
+				            Name = IOS.Model.Switch.OnForegroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 0 },
 				            Category = OnCategory,
@@ -712,8 +716,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Switch),
-				            Name = Switch.OnBackgroundProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Switch),
+				            Name = IOS.Model.Switch.OnBackgroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 0 },
 				            Category = OnCategory,
@@ -723,8 +727,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Switch),
-				            Name = Switch.OffForegroundProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Switch),
+				            Name = IOS.Model.Switch.OffForegroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 0 },
 				            Category = OffCategory,
@@ -737,7 +741,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 					metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Switch),
+				            DeclaringType = typeof(IOS.Model.Switch),
 				            Name = Prototypes.Model.Views.Control.IsEnabledProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition {Column = 2, Row = 0, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Stretch},
@@ -788,7 +792,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 3, Row = 0 },
 				            Category = PropertyEditorCategories.Shape,
-				            Editor = new EditorAttribute(() => new SingleBorderThicknessSizeEditor(), "SingleBorderThicknessSizeEditor")
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeThicknessTooltip), "SingleBorderThicknessSizeEditor")
 				        });
 
 				    // Only the button colour is shown for PageControlButtons. The four text
@@ -881,7 +885,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                             IsBrowsable = true,
                             Position = new GridPosition { Column = 3, Row = 0, ColumnSpan = 2 },
                             Category = PropertyEditorCategories.Text,
-                            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20")
+                            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20")
                         });
 
                     metadataService.AddPropertyMetadata(
@@ -927,7 +931,11 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                             IsBrowsable = true,
                             Position = new GridPosition { Column = 1, Row = 0 },
                             Category = ContentTypeCategory,
-                            Editor = new EditorAttribute(() => new ProgressTypeEditor(), "ProgressTypeEditor"),
+                            Editor = new EditorAttribute(() => new RadioButtonEditor
+                            {
+                                RadioButtonStyle = (Style)Application.Current.Resources["SegmentedControlsContentTypeEditorRadioButton"],
+                                Values = new Collection<object> { SegmentedToggleContentType.Icon, SegmentedToggleContentType.Text }
+                            }, "ProgressTypeEditor"),
                             Caption = SR.ContentType,
                         });
 
@@ -1072,7 +1080,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0, ColumnSpan = 2 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20"),
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20"),
 				        });
 
 					metadataService.AddPropertyMetadata(
@@ -1122,7 +1130,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(Badge),
+				            DeclaringType = typeof(IOS.Model.Badge),
 				            Name = Prototypes.Model.Views.Controls.Button.BorderColorProperty.Name,
 				            IsBrowsable = false,
 				        });
@@ -1130,7 +1138,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(Badge),
+				            DeclaringType = typeof(IOS.Model.Badge),
 				            Name = Prototypes.Model.Views.Controls.Button.BorderThicknessProperty.Name,
 				            IsBrowsable = false,
 				        });
@@ -1138,7 +1146,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(Badge),
+				            DeclaringType = typeof(IOS.Model.Badge),
 				            Name = Prototypes.Model.Views.Controls.Button.CornerRadiusProperty.Name,
 				            IsBrowsable = false,
 				        });
@@ -1146,32 +1154,32 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(Badge),
+				            DeclaringType = typeof(IOS.Model.Badge),
 				            Name = Prototypes.Model.Views.Controls.Text.FontSizeProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0, ColumnSpan = 2 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo20")
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo20")
 				        });
 
 				    // Badge reads Type, not ButtonType. The as cast throws NullReferenceException
 				    // for any element that is not a Badge.
 				    metadataService.AddPropertyMetadata(
-                        new ElementAssignmentsEditableProperty(e => (e as Badge).Type)
+                        new ElementAssignmentsEditableProperty(e => (e as IOS.Model.Badge).Type)
 				        {
-				            DeclaringType = typeof(Badge),
-				            Definitions = Badge.ElementList,
-				            Name = Badge.TypeProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Badge),
+				            Definitions = IOS.Model.Badge.ElementList,
+				            Name = IOS.Model.Badge.TypeProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 2, ColumnSpan = 10 },
                             Category = TypeCategory,
-                            Editor = new EditorAttribute(() => new ElementAssignmentsEditor())
+                            Editor = new EditorAttribute(() => new ElementTypeEditor(SR.PickButtonToolip) { Definitions = IOS.Model.Badge.ElementList })
 				        });
 
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(Badge),
+				            DeclaringType = typeof(IOS.Model.Badge),
 				            Name = Control.IsEnabledProperty.Name,
 				            IsBrowsable = false,
 				        });
@@ -1181,7 +1189,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
+				            DeclaringType = typeof(IOS.Model.TabBar),
 				            Name = Prototypes.Model.Views.Controls.Tabs.TabStripPlacementProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -1189,7 +1197,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
+				            DeclaringType = typeof(IOS.Model.TabBar),
 				            Name = Prototypes.Model.Views.Controls.Tabs.TabBackgroundProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -1197,7 +1205,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
+				            DeclaringType = typeof(IOS.Model.TabBar),
 				            Name = Prototypes.Model.Views.Controls.Tabs.BorderColorProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -1205,7 +1213,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
+				            DeclaringType = typeof(IOS.Model.TabBar),
 				            Name = Prototypes.Model.Views.Controls.Tabs.BorderThicknessProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -1213,7 +1221,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
+				            DeclaringType = typeof(IOS.Model.TabBar),
 				            Name = Prototypes.Model.Views.Controls.Tabs.BackgroundProperty.Name,
 				            IsBrowsable = false
 				        });
@@ -1221,7 +1229,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
+				            DeclaringType = typeof(IOS.Model.TabBar),
 				            Name = Prototypes.Model.Views.Controls.Tabs.BackgroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 0, Row = 0 },
@@ -1232,8 +1240,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
-				            Name = TabBar.StripBackgroundProperty.Name,
+				            DeclaringType = typeof(IOS.Model.TabBar),
+				            Name = IOS.Model.TabBar.StripBackgroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 0 },
 				            Category = PropertyEditorCategories.Shape,
@@ -1243,8 +1251,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
-				            Name = TabBar.SelectedIconFillProperty.Name,
+				            DeclaringType = typeof(IOS.Model.TabBar),
+				            Name = IOS.Model.TabBar.SelectedIconFillProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 0 },
 				            Category = IconCategory,
@@ -1254,8 +1262,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
-				            Name = TabBar.IconFillProperty.Name,
+				            DeclaringType = typeof(IOS.Model.TabBar),
+				            Name = IOS.Model.TabBar.IconFillProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0 },
 				            Category = IconCategory,
@@ -1265,8 +1273,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
-				            Name = TabBar.SelectedForegroundProperty.Name,
+				            DeclaringType = typeof(IOS.Model.TabBar),
+				            Name = IOS.Model.TabBar.SelectedForegroundProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 1, Row = 1 },
 				            Category = PropertyEditorCategories.Text,
@@ -1276,8 +1284,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(TabBar),
-				            Name = TabBar.GradientTypeProperty.Name,
+				            DeclaringType = typeof(IOS.Model.TabBar),
+				            Name = IOS.Model.TabBar.GradientTypeProperty.Name,
 				            IsBrowsable = true,
 				            Category = GradientCategory,
 				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(), "ReadonlyComboBoxEditor")
@@ -1289,12 +1297,12 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
-				            DeclaringType = typeof(TabBar),
+				            DeclaringType = typeof(IOS.Model.TabBar),
 				            Name = Prototypes.Model.Views.Controls.TextItemsControl<Prototypes.Model.Views.Controls.TabItem, Prototypes.Model.Views.Controls.TabItemEventArgs>.FontSizeProperty.Name,
 				            IsBrowsable = true,
 				            Position = new GridPosition { Column = 2, Row = 0, ColumnSpan = 2 },
 				            Category = PropertyEditorCategories.Text,
-				            Editor = new EditorAttribute(() => new FontSizeEditor(), "FontSizeEditorUpTo14"),
+				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(SR.ChangeTextSize), "FontSizeEditorUpTo14"),
 				        });
 
 				    // Popover shows only a background colour and a gradient type; it gets no theme
@@ -1302,8 +1310,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof (Popover),
-				            Name = Popover.BackgroundProperty.Name,
+				            DeclaringType = typeof (IOS.Model.Popover),
+				            Name = IOS.Model.Popover.BackgroundProperty.Name,
 				            IsBrowsable = true,
 				            Category = PropertyEditorCategories.Shape,
 				            Editor = new EditorAttribute(typeof(ColorEditor), "BackgroundPropertyColorControl")
@@ -1312,8 +1320,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
-				            DeclaringType = typeof(Popover),
-				            Name = Popover.GradientTypeProperty.Name,
+				            DeclaringType = typeof(IOS.Model.Popover),
+				            Name = IOS.Model.Popover.GradientTypeProperty.Name,
 				            IsBrowsable = true,
 				            Category = GradientCategory,
 				            Editor = new EditorAttribute(() => new EditableComboBoxEditor(), "ReadonlyComboBoxEditor")

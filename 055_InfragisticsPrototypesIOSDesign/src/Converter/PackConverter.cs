@@ -4,7 +4,6 @@ using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Services.ControlInit;
 using Infragistics.Prototypes.Extensions.Commands;
-using Infragistics.Prototypes.IOS.Extensions;
 using Infragistics.Prototypes.IOS.Model.Converter;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Services;
@@ -56,7 +55,7 @@ namespace Infragistics.Prototypes.IOS.Design.Converter
                 // Views the converter cannot handle never get the notice.
                 if (_converter.CanConvert(_sceneEditorServices.View))
                 {
-                    _convertNotice = _viewDesignerShellServices.AddNotice(NotificationArea.Extra, _noticeViewModel);
+                    _convertNotice = _viewDesignerShellServices.AddNotice(NotificationArea.ActionsBar, _noticeViewModel);
                 }
             }
             else

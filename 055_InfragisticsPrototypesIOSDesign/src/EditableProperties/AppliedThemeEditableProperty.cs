@@ -1,7 +1,7 @@
 using System;
 using Infragistics.Models.Data;
 using Infragistics.Models.PropertyEditor;
-using Infragistics.Prototypes.Documents.Views.Services;
+using Infragistics.Prototypes.Documents.Views.Services.ControlInit;
 using Infragistics.Prototypes.Model.Views;
 
 namespace Infragistics.Prototypes.IOS.Design.EditableProperties
@@ -12,11 +12,11 @@ namespace Infragistics.Prototypes.IOS.Design.EditableProperties
     /// </summary>
     public class AppliedThemeEditableProperty : EditableProperty
     {
-        private readonly ControlInitializingServices _controlInitializingServices;
+        private readonly ControlInitServices _controlInitializingServices;
 
         #region Constructor
 
-        public AppliedThemeEditableProperty(ControlInitializingServices controlInitializingServices)
+        public AppliedThemeEditableProperty(ControlInitServices controlInitializingServices)
         {
             _controlInitializingServices = controlInitializingServices;
         }

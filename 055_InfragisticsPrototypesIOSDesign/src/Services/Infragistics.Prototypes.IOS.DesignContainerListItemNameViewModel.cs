@@ -65,7 +65,7 @@ namespace Infragistics.Prototypes.IOS.Design.Services
             if (buttonBarItem == null)
                 return;
 
-            this.ControlNameProperty = ControlLabel.Bind(buttonBarItem);
+            this.ControlNameProperty = ViewElementModel.ControlLabel.Bind(buttonBarItem);
             // The subscription is what pushes later label edits through to the toolbar name.
             this.ControlNameProperty.PropertyChanged += this.OnControlNamePropertyPropertyChanged;
 

@@ -1,3 +1,4 @@
+using Infragistics.Designers.Services;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.Tasks;
 using Infragistics.Prototypes.IOS.Model;
@@ -23,7 +24,7 @@ namespace Infragistics.Prototypes.IOS.Design.Tasks
         {
             // Only buttons in this container's own header count, so buttons of other lists under
             // the same point are ignored.
-            var target = this._designerServices.ModelViewServices.GetModelsAt<ButtonBarItem>(gesture.MouseHostPosition, delegate(ButtonBarItem model)
+            var target = this._designerServices.ModelViewServices.GetModelsAt<ButtonBarItem>(gesture.MouseHostPosition, delegate(DataObject model)
             {
                 return rootContainerParent.Header.FindItem((it) => it == model) != null;
             }).FirstOrDefault();

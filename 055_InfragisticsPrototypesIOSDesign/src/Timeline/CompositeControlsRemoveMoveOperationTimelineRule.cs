@@ -95,7 +95,7 @@ namespace Infragistics.Prototypes.IOS.Design.Timeline
                     return;
                 }
 
-                this._services.SceneEditorServices.RemoveSceneOperations(new List<Operation> { opToRemove });
+                this._services.SceneEditorServices.RemoveSceneOperations(new List<Operation> { opToRemove }, null);
 
                 // The OperationRemoved handler may drop these entries too; removing an absent item
                 // from a List or Dictionary is a no-op.

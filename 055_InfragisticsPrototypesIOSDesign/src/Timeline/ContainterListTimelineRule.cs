@@ -146,7 +146,7 @@ namespace Infragistics.Prototypes.IOS.Design.Timeline {
                 Operation hiddenOperation = operations.FirstOrDefault(ho => EquivalentOperations(ho, operation) && ho.KeyFrame == this._services.SceneEditorServices.CurrentKeyFrame);
                 if (hiddenOperation != null)
                 {
-                    this._services.SceneEditorServices.RemoveSceneOperations(new List<Operation>() {hiddenOperation});
+                    this._services.SceneEditorServices.RemoveSceneOperations(new List<Operation>() {hiddenOperation}, null);
                     operations.Remove(hiddenOperation);
                     // An empty list is removed so that ContainsKey checks later see no hidden
                     // operations for the key.

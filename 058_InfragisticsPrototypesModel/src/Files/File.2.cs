@@ -121,6 +121,10 @@ namespace Infragistics.Prototypes.Model.Files
         public static void SetSource(DataObject obj, File value)
         {
             File.SourceExtensionProperty.SetValue(obj, value);
+            if (value != null)
+            {
+                value._loadedContent = new WeakReference(obj);
+            }
         }
 
         #endregion

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Infragistics.Models.Data;
+using Infragistics.Models.Data.Transactions;
 using Infragistics.UX.IO;
 
 namespace Infragistics.Prototypes.Model.Files
@@ -15,6 +16,12 @@ namespace Infragistics.Prototypes.Model.Files
         public const string LibraryExtension = ".library";
 
         private bool _isNew;
+
+        /// <summary>
+        /// The content whose Source is this file (set by SetSource), held weakly so the file does
+        /// not keep a closed document alive.
+        /// </summary>
+        private WeakReference _loadedContent;
 
         /// <summary>
         /// Properties are set before the file joins parentFolder, so it already has its name when
@@ -123,6 +130,26 @@ namespace Infragistics.Prototypes.Model.Files
         public bool WasAddedInRefresh { get; set; }
 
         public bool WasOverwritten { get; set; }
+
+        /// <summary>
+        /// When the content loaded from this file (the object whose Source is this file) was last
+        /// changed; before its first change, or while it is not loaded, when the file was last
+        /// written (or else created).
+        /// </summary>
+        public DateTime LastModifiedDate
+        {
+            get
+            {
+                DataObject source = this._loadedContent != null ? this._loadedContent.Target as DataObject : null;
+                DateTime modified = source != null ? DocumentTransactionManager.GetLastModificationTime(source) : DateTime.MinValue;
+                if (modified != DateTime.MinValue)
+                {
+                    return modified;
+                }
+
+                return this.LastWriteTimeAfterRefresh != DateTime.MinValue ? this.LastWriteTimeAfterRefresh : this.Created;
+            }
+        }
 
         /// Name sans extension
         public string NameWithoutExtension

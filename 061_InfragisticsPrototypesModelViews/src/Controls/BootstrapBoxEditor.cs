@@ -458,13 +458,14 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// Applies spans to the row's columns in a repeating cycle. Example: with 5 columns and
         /// spans {4, 4, 4}, columns 0 to 2 get 4. If columns 3 and 4 have content, a second pass
         /// gives them 4 too. That pass then either creates column 5 with span 4 (when
-        /// createToFillSplit is set) or stops there. An empty spans array changes nothing.
+        /// revert is set) or stops there. An empty spans array changes nothing. A new row has no
+        /// columns, so revert is what builds its cells from the spans.
         /// </summary>
         public void SplitRow(
             Infragistics.Prototypes.Model.Views.Controls.Bootstrap.BootstrapBox box, 
             Infragistics.Prototypes.Model.Views.Controls.Bootstrap.Row row, int[] spans, 
             Infragistics.Prototypes.Model.Views.Controls.Bootstrap.BootstrapFormFactor formFactor,
-            bool createToFillSplit, int defaultHeight = -1)
+            bool revert, int defaultHeight = -1)
         {
             if (spans.Length == 0)
             {
@@ -487,7 +488,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                     {
                         column = (Infragistics.Prototypes.Model.Views.Controls.Bootstrap.Column) row.Children[columnIndex];
                     }
-                    else if (createToFillSplit)
+                    else if (revert)
                     {
                         column = CreateColumn();
                         children.Add(column);

@@ -207,6 +207,26 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 			}
 		}
 
+		/// <summary>
+		/// The source root of the transition: the control of the bind scope its trigger is named in (the view, or
+		/// the shared control that holds the trigger). Disconnected edges have none; a trigger that cannot be
+		/// found yet counts as named in the source graph's view.
+		/// </summary>
+		public ViewElement Root
+		{
+			get
+			{
+				if (IsDisconnected)
+				{
+					return null;
+				}
+
+				var trigger = TriggerObject;
+				var scopeRoot = trigger != null ? trigger.BindScopeRoot : null;
+				return scopeRoot != null ? scopeRoot.Control : _source.Graph.View;
+			}
+		}
+
 		public String EventName
 		{
 			get { return _dataEventName; }

@@ -17,6 +17,9 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 		Disconnected,
 		Next,
 		Forward,
+		// 022 StatesMiniExplorer's kind for a transition that dismisses the view (it shows the Close popup, while its
+		// Close shows the Back one); no command of the model makes it yet.
+		Dismiss,
 		// Names 022 StatesPreview/StatesMiniExplorer use for the same kinds.
 		NavigateTo = Navigate,
 		OpenUrl = Url,

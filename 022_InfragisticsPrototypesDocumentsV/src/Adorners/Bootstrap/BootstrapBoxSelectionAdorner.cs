@@ -1,6 +1,8 @@
+using Infragistics.Designers;
 using Infragistics.Designers.Input;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes;
+using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Documents.Views.Services;
@@ -97,6 +99,17 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
             {
                 Control control = (Control)AdornedModel;
                 return (!_isChildBeingEdited && !_isSelected && !IsMovingControl) || !control.IsVisible ? Visibility.Collapsed : Visibility.Visible;
+            }
+        }
+
+        /// <summary>
+        /// True while the user drags a control around the surface (any of the move operations).
+        /// </summary>
+        private bool IsMovingControl
+        {
+            get
+            {
+                return Services.InteractiveOperationsServices.IsOperationInProgress(InteractiveOperation.Move, InteractiveOperation.MoveLeftRight, InteractiveOperation.MoveTopBottom);
             }
         }
 

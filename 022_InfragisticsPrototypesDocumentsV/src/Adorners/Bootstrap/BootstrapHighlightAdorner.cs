@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Infragistics.Models.Data;
+using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Controls.Bootstrap;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Views.Services;

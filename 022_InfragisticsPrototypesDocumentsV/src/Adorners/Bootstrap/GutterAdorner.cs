@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using Infragistics.Designers;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Extensions.Behaviors;

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Interactivity;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
+using Infragistics.Designers;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Documents.Adorners;

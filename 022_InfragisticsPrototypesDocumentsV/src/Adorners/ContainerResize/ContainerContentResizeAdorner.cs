@@ -76,9 +76,9 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContainerResize
             {
                 _adorner = adorner;
                 _services = services;
-                SubscribeAndActivate(PressHoldMoveInput, OnPressHoldAndMove, isAdvanced: false);
-                SubscribeAndActivate(HoldMoveInput, OnHoldMove, isAdvanced: false);
-                SubscribeAndActivate(ReleaseInput, OnRelease, isAdvanced: false);
+                SubscribeAndActivate(PressHoldMoveInput, OnPressHoldAndMove);
+                SubscribeAndActivate(HoldMoveInput, OnHoldMove);
+                SubscribeAndActivate(ReleaseInput, OnRelease);
                 _helper = new Helper(services, adorner);
             }
 

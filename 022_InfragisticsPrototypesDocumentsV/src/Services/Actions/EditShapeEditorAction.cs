@@ -109,14 +109,14 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Actions
         /// </summary>
         private void UpdateDescription()
         {
-            Description = _model.Type == ShapeType.Polyline || _model.Type == ShapeType.CustomShape
+            Description = _model.Type == ShapeType.Polyline || _model.Type == ShapeType.Custom
                 //user can only convert into polyline or edit custom shape
                 //if its type is not either of these, the text
                 //describes the action we can perform ON this object
                 ? SR.EditLinesAndPoints
                 : SR.ConvertToCustomShape;
 
-            Tooltip = _model.Type == ShapeType.Polyline || _model.Type == ShapeType.CustomShape
+            Tooltip = _model.Type == ShapeType.Polyline || _model.Type == ShapeType.Custom
                 ? SR.CtxPanelCustomizeShapeTooltip
                 : string.Empty;
         }

@@ -389,6 +389,30 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                 SetValue(ref _projectHasMoreScreens, value, "ProjectHasMoreScreens");
             }
         }
+
+        public bool IsScreenPart
+        {
+            get
+            {
+                return _isScreenPart;
+            }
+            set
+            {
+                SetValue(ref _isScreenPart, value, "IsScreenPart");
+            }
+        }
+
+        public bool IsCreateNewScreenEnabled
+        {
+            get
+            {
+                return _isCreateNewScreenEnabled;
+            }
+            set
+            {
+                SetValue(ref _isCreateNewScreenEnabled, value, "IsCreateNewScreenEnabled");
+            }
+        }
         public string Url
         {
             get
@@ -528,6 +552,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
         private bool _isSelectingTargetState;
         private bool _screenHasMoreStates;
         private bool _projectHasMoreScreens;
+        private bool _isScreenPart;
+        private bool _isCreateNewScreenEnabled;
         private bool _isAutoRevert;
         private bool _isMovable;
         private string _newScreenName;

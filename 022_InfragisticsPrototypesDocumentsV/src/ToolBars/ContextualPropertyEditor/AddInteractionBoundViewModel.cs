@@ -499,7 +499,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             // scene, so it always counts as a change.
             if (TweakTargetState == false)
             {
-                if (!this.HasChanges(Commands.SwitchTo(targetState.Id, autoRevertEvent)))
+                if (!this.HasChanges(Commands.SwitchTo(targetState.Id, autoRevertEvent, -1)))
                 {
                     CancelDialog();
                     return;
@@ -588,7 +588,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                 project = this._services.EnvironmentServices.CreateNewProject();
             }
 
-            var evDestination = this._services.EnvironmentServices.CreateNewDocument(project, DocumentType.View, RepositoryOptions.Tracked, this.NewScreenName, options, isNestedCreation: false, activate: true);
+            var evDestination = this._services.EnvironmentServices.CreateNewDocument(project, DocumentType.View, RepositoryOptions.Tracked, this.NewScreenName, options);
             evDestination.WasCreatedFromNavigation = true;
             this._services.EnvironmentServices.OpenAndActivate(evDestination, result => { });
 

@@ -105,7 +105,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 					var viewElement = (ViewElement)obj;
 
 					// pass in true for setDirty since this needs to be a sync operation
-					this.Services.SceneEditorServices.UpdateViewObject(viewElement, x => x.SetDesignTimeOpacity((double)value), setDirty: true);
+					this.Services.SceneEditorServices.UpdateViewObject(viewElement, x => Design.SetDesignTimeOpacity(x, (double)value), setDirty: true);
 				}
 			}
 

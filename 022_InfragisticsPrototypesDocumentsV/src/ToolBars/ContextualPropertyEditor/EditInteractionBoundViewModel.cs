@@ -707,12 +707,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                                 {
                                     if (!result.Succeeded)
                                     {
-                                        _services.NotificationServices.WarningPopup(SR.StateFlowUnableToOpenSelectedScreen);
+                                        _services.NotificationServices.WarningPopup(Views.SR.StateFlowUnableToOpenSelectedScreen);
                                     }
                                 },
-                                navigateTarget.ScreenScene,
-                                activateTextEditor: true,
-                                exclusive: false);
+                                navigateTarget.ScreenScene);
                     }
                     else
                     {
@@ -723,11 +721,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
                                 {
                                     if (!result.Succeeded)
                                     {
-                                        _services.NotificationServices.WarningPopup(SR.StateFlowUnableToOpenSelectedScreen);
+                                        _services.NotificationServices.WarningPopup(Views.SR.StateFlowUnableToOpenSelectedScreen);
                                     }
-                                },
-                                activateTextEditor: true,
-                                exclusive: false);
+                                });
                     }
                 }
             }

@@ -43,8 +43,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             var t = Value;
             if (_services.IsEdittingFirstSceneAndKeyframe())
                 _services.SceneEditorServices.UpdateViewObject(obj,
-                                                               x => setter(obj, t),
-                                                               skipIfOverriden: true);
+                                                               x => setter(obj, t));
             else setter(obj, t);
         }
 

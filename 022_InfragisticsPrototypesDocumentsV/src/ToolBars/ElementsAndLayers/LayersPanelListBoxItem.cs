@@ -170,10 +170,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ElementsAndLayers
 
             if (_wasSelectedOnLastMouseDown)
             {
-                // Releasing on an already selected item with Ctrl or Meta removes it. Without
+                // Releasing on an already selected item with Ctrl or Apple removes it. Without
                 // those keys, the selection shrinks to just this item.
                 if ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control ||
-                    (Keyboard.Modifiers & ModifierKeys.Meta) == ModifierKeys.Meta)
+                    (Keyboard.Modifiers & ModifierKeys.Apple) == ModifierKeys.Apple)
                 {
                     ListBox.SelectedItems.Remove(DataContext);
                 }
@@ -192,7 +192,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ElementsAndLayers
 
         private static bool MultipleSelectionModifiersPressed()
         {
-            return (Keyboard.Modifiers & ModifierKeys.Meta) == ModifierKeys.Meta ||
+            return (Keyboard.Modifiers & ModifierKeys.Apple) == ModifierKeys.Apple ||
                    (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control ||
                    (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift;
         }

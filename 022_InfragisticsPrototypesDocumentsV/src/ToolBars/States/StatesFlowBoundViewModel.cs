@@ -1244,5 +1244,17 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
                 }
             }
         }
+
+        /// <summary>
+        /// A failed result that reports a cancelled request, the way the services report a cancelled task
+        /// (<see cref="ServiceError.RequestCanceled"/>), so the chain of thumbnail renders stops there.
+        /// </summary>
+        private AsyncResult<T> Cancel<T>( )
+        {
+            AsyncResult<T> canceled = null;
+            AsyncCallback<T> capture = result => canceled = result;
+            capture.Error( ServiceError.RequestCanceled );
+            return canceled;
+        }
     }
 }

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
+using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Primitives;
@@ -951,6 +952,32 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
             if (Closed != null)
             {
                 Closed(this, null);
+            }
+        }
+
+        /// <summary>
+        /// Raised when the content is dismissed: a click outside it or Escape.
+        /// </summary>
+        public event EventHandler<DismissEventArgs> Dismissed;
+
+        /// <summary>
+        /// Raised when the maximize button is clicked, before its ShowExplorer command opens the explorer.
+        /// </summary>
+        public event EventHandler MaximizeClick;
+
+        private void OnDismiss(object sender, DismissEventArgs e)
+        {
+            if (Dismissed != null)
+            {
+                Dismissed(this, e);
+            }
+        }
+
+        private void MaximizeButtonClick(object sender, RoutedEventArgs e)
+        {
+            if (MaximizeClick != null)
+            {
+                MaximizeClick(this, EventArgs.Empty);
             }
         }
 

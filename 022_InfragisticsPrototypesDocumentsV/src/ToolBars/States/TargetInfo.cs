@@ -70,6 +70,18 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
         /// </summary>
         /// <value>The target.</value>
         public Scene Scene { get; set; }
+
+        /// <summary>
+        /// Gets or sets the full name of the target screen's file (or of the missing screen's reference).
+        /// </summary>
+        /// <value>The full name.</value>
+        public string FullName { get; set; }
+
+        /// <summary>
+        /// Gets or sets the screen part file a screen part navigation is defined in.
+        /// </summary>
+        /// <value>The screen part.</value>
+        public File ScreenPart { get; set; }
 	}
 
 	/// <summary>
@@ -77,22 +89,27 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 	/// </summary>
 	public class TargetInfoLoader
     {
-        private readonly ViewDesignerServices _services;
+        private readonly IEnvironmentServices _environmentServices;
+        private readonly IRepositoryServices _repositoryServices;
+        private readonly IThumbnailServices _thumbnailServices;
 
         /// <summary>
-        /// The loader the designer's container hands out, bound to the designer's services.
+        /// The loader the designer's container hands out (all three services), or one made outside a designer,
+        /// which loads no thumbnails when it is given no <paramref name="thumbnailServices"/>.
         /// </summary>
-        public TargetInfoLoader(ViewDesignerServices services)
+        public TargetInfoLoader(IEnvironmentServices environmentServices, IRepositoryServices repositoryServices, IThumbnailServices thumbnailServices = null)
         {
-            _services = services;
+            _environmentServices = environmentServices;
+            _repositoryServices = repositoryServices;
+            _thumbnailServices = thumbnailServices;
         }
 
         /// <summary>
-        /// Asynchronously loads the <see cref="TargetInfo"/> of the target with this designer's services.
+        /// Asynchronously loads the <see cref="TargetInfo"/> of the target with this loader's services.
         /// </summary>
         public void GetTargetInfo(SceneInstance target, AsyncCallback<TargetInfo> callback)
         {
-            GetTargetInfo(_services, target, callback);
+            GetTargetInfo(_environmentServices, _repositoryServices, _thumbnailServices, target, callback);
         }
 
         /// <summary>
@@ -103,12 +120,17 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
         /// <param name="callback">The callback.</param>
         public static void GetTargetInfo(ViewDesignerServices services, SceneInstance target, AsyncCallback<TargetInfo> callback)
         {
+            GetTargetInfo(services.EnvironmentServices, services.RepositoryServices, services.ThumbnailServices, target, callback);
+        }
+
+        private static void GetTargetInfo(IEnvironmentServices environmentServices, IRepositoryServices repositoryServices, IThumbnailServices thumbnailServices, SceneInstance target, AsyncCallback<TargetInfo> callback)
+        {
             // The checks run from most to least specific type, and the first match returns, so a
             // navigation, URL or back target is never handled as a plain scene change.
             var navigateTarget = target as NavigateTarget;
             if (navigateTarget != null)
             {
-                LoadNavigation(services, navigateTarget, callback);
+                LoadNavigation(environmentServices, repositoryServices, thumbnailServices, navigateTarget, callback);
                 return;
             }
             var openUrlTarget = target as UrlTarget;
@@ -126,12 +148,12 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
         	// caller waiting on it gets no result.
         	if (target.Scene != null)
         	{
-        		LoadScene(services, target, callback);
+        		LoadScene(thumbnailServices, target, callback);
         		return;
         	}
         }
 
-		private static void LoadScene(ViewDesignerServices services, SceneInstance target, AsyncCallback<TargetInfo> callback)
+		private static void LoadScene(IThumbnailServices thumbnailServices, SceneInstance target, AsyncCallback<TargetInfo> callback)
 		{
 			// A same-screen state change cannot point at a missing screen, so the error kind is
 			// always None here.
@@ -140,19 +162,23 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			info.ErrorKind = ErrorKind.None;
 			info.Label = scene.Title;
 			info.Title = string.Empty;
-		    // The screen is the view being designed, since this kind of transition stays on the
+		    // The screen is the view that owns the scene, since this kind of transition stays on the
 		    // same screen.
-		    info.Screen = File.GetSource(services.View);
+		    var view = scene.OwnerView;
+		    info.Screen = File.GetSource(view);
 			info.Scene = scene;
-			var document = DocRef.GetDocumentId(services.View);
+			var document = DocRef.GetDocumentId(view);
 
 			// The 270 by 201 preview reuses an old thumbnail if there is one and never writes the
 			// disk cache.
-			info.Thumbnail = services.ThumbnailServices.GetThumbnail(document, new ViewThumbnailRenderOptions(scene.Id, null, 270, 201)
+			if (thumbnailServices != null)
 			{
-				UseOldThumbnailIfAvailable = true,
-				UpdateDiskCache = false
-			});
+				info.Thumbnail = thumbnailServices.GetThumbnail(document, new ViewThumbnailRenderOptions(scene.Id, null, 270, 201)
+				{
+					UseOldThumbnailIfAvailable = true,
+					UpdateDiskCache = false
+				});
+			}
 			callback.Ok(info);
 		}
 
@@ -179,28 +205,35 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
         /// Unlike the other loaders, this one may report its result later from the repository load
         /// callback rather than before returning.
         /// </summary>
-        private static void LoadNavigation(ViewDesignerServices services, NavigateTarget target, AsyncCallback<TargetInfo> callback)
+        private static void LoadNavigation(IEnvironmentServices environmentServices, IRepositoryServices repositoryServices, IThumbnailServices thumbnailServices, NavigateTarget target, AsyncCallback<TargetInfo> callback)
         {
 			var info = new TargetInfo(TargetKind.NavigateTo);
             var screen = target.Screen;
             var sceneId = target.ScreenScene;
             // Without an active project, or if the project has no such file, execution falls
             // through to the MissingScreen result below.
-            var project = services.EnvironmentServices.ActiveProject;
+            var project = environmentServices.ActiveProject;
             if (project != null)
             {
+                // A navigation defined inside a screen part also names the screen part's file.
+                var screenPartTarget = target as ScreenPartNavigateTarget;
+                if (screenPartTarget != null && screenPartTarget.ScreenPart != null)
+                {
+                    info.ScreenPart = project.GetFile(screenPartTarget.ScreenPart);
+                }
                 var file = project.GetFile(screen);
                 if (file != null)
                 {
                     info.Title = file.NameWithoutExtension;
 					info.Screen = file;
+					info.FullName = file.FullName;
                     // The screen is loaded detached, and everything below runs when the load
                     // completes.
-                    services.RepositoryServices.Load(screen, RepositoryOptions.Detached, result =>
+                    repositoryServices.Load(screen, RepositoryOptions.Detached, result =>
                     {
                 	    // The disk cache is refreshed only when the file is closed, so an open,
                 	    // possibly edited screen does not overwrite the cached preview.
-                	    bool fileIsOpen = services.EnvironmentServices.IsOpen(file);
+                	    bool fileIsOpen = environmentServices.IsOpen(file);
                         if (result.Succeeded && result.Data.DataObject is View)
                         {
                             var view = (View)result.Data.DataObject;
@@ -225,7 +258,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
                                 // Passing -1 for both sizes leaves the preview size to the
                                 // thumbnail service rather than fixing it as the same-screen
                                 // preview does.
-                                info.Thumbnail = services.ThumbnailServices.GetThumbnail(target.Screen, new ViewThumbnailRenderOptions(target.ScreenScene, null, -1, -1)
+                                info.Thumbnail = thumbnailServices == null ? null : thumbnailServices.GetThumbnail(target.Screen, new ViewThumbnailRenderOptions(target.ScreenScene, null, -1, -1)
                                                                                           {
                                                                                               UseOldThumbnailIfAvailable = true, 
                                                                                               UpdateDiskCache = !fileIsOpen
@@ -262,6 +295,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
             // This path does not null-check the screen, so a navigation target without a screen
             // fails here.
             info.ErrorLabel = screen.FullName;
+            info.FullName = screen.FullName;
             if (callback != null)
             {
 			    callback.Ok(info);

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
+using Infragistics.Prototypes.Model.Primitives;
 
 namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
 {
@@ -160,6 +162,121 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             }
             point.X = valueX;
             point.Y = valueY;
+        }
+
+        /// <summary>
+        /// Moves the points at the positions to the points given for them, pair by pair.
+        /// </summary>
+        public void MovePointsTo(IList<int> positions, IList<Point> points)
+        {
+            for (int i = 0; i < positions.Count; i++)
+            {
+                MovePointTo(positions[i], points[i].X, points[i].Y);
+                KeepClosedAt(positions[i]);
+            }
+        }
+
+        /// <summary>
+        /// Moves the point at the position by dx and dy.
+        /// </summary>
+        public void MovePointBy(int position, double dx, double dy)
+        {
+            var point = position == 0 ? StartPoint : Segments[position - 1].EndPoint;
+            MovePointTo(position, point.X + dx, point.Y + dy);
+            KeepClosedAt(position);
+        }
+
+        /// <summary>
+        /// Removes the point with the segment that ends at it; without its start point the polyline starts
+        /// where its first segment ended. The last point of a closed polyline is its start point.
+        /// </summary>
+        public void RemovePoint(int position)
+        {
+            if (IsClosed && position == Segments.Count)
+                position = 0;
+            if (position == 0)
+            {
+                MovePointTo(0, Segments[0].EndPoint.X, Segments[0].EndPoint.Y);
+                Segments.RemoveAt(0);
+                KeepClosedAt(0);
+            }
+            else
+            {
+                Segments.RemoveAt(position - 1);
+            }
+        }
+
+        /// <summary>
+        /// Closes the figure. A closed polyline ends on its start point, so a segment back to it is added
+        /// when the last point lies elsewhere.
+        /// </summary>
+        public void Close()
+        {
+            var last = Segments.Count == 0 ? StartPoint : Segments[Segments.Count - 1].EndPoint;
+            if (last.X != StartPoint.X || last.Y != StartPoint.Y)
+                Segments.Add(new Segment(new Point(StartPoint.X, StartPoint.Y)));
+            IsClosed = true;
+        }
+
+        /// <summary>
+        /// The extent of the drawn figure in point coordinates, whole units: its points and, for a curved
+        /// segment, as far as the curve reaches.
+        /// </summary>
+        public static void GetLimits(Polyline polyline, ref int left, ref int top, ref int right, ref int bottom)
+        {
+            var previous = polyline.StartPoint;
+            double minX = previous.X, minY = previous.Y, maxX = previous.X, maxY = previous.Y;
+            foreach (var segment in polyline.Segments)
+            {
+                var bezier = segment as CubicBezierSegment;
+                if (bezier != null)
+                {
+                    var box = BezierUtils.GetBoundingBox(previous, bezier);
+                    minX = System.Math.Min(minX, box.Left);
+                    minY = System.Math.Min(minY, box.Top);
+                    maxX = System.Math.Max(maxX, box.Right);
+                    maxY = System.Math.Max(maxY, box.Bottom);
+                }
+                minX = System.Math.Min(minX, segment.EndPoint.X);
+                minY = System.Math.Min(minY, segment.EndPoint.Y);
+                maxX = System.Math.Max(maxX, segment.EndPoint.X);
+                maxY = System.Math.Max(maxY, segment.EndPoint.Y);
+                previous = segment.EndPoint;
+            }
+            left = (int)System.Math.Floor(minX);
+            top = (int)System.Math.Floor(minY);
+            right = (int)System.Math.Ceiling(maxX);
+            bottom = (int)System.Math.Ceiling(maxY);
+        }
+
+        /// <summary>
+        /// The bounds of the polyline after its points moved away from the initial polyline's: shifted by how
+        /// far its limits moved and sized to its extent, relationX and relationY giving the bounds units per
+        /// point unit.
+        /// </summary>
+        public static Bounds CalculateNewBounds(Bounds initialBounds, Polyline initialPolyline, Polyline polyline, double relationX, double relationY)
+        {
+            int initialLeft = 0, initialTop = 0, initialRight = 0, initialBottom = 0;
+            int left = 0, top = 0, right = 0, bottom = 0;
+            GetLimits(initialPolyline, ref initialLeft, ref initialTop, ref initialRight, ref initialBottom);
+            GetLimits(polyline, ref left, ref top, ref right, ref bottom);
+            return Bounds.Create(initialBounds.Left + (int)System.Math.Round((left - initialLeft) * relationX),
+                                 initialBounds.Top + (int)System.Math.Round((top - initialTop) * relationY),
+                                 (int)System.Math.Round((right - left) * relationX),
+                                 (int)System.Math.Round((bottom - top) * relationY));
+        }
+
+        /// <summary>
+        /// A closed polyline's last point stays on its start point when either of them moved.
+        /// </summary>
+        private void KeepClosedAt(int position)
+        {
+            if (!IsClosed || Segments.Count == 0)
+                return;
+            if (position == 0)
+                MovePointTo(Segments.Count, StartPoint.X, StartPoint.Y);
+            else if (position == Segments.Count)
+                MovePointTo(0, Segments[position - 1].EndPoint.X, Segments[position - 1].EndPoint.Y);
         }
 
         protected override void WriteValues(IDataPropertyWriter writer)

@@ -45,6 +45,21 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         /// <summary>
         /// Gets the value 'Arrow'.
         /// </summary>
-        Arrow
+        Arrow, 
+
+        /// <summary>
+        /// Gets the value 'Polyline': a shape whose points and segments are edited one by one.
+        /// </summary>
+        Polyline, 
+
+        /// <summary>
+        /// Gets the value 'Bezier': a line drawn with curved segments.
+        /// </summary>
+        Bezier, 
+
+        /// <summary>
+        /// Gets the value 'CreationTool': a polyline being drawn point by point with the creation tool.
+        /// </summary>
+        CreationTool
     }
 }

@@ -41,6 +41,10 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         SlideHorizontal = Slide,
         // 022 EditInteraction's fourth preview, after Push, Slide and Flip (the model's fourth type); matched by position
         // only: its storyboard is the same fade as Push's and Slide's, and 022's newer EditInteractionViewModel also has a Fade.
-        Pop = Crossfade
+        Pop = Crossfade,
+        // Names 022 EditInteractionViewModel uses: Fade has neither duration nor direction (the bound view model gives
+        // None a zero duration and no direction), Failed keeps a duration but no direction (the cross-fade).
+        Fade = None,
+        Failed = Crossfade
     }
 }

@@ -93,7 +93,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.IOS7
 
         public bool IsForIphone()
         {
-            return _services.View.Device.IsIphone;
+            return DeviceInfo.IsIphone(_services.View.Device.Id);
         }
 
         public void UpdateAdornerEnable()

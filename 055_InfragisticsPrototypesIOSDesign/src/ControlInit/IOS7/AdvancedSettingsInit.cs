@@ -13,6 +13,8 @@ using Infragistics.Prototypes.Model.Views.Platforms;
 using Infragistics.Prototypes.Model.Views.Primitives;
 using IOSModel = Infragistics.Prototypes.IOS.Model;
 using Size = System.Windows.Size;
+using Point = Infragistics.Prototypes.Model.Views.Controls.Shapes.Point;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Design.ControlInit.IOS7
 {
@@ -20,11 +22,11 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit.IOS7
     {
         private const int IPhone6PlusLeftColumnWidth = 295;
 
-        public override Size InitForDevice(DataObject obj, Device device, DeviceInfo deviceInfo, Dimensions viewportSize, InsertKind insertKind, Size defaultCreationSize)
+        public override Size InitForDevice(DataObject obj, Device device, DeviceInfo deviceInfo, Dimensions viewportSize, ViewDesignSurface.InsertKind insertKind, Size defaultCreationSize)
         {
             bool isIPhone6Plus = this.IsLandscapeIPhone6Plus(device, deviceInfo, viewportSize);
-            // Only the portrait-up iPhone 6 counts here, matched by its exact device Id.
-            bool isIPhone6 = deviceInfo.Orientation == DeviceOrientation.PortraitUp &&
+            // Only the portrait iPhone 6 counts here, matched by its exact device Id.
+            bool isIPhone6 = deviceInfo.Orientation == DeviceOrientation.Portrait &&
                              deviceInfo.Id == "iPhone6";
             var dataType = obj.GetDataType();
             var md = dataType.GetMetadata<ControlDesignMetadata>(true);
@@ -53,7 +55,7 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit.IOS7
                     Thickness = default(Thickness),
                     Padding = default(Thickness),
                 };
-                Panel.LayoutExtensionProperty.SetValue(itemTemplate, Layout.Row);
+                Panel.LayoutExtensionProperty.SetValue(itemTemplate, Layout.HStretch);
                 // Rows are 44 high, or 45 on a portrait iPhone 6.
                 itemTemplate.SetBounds(Bounds.Create(0, 0, 0, isIPhone6 ? 45 : 44, 0, int.MaxValue, 0, int.MaxValue, true, false));
 
@@ -77,7 +79,7 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit.IOS7
                 {
                     Text = SR.On,
                     FontSize = 16,
-                    Align = TextAlignment.Trailing,
+                    Align = TextAlignment.Right,
                     Foreground = Color.FromArgb(255, 144, 144, 144),
                 };
                 // The right-aligned status label is 90 wide and ends 35 before the edge, leaving
@@ -190,7 +192,7 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit.IOS7
 
             // A move keeps the size passed in. Any other insert uses the row width and the
             // metadata height.
-            if (insertKind != InsertKind.Move)
+            if (insertKind != ViewDesignSurface.InsertKind.Move)
                 defaultCreationSize = new Size(defaultWidth, md.Height);
 
             return defaultCreationSize;

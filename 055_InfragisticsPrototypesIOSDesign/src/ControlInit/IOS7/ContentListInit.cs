@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using Point = Infragistics.Prototypes.Model.Views.Controls.Shapes.Point;
 using Size = System.Windows.Size;
 using Label = Infragistics.Prototypes.IOS.Model.IOS7.Label;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Design.ControlInit.IOS7
 {
@@ -58,7 +59,7 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit.IOS7
 					Padding = new Thickness(0),
 				};
 
-				Panel.LayoutExtensionProperty.SetValue(listItem, Layout.StackH);
+				Panel.LayoutExtensionProperty.SetValue(listItem, Layout.HStretch);
 				// Row height is 56 for the shorter landscape 6 Plus row without the preview text,
 				// and 96 otherwise.
 				BoundsHelper.SetBounds(listItem, Bounds.Create(0, 0, 0, isLandscapeIPhone6Plus ? 56 : 96, 0, Int32.MaxValue, 0, Int32.MaxValue, true, false));

@@ -21,6 +21,7 @@ using SRIOS = Infragistics.Prototypes.IOS.Model.SR;
 using Point = Infragistics.Prototypes.Model.Views.Controls.Shapes.Point;
 using Size = System.Windows.Size;
 using Label = Infragistics.Prototypes.IOS.Model.IOS7.Label;
+using FontStyle = Infragistics.Prototypes.Model.Views.Controls.FontStyle;
 
 namespace Infragistics.Prototypes.IOS.Design.ControlInit.IOS7
 {
@@ -59,7 +60,7 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit.IOS7
 					Padding = new Thickness(),
 				};
 
-				Panel.LayoutExtensionProperty.SetValue(listItem, Layout.StackH);
+				Panel.LayoutExtensionProperty.SetValue(listItem, Layout.HStretch);
 				BoundsHelper.SetBounds(listItem, Bounds.Create(0, 0, 0, 44, 0, Int32.MaxValue, 0, Int32.MaxValue, true, false));
 
 				settings.Template = new Template

@@ -12,6 +12,7 @@ using Infragistics.Prototypes.IOS.Design.Adorners.IOS7;
 using Infragistics.Prototypes.IOS.Model;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Orientation = Infragistics.Prototypes.Model.Views.Controls.Orientation;
+using ListBox = System.Windows.Controls.ListBox;
 
 namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
 {

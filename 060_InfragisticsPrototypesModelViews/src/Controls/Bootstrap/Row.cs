@@ -58,6 +58,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 			return this;
 		}
 
+		IDataCollection IHierarchicalItem.Children
+		{
+			get { return this.Children; }
+		}
+
 		static Row()
 		{
 			DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls.Bootstrap", "Row", DataTypeKind.Concrete, typeof(Row), typeof(Panel), null, (t) => new Row(), LoadTypeMembers, null);
