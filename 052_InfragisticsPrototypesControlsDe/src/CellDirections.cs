@@ -3,7 +3,7 @@ using System;
 namespace Infragistics.Prototypes.Controls.Design
 {
 	/// <summary>
-	/// Each member is a distinct bit, so directions combine. All is 1|2|4|8 = 15, the four sides.
+	/// Each member is a distinct bit, so directions combine. All is 1|2|4|8 = 15.
 	/// </summary>
 	[Flags]
 	public enum CellDirections
@@ -15,13 +15,13 @@ namespace Infragistics.Prototypes.Controls.Design
 		Right = 8,
 		All = Up | Down | Left | Right,
 		/// <summary>
-		/// Before the cell in its items' order, whatever way they are laid out (not part of All). The
-		/// create-item adorner shows it with its right arrow.
+		/// Not part of All. The create-item adorner shows it with its right arrow, as it does Right;
+		/// no cell manager returns it yet.
 		/// </summary>
 		Back = 16,
 		/// <summary>
-		/// After the cell in its items' order (not part of All). The create-item adorner shows it with
-		/// its down arrow.
+		/// Not part of All. The create-item adorner shows it with its down arrow, as it does Down;
+		/// no cell manager returns it yet.
 		/// </summary>
 		Forward = 32,
 	}

@@ -341,7 +341,8 @@ namespace Infragistics.Prototypes.IOS.Design
                     deps.RegisterService<PickerServices>();
 
                     // The factory is captured by the closure. ControlInitServices is fetched when
-                    // an IMetadataService is created for an iOS document, not when Register runs.
+                    // an IMetadataService is created for a screen or screen part document, not when
+                    // Register runs.
                     deps.WhenCreating<IMetadataService>(s =>
                     {
                         ToolboxMetadataHelper.LoadMetadata(s, factory.Get<ControlInitServices>());

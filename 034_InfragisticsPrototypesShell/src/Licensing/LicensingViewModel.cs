@@ -21,6 +21,7 @@ namespace Infragistics.Prototypes.Shell.Licensing
         private bool _showLicensedDialog;
         private string _productKey;
         private bool _enterProductKeyVisible;
+        private bool _enterProductKeyDialogVisible;
         private bool _forceShowLicensingStartupPage;
         private bool _showKeyInvalidMessage;
         private bool _pendingDaysEnterProductKeyVisible;
@@ -213,6 +214,14 @@ namespace Infragistics.Prototypes.Shell.Licensing
             {
                 _enterProductKeyVisible = value;
                 RaiseLicensingPropertyChanges();
+            }
+        }
+        public bool EnterProductKeyDialogVisible
+        {
+            get { return _enterProductKeyDialogVisible; }
+            set
+            {
+                SetValue(ref _enterProductKeyDialogVisible, value);
             }
         }
         public bool PendingDaysEnterProductKeyVisible
@@ -441,6 +450,7 @@ namespace Infragistics.Prototypes.Shell.Licensing
                 if (WasJustLicensedOrTrialStarted)
                 {
                     ShowLicensedDialog = true;
+                    EnterProductKeyDialogVisible = false;
                     RaiseLicensingPropertyChanges();
                 }
             });
@@ -463,6 +473,7 @@ namespace Infragistics.Prototypes.Shell.Licensing
         void OnEnterProductKeyDialog()
         {
             ResetProductKey();
+            EnterProductKeyDialogVisible = true;
         }
 
         void ResetProductKey()

@@ -20,7 +20,7 @@ namespace Infragistics.Prototypes.IOS.Design.Actions
         }
 
         /// <summary>
-        /// Available only for an item that belongs to a toggle whose content type is Images.
+        /// Available only for an item that belongs to a toggle whose content type is Icon.
         /// </summary>
         protected override bool Load(DataObject model, Action<EditorAction> reloadActionCallback = null)
         {

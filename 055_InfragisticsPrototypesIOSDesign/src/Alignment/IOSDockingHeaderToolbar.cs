@@ -250,7 +250,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
 				{
 					// Docking can change the bar height, so the header's default font size is
 					// reapplied to the current device.
-					Infragistics.Prototypes.IOS.Design.ControlInit.HeaderInit.SetDefaultFontSize(header, _currentDevice, useExistingText: true);
+					Infragistics.Prototypes.IOS.Design.ControlInit.HeaderInit.SetDefaultFontSize(header, _currentDevice, onlyIfAlreadyHasDefault: true);
 				}
 			}
 

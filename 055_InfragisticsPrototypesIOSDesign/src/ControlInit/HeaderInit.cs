@@ -11,10 +11,10 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit
 	{
 		/// <summary>
 		/// Older headers use the opposite default of the other case: 16 in iPhone landscape and 19
-		/// otherwise. With useExistingText, the size changes only while it still equals
+		/// otherwise. With onlyIfAlreadyHasDefault, the size changes only while it still equals
 		/// that other default, so a user-set size is kept.
 		/// </summary>
-		public static void SetDefaultFontSize(Header header, DeviceInfo deviceInfo, bool useExistingText)
+		public static void SetDefaultFontSize(Header header, DeviceInfo deviceInfo, bool onlyIfAlreadyHasDefault)
 		{
 			int fontSize;
 			int otherDefaultFontSize;
@@ -36,7 +36,7 @@ namespace Infragistics.Prototypes.IOS.Design.ControlInit
 				otherDefaultFontSize = 16;
 			}
 
-			if (!useExistingText || header.FontSize == otherDefaultFontSize)
+			if (!onlyIfAlreadyHasDefault || header.FontSize == otherDefaultFontSize)
 			{
 				header.FontSize = fontSize;
 			}

@@ -69,8 +69,8 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 				        });
 
 				    // Column 2 with ColumnSpan 2 covers columns 2 and 3 of row 0. The factory
-				    // lambda builds a new FontSizeEditor each time it is invoked, while the colour
-				    // entries pass the ColorEditor type with a style key.
+				    // lambda builds a new EditableComboBoxEditor each time it is invoked, while the
+				    // colour entries pass the ColorEditor type with a style key.
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty
 				        {
@@ -367,7 +367,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 
 				    // ShowPicker sits at row 1, under DisplayCurrentDate at row 0 in the same
 				    // category. It names the CheckBoxEditor type, while DisplayCurrentDate uses a
-				    // factory for GenericCheckBoxEditor. Both use the GenericCheckBoxEditor style.
+				    // factory for CheckBoxEditor. Both use the GenericCheckBoxEditor style.
 				    metadataService.AddPropertyMetadata(
 				        new EditableProperty()
 				        {
