@@ -628,20 +628,14 @@ namespace Infragistics.Prototypes.Controls
         }
 
         /// <summary>
-        /// The zoom the designer shows this content at (1 = 100%).
-        /// </summary>
-        public double Zoom { get; private set; } = 1.0;
-
-        /// <summary>
-        /// Called by the designer when its viewport zoom changes: keeps the zoom and lays the content
-        /// (and its panel) out again, as a content size change does.
+        /// Called by the designer when its viewport zoom changes: lays the content (and its panel)
+        /// out again, as a content size change does.
         /// </summary>
         public void UpdateSizeAndZoom(double zoom)
         {
             if (zoom <= 0 || double.IsNaN(zoom) || double.IsInfinity(zoom))
                 return;
 
-            Zoom = zoom;
             OnContentSizeChanged(this, default(DependencyPropertyChangedEventArgs));
         }
     }

@@ -623,7 +623,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             });
         }
 
-        public string GetNewSceneName(string baseName = null)
+        public static string GetNewSceneName(string baseName = null)
         {
             return baseName ?? SR.DefaultSceneBaseName;
         }
@@ -645,7 +645,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         {
             var controlLabel = string.IsNullOrWhiteSpace(triggerName) ? ViewElementModel.ControlLabel.Get(trigger) : triggerName;
             var pastForm = dataEvent.GetPastFormOnTrigger(device, sourceScene.Title, controlLabel);
-            return pastForm ?? SR.DefaultSceneBaseName;
+            return GetNewSceneName(pastForm);
         }
 
         public Scene AddNextScene(ViewElement target, DataEvent dataEvent, CommandCondition condition, Scene targetScene, DataEvent autoRevert, int autoRevertDuration)

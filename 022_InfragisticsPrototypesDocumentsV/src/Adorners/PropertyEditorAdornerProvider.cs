@@ -62,13 +62,23 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 
         public void AddAdornerToConsiderForPositioning(BaseControlAdorner adorner)
         {
+            AddAdornerToConsiderForPositioning(adorner, adorner);
+        }
+
+        public void AddAdornerToConsiderForPositioning(BaseUserControlAdorner adorner)
+        {
+            AddAdornerToConsiderForPositioning(adorner, adorner);
+        }
+
+        private void AddAdornerToConsiderForPositioning(IAdorner adorner, FrameworkElement element)
+        {
             // Guards against subscribing SizeChanged twice for the same adorner, which would
             // reposition once per subscription.
             if (_adornersToConsiderForPositioning.Contains(adorner))
                 return;
 
             _adornersToConsiderForPositioning.Add(adorner);
-            adorner.SizeChanged += new SizeChangedEventHandler(DependentAdornerSizeChanged);
+            element.SizeChanged += new SizeChangedEventHandler(DependentAdornerSizeChanged);
             // Repositions right away so a newly added adorner counts before it ever changes size;
             // this also creates the editor adorner if it does not exist yet.
             Adorner.UpdatePosition(false, false);
@@ -76,27 +86,18 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 
         public void RemoveAdornerToConsiderForPositioning(BaseControlAdorner adorner)
         {
-            _adornersToConsiderForPositioning.Remove(adorner);
-            adorner.SizeChanged -= new SizeChangedEventHandler(DependentAdornerSizeChanged);
-        }
-
-        public void AddAdornerToConsiderForPositioning(BaseUserControlAdorner adorner)
-        {
-            // A duplicate add would subscribe SizeChanged twice and reposition twice per resize.
-            if (_adornersToConsiderForPositioning.Contains(adorner))
-                return;
-
-            _adornersToConsiderForPositioning.Add(adorner);
-            adorner.SizeChanged += new SizeChangedEventHandler(DependentAdornerSizeChanged);
-            // Repositions immediately so a newly added adorner is taken into account before its
-            // first size change.
-            Adorner.UpdatePosition(false, false);
+            RemoveAdornerToConsiderForPositioning(adorner, adorner);
         }
 
         public void RemoveAdornerToConsiderForPositioning(BaseUserControlAdorner adorner)
         {
+            RemoveAdornerToConsiderForPositioning(adorner, adorner);
+        }
+
+        private void RemoveAdornerToConsiderForPositioning(IAdorner adorner, FrameworkElement element)
+        {
             _adornersToConsiderForPositioning.Remove(adorner);
-            adorner.SizeChanged -= new SizeChangedEventHandler(DependentAdornerSizeChanged);
+            element.SizeChanged -= new SizeChangedEventHandler(DependentAdornerSizeChanged);
         }
 
         private void DependentAdornerSizeChanged(object sender, SizeChangedEventArgs e)

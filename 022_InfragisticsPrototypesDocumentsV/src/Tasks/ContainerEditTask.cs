@@ -123,7 +123,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             // A click steps in only if the release hits the same control as the press. The current
             // editing object must also share an items control with it.
             if (_control == control)
-                if (SameItemsControl(_services.ContainerEditServices.EditingObject as Control, _control))
+                if (ItemExtensions.SameItemsControl(_services.ContainerEditServices.EditingObject as Control, _control))
                     if (EditContainer(_control, mousePosition))
                         gestureData.Handled = true;
             // Reset whether or not the click stepped in, so a stale press never pairs with a later
@@ -336,13 +336,5 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             return result;
         }
 
-        /// <summary>
-        /// True when both controls lie in the same nearest items control.
-        /// </summary>
-        private static bool SameItemsControl(Control first, Control second)
-        {
-            var itemsControl = first == null ? null : first.Ancestors<IItemsControl>(false).FirstOrDefault();
-            return itemsControl != null && second != null && second.Ancestors<IItemsControl>(false).FirstOrDefault() == itemsControl;
-        }
     }
 }

@@ -114,20 +114,19 @@ namespace Infragistics.Prototypes.Extensions
         /// <summary>SetValue naming the properties to raise by lambdas (() =&gt; Name).</summary>
         protected bool SetValue<T>(ref T field, T value, Expression<Func<object>> property, params Expression<Func<object>>[] properties)
         {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-                return false;
-            field = value;
-            RaisePropertyChanged(property, properties);
-            return true;
+            return SetValue(ref field, value, PropertyNames(property, properties));
         }
 
         public void RaisePropertyChanged(Expression<Func<object>> property, params Expression<Func<object>>[] properties)
         {
-            foreach (var p in new[] { property }.Concat(properties))
-            {
-                var convert = p.Body as UnaryExpression;
-                OnPropertyChanged(((MemberExpression)(convert != null ? convert.Operand : p.Body)).Member.Name);
-            }
+            RaisePropertyChanged(PropertyNames(property, properties));
+        }
+
+        private static string[] PropertyNames(Expression<Func<object>> property, Expression<Func<object>>[] properties)
+        {
+            return new[] { property }.Concat(properties)
+                .Select(p => ((MemberExpression)(p.Body is UnaryExpression ? ((UnaryExpression)p.Body).Operand : p.Body)).Member.Name)
+                .ToArray();
         }
     }
 }

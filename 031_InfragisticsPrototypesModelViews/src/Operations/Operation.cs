@@ -310,30 +310,11 @@ namespace Infragistics.Prototypes.Model.Views.Operations
         }
 
         /// <summary>
-        /// 060's form of <see cref="PerformExecute"/>: the view is marked as applying an operation
-        /// unless the context tracks it.
+        /// 060's name for <see cref="PerformExecute"/>.
         /// </summary>
         internal IAppliedOperation Perform(OperationContext context)
         {
-            DataContract.NotNull(context, "context");
-
-            var isApplyingOperation = false;
-            var view = context.View;
-            if (view != null)
-            {
-                isApplyingOperation = view.IsApplyingOperation;
-                view.IsApplyingOperation = !context.TrackOperation;
-            }
-
-            try
-            {
-                return Execute(context);
-            }
-            finally
-            {
-                if (view != null)
-                    view.IsApplyingOperation = isApplyingOperation;
-            }
+            return this.PerformExecute(context);
         }
 
         /// <summary>
@@ -349,7 +330,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                 // nested call therefore leaves the outer caller's flag set. External operations
                 // and contexts without a view never touch the flag.
                 oldIsIgnoreVisibilityChanged = view.IsApplyingOperation;
-                view.IsApplyingOperation = true;
+                view.IsApplyingOperation = !context.TrackOperation;
             }
             try
             {

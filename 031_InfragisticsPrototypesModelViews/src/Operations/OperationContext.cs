@@ -321,14 +321,6 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		}
 
 		/// <summary>
-		/// Gets the key frame instance of a context made by the key-frame form.
-		/// </summary>
-		public IKeyFrameInstance KeyFrameInstance
-		{
-			get { return _keyFrameInstance; }
-		}
-
-		/// <summary>
 		/// Gets or sets whether the operation being performed is tracked (for undo and so on).
 		/// </summary>
 		public Boolean TrackOperation { get; set; }

@@ -63,7 +63,7 @@ namespace Infragistics.Prototypes.Services.Export
         private string SavePdfFile(PdfExportViewModel pdfModel, string folder, string fileName, PdfProgressReporter exportProgressReport)
         {
             Report report = new Report();
-            report.Preferences.Printing.PaperOrientation = PaperOrientation.Default;
+            report.Preferences.Printing.PaperOrientation = PaperOrientation.Landscape;
 
             //The following loop is a workaround
             //to ensure that PdfBookmarkLevelCollection.Add works fine

@@ -355,7 +355,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                     {
                         // Undo the remove operation.
                         foreach (Operation operation in entry.Differences)
-                            operation.Perform(_editor.CurrentOperationContext);
+                            operation.PerformExecute(_editor.CurrentOperationContext);
                     }
                     finally
                     {

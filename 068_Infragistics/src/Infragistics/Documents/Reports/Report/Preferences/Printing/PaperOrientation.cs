@@ -3,5 +3,6 @@ namespace Infragistics.Documents.Reports.Report.Preferences.Printing
 	public enum PaperOrientation
 	{
 		Default,
+		Landscape,
 	}
 }
