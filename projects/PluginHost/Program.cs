@@ -1,0 +1,37 @@
+// The browser plug-in's part for the XAML applications: creates an application's App with its init parameters,
+// runs it, and shows the RootVisual its Startup sets in a window.
+using System;
+using System.Windows;
+
+namespace PluginHost
+{
+    public static class Program
+    {
+        /// <summary>PluginHost "&lt;App type&gt;, &lt;assembly&gt;" [key=value ...]</summary>
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            if (args.Length == 0)
+            {
+                Console.Error.WriteLine("usage: PluginHost \"<App type>, <assembly>\" [key=value ...]");
+                return 2;
+            }
+
+            var app = (Application)Activator.CreateInstance(Type.GetType(args[0], true));
+            for (int i = 1; i < args.Length; i++)
+            {
+                int split = args[i].IndexOf('=');
+                if (split > 0) app.Host.InitParams[args[i].Substring(0, split)] = args[i].Substring(split + 1);
+            }
+
+            // The App subscribed to Startup in its constructor, so this runs after it has set its RootVisual.
+            var window = new Window { Title = args[0] };
+            app.Startup += (sender, e) =>
+            {
+                window.Content = app.RootVisual;
+                window.Show();
+            };
+            return app.Run();
+        }
+    }
+}
