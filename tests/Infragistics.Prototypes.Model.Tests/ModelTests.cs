@@ -62,6 +62,15 @@ namespace Infragistics.Prototypes.Model.Tests
 		}
 
 		[Fact]
+		public void BuildAnImageReferenceInTheProjectAssetsFolder()
+		{
+			// As 034's App constructor: the portable module configures the path gateway.
+			Infragistics.UX.Portable.Module.Configure();
+			var reference = Project.GetImageDocRef("logo.png");
+			Assert.Equal("logo.png", reference.FileName);
+		}
+
+		[Fact]
 		public void LoadAnOlderFlowAndMigrateIt()
 		{
 			// A flow saved before versions were written: its steps still name ContentScene, which Flow0To1 renames.
