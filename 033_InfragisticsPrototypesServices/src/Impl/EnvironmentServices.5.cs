@@ -302,7 +302,8 @@ namespace Infragistics.Prototypes.Services.Impl
 
             var failedCount = 0;
             var actionCount = 0;
-            var totalActionCount = result.DocumentActions.Count;
+            // Only kept documents report back through afterSaveAction; discarded ones are not counted.
+            var totalActionCount = result.DocumentActions.Count(x => !x.Discard);
             Action afterSaveAction = () =>
             {
                 // The project is saved once, after the last document reports. With three committed
@@ -320,6 +321,12 @@ namespace Infragistics.Prototypes.Services.Impl
                     else
                     {
                         callback.Ok(SaveResult.Saved);
+                        // The callback has closed the project; with none left open, the last
+                        // project was closed after a save.
+                        if (!allDiscarded && !this.OpenProjects.Any())
+                        {
+                            this._eventAggregator.GetEvent<Infragistics.Prototypes.Services.Events.LastProjectClosedAfterSaveEvent>().Publish(new Infragistics.Prototypes.Services.Events.ProjectActionEventArgs(finalProject));
+                        }
                     }
                 }
             };
@@ -329,7 +336,7 @@ namespace Infragistics.Prototypes.Services.Impl
                 // The counters are reset on each run, so a repeated finishSave counts from zero.
                 actionCount = 0;
                 failedCount = 0;
-                if (result.DocumentActions.Any())
+                if (totalActionCount > 0)
                 {
                     result.DocumentActions.ForEach(documentAction =>
                     {
@@ -372,7 +379,7 @@ namespace Infragistics.Prototypes.Services.Impl
                 }
                 else
                 {
-                    // With no document actions only the project is saved. Saved is reported
+                    // With no kept document only the project is saved. Saved is reported
                     // whatever that save returns.
                     this.SaveProject(project, project.ProjectFile, (AsyncResult<SaveResult> saveProjectResult) =>
                     {
