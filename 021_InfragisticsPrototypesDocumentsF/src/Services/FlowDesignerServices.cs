@@ -115,6 +115,14 @@ namespace Infragistics.Prototypes.Documents.Flows.Services
 			this.SelectionServices.UnselectAll();
 		}
 
+		public override void DeleteSelectedElements()
+		{
+			// As the surface's Delete key: nothing selected deletes nothing, and a done deletion
+			// leaves nothing selected.
+			if (this.SelectionServices.Selection.Count != 0 && this.DeleteItems(this.SelectionServices.Selection))
+				this.SelectionServices.UnselectAll();
+		}
+
 		public void AddChild(DataObject obj)
 		{
 			var flowItem = obj as FlowItem;
