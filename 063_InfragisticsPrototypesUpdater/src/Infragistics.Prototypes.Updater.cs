@@ -73,8 +73,11 @@ using System.Linq;
                         UpdateItem item = null;
                         using (XmlReader reader = XmlReader.Create(xmlStream))
                         {
-                            while (reader.Read())
+                            // ReadInnerXml and ReadElementContentAsString leave the reader on the next node already
+                            bool movedOn = false;
+                            while (movedOn || reader.Read())
                             {
+                                movedOn = false;
                                 if (reader.NodeType == XmlNodeType.Element)
                                 {
                                     switch (reader.Name)
@@ -123,14 +126,17 @@ using System.Linq;
                                             catch (Exception) { }
 
                                             item.ReleaseNotes = reader.ReadInnerXml();
+                                            movedOn = true;
 
                                             break;
 
                                         case UpdaterCore.Version:
                                             item.Version = reader.ReadElementContentAsString();
+                                            movedOn = true;
                                             break;
 
                                         case UpdaterCore.Date:
+                                            movedOn = true;
                                             try
                                             {
                                                 item.Date = Convert.ToDateTime(reader.ReadElementContentAsString(), CultureInfo.InvariantCulture);

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Infragistics.Prototypes.Updater;
 using Xunit;
 
@@ -41,6 +43,22 @@ namespace Infragistics.Prototypes.Updater.Tests
             Assert.Equal("<Paragraph>Newest</Paragraph>", items[0].ReleaseNotes);
             Assert.Equal(new DateTime(2026, 3, 1), items[0].Date);
             Assert.False(items[1].DisabledDownload);
+        }
+
+        [Fact]
+        public void FeedWithoutWhitespaceGivesTheSameVersionsAsIndented()
+        {
+            string[] indented = Versions(Feed);
+            Assert.Equal(3, indented.Length);
+            Assert.Equal(indented, Versions(Regex.Replace(Feed, @">\s+<", "><")));
+        }
+
+        private static string[] Versions(string feed)
+        {
+            string[] versions = null;
+            new UpdaterCore { CurrentVersion = new Version(5, 0, 0), LogError = (e, m) => { throw e; } }
+                .ParseVersionInfoXml(new MemoryStream(Encoding.UTF8.GetBytes(feed)), found => versions = found.Select(i => i.Version + " " + i.Date.ToString("d", CultureInfo.InvariantCulture) + " " + i.ReleaseNotes).ToArray());
+            return versions;
         }
     }
 }
