@@ -124,7 +124,7 @@ namespace Infragistics.Prototypes.Shell.Win
         }
 
         /// <summary>
-        /// Copies a downloaded update into the update folder, where the next start installs it (UpdateHelper).
+        /// Copies a downloaded update into the update folder, where Restart installs it (UpdateHelper).
         /// </summary>
         public void StoreUpdate(string updateFile)
         {
@@ -189,12 +189,17 @@ namespace Infragistics.Prototypes.Shell.Win
             }
         }
 
+        /// <summary>
+        /// Installs the given update, or the one StoreUpdate left in the update folder, and starts the host again.
+        /// </summary>
         public void Restart(string updatedApplication)
         {
+            UpdateHelper.TryInstallUpdateAndRestart(updatedApplication);
         }
 
         public void Update(string updatedApplication)
         {
+            UpdateHelper.TryInstallUpdateAndRestart(updatedApplication);
         }
 
         public string MainWindowTop()
