@@ -1,0 +1,12 @@
+// Stand-in for the vendor editors' MaskMode: which of the literals and prompt characters a masked text includes.
+namespace Infragistics.Controls.Editors
+{
+	public enum MaskMode
+	{
+		Raw,
+		IncludeLiterals,
+		IncludePromptChars,
+		IncludeBoth,
+		IncludeLiteralsWithPadding
+	}
+}
