@@ -60,6 +60,7 @@ namespace Infragistics.Compression
     public class ZipFile : IEnumerable<ZipEntry>, IDisposable
     {
         private readonly List<ZipEntry> _entries = new List<ZipEntry>();
+        private readonly Stream _stream;
 
         public ZipFile()
         {
@@ -68,6 +69,7 @@ namespace Infragistics.Compression
 
         public ZipFile(Stream stream) : this()
         {
+            _stream = stream;
             using (var archive = new ZipArchive(stream, ZipArchiveMode.Read, true))
             {
                 foreach (var e in archive.Entries) _entries.Add(ZipEntry.Read(e));
@@ -93,6 +95,10 @@ namespace Infragistics.Compression
 
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
-        public void Dispose() { }
+        // Closes the stream the archive was opened from.
+        public void Dispose()
+        {
+            if (_stream != null) _stream.Dispose();
+        }
     }
 }
