@@ -3,12 +3,13 @@ namespace Infragistics.Documents.Reports.Graphics
 	public enum PaintMode
 	{
 		Clip,
-		ClipPath,
-		Draw,
 		Fill,
 		FillStroke,
-		Paint,
-		PaintFill,
 		Stroke,
+		// The names the report's areas draw with: a clipping path, a stroked outline and a filled, outlined shape.
+		ClipPath = Clip,
+		Draw = Stroke,
+		Paint = Stroke,
+		PaintFill = FillStroke,
 	}
 }
