@@ -141,6 +141,10 @@ namespace Infragistics.Documents.Reports.Utils
                 dsDeflate.Write(buffer, 0, buffer.Length);
             }
 
+            // The zlib trailer checksums the uncompressed input.
+            _checksum.Reset();
+            _checksum.Update(buffer, 0, buffer.Length);
+
             // Copy the result back into "buffer"
             buffer = memStream.ToArray();
 
@@ -149,11 +153,6 @@ namespace Infragistics.Documents.Reports.Utils
 
 			// Write the deflated data
             output.Write(buffer, 0, buffer.Length);
-
-            // The checksum is computed over the compressed bytes in buffer, not over the original
-            // input.
-            _checksum.Reset();
-            _checksum.Update(buffer, 0, buffer.Length);
 
             // Written big-endian, high word first, after the data, following the zlib trailer
             // layout.
