@@ -14,11 +14,11 @@ namespace Infragistics.Documents.Reports.XPS
     internal class ImageFactory
     {
         /// <summary>
-        /// Every XPS image in this build is an ImageSilverlight.
+        /// Every XPS image in this build is encoded by the base Image (System.Drawing is there).
         /// </summary>
         public static Image Create(int index, int relationId, Reports.Graphics.Image image, Reports.Graphics.Color transparentColor)
         {
-            return new ImageSilverlight(index, relationId, image, transparentColor);
+            return new Image(index, relationId, image, transparentColor);
         }
     }
 
