@@ -51,6 +51,23 @@ namespace Infragistics.Documents.Reports.Report
 			return element;
 		}
 
+		/// <summary>
+		/// Lays every child out in the composition, each at its attached position (children read it from here).
+		/// </summary>
+		public override MeasureResult Measure(Projection.Composition composition, Graphics.IGraphics graphics, MeasureMode mode)
+		{
+			foreach (Element element in this._content)
+				element.Measure(composition, graphics, MeasureMode.MasterFlush);
+			return base.Measure(composition, graphics, mode);
+		}
+
+		public override void Reset()
+		{
+			foreach (Element element in this._content)
+				element.Reset();
+			base.Reset();
+		}
+
 		public IText AddText(float left, float top, float angle) { return Add(new Text.Text(this._report), left, top, angle); }
 		public IImage AddImage(Graphics.Image image, float left, float top, float angle) { return Add(new Image(this._report, image), left, top, angle); }
 		public IMetafile AddMetafile(Graphics.Metafile metafile, float left, float top, float angle) { return Add(new Metafile(this._report, metafile), left, top, angle); }
