@@ -67,17 +67,17 @@ namespace Infragistics.Reports.Engine
                 // check if we have to move to the next record pass some checks 
                 if (member.AreMembersEmpty)
                 {
-                    // if cannot move get out of the loop
-                    if (!MoveNextRecord())
-                        break;
+                    // if cannot move this level is finished (popped below)
+                    if (MoveNextRecord())
+                    {
+                        // The member is exhausted but another record exists, so its header, detail and
+                        // footer queues are refilled for that record.
+                        member.Refill();
 
-                    // The member is exhausted but another record exists, so its header, detail and
-                    // footer queues are refilled for that record.
-                    member.Refill();
-
-                    // try advance advance
-                    if (DoNextTraverseForward(member))
-                        return true;
+                        // try advance advance
+                        if (DoNextTraverseForward(member))
+                            return true;
+                    }
                 }
                 else
                 {
