@@ -87,12 +87,12 @@ namespace Infragistics.Reports.Engine.Tests
 
             var regions = new[] { new Order { Customer = "North", Amount = 10 }, new Order { Customer = "South", Amount = 20 } };
             var data = Enumerable.Range(1, 60).Select(i => new Order { Customer = "Customer " + i, Amount = i }).ToList();
-            var configuration = new ServiceModelConfiguration
-            {
-                SessionId = "test",
-                ReportDefinition = report,
-                ExternalDataSources = new IExternalDataSource[] { new Orders { Data = data }, new Regions { Data = regions } },
-            };
+            return Process(report, new Orders { Data = data }, new Regions { Data = regions });
+        }
+
+        private static ReportProcessor Process(Report report, params IExternalDataSource[] dataSources)
+        {
+            var configuration = new ServiceModelConfiguration { SessionId = "test", ReportDefinition = report, ExternalDataSources = dataSources };
             var processor = new ReportProcessor(ServiceModelBuilder.Setup(configuration));
 
             // A letter page (8.5 x 11 in, in twips) with half-inch margins leaves 960 pixels of height.
@@ -123,6 +123,36 @@ namespace Infragistics.Reports.Engine.Tests
             var cells = table.Records.Select(r => string.Join("|", r.Fields.Select(f => ((Instance.Label)f.Item).Text)));
             Assert.Equal(new[] { "Region|Amount", "North|10", "South|20" }, cells);
             Assert.Equal("Total 1830", texts.Last());
+        }
+
+        [Fact]
+        public void PrintsEveryGroupWithItsHeaderAndTotal()
+        {
+            // Orders grouped by customer: a header, the amounts and a total for each of three customers, and the report's total.
+            var report = new Report { Name = "Sales", DataSourceName = "Orders" };
+            report.DataSources.Add(new DataSource { Name = "Orders" });
+            var customer = new Group { Name = "Customer" };
+            customer.GroupExpressions.Add(new GroupExpression { Expression = "=Fields.Customer" });
+            customer.Children.Add(new Group { Name = "Detail", IsDetail = true });
+            report.Groups.Add(customer);
+            var sections = new ReportSection[] { new GroupHeaderSection { GroupName = "Customer" }, new DetailSection { GroupName = "Detail" }, new GroupFooterSection { GroupName = "Customer" }, new ReportFooterSection() };
+            var texts = new[] { "=Fields.Customer", "=Fields.Amount", "=\"Total \" & Sum(Fields.Amount)", "=\"All \" & Sum(Fields.Amount)" };
+            for (int i = 0; i < sections.Length; i++)
+            {
+                var label = new Label { Width = new Measure(300, Unit.Pixels), Height = new Measure(20, Unit.Pixels) };
+                label.Bindings.Add(new Binding { Target = "Text", Source = texts[i] });
+                sections[i].Height = new Measure(20, Unit.Pixels);
+                sections[i].Children.Add(label);
+                report.Sections.Add(sections[i]);
+            }
+
+            var data = new[] { "North", "North", "South", "South", "West", "West" }.Select((c, i) => new Order { Customer = c, Amount = i + 1 }).ToList();
+            var processor = Process(report, new Orders { Data = data });
+
+            Instance.Page page = null;
+            processor.GetPage(1, new AsyncReportProcessorAction<Instance.Page> { Result = p => page = p });
+            var printed = page.Sections.SelectMany(s => s.Items).OfType<Instance.Label>().Select(l => l.Text);
+            Assert.Equal(new[] { "North", "1", "2", "Total 3", "South", "3", "4", "Total 7", "West", "5", "6", "Total 11", "All 21" }, printed);
         }
     }
 }
