@@ -1,7 +1,8 @@
 using System.Runtime.CompilerServices;
 
-// Document, IReportExporterEventsNotifier and the engine's other internals are used by its Excel exporter and the viewer's
-// local processing mode.
+// Document, IReportExporterEventsNotifier and the engine's other internals are used by its Excel exporter, the viewer's
+// local processing mode and the report server stand-in.
 [assembly: InternalsVisibleTo("Infragistics.Reports.Excel")]
 [assembly: InternalsVisibleTo("Infragistics.Controls.Reports")]
+[assembly: InternalsVisibleTo("ReportServer")]
 [assembly: InternalsVisibleTo("Infragistics.Reports.Engine.Tests")]

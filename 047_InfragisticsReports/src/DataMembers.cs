@@ -55,9 +55,12 @@ namespace Infragistics.Reports
         public static bool TrySet(DataObject obj, DataProperty property, object value)
         {
             PropertyInfo info = Find(property);
-            if (info != null)
+            MethodInfo setter = info == null ? null : info.GetSetMethod(true);
+
+            // A collection without a setter is read into in place: there is nothing to set.
+            if (setter != null)
             {
-                info.GetSetMethod(true).Invoke(obj, new[] { value });
+                setter.Invoke(obj, new[] { value });
             }
 
             return info != null;

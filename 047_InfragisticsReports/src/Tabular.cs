@@ -34,6 +34,8 @@ namespace Infragistics.Reports
 
                 return this._rowsDefinition;
             }
+
+            private set { DataObjectImpl.SetDataObjectValue(this, RowsDefinitionProperty, value, null, ref this._rowsDefinition); }
         }
 
         internal TabularColumns ColumnsDefinition
@@ -47,6 +49,8 @@ namespace Infragistics.Reports
 
                 return this._columnsDefinition;
             }
+
+            private set { DataObjectImpl.SetDataObjectValue(this, ColumnsDefinitionProperty, value, null, ref this._columnsDefinition); }
         }
 
         public DataCollection<ReportItem> Cells

@@ -1,5 +1,6 @@
 namespace Infragistics.Reports.Client
 {
+    using System;
     using System.Runtime.Serialization;
 
     /// <summary>
@@ -8,5 +9,10 @@ namespace Infragistics.Reports.Client
     [DataContract]
     public class ReportSource
     {
+        /// <summary>
+        /// Gets or sets the address of the report definition (the report a server processes).
+        /// </summary>
+        [DataMember]
+        public Uri DefinitionUri { get; set; }
     }
 }

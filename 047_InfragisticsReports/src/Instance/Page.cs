@@ -8,9 +8,14 @@ namespace Infragistics.Reports.Instance
     public class Page : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports.Instance", "Page", DataTypeKind.Entity, typeof(Page), typeof(ReportItem), null, null, null, null);
+            = new DataType("Infragistics.Reports.Instance", "Page", DataTypeKind.Entity, typeof(Page), typeof(ReportItem), null, t => new Page(), DataMembers.Of("PageNumber", "PageRow", "PageColumn", "HeaderAndFooter", "Sections"), null);
 
         private DataCollection<Section> _sections;
+
+        private Page()
+            : base(null)
+        {
+        }
 
         public Page(PageSettings pageSettings)
             : base(null)
