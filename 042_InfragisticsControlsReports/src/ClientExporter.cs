@@ -75,7 +75,7 @@ namespace Infragistics.Controls.Reports
                 var factory = this.RenderingEngineFactory ?? new RenderingEngineFactory();
                 this.State = ClientExporterState.Downloading;
                 var processor = this._serviceEndpointUri != null
-                    ? factory.CreateRemoteEngine(new ReportSource(), this._serviceEndpointUri)
+                    ? factory.CreateRemoteEngine(new ReportSource { DefinitionUri = this._definitionUri }, this._serviceEndpointUri)
                     : factory.CreateLocalEngine(new LocalReportSource(Infragistics.Controls.Reports.RenderingEngineFactory.LoadDefinition(this._definitionUri, this._definitionStream)), null, this.DataSources.ToList());
                 this.State = ClientExporterState.Processing;
                 var pageSettings = this.PageSettings != null ? this.PageSettings.ToPageSettingsData() : null;

@@ -9,13 +9,13 @@ namespace Infragistics.Controls.Reports
 
     /// <summary>
     /// Creates the report engines of the viewer and its exporters. The local engine is the report engine's ReportProcessor
-    /// over the definition and data given; a remote one needs a report server, which this build has no client for.
+    /// over the definition and data given; the remote one is a client of the report server at the address given.
     /// </summary>
     internal sealed class RenderingEngineFactory : IRenderingEngineFactory
     {
         public IReportProcessor CreateRemoteEngine(ReportSource reportSource, Uri reportServerUri)
         {
-            throw new ReportViewerException("Processing on a report server (" + reportServerUri + ") is not available; use ClientRenderSettings.");
+            return new RemoteReportProcessor(reportSource, reportServerUri);
         }
 
         public IReportProcessor CreateLocalEngine(ReportSource reportSource, Assembly reportAssembly, IEnumerable<IExternalDataSource> externalDataSources)

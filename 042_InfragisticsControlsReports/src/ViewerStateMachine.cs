@@ -343,7 +343,7 @@ namespace Infragistics.Controls.Reports
         {
             if (this.ProcessingMode == ReportProcessingMode.Remote)
             {
-                return this.RenderingEngineFactory.CreateRemoteEngine(new ReportSource(), this.ServerUri);
+                return this.RenderingEngineFactory.CreateRemoteEngine(new ReportSource { DefinitionUri = this.DefinitionUri }, this.ServerUri);
             }
 
             var definition = this.ReportDefinition ?? Infragistics.Controls.Reports.RenderingEngineFactory.LoadDefinition(this.DefinitionUri, this.DefinitionStream);
