@@ -1,0 +1,58 @@
+namespace Infragistics.Reports.Engine.Tests
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Net;
+    using System.Net.Sockets;
+    using Infragistics.Controls.Reports;
+    using Infragistics.Reports.Client;
+    using ReportServer;
+    using Xunit;
+
+    public class RemoteReportProcessorTests
+    {
+        // The page count and the texts of all pages, in order.
+        private static Tuple<int, string[]> Pages(IReportProcessor processor)
+        {
+            int count = 0;
+            processor.PageCount(new AsyncReportProcessorAction<int> { Result = pages => count = pages });
+            IEnumerable<Instance.Page> range = null;
+            processor.GetPageRange("1-" + count, new AsyncReportProcessorAction<IEnumerable<Instance.Page>> { Result = pages => range = pages });
+            var labels = range.SelectMany(p => p.Sections).SelectMany(s => s.Items.Concat(s.Items.OfType<Instance.Table>().SelectMany(t => t.Records).SelectMany(r => r.Fields).Select(f => f.Item)));
+            return Tuple.Create(count, labels.OfType<Instance.Label>().Select(l => l.Text).ToArray());
+        }
+
+        [Fact]
+        public void AReportProcessedOnTheReportServerGivesTheLocalEnginesPages()
+        {
+            var local = ReportProcessorTests.ProcessOrdersReport();
+            var expected = Pages(local);
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            using (var server = new ReportServerHost(port))
+            {
+                var definitionUri = new Uri("http://localhost/Reports/Orders.igr");
+                server.Publish(definitionUri, local.ReportDefinition, local.Configuration.ExternalDataSources);
+                var remote = new RenderingEngineFactory().CreateRemoteEngine(new ReportSource { DefinitionUri = definitionUri }, server.ServiceUri);
+                remote.ProcessReport(new Dictionary<string, string>(), new PageSettingsData { Width = 12240, Height = 15840, LeftMargin = 720, TopMargin = 720, RightMargin = 720, BottomMargin = 720 });
+
+                var actual = Pages(remote);
+                remote.CloseProcessor();
+                Assert.Equal(3, actual.Item1);
+                Assert.Equal(expected.Item1, actual.Item1);
+                Assert.Equal(expected.Item2, actual.Item2);
+                Assert.Contains("Page 2 of 3", actual.Item2);
+                Assert.Contains("North", actual.Item2);
+
+                // A report the server doesn't serve: its error comes back as a report server error.
+                var unknown = new RenderingEngineFactory().CreateRemoteEngine(new ReportSource { DefinitionUri = new Uri("http://localhost/Reports/None.igr") }, server.ServiceUri);
+                var error = Assert.Throws<ReportServerException>(() => unknown.ProcessReport(null, null));
+                Assert.Contains("None.igr", error.Message);
+            }
+        }
+    }
+}
