@@ -99,9 +99,12 @@ namespace Infragistics.Controls.Reports
             this.Run(process, callback);
         }
 
+        /// <summary>
+        /// Cancels the processing on the server; without a session there is nothing to cancel.
+        /// </summary>
         public void CancelProcessing(bool cleanReportResources, IAsyncReportProcessorAction<bool> callback)
         {
-            this.Answer(() => this.Call(asyncCallback => this._service.BeginCancel(this.Session.Token, cleanReportResources, asyncCallback, null), result =>
+            this.Answer(() => this._session == null || this.Call(asyncCallback => this._service.BeginCancel(this.Session.Token, cleanReportResources, asyncCallback, null), result =>
             {
                 this._service.EndCancel(result);
                 this._hasEndedCancelProcessing = true;
@@ -176,11 +179,7 @@ namespace Infragistics.Controls.Reports
         /// </summary>
         public void CloseProcessor()
         {
-            if (this._session != null)
-            {
-                this.CancelProcessing(true, null);
-            }
-
+            this.CancelProcessing(true, null);
             this._channelFactory.Close();
         }
 
