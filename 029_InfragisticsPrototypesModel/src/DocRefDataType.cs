@@ -31,7 +31,7 @@ namespace Infragistics.Prototypes.Model
         /// </summary>
         public static DataProperty DocumentIdExtensionProperty =
             DataProperty.Create(Instance, "DocumentId", typeof(DocRef), null,
-                DataPropertyFlags.ReadWrite | DataPropertyFlags.NotPersistent);
+                DataPropertyFlags.ReadWrite | DataPropertyFlags.NotPersistent | DataPropertyFlags.Extension);
 
         #endregion // Extension properties
 
