@@ -5,6 +5,8 @@ using Infragistics.Models.Data.Adapters;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Flows;
+using Infragistics.Prototypes.Services;
+using Infragistics.Prototypes.Services.Impl.Repository;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -59,6 +61,21 @@ namespace Infragistics.Prototypes.Model.Tests
 			_output.WriteLine(xml);
 			var copy = DataXmlReader.LoadFromString<Project>(xml);
 			Assert.Equal(new[] { "Home.screen" }, copy.Files.Select(f => f.Name));
+		}
+
+		[Fact]
+		public void TheMemoryRepositoryAnswersTheParentProjectFromItsStore()
+		{
+			// As the Player's loader: the project goes into the memory repository, then the parent of a screen is asked for.
+			var repository = new MemoryRepositoryServices(null);
+			repository.Create(new Files.File { Name = "Demo.proj", Content = new DocRef("/work/Demo/Demo.proj") }, RepositoryOptions.Detached, Project.CreateProject("1.0"));
+			AsyncResult<LoadResult> found = null, missing = null;
+			repository.LoadParentProject(new DocRef("/work/Demo/Screens/Home.screen"), result => found = result);
+			repository.LoadParentProject(new DocRef("/other/Home.screen"), result => missing = result);
+			var project = (Project)found.Data.DataObject;
+			Assert.Equal(new DocRef("/work/Demo/Demo.proj"), project.Reference);
+			Assert.Equal(project.Reference, project.ProjectFile.Content);
+			Assert.True(missing.Is(ServiceError.DocumentDoesNotExist));
 		}
 
 		[Fact]

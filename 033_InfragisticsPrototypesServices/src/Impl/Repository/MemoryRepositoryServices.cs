@@ -563,12 +563,27 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
         #region LoadParentProject
         
         /// <summary>
-        /// Does nothing in the memory repository.
+        /// Loads the saved project nearest above the reference: the one whose folder holds the
+        /// reference (a file or a folder) and lies deepest. Without one, DocumentDoesNotExist.
         /// </summary>
         /// <param name="reference"></param>
         /// <param name="callback"></param>
         public void LoadParentProject(DocRef reference, AsyncCallback<LoadResult> callback)
         {
+            var projectRef = (from pair in _fileDataObjectMapping
+                              where pair.Value is Project
+                              let folder = pair.Key.FullName.Substring(0, pair.Key.FullName.LastIndexOfAny(new[] { '\\', '/' }) + 1)
+                              where (reference.FullName + FileExtensions.Separator).StartsWith(folder, StringComparison.OrdinalIgnoreCase)
+                              orderby folder.Length descending
+                              select pair.Key).FirstOrDefault();
+            if (projectRef == null)
+            {
+                callback.Error<LoadResult, ServiceError>(ServiceError.DocumentDoesNotExist);
+                return;
+            }
+
+            // As the local repository, the loaded project gets a saved file for its reference.
+            Load(new File { Name = Path.GetFileName(projectRef.FullName), Content = projectRef }, RepositoryOptions.Tracked, callback);
         }
         #endregion //LoadParentProject
                 
