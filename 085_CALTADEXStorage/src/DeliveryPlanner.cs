@@ -145,6 +145,16 @@ namespace CALTADEX.Storage
 
         public void Clear()
         {
+            CurrentScope = null;
+            ServiceAreas.Clear();
+            BasicDeliveryRoutes.Clear();
+            BasicVehicles.Clear();
+            VehiclesToAreas.Clear();
+            VehiclesToBannedAreas.Clear();
+            BasicDeliveryOrders.Clear();
+            UpdateCurrentDeliveryRoutes();
+            UpdateCurrentVehicles();
+            UpdateCurrentDeliveryOrders();
         }
 
         private List<ServiceAreaRef> ServiceAreas = new List<ServiceAreaRef>();
