@@ -218,6 +218,14 @@ namespace CALTADEX.Storage
         }
         public void Update()
         {
+            Update(null);
+        }
+        /// <summary>
+        /// Loads the list; with a document given, its row is then made active and scrolled into
+        /// view. Rows are matched by Id, as the response brings its own refs.
+        /// </summary>
+        void Update(DocumentRef Document)
+        {
             // With no storage address set, Update does nothing and the grid keeps its current
             // rows.
             if (StorageRequest.DefaultUrl == null) return;
@@ -257,6 +265,12 @@ namespace CALTADEX.Storage
                                 Dispatcher.BeginInvoke(() =>
                                 {
                                     ContentGrid.ItemsSource = OriginalList;
+                                    foreach (DocumentRef d in OriginalList)
+                                        if (Document != null && d.Id == Document.Id)
+                                        {
+                                            ContentGrid.ActiveItem = d;
+                                            Dispatcher.BeginInvoke(() => ContentGrid.ScrollCellIntoView(ContentGrid.ActiveCell));
+                                        }
                                     Success();
                                 });
                             }
@@ -269,7 +283,7 @@ namespace CALTADEX.Storage
         public DocumentRef CurrentDocument 
         {
             get{return ContentGrid.ActiveCell == null ? null : ContentGrid.ActiveCell.Row.Data as DocumentRef;} 
-            set{}
+            set{Update(value);}
         }
         /// <summary>
         /// A new document gets a fresh Guid and today's date before its form opens; the list is
