@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
 
 namespace Infragistics.Prototypes.Extensions
 {
@@ -109,6 +110,12 @@ namespace Infragistics.Prototypes.Extensions
             field = value;
             RaisePropertyChanged(propertyNames);
             return true;
+        }
+
+        /// <summary>SetValue called without names, from a property's setter: raises that property.</summary>
+        protected bool SetValue<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+        {
+            return SetValue(ref field, value, new[] { propertyName });
         }
 
         /// <summary>SetValue naming the properties to raise by lambdas (() =&gt; Name).</summary>

@@ -44,6 +44,7 @@ namespace Infragistics.Prototypes.Shell.Licensing
             LicensedDialogClose += OnLicensedDialogClose;
             ActivateFromPendingDaysBox += OnActivateFromPendingDaysBox;
             PendingDaysTopClickedCommand += OnPendingDaysTopClickedCommand;
+            EnterProductKeyDialog += OnEnterProductKeyDialog;
             ShowKeyInvalidMessage = false;
         }
 
