@@ -69,7 +69,7 @@ namespace Infragistics.Prototypes.Model.Files
         /// <summary>
         /// Identifies the Source attached extension property.
         /// </summary>
-        public static readonly DataProperty SourceExtensionProperty = DataProperty.Create(File.DataTypeInstance, "Source", typeof(global::Infragistics.Prototypes.Model.Files.File), null, DataPropertyFlags.Hidden | DataPropertyFlags.Extension);
+        public static readonly DataProperty SourceExtensionProperty = DataProperty.Create(File.DataTypeInstance, "Source", typeof(global::Infragistics.Prototypes.Model.Files.File), null, DataPropertyFlags.Hidden | DataPropertyFlags.Extension | DataPropertyFlags.NotSetParent);
 
         private DateTime _created;
         private string _name;
