@@ -141,7 +141,35 @@ namespace Infragistics.Controls.Grids
 
 		protected override ColumnContentProviderBase GenerateContentProvider()
 		{
-			return null;
+			return ItemTemplate == null ? null : new TemplateColumnContentProvider(this);
+		}
+	}
+
+	/// <summary>Shows a template column's cell as its template over the row's data, in a cell control.</summary>
+	internal class TemplateColumnContentProvider : ColumnContentProviderBase
+	{
+		private readonly TemplateColumn _column;
+
+		internal TemplateColumnContentProvider(TemplateColumn column)
+		{
+			_column = column;
+		}
+
+		public override FrameworkElement ResolveDisplayElement(Cell cell, Binding cellBinding)
+		{
+			return Present(cell, _column.ItemTemplate);
+		}
+
+		protected override FrameworkElement ResolveEditorControl(Cell cell, object editorValue, double availableWidth, double availableHeight, Binding editorBinding)
+		{
+			return Present(cell, _column.EditorTemplate ?? _column.ItemTemplate);
+		}
+
+		private static FrameworkElement Present(Cell cell, DataTemplate template)
+		{
+			var control = new CellControl { Content = cell.Row.Data, ContentTemplate = template, Cell = cell };
+			cell.Control = control;
+			return control;
 		}
 	}
 
