@@ -2,6 +2,7 @@ namespace Infragistics.Reports
 {
     using System.Runtime.CompilerServices;
     using Infragistics.Models.Data;
+    using Infragistics.Models.Data.Serialization;
 
     /// <summary>
     /// Sets a property of a report item (the target path) from an expression (the source).
@@ -9,13 +10,33 @@ namespace Infragistics.Reports
     public class Binding : DataObject
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "Binding", DataTypeKind.Entity, typeof(Binding), typeof(DataObject), null, t => new Binding(), null, null);
+            = new DataType("Infragistics.Reports", "Binding", DataTypeKind.Entity, typeof(Binding), typeof(DataObject), null, t => new Binding(), DataMembers.Of("Source", "Target"), null);
 
         private static readonly ConditionalWeakTable<Binding, object> Expressions = new ConditionalWeakTable<Binding, object>();
 
         public override DataType GetDataType()
         {
             return DataTypeInstance;
+        }
+
+        protected override void WriteValues(IDataPropertyWriter writer)
+        {
+            DataMembers.Write(this, writer);
+            base.WriteValues(writer);
+        }
+
+        protected override object GetValue(DataProperty property, bool createDefaultInstance)
+        {
+            object value;
+            return DataMembers.TryGet(this, property, out value) ? value : base.GetValue(property, createDefaultInstance);
+        }
+
+        protected override void SetValue(DataProperty property, object value)
+        {
+            if (!DataMembers.TrySet(this, property, value))
+            {
+                base.SetValue(property, value);
+            }
         }
 
         /// <summary>

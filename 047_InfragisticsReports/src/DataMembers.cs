@@ -9,8 +9,8 @@ namespace Infragistics.Reports
     /// <summary>
     /// Declares properties of a model class (through their static XProperty field where the class has one) as the
     /// members of its <see cref="DataType"/> and reads and sets them for Models.Data, so that the processed report
-    /// survives the XML round trip of the report storage and the report document finds the items of the definition
-    /// that processed items refer to.
+    /// survives the XML round trip of the report storage, the report document finds the items of the definition
+    /// that processed items refer to, and a report definition file (.igr) loads.
     /// </summary>
     internal static class DataMembers
     {

@@ -1,6 +1,7 @@
 namespace Infragistics.Reports
 {
     using Infragistics.Models.Data;
+    using Infragistics.Models.Data.Serialization;
 
     /// <summary>
     /// A data source of a report definition, named so that data regions and expressions can refer to it.
@@ -8,11 +9,31 @@ namespace Infragistics.Reports
     public class DataSource : DataObject
     {
         public static readonly DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "DataSource", DataTypeKind.Entity, typeof(DataSource), typeof(DataObject), null, t => new DataSource(), null, null);
+            = new DataType("Infragistics.Reports", "DataSource", DataTypeKind.Entity, typeof(DataSource), typeof(DataObject), null, t => new DataSource(), DataMembers.Of("Name"), null);
 
         public override DataType GetDataType()
         {
             return DataTypeInstance;
+        }
+
+        protected override void WriteValues(IDataPropertyWriter writer)
+        {
+            DataMembers.Write(this, writer);
+            base.WriteValues(writer);
+        }
+
+        protected override object GetValue(DataProperty property, bool createDefaultInstance)
+        {
+            object value;
+            return DataMembers.TryGet(this, property, out value) ? value : base.GetValue(property, createDefaultInstance);
+        }
+
+        protected override void SetValue(DataProperty property, object value)
+        {
+            if (!DataMembers.TrySet(this, property, value))
+            {
+                base.SetValue(property, value);
+            }
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 namespace Infragistics.Reports
 {
     using Infragistics.Models.Data;
+    using Infragistics.Models.Data.Serialization;
 
     /// <summary>
     /// A level of grouping of the report or a table: its keys, filters, sorting and nested groups.
@@ -8,11 +9,31 @@ namespace Infragistics.Reports
     public class Group : DataObject
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "Group", DataTypeKind.Entity, typeof(Group), typeof(DataObject), null, t => new Group(), null, null);
+            = new DataType("Infragistics.Reports", "Group", DataTypeKind.Entity, typeof(Group), typeof(DataObject), null, t => new Group(), DataMembers.Of("Name", "IsDetail"), null);
 
         public override DataType GetDataType()
         {
             return DataTypeInstance;
+        }
+
+        protected override void WriteValues(IDataPropertyWriter writer)
+        {
+            DataMembers.Write(this, writer);
+            base.WriteValues(writer);
+        }
+
+        protected override object GetValue(DataProperty property, bool createDefaultInstance)
+        {
+            object value;
+            return DataMembers.TryGet(this, property, out value) ? value : base.GetValue(property, createDefaultInstance);
+        }
+
+        protected override void SetValue(DataProperty property, object value)
+        {
+            if (!DataMembers.TrySet(this, property, value))
+            {
+                base.SetValue(property, value);
+            }
         }
 
         private DataCollection<Group> _children;

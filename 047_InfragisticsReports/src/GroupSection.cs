@@ -8,7 +8,7 @@ namespace Infragistics.Reports
     public class GroupSection : ReportSection
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "GroupSection", DataTypeKind.Entity, typeof(GroupSection), typeof(ReportSection), null, t => new GroupSection(), null, null);
+            = new DataType("Infragistics.Reports", "GroupSection", DataTypeKind.Entity, typeof(GroupSection), typeof(ReportSection), null, t => new GroupSection(), DataMembers.Of("GroupName"), null);
 
         public override DataType GetDataType()
         {

@@ -9,7 +9,7 @@ namespace Infragistics.Reports
     public class Label : ReportItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "Label", DataTypeKind.Entity, typeof(Label), typeof(ReportItem), null, t => new Label(), DataMembers.Of("Foreground", "Background"), null);
+            = new DataType("Infragistics.Reports", "Label", DataTypeKind.Entity, typeof(Label), typeof(ReportItem), null, t => new Label(), DataMembers.Of("Text", "Foreground", "Background"), null);
 
         public static readonly DataProperty ForegroundProperty = DataProperty.Create(DataTypeInstance, "Foreground", typeof(Color), new Color("#FF000000"), DataPropertyFlags.None);
         public static readonly DataProperty BackgroundProperty = DataProperty.Create(DataTypeInstance, "Background", typeof(Color), new Color("#00FFFFFF"), DataPropertyFlags.None);

@@ -9,7 +9,7 @@ namespace Infragistics.Reports
     public class Report : ReportItem, IDataRegion
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "Report", DataTypeKind.Entity, typeof(Report), typeof(ReportItem), null, t => new Report(), DataMembers.Of("Sections"), null);
+            = new DataType("Infragistics.Reports", "Report", DataTypeKind.Entity, typeof(Report), typeof(ReportItem), null, t => new Report(), DataMembers.Of("Sections", "Version", "DataSourceName", "DataSources", "Groups"), null);
 
         private DataCollection<Section> _sections;
         private DataCollection<Group> _groups;
@@ -37,6 +37,11 @@ namespace Infragistics.Reports
         /// Gets or sets the name of the data source the report body repeats over; empty for a report without data.
         /// </summary>
         public string DataSourceName { get; set; }
+
+        /// <summary>
+        /// Gets or sets the version of the definition format, which the report loader checks in a definition file.
+        /// </summary>
+        public string Version { get; set; }
 
         /// <summary>
         /// Gets or sets the settings of the report's design surface; null when the report has none.

@@ -11,7 +11,7 @@ namespace Infragistics.Reports
     public abstract class ReportItem : ModelItem, IBindable
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "ReportItem", DataTypeKind.Entity, typeof(ReportItem), typeof(ModelItem), null, null, null, null);
+            = new DataType("Infragistics.Reports", "ReportItem", DataTypeKind.Entity, typeof(ReportItem), typeof(ModelItem), null, null, DataMembers.Of("Name", "Left", "Top", "Width", "Height", "Bindings"), null);
 
         private DataCollection<Binding> _bindings;
 

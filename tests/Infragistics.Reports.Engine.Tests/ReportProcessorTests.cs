@@ -33,6 +33,14 @@ namespace Infragistics.Reports.Engine.Tests
             }
         }
 
+        private sealed class Customers : Orders
+        {
+            public override string DataSourceName
+            {
+                get { return "Customers"; }
+            }
+        }
+
         // A table of two columns over the regions: a header row and a detail row repeated for every region (its group).
         private static Table RegionsTable()
         {
@@ -98,6 +106,30 @@ namespace Infragistics.Reports.Engine.Tests
             // A letter page (8.5 x 11 in, in twips) with half-inch margins leaves 960 pixels of height.
             processor.ProcessReport(new Dictionary<string, string>(), new PageSettingsData { Width = 12240, Height = 15840, LeftMargin = 720, TopMargin = 720, RightMargin = 720, BottomMargin = 720 });
             return processor;
+        }
+
+        [Fact]
+        public void ListsTheCustomersOfTheDeliveryClientsReportDefinition()
+        {
+            // The definition file that the delivery client's report viewer loads (085 Reports/Customers.igr), over customers
+            // named as its CustomersSource names them.
+            var report = new ReportLoader(typeof(ReportProcessorTests).Assembly.GetManifestResourceStream("Customers.igr")).LoadReport();
+            var names = Enumerable.Range(0, 500).Select(i => "Customer " + i).ToList();
+            var configuration = new ServiceModelConfiguration
+            {
+                SessionId = "customers",
+                ReportDefinition = report,
+                ExternalDataSources = new IExternalDataSource[] { new Customers { Data = names.Select(name => new { Name = name }).ToList() } },
+            };
+            var processor = new ReportProcessor(ServiceModelBuilder.Setup(configuration));
+            processor.ProcessReport(new Dictionary<string, string>(), new PageSettingsData { Width = 12240, Height = 15840, LeftMargin = 720, TopMargin = 720, RightMargin = 720, BottomMargin = 720 });
+
+            int pageCount = 0;
+            processor.PageCount(new AsyncReportProcessorAction<int> { Result = count => pageCount = count });
+            List<Instance.Page> pages = null;
+            processor.GetPageRange("1-" + pageCount, new AsyncReportProcessorAction<IEnumerable<Instance.Page>> { Result = range => pages = range.ToList() });
+            var texts = pages.SelectMany(p => p.Sections).SelectMany(s => s.Items).OfType<Instance.Label>().Select(l => l.Text).ToList();
+            Assert.Equal(new[] { "Customers" }.Concat(names), texts);
         }
 
         [Fact]
