@@ -16,7 +16,7 @@ namespace CALTADEX.Client
             InitializeComponent();
             Loaded += (sender, args) =>
             {
-                MainFrame.Navigate(new Uri("/CALTADEX.Storage;component/Entities.xaml", UriKind.Relative));
+                MainFrame.Navigate(new Uri("/CALTADEX.Storage.Client;component/Entities.xaml", UriKind.Relative));
                 try
                 {
                     using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())

@@ -60,7 +60,7 @@ namespace CALTADEX.Storage
             Source.ItemsSource = Customers.Customers;
             RenderSettings.DataSources.Add(Source);
 
-            RenderSettings.DefinitionUri=new Uri("/CALTADEX.Storage;component/Reports/Customers.igr", UriKind.Relative);
+            RenderSettings.DefinitionUri=new Uri("/CALTADEX.Storage.Client;component/Reports/Customers.igr", UriKind.Relative);
 
             // Clearing first makes the viewer re-render even if settings were set before.
             Viewer.RenderSettings = null;
