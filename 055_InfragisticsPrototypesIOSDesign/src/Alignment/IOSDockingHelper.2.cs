@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
     /// <summary>
     /// Helper class with functions related IOS Docking process.
     /// </summary>
-    public static class IOSDockingHelper
+    public static partial class IOSDockingHelper
     {
         /// <summary>
         /// How far outside the docking rectangle an edge may be and still dock to a corner.
@@ -93,60 +93,6 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
         {
             // A null page counts as not landscape, so callers get the default height.
             return page != null && page.Device.Orientation == DeviceOrientation.Landscape && DeviceInfo.IsIphone(page.Device.Id);
-        }
-
-        public static bool IsSmallIPhoneLandscape(Page page)
-        {
-            // A null page is treated as not small.
-            if (page != null)
-            {
-                // small iPhone is every iPhone except iPhone 6+, in landscape orientation
-                bool isSmallIPhone = page.Device.Orientation == DeviceOrientation.Landscape
-                    && DeviceInfo.IsIphone(page.Device.Id)
-                    && page.CurrentDevice.GetDeviceDescriptionForViewport(page.Content.Viewbox.ActualSize) != "iPhone 6 Plus";
-
-                return isSmallIPhone;
-            }
-
-            return false;
-        }
-
-        public static bool ShouldContainerOfferDockingRule(DataObjectTreeNode element, Rect targetArea)
-        {
-            var current = element;
-            IEditableContainer hostContainer = null;
-            while (current != null)
-            {
-                // Reaching Content or Layer before any editable container allows docking.
-                if (current.Model is Content || current.Model is Layer)
-                {
-                    return true;
-                }
-
-                var horService = current.Model as IEditableContainer;
-                if (horService != null)
-                {
-                    hostContainer = horService;
-                    break;
-                }
-
-                current = current.Parent;
-            }
-
-            if (hostContainer == null)
-            {
-                return true;
-            }
-
-            // A container with an explicit content width or height (not NaN) never offers docking.
-            if (!Double.IsNaN(Viewbox.GetContentWidth(current.Model)) ||
-                !Double.IsNaN(Viewbox.GetContentHeight(current.Model)))
-            {
-                return false;
-            }
-
-            // Otherwise the target area must lie inside the container bounds.
-            return current.Bounds.Contains(targetArea);
         }
 
         public static Corner PerformCornerDocking(Rect movingRect, Rect dockRect, out Coordinate leftCorrection, out Coordinate topCorrection, out int x, out int y)

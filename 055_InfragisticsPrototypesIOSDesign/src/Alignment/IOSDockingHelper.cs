@@ -9,39 +9,8 @@ using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.IOS.Design.Alignment
 {
-	public static class IOSDockingHelper
+	public static partial class IOSDockingHelper
 	{
-		public static bool IsInsideRepeater(DataObjectTreeNode element)
-		{
-			// Tests the element and each ancestor, stopping before the root.
-			while (element.Parent != null)
-			{
-				if (element.Model is ListItemContent)
-				{
-					return true;
-				}
-
-				element = element.Parent;
-			}
-			return false;
-		}
-
-		public static Content GetContent(DataObjectTreeNode element)
-		{
-			Content ret = null;
-
-			// Starts at the parent, so the element itself is never returned. Returns null when no
-			// ancestor is Content.
-			var node = element.Parent;
-			while (ret == null && node != null)
-			{
-				ret = node.Model as Content;
-				node = node.Parent;
-			}
-
-			return ret;
-		}
-
 		public static bool IsSmallIPhoneLandscape(Page page)
 		{
 			// A null page is treated as not small.
@@ -56,65 +25,6 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
 			}
 
 			return false;
-		}
-
-		public static Corner PerformCornerDocking(Rect movingRect, Rect dockRect, out double leftCorrection, out double topCorrection, out int x,
-			out int y)
-		{
-			// Tolerance is 5 outside and 20 inside the dock edge, inclusive. Example: dock left 0
-			// accepts a moving left edge from -5 to 20.
-			bool dockLeft = InBetween(movingRect.Left, dockRect.Left - 5, dockRect.Left + 20);
-			bool dockRight = InBetween(movingRect.Right, dockRect.Right - 20, dockRect.Right + 5);
-			bool dockTop = InBetween(movingRect.Top, dockRect.Top - 5, dockRect.Top + 20);
-			bool dockBottom = InBetween(movingRect.Bottom, dockRect.Bottom - 20, dockRect.Bottom + 5);
-			// Checked in order TopLeft, BottomLeft, TopRight, BottomRight, and the first match
-			// wins. x and y give the moving rectangle's new top-left.
-			if (dockLeft && dockTop)
-			{
-				leftCorrection = Math.Abs(movingRect.Left - dockRect.Left);
-				topCorrection = Math.Abs(movingRect.Top - dockRect.Top);
-
-				x = (int)dockRect.Left;
-				y = (int)dockRect.Top;
-				return Corner.TopLeft;
-			}
-
-			if (dockLeft && dockBottom)
-			{
-				leftCorrection = Math.Abs(movingRect.Left - dockRect.Left);
-				topCorrection = Math.Abs(movingRect.Top - dockRect.Top);
-
-				x = (int)dockRect.Left;
-				y = (int)(dockRect.Bottom - movingRect.Height);
-				return Corner.BottomLeft;
-			}
-
-			if (dockRight && dockTop)
-			{
-				leftCorrection = Math.Abs(movingRect.Right - dockRect.Right);
-				topCorrection = Math.Abs(movingRect.Top - dockRect.Top);
-
-				x = (int)(dockRect.Right - movingRect.Width);
-				y = (int)dockRect.Top;
-				return Corner.TopRight;
-			}
-
-			if (dockRight && dockBottom)
-			{
-				leftCorrection = Math.Abs(movingRect.Right - dockRect.Right);
-				topCorrection = Math.Abs(movingRect.Top - dockRect.Top);
-
-				x = (int)(dockRect.Right - movingRect.Width);
-				y = (int)(dockRect.Bottom - movingRect.Height);
-				return Corner.BottomRight;
-			}
-
-			// No corner matched, so every output is zero.
-			leftCorrection = 0;
-			topCorrection = 0;
-			x = 0;
-			y = 0;
-			return Corner.None;
 		}
 
 		public static bool ShouldContainerOfferDockingRule(DataObjectTreeNode element, Rect targetArea)
@@ -154,32 +64,5 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
 			// Otherwise the target area must lie inside the container bounds.
 			return current.Bounds.Contains(targetArea);
 		}
-
-		#region Implementation
-
-		private static bool InBetween(double value, double min, double max)
-		{
-			if (value >= min && value <= max)
-			{
-				return true;
-			}
-
-			return false;
-		}
-
-		#endregion Implementation
-
-		#region Nested types
-
-		public enum Corner
-		{
-			None,
-			TopLeft,
-			TopRight,
-			BottomLeft,
-			BottomRight,
-		}
-
-		#endregion Nested types
 	}
 }

@@ -3,7 +3,6 @@ using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Controls;
 using Infragistics.Prototypes.Controls.Converters;
 using Infragistics.Prototypes.Documents.Views;
-using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames;
 using Infragistics.Prototypes.IOS.Design.Services;
 using Infragistics.Prototypes.IOS.Model;
