@@ -118,14 +118,7 @@ namespace Infragistics.Reports.Engine.Tests
             // named as its CustomersSource names them.
             var report = new ReportLoader(typeof(ReportProcessorTests).Assembly.GetManifestResourceStream("Customers.igr")).LoadReport();
             var names = Enumerable.Range(0, 500).Select(i => "Customer " + i).ToList();
-            var configuration = new ServiceModelConfiguration
-            {
-                SessionId = "customers",
-                ReportDefinition = report,
-                ExternalDataSources = new IExternalDataSource[] { new Customers { Data = names.Select(name => new { Name = name }).ToList() } },
-            };
-            var processor = new ReportProcessor(ServiceModelBuilder.Setup(configuration));
-            processor.ProcessReport(new Dictionary<string, string>(), new PageSettingsData { Width = 12240, Height = 15840, LeftMargin = 720, TopMargin = 720, RightMargin = 720, BottomMargin = 720 });
+            var processor = Process(report, new Customers { Data = names.Select(name => new { Name = name }).ToList() });
 
             int pageCount = 0;
             processor.PageCount(new AsyncReportProcessorAction<int> { Result = count => pageCount = count });
