@@ -3,7 +3,6 @@ namespace Infragistics.Controls.Editors
 {
 	public enum MaskMode
 	{
-		Raw,
 		IncludeLiterals,
 		IncludePromptChars,
 		IncludeBoth,
