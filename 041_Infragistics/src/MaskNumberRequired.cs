@@ -60,24 +60,6 @@ namespace Infragistics
 
         #endregion MaskTemplate
 
-        #region ContainsMask
-
-        /// <summary>
-        /// "0" is a required digit as well, as the time mask "00:00" writes it.
-        /// </summary>
-        public override int ContainsMask(string mask)
-        {
-            if (!string.IsNullOrEmpty(mask) && mask[0] == '0')
-            {
-                MaskTemplateValue = mask.Substring(0, 1);
-                return 1;
-            }
-
-            return base.ContainsMask(mask);
-        }
-
-        #endregion ContainsMask
-
         #endregion Public Overrides Methods and Properties         
     }
 }

@@ -9,7 +9,7 @@ namespace InfragisticsSL5.Controls.Editors.Tests
         [Fact]
         public void TimeMaskTakesDigitsAndRefusesALetter()
         {
-            var mask = MaskedText.Create("00:00");
+            var mask = MaskedText.Create("##:##");
             var text = MaskedText.Apply(mask, "");
             var caret = 0;
             foreach (var key in "12x34")
