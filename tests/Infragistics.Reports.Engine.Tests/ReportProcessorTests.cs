@@ -18,7 +18,7 @@ namespace Infragistics.Reports.Engine.Tests
             public decimal Amount { get; set; }
         }
 
-        private class Orders : IExternalDataSource
+        internal class Orders : IExternalDataSource
         {
             public virtual string DataSourceName
             {
@@ -101,7 +101,7 @@ namespace Infragistics.Reports.Engine.Tests
             return Process(report, new Orders { Data = data }, new Regions { Data = regions });
         }
 
-        private static ReportProcessor Process(Report report, params IExternalDataSource[] dataSources)
+        internal static ReportProcessor Process(Report report, params IExternalDataSource[] dataSources)
         {
             var configuration = new ServiceModelConfiguration { SessionId = "test", ReportDefinition = report, ExternalDataSources = dataSources };
             var processor = new ReportProcessor(ServiceModelBuilder.Setup(configuration));
@@ -153,10 +153,10 @@ namespace Infragistics.Reports.Engine.Tests
             Assert.Equal("Total 1830", texts.Last());
         }
 
-        [Fact]
-        public void PrintsEveryGroupWithItsHeaderAndTotal()
+        // Orders grouped by customer: a header, the amounts (on lines of the height given) and a total for each customer, and
+        // the report's total.
+        internal static Report SalesReport(double detailHeight)
         {
-            // Orders grouped by customer: a header, the amounts and a total for each of three customers, and the report's total.
             var report = new Report { Name = "Sales", DataSourceName = "Orders" };
             report.DataSources.Add(new DataSource { Name = "Orders" });
             var customer = new Group { Name = "Customer" };
@@ -169,13 +169,19 @@ namespace Infragistics.Reports.Engine.Tests
             {
                 var label = new Label { Width = new Measure(300, Unit.Pixels), Height = new Measure(20, Unit.Pixels) };
                 label.Bindings.Add(new Binding { Target = "Text", Source = texts[i] });
-                sections[i].Height = new Measure(20, Unit.Pixels);
+                sections[i].Height = new Measure(i == 1 ? detailHeight : 20, Unit.Pixels);
                 sections[i].Children.Add(label);
                 report.Sections.Add(sections[i]);
             }
 
+            return report;
+        }
+
+        [Fact]
+        public void PrintsEveryGroupWithItsHeaderAndTotal()
+        {
             var data = new[] { "North", "North", "South", "South", "West", "West" }.Select((c, i) => new Order { Customer = c, Amount = i + 1 }).ToList();
-            var processor = Process(report, new Orders { Data = data });
+            var processor = Process(SalesReport(20), new Orders { Data = data });
 
             Instance.Page page = null;
             processor.GetPage(1, new AsyncReportProcessorAction<Instance.Page> { Result = p => page = p });
