@@ -49,7 +49,8 @@ namespace ReportServer
                     this._sessions[token] = processor;
                 }
 
-                return new ReportData { Token = token, ReportDefinition = DataXmlWriter.SaveToString(processor.ReportDefinition, null) };
+                // Every object of the definition goes out with its id: the pages that processing makes refer to them by it.
+                return new ReportData { Token = token, ReportDefinition = DataXmlWriter.SaveToString(processor.ReportDefinition, new DataXmlWriterSettings { GenerateId = true }) };
             });
         }
 

@@ -26,8 +26,9 @@ namespace Infragistics.Reports.Engine.Tests
         [Fact]
         public void AReportProcessedOnTheReportServerGivesTheLocalEnginesPages()
         {
-            var local = ReportProcessorTests.ProcessOrdersReport();
-            var expected = Pages(local);
+            var rentals = new[] { "Harbour", "Harbour", "Harbour", "Market", "Market", "Station Sq", "Station Sq" }.Zip(new[] { 20, 18, 23, 15, 24, 30, 26 }, (s, a) => new ReportProcessorTests.Order { Customer = s, Amount = a });
+            var dataSources = new[] { new ReportProcessorTests.Orders { Data = rentals.ToList() } };
+            var expected = Pages(ReportProcessorTests.Process(ReportProcessorTests.SalesReport(120), dataSources));
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -35,18 +36,18 @@ namespace Infragistics.Reports.Engine.Tests
 
             using (var server = new ReportServerHost(port))
             {
-                var definitionUri = new Uri("http://localhost/Reports/Orders.igr");
-                server.Publish(definitionUri, local.ReportDefinition, local.Configuration.ExternalDataSources);
+                // A definition published as its host publishes it: not processed before.
+                var definitionUri = new Uri("http://localhost/Reports/Rentals.igr");
+                server.Publish(definitionUri, ReportProcessorTests.SalesReport(120), dataSources);
                 var remote = new RenderingEngineFactory().CreateRemoteEngine(new ReportSource { DefinitionUri = definitionUri }, server.ServiceUri);
                 remote.ProcessReport(new Dictionary<string, string>(), new PageSettingsData { Width = 12240, Height = 15840, LeftMargin = 720, TopMargin = 720, RightMargin = 720, BottomMargin = 720 });
 
                 var actual = Pages(remote);
                 remote.CloseProcessor();
-                Assert.Equal(3, actual.Item1);
+                Assert.Equal(2, actual.Item1);
                 Assert.Equal(expected.Item1, actual.Item1);
                 Assert.Equal(expected.Item2, actual.Item2);
-                Assert.Contains("Page 2 of 3", actual.Item2);
-                Assert.Contains("North", actual.Item2);
+                Assert.Equal(new[] { "Harbour", "20", "18", "23", "Total 61", "Market", "15", "24", "Total 39", "Station Sq", "30", "26", "Total 56", "All 156" }, actual.Item2);
 
                 // A report the server doesn't serve: its error comes back as a report server error.
                 var unknown = new RenderingEngineFactory().CreateRemoteEngine(new ReportSource { DefinitionUri = new Uri("http://localhost/Reports/None.igr") }, server.ServiceUri);
