@@ -136,7 +136,7 @@ namespace Infragistics.Controls.Reports
 
         public void GetPage(int pageNumber, IAsyncReportProcessorAction<Page> callback)
         {
-            this.Answer(() => this.GetPageRange(pageNumber.ToString()).First(), callback);
+            this.Answer(() => this.GetPageRange(pageNumber.ToString()).FirstOrDefault(), callback);
         }
 
         public void GetPageRange(string range, IAsyncReportProcessorAction<IEnumerable<Page>> callback)

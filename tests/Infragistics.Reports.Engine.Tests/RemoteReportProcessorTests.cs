@@ -43,11 +43,14 @@ namespace Infragistics.Reports.Engine.Tests
                 remote.ProcessReport(new Dictionary<string, string>(), new PageSettingsData { Width = 12240, Height = 15840, LeftMargin = 720, TopMargin = 720, RightMargin = 720, BottomMargin = 720 });
 
                 var actual = Pages(remote);
+                object pastTheLast = string.Empty;
+                remote.GetPage(actual.Item1 + 1, new AsyncReportProcessorAction<Instance.Page> { Result = page => pastTheLast = page });
                 remote.CloseProcessor();
                 Assert.Equal(2, actual.Item1);
                 Assert.Equal(expected.Item1, actual.Item1);
                 Assert.Equal(expected.Item2, actual.Item2);
                 Assert.Equal(new[] { "Harbour", "20", "18", "23", "Total 61", "Market", "15", "24", "Total 39", "Station Sq", "30", "26", "Total 56", "All 156" }, actual.Item2);
+                Assert.Null(pastTheLast);
 
                 // A report the server doesn't serve: its error comes back as a report server error.
                 var unknown = new RenderingEngineFactory().CreateRemoteEngine(new ReportSource { DefinitionUri = new Uri("http://localhost/Reports/None.igr") }, server.ServiceUri);
