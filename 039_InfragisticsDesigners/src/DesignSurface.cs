@@ -76,11 +76,11 @@ namespace Infragistics.Designers
         #region Properties
 
         /// <summary>
-        /// Gets the container of the designer's services. Null until the surface has been loaded.
+        /// Gets the container of the designer's services, built on first use; the layers wait for load.
         /// </summary>
         public IContainerServices Container
         {
-            get { return _containerManager == null ? null : _containerManager.PublicContainerService; }
+            get { return CreateContainer().PublicContainerService; }
         }
 
         /// <summary>
@@ -265,8 +265,10 @@ namespace Infragistics.Designers
         {
         }
 
-        private void Initialize()
+        private DependencyFactoryContainerManager CreateContainer()
         {
+            if (_containerManager != null)
+                return _containerManager;
             _containerManager = new DependencyFactoryContainerManager();
             var factory = _containerManager.PublicFactory;
             var container = _containerManager.PublicContainerService;
@@ -287,6 +289,13 @@ namespace Infragistics.Designers
             var module = GetMetadataKey() as IDependenciesModule;
             if (module != null)
                 module.RegisterDependencies(factory);
+            return _containerManager;
+        }
+
+        private void Initialize()
+        {
+            var factory = CreateContainer().PublicFactory;
+            var container = _containerManager.PublicContainerService;
 
             // Layers.
             _viewportManager = container.GetExportedValue<ViewportManager>();
