@@ -41,9 +41,9 @@ namespace Infragistics.Prototypes.Documents.Flows
             var documentTypeServices = factory.Get<IDocumentTypeServices>();
             documentTypeServices.RegisterService(factory.Create<FlowDocumentServices>());
 
-            // Register the default renderer for the "Designer" mode using our styles prefix
+            // Register the flows' renderer for the "View" style (the flow designer and its thumbnails ask for it) using our styles prefix
             var dataRenderServices = factory.Get<IDataRenderServices>();
-            dataRenderServices.AddRenderer(RenderStyle.Designer, CreateFlowDesignerRenderer());
+            dataRenderServices.AddRenderer(RenderStyle.View, CreateFlowDesignerRenderer());
 
             var resourceRegistry = factory.Get<ResourceRegistry>();
             resourceRegistry.Register(this, "themes/DesignerStyles.xaml");
