@@ -50,6 +50,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Controls
 
 		public FlowConnector()
 		{
+			DefaultStyleKey = typeof(FlowConnector);
 		}
 
 		public override void OnApplyTemplate()
