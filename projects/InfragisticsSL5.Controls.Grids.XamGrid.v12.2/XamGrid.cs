@@ -100,6 +100,8 @@ namespace Infragistics.Controls.Grids
 
 		public PagerSettings PagerSettings { get; set; }
 
+		public Style HeaderStyle { get; set; }
+
 		public ScrollBar HorizontalScrollBar { get; protected set; }
 
 		public ScrollBar VerticalScrollBar { get; protected set; }
@@ -214,7 +216,7 @@ namespace Infragistics.Controls.Grids
 				handler(this, new CellClickedEventArgs { Cell = (Cell)_activeCell });
 		}
 
-		/// <summary>Mirrors the grid's columns into the DataGrid's own, bound by key.</summary>
+		/// <summary>Mirrors the grid's columns into the DataGrid's own, bound by key, each header in a HeaderCellControl over its header cell.</summary>
 		private void SyncColumns()
 		{
 			base.Columns.Clear();
@@ -223,7 +225,7 @@ namespace Infragistics.Controls.Grids
 				DataGridColumn shown = column is EditableColumn && column.CreateContentProvider() != null
 					? (DataGridColumn)new ProviderColumn(this, column)
 					: new DataGridTextColumn { Binding = new Binding(column.Key) { Converter = column.ValueConverter } };
-				shown.Header = column.HeaderText ?? column.Key;
+				shown.Header = new HeaderCellControl { Cell = RowsManager.HeaderRow.Cells[column], Content = column.HeaderText ?? column.Key, Style = HeaderStyle };
 				shown.SortMemberPath = column.Key;
 				shown.IsReadOnly = column.IsReadOnly;
 				shown.MinWidth = column.MinimumWidth;
