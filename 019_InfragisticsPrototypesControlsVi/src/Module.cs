@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 
         public static void RegisterModule(DependenciesFactory factory)
         {
-            RegisterConverters();
+            RegisterConverters(factory);
 
             // Two renderers, the two that the iOS module adds its bindings to: the designer's (Default,
             // in design mode) and the device's (OS: the screen as it runs, for thumbnails, export and preview).
@@ -35,17 +35,18 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
         /// </summary>
         public static void RegisterModuleForPlayer(DependenciesFactory factory)
         {
-            RegisterConverters();
+            RegisterConverters(factory);
             factory.Get<IDataRenderServices>().AddRenderer(RenderStyle.Wpf, CreateViewRenderer(false));
         }
 
-        private static void RegisterConverters()
+        private static void RegisterConverters(DependenciesFactory factory)
         {
             // The converter catalog is static: register once per application.
             if (!_registered)
             {
                 _registered = true;
                 Catalog.RegisterBasicConverters();
+                Catalog.RegisterImageConverters(factory);
             }
         }
 

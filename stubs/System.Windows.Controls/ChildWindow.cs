@@ -67,6 +67,8 @@ namespace System.Windows.Controls
             if (_popup != null) return;
             _dialogResult = null;
             _popup = new Popup { Child = this, Placement = PlacementMode.Center, IsOpen = true };
+            // Silverlight raises Opened once the window's template stands: its parts are read there.
+            ApplyTemplate();
             OnOpened();
         }
 
