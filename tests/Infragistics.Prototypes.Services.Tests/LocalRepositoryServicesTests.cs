@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Linq;
+using Infragistics.Models.Data.Adapters;
+using Infragistics.Models.Data.Bindings;
+using Infragistics.Prototypes.Extensions.Events;
+using Infragistics.Prototypes.Model;
+using Infragistics.Prototypes.Model.Files;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Services.Impl;
+using Infragistics.Prototypes.Services.Impl.Repository;
+using Xunit;
+using File = Infragistics.Prototypes.Model.Files.File;
+
+namespace Infragistics.Prototypes.Services.Tests
+{
+    public class LocalRepositoryServicesTests
+    {
+        static LocalRepositoryServicesTests()
+        {
+            // As 034's App and AppInitializer: the path gateway, then the model modules.
+            Infragistics.UX.Portable.Module.Configure();
+            var factory = new DependenciesFactory();
+            factory.Bind<DependenciesFactory>().To(factory);
+            DataConverterCatalog.Clear();
+            Infragistics.Prototypes.Model.Module.RegisterModule(factory);
+            Infragistics.Prototypes.Model.Views.Module.RegisterModule(factory);
+        }
+
+        [Fact]
+        public void ANewProjectsScreenIsSavedInTheProjectFolder()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            var projectFolder = Path.Combine(root, "Projects", "Garden Planner");
+            // DocumentTypeServices and ImageServices hold WPF types, which Mono lacks; creating and saving needs neither.
+            var repository = new LocalRepositoryServices(root, null,
+                new AutoRecoverServices(new EventAggregator(), null, Path.Combine(root, "Projects")), null, false);
+            repository.GetUserRoot(null, r => Assert.True(r.Succeeded));
+
+            // As EnvironmentServices.CreateNewProject, then a screen created in the project and both saved.
+            var projectFile = new File(new Folder { Name = projectFolder }, "Garden Planner" + Project.FileExtension);
+            var project = Project.CreateProject("1.0");
+            project.IsNew = true;
+            projectFile.Content = repository.Create(projectFile, RepositoryOptions.Tracked, project);
+            var screen = new File(project, "Home.screen");
+            var page = new Page();
+            screen.Content = repository.Create(screen, RepositoryOptions.Tracked, page);
+            repository.Save(screen, page, false, r => Assert.True(r.Succeeded));
+            repository.Save(projectFile, project, false, r => Assert.True(r.Succeeded));
+
+            var saved = (Project)repository.LoadDataObject(Path.Combine(projectFolder, projectFile.Name), projectFolder);
+            var content = saved.Files.Single().Content.FullName;
+            Assert.Equal(Path.Combine(projectFolder, "Home.screen"), content);
+            Assert.True(System.IO.File.Exists(content));
+            Directory.Delete(root, true);
+        }
+    }
+}
