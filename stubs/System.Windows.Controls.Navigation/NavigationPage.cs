@@ -1,32 +1,13 @@
-// Stands in for the part of Silverlight's navigation Page that WPF's Page lacks: OnNavigatedTo, called when a frame has shown the page.
+// Stands in for Silverlight's navigation Page under a name of its own: System.Windows.Controls.Page (Page.cs) is WPF's name too.
 using System.Windows.Controls;
 
 namespace System.Windows.Navigation
 {
     /// <summary>
-    /// WPF's Page with Silverlight's OnNavigatedTo. The Page that the code-behind of a Silverlight page derives from is
-    /// Consumer/Page.cs, compiled into that project and deriving from this class.
+    /// The name by which code compiled here derives from the navigation Page (Page.cs): each project with pages compiles
+    /// Consumer/Page.cs, whose System.Windows.Controls.Page derives from this class, and CALTADEX.GUI's helpers take it.
     /// </summary>
     public class NavigationPage : Page
     {
-        private static bool _hooked;
-
-        public NavigationPage()
-        {
-            if (_hooked || Application.Current == null) return;
-            _hooked = true;
-            Application.Current.Navigated += OnApplicationNavigated;
-        }
-
-        /// <summary>Every frame's navigation reaches the application; the page navigated to is told.</summary>
-        private static void OnApplicationNavigated(object sender, NavigationEventArgs e)
-        {
-            var page = e.Content as NavigationPage;
-            if (page != null) page.OnNavigatedTo(e);
-        }
-
-        protected virtual void OnNavigatedTo(NavigationEventArgs e)
-        {
-        }
     }
 }
