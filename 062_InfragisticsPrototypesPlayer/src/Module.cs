@@ -32,7 +32,8 @@ namespace Infragistics.Prototypes.Player
             // repository, notifier and renderer.
             factory.Bind<IDataRenderServices>().To<DataRenderServices>().AsSingleton();
 
-            factory.Bind<IRepositoryServices>().To<MemoryRepositoryServices>().AsSingleton();
+            // The player keeps no backups: its repository has no auto-recover services.
+            factory.Bind<IRepositoryServices>().To(() => new MemoryRepositoryServices(null)).AsSingleton();
             factory.Bind<ResourceRegistry>().AsSingleton();
             factory.Bind<DownloadNotifier>().AsSingleton();
 
