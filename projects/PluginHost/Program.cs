@@ -1,5 +1,5 @@
-// The browser plug-in's part for the XAML applications: creates an application's App with its init parameters and
-// elevated permissions, runs it, and shows the RootVisual its Startup sets in a window.
+// The browser plug-in's part for the XAML applications: creates an application's App with its init parameters, out of
+// the browser and with elevated permissions, runs it, and shows the RootVisual its Startup sets in a window.
 using System;
 using System.Windows;
 
@@ -17,10 +17,11 @@ namespace PluginHost
                 return 2;
             }
 
+            // As the plug-in started an installed application: out of the browser (there is no page here), with the
+            // elevated permissions it was installed with. Set before the App exists: its constructor reads them.
+            ApplicationMembers.StartOutOfBrowser = true;
+            ApplicationMembers.StartWithElevatedPermissions = true;
             var app = (Application)Activator.CreateInstance(Type.GetType(args[0], true));
-            // The trust the applications were installed with: elevated permissions (the Shell's
-            // Startup reads it to set its settings path on the local file system).
-            app.HasElevatedPermissions = true;
             for (int i = 1; i < args.Length; i++)
             {
                 int split = args[i].IndexOf('=');

@@ -122,9 +122,21 @@ public static class ApplicationMembers
 
     private static readonly ConditionalWeakTable<Application, State> States = new ConditionalWeakTable<Application, State>();
 
+    /// <summary>How the plug-in starts the applications it creates, fixed before their constructors run (the host sets
+    /// these first): out of the browser as an installed application, and with elevated permissions.</summary>
+    public static bool StartOutOfBrowser;
+    public static bool StartWithElevatedPermissions;
+
     private static State Of(Application application)
     {
-        return States.GetValue(application, a => new State { UnhandledException = new UnhandledExceptionHook(a), CheckAndDownloadUpdateCompleted = new CheckAndDownloadUpdateHook() });
+        return States.GetValue(application, a => new State
+        {
+            IsRunningOutOfBrowser = StartOutOfBrowser,
+            InstallState = StartOutOfBrowser ? InstallState.Installed : InstallState.NotInstalled,
+            HasElevatedPermissions = StartWithElevatedPermissions,
+            UnhandledException = new UnhandledExceptionHook(a),
+            CheckAndDownloadUpdateCompleted = new CheckAndDownloadUpdateHook()
+        });
     }
 
     extension(Application application)
