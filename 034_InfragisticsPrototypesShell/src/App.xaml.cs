@@ -743,6 +743,16 @@ namespace Infragistics.Prototypes.Shell
             // Initialize the Model<->View wiring and go online, app is ready to work
             AppInitializer.Initialize(this._factory, this.ReportError);
 
+            // Updater: initialized before MainPage, whose session start checks for updates silently
+            HelpAboutViewModel helpAboutViewModel = this._factory.Get<HelpAboutViewModel>();
+            IUpdateCheckServices updateCheckServices = this._factory.Get<IUpdateCheckServices>();
+            // CheckForUnsavedChanges is handed to the updater as its unsaved-changes check.
+            updateCheckServices.Initialize(
+                new UpdateCheckConfig(AppConfig.ApplicationName, helpAboutViewModel.VersionInfo,
+                AppConfig.UpdatesDownloadPath, AppConfig.ApplicationBinariesPath,
+                AppConfig.LogPath, CheckForUnsavedChanges),
+                new UpdateCheckInfo(AppConfig.UpdateUrl));
+
             // The presentation container for main view and Model<->View wiring
             App._DefaultErrorHandler = this._factory.Get<IErrorHandlerServices>();
             // RootVisual is cast to Panel here, so Startup must set it to a Panel before calling
@@ -798,7 +808,6 @@ namespace Infragistics.Prototypes.Shell
 
             // Configure Google Analytics
             GoogleAnalyticsService googleAnalyticsService;
-            HelpAboutViewModel helpAboutViewModel;
 
             // UserRoot is dereferenced here without a null check, so the environment must have a
             // user root by this point.
@@ -821,15 +830,6 @@ namespace Infragistics.Prototypes.Shell
 
             helpAboutViewModel = mainPage.HelpAboutPanel.ViewModel;
             AnalyticsTracker.Track(AnalyticsTracker.CStarts, new AnalyticsTracker.Action(helpAboutViewModel.VersionInfo));
-
-            // Updater
-            IUpdateCheckServices updateCheckServices = this._factory.Get<IUpdateCheckServices>();
-            // CheckForUnsavedChanges is handed to the updater as its unsaved-changes check.
-            updateCheckServices.Initialize(
-                new UpdateCheckConfig(AppConfig.ApplicationName, helpAboutViewModel.VersionInfo,
-                AppConfig.UpdatesDownloadPath, AppConfig.ApplicationBinariesPath,
-                AppConfig.LogPath, CheckForUnsavedChanges),
-                new UpdateCheckInfo(AppConfig.UpdateUrl));
 
             // Log startup once logging AND updater have been initialized, for updater logs as well
             _Log.Info("Starting Indigo {0}", helpAboutViewModel.SupportInfoForLogger);

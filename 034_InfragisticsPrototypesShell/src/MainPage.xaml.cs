@@ -132,6 +132,14 @@ namespace Infragistics.Prototypes.Shell
 
             _services.StartSession(_ =>
             {
+                // prepare the application menu sections with data; the session's callback runs
+                // before App reads HelpAboutPanel.ViewModel
+                OpenDesignPanel.Prepare(_services);
+                HelpAboutPanel.Prepare(helpAboutViewModel, updateService);
+                SamplesPanel.Prepare(_services);
+                DocumentsRecoveredDialog.Prepare(helpAboutViewModel);
+                ApplicationTabs.UpdateNotification.Prepare(updateService, _services, HelpAboutPanel);
+
                 helpAboutViewModel.CheckForApplicationUpdatesSilently();
                 helpAboutViewModel.CheckForContentUpdatesSilently();
             });
