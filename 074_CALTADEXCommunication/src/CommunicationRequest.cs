@@ -30,9 +30,9 @@ namespace CALTADEX.Communication
 				Grid grid = ExceptionsPanel as Grid;
                 if (grid == null)
                 {
-                    if (ExceptionsPanel is Page)
+                    if (ExceptionsPanel is System.Windows.Navigation.NavigationPage)
                     {
-						grid = (ExceptionsPanel as Page).Content as Grid;
+						grid = (ExceptionsPanel as System.Windows.Navigation.NavigationPage).Content as Grid;
                     }
                 }
                 return grid;
