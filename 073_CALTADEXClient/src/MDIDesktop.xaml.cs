@@ -30,7 +30,7 @@ public partial class MDIDesktop:Page, IDesktop
 			{
 				BuildMainMenu();
 
-				using(IsolatedStorageFile IsoFile=IsolatedStorageFile.GetUserStoreForApplication())
+				using(IsolatedStorageFile IsoFile=IsolatedStorageFile.GetUserStoreForAssembly())
 				{
 					// 52428800 bytes is 50 MiB (50 × 1024 × 1024). It is the free-space threshold
 					// that triggers the prompt.
@@ -249,7 +249,7 @@ public partial class MDIDesktop:Page, IDesktop
 	{
 		// Pages get their localized Title as the tab header. Other elements fall back to
 		// ToString().
-		Page p=Page as Page;
+		NavigationPage p=Page as NavigationPage;
 		if(p==null)
 			Tabs.SetHeaderText(Page,Page.ToString());
 		else
