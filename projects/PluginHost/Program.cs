@@ -7,13 +7,13 @@ namespace PluginHost
 {
     public static class Program
     {
-        /// <summary>PluginHost "&lt;App type&gt;, &lt;assembly&gt;" [key=value ...]</summary>
+        /// <summary>PluginHost "&lt;App type&gt;, &lt;assembly&gt;" [--source=&lt;package address&gt;] [key=value ...]</summary>
         [STAThread]
         public static int Main(string[] args)
         {
             if (args.Length == 0)
             {
-                Console.Error.WriteLine("usage: PluginHost \"<App type>, <assembly>\" [key=value ...]");
+                Console.Error.WriteLine("usage: PluginHost \"<App type>, <assembly>\" [--source=<package address>] [key=value ...]");
                 return 2;
             }
 
@@ -25,7 +25,9 @@ namespace PluginHost
             for (int i = 1; i < args.Length; i++)
             {
                 int split = args[i].IndexOf('=');
-                if (split > 0) app.Host.InitParams[args[i].Substring(0, split)] = args[i].Substring(split + 1);
+                // The address the plug-in loaded the package from: the applications reach their server beside it.
+                if (args[i].StartsWith("--source=")) app.Host.Source = new Uri(args[i].Substring(split + 1));
+                else if (split > 0) app.Host.InitParams[args[i].Substring(0, split)] = args[i].Substring(split + 1);
             }
 
             // The App subscribed to Startup in its constructor, so this runs after it has set its RootVisual.
