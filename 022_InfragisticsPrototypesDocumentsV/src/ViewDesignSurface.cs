@@ -285,7 +285,7 @@ namespace Infragistics.Prototypes.Documents.Views
 		{
 			IDesignMetadata customMetadata = Services.ControlDesignServices.GetMetadata( control );
 			customMetadata.LoadDefault(control, duringInteractiveCreation);
-			InsertInitializedControl(control, selectItem, modelLayerPosition, mousePosition, kind, width, height, visualRepresentation, alreadyInsideTransaction);
+			InsertInitializedControl(control, selectItem, modelLayerPosition, mousePosition, kind, width, height, visualRepresentation, duringInteractiveCreation);
 		}
 
 		public void InsertInitializedControl(Control control, bool selectItem, Point modelLayerPosition, Point? mousePosition,
