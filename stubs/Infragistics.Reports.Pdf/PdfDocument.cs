@@ -73,7 +73,7 @@ namespace Infragistics.Reports.Pdf
 
         internal static float ToPoints(double pixels)
         {
-            return (float)(pixels * 72 / 96);
+            return (float)new Measure(pixels, Unit.Pixels).InPoints;
         }
 
         internal static Writer.Graphics.Color GetColor(Color color)
