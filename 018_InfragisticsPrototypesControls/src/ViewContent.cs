@@ -633,9 +633,6 @@ namespace Infragistics.Prototypes.Controls
         /// </summary>
         public void UpdateSizeAndZoom(double zoom)
         {
-            if (zoom <= 0 || double.IsNaN(zoom) || double.IsInfinity(zoom))
-                return;
-
             OnContentSizeChanged(this, default(DependencyPropertyChangedEventArgs));
         }
     }
