@@ -144,7 +144,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 0, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = System.Windows.HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
+				Editor = new EditorAttribute(CreatePaddingEditor, "ThicknessEditor"),
 				Caption = "Thickness"
 			});
 
@@ -157,7 +157,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 0, Column = 3, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
+				Editor = new EditorAttribute(CreateCornerRadiusEditor, "RoundingEditor"),
 			});
 
 			// TreeItem
@@ -459,7 +459,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 0, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = System.Windows.HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
+				Editor = new EditorAttribute(CreatePaddingEditor, "ThicknessEditor"),
 				Caption = SR.Thickness
 			});
 
@@ -472,7 +472,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 0, Column = 3, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
+				Editor = new EditorAttribute(CreateCornerRadiusEditor, "RoundingEditor"),
 			});
 
 			// IsEnabled has no Category. The thickness entry also uses Column 2, Row 0, but in
@@ -545,7 +545,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 1, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
+				Editor = new EditorAttribute(CreatePaddingEditor, "ThicknessEditor"),
 			});
 
 			// rounding
@@ -557,7 +557,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 1, Column = 3, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
+				Editor = new EditorAttribute(CreateCornerRadiusEditor, "RoundingEditor"),
 			});
 
 			// ListBox
@@ -592,7 +592,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 0, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = System.Windows.HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
+				Editor = new EditorAttribute(CreatePaddingEditor, "ThicknessEditor"),
 				Caption = "Thickness"
 			});
 
@@ -605,7 +605,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 0, Column = 3, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
+				Editor = new EditorAttribute(CreateCornerRadiusEditor, "RoundingEditor"),
 			});
 
 			// ComboBox
@@ -848,7 +848,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 1, Column = 0, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor")
+				Editor = new EditorAttribute(CreatePaddingEditor, "ThicknessEditor")
 			});
 
 			// rounding
@@ -860,7 +860,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 1, Column = 1, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
+				Editor = new EditorAttribute(CreateCornerRadiusEditor, "RoundingEditor"),
 			});
 
 			// padding
@@ -872,7 +872,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 1, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Padding,
-				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
+				Editor = new EditorAttribute(CreatePaddingEditor, "ThicknessEditor"),
 			});
 
 			// Opacity, Bounds and Tooltip are declared against the base Control type rather than
@@ -1017,7 +1017,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				IsBrowsable = true,
 				Position = new GridPosition { Row = 0, Column = 2, VerticalAlignment = System.Windows.VerticalAlignment.Top, HorizontalAlignment = System.Windows.HorizontalAlignment.Right },
 				Category = PropertyEditorCategories.Shape,
-				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor"),
+				Editor = new EditorAttribute(CreatePaddingEditor, "ThicknessEditor"),
 			});
 
 			// Rounding sits in Column 3, next to the thickness in Column 2, as it does for Tree,
@@ -1030,7 +1030,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 0, Column = 3, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor")
+				Editor = new EditorAttribute(CreateCornerRadiusEditor, "RoundingEditor")
 			});
 
 			// Line keeps the Shape border colour but has its background hidden.
@@ -1270,7 +1270,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 1, Column = 0, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Thickness,
-				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor")
+				Editor = new EditorAttribute(CreatePaddingEditor, "ThicknessEditor")
 			});
 
 			// rounding
@@ -1282,7 +1282,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				Position = new GridPosition { Row = 1, Column = 1, VerticalAlignment = System.Windows.VerticalAlignment.Top },
 				Category = PropertyEditorCategories.Shape,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
+				Editor = new EditorAttribute(CreateCornerRadiusEditor, "RoundingEditor"),
 			});
 
 			// opacity slider
@@ -1410,7 +1410,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				},
 				Category = PropertyEditorCategories.Canvas,
 				Caption = SR.Thickness,
-				Editor = new EditorAttribute(() => new ThicknessEditor(200) { ShowCaption = true }, "ThicknessEditor")
+				Editor = new EditorAttribute(CreatePaddingEditor, "ThicknessEditor")
 			};
 
 			// Keyed counterpart of the unkeyed BorderedContent thickness, in the Canvas category.
@@ -1431,7 +1431,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				},
 				Category = PropertyEditorCategories.Canvas,
 				Caption = SR.Rounding,
-				Editor = new EditorAttribute(() => new RoundingEditor { ShowCaption = true }, "RoundingEditor"),
+				Editor = new EditorAttribute(CreateCornerRadiusEditor, "RoundingEditor"),
 			};
 
 			// Keyed counterpart of the unkeyed BorderedContent rounding, in the Canvas category.
