@@ -275,7 +275,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 		private IAppliedOperation ApplyOperation(OperationContext operationContext, Operation operation, HashSet<Operation> invalidOperations)
 		{
 			View sketch = operation.ParentElement.OwnerView;
-			IAppliedOperation appliedOperation = operation.PerformExecute(operationContext);
+			IAppliedOperation appliedOperation = operation.Perform(operationContext);
 
 			if (null != invalidOperations)
 			{

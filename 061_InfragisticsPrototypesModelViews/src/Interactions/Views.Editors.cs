@@ -355,7 +355,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                     {
                         // Undo the remove operation.
                         foreach (Operation operation in entry.Differences)
-                            operation.PerformExecute(_editor.CurrentOperationContext);
+                            operation.Perform(_editor.CurrentOperationContext);
                     }
                     finally
                     {
