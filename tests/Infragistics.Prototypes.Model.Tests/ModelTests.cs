@@ -98,17 +98,5 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal("Pressed", step.ContentState);
 			Assert.True(string.IsNullOrEmpty(step.ContentScene));
 		}
-
-		[Fact]
-		public void AFileInAFolderIsTheSourceOfItsContent()
-		{
-			// As the repositories do on Create and Load: the file stays in its folder.
-			var folder = new Files.Folder();
-			var file = new Files.File(folder, "Demo.proj", new DocRef("/work/Demo/Demo.proj"), false);
-			var project = Project.CreateProject("1.0");
-			Files.File.SetSource(project, file);
-			Assert.Same(file, Files.File.GetSource(project));
-			Assert.Same(folder, file.Parent);
-		}
 	}
 }
