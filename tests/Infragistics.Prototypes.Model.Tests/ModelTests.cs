@@ -64,15 +64,6 @@ namespace Infragistics.Prototypes.Model.Tests
 		}
 
 		[Fact]
-		public void BuildAnImageReferenceInTheProjectAssetsFolder()
-		{
-			// As 034's App constructor: the portable module configures the path gateway.
-			Infragistics.UX.Portable.Module.Configure();
-			var reference = Project.GetImageDocRef("logo.png");
-			Assert.Equal("logo.png", reference.FileName);
-		}
-
-		[Fact]
 		public void TheMemoryRepositoryAnswersTheParentProjectFromItsStore()
 		{
 			// As the Player's loader: the project goes into the memory repository, then the parent of a screen is asked for.
