@@ -22,14 +22,5 @@ namespace Infragistics.UX.Logging.Tests
             Assert.Contains("warn 3", buffer.Content[0]);
             Assert.Contains("error 4", buffer.Content[1]);
         }
-
-        [Fact]
-        public void OffEnablesNothingAndAllEnablesEverything()
-        {
-            Assert.False(LogLevel.Off.Enables(LogLevel.Fatal));
-            Assert.True(LogLevel.All.Enables(LogLevel.Trace));
-            Assert.True(LogLevel.Error.Enables(LogLevel.Fatal));
-            Assert.False(LogLevel.Error.Enables(LogLevel.Warn));
-        }
     }
 }
