@@ -144,5 +144,19 @@ namespace Infragistics.Models.Data.Tests
 			Assert.True(proxy.IsModified);
 			Assert.Equal(new[] { "Text" }, changed);
 		}
+
+		[Fact]
+		public void BindingBetweenTwoTypesWithoutConverterTakesTheCatalogs()
+		{
+			// As 019's generated bindings: a pair of different types, no converter given, the one registered in the catalog.
+			DataConverterCatalog.Register<int, string>(size => "size " + size);
+			var label = new Label();
+			var definition = DataBindingDefinition.SourceToTarget<Shape, Label, int, string>(null, null,
+				(o, e) => e.RegisterDependency(o, "Size").Size, o => o.Text, (o, e, v) => o.Text = v, (IDataConverter)null, null);
+
+			new DataBindingContext(null).Bind(new Shape { Size = 4 }, label, definition);
+
+			Assert.Equal("size 4", label.Text);
+		}
 	}
 }

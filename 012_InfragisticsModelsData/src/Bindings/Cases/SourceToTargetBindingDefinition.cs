@@ -18,8 +18,9 @@ namespace Infragistics.Models.Data.Bindings.Cases
         {
             _getSourceValue = getSourceValue;
             _setTargetValue = setTargetValue;
-            // A null converter means no conversion. In that case TSourceValue must be castable to
-            // TTargetValue, or the cast in UpdateTarget throws.
+            // Without a converter the catalog's for the two value types is taken; where it has none
+            // (an assignable pair) the value is cast in UpdateTarget.
+            converter = converter ?? DataConverterCatalog.GetConverter(typeof(TSourceValue), typeof(TTargetValue), false);
             _converter = converter == null ? null : DataConverterCatalog.GetConcreteConverter<TSourceValue,TTargetValue>(converter);
             _valueBindings = valueBindings;
         }

@@ -32,7 +32,8 @@ namespace Infragistics.Models.Data.Bindings.Cases
             _setSourceValue = setSourceValue;
             _setTargetValue = setTargetValue;
 
-            _converter = converter;
+            // Without a converter the catalog's for the two value types is taken, as in the one-way binding.
+            _converter = converter ?? DataConverterCatalog.GetConverter(typeof(TSourceValue), typeof(TTargetValue), false);
             _valueBindings = valueBindings;
         }
 
