@@ -12,6 +12,9 @@ namespace Infragistics.Prototypes.Player
 	{
 		public App()
 		{
+			// As the Shell's App: the UX library's path gateway, which the project's files (File.Extension) go through.
+			Infragistics.UX.Portable.Module.Configure();
+
 			// Handlers are attached before InitializeComponent so startup and errors raised while
 			// loading the XAML are still routed here.
 			this.Startup += new StartupEventHandler( this.Application_Startup );
