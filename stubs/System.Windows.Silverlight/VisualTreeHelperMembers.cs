@@ -11,19 +11,17 @@ public static class VisualTreeHelperMembers
 {
     extension(VisualTreeHelper)
     {
-        /// <summary>The UIElements of <paramref name="subtree"/> under a point given relative to the root visual, topmost first, each hit followed by its ancestors.</summary>
+        /// <summary>The UIElements of <paramref name="subtree"/> under a point given relative to the root visual (Application.RootVisual), topmost first, each hit followed by its ancestors.</summary>
         public static IEnumerable<UIElement> FindElementsInHostCoordinates(Point intersectingPoint, UIElement subtree)
         {
             if (subtree == null) return Enumerable.Empty<UIElement>();
-            var local = Root(subtree).TransformToDescendant(subtree);
-            return Hits(subtree, new PointHitTestParameters(local == null ? intersectingPoint : local.Transform(intersectingPoint)));
+            return Hits(subtree, new PointHitTestParameters(ToSubtree(intersectingPoint, subtree)));
         }
 
         public static IEnumerable<UIElement> FindElementsInHostCoordinates(Rect intersectingRect, UIElement subtree)
         {
             if (subtree == null) return Enumerable.Empty<UIElement>();
-            var local = Root(subtree).TransformToDescendant(subtree);
-            var rect = local == null ? intersectingRect : local.TransformBounds(intersectingRect);
+            var rect = new Rect(ToSubtree(intersectingRect.TopLeft, subtree), ToSubtree(intersectingRect.BottomRight, subtree));
             return Hits(subtree, new GeometryHitTestParameters(new RectangleGeometry(rect)));
         }
 
@@ -39,6 +37,19 @@ public static class VisualTreeHelperMembers
         {
             return VisualTreeHelper.GetOpenPopups();
         }
+    }
+
+    /// <summary>
+    /// Host coordinates are the root visual's, popups included (Silverlight drew them on the same surface; WPF shows
+    /// each popup in a presentation source of its own): through the screen when both are shown, else from the subtree's root.
+    /// </summary>
+    private static Point ToSubtree(Point hostPoint, UIElement subtree)
+    {
+        var host = Application.Current == null ? null : Application.Current.RootVisual;
+        if (host != null && PresentationSource.FromVisual(host) != null && PresentationSource.FromVisual(subtree) != null)
+            return subtree.PointFromScreen(host.PointToScreen(hostPoint));
+        var local = Root(subtree).TransformToDescendant(subtree);
+        return local == null ? hostPoint : local.Transform(hostPoint);
     }
 
     private static Visual Root(Visual visual)
