@@ -20,10 +20,12 @@ namespace Infragistics.Prototypes.Player
 	public class PlayerImageServices : IImageServices
 	{
 		private readonly DownloadNotifier _notifier;
+		private readonly Func<PlayerProjectLoader> _loader;
 
-		public PlayerImageServices( DownloadNotifier notifier )
+		public PlayerImageServices( DownloadNotifier notifier, Func<PlayerProjectLoader> loader )
 		{
 			_notifier = notifier;
+			_loader = loader;
 		}
 
 		#region IImageServices Members
@@ -87,15 +89,28 @@ namespace Infragistics.Prototypes.Player
 
 		public BitmapImage GetBitmapImage( Model.Views.Controls.Image img, Project project )
 		{
-			if(img.SourcePath == null)
+			return GetBitmapImage( img.SourcePath, img, project );
+		}
+
+		/// <summary>
+		/// The screens' images (ResourceFileAndStringToImageSourceConverter): from the package when embedded, else from the
+		/// shared project's archive, else from the web beside the project.
+		/// </summary>
+		public BitmapImage GetBitmapImage( DocRef imageSourcePath,
+										   DataObject rootObject,
+										   Project project,
+										   bool addToCache = true )
+		{
+			if(imageSourcePath == null)
 			{
 				return null;
 			}
 
 			// Backslashes become slashes so the path works as both a resource URI and a relative
 			// web URI.
-			string imQualifiedPath = img.SourcePath.FullName.Replace( '\\', '/' );
+			string imQualifiedPath = imageSourcePath.FullName.Replace( '\\', '/' );
 			BitmapImage bmp;
+			Stream asset;
 
 			// Embedded images load synchronously from the application package and are not tracked;
 			// a missing resource yields an empty bitmap, not null.
@@ -109,24 +124,21 @@ namespace Infragistics.Prototypes.Player
 					bmp.SetSource( streamResource.Stream );
 				}
 			}
+			else if(( asset = _loader().OpenAsset( imQualifiedPath )) != null)
+			{
+				bmp = new BitmapImage();
+				bmp.SetSource( asset );
+			}
 			else
 			{
 				// Web images are resolved against the project file's root path and registered with
 				// the notifier so progress covers them.
 				var imageFolder = Model.Files.File.GetSource( project ).Content.RootPath;
 				bmp = new BitmapImage( new Uri( imageFolder ).Combine( imQualifiedPath ) );
-				_notifier.ImageQueued( img, bmp );
+				_notifier.ImageQueued( imQualifiedPath, bmp );
 			}
 
 			return bmp;
-		}
-
-		public BitmapImage GetBitmapImage( DocRef imageSourcePath,
-										   DataObject rootObject,
-										   Project project,
-										   bool addToCache = true )
-		{
-			throw new NotSupportedException();
 		}
 
 		public DocRef AddNewImageToImagesFolder( FileInfo imageFile, Project project )

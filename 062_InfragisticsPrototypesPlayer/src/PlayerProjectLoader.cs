@@ -22,6 +22,7 @@ namespace Infragistics.Prototypes.Player
 		private readonly Dictionary<string, Folder> _folders;
 		private readonly List<Tuple<File, Page>> _screens;
 		private readonly List<Tuple<string, Page>> _topLevelScreens;
+		private readonly Dictionary<string, byte[]> _assets;
 
 		private readonly DataXmlReaderSettings _readerSettings;
 
@@ -35,6 +36,7 @@ namespace Infragistics.Prototypes.Player
 			_folders = new Dictionary<string, Folder>();
 			_screens = new List<Tuple<File, Page>>();
 			_topLevelScreens = new List<Tuple<string, Page>>();
+			_assets = new Dictionary<string, byte[]>( StringComparer.OrdinalIgnoreCase );
 			// Unknown extension properties are ignored so archives saved with extra data still
 			// load, and migration is always checked.
 			_readerSettings = new DataXmlReaderSettings
@@ -54,6 +56,7 @@ namespace Infragistics.Prototypes.Player
 			_folders.Clear();
 			_screens.Clear();
 			_topLevelScreens.Clear();
+			_assets.Clear();
 
 			ExtractZipFile( fileStream, baseUrlForImages );
 			home = null;
@@ -92,6 +95,15 @@ namespace Infragistics.Prototypes.Player
 			return _currentProject;
 		}
 
+		/// <summary>
+		/// Opens the image of the last opened archive at the given project-relative path (either separator), or returns null.
+		/// </summary>
+		public Stream OpenAsset( string path )
+		{
+			byte[] data;
+			return _assets.TryGetValue( path.Replace( '\\', '/' ).TrimStart( '/' ), out data ) ? new MemoryStream( data, false ) : null;
+		}
+
 		private DocRef ToPlatformSpecific( DocRef docRef )
 		{
 			return new DocRef( docRef.Source.Replace( "/", FileExtensions.Separator ).Replace( "\\", FileExtensions.Separator ) );
@@ -113,6 +125,18 @@ namespace Infragistics.Prototypes.Player
 						//it is a file
 						string name = GetFileName( entryName );
 						Folder parentFolder = UpdateFolders( GetDirectory( entryName ) );
+
+						// The project's images (its assets folder) are kept as they are, for the image services.
+						if( Project.IsAssetFolder( GetDirectory( entryName ) ) )
+						{
+							using( var source = entry.OpenReader() )
+							using( var data = new MemoryStream() )
+							{
+								source.CopyTo( data );
+								_assets[ entryName ] = data.ToArray();
+							}
+							continue;
+						}
 
 						using( var reader = new StreamReader( entry.OpenReader() ) )
 						{
