@@ -385,6 +385,9 @@ namespace Infragistics.Prototypes.Documents.Views.Runner
                         OnChildAdded = OnChildAdded,
                         OnChildRemoved = OnChildRemoved
                     });
+                // The renderer adds the children while it renders, before PreviewViewRendered is set: the interactive
+                // elements it tracked then are highlighted now.
+                ChangeEffects(ShowInteractiveElements);
             }
 
             // Unhook the previous manager so its events stop changing the counter.

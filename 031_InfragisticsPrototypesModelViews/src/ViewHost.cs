@@ -226,6 +226,11 @@ namespace Infragistics.Prototypes.Model.Views
             {
                 var view = _history.Pop();
                 View = view;
+
+                // As NavigateTo: the host's listeners take the screen shown now (its size, animations, document).
+                var beforeNavigate = this.BeforeNavigate;
+                if (beforeNavigate != null)
+                    beforeNavigate(this, EventArgs.Empty);
                 return true;
             }
             return false;
