@@ -140,7 +140,8 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
             // transaction branch leaves it.
             if (forced || _rectangle.Opacity == 1)
             {
-                _fadeOut.Begin();
+                // WPF resolves the storyboard's target name only from a containing element.
+                _fadeOut.Begin(_rectangle);
             }
         }
 
