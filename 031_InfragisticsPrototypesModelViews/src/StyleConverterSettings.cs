@@ -206,7 +206,7 @@ namespace Infragistics.Prototypes.Model.Views
 			"IsDesignMode", 
 			typeof(bool), 
 			false, 
-			DataPropertyFlags.None);
+			DataPropertyFlags.IsExtension);
 
 		/// <summary>
 		/// DataProperty for DefaultStylePrefix.
@@ -215,7 +215,7 @@ namespace Infragistics.Prototypes.Model.Views
 			"DefaultStylePrefix", 
 			typeof(string), 
 			string.Empty, 
-			DataPropertyFlags.None);
+			DataPropertyFlags.IsExtension);
 
 		/// <summary>
 		/// DataProperty for SecondaryDefaultStylePrefix.
@@ -224,7 +224,7 @@ namespace Infragistics.Prototypes.Model.Views
 			"SecondaryDefaultStylePrefix", 
 			typeof(string), 
 			string.Empty, 
-			DataPropertyFlags.None);
+			DataPropertyFlags.IsExtension);
 
 		/// <summary>
 		/// DataProperty for PackPrefixes.
@@ -233,7 +233,7 @@ namespace Infragistics.Prototypes.Model.Views
 			"PackPrefixes", 
 			typeof(DataCollection<PackStylePrefix>), 
 			null, 
-			DataPropertyFlags.None);
+			DataPropertyFlags.IsExtension);
 
 		/// <summary>
 		/// DataProperty for PackSecondaryPrefixes.
@@ -242,7 +242,7 @@ namespace Infragistics.Prototypes.Model.Views
 			"PackSecondaryPrefixes", 
 			typeof(DataCollection<PackStylePrefix>), 
 			null, 
-			DataPropertyFlags.None);
+			DataPropertyFlags.IsExtension);
 
 		private static void LoadTypeMembers(DataType type, DataCollection<DataMember> collection)
 		{

@@ -89,5 +89,14 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal("Pressed", step.ContentState);
 			Assert.True(string.IsNullOrEmpty(step.ContentScene));
 		}
+
+		[Fact]
+		public void SetTheDefaultStylePrefixOnAPlainDataObject()
+		{
+			// As 021's Module builds the flows' renderer: the prefix is set on a new DataObject, then read by the style converter.
+			var global = new DataObject();
+			Infragistics.Prototypes.Model.Views.StyleConverterSettings.SetDefaultStylePrefix(global, "Flows");
+			Assert.Equal("Flows", Infragistics.Prototypes.Model.Views.StyleConverterSettings.GetDefaultStylePrefix(global));
+		}
 	}
 }

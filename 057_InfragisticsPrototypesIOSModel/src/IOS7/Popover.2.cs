@@ -5,7 +5,7 @@ using Infragistics.Prototypes.Model.Views.Design;
 namespace Infragistics.Prototypes.IOS.Model.IOS7
 {
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public class Popover : Infragistics.Prototypes.IOS.Model.Popover
+	public partial class Popover
 	{
 		public static readonly DataType DataTypeInstance;
 		protected override System.Windows.Media.Color GetDefaultBackground()

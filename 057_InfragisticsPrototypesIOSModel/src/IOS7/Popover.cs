@@ -3,10 +3,9 @@ namespace Infragistics.Prototypes.IOS.Model.IOS7
 	using DeviceBaseModel = Infragistics.Prototypes.IOS.Model.Popover;
 
 	/// <summary>
-	/// IOS7 popover adds nothing and keeps the legacy DataType, since GetDataType is not
-	/// overridden.
+	/// IOS7 popover; its DataType and default background are in Popover.2.cs.
 	/// </summary>
-	public class Popover : DeviceBaseModel
+	public partial class Popover : DeviceBaseModel
 	{
 	}
 }
