@@ -65,6 +65,9 @@ namespace Infragistics.Prototypes.Shell
 
             InitializeComponent();
 
+            // The analytics service is the first lifetime object (Initialize reads it there); the host starts it before Startup.
+            this.ApplicationLifetimeObjects.Add(new GoogleAnalyticsService());
+
             if(EnvironmentHelper.IsHosted)
             {
                 // Once started, ticks every 200 ms and repeats the loaded notification until

@@ -37,6 +37,9 @@ namespace PluginHost
                 window.Content = app.RootVisual;
                 window.Show();
             };
+            // As the plug-in: the App's lifetime objects start before its Startup and stop after its Exit.
+            app.StartServices();
+            app.Exit += (sender, e) => app.StopServices();
             return app.Run();
         }
     }

@@ -1,9 +1,8 @@
-// Stands in for the Silverlight Analytics Framework: AnalyticsEvent, the "Log" export, WebAnalyticsService, PropertyValue and TrackAction.
+// Stands in for the Silverlight Analytics Framework: AnalyticsEvent, the "Log" export, WebAnalyticsService and PropertyValue.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.Windows;
-using System.Windows.Interactivity;
 
 namespace Microsoft.WebAnalytics
 {
@@ -79,22 +78,6 @@ namespace Microsoft.WebAnalytics.Data
         public string PropertyName { get; set; }
 
         public string Value { get; set; }
-    }
-}
-
-namespace Microsoft.WebAnalytics.Behaviors
-{
-    /// <summary>Logs an event when its trigger fires.</summary>
-    public class TrackAction : TriggerAction<FrameworkElement>
-    {
-        public string Category { get; set; }
-
-        public string EventName { get; set; }
-
-        protected override void Invoke(object parameter)
-        {
-            new EventLog().Log(new AnalyticsEvent { Category = Category, Name = EventName, ObjectName = AssociatedObject == null ? null : AssociatedObject.Name });
-        }
     }
 }
 
