@@ -53,6 +53,19 @@ namespace Infragistics.Prototypes.Updater.Tests
             Assert.Equal(indented, Versions(Regex.Replace(Feed, @">\s+<", "><")));
         }
 
+        [Fact]
+        public void TheDownloaderFindsTheReleaseFilesInTheUpdatersManifest()
+        {
+            // As UpdateDownloader.GetFilesToDownload on Windows: the manifest embedded in the updater, against an empty application folder.
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var core = new UpdaterCore { LogInfo = (format, args) => { } };
+
+            var files = core.GetFilesToDownload(folder, typeof(UpdateDownloader).Assembly.GetManifestResourceStream("Infragistics.Prototypes.Updater.Manifest.xml"));
+
+            Assert.Equal(new[] { "Infragistics.Prototypes.Shell.Win.exe" }, files.Select(f => f.RelativePath));
+        }
+
         private static string[] Versions(string feed)
         {
             string[] versions = null;

@@ -254,6 +254,14 @@ namespace Infragistics.Prototypes.Services.Update
                     _Log.Debug("[UPDATE] Status {0} on initial state.", newStatus);
                     GotoState(OwningCheckState);
                     break;
+                case UpdateDownloadStatus.UpdateDownloaded:
+                case UpdateDownloadStatus.AutomaticUpdateDownloaded:
+                case UpdateDownloadStatus.WrongVersionDownloaded:
+                    // The updater answers once, after downloading the update it offered: this check owns the result.
+                    _Log.Debug("[UPDATE] Status {0} on initial state.", newStatus);
+                    GotoState(OwningCheckState);
+                    _currentState(newStatus);
+                    break;
                 case UpdateDownloadStatus.OfflineOrUncheckeable:
                 case UpdateDownloadStatus.ErrorDownloading:
                 case UpdateDownloadStatus.NoUpdateAvailable:
@@ -265,9 +273,6 @@ namespace Infragistics.Prototypes.Services.Update
                     }
                     break;
                 case UpdateDownloadStatus.None:
-                case UpdateDownloadStatus.AutomaticUpdateDownloaded:
-                case UpdateDownloadStatus.UpdateDownloaded:
-                case UpdateDownloadStatus.WrongVersionDownloaded:
                 case UpdateDownloadStatus.ErrorUpgradingInternals:
                     _Log.Error("[UPDATE] Invalid status {0} on initial state.", newStatus);
                     return;

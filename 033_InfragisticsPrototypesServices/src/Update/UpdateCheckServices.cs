@@ -1,5 +1,6 @@
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Extensions;
+using Infragistics.Prototypes.Services.Analytics;
 using Infragistics.UX.Logging;
 using System;
 using System.Collections.Generic;
@@ -17,6 +18,7 @@ namespace Infragistics.Prototypes.Services.Update
         private List<UpdateCheck> _updatesChecks;
         private UpdateDownloadStatus _latestUpdateStatus;
         private UpdateCheck _selectedCheck;
+        private bool _downloadStarted;
 
         public UpdateCheckServices(ILicenseManager licenseManager)
         {
@@ -70,11 +72,23 @@ namespace Infragistics.Prototypes.Services.Update
                 Directory.CreateDirectory(_config.UpdatesDownloadPath);
             }
 
+            // The updater assembly is stored there (BuildTargetDllPath), which nothing else creates on a fresh profile.
+            if (!Directory.Exists(_config.ApplicationBinariesPath))
+            {
+                Directory.CreateDirectory(_config.ApplicationBinariesPath);
+            }
+
             _selectedCheck = null;
+            _downloadStarted = false;
             _updatesChecks[0].CheckForUpdates((selectedCheck, result) =>
                 {
                     _selectedCheck = selectedCheck;
                     this.StoreLatestSuccessfulStatusUpdate(result);
+                    if (_downloadStarted)
+                    {
+                        _downloadStarted = false;
+                        UpdateDownloadEnded?.Invoke(this, EventArgs.Empty);
+                    }
                     statusChangeCallback(result);
                 },
                 invokedFromStartup);
@@ -103,6 +117,29 @@ namespace Infragistics.Prototypes.Services.Update
             updater.CheckForUnsavedChanges = _config.CheckForUnsavedChangesAction;
             updater.LogError = (ex, message) => _Log.Error(ex, message);
             updater.LogInfo = (format, args) => _Log.Info(format, args);
+            updater.InstallationId = AnalyticsTracker.InstallationId;
+            updater.UpdateFolder = _config.UpdatesDownloadPath;
+            updater.AnalyticsTracking = this.TrackUpdater;
+            // The install and the relaunch are the host's.
+            updater.Relaunch = NativeExtensions.Relaunch;
+            updater.InstallUpdate = NativeExtensions.InstallUpdate;
+            updater.WriteFile = NativeExtensions.WriteFile;
+            updater.ExecuteBatchFile = NativeExtensions.ExecuteBatchFile;
+            updater.ExitApplication = NativeExtensions.ExitApplication;
+        }
+
+        /// <summary>
+        /// The updater tracks the start of its download ("Download Update Start", 063 AnalyticsTrackingConstants):
+        /// that is where the shell learns of it.
+        /// </summary>
+        private void TrackUpdater(string category, string action, string label, int? value)
+        {
+            AnalyticsTracker.Track(category, action, label, value);
+            if (action == "Download Update Start")
+            {
+                _downloadStarted = true;
+                UpdateDownloadStarted?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         private string ConvertToLanguage(ProductLanguage productLanguaje)

@@ -1,22 +1,24 @@
 namespace Infragistics.Prototypes.Services.Update
 {
     /// <summary>
-    /// The integer statuses that the updater reports to its callback (1002 connection error, 1005 error,
-    /// 1006 maintenance update ready, 1007 no updates, as the shell's UpdateServices reads them).
+    /// The integer statuses that the updater (063 ApplicationUpdater) answers its CheckForUpdate callback with: its own
+    /// UpdateDownloadStatus (1001 succeeded: an update was downloaded, 1002 connection error, 1003 invalid hash, 1004
+    /// canceled: no newer version or the user declined it, 1005 error). 1006 is the maintenance release that the shell's
+    /// UpdateServices and HelpAboutPanel read; the top notification's names stand for the same values.
     /// </summary>
     public enum UpdateDownloadStatus
     {
         None = 0,
-        UpdateAvailable = 1001,
+        UpdateDownloaded = 1001,
         OfflineOrUncheckeable = 1002,
-        UpdateDownloaded = 1003,
-        WrongVersionDownloaded = 1004,
+        WrongVersionDownloaded = 1003,
+        NoUpdateAvailable = 1004,
         ErrorDownloading = 1005,
         AutomaticUpdateDownloaded = 1006,
-        NoUpdateAvailable = 1007,
-        ErrorUpgradingInternals = 1008,
-        NewMajorVersionAvailable,
-        MaintenanceUpdateFromMaintenanceChannelAvaialble,
-        NoUpdateFound
+        UpdateAvailable = 1008,
+        ErrorUpgradingInternals = 1009,
+        NewMajorVersionAvailable = UpdateDownloaded,
+        MaintenanceUpdateFromMaintenanceChannelAvaialble = AutomaticUpdateDownloaded,
+        NoUpdateFound = NoUpdateAvailable
     }
 }
