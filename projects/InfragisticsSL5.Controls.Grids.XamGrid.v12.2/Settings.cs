@@ -32,7 +32,7 @@ namespace Infragistics.Controls.Grids
 
 	public class SortingSettings
 	{
-		public bool AllowSorting { get; set; }
+		public bool AllowSorting { get; set; } = true;
 	}
 
 	public class FilteringSettings

@@ -37,6 +37,8 @@ namespace Infragistics.Controls.Grids
 			PagerSettings = new PagerSettings();
 			base.AutoGenerateColumns = false;
 			AutoGenerateColumns = true;
+			// the grid shows no add-new row unless its settings ask for one
+			CanUserAddRows = false;
 			CurrentCellChanged += (s, e) => OnCurrentCellChanged();
 			PreparingCellForEdit += OnPreparingCellForEdit;
 			CellEditEnding += OnCellEditEnding;
@@ -191,6 +193,11 @@ namespace Infragistics.Controls.Grids
 
 		protected override void OnSorting(DataGridSortingEventArgs eventArgs)
 		{
+			if (!SortingSettings.AllowSorting)
+			{
+				eventArgs.Handled = true;
+				return;
+			}
 			var handler = ColumnSorting;
 			if (handler != null)
 			{

@@ -1,10 +1,12 @@
-// Stands in for Infragistics.Documents.Excel's Workbook and its worksheet collection; Load/Save go through ClosedXML.
+// Stands in for Infragistics.Documents.Excel's Workbook and its worksheet collection; Load/Save go through ClosedXML
+// (.xlsx), and Load reads the binary .xls format through ExcelDataReader.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
+using ExcelDataReader;
 
 namespace Infragistics.Documents.Excel
 {
@@ -24,9 +26,26 @@ namespace Infragistics.Documents.Excel
 
         public WorksheetCollection Worksheets { get; private set; }
 
+        // The binary .xls format (Excel 97-2003) starts with the compound file signature.
+        private static readonly byte[] CompoundFileSignature = { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1 };
+
         // Reads values, formulas and number formats of the used cells.
         public static Workbook Load(Stream stream)
         {
+            if (!stream.CanSeek)
+            {
+                var copy = new MemoryStream();
+                stream.CopyTo(copy);
+                copy.Position = 0;
+                stream = copy;
+            }
+            long start = stream.Position;
+            var head = new byte[CompoundFileSignature.Length];
+            int read = stream.Read(head, 0, head.Length);
+            stream.Position = start;
+            if (read == head.Length && head.SequenceEqual(CompoundFileSignature))
+                return LoadBinary(stream);
+
             var result = new Workbook();
             using (var source = new XLWorkbook(stream))
             {
@@ -48,6 +67,38 @@ namespace Infragistics.Documents.Excel
                         target.CellFormat.FormatString = string.IsNullOrEmpty(format) ? "General" : format;
                     }
                 }
+            }
+            return result;
+        }
+
+        // Reads an .xls file's cell values (a formula cell gives its last computed value) and number formats;
+        // dates and times go back to the serial numbers that the file holds.
+        private static Workbook LoadBinary(Stream stream)
+        {
+            var result = new Workbook(WorkbookFormat.Excel97To2003);
+            using (var reader = ExcelReaderFactory.CreateBinaryReader(stream))
+            {
+                do
+                {
+                    var worksheet = result.Worksheets.Add(reader.Name);
+                    for (int row = 0; reader.Read(); row++)
+                    {
+                        for (int column = 0; column < reader.FieldCount; column++)
+                        {
+                            object value = reader.GetValue(column);
+                            if (value == null)
+                                continue;
+                            var target = worksheet.Rows[row].Cells[column];
+                            if (value is DateTime) target.Value = ((DateTime)value).ToOADate();
+                            else if (value is TimeSpan) target.Value = ((TimeSpan)value).TotalDays;
+                            else if (value is string || value is bool) target.Value = value;
+                            else target.Value = Convert.ToDouble(value);
+                            string format = reader.GetNumberFormatString(column);
+                            target.CellFormat.FormatString = string.IsNullOrEmpty(format) ? "General" : format;
+                        }
+                    }
+                }
+                while (reader.NextResult());
             }
             return result;
         }
