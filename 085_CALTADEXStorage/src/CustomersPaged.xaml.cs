@@ -8,9 +8,9 @@ using CALTADEX.Data;
 
 namespace CALTADEX.Storage
 {
-    public partial class CustomersPaged : Page
+    public partial class Customers : Page
     {
-        public CustomersPaged()
+        public Customers()
         {
             // Required to initialize variables
             InitializeComponent();

@@ -72,7 +72,7 @@ namespace CALTADEX.Storage
             set { SetValue(OperatorProperty, value); }
         }
         public static readonly DependencyProperty OperatorProperty
-            = DependencyProperty.Register("Operator", typeof(FilterOperand.Operators), typeof(DateColumnFilter), new PropertyMetadata(null));
+            = DependencyProperty.Register("Operator", typeof(FilterOperand.Operators), typeof(DateColumnFilter), new PropertyMetadata(default(FilterOperand.Operators)));
         
         public PagedGrid TargetGrid
         {

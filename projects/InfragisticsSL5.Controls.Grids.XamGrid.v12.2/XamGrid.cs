@@ -168,9 +168,17 @@ namespace Infragistics.Controls.Grids
 			base.OnItemsSourceChanged(oldValue, newValue);
 			if (AutoGenerateColumns && Columns.Count == 0 && newValue != null)
 			{
-				object first = newValue.Cast<object>().FirstOrDefault();
-				if (first != null)
-					foreach (PropertyInfo property in first.GetType().GetProperties())
+				// the columns come from the items' type (a paged collection holds no item before its first page loads)
+				Type itemType = newValue.GetType().GetInterfaces()
+					.Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))
+					.Select(i => i.GetGenericArguments()[0]).FirstOrDefault(t => t != typeof(object));
+				if (itemType == null)
+				{
+					object first = newValue.Cast<object>().FirstOrDefault();
+					itemType = first == null ? null : first.GetType();
+				}
+				if (itemType != null)
+					foreach (PropertyInfo property in itemType.GetProperties())
 						Columns.Add(new TextColumn { Key = property.Name, HeaderText = property.Name });
 			}
 		}
@@ -231,7 +239,7 @@ namespace Infragistics.Controls.Grids
 			{
 				DataGridColumn shown = column is EditableColumn && column.CreateContentProvider() != null
 					? (DataGridColumn)new ProviderColumn(this, column)
-					: new DataGridTextColumn { Binding = new Binding(column.Key) { Converter = column.ValueConverter } };
+					: new TextCellColumn(this) { Binding = new Binding(column.Key) { Converter = column.ValueConverter } };
 				shown.Header = new HeaderCellControl { Cell = RowsManager.HeaderRow.Cells[column], Content = column.HeaderText ?? column.Key, Style = HeaderStyle };
 				shown.SortMemberPath = column.Key;
 				shown.IsReadOnly = column.IsReadOnly;
@@ -304,6 +312,26 @@ namespace Infragistics.Controls.Grids
 			}
 			cell.IsEditing = false;
 			cell.Editor = null;
+		}
+	}
+
+	/// <summary>Shows a column's values as text, each cell in a cell control that knows its cell (as the grid's cells all are).</summary>
+	internal class TextCellColumn : DataGridTextColumn
+	{
+		private readonly XamGrid _grid;
+
+		internal TextCellColumn(XamGrid grid)
+		{
+			_grid = grid;
+		}
+
+		protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
+		{
+			Cell own = _grid.CellOf(dataItem, this);
+			var control = new CellControl { Content = base.GenerateElement(cell, dataItem), Cell = own };
+			if (own != null)
+				own.Control = control;
+			return control;
 		}
 	}
 
