@@ -22,6 +22,7 @@ namespace Infragistics.Controls.Reports
         private readonly XamReportViewer _viewer;
         private readonly object _lock = new object();
         private IReportProcessor _processor;
+        private IReportProcessor _processedProcessor;
         private IDictionary<string, string> _parameterValues;
         private ReportExporter _exporter;
         private bool _settingsChanged;
@@ -352,6 +353,8 @@ namespace Infragistics.Controls.Reports
 
         /// <summary>
         /// Processes (or repaginates) the report with the parameter values on a worker thread, then shows its first page.
+        /// The engine keeps what it processed: a report processed before is processed again on a new engine, and repaginated
+        /// on its own.
         /// </summary>
         private void Process(IDictionary<string, string> parameterValues, bool isRepaginating)
         {
@@ -367,7 +370,12 @@ namespace Infragistics.Controls.Reports
             IReportProcessor processor;
             try
             {
-                processor = this._processor ?? (this._processor = this.CreateProcessor());
+                processor = this._processor;
+                if (processor == null || isRepaginating != (processor == this._processedProcessor))
+                {
+                    processor = this._processor = this.CreateProcessor();
+                    isRepaginating = false;
+                }
             }
             catch (Exception e)
             {
@@ -375,6 +383,7 @@ namespace Infragistics.Controls.Reports
                 return;
             }
 
+            this._processedProcessor = processor;
             this._processing = true;
             this._viewer.DisableToolbar();
             this._viewer.SetVisualState(XamReportViewer.VisualLoadingState);
@@ -383,8 +392,7 @@ namespace Infragistics.Controls.Reports
             {
                 try
                 {
-                    processor.ProcessReport(parameterValues, pageSettings);
-                    var totalPages = ClientExporter.CountPages(processor);
+                    var totalPages = ClientExporter.ProcessPages(processor, parameterValues, pageSettings, isRepaginating);
                     this.OnUiThread(() => this.Processed(generation, isRepaginating, totalPages));
                 }
                 catch (Exception e)

@@ -129,6 +129,24 @@ namespace Infragistics.Reports.Engine.Tests
         }
 
         [Fact]
+        public void TheViewerRepaginatesAProcessedReportToTheEnginesPageCountForTheNewSize()
+        {
+            // Landscape page settings, as the viewer's page settings dialog hands them on to its state machine.
+            var report = new ReportLoader(typeof(ReportProcessorTests).Assembly.GetManifestResourceStream("Customers.igr")).LoadReport();
+            var customers = new Customers { Data = Enumerable.Range(0, 500).Select(i => new { Name = "Customer " + i }).ToList() };
+            var landscape = new PageSettingsData { Width = 15840, Height = 12240, LeftMargin = 720, TopMargin = 720, RightMargin = 720, BottomMargin = 720 };
+            var portrait = Process(report, customers);
+            int portraitPages = Infragistics.Controls.Reports.ClientExporter.CountPages(portrait);
+
+            int repaginated = Infragistics.Controls.Reports.ClientExporter.ProcessPages(portrait, new Dictionary<string, string>(), landscape, true);
+
+            var fresh = new ReportProcessor(ServiceModelBuilder.Setup(new ServiceModelConfiguration { SessionId = "fresh", ReportDefinition = report, ExternalDataSources = new[] { customers } }));
+            fresh.ProcessReport(new Dictionary<string, string>(), landscape);
+            Assert.Equal(Infragistics.Controls.Reports.ClientExporter.CountPages(fresh), repaginated);
+            Assert.True(repaginated > portraitPages);
+        }
+
+        [Fact]
         public void ProcessesAReportOverAnInMemoryDataSourceIntoPages()
         {
             var processor = ProcessOrdersReport();
