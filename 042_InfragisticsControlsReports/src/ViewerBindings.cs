@@ -9,12 +9,14 @@ namespace Infragistics.Reports.Render
     using Infragistics.Models.Presentation;
     using Infragistics.Reports.Instance;
     using DataObject = Infragistics.Models.Data.DataObject;
+    using Image = Infragistics.Reports.Instance.Image;
     using Label = Infragistics.Reports.Instance.Label;
     using Page = Infragistics.Reports.Instance.Page;
 
     /// <summary>
     /// The styles with which the viewer's DataRenderer turns a processed report page into WPF elements: a white canvas of the
-    /// page's size holding its sections, tables and records as canvases, labels as text blocks and lines as lines, each at the
+    /// page's size holding its sections, tables and records as canvases, labels as text blocks, images as pictures and lines as
+    /// lines, each at the
     /// position the engine gave it within its container.
     /// </summary>
     internal static class ViewerBindings
@@ -51,6 +53,10 @@ namespace Infragistics.Reports.Render
                 ((TextBlock)element).Foreground = ToBrush(label.Foreground) ?? Brushes.Black;
                 ((TextBlock)element).Background = ToBrush(label.Background);
             }
+            else if (item is Image)
+            {
+                element = DrawImage((Image)item);
+            }
             else if (item is HorizontalLine)
             {
                 element = new Line { X2 = item.WidthInPx, Stroke = Brushes.Black, StrokeThickness = 1 };
@@ -74,6 +80,45 @@ namespace Infragistics.Reports.Render
             Canvas.SetTop(element, item.PositionYInPx);
             Panel.SetZIndex(element, item.ZIndex);
             return element;
+        }
+
+        /// <summary>
+        /// An image as the PDF surface draws it: its background and borders holding the picture (its bytes, else the one its
+        /// address names), stretched over the item, scaled to fit or kept at its size as its sizing asks, centred and cut at
+        /// the item's edges.
+        /// </summary>
+        private static FrameworkElement DrawImage(Image image)
+        {
+            var border = new Border { Background = ToBrush(image.Background), BorderBrush = ToBrush(image.BorderColor), ClipToBounds = true };
+            border.BorderThickness = new System.Windows.Thickness(image.BorderThickness.Left.InPixels, image.BorderThickness.Top.InPixels, image.BorderThickness.Right.InPixels, image.BorderThickness.Bottom.InPixels);
+            var source = new System.Windows.Media.Imaging.BitmapImage();
+            try
+            {
+                source.BeginInit();
+                if (image.ImageBytes != null)
+                {
+                    source.StreamSource = new System.IO.MemoryStream(image.ImageBytes);
+                }
+                else if (System.Uri.IsWellFormedUriString(image.ImageUrl, System.UriKind.Absolute))
+                {
+                    source.UriSource = new System.Uri(image.ImageUrl);
+                }
+                else
+                {
+                    return border;
+                }
+
+                source.EndInit();
+            }
+            catch (System.Exception e) when (e is System.NotSupportedException || e is System.IO.IOException || e is System.ArgumentException)
+            {
+                // A picture that can't be read leaves the item's background and borders.
+                return border;
+            }
+
+            var stretch = image.Sizing == ImageSizing.FitToBox ? Stretch.Fill : image.Sizing == ImageSizing.FitProportional ? Stretch.Uniform : Stretch.None;
+            border.Child = new System.Windows.Controls.Image { Source = source, Stretch = stretch, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
+            return border;
         }
 
         /// <summary>
