@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using System.Windows;
 using System.Windows.Markup;
 
 // The pages that show the viewer name it in the controls' XAML namespace.
@@ -6,3 +7,6 @@ using System.Windows.Markup;
 
 // The engine's tests drive the viewer's remote engine.
 [assembly: InternalsVisibleTo("Infragistics.Reports.Engine.Tests")]
+
+// The controls' default templates are in themes/generic.xaml.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]

@@ -8,12 +8,13 @@ namespace Infragistics.Controls.Reports.Primitives
     using Infragistics.Reports.Engine;
 
     /// <summary>
-    /// The view model of the parameters pane: the report's parameters, the values chosen for them (by name, as text) and the
-    /// submit that hands them to the viewer.
+    /// The view model of the parameters pane: the report's parameters (each an item whose value the pane's editors bind), the
+    /// values chosen for them (by name, as text) and the submit that hands them to the viewer.
     /// </summary>
     public class ReportParametersViewModel : INotifyPropertyChanged
     {
         private List<Parameter> _parameters = new List<Parameter>();
+        private List<ReportParameterControlViewModel> _parameterControls = new List<ReportParameterControlViewModel>();
 
         public ReportParametersViewModel()
         {
@@ -42,6 +43,14 @@ namespace Infragistics.Controls.Reports.Primitives
             get { return this._parameters.Where(parameter => !parameter.Hidden); }
         }
 
+        /// <summary>
+        /// The pane's items: one for each parameter it shows, with the value its editor binds two-way.
+        /// </summary>
+        public IEnumerable<IReportParameterControlViewModel> ParameterControls
+        {
+            get { return this._parameterControls; }
+        }
+
         public IDictionary<string, string> SelectedParameterValues { get; private set; }
 
         /// <summary>
@@ -59,8 +68,10 @@ namespace Infragistics.Controls.Reports.Primitives
         internal void Reset()
         {
             this._parameters = new List<Parameter>();
+            this._parameterControls = new List<ReportParameterControlViewModel>();
             this.SelectedParameterValues = new Dictionary<string, string>(this.BindedParameterValues ?? new Dictionary<string, string>());
             this.OnPropertyChanged("Parameters");
+            this.OnPropertyChanged("ParameterControls");
         }
 
         internal void LoadReportParameters(IEnumerable<Parameter> parameters)
@@ -73,7 +84,9 @@ namespace Infragistics.Controls.Reports.Primitives
                     : parameter.DefaultValue;
             }
 
+            this._parameterControls = this.Parameters.Select(parameter => new ReportParameterControlViewModel(this, parameter)).ToList();
             this.OnPropertyChanged("Parameters");
+            this.OnPropertyChanged("ParameterControls");
             var asked = this.Parameters.Any(parameter => this.BindedParameterValues == null || !this.BindedParameterValues.ContainsKey(parameter.Name));
             var handler = this.ParametersProcessingFinished;
             if (handler != null)
