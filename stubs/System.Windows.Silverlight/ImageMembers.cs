@@ -1,4 +1,4 @@
-// Stands in for Silverlight's image members: BitmapSource.SetSource(Stream) and the ImageOpened/ImageFailed events of BitmapImage and Image.
+// Stands in for Silverlight's image members: BitmapSource.SetSource(Stream) (a WriteableBitmap decodes it into its pixels) and the ImageOpened/ImageFailed events of BitmapImage and Image.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -129,11 +129,24 @@ public static class ImageMembers
 
     extension(BitmapSource source)
     {
-        /// <summary>Loads the bitmap from a stream (a WPF BitmapImage takes one source, once).</summary>
+        /// <summary>Loads the bitmap from a stream (a WPF BitmapImage takes one source, once); a WriteableBitmap gets the
+        /// decoded picture as its pixels (premultiplied ARGB32), cut to its size, the rest transparent.</summary>
         public void SetSource(Stream streamSource)
         {
+            var writeable = source as WriteableBitmap;
+            if (writeable != null)
+            {
+                var picture = new FormatConvertedBitmap(BitmapDecoder.Create(streamSource, BitmapCreateOptions.None, BitmapCacheOption.OnLoad).Frames[0], PixelFormats.Pbgra32, null, 0);
+                var pixels = writeable.Pixels;
+                Array.Clear(pixels, 0, pixels.Length);
+                int width = Math.Min(picture.PixelWidth, writeable.PixelWidth), height = Math.Min(picture.PixelHeight, writeable.PixelHeight);
+                if (width > 0 && height > 0) picture.CopyPixels(new Int32Rect(0, 0, width, height), pixels, writeable.PixelWidth * 4, 0);
+                writeable.Invalidate();
+                return;
+            }
+
             var image = source as BitmapImage;
-            if (image == null) throw new NotSupportedException("SetSource needs a BitmapImage.");
+            if (image == null) throw new NotSupportedException("SetSource needs a BitmapImage or a WriteableBitmap.");
             image.BeginInit();
             image.CacheOption = BitmapCacheOption.OnLoad;
             image.StreamSource = streamSource;
