@@ -73,6 +73,9 @@ namespace CALTADEX.Storage
                     UnloadingTask.Id = Guid.NewGuid();
                     UnloadingTask.Type.CopyFrom(DeliveryTaskType.GetUnloadingTaskType());
                     Order.PrimaryTasks.Add(UnloadingTask);
+
+                    // The list was bound (and shown) before these were added; the list raises no change.
+                    DeliveryTasks.Items.Refresh();
                 }
             }
 
