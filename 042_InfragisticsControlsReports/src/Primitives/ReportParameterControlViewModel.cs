@@ -108,9 +108,15 @@ namespace Infragistics.Controls.Reports.Primitives
             }
         }
 
+        /// <summary>
+        /// Checks the value chosen: one that can't be read as the parameter's type throws.
+        /// </summary>
         public void ValidateData()
         {
-            this.ValidateData(this.ParameterSelectedValue);
+            if (!this.ValidateData(this.ParameterSelectedValue))
+            {
+                throw new FormatException(string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0}: \"{1}\" is not a value of type {2}.", this.DisplayName, this.ParameterSelectedValue, this._parameter.ParameterType.Name));
+            }
         }
 
         private void OnPropertyChanged(string propertyName)
