@@ -122,6 +122,9 @@ namespace CALTADEX.Maps
 				}
 			}
 
+			// The cleared and drawn pixels show once the bitmap is redrawn.
+			Tile.Overlay.MapImage.Invalidate();
+
 		}
 
 	}
