@@ -96,6 +96,8 @@ namespace Infragistics.Prototypes.Controls
 
         public ExtendedListBoxDragDropTarget()
         {
+            // Its own default style holds the DragPopup and DragDecorator parts read in OnApplyTemplate.
+            DefaultStyleKey = typeof(ExtendedListBoxDragDropTarget);
             // Ticks every 100 ms, so the default increment of 15 scrolls up to 150 units a second.
             _autoScroll = new DispatcherTimer() { Interval = TimeSpan.FromMilliseconds(100) };
             _autoScroll.Tick += new EventHandler(AutoScrollTick);

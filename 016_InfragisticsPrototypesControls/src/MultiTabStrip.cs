@@ -164,13 +164,12 @@ namespace Infragistics.Prototypes.Controls
 
         void UpdateItemsPart()
         {
-            // Only values set on the strip are passed on, so a template's own bindings stay.
+            // Only values set on the strip are passed on, so a template's own bindings stay. ItemTemplate is the
+            // content of each tab: the template's tab items (MultiTabStripItem) take it, so it is not passed on.
             if (_itemsControl == null)
                 return;
             if (ItemsSource != null)
                 _itemsControl.ItemsSource = ItemsSource;
-            if (ItemTemplate != null)
-                _itemsControl.ItemTemplate = ItemTemplate;
         }
 
         public MultiTabStrip()

@@ -104,7 +104,7 @@ namespace Infragistics.Prototypes.Controls
 
                 FrameworkElement content = GetContent();
                 if (content != null)
-                    content.Measure(infinity);
+                    MeasureContent(content, infinity);
 
                 Size contentSize = GetContentDesiredSize();
                 Size measureSize = GetFitToContentsSize(contentSize, availableSize);
@@ -116,7 +116,7 @@ namespace Infragistics.Prototypes.Controls
 
                 FrameworkElement content = GetContent();
                 if (content != null)
-                    content.Measure(controlSize);
+                    MeasureContent(content, controlSize);
 
                 Size contentSize = GetContentDesiredSize();
 
@@ -133,7 +133,7 @@ namespace Infragistics.Prototypes.Controls
             {
                 FrameworkElement content = GetContent();
                 if (content != null)
-                    content.Arrange(new Rect(0, 0, finalSize.Width, finalSize.Height));
+                    ArrangeContent(content, new Rect(0, 0, finalSize.Width, finalSize.Height));
 
                 return finalSize;
             }
@@ -145,7 +145,7 @@ namespace Infragistics.Prototypes.Controls
 
                 FrameworkElement content = GetContent();
                 if (content != null)
-                    content.Arrange(new Rect(0, 0, desiredSize.Width, desiredSize.Height));
+                    ArrangeContent(content, new Rect(0, 0, desiredSize.Width, desiredSize.Height));
 
                 return desiredSize;
             }
@@ -318,6 +318,24 @@ namespace Infragistics.Prototypes.Controls
         private FrameworkElement GetContent()
         {
             return this.Content as FrameworkElement;
+        }
+
+        // The template's ContentPresenter puts the content into the visual tree only when it is itself measured
+        // and arranged, so it is laid out first, with the same size as the content.
+        private void MeasureContent(FrameworkElement content, Size size)
+        {
+            var presenter = VisualChildrenCount > 0 ? GetVisualChild(0) as UIElement : null;
+            if (presenter != null)
+                presenter.Measure(size);
+            content.Measure(size);
+        }
+
+        private void ArrangeContent(FrameworkElement content, Rect rect)
+        {
+            var presenter = VisualChildrenCount > 0 ? GetVisualChild(0) as UIElement : null;
+            if (presenter != null)
+                presenter.Arrange(rect);
+            content.Arrange(rect);
         }
     }
 }
