@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Windows;
 
 [assembly: AssemblyTitle("Infragistics Indigo UX Prototyping")]
 [assembly: AssemblyProduct("Infragistics Indigo UX Prototyping")]
@@ -17,3 +18,6 @@ using System.Runtime.InteropServices;
 [assembly: InternalsVisibleTo("Infragistics.Prototypes.Shell.Test")]
 
 [assembly: ComVisible(false)]
+
+// The controls' default templates are in themes/generic.xaml of this assembly (WPF looks there only when told).
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]

@@ -28,8 +28,9 @@ namespace Infragistics.Prototypes.Shell.Controls.TreeListBox
 
     public TreeListBox()
     {
-      // Uses the plain ListBox default style, not one keyed to this type.
-      this.DefaultStyleKey = typeof(System.Windows.Controls.ListBox);
+      // Uses the plain list style of ExtendedListBox, not one keyed to this type (WPF's own ListBox template
+      // names no ScrollViewer part, which ExtendedListBox reads and the drag-drop target scrolls).
+      this.DefaultStyleKey = typeof(ExtendedListBox);
     }
 
     public object HighlightedItem
