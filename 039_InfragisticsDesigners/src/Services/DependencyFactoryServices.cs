@@ -27,6 +27,9 @@ namespace Infragistics.Designers.Services
             // This binding must exist before any Create call that resolves
             // IDependencyFactoryContainerServices.
             this._factory.Bind<IDependencyFactoryContainerServices>().To(this);
+            // The designer's own factory, so that designer-scoped types are built here and not
+            // by the application's factory that this one composes.
+            this._factory.Bind<DependenciesFactory>().To(this._factory);
         }
 
         public DependenciesFactory Factory

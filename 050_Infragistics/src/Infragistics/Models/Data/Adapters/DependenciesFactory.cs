@@ -315,13 +315,13 @@ namespace Infragistics.Models.Data.Adapters
 				_factory = factory;
 
 				var constructors =
-						typeof(T).GetConstructors(BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public);
+						typeof(T).GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
 				ConstructorInfo selectedConstructor;
 
 				// A type with only a parameterless constructor uses it. With several, a leading
-				// parameterless one is skipped in favour of the next. With no public constructor
-				// the indexing throws, and Create reports that as "Unable to create type factory".
+				// parameterless one is skipped in favour of the next. Internal constructors count
+				// too (the designer's services have only those).
 				if (constructors.Length > 1 && constructors[0].GetParameters().Length == 0)
 				{
 					selectedConstructor = constructors[1];

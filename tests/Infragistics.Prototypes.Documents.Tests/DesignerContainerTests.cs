@@ -1,0 +1,65 @@
+using System;
+using System.Reflection;
+using Infragistics.Designers;
+using Infragistics.Designers.Services;
+using Infragistics.Models.Data.Adapters;
+using Infragistics.Prototypes.Documents.Services;
+using Infragistics.Prototypes.Model;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Services;
+using Xunit;
+using IContainerManager = Infragistics.Designers.IContainerManager;
+
+namespace Infragistics.Prototypes.Documents.Tests
+{
+    // The designer's container as DesignSurface.CreateContainer makes it (DependencyFactoryContainerManager,
+    // internal to the designers' assembly), over the application's factory as DesignersDependenciesFactory
+    // composes it. Its WPF-bound services (layers, input, the view designer's services and peers) can't be
+    // loaded by Mono; these tests take the parts that can.
+    public class DesignerContainerTests
+    {
+        private readonly DependenciesFactory _application = new DependenciesFactory();
+        private readonly IContainerManager _manager;
+        private readonly DependenciesFactory _factory;
+
+        public DesignerContainerTests()
+        {
+            _application.Bind<DependenciesFactory>().To(_application);
+            DesignersDependenciesFactory.Configure(_application);
+
+            var managerType = typeof(IContainerManager).Assembly.GetType("Infragistics.Designers.DependencyFactoryContainerManager");
+            _manager = (IContainerManager)Activator.CreateInstance(managerType, true);
+            _factory = ((IDependencyFactoryContainerServices)_manager.PublicContainerService).Factory;
+            _factory.Bind<IContainerServices>().To(_manager.PublicContainerService);
+            _factory.Bind<IContainerManager>().To(_manager);
+            DesignersDependenciesFactory.Compose(_factory);
+        }
+
+        [Fact]
+        public void TheContainerBuildsTypesWithInternalConstructorsAndHandsOutItsOwnFactory()
+        {
+            var container = _manager.PublicContainerService;
+
+            Assert.Same(_manager, container.GetExportedValue<DesignerInternal>().ContainerManager);
+            Assert.Same(_factory, container.GetExportedValue<DependenciesFactory>());
+        }
+
+        [Fact]
+        public void TheAdapterRegistryIsFrozenOnceTheDocumentTypesServicesInitialize()
+        {
+            var layer = new Layer();
+            var adapter = new Progress<Layer>();
+            _application.WhenCreating<DocumentDesignerDependencies>(
+                deps => deps.DocumentType == DocumentType.View,
+                deps => deps.Adapt<Layer>().To<IProgress<Layer>>().With(l => adapter));
+            typeof(CommonDependencies).GetMethod("RegisterExternalDependencies", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(new CommonDependencies(), new object[] { _factory, DocumentType.View });
+            var container = _manager.PublicContainerService;
+
+            container.GetExportedValue<DocumentDesignerDependencies>().InitializeServices();
+
+            Assert.True(container.GetExportedValue<AdapterRegistry>().Frozen);
+            Assert.Same(adapter, container.GetExportedValue<AdapterService>().Get<IProgress<Layer>>(layer));
+        }
+    }
+}
