@@ -277,6 +277,8 @@ namespace Infragistics.Designers
             factory.Bind<IContainerServices>().To(container);
             factory.Bind<IContainerManager>().To(_containerManager);
             factory.Bind<DesignSurface>().To(this);
+            factory.Bind<ModelViewLayer>().AsSingleton();
+            factory.Bind<IModelViewLayer>().To<ModelViewLayer>();
             factory.Bind<Infragistics.Designers.Services.IModelViewServices>().To<ModelViewServices>().AsSingleton();
             if (_inputManager != null)
                 factory.Bind<IInputManager>().To(_inputManager);
@@ -302,7 +304,6 @@ namespace Infragistics.Designers
             _viewportManager.ViewportChanged += OnViewportManagerViewportChanged;
             _builder = CreateStructureBuilder();
             container.GetExportedValue<LayerManager>().InitializeVisual(_builder, _viewportManager);
-            factory.Bind<IModelViewLayer>().To(_builder.ModelViewLayer);
             factory.Bind<IAdornerLayer>().To(_builder.AdornerLayer);
             Content = _builder.DesignerRootVisual;
             _builder.InitializeVisual();
