@@ -1,5 +1,6 @@
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data.Adapters;
+using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Documents.Adorners;
 using Infragistics.Prototypes.Documents.Policies;
 using Infragistics.Prototypes.Documents.Services;
@@ -25,6 +26,8 @@ namespace Infragistics.Prototypes.Documents
             factory.Bind<InteractiveOperationsServices>().AsSingleton();
             factory.Bind<InteractiveOperationSnapServices>().AsSingleton();
             factory.Bind<ControlDesignServices>().AsSingleton();
+            factory.Bind<DesignManagerHelper>().AsSingleton();
+            factory.Bind<IDesignManagerHelper>().To<DesignManagerHelper>();
             factory.Bind<SnapAdornerProvider>().AsSingleton();
             factory.Bind<MultipleSelectionAdornerProvider>().AsSingleton();
             factory.Bind<MouseSelectionAdornerProvider>().AsSingleton();

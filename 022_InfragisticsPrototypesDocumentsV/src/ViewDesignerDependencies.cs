@@ -58,7 +58,7 @@ namespace Infragistics.Prototypes.Documents.Views
 
             factory.Bind<HighlightServices>().AsSingleton();
             factory.Bind<CompositeControlsServices>().AsSingleton();
-            factory.Bind<IControlDesignPeerFactory>().To<ControlDesignPeerFactory>().AsSingleton();
+            factory.Bind<IControlDesignPeerFactory>().To<Infragistics.Prototypes.Controls.Design.Peers.ControlDesignPeerFactory>().AsSingleton();
 
             // Runs for every TimelineOperationServices instance the factory creates. All four
             // rules share that instance's ViewDesignerServices.

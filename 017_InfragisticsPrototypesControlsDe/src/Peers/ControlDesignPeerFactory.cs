@@ -6,7 +6,9 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 
     /// <summary>
     /// Maps model controls to design peers through an adapter registry built from the given
-    /// dependencies.
+    /// dependencies. The peers are registered as this factory is created (the modules'
+    /// WhenCreating handlers) and looked up afterwards, so the registry freezes itself on the
+    /// first lookup.
     /// </summary>
     public class ControlDesignPeerFactory : IControlDesignPeerFactory
     {
@@ -14,7 +16,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 
         public ControlDesignPeerFactory(DependenciesFactory dependencies)
         {
-            this._adapterRegistry = new AdapterRegistry(dependencies);
+            this._adapterRegistry = new AdapterRegistry(dependencies, false);
         }
 
         /// <summary>
