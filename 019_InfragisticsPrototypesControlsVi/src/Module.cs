@@ -1,6 +1,9 @@
+using System.Linq;
+using Infragistics.Models.Data;
 using Infragistics.Models.Data.Adapters;
 using Infragistics.Models.Presentation;
 using Infragistics.Prototypes.Controls.Views.Bindings.Converters;
+using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Services;
 
 namespace Infragistics.Prototypes.Controls.Views.Bindings
@@ -28,6 +31,13 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
             dataRenderServices.AddRenderer(RenderStyle.OS, deviceRenderer);
             dataRenderServices.AddRenderer(RenderStyle.DeviceDependent, deviceRenderer);
             dataRenderServices.AddRenderer(RenderStyle.Preview, deviceRenderer);
+
+            // The common controls are those these bindings render; the toolbox's Essentials pack
+            // keeps the ones it displays (as the iOS module does for its own bindings).
+            factory.Get<PackManager>().AddCommonControls(
+                ControlBindings.DataTypeInstance
+                    .GetMembers<DataBindings>(true)
+                    .Select(db => DataTypeCatalog.GetDataType(db.SourceType)));
         }
 
         /// <summary>
