@@ -172,7 +172,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 			propertyEditor.UpdateVisibility();
 			if ( propertyEditor.DesignerServices != null )
 			{
-				propertyEditor.MetadataService = propertyEditor.Factory.Get<MetadataService>();
+				propertyEditor.MetadataService = (MetadataService)propertyEditor.Factory.Get<IMetadataService>();
 			}
 		}
 
