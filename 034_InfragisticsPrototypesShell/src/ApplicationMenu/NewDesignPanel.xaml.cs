@@ -33,6 +33,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
 		public NewDesignPanel()
 		{
 			this.InitializeComponent();
+			this.ActiveProjectListViewModel = new ActiveProjectCollection();
 		}
 
 		public void FocusOnFirstItem()
