@@ -55,8 +55,8 @@ namespace Infragistics.Prototypes.Documents.Flows.Controls
         public static readonly DependencyProperty SceneProperty = DependencyProperty.Register(
             "Scene", typeof(string), typeof(FlowStep), new PropertyMetadata(null, OnSceneChanged));
 
-        private const string ScenesResourcesPath = "/Infragistics.Prototypes.Documents.Flows;component/Resources/Scenes/";
-        private const string LowResScenesResourcesPath = "/Infragistics.Prototypes.Documents.Flows;component/Resources/Scenes/87x65/";
+        private const string ScenesResourcesPath = "/Infragistics.Prototypes.Documents;component/Resources/Scenes/";
+        private const string LowResScenesResourcesPath = "/Infragistics.Prototypes.Documents;component/Resources/Scenes/87x65/";
         /// <summary>
         /// This loads when the type is first used. A missing resource throws inside the type
         /// initializer, and every later use of FlowStep then fails.
