@@ -3,19 +3,23 @@ using System.Reflection;
 using Infragistics.Designers;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data.Adapters;
+using Infragistics.Prototypes.Controls.Design;
+using Infragistics.Prototypes.Controls.Design.Peers;
 using Infragistics.Prototypes.Documents.Services;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Services;
 using Xunit;
 using IContainerManager = Infragistics.Designers.IContainerManager;
+using ControlDesignPeerFactory = Infragistics.Prototypes.Controls.Design.Peers.ControlDesignPeerFactory;
 
 namespace Infragistics.Prototypes.Documents.Tests
 {
     // The designer's container as DesignSurface.CreateContainer makes it (DependencyFactoryContainerManager,
     // internal to the designers' assembly), over the application's factory as DesignersDependenciesFactory
-    // composes it. Its WPF-bound services (layers, input, the view designer's services and peers) can't be
-    // loaded by Mono; these tests take the parts that can.
+    // composes it. Mono can't load its WPF-bound parts (the surface's layers and services, the view designer's
+    // module, the models with colours such as a Button, the metadata peers' DesignManagerHelper); these tests
+    // take the parts that load.
     public class DesignerContainerTests
     {
         private readonly DependenciesFactory _application = new DependenciesFactory();
@@ -42,6 +46,17 @@ namespace Infragistics.Prototypes.Documents.Tests
 
             Assert.Same(_manager, container.GetExportedValue<DesignerInternal>().ContainerManager);
             Assert.Same(_factory, container.GetExportedValue<DependenciesFactory>());
+        }
+
+        [Fact]
+        public void ThePeerFactoryGivesThePeersTheModulesRegisterWhenItIsCreated()
+        {
+            var model = new Container();
+            _application.WhenCreating<ControlDesignPeerFactory>(f => f.Register<Container, ContainerDesignPeer>());
+
+            var peers = _manager.PublicContainerService.GetExportedValue<ControlDesignPeerFactory>();
+
+            Assert.IsType<ContainerDesignPeer>(peers.GetPeer<IResizePeer>(model));
         }
 
         [Fact]
