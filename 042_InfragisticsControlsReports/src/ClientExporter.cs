@@ -114,6 +114,24 @@ namespace Infragistics.Controls.Reports
             return new ReportExporter(processor, InternalCompositionInitializer.CreateCatalog());
         }
 
+        /// <summary>
+        /// Processes the report on the engine, or, repaginating, lays the engine's processed report out again for the page
+        /// settings; gives the page count.
+        /// </summary>
+        internal static int ProcessPages(IReportProcessor processor, IDictionary<string, string> parameterValues, PageSettingsData pageSettings, bool isRepaginating)
+        {
+            if (isRepaginating)
+            {
+                processor.Repaginate(pageSettings, null);
+            }
+            else
+            {
+                processor.ProcessReport(parameterValues, pageSettings);
+            }
+
+            return CountPages(processor);
+        }
+
         internal static int CountPages(IReportProcessor processor)
         {
             int count = 0;

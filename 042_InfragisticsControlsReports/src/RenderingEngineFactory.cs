@@ -11,7 +11,7 @@ namespace Infragistics.Controls.Reports
     /// Creates the report engines of the viewer and its exporters. The local engine is the report engine's ReportProcessor
     /// over the definition and data given; the remote one is a client of the report server at the address given.
     /// </summary>
-    public sealed class RenderingEngineFactory : IRenderingEngineFactory
+    internal sealed class RenderingEngineFactory : IRenderingEngineFactory
     {
         public IReportProcessor CreateRemoteEngine(ReportSource reportSource, Uri reportServerUri)
         {
@@ -30,24 +30,6 @@ namespace Infragistics.Controls.Reports
                 ExternalDataSources = externalDataSources ?? new IExternalDataSource[0],
             };
             return new ReportProcessor(ServiceModelBuilder.Setup(configuration));
-        }
-
-        /// <summary>
-        /// Processes the report on the engine, or, repaginating, lays the engine's processed report out again for the page
-        /// settings; gives the page count.
-        /// </summary>
-        public static int ProcessPages(IReportProcessor processor, IDictionary<string, string> parameterValues, PageSettingsData pageSettings, bool isRepaginating)
-        {
-            if (isRepaginating)
-            {
-                processor.Repaginate(pageSettings, null);
-            }
-            else
-            {
-                processor.ProcessReport(parameterValues, pageSettings);
-            }
-
-            return ClientExporter.CountPages(processor);
         }
 
         /// <summary>

@@ -392,7 +392,7 @@ namespace Infragistics.Controls.Reports
             {
                 try
                 {
-                    var totalPages = Infragistics.Controls.Reports.RenderingEngineFactory.ProcessPages(processor, parameterValues, pageSettings, isRepaginating);
+                    var totalPages = ClientExporter.ProcessPages(processor, parameterValues, pageSettings, isRepaginating);
                     this.OnUiThread(() => this.Processed(generation, isRepaginating, totalPages));
                 }
                 catch (Exception e)

@@ -9,14 +9,6 @@ using Xunit;
 
 public class OrderImportTests
 {
-    // Mono has no WPF: reading CALTADEX.GUI's attributes (its resource manager does) loads the assembly of its ThemeInfo
-    // attribute, which this test assembly answers for with that attribute's types (below).
-    static OrderImportTests()
-    {
-        AppDomain.CurrentDomain.AssemblyResolve += (Sender, Args) =>
-            Args.Name.StartsWith("PresentationFramework,") ? typeof(OrderImportTests).Assembly : null;
-    }
-
     [Fact]
     public void MenuKeyIsLocalizedAndUnknownKeyShowsTheMarker()
     {
@@ -74,16 +66,5 @@ public class OrderImportTests
             }
         }
         return Orders;
-    }
-}
-
-namespace System.Windows
-{
-    public enum ResourceDictionaryLocation { None, SourceAssembly, ExternalAssembly }
-
-    [AttributeUsage(AttributeTargets.Assembly)]
-    public sealed class ThemeInfoAttribute : Attribute
-    {
-        public ThemeInfoAttribute(ResourceDictionaryLocation themeDictionaryLocation, ResourceDictionaryLocation genericDictionaryLocation) { }
     }
 }

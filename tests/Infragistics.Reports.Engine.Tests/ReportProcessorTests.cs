@@ -136,15 +136,13 @@ namespace Infragistics.Reports.Engine.Tests
             var customers = new Customers { Data = Enumerable.Range(0, 500).Select(i => new { Name = "Customer " + i }).ToList() };
             var landscape = new PageSettingsData { Width = 15840, Height = 12240, LeftMargin = 720, TopMargin = 720, RightMargin = 720, BottomMargin = 720 };
             var portrait = Process(report, customers);
-            int portraitPages = 0, freshPages = 0;
-            portrait.PageCount(new AsyncReportProcessorAction<int> { Result = count => portraitPages = count });
+            int portraitPages = Infragistics.Controls.Reports.ClientExporter.CountPages(portrait);
 
-            int repaginated = Infragistics.Controls.Reports.RenderingEngineFactory.ProcessPages(portrait, new Dictionary<string, string>(), landscape, true);
+            int repaginated = Infragistics.Controls.Reports.ClientExporter.ProcessPages(portrait, new Dictionary<string, string>(), landscape, true);
 
             var fresh = new ReportProcessor(ServiceModelBuilder.Setup(new ServiceModelConfiguration { SessionId = "fresh", ReportDefinition = report, ExternalDataSources = new[] { customers } }));
             fresh.ProcessReport(new Dictionary<string, string>(), landscape);
-            fresh.PageCount(new AsyncReportProcessorAction<int> { Result = count => freshPages = count });
-            Assert.Equal(freshPages, repaginated);
+            Assert.Equal(Infragistics.Controls.Reports.ClientExporter.CountPages(fresh), repaginated);
             Assert.True(repaginated > portraitPages);
         }
 
