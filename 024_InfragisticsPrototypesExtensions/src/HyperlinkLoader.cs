@@ -10,19 +10,20 @@ namespace Infragistics.Prototypes.Extensions
 	public static class HyperlinkLoader
 	{
 		/// <summary>
-		/// The implementation of loading a URI within a browser window.
+		/// The implementation of loading a URI within a browser window: a HyperlinkButton that
+		/// is clicked with the URI as its target.
 		/// </summary>
-		public class Loader
+		public class Loader : System.Windows.Controls.HyperlinkButton
 		{
 			/// <summary>
 			/// Opens a URI in a pop-up browser window.
-			/// This method is not supported on SL4.
 			/// </summary>
 			/// <param name="uri">The URI to open.</param>
 			public void OpenUri(Uri uri)
 			{
-				throw new NotSupportedException(
-					"Open URI not supported on .NET");
+				this.TargetName = "_blank";
+				this.NavigateUri = uri;
+				this.OnClick();
 			}
 
 		} // Loader

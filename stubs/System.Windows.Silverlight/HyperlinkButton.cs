@@ -1,4 +1,5 @@
 // Stands in for Silverlight's System.Windows.Controls.HyperlinkButton (a button that navigates to a URI).
+using System.Diagnostics;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using System.Windows.Navigation;
@@ -27,12 +28,19 @@ namespace System.Windows.Controls
             set { SetValue(TargetNameProperty, value); }
         }
 
-        /// <summary>Raises Click, then navigates the enclosing frame to NavigateUri (there is no browser to open absolute links in).</summary>
+        /// <summary>Raises Click, then opens an absolute NavigateUri in the system's browser (as Silverlight opened it in
+        /// the browser) or navigates the enclosing frame to a relative one.</summary>
         protected override void OnClick()
         {
             base.OnClick();
             var uri = NavigateUri;
-            var navigation = uri == null ? null : NavigationService.GetNavigationService(this);
+            if (uri == null) return;
+            if (uri.IsAbsoluteUri)
+            {
+                Process.Start(new ProcessStartInfo(uri.AbsoluteUri) { UseShellExecute = true });
+                return;
+            }
+            var navigation = NavigationService.GetNavigationService(this);
             if (navigation != null) navigation.Navigate(uri);
         }
     }

@@ -441,7 +441,9 @@ namespace Infragistics.Prototypes.Services.Export
             // The cache lives as long as this exporter instance, across exports.
             if (! this._imageCache.TryGetValue(entry.ThumbnailId, out image))
             {
-                image = new LazyLoadedImage(ToDrawingImage(entry.ScreenShootBitmap()), false);
+                // The screenshot is rendered and read on the UI thread, which owns its bitmaps;
+                // this method runs on the thread pool.
+                image = new LazyLoadedImage(UIElementExtensions.Dispatcher.Invoke(() => ToDrawingImage(entry.ScreenShootBitmap())), false);
                 this._imageCache.Add(entry.ThumbnailId, image);
             }
 

@@ -810,6 +810,9 @@ namespace Infragistics.Prototypes.Services.Impl
 
                         if (currentPair == filesList.Count)
                         {
+                            // The deleted files become undoable once the last one is archived.
+                            this._fileUndoServices.UpdateDeletedFiles(this.ActiveProject, filesToBeDeleted);
+                            NotifyDeleteFilesEnded(filesList.Count);
                             this.NotifyHomeOperationEnded();
                             deleteTask.SetResult(new object());
                             return;

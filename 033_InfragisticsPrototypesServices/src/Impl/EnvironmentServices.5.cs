@@ -274,7 +274,22 @@ namespace Infragistics.Prototypes.Services.Impl
                     }
                     else if (project.IsNew)
                     {
-                        this.SaveProject(project, result.ProjectAction.File, callback);
+                        this.SaveProject(project, result.ProjectAction.File, (AsyncResult<SaveResult> r) =>
+                        {
+                            if (r.Succeeded)
+                            {
+                                // The new project takes the name chosen for it.
+                                project.Name = result.ProjectAction.Name;
+                            }
+                            else if (r.Is<ServiceError>(ServiceError.DocumentAlreadyExists) || r.Is<ServiceError>(ServiceError.CannotOverwriteOpenDocument))
+                            {
+                                savingInOtherProject = true;
+                            }
+                            else
+                            {
+                                callback.Invoke(r);
+                            }
+                        });
                     }
                     else if (project.ProjectFile.RootFolder.FullName != result.ProjectAction.File.RootFolder.FullName)
                     {

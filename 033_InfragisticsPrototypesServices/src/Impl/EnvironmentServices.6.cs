@@ -258,13 +258,17 @@ namespace Infragistics.Prototypes.Services.Impl
     
                             // ContinueWith has no options, so this runs even when a load task
                             // faulted. Categories are then imported from whatever entries were
-                            // collected.
+                            // collected. It runs on the caller's (the UI's) synchronization context:
+                            // the opened project is announced to views.
                             Task.WhenAll(importTasks)
                                 .ContinueWith(x =>
                                               {
                                                   ImportCategories(importedCategories, project);
                                                   HandleProjectLoadedIndigoVersionCompatibility(project, callback, () =>
                                                   {
+                                                      // Read before the project is announced, which adds it to
+                                                      // the open projects.
+                                                      var wasOpenAlready = OpenProjects.Contains(project);
                                                       // The project is announced and activated before any
                                                       // document opens.
                                                       NotifyProjectOpened(project, true);
@@ -285,6 +289,14 @@ namespace Infragistics.Prototypes.Services.Impl
                                                                                             })
                                                                                     .Where(t => t != null)
                                                                                     .ToList();
+
+                                                          // Files with recovered changes open with them, once each;
+                                                          // the recovery notice shows when the project was not open yet.
+                                                          var recoveredDocs = project.GetAllFiles().Where(file => file.IsRecovered).ToList();
+                                                          if (recoveredDocs.Count > 0 && !wasOpenAlready)
+                                                              NotifyDocumentsRecovered();
+                                                          openDocs.AddRange(recoveredDocs.Where(file => !openDocs.Any(t => t.Item1 == file))
+                                                                                         .Select(file => new Tuple<File, string>(file, string.Empty)));
     
                                                           callback.OkAfterParallel(project, openDocs,
                                                             (Tuple<File, string> item, AsyncCallback<DataObject> openCallback) => OpenAndActivate(item.Item1, openCallback));
@@ -295,7 +307,7 @@ namespace Infragistics.Prototypes.Services.Impl
                                                       }
                                                   },
                                                   checkIndigoProjectVersion);
-                                              });
+                                              }, TaskScheduler.FromCurrentSynchronizationContext());
                         }
                         else
                         {

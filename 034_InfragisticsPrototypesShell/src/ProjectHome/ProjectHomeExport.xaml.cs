@@ -315,6 +315,14 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
         void OnRadioChanged(object sender, RoutedEventArgs e)
         {
+            // The checked radio picks the export type; the first one checks before a view model is set.
+            var viewModel = DataContext as ProjectHomeExportViewModel;
+            if (viewModel != null)
+            {
+                viewModel.ExportType = sender == PdfExport ? ProjectHomeExportViewModel.ExportTypes.Pdf
+                    : sender == FileAssetsExport ? ProjectHomeExportViewModel.ExportTypes.Files
+                    : ProjectHomeExportViewModel.ExportTypes.Png;
+            }
         }
     }
 }

@@ -94,9 +94,9 @@ namespace Infragistics.Prototypes.Shell.UnsavedItems
                                 bool closingEnvironment, bool invokedFromSaveAsAction )
         {
             UnsavedDocumentsWindow unsavedDocumentsWindow;
-            // Only a local read-write repository uses a folder under the application settings
-            // path, created here if missing; every other repository type gets a fixed path.
-            if (AppConfig.RepositoryServicesType == RepositoryServicesType.LocalReadWrite)
+            // A local read-write repository (the file system App sets) uses a folder under the
+            // application settings path, created here if missing; every other repository type gets a fixed path.
+            if (AppConfig.RepositoryServicesType == RepositoryServicesType.LocalReadWrite || AppConfig.RepositoryServicesType == RepositoryServicesType.FileSystem)
             {
                 unsavedDocumentsWindow = new UnsavedDocumentsWindow
                                              {
