@@ -174,7 +174,7 @@ namespace Infragistics.Prototypes.Model
         {
             get
             {
-                return Path.Combine(this.ArchiveFolderPath, "Recent");
+                return Path.Combine(this.ArchiveFolderPath, RecentArchiveSubFolder);
             }
         }
 

@@ -582,7 +582,7 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
                     else
                     {
                         var archiveFolder = Path.Combine(folder.FullName, Project.ArchiveFolderName);
-                        var archiveRecentFolder = Path.Combine(archiveFolder, "Recent");
+                        var archiveRecentFolder = Path.Combine(archiveFolder, Project.RecentArchiveSubFolder);
 
                         archiveRecentFolder.TryCreateDirectory();
 
@@ -592,7 +592,7 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
                         FileSystem.Delete(fullname);
 
                         // The archived copy keeps its folder layout under Archive\Recent: root
-                        // folder, archive folder, "Recent", relative folder, name.
+                        // folder, archive folder, the recent subfolder, relative folder, name.
                         var fileFullName = Path.Combine(archiveRecentFolder, file.RelativeFolder, file.Name);
                         var fileInfo = new FileInfo(fileFullName);
 
