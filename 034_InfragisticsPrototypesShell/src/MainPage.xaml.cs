@@ -665,9 +665,10 @@ namespace Infragistics.Prototypes.Shell
         private void OnDrop(object sender, DragEventArgs e)
         {
             if (e.Data == null) return;
-            // Only file drops, which arrive as FileInfo[], are handled. Any other dragged data is
+            // Only file drops, which arrive as the files' paths, are handled. Any other dragged data is
             // ignored.
-            FileInfo[] fileInfos = e.Data.GetData(DataFormats.FileDrop) as FileInfo[];
+            var paths = e.Data.GetData(DataFormats.FileDrop) as string[];
+            FileInfo[] fileInfos = paths == null ? null : paths.Select(path => new FileInfo(path)).ToArray();
             if (fileInfos != null)
             {
                 // Each dropped file is placed 10 units right and down from the previous one,

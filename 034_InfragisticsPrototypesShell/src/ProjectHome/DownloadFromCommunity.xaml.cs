@@ -33,7 +33,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
 		private void CloseDetailClick(object sender, RoutedEventArgs e)
 		{
-			((System.Windows.Media.Animation.Storyboard)Resources["GoToAll"]).Begin();
+			((System.Windows.Media.Animation.Storyboard)Resources["GoToAll"]).Begin(this);
 			// Clearing the selection lets the same library be opened again, because
 			// SelectionChanged fires only when the selection actually changes.
 			this.LibrariesList.SelectedItem = null;
@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 			// then.
 			if (LibrariesList.SelectedItem != null)
 			{
-				((System.Windows.Media.Animation.Storyboard)Resources["GoToDetail"]).Begin();
+				((System.Windows.Media.Animation.Storyboard)Resources["GoToDetail"]).Begin(this);
 			}
 		}
 	}

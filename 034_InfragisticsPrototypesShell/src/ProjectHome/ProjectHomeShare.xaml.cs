@@ -216,7 +216,19 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
         {
             Clipboard.SetText(ConfirmHTMLHyperlink.Content.ToString());
 
-            ((Storyboard)RootVisual.Resources["CopiedFeedbackStoryboard"]).Begin();
+            ((Storyboard)RootVisual.Resources["CopiedFeedbackStoryboard"]).Begin(this);
+        }
+
+        /// <summary>
+        /// A password box's text can't be bound: the sign-in form's password goes to its view model here.
+        /// </summary>
+        private void OnSignInPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            var signIn = ((FrameworkElement)sender).DataContext as Shares.SignInViewModel;
+            if (signIn != null)
+            {
+                signIn.Password = ((PasswordBox)sender).Password;
+            }
         }
 
         /// <summary>
