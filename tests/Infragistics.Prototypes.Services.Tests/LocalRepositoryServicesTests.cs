@@ -90,5 +90,21 @@ namespace Infragistics.Prototypes.Services.Tests
             Assert.True(System.IO.File.Exists(path));
             Directory.Delete(root, true);
         }
+
+        [Fact]
+        public void EachShippedSampleLoadsWithItsScreen()
+        {
+            // The Shell's sample projects, as SamplesGenerator writes them out and the samples panel opens them.
+            var samples = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "034_InfragisticsPrototypesShell", "src", "Samples");
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            var repository = NewRepository(root);
+            foreach (var projectFile in Directory.GetFiles(samples, "*" + Project.FileExtension, SearchOption.AllDirectories))
+            {
+                var project = (Project)repository.LoadDataObject(projectFile, Path.GetDirectoryName(projectFile));
+                Assert.True(System.IO.File.Exists(project.Files.Single().Content.FullName), projectFile);
+            }
+            Assert.Equal(5, Directory.GetFiles(samples, "*" + Project.FileExtension, SearchOption.AllDirectories).Length);
+            Directory.Delete(root, true);
+        }
     }
 }

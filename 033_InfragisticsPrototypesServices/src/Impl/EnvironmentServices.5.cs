@@ -213,6 +213,19 @@ namespace Infragistics.Prototypes.Services.Impl
             }, invokedFromCloseAction, this.GetDocumentPrefix, closingEnvironment, invokedFromSaveAsAction);
         }
 
+        private static void WaitKeepingUiRunning(System.Threading.WaitHandle handle)
+        {
+            if (!UIElementExtensions.IsInUIThread)
+            {
+                handle.WaitOne();
+                return;
+            }
+
+            var frame = new System.Windows.Threading.DispatcherFrame();
+            System.Threading.ThreadPool.RegisterWaitForSingleObject(handle, (state, timedOut) => frame.Continue = false, null, -1, true);
+            System.Windows.Threading.Dispatcher.PushFrame(frame);
+        }
+
         private void ShowUnsavedDocumentsWindowDiscardResult(UnsavedDocumentsResultEventArgs result, AsyncCallback<SaveResult> callback)
         {
             // Every listed item is closed as discarded, whatever its own action flag says.
@@ -257,10 +270,10 @@ namespace Infragistics.Prototypes.Services.Impl
                                 openedProject = r.Data;
                                 waitHandler.Set();
                             }, false, false, false);
-                            // Blocks this thread until OpenProjectInternal reports back, so its
-                            // callback must run on another thread or before this call returns. The
-                            // target project has to be open before the rest of the save can run.
-                            waitHandler.WaitOne();
+                            // Waits until OpenProjectInternal reports back: the target project has
+                            // to be open before the rest of the save can run. It reports from the
+                            // UI's synchronization context, which keeps running while this waits there.
+                            WaitKeepingUiRunning(waitHandler);
                             if (openedProject == default)
                             {
                                 return;
