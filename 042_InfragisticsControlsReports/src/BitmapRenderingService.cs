@@ -23,7 +23,7 @@ namespace Infragistics.Controls.Reports
 
         public Stream RenderToBitmap(ReportItem item)
         {
-            var element = ViewerBindings.Draw(item);
+            var element = ViewerBindings.Draw(item, null);
             var viewbox = this._viewboxFactory.GetChildViewbox();
             try
             {

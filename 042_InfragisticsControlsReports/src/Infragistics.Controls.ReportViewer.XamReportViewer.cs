@@ -1264,10 +1264,11 @@ namespace Infragistics.Controls.Reports
             ViewerStateMachine.ApplyAutoRender();
         }
 
-        internal RenderedObject RenderForPrinting(Page page)
+        internal RenderedObject RenderForPrinting(Page page, Report report)
         {
             // The page is rendered with the print flag set and no parent. Render for display below
             // passes false.
+            _renderer.Report = report;
             RenderedObject renderObject = _renderer.Render(page, null, true);
             return renderObject;
         }
@@ -1447,7 +1448,7 @@ namespace Infragistics.Controls.Reports
             return RenderSettings is ClientRenderSettings || ReportDefinition != null;
         }
 
-        internal void Render(Page page, bool setLoadedState)
+        internal void Render(Page page, Report report, bool setLoadedState)
         {
             if (_pageContainer == null)
                 return;
@@ -1457,6 +1458,7 @@ namespace Infragistics.Controls.Reports
 
             _pageContainer.Children.Clear();
 
+            _renderer.Report = report;
             RenderedObject renderedObject = _renderer.Render(page, null, false);
             FrameworkElement result = renderedObject.Representation as FrameworkElement;
             // Non-element render results leave the page container empty.
@@ -2312,7 +2314,7 @@ namespace Infragistics.Controls.Reports
             Parameters.CollectionChanged += ParametersCollectionChanged;
 
             RegisterMappings.RegisterViewerMappings();
-            _renderer = new DataRenderer();
+            _renderer = new ViewerBindings.PageRenderer();
             _renderer.AddStyles(ViewerBindings.DataTypeInstance);
 
             Loaded += ReportViewerLoaded;
@@ -2337,7 +2339,7 @@ namespace Infragistics.Controls.Reports
 
         #region Private members
 
-        private readonly DataRenderer _renderer;
+        private readonly ViewerBindings.PageRenderer _renderer;
         private bool _changingZoomDemarcationFlag;
         private bool _isMouseCapture;
         private bool _subscribedToDataNotificationFlag;

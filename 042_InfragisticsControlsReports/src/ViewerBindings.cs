@@ -1,5 +1,6 @@
 namespace Infragistics.Reports.Render
 {
+    using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media;
@@ -28,14 +29,30 @@ namespace Infragistics.Reports.Render
             var pageContent = new DataBindingGroup<Page, Canvas>(new DataBindingDefinition[0]);
             var member = new DataBindings(DataTypeInstance, "PageContent", typeof(Page), typeof(Canvas), () => pageContent);
             DataObjectImpl.SetMetadataCapacity(member, 1);
-            DataObjectImpl.AddMetadata(member, new StylePartMetadata { CreateInstance = (model, context) => Draw((Page)model) });
+            DataObjectImpl.AddMetadata(member, new StylePartMetadata { CreateInstance = (model, context) => Draw((Page)model, EmbeddedImagesOf(context)) });
             collection.Add(member);
         }
 
         /// <summary>
-        /// The element showing a report item and what it holds.
+        /// The renderer of the viewer's pages: it holds the report whose pages it draws, where their embedded images are.
         /// </summary>
-        internal static FrameworkElement Draw(ReportItem item)
+        internal sealed class PageRenderer : DataRenderer
+        {
+            public Report Report { get; set; }
+        }
+
+        private static System.Collections.Generic.IEnumerable<EmbeddedImage> EmbeddedImagesOf(IRenderContext context)
+        {
+            var bindingContext = context as DataRendererBindingContext;
+            var renderer = bindingContext == null ? null : bindingContext.Renderer as PageRenderer;
+            return renderer == null || renderer.Report == null ? null : renderer.Report.EmbeddedImages;
+        }
+
+        /// <summary>
+        /// The element showing a report item and what it holds; its images are found in its bytes, at their address or
+        /// among the report's embedded images.
+        /// </summary>
+        internal static FrameworkElement Draw(ReportItem item, System.Collections.Generic.IEnumerable<EmbeddedImage> embeddedImages)
         {
             FrameworkElement element;
             var label = item as Label;
@@ -55,7 +72,7 @@ namespace Infragistics.Reports.Render
             }
             else if (item is Image)
             {
-                element = DrawImage((Image)item);
+                element = DrawImage((Image)item, embeddedImages);
             }
             else if (item is HorizontalLine)
             {
@@ -67,7 +84,7 @@ namespace Infragistics.Reports.Render
                 if (item is Page) canvas.Background = Brushes.White;
                 foreach (var child in Children(item))
                 {
-                    canvas.Children.Add(Draw(child));
+                    canvas.Children.Add(Draw(child, embeddedImages));
                 }
 
                 element = canvas;
@@ -84,14 +101,16 @@ namespace Infragistics.Reports.Render
 
         /// <summary>
         /// An image as the PDF surface draws it: its background and borders holding the picture (its bytes, else the one its
-        /// address names), stretched over the item, scaled to fit or kept at its size as its sizing asks, centred and cut at
-        /// the item's edges.
+        /// absolute address names, else the report's embedded image of its name, else the application's resource at its
+        /// relative address), stretched over the item, scaled to fit or kept at its size as its sizing asks, centred and cut
+        /// at the item's edges.
         /// </summary>
-        private static FrameworkElement DrawImage(Image image)
+        private static FrameworkElement DrawImage(Image image, System.Collections.Generic.IEnumerable<EmbeddedImage> embeddedImages)
         {
             var border = new Border { Background = ToBrush(image.Background), BorderBrush = ToBrush(image.BorderColor), ClipToBounds = true };
             border.BorderThickness = new System.Windows.Thickness(image.BorderThickness.Left.InPixels, image.BorderThickness.Top.InPixels, image.BorderThickness.Right.InPixels, image.BorderThickness.Bottom.InPixels);
             var source = new System.Windows.Media.Imaging.BitmapImage();
+            var embedded = embeddedImages == null || string.IsNullOrEmpty(image.ImageName) ? null : embeddedImages.FirstOrDefault(i => i.Name == image.ImageName && i.ImageData != null);
             try
             {
                 source.BeginInit();
@@ -102,6 +121,17 @@ namespace Infragistics.Reports.Render
                 else if (System.Uri.IsWellFormedUriString(image.ImageUrl, System.UriKind.Absolute))
                 {
                     source.UriSource = new System.Uri(image.ImageUrl);
+                }
+                else if (embedded != null)
+                {
+                    source.StreamSource = new System.IO.MemoryStream(embedded.ImageData);
+                }
+                else if (!string.IsNullOrEmpty(image.ImageUrl))
+                {
+                    // A relative address names a resource of the application, as the engine reads a report at one.
+                    var resource = Application.GetResourceStream(new System.Uri(image.ImageUrl.TrimStart('/'), System.UriKind.Relative));
+                    if (resource == null) return border;
+                    source.StreamSource = resource.Stream;
                 }
                 else
                 {

@@ -259,7 +259,7 @@ namespace Infragistics.Controls.Reports
                     {
                         Result = page =>
                         {
-                            using (var rendered = this._viewer.RenderForPrinting(page))
+                            using (var rendered = this._viewer.RenderForPrinting(page, this._processor.ReportDefinition))
                             {
                                 var visual = rendered.Representation;
                                 visual.Measure(new System.Windows.Size(page.WidthInPx, page.HeightInPx));
@@ -436,7 +436,7 @@ namespace Infragistics.Controls.Reports
             {
                 Result = page =>
                 {
-                    this._viewer.Render(page, true);
+                    this._viewer.Render(page, this._processor.ReportDefinition, true);
                     this._viewer.UpdateToolBarCurrentPage(pageNumber);
                 },
                 AsyncError = error => this.CheckIfErrorOccurred(error, false),
