@@ -16,6 +16,7 @@ using System.Collections.ObjectModel;
 using CALTADEX.Data;
 using CALTADEX.GUI;
 using Infragistics.Controls.Grids;
+using DataGrid = System.Windows.Controls.Sdk.DataGrid;
 namespace CALTADEX.Storage
 {
     public class EntityGrid :FaultableControl

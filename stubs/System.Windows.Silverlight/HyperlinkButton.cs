@@ -27,12 +27,13 @@ namespace System.Windows.Controls
             set { SetValue(TargetNameProperty, value); }
         }
 
-        /// <summary>Raises Click, then navigates the enclosing frame to NavigateUri (there is no browser to open absolute links in).</summary>
+        /// <summary>Raises Click, then navigates the frame that TargetName names, else the enclosing frame, to NavigateUri (there is no browser to open absolute links in).</summary>
         protected override void OnClick()
         {
             base.OnClick();
             var uri = NavigateUri;
-            var navigation = uri == null ? null : NavigationService.GetNavigationService(this);
+            var frame = uri == null || string.IsNullOrEmpty(TargetName) ? null : FindName(TargetName) as Frame;
+            var navigation = frame != null ? frame.NavigationService : uri == null ? null : NavigationService.GetNavigationService(this);
             if (navigation != null) navigation.Navigate(uri);
         }
     }
