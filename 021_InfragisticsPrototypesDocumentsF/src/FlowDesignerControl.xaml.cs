@@ -331,6 +331,9 @@ namespace Infragistics.Prototypes.Documents.Flows
 				}).AsSingleton();
 
             factory.Bind<FlowDesignerToolbox>().To<FlowDesignerToolbox>();
+            // The step's peers are registered on the designer's adapter registry (below), which the
+            // adapter service's peer factory reads.
+            factory.Bind<IControlDesignPeerFactory>().To<ControlDesignPeerFactory>().AsSingleton();
 
 		    factory.WhenCreating<DocumentDesignerDependencies>(deps => deps.DocumentType == DocumentType.Flow, 
             deps =>

@@ -26,7 +26,8 @@ namespace Infragistics.Designers
 
         /// <summary>
         /// Concrete types are bound as singletons first, and then each interface is mapped to its
-        /// concrete type. IToolServices and IToolManagerServices both map to ToolServices.
+        /// concrete type. IToolServices and IToolManagerServices both map to ToolServices,
+        /// IInputManager and IInputServices to InputManager.
         /// </summary>
         public void RegisterDependencies(DependenciesFactory factory)
         {
@@ -51,6 +52,7 @@ namespace Infragistics.Designers
             factory.Bind<IGestureDispatchManager>().To<GestureDispatchManager>();
             factory.Bind<IGestureDispatchServices>().To<GestureDispatchServices>();
             factory.Bind<IInputManager>().To<InputManager>();
+            factory.Bind<IInputServices>().To<InputManager>();
             factory.Bind<ILayerManager>().To<LayerManager>();
             factory.Bind<ILayerServices>().To<LayerService>();
             factory.Bind<IMetadataServices>().To<MetadataService>();
