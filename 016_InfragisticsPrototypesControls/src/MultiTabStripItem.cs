@@ -100,15 +100,17 @@ namespace Infragistics.Prototypes.Controls
 
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
         {
-            if (_isMouseCaptured)
-            {
-                this.ReleaseMouseCapture();
-            }
-
-            // After a drag the base handler is skipped, so a drop is not treated as a click.
+            // After a drag the base handler is skipped, so a drop is not treated as a click. It runs before the
+            // capture is released: releasing raises LostMouseCapture at once, which ends the drag and unpresses the
+            // button, so the base would see neither.
             if (!this.IsDragging)
             {
                 base.OnMouseLeftButtonUp(e);
+            }
+
+            if (_isMouseCaptured)
+            {
+                this.ReleaseMouseCapture();
             }
         }
 
