@@ -267,6 +267,9 @@ namespace Infragistics.Prototypes.Controls
             _scrollToRight = GetTemplateChild("ScrollToRight") as RepeatButton;
             _scrollToLeft = GetTemplateChild("ScrollToLeft") as RepeatButton;
             _scroll = GetTemplateChild("Scroll") as Storyboard;
+            // Begin() resolves no target name inside a template: the storyboard is given the items control itself.
+            if (_scroll != null)
+                Storyboard.SetTarget(_scroll, _itemsControl);
             UpdateItemsPart();
 
             if (_dockedCommandButton != null)
