@@ -385,7 +385,8 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
 
         public void OnDocumentClosed(DocumentActionEventArgs documentActionEventArgs)
         {
-            if (OpenItem.Content == documentActionEventArgs.Document.Content)
+            // A tab that its project already closed (and unbound, clearing OpenItem) during this same event ignores it.
+            if (OpenItem != null && OpenItem.Content == documentActionEventArgs.Document.Content)
             {
                 _projectTabViewModel.UpdateHeader();
                 // The tab removes itself from the project list and then unbinds, which drops all
