@@ -37,7 +37,7 @@ namespace Infragistics.Controls.Grids
 			PagerSettings = new PagerSettings();
 			base.AutoGenerateColumns = false;
 			AutoGenerateColumns = true;
-			// the grid shows no add-new row unless its settings ask for one
+			// the grid shows no add-new row (WPF's shows one by default)
 			CanUserAddRows = false;
 			CurrentCellChanged += (s, e) => OnCurrentCellChanged();
 			PreparingCellForEdit += OnPreparingCellForEdit;
