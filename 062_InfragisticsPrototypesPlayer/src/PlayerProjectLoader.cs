@@ -133,7 +133,7 @@ namespace Infragistics.Prototypes.Player
 							using( var data = new MemoryStream() )
 							{
 								source.CopyTo( data );
-								_assets[ entryName ] = data.ToArray();
+								_assets[ entryName.Replace( '\\', '/' ) ] = data.ToArray();
 							}
 							continue;
 						}
