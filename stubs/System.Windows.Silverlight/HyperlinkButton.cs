@@ -29,7 +29,7 @@ namespace System.Windows.Controls
         }
 
         /// <summary>Raises Click, then opens an absolute NavigateUri in the system's browser (as Silverlight opened it in
-        /// the browser) or navigates the frame that TargetName names, else the enclosing frame, to a relative one.</summary>
+        /// the browser) or navigates the enclosing frame to a relative one.</summary>
         protected override void OnClick()
         {
             base.OnClick();
@@ -40,8 +40,7 @@ namespace System.Windows.Controls
                 Process.Start(new ProcessStartInfo(uri.AbsoluteUri) { UseShellExecute = true });
                 return;
             }
-            var frame = string.IsNullOrEmpty(TargetName) ? null : FindName(TargetName) as Frame;
-            var navigation = frame != null ? frame.NavigationService : NavigationService.GetNavigationService(this);
+            var navigation = NavigationService.GetNavigationService(this);
             if (navigation != null) navigation.Navigate(uri);
         }
     }
