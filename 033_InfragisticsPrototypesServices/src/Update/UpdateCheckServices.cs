@@ -129,13 +129,13 @@ namespace Infragistics.Prototypes.Services.Update
         }
 
         /// <summary>
-        /// The updater tracks the start of its download ("Download Update Start", 063 AnalyticsTrackingConstants):
+        /// The updater tracks the start of its download (063 AnalyticsTrackingConstants.ADownloadUpdateStart, the same action):
         /// that is where the shell learns of it.
         /// </summary>
         private void TrackUpdater(string category, string action, string label, int? value)
         {
             AnalyticsTracker.Track(category, action, label, value);
-            if (action == "Download Update Start")
+            if (action == AnalyticsTracker.ADownloadUpdateStart.ToString())
             {
                 _downloadStarted = true;
                 UpdateDownloadStarted?.Invoke(this, EventArgs.Empty);
