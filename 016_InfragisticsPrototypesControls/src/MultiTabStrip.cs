@@ -133,7 +133,7 @@ namespace Infragistics.Prototypes.Controls
             DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(MultiTabStrip), new PropertyMetadata(null, OnItemsPartChanged));
 
         public static readonly DependencyProperty ItemTemplateProperty =
-            DependencyProperty.Register("ItemTemplate", typeof(DataTemplate), typeof(MultiTabStrip), new PropertyMetadata(null, OnItemsPartChanged));
+            DependencyProperty.Register("ItemTemplate", typeof(DataTemplate), typeof(MultiTabStrip), new PropertyMetadata(null));
 
         /// <summary>Raised when ActiveItem changes.</summary>
         public event SelectionChangedEventHandler SelectionChanged;
