@@ -38,7 +38,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Toolbars
         private const int MaxSize = 87;
         private const string CharactersResourcesPath = "/Infragistics.Prototypes.Documents.Flows;component/Resources/Scenes/Characters/";
 
-        private readonly Popup _dragCursor = new Popup { Child = new Image { Source = new BitmapImage(new Uri("/Infragistics.Prototypes.Documents.Views;component/Resources/dragCursor.png", UriKind.Relative)) }, IsOpen = false };
+        private readonly Popup _dragCursor = new Popup { Child = new Image { Source = new BitmapImage(new Uri("/Infragistics.Prototypes.Documents;component/Resources/dragCursor.png", UriKind.Relative)) }, IsOpen = false };
         private FlowDesignerServices _services;
         private Grid _surfaceContainer;
         private Canvas _surfaceOverlay;
