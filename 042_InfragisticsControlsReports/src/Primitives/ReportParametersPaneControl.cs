@@ -5,12 +5,15 @@ namespace Infragistics.Controls.Reports.Primitives
 
     /// <summary>
     /// The viewer's pane that asks for the report parameters; its DataContext is the viewer's ReportParametersViewModel
-    /// and its template holds the parameter editors and the submit button (named "BtnSubmit").
+    /// and its template holds the parameter editors and the submit button (named "BtnSubmit") under the pane's header (a
+    /// button named "BtnHeader", which expands or collapses the pane).
     /// </summary>
     [TemplatePart(Name = BtnSubmit, Type = typeof(Button))]
+    [TemplatePart(Name = BtnHeader, Type = typeof(Button))]
     public sealed class ReportParametersPaneControl : Control
     {
         private const string BtnSubmit = "BtnSubmit";
+        private const string BtnHeader = "BtnHeader";
 
         public static readonly DependencyProperty PanelVisibilityProperty =
             DependencyProperty.Register("PanelVisibility", typeof(Visibility), typeof(ReportParametersPaneControl),
@@ -42,6 +45,12 @@ namespace Infragistics.Controls.Reports.Primitives
                 _btnSubmit.IsEnabled = _submitEnabled;
                 _btnSubmit.Click += BtnSubmitClick;
             }
+
+            var btnHeader = GetTemplateChild(BtnHeader) as Button;
+            if (btnHeader != null)
+            {
+                btnHeader.Click += BtnHeaderClick;
+            }
         }
 
         internal void EnableSubmitButton()
@@ -61,6 +70,11 @@ namespace Infragistics.Controls.Reports.Primitives
             {
                 _btnSubmit.IsEnabled = enabled;
             }
+        }
+
+        private void BtnHeaderClick(object sender, RoutedEventArgs e)
+        {
+            PanelVisibility = PanelVisibility == Visibility.Visible ? Visibility.Collapsed : Visibility.Visible;
         }
 
         private void BtnSubmitClick(object sender, RoutedEventArgs e)
