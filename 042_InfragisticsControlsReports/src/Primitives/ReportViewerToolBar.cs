@@ -967,7 +967,7 @@ namespace Infragistics.Controls.Reports.Primitives
                 return;
             }
 
-            // Copies into the popup each element the panel could not fit, made Visible again. It
+            // Moves into the popup each element the panel could not fit, made Visible again. It
             // skips the popup itself and anything hidden by settings.
             foreach (UIElement element in _buttonsContainerPanel.InvisibleElements)
             {
