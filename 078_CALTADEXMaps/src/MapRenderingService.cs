@@ -378,7 +378,7 @@ namespace CALTADEX.Maps
 
             try
             {
-                using (IsolatedStorageFile F = IsolatedStorageFile.GetUserStoreForApplication())
+                using (IsolatedStorageFile F = IsolatedStorageFile.GetUserStoreForAssembly())
                     if (F.FileExists(FileName))
                     {
                         using (IsolatedStorageFileStream S = F.OpenFile(FileName, FileMode.Open))
@@ -415,7 +415,7 @@ namespace CALTADEX.Maps
 
             try
             {
-                using (IsolatedStorageFile F = IsolatedStorageFile.GetUserStoreForApplication())
+                using (IsolatedStorageFile F = IsolatedStorageFile.GetUserStoreForAssembly())
                 {
                     if (!F.DirectoryExists(FileName))
                     {

@@ -20,6 +20,7 @@ namespace Infragistics.Controls.Grids
 	{
 		private static readonly Dictionary<string, ResourceManager> Resources = new Dictionary<string, ResourceManager>();
 		private CellBase _activeCell;
+		private bool _templated;
 
 		public XamGrid()
 		{
@@ -163,18 +164,32 @@ namespace Infragistics.Controls.Grids
 				ScrollIntoView(cell.Row.Data);
 		}
 
+		public override void OnApplyTemplate()
+		{
+			base.OnApplyTemplate();
+			_templated = true;
+			GenerateColumns(ItemsSource);
+		}
+
 		protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
 		{
 			base.OnItemsSourceChanged(oldValue, newValue);
-			if (AutoGenerateColumns && Columns.Count == 0 && newValue != null)
+			if (_templated)
+				GenerateColumns(newValue);
+		}
+
+		/// <summary>Makes columns from the items' type when the grid lays out (its XAML attributes are all set by then) or gets other items later.</summary>
+		private void GenerateColumns(IEnumerable items)
+		{
+			if (AutoGenerateColumns && Columns.Count == 0 && items != null)
 			{
 				// the columns come from the items' type (a paged collection holds no item before its first page loads)
-				Type itemType = newValue.GetType().GetInterfaces()
+				Type itemType = items.GetType().GetInterfaces()
 					.Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))
 					.Select(i => i.GetGenericArguments()[0]).FirstOrDefault(t => t != typeof(object));
 				if (itemType == null)
 				{
-					object first = newValue.Cast<object>().FirstOrDefault();
+					object first = items.Cast<object>().FirstOrDefault();
 					itemType = first == null ? null : first.GetType();
 				}
 				if (itemType != null)

@@ -38,6 +38,7 @@ public static class WriteableBitmapMembers
         public void Render(UIElement element, Transform transform)
         {
             if (bitmap.PixelWidth == 0 || bitmap.PixelHeight == 0) return;
+            LayOut(element);
             var visual = new DrawingVisual();
             using (var context = visual.RenderOpen())
             {
@@ -60,11 +61,20 @@ public static class WriteableBitmapMembers
         /// <summary>Silverlight's new WriteableBitmap(element, transform): a snapshot of the element.</summary>
         public static WriteableBitmap Create(UIElement element, Transform transform)
         {
+            LayOut(element);
             var size = element.RenderSize;
             if (transform != null) size = transform.TransformBounds(new Rect(size)).Size;
             var snapshot = WriteableBitmap.Create((int)Math.Ceiling(size.Width), (int)Math.Ceiling(size.Height));
             snapshot.Render(element, transform);
             return snapshot;
         }
+    }
+
+    /// <summary>Sizes an element that no layout has sized (one made in code, outside the tree) at its own size, as Silverlight drew it.</summary>
+    private static void LayOut(UIElement element)
+    {
+        if (element.RenderSize.Width != 0 || element.RenderSize.Height != 0) return;
+        element.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+        element.Arrange(new Rect(element.DesiredSize));
     }
 }
