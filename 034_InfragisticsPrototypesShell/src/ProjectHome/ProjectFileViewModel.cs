@@ -398,7 +398,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome {
                     IsRenaming = false;
                     _isUpdatingHeader = false;
                     IsFixingInteractions = false;
-                    RaisePropertyChanged("Header");
+                    RaisePropertyChanged("EditableText");
                     RaisePropertyChanged("HeaderTooltip");
                     RaisePropertyChanged("DirtyFlag");
                 });

@@ -73,6 +73,10 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
             SortOptions.DataContext = this.ProjectHomepageViewModel.SortOptionsViewModel;
 
+            ProjectHomeToolBar.DataContext = this.ProjectHomepageViewModel.ProjectHomeToolBarViewModel;
+            ProjectTree.DataContext = this.ProjectHomepageViewModel.ProjectTreeViewModel;
+            ProjectFiles.DataContext = this.ProjectHomepageViewModel.ProjectHomeFilesViewModel;
+
             this.ProjectFiles.FilesSelectionChanged += OnFilesSelectionChanged;
             this.ProjectHomepageViewModel.ProjectHomeFilesViewModel.FilteredProjectFiles.CollectionChanged += OnProjectFilesCollectionChanged;
 

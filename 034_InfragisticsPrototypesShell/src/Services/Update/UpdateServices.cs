@@ -63,9 +63,9 @@ namespace Infragistics.Prototypes.Shell.Services.Update
 
         /// <summary>
         /// Startup checks show no busy indicator or dialogs. A manual check clears the indicator
-        /// and shows a dialog only for a connection error, an error or no updates. For any other
-        /// status it stays busy, and the callback must deal with it. The callback always runs, on
-        /// the thread the check service calls back on.
+        /// whatever the result (the updater answers no newer version or declined with 1004 and a
+        /// finished download with 1001), and shows a dialog only for a connection error, an error
+        /// or no updates. The callback always runs, on the thread the check service calls back on.
         /// </summary>
         public void CheckForUpdates (Action<int> callback, bool invokedFromStartup)
         {
@@ -102,6 +102,10 @@ namespace Infragistics.Prototypes.Shell.Services.Update
                                 BusyIndicator.IsBusy = false;
                                 NoUpdatesFound.ShowDialog (() => { });
                             }, false);
+                        }
+                        else
+                        {
+                            UIElementExtensions.RunOnUi (() => BusyIndicator.IsBusy = false, false);
                         }
                     }
                     callback.Invoke (result);
