@@ -27,6 +27,8 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 		public ContainerAfterDropNotificationAdorner(ContainerAfterDropNotificationPolicy containerAfterDropNotificationPolicy)
 		{
 			InitializeComponent();
+			// WPF makes a named resource only when it is first looked up (and then fills the fields of the names in it).
+			ShowAdorner = (Storyboard)Resources["ShowAdorner"];
 			_containerAfterDropNotificationPolicy = containerAfterDropNotificationPolicy;
 		}
 

@@ -17,6 +17,9 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 		public ContainerDropNotificationAdorner(ContainerDropNotificationPolicy containerDropNotificationPolicy)
 		{
 			InitializeComponent();
+			// WPF makes a named resource only when it is first looked up (and then fills the fields of the names in it).
+			HideText = (Storyboard)Resources["HideText"];
+			ShowText = (Storyboard)Resources["ShowText"];
 			_containerDropNotificationPolicy = containerDropNotificationPolicy;
 			SetZIndex(AdornerIndex.DockingNotifications);
 		}

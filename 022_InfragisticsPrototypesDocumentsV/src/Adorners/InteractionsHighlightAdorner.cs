@@ -46,6 +46,8 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             : base(provider, false)
         {
             InitializeComponent();
+            // WPF makes a named resource only when it is first looked up (and then fills the fields of the names in it).
+            CloseActionsPopup = (System.Windows.Media.Animation.Storyboard)Resources["CloseActionsPopup"];
             _contextMenuTask = contextMenuTask;
             _contextMenuTask.ContextMenuOpenedChanged += ContextMenuOpenedChanged;
         }

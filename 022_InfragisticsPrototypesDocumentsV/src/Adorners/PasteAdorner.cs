@@ -12,6 +12,8 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         public PasteAdorner(DesignerServices services) : base(services, false)
         {
             InitializeComponent();
+            // WPF makes a named resource only when it is first looked up (and then fills the fields of the names in it).
+            FadeOut = (System.Windows.Media.Animation.Storyboard)Resources["FadeOut"];
 
             // Placed above the current selection, so the highlight is not hidden behind selection
             // adorners.

@@ -26,6 +26,8 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         public PositionAdorner(ViewDesignerServices services, MovePolicy movePolicy)
         {
             InitializeComponent();
+            // WPF makes a named resource only when it is first looked up (and then fills the fields of the names in it).
+            StoryboardTimer = (Storyboard)Resources["StoryboardTimer"];
             _services = services;
             _movePolicy = movePolicy;
             // Any selection change stops a running readout timer and deactivates the move item.

@@ -142,6 +142,12 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             this.ControlPropertyEditor.OpacityEditorOpened += this.OpacityEditorOpened;
             this.ControlPropertyEditor.OpacityEditorClosed += this.OpacityEditorClosed;
 
+            // WPF makes a named resource only when it is first looked up (and then fills the fields of the names in it).
+            this.MinimizeAdorner = (Storyboard)this.Resources["MinimizeAdorner"];
+            this.MaximizeAdorner = (Storyboard)this.Resources["MaximizeAdorner"];
+            this.FadeOutAdorner = (Storyboard)this.Resources["FadeOutAdorner"];
+            this.FadeInAdorner = (Storyboard)this.Resources["FadeInAdorner"];
+
             this.MinimizeAdorner.Completed += this.MinimizeAdornerCompleted;
             this.MaximizeAdorner.Completed += this.MaximizeAdornerCompleted;
             this.Loaded += this.AdornerLoaded;

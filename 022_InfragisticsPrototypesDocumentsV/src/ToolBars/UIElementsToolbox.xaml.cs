@@ -22,6 +22,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             this.InitializeComponent();
             this.SelectedPackCaption.Text = SR.IndigoEssentialsPack;    
             this.iOS7RadioButton.Content = "iOS 8";
+            // WPF makes a named resource only when it is first looked up (and then fills the fields of the names in it).
+            this.ShowEssentialsPack = (Storyboard)this.Resources["ShowEssentialsPack"];
+            this.ShowIOSPack = (Storyboard)this.Resources["ShowIOSPack"];
+            this.ShowIOS7Pack = (Storyboard)this.Resources["ShowIOS7Pack"];
         }
         
         public static readonly DependencyProperty IsResponsiveEnabledProperty =
