@@ -45,15 +45,19 @@ namespace Infragistics.Prototypes.Documents
         }
 
         /// <summary>
-        /// Binds the designer dependencies of the document type, so that the parts registered
-        /// for that type elsewhere (WhenCreating on DocumentDesignerDependencies) are applied
-        /// when the designer first asks for them.
+        /// Binds the designer dependencies of the document type and creates them, so that the parts
+        /// registered for that type elsewhere (WhenCreating on DocumentDesignerDependencies) are
+        /// applied before the surface's services are built and read them. The designer's adapter
+        /// registry is the lenient one: its first read freezes it and a later registration thaws
+        /// it, so registrations and reads may interleave through the designer's life.
         /// </summary>
         protected void RegisterExternalDependencies(DependenciesFactory factory, DocumentType documentType)
         {
+            factory.Bind<AdapterRegistry>().To(f => new AdapterRegistry(f, false)).AsSingleton();
             factory.Bind<DocumentDesignerDependencies>()
                 .To(f => new DocumentDesignerDependencies(documentType, f, f.Get<AdapterRegistry>()))
                 .AsSingleton();
+            factory.Get<DocumentDesignerDependencies>();
         }
     }
 }

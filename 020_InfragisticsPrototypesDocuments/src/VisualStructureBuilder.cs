@@ -145,10 +145,10 @@ namespace Infragistics.Prototypes.Documents
                 return false;
             }
 
-            /// <summary>The adorner drawn last (on top) whose visual has a hit-testable element at the point.</summary>
+            /// <summary>The adorner drawn last (on top) whose visual has a hit-testable element at the point (relative to the root visual).</summary>
             public IAdorner GetTopmostAdornerAt(Point hostPosition)
             {
-                Point point = TranslatePoint(hostPosition, _canvas);
+                Point point = VisualServices.RootVisual.TranslatePoint(hostPosition, _canvas);
                 return _adorners
                     .OrderByDescending(a => Canvas.GetZIndex(a.Visual))
                     .FirstOrDefault(a => a.Visual.IsHitTestVisible && a.Visual.InputHitTest(_canvas.TranslatePoint(point, a.Visual)) != null);

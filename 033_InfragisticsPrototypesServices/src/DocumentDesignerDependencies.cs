@@ -44,12 +44,9 @@ namespace Infragistics.Prototypes.Services
         /// through this class goes straight to the shared factory and adapter registry when it is
         /// made (the WhenCreating initializers run as this instance is created); what is left is to
         /// create the services registered with RegisterService, in the order they were registered.
-        /// The adapter registry is frozen first: its registrations are complete, and adapters are
-        /// read only from a frozen registry.
         /// </summary>
         public void InitializeServices()
         {
-            this._adapterRegistry.Freeze();
             foreach (var type in this._services)
             {
                 this._factory.Get(type);

@@ -60,21 +60,25 @@ namespace Infragistics.Prototypes.Documents.Tests
         }
 
         [Fact]
-        public void TheAdapterRegistryIsFrozenOnceTheDocumentTypesServicesInitialize()
+        public void TheDocumentTypesAdaptersAreReadBeforeItsServicesInitializeAndMoreAreRegisteredAfterARead()
         {
             var layer = new Layer();
             var adapter = new Progress<Layer>();
+            var later = new Progress<Container>();
             _application.WhenCreating<DocumentDesignerDependencies>(
                 deps => deps.DocumentType == DocumentType.View,
                 deps => deps.Adapt<Layer>().To<IProgress<Layer>>().With(l => adapter));
             typeof(CommonDependencies).GetMethod("RegisterExternalDependencies", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(new CommonDependencies(), new object[] { _factory, DocumentType.View });
-            var container = _manager.PublicContainerService;
+            var adapters = _manager.PublicContainerService.GetExportedValue<AdapterService>();
 
-            container.GetExportedValue<DocumentDesignerDependencies>().InitializeServices();
+            // The surface's services read adapters as they are built, before InitializeServices; a registration
+            // may follow a read.
+            Assert.Same(adapter, adapters.Get<IProgress<Layer>>(layer));
+            adapters.Adapt<Container>().To<IProgress<Container>>().With(c => later);
 
-            Assert.True(container.GetExportedValue<AdapterRegistry>().Frozen);
-            Assert.Same(adapter, container.GetExportedValue<AdapterService>().Get<IProgress<Layer>>(layer));
+            Assert.Same(later, adapters.Get<IProgress<Container>>(new Container()));
+            Assert.Same(adapter, adapters.Get<IProgress<Layer>>(layer));
         }
     }
 }

@@ -80,6 +80,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
         public event EventHandler<EventArgs> Expanded;
 
+        public InteractionsDrawer()
+        {
+            DefaultStyleKey = typeof(InteractionsDrawer);
+        }
+
         public FrameworkElement Content
         {
             get { return (FrameworkElement)GetValue(ContentProperty); }
