@@ -52,7 +52,7 @@ namespace Infragistics.Prototypes.Documents
         public bool CanDuplicate { get { return Editing != null && Editing.ClipboardServices.CanDuplicate; } }
         public bool InteractiveOperationInProgress { get { return Editing != null && Editing.InteractiveOperationsServices.OperationInProgress; } }
         public bool IsSelectionEmpty { get { return Editing == null || Editing.SelectionServices.IsSelectionEmpty; } }
-        public bool CanZoomToActualSize { get { return Editing != null && Editing.ViewportServices.Zoom != 1; } }
+        public bool CanZoomToActualSize { get { return Editing != null && Editing.ViewportServices.Zoom != 100; } }
         public bool CanZoomOut { get { return Editing != null && Editing.ViewportServices.Zoom > Editing.ViewportServices.ZoomMinimum; } }
         public bool CanZoomIn { get { return Editing != null && Editing.ViewportServices.Zoom < Editing.ViewportServices.ZoomMaximum; } }
 
@@ -99,7 +99,7 @@ namespace Infragistics.Prototypes.Documents
         public void SendBackward() { if (Editing != null) Editing.SendBackward(Editing.SelectionServices.Selection); }
         public void ToggleGuidesVisibility() { if (Editing != null) Editing.ToggleGuidesVisibility(); }
 
-        public void ZoomToActualSize() { if (Editing != null) Editing.ViewportServices.Zoom = 1; }
+        public void ZoomToActualSize() { if (Editing != null) Editing.ViewportServices.Zoom = 100; }
         public void ZoomIn() { if (CanZoomIn) Editing.ViewportServices.Zoom = Math.Min(Editing.ViewportServices.Zoom * ZoomStep, Editing.ViewportServices.ZoomMaximum); }
         public void ZoomOut() { if (CanZoomOut) Editing.ViewportServices.Zoom = Math.Max(Editing.ViewportServices.Zoom / ZoomStep, Editing.ViewportServices.ZoomMinimum); }
 
