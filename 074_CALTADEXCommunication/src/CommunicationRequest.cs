@@ -97,6 +97,14 @@ namespace CALTADEX.Communication
 			}
 			else
 			{
+				ShowExceptionPage(Response, Exception, OnComplete);
+			}
+		}
+
+		// The overlay's code is in methods of its own, so a request sent with no panel runs without the UI runtime (a headless client or test).
+		void ShowExceptionPage(CommunicationResponse Response, Exception Exception, Action<CommunicationResponse, Exception> OnComplete)
+		{
+			{
 				((UIElement)ExceptionsPanel).Dispatcher.BeginInvoke(delegate()
 				{
 					if (this.ExceptionGrid == null)
@@ -147,10 +155,8 @@ namespace CALTADEX.Communication
 			}
 		}
 
-		public void SendRequest(Type ResponseType, Action<CommunicationResponse, Exception> OnComplete)
+		void RemoveExceptionPage()
 		{
-			// Removes any overlay left by an earlier failure before this attempt starts.
-			if (ExceptionsPanel != null)
 			{
 				((UIElement)ExceptionsPanel).Dispatcher.BeginInvoke(delegate()
 				{
@@ -164,6 +170,15 @@ namespace CALTADEX.Communication
 						});
 					}
 				});
+			}
+		}
+
+		public void SendRequest(Type ResponseType, Action<CommunicationResponse, Exception> OnComplete)
+		{
+			// Removes any overlay left by an earlier failure before this attempt starts.
+			if (ExceptionsPanel != null)
+			{
+				RemoveExceptionPage();
 			}
 
 			WebRequest Request = WebRequest.Create(new Uri(Url));

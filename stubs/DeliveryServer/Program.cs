@@ -30,6 +30,8 @@ namespace DeliveryServer
         {
             return new Dictionary<string, IDeliveryService>
             {
+                ["reg"] = new RegistrationService(data),
+                ["storage"] = new StorageService(data),
             };
         }
     }
