@@ -16,8 +16,7 @@ namespace DeliveryServer
         public ObjectStore(string folder)
         {
             _folder = folder;
-            if (!Directory.Exists(folder)) return;
-            foreach (var file in Directory.GetFiles(folder, "*.json", SearchOption.AllDirectories))
+            foreach (var file in Directory.Exists(folder) ? Directory.GetFiles(folder, "*.json", SearchOption.AllDirectories) : new string[0])
             {
                 var obj = (GuidDataObj)Serializer.Deserialize(File.ReadAllText(file));
                 // An order's state is no member of its JSON: it is kept beside it.
@@ -26,6 +25,10 @@ namespace DeliveryServer
                     order.State = (DeliveryOrderState)int.Parse(File.ReadAllText(Path.ChangeExtension(file, "state")));
                 _objects[obj.Id] = obj;
             }
+            // The rows a type always has (the unit constants, the loading and unloading task types), unless saved changed.
+            foreach (var type in typeof(DataObj).Assembly.GetTypes().Where(t => typeof(DataObj).IsAssignableFrom(t) && !t.IsAbstract && t.GetMethod("GetPersistentObjects").DeclaringType == t))
+                foreach (GuidDataObj obj in ((DataObj)Activator.CreateInstance(type)).GetPersistentObjects())
+                    if (!_objects.ContainsKey(obj.Id)) _objects[obj.Id] = obj;
         }
 
         public GuidDataObj Get(Guid id)

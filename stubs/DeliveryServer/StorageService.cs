@@ -139,6 +139,7 @@ namespace DeliveryServer
         /// <summary>Stores an object the client sends; an order keeps its state and gets the address state of its tasks.</summary>
         private static GuidDataObj Save(ObjectStore store, GuidDataObj obj, bool import)
         {
+            if (obj.Id == Guid.Empty) obj.Id = Guid.NewGuid();
             var order = obj as DeliveryOrderEx;
             if (order != null)
             {
