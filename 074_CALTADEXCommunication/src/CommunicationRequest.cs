@@ -97,6 +97,14 @@ namespace CALTADEX.Communication
 			}
 			else
 			{
+				ShowExceptionPage(Response, Exception, OnComplete);
+			}
+		}
+
+		// The overlay, apart from CompleteRequest as RemoveExceptionPage is apart from SendRequest, so that a request with no
+		// panel runs where the UI runtime doesn't load (headless tests).
+		void ShowExceptionPage(CommunicationResponse Response, Exception Exception, Action<CommunicationResponse, Exception> OnComplete)
+		{
 				((UIElement)ExceptionsPanel).Dispatcher.BeginInvoke(delegate()
 				{
 					if (this.ExceptionGrid == null)
@@ -144,14 +152,10 @@ namespace CALTADEX.Communication
 						}
 					}
 				});
-			}
 		}
 
-		public void SendRequest(Type ResponseType, Action<CommunicationResponse, Exception> OnComplete)
+		void RemoveExceptionPage()
 		{
-			// Removes any overlay left by an earlier failure before this attempt starts.
-			if (ExceptionsPanel != null)
-			{
 				((UIElement)ExceptionsPanel).Dispatcher.BeginInvoke(delegate()
 				{
 					ExceptionPage PrevExPage = ExceptionGrid.FindChildOfType<ExceptionPage>();
@@ -164,6 +168,14 @@ namespace CALTADEX.Communication
 						});
 					}
 				});
+		}
+
+		public void SendRequest(Type ResponseType, Action<CommunicationResponse, Exception> OnComplete)
+		{
+			// Removes any overlay left by an earlier failure before this attempt starts.
+			if (ExceptionsPanel != null)
+			{
+				RemoveExceptionPage();
 			}
 
 			WebRequest Request = WebRequest.Create(new Uri(Url));

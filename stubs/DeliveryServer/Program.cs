@@ -30,6 +30,9 @@ namespace DeliveryServer
         {
             return new Dictionary<string, IDeliveryService>
             {
+                ["geocoder"] = new GeocoderService(data),
+                ["router"] = new RouterService(),
+                ["optimizer"] = new OptimizerService(),
             };
         }
     }
