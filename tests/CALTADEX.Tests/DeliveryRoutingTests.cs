@@ -101,4 +101,28 @@ public class DeliveryRoutingTests : IDisposable
             Result = Reply<GetTSPResultResponse>(new GetTSPResultRequest { TaskId = TaskId }.Send).Result;
         Assert.Equal(Route.Points.Select(P => P.Orders[0]), Result.Routes.Single().Points.Select(P => P.Orders[0]));
     }
+
+    [Fact]
+    public void PlanningHandsEachVehicleTheOrdersItHolds()
+    {
+        var Statement = new TSPStatement { PlanningDate = new DateTime(2024, 3, 5) };
+        foreach (var Capacity in new[] { 1000.0, 1000.0 })
+            Statement.Vehicles.Add(new TSPVehicle { Id = Guid.NewGuid(), Capacity = Capacity, StartTime = DateTime.MinValue.AddHours(2) });
+        foreach (var Lon in new[] { 30.30, 30.10, 30.40 })
+            Statement.Orders.Add(new TSPOrder { Id = Guid.NewGuid(), Weight = 600, Location = new GeoPoint(59.90, Lon), StoreLocation = new GeoPoint(59.90, 30.00) });
+
+        var TaskId = Reply<StartPlanningResponse>(new StartPlanningRequest { Statement = Statement }.Send).TaskId;
+        GetPlanningStateResponse State = null;
+        for (int Poll = 0; Poll < 100 && !(State = Reply<GetPlanningStateResponse>(new GetPlanningStateRequest { TaskId = TaskId }.Send)).IsCompleted; Poll++)
+            Thread.Sleep(50);
+        // 600 kg each: the first vehicle holds one order, the second the next, the third order fits neither.
+        Assert.Equal(2, State.Routes);
+        for (int Index = 0; Index < 2; Index++)
+        {
+            var Route = Reply<CALTADEX.Optimizer.GetRouteResponse>(new CALTADEX.Optimizer.GetRouteRequest { TaskId = TaskId, Route = Index }.Send).Route;
+            Assert.Equal(Statement.Vehicles[Index].Id, Route.Vehicle);
+            Assert.Equal(Statement.Orders[Index].Id, Route.Points.Single().Orders.Single());
+            Assert.Equal(Statement.PlanningDate.AddHours(2), Route.StartTime);
+        }
+    }
 }
