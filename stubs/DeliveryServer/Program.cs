@@ -32,6 +32,9 @@ namespace DeliveryServer
             {
                 ["reg"] = new RegistrationService(data),
                 ["storage"] = new StorageService(data),
+                ["geocoder"] = new GeocoderService(data),
+                ["router"] = new RouterService(),
+                ["optimizer"] = new OptimizerService(),
             };
         }
     }
