@@ -49,6 +49,8 @@ namespace DeliveryServer
                         return;
                     }
                     var content = Serializer.SerializeToBytes(answer, true);
+                    // Each answer closes its connection, so a client never reuses one to a host since stopped (restarted).
+                    response.KeepAlive = false;
                     response.ContentType = "text/plain; charset=UTF-8";
                     response.ContentLength64 = content.Length;
                     response.OutputStream.Write(content, 0, content.Length);

@@ -1,6 +1,3 @@
-// The exporters' MEF metadata views are emitted at run time; Mono's Reflection.Emit fails when two tests emit at once.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Infragistics.Reports.Engine.Tests
 {
     using System.Collections;

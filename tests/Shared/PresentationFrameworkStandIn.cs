@@ -5,6 +5,11 @@
 using System;
 using System.Runtime.CompilerServices;
 
+// The tests run one at a time: under Mono a test on another thread may read such an attribute while the initializer below
+// is still being run, before it answers (and Mono's Reflection.Emit, which the report exporters' MEF views use, fails when
+// two tests emit at once).
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 internal static class PresentationFrameworkStandIn
 {
     [ModuleInitializer]
