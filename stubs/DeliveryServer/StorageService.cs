@@ -74,7 +74,8 @@ namespace DeliveryServer
                     store.Remove(((GuidDataRef)r.Ref).Id);
                     return true;
                 case PagedRequest r:
-                    var records = Rows(store, r.GetRecordType(), (r as GetEntitiesRequest)?.Kind, r.Filter, r.Sorting).Skip(r.Offset).Take(r.Limit);
+                    // A limit of 0 is none (the planner and the service-area lists ask for every record).
+                    var records = Rows(store, r.GetRecordType(), (r as GetEntitiesRequest)?.Kind, r.Filter, r.Sorting).Skip(r.Offset).Take(r.Limit > 0 ? r.Limit : int.MaxValue);
                     foreach (var row in records) ((PagedResponse)response).GetRecords().Add(row.Key);
                     return true;
                 case GetDocumentsRequest r:

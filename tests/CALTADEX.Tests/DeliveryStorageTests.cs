@@ -74,6 +74,7 @@ public class DeliveryStorageTests : IDisposable
         Order.PrimaryTasks.Add(Arrival);
         var Save = new SaveObjectsRequest { Url = Url + "dl/storage", APIKey = Key };
         Save.Objects.Add(Order);
+        Save.Objects.Add(new Vehicle { Id = Guid.NewGuid(), Name = "A 123 BC" });
         Assert.Equal(1, ((Document)Call<SaveObjectsResponse>(Save.Send).Objects[0]).AutoNumber);
 
         Host.Dispose();
@@ -87,6 +88,10 @@ public class DeliveryStorageTests : IDisposable
         Assert.Equal("Moscow, Arbat 12", Record.DSTAdr);
         List.Filter.Add("GeoState", FilterOperand.Operators.EqualTo, (int)DeliveryOrderGeoState.FullyGeocoded);
         Assert.Empty(Call<GetDeliveryOrdersExResponse>(List.Send).Records);
+
+        // As the planner and the service-area page ask for vehicles and areas: a limit of 0 is every record.
+        var Vehicles = new GetEntitiesRequest { Url = Url + "dl/storage", APIKey = Key, Kind = new VehicleRef(), Limit = 0 };
+        Assert.Equal("A 123 BC", Assert.Single(Call<GetEntitiesResponse>(Vehicles.Send).Records).Name);
 
         var Load = new LoadObjectsRequest { Url = Url + "dl/storage", APIKey = Key };
         Load.Refs.Add(Record.DeliveryOrder);
