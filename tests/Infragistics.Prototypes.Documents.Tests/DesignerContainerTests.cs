@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using Infragistics.Designers;
 using Infragistics.Designers.Services;
@@ -79,6 +80,29 @@ namespace Infragistics.Prototypes.Documents.Tests
 
             Assert.Same(later, adapters.Get<IProgress<Container>>(new Container()));
             Assert.Same(adapter, adapters.Get<IProgress<Layer>>(layer));
+        }
+
+        // As the iOS module does for the designer's metadata service: a module's initializer of the document
+        // type's dependencies adds one for a part the designer binds before them and creates later.
+        [Fact]
+        public void AModulesInitializerForAPartTheDesignerCreatesLaterRunsWhenThatPartIsCreated()
+        {
+            var loaded = new List<IProgress<int>>();
+            _application.WhenCreating<DocumentDesignerDependencies>(
+                deps => deps.DocumentType == DocumentType.View,
+                deps => deps.WhenCreating<IProgress<int>>(loaded.Add));
+            _factory.Bind<IProgress<int>>().To<Part>().AsSingleton();
+            typeof(CommonDependencies).GetMethod("RegisterExternalDependencies", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(new CommonDependencies(), new object[] { _factory, DocumentType.View });
+
+            var part = _manager.PublicContainerService.GetExportedValue<IProgress<int>>();
+
+            Assert.Equal(new[] { part }, loaded);
+        }
+
+        private sealed class Part : IProgress<int>
+        {
+            public void Report(int value) { }
         }
     }
 }
