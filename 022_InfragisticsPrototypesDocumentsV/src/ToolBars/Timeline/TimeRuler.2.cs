@@ -98,6 +98,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
             set { SetValue(PixelsPerSecondProperty, value); }
         }
 
+        public TimeRuler()
+        {
+            DefaultStyleKey = typeof(TimeRuler);
+        }
+
         #region EPI overrides
 
         public override void OnApplyTemplate()

@@ -303,6 +303,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
 
         internal bool ControlBarCanvasSelectedByUser { get; set; }
 
+        public Timeline()
+        {
+            DefaultStyleKey = typeof(Timeline);
+        }
+
         #region Public
 
         /// <summary>

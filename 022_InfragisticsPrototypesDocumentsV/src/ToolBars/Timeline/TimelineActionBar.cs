@@ -146,6 +146,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
 		/// </summary>
 		public TimelineActionBar()
 		{
+			this.DefaultStyleKey = typeof(TimelineActionBar);
 			this.TimelineActionBarTooltip = new TimelineActionBarTooltipViewModel();
 			this.IsEnabledChanged += this.OnIsEnabledChanged;
 		}

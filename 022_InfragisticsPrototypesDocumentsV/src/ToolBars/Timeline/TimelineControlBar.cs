@@ -19,7 +19,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
     [TemplatePart(Name = "InvalidOpWarning", Type = typeof(Path))]
     public class TimelineControlBar : Control
     {
-        public TimelineControlBar() { }
+        public TimelineControlBar() { DefaultStyleKey = typeof(TimelineControlBar); }
 
 
         #region DependencyProperties
