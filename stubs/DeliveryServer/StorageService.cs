@@ -146,8 +146,9 @@ namespace DeliveryServer
             {
                 var stored = store.Get(order.Id) as DeliveryOrderEx;
                 if (stored != null) order.State = stored.State;
-                // As the order's CalcGeoState: the lowest state of its primary tasks' addresses.
-                order.GeoState = order.PrimaryTasks.Select(t => t.ADR.GeoState).DefaultIfEmpty(DeliveryOrderGeoState.FullyGeocoded).Min();
+                // The order's own CalcGeoState reads the task list that the wire doesn't carry: its primary tasks.
+                order.Tasks = new List<DeliveryTask>(order.PrimaryTasks);
+                order.CalcGeoState();
                 foreach (var task in order.PrimaryTasks) task.Order.CopyFrom(order);
             }
             if (import) return store.Import(obj, obj is DeliveryOrderEx);
