@@ -53,6 +53,17 @@ public class DeliveryStorageTests : IDisposable
     }
 
     [Fact]
+    public void ListedUserGetsAStableKeyAndAWrongPasswordIsRefused()
+    {
+        var First = Login("secret");
+        Assert.NotEqual(Guid.Empty, First.APIKey);
+        Assert.NotEqual(Guid.Empty, First.ClientId);
+        Assert.Equal(First.APIKey, Login("secret").APIKey);
+        // The Login page reads an empty key as a wrong login or password.
+        Assert.Equal(Guid.Empty, Login("wrong").APIKey);
+    }
+
+    [Fact]
     public void SavedOrderIsListedOnTheOrdersPageAndLoadedBackAfterARestart()
     {
         var Key = Login("secret").APIKey;
