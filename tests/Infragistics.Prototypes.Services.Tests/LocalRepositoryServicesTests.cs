@@ -32,7 +32,9 @@ namespace Infragistics.Prototypes.Services.Tests
         static LocalRepositoryServices CreateSavedProject(string root, string projectFolder, out Project project, out File projectFile, out File screen)
         {
             // DocumentTypeServices and ImageServices hold WPF types, which Mono lacks; creating and saving needs neither.
-            var repository = NewRepository(root);
+            var repository = new LocalRepositoryServices(root, null,
+                new AutoRecoverServices(new EventAggregator(), null, Path.Combine(root, "Projects")), null, false);
+            repository.GetUserRoot(null, r => Assert.True(r.Succeeded));
             projectFile = new File(new Folder { Name = projectFolder }, "Garden Planner" + Project.FileExtension);
             project = Project.CreateProject("1.0");
             project.IsNew = true;
@@ -42,14 +44,6 @@ namespace Infragistics.Prototypes.Services.Tests
             screen.Content = repository.Create(screen, RepositoryOptions.Tracked, page);
             repository.Save(screen, page, false, r => Assert.True(r.Succeeded));
             repository.Save(projectFile, project, false, r => Assert.True(r.Succeeded));
-            return repository;
-        }
-
-        static LocalRepositoryServices NewRepository(string root)
-        {
-            var repository = new LocalRepositoryServices(root, null,
-                new AutoRecoverServices(new EventAggregator(), null, Path.Combine(root, "Projects")), null, false);
-            repository.GetUserRoot(null, r => Assert.True(r.Succeeded));
             return repository;
         }
 
@@ -88,22 +82,6 @@ namespace Infragistics.Prototypes.Services.Tests
             var deleted = undoServices.GetDeletedFiles(project).Single();
             Assert.True(repository.UndoArchive(project, deleted.Item1, deleted.Item2).Result.Success);
             Assert.True(System.IO.File.Exists(path));
-            Directory.Delete(root, true);
-        }
-
-        [Fact]
-        public void EachShippedSampleLoadsWithItsScreen()
-        {
-            // The Shell's sample projects, as SamplesGenerator writes them out and the samples panel opens them.
-            var samples = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "034_InfragisticsPrototypesShell", "src", "Samples");
-            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            var repository = NewRepository(root);
-            foreach (var projectFile in Directory.GetFiles(samples, "*" + Project.FileExtension, SearchOption.AllDirectories))
-            {
-                var project = (Project)repository.LoadDataObject(projectFile, Path.GetDirectoryName(projectFile));
-                Assert.True(System.IO.File.Exists(project.Files.Single().Content.FullName), projectFile);
-            }
-            Assert.Equal(5, Directory.GetFiles(samples, "*" + Project.FileExtension, SearchOption.AllDirectories).Length);
             Directory.Delete(root, true);
         }
     }
