@@ -142,7 +142,8 @@ namespace Infragistics.Prototypes.Documents.Flows
         private void SurfaceDrop(object sender, DragEventArgs e)
         {
             bool shouldNotify = true;
-            var files = (FileInfo[])e.Data.GetData(DataFormats.FileDrop);
+            // WPF hands a file drop over as the files' paths.
+            var files = ((string[])e.Data.GetData(DataFormats.FileDrop)).Select(path => new FileInfo(path)).ToArray();
 
             var point = e.GetPosition(Surface);
             // Drop positions are converted to model canvas coordinates here, so DropImage is
