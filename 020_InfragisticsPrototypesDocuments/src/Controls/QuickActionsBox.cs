@@ -1,6 +1,6 @@
-using System;
 using System.Windows;
 using System.Windows.Controls;
+using Infragistics.Designers;
 using Infragistics.Prototypes.Documents.Tasks;
 
 namespace Infragistics.Prototypes.Documents.Controls
@@ -15,6 +15,7 @@ namespace Infragistics.Prototypes.Documents.Controls
         private readonly Slider _zoomSlider = new Slider { Width = 100 };
         private readonly Button _zoomFit = new Button { Content = SR.QuickActions_ZoomFit };
         private readonly Button _zoomNormal = new Button { Content = SR.QuickActions_Zoom100 };
+        private ZoomPanDesignSurface _zoomPan;
 
         public QuickActionsBox()
         {
@@ -25,7 +26,7 @@ namespace Infragistics.Prototypes.Documents.Controls
             Content = panel;
 
             _zoomSlider.ValueChanged += (sender, e) => { if (Services != null) Services.ViewportServices.Zoom = e.NewValue; };
-            _zoomFit.Click += (sender, e) => ZoomFit();
+            _zoomFit.Click += (sender, e) => _zoomPan.FitToContents();
             _zoomNormal.Click += (sender, e) => Services.ContainerServices.GetExportedValue<ZoomTask>().Zoom100();
         }
 
@@ -58,20 +59,8 @@ namespace Infragistics.Prototypes.Documents.Controls
             _zoomSlider.Value = viewport.Zoom;
             // The slider follows zoom changes made elsewhere (the wheel, the keyboard, the buttons).
             viewport.ViewportChanged += (sender, e) => _zoomSlider.Value = viewport.Zoom;
+            _zoomPan = new ZoomPanDesignSurface(services.ContainerServices.GetExportedValue<DesignSurface>());
             Services = services;
-        }
-
-        /// <summary>
-        /// Centres the document's content and its root's viewport, and zooms so that they fill the
-        /// surface, within the zoom's limits.
-        /// </summary>
-        private void ZoomFit()
-        {
-            var viewport = Services.ViewportServices;
-            Rect bounds = Services.GetContentViewportBounds();
-            Size size = viewport.ViewportRealSize;
-            viewport.ViewportCenter = new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
-            viewport.Zoom = Math.Max(viewport.ZoomMinimum, Math.Min(viewport.ZoomMaximum, 100 * Math.Min(size.Width / bounds.Width, size.Height / bounds.Height)));
         }
     }
 }
