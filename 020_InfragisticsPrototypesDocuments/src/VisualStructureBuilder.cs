@@ -12,9 +12,10 @@ using Infragistics.Designers.Services;
 namespace Infragistics.Prototypes.Documents
 {
     /// <summary>
-    /// Builds the layers of a document designer: the model view at the bottom, the adorners over
-    /// it and the input capture layer on top, stacked in one grid. Subclasses add their own
-    /// layers to the grid in ContentLoaded.
+    /// Builds the layers of a document designer: the model view at the bottom and the input
+    /// capture layer over it, stacked in one grid. The adorner layer is the input layer's content,
+    /// so an adorner's own controls take the mouse first and what they leave bubbles on to the
+    /// layer. Subclasses add their own layers to the grid in ContentLoaded.
     /// </summary>
     public class VisualStructureBuilder : IVisualStructureBuilder
     {
@@ -63,7 +64,7 @@ namespace Infragistics.Prototypes.Documents
         public void InitializeVisual()
         {
             _root.Children.Add((UIElement)_modelViewLayer);
-            _root.Children.Add(_adornerLayer);
+            _inputLayer.Content = _adornerLayer;
             _root.Children.Add(_inputLayer);
             ContentLoaded(_root);
             IsVisualInitialized = true;
