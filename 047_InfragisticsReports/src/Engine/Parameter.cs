@@ -24,6 +24,16 @@ namespace Infragistics.Reports.Engine
 
         public Type ParameterType { get; set; }
 
+        /// <summary>
+        /// The parameter's type by name, as it goes to the report server's client: a Type is no data contract.
+        /// </summary>
+        [DataMember(Name = "ParameterType")]
+        private string ParameterTypeName
+        {
+            get { return this.ParameterType == null ? null : this.ParameterType.FullName; }
+            set { this.ParameterType = value == null ? null : Type.GetType(value); }
+        }
+
         [DataMember]
         public bool Nullable { get; set; }
 
