@@ -3,6 +3,7 @@ namespace Infragistics.Controls.Reports
     using System;
     using System.Collections.Generic;
     using System.Reflection;
+    using System.Runtime.CompilerServices;
     using Infragistics.Reports;
     using Infragistics.Reports.Client;
     using Infragistics.Reports.Engine;
@@ -33,11 +34,17 @@ namespace Infragistics.Controls.Reports
         }
 
         /// <summary>
-        /// Loads the report definition from the stream when given, else from the address.
+        /// What was read of each definition stream: every new engine (a refresh, new parameter values, new page settings)
+        /// loads the definition again, and the loader closes the stream it reads.
+        /// </summary>
+        private static readonly ConditionalWeakTable<System.IO.Stream, byte[]> ReadDefinitions = new ConditionalWeakTable<System.IO.Stream, byte[]>();
+
+        /// <summary>
+        /// Loads the report definition from the stream when given (from what was read of it before), else from the address.
         /// </summary>
         internal static Report LoadDefinition(Uri definitionUri, System.IO.Stream definitionStream)
         {
-            var loader = definitionStream != null ? new ReportLoader(definitionStream) : new ReportLoader(definitionUri);
+            var loader = definitionStream != null ? new ReportLoader(ReadDefinitions.GetValue(definitionStream, Read)) : new ReportLoader(definitionUri);
             try
             {
                 return loader.LoadReport();
@@ -46,6 +53,14 @@ namespace Infragistics.Controls.Reports
             {
                 loader.Dispose();
             }
+        }
+
+        private static byte[] Read(System.IO.Stream stream)
+        {
+            var read = new System.IO.MemoryStream();
+            stream.Position = 0;
+            stream.CopyTo(read);
+            return read.ToArray();
         }
     }
 

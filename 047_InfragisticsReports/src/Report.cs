@@ -9,7 +9,7 @@ namespace Infragistics.Reports
     public class Report : ReportItem, IDataRegion
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "Report", DataTypeKind.Entity, typeof(Report), typeof(ReportItem), null, t => new Report(), DataMembers.Of("Sections", "Version", "DataSourceName", "DataSources", "Groups"), null);
+            = new DataType("Infragistics.Reports", "Report", DataTypeKind.Entity, typeof(Report), typeof(ReportItem), null, t => new Report(), DataMembers.Of("Sections", "Version", "DataSourceName", "DataSources", "Groups", "Parameters"), null);
 
         private DataCollection<Section> _sections;
         private DataCollection<Group> _groups;
