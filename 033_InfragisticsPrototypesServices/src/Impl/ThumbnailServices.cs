@@ -1255,6 +1255,8 @@ namespace Infragistics.Prototypes.Services.Impl
 
             try
             {
+                // The bitmap belongs to the UI thread; the encoders read a frozen copy of it on the pool.
+                bitmap = (WriteableBitmap)bitmap.GetAsFrozen();
                 Task.Factory.StartNew(
                     () =>
                     {

@@ -39,10 +39,13 @@ namespace Infragistics.Designers.Input
         DragFeedback,
         DragComplete,
         DragOutside,
-        /// <summary>Older names the flow designer's policies use for the same gestures.</summary>
+        /// <summary>
+        /// Older names the flow designer's policies use for the same gestures. Down is the click: a hover adorner
+        /// pressed on stays, so the click or drag hit-tested at the press point still reaches its tasks.
+        /// </summary>
         MouseRight = RightButtonDown,
         MouseRight2Up = RightButtonUp,
-        Down = LeftButtonDown,
+        Down = LeftClick,
     }
 
     /// <summary>

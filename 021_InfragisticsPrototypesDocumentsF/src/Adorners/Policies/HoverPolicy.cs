@@ -12,7 +12,7 @@ using Infragistics.Prototypes.Model.Flows;
 namespace Infragistics.Prototypes.Documents.Flows.Adorners.Policies
 {
     /// <summary>
-    /// Publishes the hovered item only after DelayDuration ms. It clears on mouse down, while a
+    /// Publishes the hovered item only after DelayDuration ms. It clears on a click, while a
     /// tool task has focus, or when the pointer leaves items and hits no adorner.
     /// </summary>
     public class HoverPolicy : ItemPolicy
