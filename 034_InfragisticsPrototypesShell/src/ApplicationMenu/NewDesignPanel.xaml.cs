@@ -47,10 +47,10 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
 		}
 
 		[LocalizationRequired(false)]
-		internal void Prepare(IShellServices services)
+		internal void Prepare(IShellServices services, bool homePageInstance = false)
 		{
 			_services = services;
-			this.DataContext = new NewDesignViewModel(services, this.ActiveProjectListViewModel);
+			this.DataContext = new NewDesignViewModel(services, this.ActiveProjectListViewModel, homePageInstance);
 		}
 
 		protected virtual void OnDesignClick()

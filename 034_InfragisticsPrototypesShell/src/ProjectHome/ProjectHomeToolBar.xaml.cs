@@ -134,7 +134,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
         {
             this._services = services;
 
-            this.NewDesignPanel.Prepare(services);
+            this.NewDesignPanel.Prepare(services, true);
             if (this.ProjectHomeToolBarViewModel != null)
             {
                 this.ProjectHomeToolBarViewModel.Prepare(services);
