@@ -493,10 +493,9 @@ namespace Infragistics.Prototypes.Services.Impl
                 nextTask = undoResult =>
                 {
                     //check if the archive file exists but is empty => this will cause an ex on sort of tuple task
-                    if (string.IsNullOrEmpty(filesList[0].Item1))
-                        this.NotifyArchiveExists(new Tuple<Task, string, string>(undoResult, filesList[0].Item2, null));
-                    else
-                        this.UndoDelete(filesList[0].Item1, filesList[0].Item2).ContinueWith( undoResult2 =>
+                    (string.IsNullOrEmpty(filesList[0].Item1)
+                        ? this.NotifyArchiveExists(new Tuple<Task, string, string>(undoResult, filesList[0].Item2, null))
+                        : this.UndoDelete(filesList[0].Item1, filesList[0].Item2)).ContinueWith( undoResult2 =>
                         {
                             if (undoResult2.IsFaulted)
                             {
@@ -525,7 +524,7 @@ namespace Infragistics.Prototypes.Services.Impl
                                     UIElementExtensions.RunOnUi(
                                         () => this.UndoDelete(filesList[0].Item1, filesList[0].Item2)
                                             .ContinueWith(
-                                                nextTask ), false );
+                                                nextTask, TaskScheduler.FromCurrentSynchronizationContext() ), false );
                                 }
                                 else
                                 {
@@ -544,7 +543,7 @@ namespace Infragistics.Prototypes.Services.Impl
                 };
 
                 //we try to undo the first element in the list
-                UndoDelete(filesList[0].Item1, filesList[0].Item2).ContinueWith(nextTask);
+                UndoDelete(filesList[0].Item1, filesList[0].Item2).ContinueWith(nextTask, TaskScheduler.FromCurrentSynchronizationContext());
             }
             catch (Exception ex)
             {

@@ -826,13 +826,13 @@ namespace Infragistics.Prototypes.Services.Impl
             this._eventAggregator.GetEvent<Infragistics.Prototypes.Services.Events.ReferenceRefactorStartedEvent>().Publish();
         }
 
-        // An undo entry without an archive folder has nothing to restore from: the undo chain
-        // stops here, the entry is reported and the visual lock is released.
-        private void NotifyArchiveExists(Tuple<System.Threading.Tasks.Task, string, string> archive)
+        // An undo entry of the project's root folder (no relative folder) was restored by the undo
+        // that the chain has just run for it: that undo's task ends the entry, as a folder entry's
+        // undo does, and the chain goes on from it.
+        private System.Threading.Tasks.Task<UndoArchiveResult> NotifyArchiveExists(Tuple<System.Threading.Tasks.Task, string, string> archive)
         {
-            _Log.Warn("Nothing archived to restore for '{0}'", archive.Item2);
-            this.NotifyHomeOperationEnded();
-            this._shellDialogServices.ShowUndoDeleteErrorDialog(new System.Collections.Generic.List<string> { archive.Item2 });
+            _Log.Debug("'{0}' restored in the project's root folder", archive.Item2);
+            return (System.Threading.Tasks.Task<UndoArchiveResult>)archive.Item1;
         }
 
         // The undo chain restores the project's deleted files in the order the undo service keeps
