@@ -237,9 +237,7 @@ namespace CALTADEX.GUI
 						return false;
 				}
 
-				// Without Public or NonPublic in the flags, GetFields finds no fields, so the scan
-				// itself never returns true.
-				const BindingFlags flags = BindingFlags.Static | BindingFlags.FlattenHierarchy;
+				const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy;
 				FieldInfo[] fields = type.GetFields(flags);
 				foreach (FieldInfo fi in fields)
 				{

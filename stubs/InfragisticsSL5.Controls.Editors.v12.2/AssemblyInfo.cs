@@ -1,5 +1,8 @@
-// Stand-in for the editors assembly's XAML namespace mapping.
+// Stand-in for the editors assembly's XAML namespace mapping and the place of its default templates.
+using System.Windows;
 using System.Windows.Markup;
+
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
 
 [assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Controls.Editors")]
 [assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Controls.Editors.Primitives")]

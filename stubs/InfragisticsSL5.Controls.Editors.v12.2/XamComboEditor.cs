@@ -102,6 +102,12 @@ namespace Infragistics.Controls.Editors
 
 	public class XamComboEditor : ComboEditorBase<ComboEditorItem, ComboEditorItemControl>
 	{
+		// Its template (themes/generic.xaml) holds the layout the callers walk, not WPF's ComboBox one.
+		static XamComboEditor()
+		{
+			DefaultStyleKeyProperty.OverrideMetadata(typeof(XamComboEditor), new FrameworkPropertyMetadata(typeof(XamComboEditor)));
+		}
+
 		protected override ComboEditorItem CreateItem(object data)
 		{
 			return new ComboEditorItem(data);
