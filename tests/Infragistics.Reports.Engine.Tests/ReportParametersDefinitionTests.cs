@@ -11,11 +11,18 @@ namespace Infragistics.Reports.Engine.Tests
 
     public class ReportParametersDefinitionTests
     {
-        // A definition file whose header prints its integer parameter.
+        // A definition file whose header prints its integer parameter, picked from a list.
         private const string Definition = @"<?Infragistics.Models format=""models""?>
 <Report xmlns=""models:Infragistics.Reports;assembly=Infragistics.Reports"" Version=""1.0"">
     <Parameters>
-        <Parameter Name=""Count"" DisplayName=""Count"" DataType=""System.Int32"" DefaultValue=""3"" />
+        <Parameter Name=""Count"" DisplayName=""Count"" DataType=""System.Int32"" DefaultValue=""3"">
+            <ValidValues>
+                <ParameterValues>
+                    <ParameterValidValue Value=""4"" Label=""Four"" />
+                    <ParameterValidValue Value=""9"" Label=""Nine"" />
+                </ParameterValues>
+            </ValidValues>
+        </Parameter>
     </Parameters>
     <Groups>
         <Group Name=""Detail"" IsDetail=""True"" />
@@ -44,7 +51,7 @@ namespace Infragistics.Reports.Engine.Tests
         }
 
         [Fact]
-        public void ADefinitionFilesIntegerParameterIsAskedWithItsTypeAndPrintedWithEachValueGiven()
+        public void ADefinitionFilesIntegerParameterIsAskedWithItsTypeAndListAndPrintedWithEachValueGiven()
         {
             var definition = RenderingEngineFactory.LoadDefinition(null, new MemoryStream(Encoding.UTF8.GetBytes(Definition)));
 
@@ -53,6 +60,7 @@ namespace Infragistics.Reports.Engine.Tests
                 .GetParametersValues(new Dictionary<string, string>(), new AsyncReportProcessorAction<IEnumerable<Parameter>> { Result = p => parameters = p });
             var parameter = parameters.Single();
             Assert.Equal(new object[] { "Count", typeof(int), "3" }, new object[] { parameter.Name, parameter.ParameterType, parameter.DefaultValue });
+            Assert.Equal(new[] { "4 Four", "9 Nine" }, parameter.AvailableValues.Select(v => v.Value + " " + v.Label));
             Assert.Equal(new[] { "Count 4", "Count 9" }, new[] { Print(definition, "4"), Print(definition, "9") });
         }
 
