@@ -32,13 +32,6 @@ namespace Infragistics.Documents.Excel
         // Reads values, formulas and number formats of the used cells.
         public static Workbook Load(Stream stream)
         {
-            if (!stream.CanSeek)
-            {
-                var copy = new MemoryStream();
-                stream.CopyTo(copy);
-                copy.Position = 0;
-                stream = copy;
-            }
             long start = stream.Position;
             var head = new byte[CompoundFileSignature.Length];
             int read = stream.Read(head, 0, head.Length);
