@@ -1,20 +1,8 @@
-// Stands in for the Silverlight Analytics Framework's behaviors assembly: TrackAction, which logs through the "Log" export.
-using System.Windows;
-using System.Windows.Interactivity;
-using Microsoft.WebAnalytics;
-
+// Stands in for the Silverlight Analytics Framework's behaviors assembly: the tree names only TrackAction's type, whose
+// assembly the analytics service composes beside the framework's (no page here uses the behavior).
 namespace Microsoft.WebAnalytics.Behaviors
 {
-    /// <summary>Logs an event when its trigger fires.</summary>
-    public class TrackAction : TriggerAction<FrameworkElement>
+    public class TrackAction
     {
-        public string Category { get; set; }
-
-        public string EventName { get; set; }
-
-        protected override void Invoke(object parameter)
-        {
-            new EventLog().Log(new AnalyticsEvent { Category = Category, Name = EventName, ObjectName = AssociatedObject == null ? null : AssociatedObject.Name });
-        }
     }
 }
