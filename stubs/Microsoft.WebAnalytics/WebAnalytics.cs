@@ -8,11 +8,6 @@ namespace Microsoft.WebAnalytics
 {
     public class AnalyticsEvent
     {
-        public AnalyticsEvent()
-        {
-            Timestamp = DateTimeOffset.Now;
-        }
-
         public string Category { get; set; }
 
         public string Name { get; set; }
@@ -20,8 +15,6 @@ namespace Microsoft.WebAnalytics
         public string ObjectName { get; set; }
 
         public int? Value { get; set; }
-
-        public DateTimeOffset Timestamp { get; set; }
     }
 
     /// <summary>A service that receives the logged events (the analytics back ends).</summary>
