@@ -112,9 +112,8 @@ namespace DeliveryServer
             {
                 log(new NewSolution());
                 // The client binds the ids after the first to the statement's orders in turn.
-                var map = new AllocationMap { Orders = { 0 }, Vehicles = { 0 } };
+                var map = new AllocationMap { Orders = { 0 } };
                 map.Orders.AddRange(statement.Orders.Select((order, i) => (long)i + 1));
-                map.Vehicles.AddRange(statement.Vehicles.Select((vehicle, i) => (long)i + 1));
                 log(map);
 
                 var handed = statement.Vehicles.Select(vehicle => new List<TSPOrder>()).ToList();
