@@ -654,7 +654,8 @@ namespace Infragistics.Prototypes.Controls
 
         void CreateCommandButton()
         {
-            // The command button goes into the same Canvas as the tabs so it scrolls with them. If
+            // The command button goes into a Canvas at the tabs' origin (the template's, beside their
+            // items panel, to which WPF lets nothing be added) so it scrolls with them. If
             // that panel is not yet there, creation is retried on the next UpdateItems.
             Canvas itemsPanel = VisualTreeHelper.GetChild(VisualTreeHelper.GetChild(_itemsControl, 0), 0) as Canvas;
 
