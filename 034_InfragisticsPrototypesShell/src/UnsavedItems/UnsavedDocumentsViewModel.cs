@@ -425,7 +425,7 @@ namespace Infragistics.Prototypes.Shell.UnsavedItems
                 Save();
             }
 
-            var unsavedDevice = UnsavedDevices.FirstOrDefault(x => x.Device == unsavedDocumentItemViewModel.Device);
+            var unsavedDevice = UnsavedDevices.FirstOrDefault(x => x.UnsavedItems.Contains(unsavedDocumentItemViewModel));
 
             if (unsavedDevice != null)
             {
