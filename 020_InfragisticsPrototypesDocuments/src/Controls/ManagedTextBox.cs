@@ -76,17 +76,44 @@ namespace Infragistics.Prototypes.Documents.Controls
             return _isPassword ? PasswordBox.Focus() : TextBox.Focus();
         }
 
+        protected override void OnPreviewKeyDown(KeyEventArgs e)
+        {
+            base.OnPreviewKeyDown(e);
+            // The inner box's editing commands (Delete, Backspace, caret moves, Undo/Redo) act on these keys and mark
+            // them handled before OnKeyDown runs: the ones the policy lets through are kept from the box and raised
+            // again from here, so they bubble on to the designer.
+            if ((IsArrow(e.Key) || e.Key == Key.Delete || e.Key == Key.Back || IsUndoRedo(e)) && !Keeps(e))
+            {
+                e.Handled = true;
+                RaiseEvent(new KeyEventArgs(e.KeyboardDevice, e.InputSource, e.Timestamp, e.Key) { RoutedEvent = KeyDownEvent });
+            }
+        }
+
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
             // Keys the input keeps are marked handled so the designer does not act on them too.
-            var arrow = e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Up || e.Key == Key.Down;
-            var undoRedo = (e.Key == Key.Z || e.Key == Key.Y) && Keyboard.Modifiers == ModifierKeys.Control;
+            e.Handled = Keeps(e);
+        }
+
+        private bool Keeps(KeyEventArgs e)
+        {
+            var undoRedo = IsUndoRedo(e);
             // Ignored keys go on bubbling to the designer untouched.
             if ((IgnoredKeys != null && IgnoredKeys.Contains(e.Key)) || (IgnoreSpace && e.Key == Key.Space) || (IgnoreUndoRedo && undoRedo))
-                e.Handled = false;
-            else e.Handled = (BlockArrows && arrow) || (BlockDelete && e.Key == Key.Delete) || (BlockBackspace && e.Key == Key.Back)
+                return false;
+            return (BlockArrows && IsArrow(e.Key)) || (BlockDelete && e.Key == Key.Delete) || (BlockBackspace && e.Key == Key.Back)
                 || (HandleUndoRedo && undoRedo);
+        }
+
+        private static bool IsArrow(Key key)
+        {
+            return key == Key.Left || key == Key.Right || key == Key.Up || key == Key.Down;
+        }
+
+        private static bool IsUndoRedo(KeyEventArgs e)
+        {
+            return (e.Key == Key.Z || e.Key == Key.Y) && Keyboard.Modifiers == ModifierKeys.Control;
         }
 
         private void OnTextChanged(RoutedEventArgs e)
