@@ -218,13 +218,20 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
         private void ItemMouseMove(object sender, MouseEventArgs e)
         {
+            // The hovered item becomes the detail shown beside the list.
             this.Info.RelativeToY = (FrameworkElement) sender;
+            this._viewModel.SetDetail.Execute(((FrameworkElement) sender).DataContext);
+        }
+
+        private void ItemMouseLeave(object sender, MouseEventArgs e)
+        {
+            this._viewModel.ClearDetail.Execute(null);
         }
 
         private void ItemMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // Anchors the context menu to the right-clicked item. The item's model is remembered
-            // for Rename, and a click on anything else keeps the previous model.
+            // Anchors the context menu to the right-clicked item and opens it there. The item's
+            // model is remembered for Rename, and a click on anything else keeps the previous model.
             this.ContextMenu.RelativeToX = this.ContextMenu.RelativeToY = (FrameworkElement) sender;
             var fElement = sender as FrameworkElement;
             if (fElement != null)
@@ -233,6 +240,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                 if (screenpartToolboxItemViewModel != null)
                 {
                     this._lastRightClickedScreenpartItemModel = screenpartToolboxItemViewModel;
+                    this._viewModel.OpenContextMenu.Execute(screenpartToolboxItemViewModel);
                 }
             }
         }
@@ -310,6 +318,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
         private void OnContextMenuDismiss(object sender, DismissEventArgs e)
         {
+            this._viewModel.CloseContextMenu.Execute(null);
             this.ClearSelectionOnBlur();
         }
 
