@@ -218,8 +218,12 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
         private void ItemMouseMove(object sender, MouseEventArgs e)
         {
-            // The hovered item becomes the detail shown beside the list.
             this.Info.RelativeToY = (FrameworkElement) sender;
+        }
+
+        private void ItemMouseEnter(object sender, MouseEventArgs e)
+        {
+            // The hovered item becomes the detail shown beside the list.
             this._viewModel.SetDetail.Execute(((FrameworkElement) sender).DataContext);
         }
 
