@@ -64,6 +64,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners {
 		private FrameworkElement _header;
 		private Storyboard _highlightAfterMoveStoryboard;
 		private bool _lostFocusRegistered;
+		private GuideViewModel _viewModel;
 
 		public GuideControl() {
 			MouseEnter += GuideControlMouseEnter;
@@ -114,8 +115,13 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners {
 			set { SetValue(ErrorMessageProperty, value); }
 		}
 
+		/// <summary>
+		/// A guide deleted by its own Deleted (a key, or a drag out of the page) is still handled
+		/// here afterwards, while WPF has already set its removed container's data context to a
+		/// placeholder; the guide keeps the view model it had.
+		/// </summary>
 		private GuideViewModel ViewModel {
-			get { return DataContext as GuideViewModel; }
+			get { return _viewModel = DataContext as GuideViewModel ?? _viewModel; }
 		}
 
 		public override void OnApplyTemplate() {

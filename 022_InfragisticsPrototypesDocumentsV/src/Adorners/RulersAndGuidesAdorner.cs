@@ -553,5 +553,21 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
                 HorizontalRulerMouseOutState.Begin();
             }
         }
+
+        // A guide's menu items and keys raise these; its view model's commands change the guides.
+        private void GuideControlDeleted(object sender, EventArgs e)
+        {
+            ((GuideViewModel)((GuideControl)sender).DataContext).GuideDeleted.Execute();
+        }
+
+        private void GuideControlDeleteAll(object sender, EventArgs e)
+        {
+            ((GuideViewModel)((GuideControl)sender).DataContext).DeleteAllGuides.Execute();
+        }
+
+        private void GuideControlToggleVisibility(object sender, EventArgs e)
+        {
+            ((GuideViewModel)((GuideControl)sender).DataContext).ToggleGuideVisibility.Execute();
+        }
     }
 }
