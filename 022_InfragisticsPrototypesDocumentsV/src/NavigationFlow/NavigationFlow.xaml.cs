@@ -69,6 +69,9 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
             this._sharedConnectorPointerWidth = GetResource<int>("SharedConnectorPointerWidth");
 
             this._selectedItems = new HashSet<TargetViewModel>();
+
+            // A double-clicked screen is opened by the flow's view model.
+            this.ScreenDoubleClicked += (sender, e) => ((NavigationFlowViewModel)this.FlowLayout).ScreenDoubleClicked.Execute(e);
         }
 
         public FlowSelectionMode SelectionMode
