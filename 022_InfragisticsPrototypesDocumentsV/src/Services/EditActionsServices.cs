@@ -190,6 +190,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                         {
                             new AddToRemoveFromGroupEditorAction(_services),
                             new AddToRemoveFromContainerAction(_services),
+                            new EnableDisableAllInteractionsAction(_services),
                         };
 
                         if(Services.SupportsScreenParts())
