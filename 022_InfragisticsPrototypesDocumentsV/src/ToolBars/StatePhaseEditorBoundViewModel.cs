@@ -136,6 +136,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
 			_editor.Timeline.SelectedControlsChanged += OnSelectedControlsCollectionChanged;
 			_editor.Timeline.ActionsChanged += OnActionsChanged;
+			_editor.Timeline.ChangeStarted += TimelineChangeStarted;
+			_editor.Timeline.ChangeEnded += TimelineChangeEnded;
+			_editor.Timeline.OpeningContextMenu += TimelineOpeningContextMenu;
+			_editor.Timeline.KeyDown += TimelineOnKeyDown;
+			_editor.AnimationGroupList.KeyDown += AnimationGroupListOnKeyDown;
 
 			Services.SelectionServices.SelectionChanged += OnSelectionServicesSelectionChanged;
 			Services.SceneEditorServices.EditedStateChanged += OnEditedStateChanged;
@@ -163,6 +168,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
 			_editor.Timeline.SelectedControlsChanged -= OnSelectedControlsCollectionChanged;
 			_editor.Timeline.ActionsChanged -= OnActionsChanged;
+			_editor.Timeline.ChangeStarted -= TimelineChangeStarted;
+			_editor.Timeline.ChangeEnded -= TimelineChangeEnded;
+			_editor.Timeline.OpeningContextMenu -= TimelineOpeningContextMenu;
+			_editor.Timeline.KeyDown -= TimelineOnKeyDown;
+			_editor.AnimationGroupList.KeyDown -= AnimationGroupListOnKeyDown;
 			// Empties the property editor so it keeps no timeline actions from this binding.
 			_editor.PropertyEditor.LoadObjects( new object[ 0 ], false );
 
@@ -293,6 +303,33 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 					add.IsEnabled = IsOperationEnabled( operation );
 				}
 			}
+		}
+
+		// The timeline's and the segment list's events run the commands that stand for them: a drag is one
+		// transaction (StartChange/EndChange), the context menu loads the actions' properties, and keys delete.
+		private void TimelineChangeStarted( object sender, EventArgs e )
+		{
+			StartChange.Execute();
+		}
+
+		private void TimelineChangeEnded( object sender, EventArgs e )
+		{
+			EndChange.Execute();
+		}
+
+		private void TimelineOpeningContextMenu( object sender, EventArgs e )
+		{
+			ConfigureContextMenu.Execute();
+		}
+
+		private void TimelineOnKeyDown( object sender, KeyEventArgs e )
+		{
+			TimelineKeyDown.Execute( e );
+		}
+
+		private void AnimationGroupListOnKeyDown( object sender, KeyEventArgs e )
+		{
+			AnimationGroupListKeyDown.Execute( e );
 		}
 
 		private void OnTimelineKeyDown(KeyEventArgs e)
