@@ -64,6 +64,9 @@ namespace Infragistics.Prototypes.Documents.Views
 			this.Surface = DesignSurfaceFactory == null ? new ViewDesignSurface() : DesignSurfaceFactory();
 
 			this.Surface.Initialized += this.SurfaceInitialized;
+			// The states explorer's double-clicked and deleted states go to the designer's commands.
+			this.StatesFlow.StateSelected += (sender, e) => this._viewDesignerViewModel.SelectState.Execute(e);
+			this.StatesFlow.StateDeleted += (sender, e) => this._viewDesignerViewModel.DeleteState.Execute(e);
 			this.Loaded += this.OnViewDesignerControlLoaded;
 			this.Unloaded += this.OnViewDesignerControlUnloaded;
 
