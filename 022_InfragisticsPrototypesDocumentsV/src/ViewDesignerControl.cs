@@ -67,6 +67,9 @@ namespace Infragistics.Prototypes.Documents.Views
 			// The states explorer's double-clicked and deleted states go to the designer's commands.
 			this.StatesFlow.StateSelected += (sender, e) => this._viewDesignerViewModel.SelectState.Execute(e);
 			this.StatesFlow.StateDeleted += (sender, e) => this._viewDesignerViewModel.DeleteState.Execute(e);
+			// Its menu's export goes to StatesToExport, and it closes itself (Closed) after exporting to a storyboard.
+			this.StatesFlow.StatesToExport += (sender, e) => this._viewDesignerViewModel.StatesToExport.Execute(e);
+			this.StatesFlow.Closed += (sender, e) => this._viewDesignerViewModel.CloseExplorer.Execute();
 			this.Loaded += this.OnViewDesignerControlLoaded;
 			this.Unloaded += this.OnViewDesignerControlUnloaded;
 
