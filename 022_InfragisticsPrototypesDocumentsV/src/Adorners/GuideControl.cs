@@ -189,6 +189,10 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners {
 			if (!_isActive) {
 				return;
 			}
+			// The keys the active guide acts on stop here: bubbling on, they would reach the
+			// designer's input layer too, which deletes or nudges the selected controls.
+			e.Handled = e.Key == Key.Delete || e.Key == Key.Escape || e.Key == Key.Enter ||
+				e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Up || e.Key == Key.Down;
 			switch (e.Key) {
 				case Key.Delete:
 					if (Deleted != null) {
