@@ -71,6 +71,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
         /// </summary>
         private void UpdateCustomEditors()
         {
+            // The embedded actions act on what the explicit editor has just loaded, set here rather than
+            // bound because each load moves them into a new group. ApplyOnElements sets their Visibility.
+            _viewContextualActions.Services = ExplicitPropertyEditor.DesignerServices;
+            _viewContextualActions.ApplyOnElements = ExplicitPropertyEditor.DisplayOnElements;
             var viewContextualActionsVisible = _viewContextualActions.Visibility == Visibility.Visible;
 
             // Collapsed only when there are no editors and the contextual actions are not visible.
