@@ -4,6 +4,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners {
 	using System.Windows;
 	using System.Windows.Controls;
 	using System.Windows.Input;
+	using System.Windows.Media;
 	using System.Windows.Media.Animation;
 	using Infragistics.Controls.Menus;
 
@@ -344,15 +345,17 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners {
 		}
 
 		/// <summary>
-		/// Vertical guides travel along Y, all others along X.
+		/// Vertical guides travel along Y, all others along X. A guide made by an ItemsControl's
+		/// item template is placed through its item container, the Canvas's child.
 		/// </summary>
 		private void UpdateVisualPosition() {
 			//this method positions the guide appropiately
+			UIElement placed = VisualTreeHelper.GetParent(this) as ContentPresenter ?? (UIElement) this;
 			if (Orientation == Orientation.Vertical) {
-				Canvas.SetTop(this, AdjustedPosition);
+				Canvas.SetTop(placed, AdjustedPosition);
 			}
 			else {
-				Canvas.SetLeft(this, AdjustedPosition);
+				Canvas.SetLeft(placed, AdjustedPosition);
 			}
 		}
 

@@ -368,8 +368,9 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         }
 
         /// <summary>
-        /// The hit area named Horizontal lies in the left column and previews horizontal guides
-        /// from the pointer Y. VerticalHitArea lies in the top row and uses X.
+        /// The hit area named Horizontal lies in the top row, by the horizontal ruler, and previews
+        /// horizontal guides (which travel along X, as GuideControl and the guide model place them)
+        /// from the pointer X. VerticalHitArea lies in the left column and uses Y.
         /// </summary>
         private void BeginShowHorizontalGuideAddIndicator(MouseEventArgs e)
         {
@@ -381,7 +382,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 
             this.ShowHorizontalGuideAddIndicator.Begin();
             // The position is truncated to whole units.
-            _horizontalAddGuideIndicatorViewModel.Position = (int)e.GetPosition(this.HorizontalHitArea).Y;
+            _horizontalAddGuideIndicatorViewModel.Position = (int)e.GetPosition(this.HorizontalHitArea).X;
             this.HorizontalAddGuideIndicator.StartMoving(this.HorizontalHitArea);
         }
 
@@ -399,7 +400,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             }
 
             this.ShowVerticalGuideAddIndicator.Begin();
-            _verticalAddGuideIndicatorViewModel.Position = (int)e.GetPosition(this.VerticalHitArea).X;
+            _verticalAddGuideIndicatorViewModel.Position = (int)e.GetPosition(this.VerticalHitArea).Y;
             this.VerticalAddGuideIndicator.StartMoving(this.VerticalHitArea);
         }
 
@@ -521,9 +522,9 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 
             var guide = (GuideControl)sender;
             // This is the control Orientation, not the model Orientation alias used elsewhere in
-            // this file. A vertical guide drag brings the top ruler, HorizontalRuler, to full
-            // opacity.
-            if (guide.Orientation == System.Windows.Controls.Orientation.Vertical)
+            // this file. A guide drag brings the ruler it is added from to full opacity: a
+            // horizontal guide's is the top ruler, HorizontalRuler.
+            if (guide.Orientation == System.Windows.Controls.Orientation.Horizontal)
             {
                 VerticalRulerHoverState.Begin();
             }
@@ -544,7 +545,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 
             var guide = (GuideControl)sender;
             // Returns the ruler raised at drag start to 0.8 opacity.
-            if (guide.Orientation == System.Windows.Controls.Orientation.Vertical)
+            if (guide.Orientation == System.Windows.Controls.Orientation.Horizontal)
             {
                 VerticalRulerMouseOutState.Begin();
             }
