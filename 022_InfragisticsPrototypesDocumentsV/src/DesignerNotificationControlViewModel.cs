@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using Infragistics.Prototypes.Documents.Views.Services.Notices;
 using Infragistics.Prototypes.Extensions;
@@ -12,8 +13,8 @@ using Infragistics.Prototypes.Extensions.Commands;
 namespace Infragistics.Prototypes.Documents.Views
 {
     /// <summary>
-    /// Holds the designer's notices. The list is a plain List, so every change must raise "Notices"
-    /// and "IsNoticesVisible" itself for bindings to refresh.
+    /// Holds the designer's notices. The list raises its own changes, so a bound list shows each
+    /// notice added or removed; every change also raises "IsNoticesVisible" for bindings to refresh.
     /// </summary>
     public class DesignerNotificationControlViewModel : ViewModelBase
     {
@@ -21,7 +22,7 @@ namespace Infragistics.Prototypes.Documents.Views
 
         private bool _popUpVisible;
         private bool _isFloatingNotification;
-        private readonly List<ViewModelBase> _notices = new List<ViewModelBase>();
+        private readonly ObservableCollection<ViewModelBase> _notices = new ObservableCollection<ViewModelBase>();
 
         #endregion // Private Members
 
@@ -68,7 +69,7 @@ namespace Infragistics.Prototypes.Documents.Views
             }
         }
 
-        public List<ViewModelBase> Notices
+        public ObservableCollection<ViewModelBase> Notices
         {
             get { return _notices; }
         }
