@@ -220,18 +220,6 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
         }
 
         /// <summary>
-        /// A password box's text can't be bound: the sign-in form's password goes to its view model here.
-        /// </summary>
-        private void OnSignInPasswordChanged(object sender, RoutedEventArgs e)
-        {
-            var signIn = ((FrameworkElement)sender).DataContext as Shares.SignInViewModel;
-            if (signIn != null)
-            {
-                signIn.Password = ((PasswordBox)sender).Password;
-            }
-        }
-
-        /// <summary>
         /// Same preselection as on a context change, for when the list loads after the context is
         /// set.
         /// </summary>
