@@ -2,15 +2,14 @@ namespace Infragistics.Reports
 {
     using System;
     using Infragistics.Models.Data;
-    using Infragistics.Models.Data.Serialization;
 
     /// <summary>
     /// A parameter of a report definition: its type, default value and the values the user may pick from.
     /// </summary>
-    public class Parameter : DataObject
+    public class Parameter : ModelItem
     {
         public static readonly new DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "Parameter", DataTypeKind.Entity, typeof(Parameter), typeof(DataObject), null, t => new Parameter(), DataMembers.Of("Name", "DisplayName", "DataType", "DefaultValue", "Nullable", "AllowBlank", "Hidden", "ValidValues"), null);
+            = new DataType("Infragistics.Reports", "Parameter", DataTypeKind.Entity, typeof(Parameter), typeof(ModelItem), null, t => new Parameter(), DataMembers.Of("Name", "DisplayName", "DataType", "DefaultValue", "Nullable", "AllowBlank", "Hidden", "ValidValues"), null);
 
         public Parameter()
         {
@@ -21,26 +20,6 @@ namespace Infragistics.Reports
         public override DataType GetDataType()
         {
             return DataTypeInstance;
-        }
-
-        protected override void WriteValues(IDataPropertyWriter writer)
-        {
-            DataMembers.Write(this, writer);
-            base.WriteValues(writer);
-        }
-
-        protected override object GetValue(DataProperty property, bool createDefaultInstance)
-        {
-            object value;
-            return DataMembers.TryGet(this, property, out value) ? value : base.GetValue(property, createDefaultInstance);
-        }
-
-        protected override void SetValue(DataProperty property, object value)
-        {
-            if (!DataMembers.TrySet(this, property, value))
-            {
-                base.SetValue(property, value);
-            }
         }
 
         public string Name { get; set; }
@@ -72,34 +51,14 @@ namespace Infragistics.Reports
     /// <summary>
     /// The values a parameter may take: listed, or read from a data source.
     /// </summary>
-    public class ParameterValidValues : DataObject
+    public class ParameterValidValues : ModelItem
     {
-        public static readonly DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "ParameterValidValues", DataTypeKind.Entity, typeof(ParameterValidValues), typeof(DataObject), null, t => new ParameterValidValues(), DataMembers.Of("ParameterValues", "DataSourceReference"), null);
+        public static readonly new DataType DataTypeInstance
+            = new DataType("Infragistics.Reports", "ParameterValidValues", DataTypeKind.Entity, typeof(ParameterValidValues), typeof(ModelItem), null, t => new ParameterValidValues(), DataMembers.Of("ParameterValues", "DataSourceReference"), null);
 
         public override DataType GetDataType()
         {
             return DataTypeInstance;
-        }
-
-        protected override void WriteValues(IDataPropertyWriter writer)
-        {
-            DataMembers.Write(this, writer);
-            base.WriteValues(writer);
-        }
-
-        protected override object GetValue(DataProperty property, bool createDefaultInstance)
-        {
-            object value;
-            return DataMembers.TryGet(this, property, out value) ? value : base.GetValue(property, createDefaultInstance);
-        }
-
-        protected override void SetValue(DataProperty property, object value)
-        {
-            if (!DataMembers.TrySet(this, property, value))
-            {
-                base.SetValue(property, value);
-            }
         }
 
         private DataCollection<ParameterValidValue> _parameterValues;
@@ -115,34 +74,14 @@ namespace Infragistics.Reports
     /// <summary>
     /// A listed value of a parameter with its label; either may be an expression (starting with '=').
     /// </summary>
-    public class ParameterValidValue : DataObject
+    public class ParameterValidValue : ModelItem
     {
-        public static readonly DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "ParameterValidValue", DataTypeKind.Entity, typeof(ParameterValidValue), typeof(DataObject), null, t => new ParameterValidValue(), DataMembers.Of("Value", "Label"), null);
+        public static readonly new DataType DataTypeInstance
+            = new DataType("Infragistics.Reports", "ParameterValidValue", DataTypeKind.Entity, typeof(ParameterValidValue), typeof(ModelItem), null, t => new ParameterValidValue(), DataMembers.Of("Value", "Label"), null);
 
         public override DataType GetDataType()
         {
             return DataTypeInstance;
-        }
-
-        protected override void WriteValues(IDataPropertyWriter writer)
-        {
-            DataMembers.Write(this, writer);
-            base.WriteValues(writer);
-        }
-
-        protected override object GetValue(DataProperty property, bool createDefaultInstance)
-        {
-            object value;
-            return DataMembers.TryGet(this, property, out value) ? value : base.GetValue(property, createDefaultInstance);
-        }
-
-        protected override void SetValue(DataProperty property, object value)
-        {
-            if (!DataMembers.TrySet(this, property, value))
-            {
-                base.SetValue(property, value);
-            }
         }
 
         public object Value { get; set; }
@@ -153,34 +92,14 @@ namespace Infragistics.Reports
     /// <summary>
     /// The data source whose records give the values of a parameter, and the members that hold value and label.
     /// </summary>
-    public class ParameterDataSourceReference : DataObject
+    public class ParameterDataSourceReference : ModelItem
     {
-        public static readonly DataType DataTypeInstance
-            = new DataType("Infragistics.Reports", "ParameterDataSourceReference", DataTypeKind.Entity, typeof(ParameterDataSourceReference), typeof(DataObject), null, t => new ParameterDataSourceReference(), DataMembers.Of("DataSourceName", "ValueMember", "LabelMember"), null);
+        public static readonly new DataType DataTypeInstance
+            = new DataType("Infragistics.Reports", "ParameterDataSourceReference", DataTypeKind.Entity, typeof(ParameterDataSourceReference), typeof(ModelItem), null, t => new ParameterDataSourceReference(), DataMembers.Of("DataSourceName", "ValueMember", "LabelMember"), null);
 
         public override DataType GetDataType()
         {
             return DataTypeInstance;
-        }
-
-        protected override void WriteValues(IDataPropertyWriter writer)
-        {
-            DataMembers.Write(this, writer);
-            base.WriteValues(writer);
-        }
-
-        protected override object GetValue(DataProperty property, bool createDefaultInstance)
-        {
-            object value;
-            return DataMembers.TryGet(this, property, out value) ? value : base.GetValue(property, createDefaultInstance);
-        }
-
-        protected override void SetValue(DataProperty property, object value)
-        {
-            if (!DataMembers.TrySet(this, property, value))
-            {
-                base.SetValue(property, value);
-            }
         }
 
         public string DataSourceName { get; set; }
