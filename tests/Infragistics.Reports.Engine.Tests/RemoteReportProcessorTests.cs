@@ -38,8 +38,15 @@ namespace Infragistics.Reports.Engine.Tests
             {
                 // A definition published as its host publishes it: not processed before.
                 var definitionUri = new Uri("http://localhost/Reports/Rentals.igr");
-                server.Publish(definitionUri, ReportProcessorTests.SalesReport(120), dataSources);
+                var report = ReportProcessorTests.SalesReport(120);
+                report.Parameters.Add(new Reports.Parameter { Name = "Count", DataType = typeof(int), DefaultValue = "3" });
+                server.Publish(definitionUri, report, dataSources);
                 var remote = new RenderingEngineFactory().CreateRemoteEngine(new ReportSource { DefinitionUri = definitionUri }, server.ServiceUri);
+
+                // A parameter keeps its type over the wire, which the parameters pane checks a typed value against.
+                IEnumerable<Engine.Parameter> parameters = null;
+                remote.GetParametersValues(new Dictionary<string, string>(), new AsyncReportProcessorAction<IEnumerable<Engine.Parameter>> { Result = p => parameters = p });
+                Assert.Equal(typeof(int), parameters.Single().ParameterType);
                 remote.ProcessReport(new Dictionary<string, string>(), new PageSettingsData { Width = 12240, Height = 15840, LeftMargin = 720, TopMargin = 720, RightMargin = 720, BottomMargin = 720 });
 
                 var actual = Pages(remote);

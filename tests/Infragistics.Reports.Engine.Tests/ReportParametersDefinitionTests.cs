@@ -51,9 +51,11 @@ namespace Infragistics.Reports.Engine.Tests
         }
 
         [Fact]
-        public void ADefinitionFilesIntegerParameterIsAskedWithItsTypeAndListAndPrintedWithEachValueGiven()
+        public void ADefinitionFilesIntegerParameterIsAskedWithItsTypeAndListAndPrintedWithTheValueGivenOnEachLoad()
         {
-            var definition = RenderingEngineFactory.LoadDefinition(null, new MemoryStream(Encoding.UTF8.GetBytes(Definition)));
+            // A definition given as a stream loads again for each new engine (a refresh, new values, page settings).
+            var stream = new MemoryStream(Encoding.UTF8.GetBytes(Definition));
+            var definition = RenderingEngineFactory.LoadDefinition(null, stream);
 
             IEnumerable<Parameter> parameters = null;
             new RenderingEngineFactory().CreateLocalEngine(new LocalReportSource(definition), null, null)
@@ -61,16 +63,7 @@ namespace Infragistics.Reports.Engine.Tests
             var parameter = parameters.Single();
             Assert.Equal(new object[] { "Count", typeof(int), "3" }, new object[] { parameter.Name, parameter.ParameterType, parameter.DefaultValue });
             Assert.Equal(new[] { "4 Four", "9 Nine" }, parameter.AvailableValues.Select(v => v.Value + " " + v.Label));
-            Assert.Equal(new[] { "Count 4", "Count 9" }, new[] { Print(definition, "4"), Print(definition, "9") });
-        }
-
-        [Fact]
-        public void AStreamGivenDefinitionLoadsAgainForTheNextRender()
-        {
-            var stream = new MemoryStream(Encoding.UTF8.GetBytes(Definition));
-            RenderingEngineFactory.LoadDefinition(null, stream);
-
-            Assert.Equal("Count 4", Print(RenderingEngineFactory.LoadDefinition(null, stream), "4"));
+            Assert.Equal(new[] { "Count 4", "Count 9" }, new[] { Print(definition, "4"), Print(RenderingEngineFactory.LoadDefinition(null, stream), "9") });
         }
     }
 }
