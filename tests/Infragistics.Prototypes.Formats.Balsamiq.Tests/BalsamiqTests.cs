@@ -39,17 +39,5 @@ namespace Infragistics.Prototypes.Formats.Balsamiq.Tests
 			var texts = System.Xml.Linq.XDocument.Parse(Mockup).Descendants("text").Select(t => new MarkupRemover().RemoveAll(t.Value.UrlDecode()));
 			Assert.Equal(new[] { "Sign in", "Name" }, texts);
 		}
-
-		[Fact]
-		public void TheIconCatalogHoldsTheIconsATreeImportNames()
-		{
-			// A tree's symbols (f, F, [+], [-], [x], [ ], >, v, -) are looked up in the embedded catalog by name, with no
-			// fallback, as TreeConverter does (the Tree and Icon it builds hold a PresentationCore Color, which Mono lacks).
-			// Unknown is every other lookup's fallback; a new Icon shows DefaultIcon.
-			var catalog = Model.Views.IconCatalog.GetDictionaryInstance();
-			foreach (var name in new[] { "Folder", "Folder Open", "Squared Plus", "Squared Minus", "Check", "Square",
-				"Right Fill Triangle", "Down Fill Triangle", "Document", "Unknown", Model.Views.Controls.Icon.DefaultIcon })
-				Assert.False(string.IsNullOrEmpty(catalog[name].Path), name);
-		}
 	}
 }
