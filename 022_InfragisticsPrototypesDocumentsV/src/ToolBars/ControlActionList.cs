@@ -23,6 +23,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
         public ControlActionList()
         {
+            DefaultStyleKey = typeof(ControlActionList);
             Visibility = System.Windows.Visibility.Collapsed;
         }
 
