@@ -14,7 +14,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         /// </summary>
         public AddToTimelineMenu()
         {
-            // Loads the XAML markup for this control: a button for each entry of its ItemsMenuViewModel.
+            // Loads the XAML markup for this control; it defines only an empty root grid, so the
+            // menu shows no items yet.
             InitializeComponent();
         }
 

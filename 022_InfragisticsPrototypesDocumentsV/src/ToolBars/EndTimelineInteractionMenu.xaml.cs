@@ -9,7 +9,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
     {
         public EndTimelineInteractionMenu()
         {
-            // The XAML lists a button for each entry of its ItemsMenuViewModel (open, edit, remove).
+            // The XAML defines only an empty LayoutRoot grid.
             InitializeComponent();
         }
     }

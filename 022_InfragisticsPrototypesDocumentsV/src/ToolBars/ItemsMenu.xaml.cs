@@ -5,7 +5,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
     public partial class ItemsMenu : UserControl
     {
         /// <summary>
-        /// An empty placeholder control; its layout root has no children.
+        /// A button for each entry of its ItemsMenuViewModel (the data context).
         /// </summary>
         public ItemsMenu()
         {
