@@ -23,6 +23,7 @@ namespace Infragistics.Prototypes.Shell.Shares
             
             if (viewModel.StartsOpen)
             {  // latch this off after opening...
+                viewModel.IsDetailOpen = true;
                 services.UpdateProfile(p => {p.ShowWhySignInInfo = false; return true;});
             }
             
