@@ -309,9 +309,12 @@ namespace Infragistics.Designers
             _builder.InitializeVisual();
             _builder.IsActive = true;
 
-            // Parts that listen from the start: input, gestures, features and the models.
-            container.GetExportedValue<IInputManager>();
+            // Parts that listen from the start: input, gestures, features and the models. The
+            // input manager is switched onto the default input layer once the gesture dispatcher
+            // listens to it, so the layer's gestures reach the tools' tasks.
+            var inputManager = container.GetExportedValue<IInputManager>();
             container.GetExportedValue<IGestureDispatchManager>();
+            inputManager.SwitchToDefaultCaptureLayer();
             container.GetExportedValue<FeatureManager>().InitializeVisual();
             _modelManager = container.GetExportedValue<ModelManager>();
             if (_modelItems != null)
