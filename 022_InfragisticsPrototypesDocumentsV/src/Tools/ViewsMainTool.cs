@@ -46,14 +46,20 @@ namespace Infragistics.Prototypes.Documents.Views.Tools
         public override void OnInitialize()
         {
             base.OnInitialize();
-            // Fills _inteactiveCreationTask after base initialization. The field stays null until
-            // this runs.
+            // The interactive creation task is taken out of the task list and kept in the field,
+            // so it runs only when focused through FocusInteractiveCreationTask. The field stays
+            // null until this runs.
             this.PopTask(ref this._inteactiveCreationTask);
         }
 
+        /// <summary>
+        /// Takes the task of type T out of Tasks into the field. A new Initialize adds the type
+        /// back to Tasks, and it is taken out again.
+        /// </summary>
         private void PopTask<T>(ref T task) where T : Task
         {
             task = (T)this.FindTask(typeof(T));
+            this.RemoveTask(task);
         }
 
         /// <summary>
