@@ -15,7 +15,8 @@ namespace Infragistics.Prototypes.Documents
     /// Builds the layers of a document designer: the model view at the bottom and the input
     /// capture layer over it, stacked in one grid. The adorner layer is the input layer's content,
     /// so an adorner's own controls take the mouse first and what they leave bubbles on to the
-    /// layer. Subclasses add their own layers to the grid in ContentLoaded.
+    /// layer. Subclasses add their own layers in ContentLoaded to a grid over the input layer: with
+    /// no background it takes the mouse only where those layers have elements.
     /// </summary>
     public class VisualStructureBuilder : IVisualStructureBuilder
     {
@@ -66,13 +67,15 @@ namespace Infragistics.Prototypes.Documents
             _root.Children.Add((UIElement)_modelViewLayer);
             _inputLayer.Content = _adornerLayer;
             _root.Children.Add(_inputLayer);
-            ContentLoaded(_root);
+            var content = new Grid();
+            _root.Children.Add(content);
+            ContentLoaded(content);
             IsVisualInitialized = true;
             var handler = LayerVisualInitialized;
             if (handler != null) handler(this, EventArgs.Empty);
         }
 
-        /// <summary>Called once the layers are in the grid.</summary>
+        /// <summary>Called once the layers are in the grid, with the grid laid over them.</summary>
         protected virtual void ContentLoaded(Grid content)
         {
         }
