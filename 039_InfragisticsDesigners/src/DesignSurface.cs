@@ -235,13 +235,15 @@ namespace Infragistics.Designers
 
             Loaded -= OnLoaded;
             Unloaded -= OnUnloaded;
+            // The model manager is let go before the items: a reset onto no items throws there
+            // (it reads the surface's items).
+            _modelManager = null;
             ModelItems = null;
             if (_viewportManager != null)
                 _viewportManager.ViewportChanged -= OnViewportManagerViewportChanged;
             if (_containerManager != null)
                 _containerManager.Dispose();
             _viewportManager = null;
-            _modelManager = null;
         }
 
         /// <summary>
@@ -317,6 +319,9 @@ namespace Infragistics.Designers
             inputManager.SwitchToDefaultCaptureLayer();
             container.GetExportedValue<FeatureManager>().InitializeVisual();
             _modelManager = container.GetExportedValue<ModelManager>();
+            _modelManager.RootModelItemAdded += OnRootModelItemAdded;
+            _modelManager.RootModelItemRemoved += OnRootModelItemRemoved;
+            _modelManager.ModelReseted += OnModelReseted;
             if (_modelItems != null)
                 _modelManager.RootModelReseted();
             _viewportManager.InitializeVisual();
@@ -350,6 +355,39 @@ namespace Infragistics.Designers
                 _modelManager.RootModelReseted();
             else
                 _modelManager.RootModelChanged(e.Action, e.OldItems, e.NewItems);
+        }
+
+        /// <summary>
+        /// The roots added to the surface are rendered on the model view layer.
+        /// </summary>
+        private void OnRootModelItemAdded(object sender, ModelChangeEventArgs e)
+        {
+            foreach (var item in e.Items)
+                _builder.ModelViewLayer.AddItem(item);
+        }
+
+        /// <summary>
+        /// The removed roots are taken off the model view layer. On a reset the old roots are
+        /// reported after the current ones were rendered (OnModelReseted), so a root the surface
+        /// still holds stays.
+        /// </summary>
+        private void OnRootModelItemRemoved(object sender, ModelChangeEventArgs e)
+        {
+            foreach (var item in e.Items)
+            {
+                if (!_modelItems.Contains(item))
+                    _builder.ModelViewLayer.RemoveItem(item);
+            }
+        }
+
+        /// <summary>
+        /// A reset raises no added event for the surface's roots, so they are rendered here; the
+        /// layer skips those it already holds.
+        /// </summary>
+        private void OnModelReseted(object sender, EventArgs e)
+        {
+            foreach (var item in _modelItems)
+                _builder.ModelViewLayer.AddItem(item);
         }
 
         private void OnViewportManagerViewportChanged(object sender, ViewportChangedEventArgs e)
