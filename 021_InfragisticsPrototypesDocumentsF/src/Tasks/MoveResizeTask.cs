@@ -416,9 +416,8 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
         {
             // Only this task receives input while dragging. OnEndAction restores all tasks.
             _services.MainTool.ActivateOneTask(this);
-            // With no hit adorner (dragging the selected steps), the operation starts with the
-            // Start action.
-            var action = adornerHitInfo != null ? adornerHitInfo.Action : InteractiveOperation.Start;
+            // With no hit adorner (dragging the selected steps), the operation is a move.
+            var action = adornerHitInfo != null ? adornerHitInfo.Action : InteractiveOperation.Move;
             _operationHelper.BeginOperation("Move",
                 items, true,
                 adornerBounds, source, action);
