@@ -17,16 +17,16 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks {
         #region Tools
 
         /// <summary>
-        /// A click on a connector point adorner starts an undoable drag of the connector's middle
+        /// Dragging a connector point adorner starts an undoable drag of the connector's middle
         /// point, holding moves it, and releasing ends it.
         /// </summary>
         public static readonly ToolCommand SetStartPointCommand = new ToolCommand("SetStartPoint");
         public static readonly ToolCommand DragEndPointCommand = new ToolCommand("DragEndPoint");
         public static readonly ToolCommand SetEndPointCommand = new ToolCommand("SetEndPoint");
 
-        private static readonly InputBinding _SetStartPointInput = new InputBinding(SetStartPointCommand, new MouseGesture(GestureAction.LeftButtonDown));
-        private static readonly InputBinding _DragEndPointInput = new InputBinding(DragEndPointCommand, new MouseGesture(GestureAction.PressHoldMove));
-        private static readonly InputBinding _SetEndPointInput = new InputBinding(SetEndPointCommand, new MouseGesture(GestureAction.LeftButtonUp));
+        private static readonly InputBinding _SetStartPointInput = new InputBinding(SetStartPointCommand, new MouseGesture(GestureAction.PressHoldMove));
+        private static readonly InputBinding _DragEndPointInput = new InputBinding(DragEndPointCommand, new MouseGesture(GestureAction.HoldMove));
+        private static readonly InputBinding _SetEndPointInput = new InputBinding(SetEndPointCommand, new MouseGesture(GestureAction.Release));
 
         #endregion // Tools
 
@@ -51,7 +51,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks {
             Subscribe(DragEndPointCommand, DragEndPoint);
             Subscribe(SetEndPointCommand, SetEndPoint);
 
-            // At rest only the click input is active. Hold and release are activated by
+            // At rest only the drag's start is active. Hold and release are activated by
             // SetStartPoint and removed again by SetEndPoint.
             Activate(_SetStartPointInput);
         }

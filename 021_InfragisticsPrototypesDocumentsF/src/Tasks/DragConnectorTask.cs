@@ -34,9 +34,9 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
         public static readonly ToolCommand SetEndPointCommand = new ToolCommand("SetEndPoint");
         public static readonly ToolCommand EscapeCommand = new ToolCommand("Escape");
 
-        private static readonly InputBinding _SetStartPointInput = new InputBinding(SetStartPointCommand, new MouseGesture(GestureAction.LeftButtonDown));
-        private static readonly InputBinding _DragEndPointInput = new InputBinding(DragEndPointCommand, new MouseGesture(GestureAction.Move));
-        private static readonly InputBinding _SetEndPointInput = new InputBinding(SetEndPointCommand, new MouseGesture(GestureAction.LeftButtonUp));
+        private static readonly InputBinding _SetStartPointInput = new InputBinding(SetStartPointCommand, new MouseGesture(GestureAction.PressHoldMove));
+        private static readonly InputBinding _DragEndPointInput = new InputBinding(DragEndPointCommand, new MouseGesture(GestureAction.HoldMove));
+        private static readonly InputBinding _SetEndPointInput = new InputBinding(SetEndPointCommand, new MouseGesture(GestureAction.Release));
         private static readonly InputBinding _EscapeInput = new InputBinding(EscapeCommand, new KeyboardGesture(GestureAction.KeyDown, Key.Escape));
 
         #endregion // Members
@@ -53,8 +53,8 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
             Subscribe(SetEndPointCommand, SetEndPoint);
             Subscribe(EscapeCommand, OnEscape);
 
-            // Only the press is listened for at rest. Move, release and Escape are activated once
-            // a drag starts and deactivated in EndTask.
+            // Only the drag's start is listened for at rest. Its moves, release and Escape are
+            // activated once a drag starts and deactivated in EndTask.
             Activate(_SetStartPointInput);
         }
 
