@@ -8,7 +8,8 @@ namespace Infragistics.Prototypes.Documents.Flows
 {
     /// <summary>
     /// Attaches features to the flow model types. Flows get mouse selection and snapping, steps get
-    /// the editing, moving, branching and creation adorners, and connectors get point adorners.
+    /// the editing, moving, branching and creation adorners, and connectors get point adorners and
+    /// the transitions context menu.
     /// </summary>
     public class FlowDesignerMetadata : IMetadataStore
     {
@@ -34,7 +35,8 @@ namespace Infragistics.Prototypes.Documents.Flows
                     new FeatureAttribute(typeof(Adorners.EmptyStepAdornerProvider))
                     );
                 store.AddTypeMetadata(typeof(Connector),
-                    new FeatureAttribute(typeof(Adorners.ConnectorPointAdornerProvider))
+                    new FeatureAttribute(typeof(Adorners.ConnectorPointAdornerProvider)),
+                    new FeatureAttribute(typeof(Adorners.ContextMenu.InteractionsContextMenuProvider))
                     );
                 return store;
             }
