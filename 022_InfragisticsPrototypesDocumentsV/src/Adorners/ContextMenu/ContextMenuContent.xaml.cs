@@ -10,6 +10,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContextMenu
         public ContextMenuContent()
         {
             InitializeComponent();
+            AddHandler(ContextMenuItem.ActionExecutedEvent, new RoutedEventHandler(ActionExecuted));
         }
 
         /// <summary>

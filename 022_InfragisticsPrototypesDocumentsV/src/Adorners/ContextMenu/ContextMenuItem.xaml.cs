@@ -74,6 +74,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContextMenu
             if (DesignerServices != null && Element != null)
             {
                 _controlActionListViewModel = new ControlActionListViewModel(DesignerServices, Element);
+                _controlActionListViewModel.ActionExcecuted += this.OnActionExecuted;
                 _controlActionListViewModel.Bind();
             }
             else
@@ -83,6 +84,23 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContextMenu
 
             Submenu.DataContext = _controlActionListViewModel;
             ArrowPanelPath.DataContext = _controlActionListViewModel;
+        }
+
+        /// <summary>
+        /// Raised, bubbling up to the menu, when one of the element's actions has run. Routed, as an
+        /// event of this assembly's control set inside a data template is not wired from XAML.
+        /// </summary>
+        public static readonly RoutedEvent ActionExecutedEvent = EventManager.RegisterRoutedEvent("ActionExecuted", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(ContextMenuItem));
+
+        public event RoutedEventHandler ActionExecuted
+        {
+            add { AddHandler(ActionExecutedEvent, value); }
+            remove { RemoveHandler(ActionExecutedEvent, value); }
+        }
+
+        private void OnActionExecuted(object sender, EventArgs e)
+        {
+            RaiseEvent(new RoutedEventArgs(ActionExecutedEvent, this));
         }
 
         /// <summary>
