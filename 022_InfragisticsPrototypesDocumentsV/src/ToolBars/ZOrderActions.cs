@@ -5,7 +5,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {
     /// <summary>
     /// The layering actions of the context menu and the contextual actions bar: they change the
-    /// z-order of the given elements through the designer services.
+    /// z-order of the given elements through the designer services, each as one undoable step.
     /// </summary>
     public static class ZOrderActions
     {
@@ -17,12 +17,12 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
         public static void SendToBack(DesignerServices services, DataObject model) { SendToBack(services, new[] { model }); }
 
-        public static void BringToFront(DesignerServices services, ICollection<DataObject> models) { services.BringToFront(models); }
+        public static void BringToFront(DesignerServices services, ICollection<DataObject> models) { services.ExecuteInsideTransaction(SR.BringToFront, () => services.BringToFront(models)); }
 
-        public static void BringForward(DesignerServices services, ICollection<DataObject> models) { services.BringForward(models); }
+        public static void BringForward(DesignerServices services, ICollection<DataObject> models) { services.ExecuteInsideTransaction(SR.BringForward, () => services.BringForward(models)); }
 
-        public static void SendBackward(DesignerServices services, ICollection<DataObject> models) { services.SendBackward(models); }
+        public static void SendBackward(DesignerServices services, ICollection<DataObject> models) { services.ExecuteInsideTransaction(SR.SendBackward, () => services.SendBackward(models)); }
 
-        public static void SendToBack(DesignerServices services, ICollection<DataObject> models) { services.SendToBack(models); }
+        public static void SendToBack(DesignerServices services, ICollection<DataObject> models) { services.ExecuteInsideTransaction(SR.SendToBack, () => services.SendToBack(models)); }
     }
 }
