@@ -235,26 +235,28 @@ namespace Infragistics.Prototypes.Documents.Views
 
             _store.AddGenericMetadata(new ContextMenuRendererAttribute(typeof(ContextMenuControlRenderer)));
 
+            // The layer's providers follow policies whose item is the active layer (ModelTargetRoot).
             _store.AddTypeMetadata(
                 typeof(Layer),
-                new FeatureAttribute(typeof(MouseSelectionAdornerProvider)),
                 new FeatureAttribute(typeof(InteractiveCreationAdornerProvider)),
-                new FeatureAttribute(typeof(SnapAdornerProvider)),
-                new FeatureAttribute(typeof(MultipleSelectionAdornerProvider)),
                 new FeatureAttribute(typeof(CreateItemAdornerProvider)));
 
-            // Layer gets the chrome and viewport providers through a second AddTypeMetadata call,
-            // made only when chromes are supported.
+            // Content gets the chrome and viewport providers through a second AddTypeMetadata call,
+            // made only when chromes are supported. These, and the selection and snap providers
+            // below, follow ModelRootBasedPolicy, whose item is ModelRoot: the active Content.
             if (Features.SupportsChromes())
             {
                 _store.AddTypeMetadata(
-                    typeof(Layer),
+                    typeof(Content),
                     new FeatureAttribute(typeof(ChromeAdornerProvider)),
                     new FeatureAttribute(typeof(ViewportPropertiesAdornerProvider)));
             }
 
             _store.AddTypeMetadata(
                 typeof(Content),
+                new FeatureAttribute(typeof(MouseSelectionAdornerProvider)),
+                new FeatureAttribute(typeof(SnapAdornerProvider)),
+                new FeatureAttribute(typeof(MultipleSelectionAdornerProvider)),
                 new FeatureAttribute(typeof(CanvasResizeAdornerProvider)),
                 new FeatureAttribute(typeof(BlankScreenInvitationAdornerProvider)),
                 new FeatureAttribute(typeof(PropertyEditorAdornerProvider)));
