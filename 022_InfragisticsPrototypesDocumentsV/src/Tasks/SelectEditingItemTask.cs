@@ -48,8 +48,14 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
             var item = _designerServices.GetRootContainer().Control?.ParentElement as TItem;
             var parent = item?.ParentElement as TParent;
             var toEdit = parent == null ? null : GetItemToEdit((MouseGesture)((GestureData)e.Parameter).InputGesture, parent);
+            // One undo step: selecting the clicked item ends the current item's edit
+            // (ItemRootContainer), then the edit enters the clicked one.
             if (toEdit != null && toEdit != item)
-                SelectItem(parent, toEdit);
+                _designerServices.ExecuteInsideTransaction(SR.ChangeSelectedTabWhileEditingTabitem, () => {
+                    SelectItem(parent, toEdit);
+                    _designerServices.ContainerEditServices.EditContainer(toEdit);
+                    _designerServices.SelectionServices.UnselectAll();
+                });
         }
 
         protected virtual void SelectItem(TParent parent, TItem item) {
