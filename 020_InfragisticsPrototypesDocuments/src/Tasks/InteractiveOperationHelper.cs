@@ -21,7 +21,8 @@ namespace Infragistics.Prototypes.Documents.Tasks
 		#region static
 		private static readonly ILog _Log = LogFactory.GetLogger(typeof(InteractiveOperationHelper));
 		/// <summary>
-		/// Only Move and the eight resize operations are mapped. BeginOperation throws
+		/// Only Move and the eight resize operations are mapped; the selection adorner's parts carry
+		/// Drag and DragResize*, which BeginOperation takes as them (_DragActions). It throws
 		/// KeyNotFoundException for any other operation, including AppendNode and PrependNode,
 		/// which IsMove still accepts.
 		/// </summary>
@@ -37,6 +38,19 @@ namespace Infragistics.Prototypes.Documents.Tasks
 				{ InteractiveOperation.ResizeBottom, e => e.ResizeBottom() },
 				{ InteractiveOperation.ResizeBottomLeft, e => e.ResizeBottomLeft() },
 				{ InteractiveOperation.ResizeLeft, e => e.ResizeLeft() },
+			};
+		private static readonly Dictionary<InteractiveOperation, InteractiveOperation> _DragActions
+			= new Dictionary<InteractiveOperation, InteractiveOperation>
+			{
+				{ InteractiveOperation.Drag, InteractiveOperation.Move },
+				{ InteractiveOperation.DragResizeTopLeft, InteractiveOperation.ResizeTopLeft },
+				{ InteractiveOperation.DragResizeTop, InteractiveOperation.ResizeTop },
+				{ InteractiveOperation.DragResizeTopRight, InteractiveOperation.ResizeTopRight },
+				{ InteractiveOperation.DragResizeRight, InteractiveOperation.ResizeRight },
+				{ InteractiveOperation.DragResizeBottomRight, InteractiveOperation.ResizeBottomRight },
+				{ InteractiveOperation.DragResizeBottom, InteractiveOperation.ResizeBottom },
+				{ InteractiveOperation.DragResizeBottomLeft, InteractiveOperation.ResizeBottomLeft },
+				{ InteractiveOperation.DragResizeLeft, InteractiveOperation.ResizeLeft },
 			};
 		#endregion
 
@@ -194,6 +208,9 @@ namespace Infragistics.Prototypes.Documents.Tasks
 		{
 			// The lookup comes before any state is touched, so an unmapped operation throws while
 			// the previous elements, bounding box and operation are still intact.
+			InteractiveOperation operation;
+			if (_DragActions.TryGetValue(actionType, out operation))
+				actionType = operation;
 			_currentAction = _Actions[actionType];
 			_operationElements.Clear();
 			_initialBoundingBox = initialBoundingBox;

@@ -15,6 +15,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
     using Infragistics.Prototypes.Documents.Adorners;
     using Infragistics.Prototypes.Documents.Services;
     using Infragistics.Prototypes.Documents.Tasks;
+    using Infragistics.Prototypes.Documents.Tools;
     using Infragistics.Prototypes.Documents.Views.Adorners;
     using Infragistics.Prototypes.Documents.Views.Adorners.Policies;
     using Infragistics.Prototypes.Documents.Views.Services;
@@ -76,7 +77,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
             _containerAfterDropNotificationPolicy = containerAfterDropNotificationPolicy;
 
             SubscribeAndActivate(BaseTask.LeftButtonDownInput, new EventHandler<ExecutedToolEventArgs>(OnLeftButtonDown));
-            SubscribeAndActivate(BaseTask.PressHoldMoveInput, new EventHandler<ExecutedToolEventArgs>(OnHoldAndMove));
+            SubscribeAndActivate(BaseTask.PressHoldMoveInput, new EventHandler<ExecutedToolEventArgs>(OnPressHoldAndMove));
             SubscribeAndActivate(BaseTask.SpaceKeyUpInput, new EventHandler<ExecutedToolEventArgs>(OnSpaceKeyUp));
             SubscribeAndActivate(BaseTask.SpaceKeyDownInput, new EventHandler<ExecutedToolEventArgs>(OnSpaceKeyDown));
             // Ctrl+Space shares the plain Space handlers.
@@ -329,6 +330,69 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks {
             return (_services.SelectionServices.IsSelected(obj) ||
                    _services.IsSelectable(obj)) &&
                    (metadata == null || metadata.IsMovable);
+        }
+
+        /// <summary>
+        /// A drag from a part of a selection adorner begins that part's operation on the selection (a
+        /// move, or the resize of the pressed handle); one from a movable control begins its move,
+        /// selecting it first when it is not selected. Each is a named operation, one undo step,
+        /// carried on by OnHoldAndMove and OnHoldRelease. A drag from empty canvas draws the selection
+        /// box instead; one after an Alt press is left to the interactive creation task.
+        /// </summary>
+        private void OnPressHoldAndMove(object sender, ExecutedToolEventArgs e) {
+            if (_mainTool != null && _mainTool.IsFocusedOnInteractiveCreationTask)
+                return;
+
+            var inputEventInfo = (GestureData) e.Parameter;
+            var gesture = (PressHoldMoveGesture) inputEventInfo.InputGesture;
+            var multiActionAdorner = inputEventInfo.GetHitAdorner<IMultiActionAdorner<InteractiveOperation>>();
+            var hitInfo = multiActionAdorner != null ? multiActionAdorner.HitTest(gesture.OriginalPositionRootVisual) : null;
+            var operation = hitInfo != null ? hitInfo.Action : InteractiveOperation.None;
+
+            if (operation == InteractiveOperation.None) {
+                var hitModel = _services.GetHitAdornerModel(gesture.OriginalPositionRootVisual, adorner => adorner.HittableOnHoldAndMove)
+                    ?? _services.GetHitModel(gesture.OriginalPositionRootVisual,
+                        o => _services.SelectionServices.IsSelected(o) || _services.IsSelectable(o));
+                if (hitModel == null) {
+                    _services.ToolServices.ActivateTool(new MouseSelectionTool(gesture.OriginalPosition,
+                        gesture.OriginalPositionRootVisual, IsKeepCurrentSelection(gesture)));
+                    inputEventInfo.Handled = true;
+                    return;
+                }
+
+                if (!CanBeMoved(hitModel))
+                    return;
+
+                if (!_services.SelectionServices.IsSelected(hitModel))
+                    UpdateSelection(hitModel, IsKeepCurrentSelection(gesture));
+                operation = InteractiveOperation.Move;
+            }
+
+            var topLevel = _services.TreeHelper.GetTopLevelElements(_services.SelectionServices.Selection.OfType<Control>()).ToList();
+            if (topLevel.Count == 0)
+                return;
+
+            var elements = new HashSet<DataObject>(topLevel);
+            var bounds = Rect.Empty;
+            foreach (var element in topLevel)
+                bounds.Union(_services.Tree.GetBounds(element));
+
+            _interactiveOperationHelper.BeginOperation("Move", elements, true, bounds,
+                _services.LayerServices.InputToModelViewCanvasTransformation.Transform(gesture.OriginalPosition), operation);
+
+            // Only a move looks for the container to drop into.
+            if (!IsResize(_interactiveOperationHelper.Operation)) {
+                if (topLevel.Count == 1)
+                    CheckSharedControlSelection(topLevel[0]);
+                else
+                    CheckSharedControlSelection(topLevel);
+
+                _commonParentContainer = GetParentContainerWhenUnique(elements);
+                _commonParentContainerPeer = _commonParentContainer == null ? null
+                    : _services.ControlDesignServices.GetDesignPeer<IContainerManager>(_commonParentContainer.Control);
+            }
+
+            OnHoldAndMove(sender, e);
         }
 
         private void OnHoldAndMove(object sender, ExecutedToolEventArgs e) {
