@@ -23,6 +23,13 @@ namespace Infragistics.Prototypes.Documents.Tasks
 		private static readonly InputBinding _SelectPanInput = new InputBinding(BaseTask.SpaceKeyDownCommand, new KeyboardGesture(GestureAction.KeyDown, Key.Space));
 		private static readonly InputBinding _PanPressHoldInput = new InputBinding(PanCommand, new MouseGesture(GestureAction.LeftButtonDown));
 		private static readonly InputBinding _PanHoldMoveInput = new InputBinding(PanCommand, new MouseGesture(GestureAction.Move));
+		/// <summary>
+		/// With the button held, the input layer sends the drag's gestures instead (PressHoldMove, HoldMove, then
+		/// Release, no LeftButtonUp): they pan too, and the release ends the pan.
+		/// </summary>
+		private static readonly InputBinding _PanPressHoldMoveInput = new InputBinding(PanCommand, new MouseGesture(GestureAction.PressHoldMove));
+		private static readonly InputBinding _PanDragInput = new InputBinding(PanCommand, new MouseGesture(GestureAction.HoldMove));
+		private static readonly InputBinding _PanDragReleaseInput = new InputBinding(BaseTask.SpaceKeyUpCommand, new MouseGesture(GestureAction.Release));
 		private static readonly InputBinding _UnselectPanInput = new InputBinding(BaseTask.SpaceKeyUpCommand, new KeyboardGesture(GestureAction.KeyUp, Key.Space));
 		/// <summary>
 		/// Releasing the left button is routed to the same command as space KeyUp, so it also ends
@@ -81,6 +88,9 @@ namespace Infragistics.Prototypes.Documents.Tasks
 			Deactivate(_PanPressHoldInput);
 			Deactivate(_PanHoldMoveInput);
 			Deactivate(_PanReleaseInput);
+			Deactivate(_PanPressHoldMoveInput);
+			Deactivate(_PanDragInput);
+			Deactivate(_PanDragReleaseInput);
 			Deactivate(_UnselectPanInput);
 			if (_services.ToolServices.ActiveTool.FocusedTask == this)
 			{
@@ -122,6 +132,9 @@ namespace Infragistics.Prototypes.Documents.Tasks
 			Activate(_PanPressHoldInput);
 			Activate(_PanHoldMoveInput);
 			Activate(_PanReleaseInput);
+			Activate(_PanPressHoldMoveInput);
+			Activate(_PanDragInput);
+			Activate(_PanDragReleaseInput);
 			Activate(_UnselectPanInput);
 
 			_services.ToolServices.ActiveTool.SetFocusedTask(this);
