@@ -79,10 +79,21 @@ namespace Infragistics.Prototypes.Documents.Controls
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
             base.OnPreviewKeyDown(e);
-            // The inner box's editing commands (Delete, Backspace, caret moves, Undo/Redo) act on these keys and mark
-            // them handled before OnKeyDown runs: the ones the policy lets through are kept from the box and raised
-            // again from here, so they bubble on to the designer.
-            if ((IsArrow(e.Key) || e.Key == Key.Delete || e.Key == Key.Back || IsUndoRedo(e)) && !Keeps(e))
+            // In the capture state (undo/redo left to the designer) Ctrl+C/X/V are the designer's: its clipboard
+            // services copy or cut the selection, and the clipboard's text is pasted into the design, not the box.
+            if (ClipboardServices != null && (IsCaptureShortcut(e, Key.C) || IsCaptureShortcut(e, Key.X) || IsCaptureShortcut(e, Key.V)))
+            {
+                e.Handled = true;
+                if (e.Key == Key.C) ClipboardServices.Copy();
+                else if (e.Key == Key.X) ClipboardServices.Cut();
+                else ClipboardServices.Paste(Clipboard.GetText());
+                return;
+            }
+            // The inner box's editing commands (Delete, Backspace, caret moves, Undo/Redo, Select All) and its
+            // typing (Space) act on these keys and mark them handled before OnKeyDown runs: the ones the policy lets
+            // through are kept from the box and raised again from here, so they bubble on to the designer.
+            if ((IsArrow(e.Key) || e.Key == Key.Delete || e.Key == Key.Back || IsUndoRedo(e) || IsCaptureShortcut(e, Key.A)
+                || (IgnoreSpace && e.Key == Key.Space)) && !Keeps(e))
             {
                 e.Handled = true;
                 RaiseEvent(new KeyEventArgs(e.KeyboardDevice, e.InputSource, e.Timestamp, e.Key) { RoutedEvent = KeyDownEvent });
@@ -109,6 +120,12 @@ namespace Infragistics.Prototypes.Documents.Controls
         private static bool IsArrow(Key key)
         {
             return key == Key.Left || key == Key.Right || key == Key.Up || key == Key.Down;
+        }
+
+        /// <summary>Ctrl+key while capturing: undo/redo are ignored (left to the designer) only then.</summary>
+        private bool IsCaptureShortcut(KeyEventArgs e, Key key)
+        {
+            return IgnoreUndoRedo && e.Key == key && Keyboard.Modifiers == ModifierKeys.Control;
         }
 
         private static bool IsUndoRedo(KeyEventArgs e)
