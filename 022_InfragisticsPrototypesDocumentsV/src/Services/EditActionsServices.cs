@@ -171,6 +171,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
                 _registeredActions.Add(ScreenPartInstance.DataTypeInstance, () => new List<IEditorAction>()
                 {
+                    new ChangeScreenPartInstanceStateAction(_services),
                     new EditorActionList
                     {
                         Actions =
