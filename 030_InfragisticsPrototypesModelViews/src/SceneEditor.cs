@@ -1510,6 +1510,43 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             }
         }
 
+        /// <summary>
+        /// Resets a shared control that is no <see cref="ISharedPart"/> (a screen part instance) to its
+        /// template: as <see cref="ResetTemplate(ISharedPart)"/>, the control being its own owner,
+        /// tracked control and template holder.
+        /// </summary>
+        public void ResetTemplate(SharedControl sharedControl)
+        {
+            var owner = this.GetOwner(sharedControl);
+            if (owner != this.CurrentKeyFrame)
+            {
+                throw DataContract.RaiseInvalidOperationException("Item can only be reset in the state were the item was created. Expected state: {0} Current state: {1}", owner, this.CurrentKeyFrame);
+            }
+
+            var tracker = _sceneToView.GetSharedControlTracker(sharedControl);
+            var operations = tracker.Operations.ToList();
+            operations.Reverse();
+            foreach (var op in operations)
+            {
+                if (op.Definition.ParentElement != null)
+                {
+                    _sceneToView.Deapply(op.Definition);
+                }
+            }
+
+            DisableSceneTracking();
+            DisableTransactionTracking();
+            try
+            {
+                sharedControl.Reapply();
+            }
+            finally
+            {
+                EnableTransactionTracking();
+                EnableSceneTracking();
+            }
+        }
+
         public string GetReference(ViewElement relativeTo, ViewElement sceneElement)
         {
             return ObjectReference.Build(relativeTo, sceneElement);

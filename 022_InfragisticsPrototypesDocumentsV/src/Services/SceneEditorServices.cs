@@ -1291,7 +1291,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         {
             this._services.ExecuteInsideTransaction(SR.TransactionResetItemTemplate, () =>
                 {
-                    this.Editor.ResetTemplate((ISharedPart)sharedControl);
+                    this.Editor.ResetTemplate(sharedControl);
                     // Keeps the control's left and top after the template reset, but makes it
                     // auto-sized so that its size follows its content again.
                     var bounds = BoundsHelper.GetBounds(sharedControl);
