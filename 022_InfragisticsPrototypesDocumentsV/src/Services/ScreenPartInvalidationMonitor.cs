@@ -27,6 +27,22 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		private bool _runningHomeOperation = false;
 		private bool _invalidateQueued = false;
 
+		public ScreenPartInvalidationMonitor(ViewDesignerServices services)
+		{
+			_environmentServices = services.EnvironmentServices;
+			_sceneEditorServices = services.SceneEditorServices;
+			_tracker = new UsedScreenPartTracker(_sceneEditorServices.ViewDocument, _environmentServices.GetLocalModificationTime);
+			_projectDocument = _environmentServices.GetOwnerDocument(services.Project);
+			_projectDocument.DataObjectAttached += OnProjectObjectAttached;
+			_projectDocument.DataObjectDetached += OnProjectObjectDetached;
+			_projectDocument.PropertyChanged += OnProjectPropertyChanged;
+			_environmentServices.EventAggregator.GetEvent<ActiveDocumentChangedEvent>().Subscribe(OnActiveDocumentChanged);
+			_environmentServices.EventAggregator.GetEvent<DocumentRenamedEvent>().Subscribe(OnDocumentRenamed);
+			_environmentServices.EventAggregator.GetEvent<DocumentClosedEvent>().Subscribe(OnDocumentClosed);
+			_environmentServices.EventAggregator.GetEvent<HomeOperationStartedEvent>().Subscribe(OnHomeOperationStarted);
+			_environmentServices.EventAggregator.GetEvent<HomeOperationEndedEvent>().Subscribe(OnHomeOperationEnded);
+		}
+
 		public void Dispose()
 		{
 			_tracker.Dispose();

@@ -1227,7 +1227,9 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 			/// <summary>
 			/// An empty RootPath is resolved against the project folder, so the same document
 			/// always gets one cache key. The lock is held only for the lookup, and the load runs
-			/// outside it.
+			/// outside it. Entries whose document changed since they were cached (a screen part
+			/// edited and saved) are dropped first, so instances rebuilt after an invalidation
+			/// load the new content.
 			/// </summary>
 			public Task<DataObject> LoadFile(DocRef reference)
 			{
@@ -1235,6 +1237,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 				{
 					reference = new DocRef(reference.Source, _services.Project.ProjectFolder.FullName);
 				}
+
+				VerifyCache();
 
 				FileCacheEntry entry;
 
