@@ -354,7 +354,7 @@ namespace Infragistics.Prototypes.Documents.Views
 			// return false or null while the view model is not yet bound.
 			this.Surface.Container.ComposeExportedValue<IViewDesignerShellServices>(new ControlShellServices(this));
 
-			this.Surface.AllowDrop = false;
+			this.Surface.AllowDrop = true;
 
 			if (this._view != null)
 			{
