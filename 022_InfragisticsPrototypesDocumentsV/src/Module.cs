@@ -85,9 +85,17 @@ namespace Infragistics.Prototypes.Documents.Views
                 initServices.RegisterInitializingActions(Callout.DataTypeInstance, initialization);
             });
 
-            // Each call builds a new HTML runner for the given view and scene id.
+            // Each call builds a new runner for the given view and scene id: the in-app preview
+            // when the current profile asks for the Silverlight player, else the HTML runner.
             factory.Bind<Func<View, string, IDocumentRunner>>()
-                .To((view, sceneId) => factory.CreateWith<ViewDocumentHtmlRunner>(view, sceneId));
+                .To((view, sceneId) =>
+                {
+                    var environmentServices = factory.Get<IEnvironmentServices>();
+                    bool useSilverlightPlayer = environmentServices.Profile != null && environmentServices.Profile.UseSilverlightPlayer;
+                    return useSilverlightPlayer
+                        ? (IDocumentRunner)factory.CreateWith<Runner.ViewDocumentSilverlightRunner>(view, sceneId)
+                        : factory.CreateWith<ViewDocumentHtmlRunner>(view, sceneId);
+                });
 
             // Must follow the singleton bindings so the registry holds the same
             // ViewDocumentServices and ScreenPartDocumentServices instances that other callers get

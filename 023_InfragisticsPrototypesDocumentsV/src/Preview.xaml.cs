@@ -733,6 +733,11 @@ namespace Infragistics.Prototypes.Documents.Views.Runner
             }
         }
 
+        private void CloseClick(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
         private void RestartClick(object sender, RoutedEventArgs e)
         {
             Restart();
