@@ -48,6 +48,9 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             InitializeComponent();
             // WPF makes a named resource only when it is first looked up (and then fills the fields of the names in it).
             CloseActionsPopup = (System.Windows.Media.Animation.Storyboard)Resources["CloseActionsPopup"];
+            // Its animation gets the popup as its target: the parameterless Begin() and Stop() resolve no
+            // Storyboard.TargetName for a storyboard in the resources.
+            System.Windows.Media.Animation.Storyboard.SetTarget(CloseActionsPopup.Children[0], ActionsPopup);
             _contextMenuTask = contextMenuTask;
             _contextMenuTask.ContextMenuOpenedChanged += ContextMenuOpenedChanged;
         }

@@ -143,6 +143,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             this.ControlPropertyEditor.OpacityEditorClosed += this.OpacityEditorClosed;
 
             // WPF makes a named resource only when it is first looked up (and then fills the fields of the names in it).
+            // They are started with Begin(this): their TargetName (LayoutRoot) resolves only through a containing element.
             this.MinimizeAdorner = (Storyboard)this.Resources["MinimizeAdorner"];
             this.MaximizeAdorner = (Storyboard)this.Resources["MaximizeAdorner"];
             this.FadeOutAdorner = (Storyboard)this.Resources["FadeOutAdorner"];
@@ -322,7 +323,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
                     // each mouse move from restarting the fade.
                     if (!_fadeInAdornerTimer.IsEnabled)
                     {
-                        FadeOutAdorner.Begin();
+                        FadeOutAdorner.Begin(this);
                         _fadeInAdornerTimer.Start();
                     }
                 }
@@ -336,7 +337,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             if (!Keyboard.Modifiers.HasFlag(ModifierKeys.Shift) && !Keyboard.Modifiers.HasFlag(ModifierKeys.Windows) &&
                 !Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
             {
-                FadeInAdorner.Begin();
+                FadeInAdorner.Begin(this);
                 _fadeInAdornerTimer.Stop();
             }
         }
@@ -410,7 +411,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             // the flag.
             this._animating = true;
             this.ControlPropertyEditor.Visibility = Visibility.Collapsed;
-            this.MinimizeAdorner.Begin();
+            this.MinimizeAdorner.Begin(this);
         }
 
         /// <summary>
@@ -458,7 +459,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             this.ControlPropertyEditor.Visibility = Visibility.Collapsed;
             // The editor contents stay collapsed during the size animation and are shown again in
             // MaximizeAdornerCompleted.
-            this.MaximizeAdorner.Begin();
+            this.MaximizeAdorner.Begin(this);
         }
 
         private void MinimizeAdornerCompleted(object sender, EventArgs e)
