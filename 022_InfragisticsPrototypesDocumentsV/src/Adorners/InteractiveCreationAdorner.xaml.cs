@@ -127,7 +127,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             Canvas.SetTop(QuickAddTextBox, (int)y);
 
             QuickAddTextBox.Visibility = Visibility.Visible;
-            QuickAddTextBox.Focus();
+            QuickAddTextBox.SearchBox.Focus();
         }
 
         public void UpdateRelativeProperties(DataObject model, FrameworkElement visual)
