@@ -275,6 +275,9 @@ namespace Infragistics.Prototypes.Documents.Views.Runner
             // _tools comes from the template, so OnApplyTemplate must have run before the window
             // opens.
             _tools.IsOpen = true;
+            // Silverlight's ChildWindow took the keyboard focus as it opened: F5 and Escape (OnKeyDown) reach the
+            // preview only with it.
+            Focus();
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
