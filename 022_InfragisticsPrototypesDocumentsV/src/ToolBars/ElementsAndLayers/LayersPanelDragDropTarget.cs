@@ -55,6 +55,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ElementsAndLayers
         private ListBoxItem _mouseCapturedOnItem;
         private LayersPanelListBoxItem _droppingInsideItem;
 
+        public LayersPanelDragDropTarget()
+        {
+            DefaultStyleKey = typeof(LayersPanelDragDropTarget);
+        }
+
         public Popup DragPopup { get; private set; }
 
         public ObservableCollection<Infragistics.Prototypes.Documents.Services.DataObjectTreeNode>
