@@ -82,21 +82,31 @@ namespace Infragistics.Prototypes.Extensions
         public void RaisePropertyChanged(params string[] propertyNames)
         {
             foreach (var propertyName in propertyNames)
-                OnPropertyChanged(propertyName);
+                Notify(propertyName);
         }
 
         public void RaisePropertyChanged<T>(Expression<Func<T>> property)
         {
-            OnPropertyChanged(((MemberExpression)property.Body).Member.Name);
+            Notify(((MemberExpression)property.Body).Member.Name);
         }
 
-        protected virtual void OnPropertyChanged(string property)
+        /// <summary>
+        /// Raises PropertyChanged (and ErrorsChanged for a validated property), then runs the
+        /// OnPropertyChanged hook, so an override notifies whether or not it calls the base.
+        /// </summary>
+        private void Notify(string property)
         {
             var handler = PropertyChanged;
             if (handler != null)
                 handler(this, new PropertyChangedEventArgs(property));
             if (ErrorsChanged != null && property != null && _validations.ContainsKey(property))
                 ErrorsChanged(this, new DataErrorsChangedEventArgs(property));
+            OnPropertyChanged(property);
+        }
+
+        /// <summary>The view model's own reaction to a change, run after its notice is raised.</summary>
+        protected virtual void OnPropertyChanged(string property)
+        {
         }
 
         /// <summary>
