@@ -31,12 +31,14 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         }
 
         /// <summary>
-        /// Every view-model property change writes Duration back to the key frame. Only Duration is
-        /// written.
+        /// Every view-model property change writes Duration back to the key frame while bound. Only
+        /// Duration is written. A group cleared from the editor (unbound, its KeyFrame dropped) is
+        /// still unselected afterwards, and writes nothing.
         /// </summary>
         protected override void OnPropertyChanged(string property)
         {
-            KeyFrame.Duration = Duration;
+            if (IsBound)
+                KeyFrame.Duration = Duration;
         }
 
         private void OnPropertyChanged(object sender, Models.Data.DataPropertyChangedEventArgs e)
