@@ -172,8 +172,9 @@ namespace Infragistics.Prototypes.Documents.Controls
         private void StartPan(Point startPosition)
         {
             // A pan only starts if capture succeeds, so move and up events still arrive when the
-            // pointer leaves the host.
-            if (!_elementHost.CaptureMouse())
+            // pointer leaves the host. The capture holds the host's subtree, so over a child the
+            // events keep that child as their source (a click on it still reads it on release).
+            if (!Mouse.Capture(_elementHost, CaptureMode.SubTree))
             {
                 return;
             }
@@ -182,7 +183,6 @@ namespace Infragistics.Prototypes.Documents.Controls
             _panConfirmed = false;
             _moveStartPosition = startPosition;
 
-            _elementHost.CaptureMouse();
             // These handlers live only for one press and are detached in EndPan, which every path
             // (button up, lost capture, Unbind) goes through.
             _elementHost.LostMouseCapture += OnLostMouseCapture;
