@@ -787,6 +787,16 @@ namespace Infragistics.Prototypes.Documents.Views
 			{
 				UIElementExtensions.RunOnUi(this.AdjustPreviewSize, true);
 			}
+
+			// The explorer (its Delete/Backspace keys) is bound only while the preview is visible and
+			// the explorer not minimized, and unbound otherwise.
+			if (e.PropertyName == "IsExplorerMinimized" || e.PropertyName == "StatesPreviewVisible")
+			{
+				if (this._viewDesignerViewModel.IsExplorerVisible)
+					this.StatesFlow.Bind();
+				else
+					this.StatesFlow.Unbind();
+			}
 		}
 
 		/// <summary>
