@@ -19,6 +19,7 @@ namespace Infragistics.Prototypes.Controls
 
 		public CustomAnnotation()
 		{
+			DefaultStyleKey = typeof(CustomAnnotation);
 			Loaded += OnLoaded;
 			Unloaded += OnUnloaded;
 		}

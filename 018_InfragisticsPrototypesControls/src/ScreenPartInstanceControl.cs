@@ -34,6 +34,7 @@ namespace Infragistics.Prototypes.Controls
 
 		public ScreenPartInstanceControl()
 		{
+			DefaultStyleKey = typeof(ScreenPartInstanceControl);
 			SizeChanged += OnSizeChanged;
 		}
 

@@ -26,6 +26,11 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
 		
 		private Slider _slider;
 
+		public Popover()
+		{
+			DefaultStyleKey = typeof(Popover);
+		}
+
 		public double Thickness
 		{
 			get { return (double)GetValue(ThicknessProperty); }
