@@ -48,6 +48,7 @@ namespace Infragistics.Prototypes.Controls
         /// </summary>
         public AutoCompleteBox()
         {
+            DefaultStyleKey = typeof(AutoCompleteBox);
             // The handler is kept in a field so the same delegate instance can later be passed to
             // RemoveHandler when the template is applied again.
             _handler = new MouseButtonEventHandler(this.ListMouseLeftButtonDown);

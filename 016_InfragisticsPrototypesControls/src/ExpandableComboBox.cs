@@ -179,6 +179,11 @@ namespace Infragistics.Prototypes.Controls
             set { this.SetValue(OptionsExpandedProperty, value); }
         }
 
+        public ExpandableComboBox()
+        {
+            DefaultStyleKey = typeof(ExpandableComboBox);
+        }
+
         /// <summary>
         /// When overridden in a derived class, is invoked whenever application code or internal processes (such as a rebuilding layout pass) call
         /// <see cref="M:System.Windows.Controls.Control.ApplyTemplate"/>

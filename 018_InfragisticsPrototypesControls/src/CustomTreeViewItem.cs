@@ -26,6 +26,11 @@ namespace Infragistics.Prototypes.Controls
             }
         }
 
+        public CustomTreeViewItem()
+        {
+            DefaultStyleKey = typeof(CustomTreeViewItem);
+        }
+
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();

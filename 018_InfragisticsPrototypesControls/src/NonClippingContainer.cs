@@ -22,6 +22,7 @@ namespace Infragistics.Prototypes.Controls
 
 		public NonClippingContainer()
 		{
+			DefaultStyleKey = typeof(NonClippingContainer);
 			Loaded += ContainerLoaded;
 			SizeChanged += NonClippingContainerSizeChanged;
 		}

@@ -71,6 +71,11 @@ namespace Infragistics.Prototypes.Controls
 		public static readonly DependencyProperty WatermarkTextProperty =
 			DependencyProperty.Register( "WatermarkText", typeof( string ), typeof( SearchBox ), new PropertyMetadata( null ) );
 
+		public SearchBox()
+		{
+			DefaultStyleKey = typeof( SearchBox );
+		}
+
 		/// <summary>
 		/// Overrides OnApply Template
 		/// </summary>

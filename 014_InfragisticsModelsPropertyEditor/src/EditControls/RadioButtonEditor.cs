@@ -20,6 +20,11 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
         public Style RadioButtonStyle { get; set; }
 
+        public RadioButtonEditor()
+        {
+            DefaultStyleKey = typeof(RadioButtonEditor);
+        }
+
         /// <summary>
         /// The expected type is taken from the first entry, so Values must not be empty.
         /// </summary>

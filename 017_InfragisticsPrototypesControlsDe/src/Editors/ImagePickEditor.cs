@@ -41,6 +41,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
 
         public ImagePickEditor(IEnvironmentServices environmentServices, CustomImage customImage)
         {
+            DefaultStyleKey = typeof(ImagePickEditor);
             _environmentServices = environmentServices;
             _customImage = customImage;
             // A source change on the custom image can change its validity, so the visual states

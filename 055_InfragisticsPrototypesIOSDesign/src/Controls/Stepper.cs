@@ -42,6 +42,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
         public Stepper()
             : base()
         {
+            DefaultStyleKey = typeof(Stepper);
             // Click handlers are attached in Loaded rather than OnApplyTemplate, so template parts
             // found later are not wired until the next Loaded.
             Loaded += StepperLoaded;

@@ -69,6 +69,11 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
         /// </summary>
         public string CheckedText { get { return (string)GetValue(CheckedTextProperty); } set { SetValue(CheckedTextProperty, value); } }
 
+        public Switch()
+        {
+            DefaultStyleKey = typeof(Switch);
+        }
+
         /// <summary>
         /// Null before the template is applied, or when the template has no part named switchThumb
         /// of type Thumb. Every read looks the part up again.

@@ -26,6 +26,12 @@ namespace Infragistics.Prototypes.IOS.Design.Editors
             }
         }
         ExtendedListBox _listBox;
+
+        public ThemeEditor()
+        {
+            DefaultStyleKey = typeof(ThemeEditor);
+        }
+
         public override void OnApplyTemplate()
         {
             _listBox = GetTemplateChild("ThemesListBox") as ExtendedListBox;

@@ -57,6 +57,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
 		/// </summary>
 		public EyeDropper( )
 		{
+			DefaultStyleKey = typeof( EyeDropper );
 			_pixelIndexes = new List<int>( );
 		}
 

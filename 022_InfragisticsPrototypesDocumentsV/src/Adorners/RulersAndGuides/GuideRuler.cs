@@ -33,6 +33,11 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.RulersAndGuides
         /// </summary>
         public event EventHandler MarksChanged;
 
+        public GuideRuler()
+        {
+            DefaultStyleKey = typeof(GuideRuler);
+        }
+
         /// <summary>
         /// Returns all visible marks.
         /// </summary>
