@@ -2926,14 +2926,22 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         }
 
         /// <summary>
-        /// Reloads the child graphs and editors of the instances of the screen parts, without a full
-        /// reload. Returns false when no instance in the scene view uses them.
+        /// Reloads the templates, child graphs and editors of the instances of the screen parts,
+        /// without a full reload. Returns false when no instance in the scene view uses them.
         /// </summary>
         public bool InvalidateScreenParts(params DocRef[] screenParts)
         {
             var refs = new HashSet<DocRef>(screenParts);
-            if (!SceneView.GetObjects().OfType<ScreenPartInstance>().Any(i => refs.Contains(i.TemplateReference)))
+            var instances = SceneView.GetObjects().OfType<ScreenPartInstance>().Where(i => refs.Contains(i.TemplateReference)).ToList();
+            if (instances.Count == 0)
                 return false;
+            // Each instance drops the screen part it loaded and applies its template again (as the
+            // .2 ScreenPartServices.RefreshTemplates did), so it is rebuilt from the saved screen part.
+            foreach (var instance in instances)
+            {
+                instance.Template = null;
+                instance.ApplyTemplate(true);
+            }
             _scenesGraph.InvalidateChildGraph(screenParts);
             _sceneToView.InvalidateEditor(refs);
             Flush();
