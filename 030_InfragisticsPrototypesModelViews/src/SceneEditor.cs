@@ -1472,8 +1472,20 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         public void ResetTemplate(ISharedPart sharedPart)
         {
-            var virtualElement = sharedPart.Control;
+            ResetTemplate(sharedPart.Control, (SharedControl)sharedPart.Instance.ParentControl, sharedPart.SharedControl);
+        }
 
+        /// <summary>
+        /// Resets a shared control (a screen part instance, a shared part) to its template: the
+        /// control is its own owner, tracked control and template holder.
+        /// </summary>
+        public void ResetTemplate(SharedControl sharedControl)
+        {
+            ResetTemplate(sharedControl, sharedControl, sharedControl);
+        }
+
+        private void ResetTemplate(DataObject virtualElement, SharedControl trackedControl, SharedControl sharedControl)
+        {
             // Get the owner at the user
             var owner = this.GetOwner(virtualElement);
             if (owner != this.CurrentKeyFrame)
@@ -1484,7 +1496,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             // The tracker's operations are de-applied in reverse order of application, skipping
             // any that are no longer in a collection. Tracking is then turned off so reapplying
             // the template records nothing.
-            var tracker = _sceneToView.GetSharedControlTracker((SharedControl)sharedPart.Instance.ParentControl);
+            var tracker = _sceneToView.GetSharedControlTracker(trackedControl);
             {
                 var operations = tracker.Operations.ToList();
                 operations.Reverse();
@@ -1494,43 +1506,6 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                     {
                         _sceneToView.Deapply(op.Definition);
                     }
-                }
-            }
-
-            DisableSceneTracking();
-            DisableTransactionTracking();
-            try
-            {
-                sharedPart.SharedControl.Reapply();
-            }
-            finally
-            {
-                EnableTransactionTracking();
-                EnableSceneTracking();
-            }
-        }
-
-        /// <summary>
-        /// Resets a shared control that is no <see cref="ISharedPart"/> (a screen part instance) to its
-        /// template: as <see cref="ResetTemplate(ISharedPart)"/>, the control being its own owner,
-        /// tracked control and template holder.
-        /// </summary>
-        public void ResetTemplate(SharedControl sharedControl)
-        {
-            var owner = this.GetOwner(sharedControl);
-            if (owner != this.CurrentKeyFrame)
-            {
-                throw DataContract.RaiseInvalidOperationException("Item can only be reset in the state were the item was created. Expected state: {0} Current state: {1}", owner, this.CurrentKeyFrame);
-            }
-
-            var tracker = _sceneToView.GetSharedControlTracker(sharedControl);
-            var operations = tracker.Operations.ToList();
-            operations.Reverse();
-            foreach (var op in operations)
-            {
-                if (op.Definition.ParentElement != null)
-                {
-                    _sceneToView.Deapply(op.Definition);
                 }
             }
 
