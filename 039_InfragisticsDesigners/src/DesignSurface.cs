@@ -237,6 +237,12 @@ namespace Infragistics.Designers
             Unloaded -= OnUnloaded;
             // The model manager is let go before the items: a reset onto no items throws there
             // (it reads the surface's items).
+            if (_modelManager != null)
+            {
+                _modelManager.RootModelItemAdded -= OnRootModelItemAdded;
+                _modelManager.RootModelItemRemoved -= OnRootModelItemRemoved;
+                _modelManager.ModelReseted -= OnModelReseted;
+            }
             _modelManager = null;
             ModelItems = null;
             if (_viewportManager != null)
