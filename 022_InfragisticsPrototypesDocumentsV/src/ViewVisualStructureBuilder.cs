@@ -13,8 +13,8 @@ namespace Infragistics.Prototypes.Documents.Views
         }
 
         /// <summary>
-        /// Inserting at index 0 places the behind layer first in the grid, so it renders beneath
-        /// all later children.
+        /// The grid lies over the input layer; the behind layer has no background, so only its
+        /// toolbars take the mouse.
         /// </summary>
         protected override void ContentLoaded(Grid content)
         {
