@@ -235,7 +235,8 @@ namespace Infragistics.Prototypes.Documents.Views
 
             _store.AddGenericMetadata(new ContextMenuRendererAttribute(typeof(ContextMenuControlRenderer)));
 
-            // The layer's providers follow policies whose item is the active layer (ModelTargetRoot).
+            // The layer's providers follow policies that don't use ModelRoot: InteractiveCreationPolicy's item is the
+            // active layer (ModelTargetRoot), DirectManipulationPolicy's the control under direct manipulation.
             _store.AddTypeMetadata(
                 typeof(Layer),
                 new FeatureAttribute(typeof(InteractiveCreationAdornerProvider)),
