@@ -32,6 +32,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.DateSelection
 
         public DatePicker()
         {
+            DefaultStyleKey = typeof(DatePicker);
             Wheels = new ObservableCollection<DatePickerWheelData>();
         }
 

@@ -41,7 +41,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.DateSelection
 
 		public DatePickerWheel()
 		{
-
+			DefaultStyleKey = typeof(DatePickerWheel);
 		}
 
 		/// <summary>

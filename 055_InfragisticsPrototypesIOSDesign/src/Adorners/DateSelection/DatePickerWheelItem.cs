@@ -10,6 +10,11 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.DateSelection
 	[TemplateVisualState(Name = "Highlighted", GroupName = "HighlightStates")]
 	public class DatePickerWheelItem : Control
 	{
+		public DatePickerWheelItem()
+		{
+			DefaultStyleKey = typeof(DatePickerWheelItem);
+		}
+
 		public static readonly DependencyProperty IsHighlightedProperty =
 			DependencyProperty.Register("IsHighlighted", typeof (bool), typeof (DatePickerWheelItem), new PropertyMetadata(false,IsHighlightedChange));
 
