@@ -20,6 +20,12 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 			// WPF makes a named resource only when it is first looked up (and then fills the fields of the names in it).
 			HideText = (Storyboard)Resources["HideText"];
 			ShowText = (Storyboard)Resources["ShowText"];
+			// WPF takes the transforms (stand-ins of Silverlight's CompositeTransform) as render transforms only from code,
+			// where they convert to the transform they drive.
+			QuickAddPopupTransform = (System.Windows.Media.CompositeTransform)Resources["QuickAddPopupTransform"];
+			NotificationTextTransform = (System.Windows.Media.CompositeTransform)Resources["NotificationTextTransform"];
+			QuickAddPopup.RenderTransform = QuickAddPopupTransform;
+			NotificationText.RenderTransform = NotificationTextTransform;
 			_containerDropNotificationPolicy = containerDropNotificationPolicy;
 			SetZIndex(AdornerIndex.DockingNotifications);
 		}
