@@ -97,7 +97,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContainerResize
                     // The operation covers only the adorned model. It starts from a rectangle of
                     // the current content size at the origin.
                     _helper.BeginOperation("Move", new HashSet<DataObject> { _adorner.AdornedModel }, false,
-                           new Rect(0, 0, _adorner.ContentWidth, _adorner.ContentHeight), mousePosition, InteractiveOperation.Move);
+                           new Rect(0, 0, _adorner.ContentWidth, _adorner.ContentHeight), mousePosition, InteractiveOperation.ResizeBottomRight);
                     _helper.Move(mousePosition);
                 }
             }
