@@ -22,7 +22,8 @@ namespace Infragistics.Prototypes.Documents.Tasks
 		private static readonly ILog _Log = LogFactory.GetLogger(typeof(InteractiveOperationHelper));
 		/// <summary>
 		/// Only Move and the eight resize operations are mapped; the selection adorner's parts carry
-		/// Drag and DragResize*, which BeginOperation takes as them (_DragActions). It throws
+		/// Drag and DragResize*, and the polyline edit task's whole-shape move MoveBySides, which
+		/// BeginOperation takes as them (_DragActions). It throws
 		/// KeyNotFoundException for any other operation, including AppendNode and PrependNode,
 		/// which IsMove still accepts.
 		/// </summary>
@@ -43,6 +44,7 @@ namespace Infragistics.Prototypes.Documents.Tasks
 			= new Dictionary<InteractiveOperation, InteractiveOperation>
 			{
 				{ InteractiveOperation.Drag, InteractiveOperation.Move },
+				{ InteractiveOperation.MoveBySides, InteractiveOperation.Move },
 				{ InteractiveOperation.DragResizeTopLeft, InteractiveOperation.ResizeTopLeft },
 				{ InteractiveOperation.DragResizeTop, InteractiveOperation.ResizeTop },
 				{ InteractiveOperation.DragResizeTopRight, InteractiveOperation.ResizeTopRight },
