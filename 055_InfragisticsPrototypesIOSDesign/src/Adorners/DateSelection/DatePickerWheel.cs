@@ -58,12 +58,16 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.DateSelection
 		}
 
 		/// <summary>
-		/// Runs through the property system and uses _verticalOffset, so it needs the template to
-		/// have been applied first.
+		/// Sets the template's VerticalOffset. A value that comes before the template (the picker's
+		/// template binds it as it builds the wheel) is set by OnApplyTemplate.
 		/// </summary>
 		private static void IsLandscapeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			var picker = (DatePickerWheel) d;
+			if (picker._verticalOffset == null)
+			{
+				return;
+			}
 			if ((bool) e.NewValue)
 			{
 				picker._verticalOffset.TranslateY = 58;
@@ -204,6 +208,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.DateSelection
 			_thumb.DragStarted += this.DragStarted;
 			_thumb.DragDelta += this.DragDelta;
 			_thumb.DragCompleted += this.DragCompleted;
+			IsLandscapeChanged(this, new DependencyPropertyChangedEventArgs(IsLandscapeProperty, false, IsLandscape));
 			InitializeAnimation();
 			UpdateTranslation();
 		}
