@@ -1477,7 +1477,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         /// <summary>
         /// Resets a shared control (a screen part instance, a shared part) to its template: the
-        /// control is its own owner, tracked control and template holder.
+        /// control is the element whose owner is checked, the tracked control and the template holder.
         /// </summary>
         public void ResetTemplate(SharedControl sharedControl)
         {
