@@ -183,6 +183,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ElementsAndLayers
                 }
                 _wasSelectedOnLastMouseDown = false;
             }
+            ReleaseMouseCapture();
         }
 
         protected override void OnMouseRightButtonDown(MouseButtonEventArgs e)
