@@ -502,6 +502,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Toolbars
             // dropping.
             if (_currentDraggingItem == null || _dropDisabledOnCurrentDraggingItem)
             {
+                ReleaseMouseCaptureAndClearDragItem();
                 return;
             }
 
