@@ -109,6 +109,7 @@ namespace Infragistics.Prototypes.Documents.Controls
             Fit.Click += (sender, args) => { Surface.FitToContents(10, false); };
             // The slider value is truncated to an integer zoom.
             Slider.ValueChanged += (sender, args) => { Surface.ZoomAt((int)Math.Floor(args.NewValue), Surface.ViewportCenter); };
+            Viewport.MouseLeftButtonUp += (sender, args) => { Viewport.ReleaseMouseCapture(); };
         }
 
         #endregion Constructor
