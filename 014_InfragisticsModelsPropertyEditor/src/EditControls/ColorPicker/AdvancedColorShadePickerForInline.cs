@@ -362,6 +362,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
         {
             ProcessShadingCanvasMouseEvent(e);
             _choosingColor = false;
+            _shadingCanvas.ReleaseMouseCapture();
             if (ShadingCanvasPointerMoved != null)
             {
                 ShadingCanvasPointerMoved(this, null);
