@@ -466,10 +466,12 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
         }
 
         /// <summary>
-        /// Once the screens have moved to their places, the group borders around them are shown.
+        /// Once the screens have moved to their places, the connectors are routed between them and
+        /// the group borders around them are shown.
         /// </summary>
         private void OnAnimationFinished(List<LayoutGroupBorder> borders)
         {
+            Items.OfType<Connector>().ToList().ForEach(c => NavigationFlowCenteredAlignedLayout.Layout(c, _currentScale));
             borders.ForEach(Items.Add);
         }
 
