@@ -26,8 +26,12 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContextMenu
             this.InitializeComponent();
 
             // Taken out of the layout so the popup is placed only by its offsets, which
-            // ShowSubmenu computes in root-visual coordinates.
+            // ShowSubmenu computes in root-visual coordinates: read against the window showing the
+            // root visual (same origin), not the root visual, to which the submenu's mouse moves
+            // would bubble and leave the hotspot.
             LayoutRoot.Children.Remove(Submenu);
+            Submenu.PlacementTarget = Window.GetWindow(Application.Current.RootVisual);
+            Submenu.Placement = PlacementMode.Relative;
             _behavior = new Extensions.Behaviors.HotspotBehavior();
 
             Unloaded += this.OnUnloaded;
@@ -160,7 +164,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContextMenu
             Submenu.Height = submenuMeasuredSize.Height;
 
             Size rootSize = Application.Current.RootVisual.RenderSize;
-            Point transformPoint = LayoutRoot.TransformToVisual(Application.Current.RootVisual).Transform(new Point(0, 0));
+            Point transformPoint = Application.Current.RootVisual.PointFromScreen(LayoutRoot.PointToScreen(new Point(0, 0)));
 
             Arrow.Visibility = Visibility.Visible;
             // Opens to the right of the item if it fits inside the root visual. Otherwise it opens

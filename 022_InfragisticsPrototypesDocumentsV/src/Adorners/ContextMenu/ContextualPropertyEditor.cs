@@ -43,13 +43,13 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContextMenu
         }
 
         /// <summary>
-        /// Opens the menu at the position (in the surface's coordinates) for the hit elements,
+        /// Opens the menu at the position (in the root visual's coordinates) for the hit elements,
         /// listing the other elements under the pointer.
         /// </summary>
         public void DisplayForElements(ICollection<ViewElement> hitModels, ViewElement innerHitModel, ICollection<ViewElement> modelsUnderMouse, Point position)
         {
             _viewModel.UpdateDisplayOnElements(hitModels, innerHitModel, modelsUnderMouse);
-            _popup.PlacementTarget = _services.ModelTargetRootVisual as UIElement;
+            _popup.PlacementTarget = Application.Current.RootVisual;
             _popup.Placement = PlacementMode.Relative;
             _popup.HorizontalOffset = position.X;
             _popup.VerticalOffset = position.Y;

@@ -50,9 +50,9 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
         /// </summary>
         public bool CheckMouseOver(MouseEventArgs e)
         {
-            // GetPosition(null) returns plugin-root coordinates, which is the host coordinate
-            // space that FindElementsInHostCoordinates expects.
-            if (IsOverHotSpot(e.GetPosition(null)))
+            // Root-visual coordinates, the host coordinate space that FindElementsInHostCoordinates
+            // expects, also over a popup (where GetPosition(null) is relative to the popup).
+            if (IsOverHotSpot(e.GetPosition(Application.Current.RootVisual)))
             {
                 // Events fire only when the state flips, so repeated moves inside the hotspot
                 // raise nothing.
