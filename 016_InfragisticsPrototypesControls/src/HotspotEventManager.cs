@@ -181,7 +181,7 @@ namespace Infragistics.Prototypes.Controls
                 {
                     // Takes only the topmost element, then walks up its visual parents so every
                     // enclosing handler is reached, innermost first.
-                    var el = VisualTreeHelper.FindElementsInHostCoordinates(e.GetPosition(null), item.Key).FirstOrDefault();
+                    var el = VisualTreeHelper.FindElementsInHostCoordinates(e.GetPosition(Application.Current.RootVisual), item.Key).FirstOrDefault();
 
                     while (el != null)
                     {
@@ -227,7 +227,7 @@ namespace Infragistics.Prototypes.Controls
                 {
                     // Out of browser, every handler among all elements at the point counts, not
                     // just the topmost element's parents.
-                    foreach (IHotspotHandler handler in VisualTreeHelper.FindElementsInHostCoordinates(e.GetPosition(null), Application.Current.MainWindow).OfType<IHotspotHandler>())
+                    foreach (IHotspotHandler handler in VisualTreeHelper.FindElementsInHostCoordinates(e.GetPosition(Application.Current.RootVisual), Application.Current.MainWindow).OfType<IHotspotHandler>())
                     {
                         if (_notFound.Remove(handler))
                         {

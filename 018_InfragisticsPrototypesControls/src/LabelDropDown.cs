@@ -340,9 +340,9 @@ namespace Infragistics.Prototypes.Controls
         {
             bool mouseInsideLabelDropDown = false;
 
-            // GetPosition(null) gives host coordinates, which FindElementsInHostCoordinates
-            // expects; a hit on the hover or commands root counts as a click inside the control.
-            foreach (UIElement element in VisualTreeHelper.FindElementsInHostCoordinates(e.GetPosition(null), _captureMouseDownRoot))
+            // FindElementsInHostCoordinates takes root-visual coordinates (GetPosition(null) is relative to the popup
+            // pressed in); a hit on the hover or commands root counts as a click inside the control.
+            foreach (UIElement element in VisualTreeHelper.FindElementsInHostCoordinates(e.GetPosition(Application.Current.RootVisual), _captureMouseDownRoot))
             {
                 if (element == _hoverRoot || element == _commandsRoot)
                 {

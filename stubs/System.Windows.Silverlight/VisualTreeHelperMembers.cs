@@ -11,11 +11,12 @@ public static class VisualTreeHelperMembers
 {
     extension(VisualTreeHelper)
     {
-        /// <summary>The UIElements of <paramref name="subtree"/> under a point given relative to the root visual (Application.RootVisual), topmost first, each hit followed by its ancestors.</summary>
+        /// <summary>The UIElements of <paramref name="subtree"/> under a point given relative to the root visual (Application.RootVisual), topmost first, each hit followed by its ancestors; then those in the open popups placed in it (WPF's hit test does not enter popups).</summary>
         public static IEnumerable<UIElement> FindElementsInHostCoordinates(Point intersectingPoint, UIElement subtree)
         {
             if (subtree == null) return Enumerable.Empty<UIElement>();
-            return Hits(subtree, new PointHitTestParameters(ToSubtree(intersectingPoint, subtree)));
+            return Hits(subtree, new PointHitTestParameters(ToSubtree(intersectingPoint, subtree))).Concat(VisualTreeHelper.GetOpenPopups()
+                .Where(p => p.Child != null && p.IsDescendantOf(subtree)).SelectMany(p => Hits(p.Child, new PointHitTestParameters(ToSubtree(intersectingPoint, p.Child))))).ToList();
         }
 
         public static IEnumerable<UIElement> FindElementsInHostCoordinates(Rect intersectingRect, UIElement subtree)
