@@ -45,6 +45,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         public ToolSearch()
         {
             InitializeComponent();
+            // Handled keys too: WPF's TextBox marks Up and Down handled before instance handlers.
+            SearchBox.AddHandler(UIElement.KeyDownEvent, new KeyEventHandler(SearchKeyDown), true);
             SearchItemsPopup.IsOpen = false;
             _itemsSource = new List<ToolboxItemViewModel>();
             SearchItems.ItemsSource = _itemsSource;

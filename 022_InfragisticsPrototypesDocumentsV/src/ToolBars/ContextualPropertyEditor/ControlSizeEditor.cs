@@ -204,16 +204,16 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 			}
 
 			_widthEditor.TextChanged += TextBoxTextChanged;
-			_widthEditor.KeyDown += TextBoxKeyDown;
+			_widthEditor.PreviewKeyDown += TextBoxKeyDown;
 
 			_heightEditor.TextChanged += TextBoxTextChanged;
-			_heightEditor.KeyDown += TextBoxKeyDown;
+			_heightEditor.PreviewKeyDown += TextBoxKeyDown;
 
 			_topEditor.TextChanged += TextBoxTextChanged;
-			_topEditor.KeyDown += TextBoxKeyDown;
+			_topEditor.PreviewKeyDown += TextBoxKeyDown;
 
 			_leftEditor.TextChanged += TextBoxTextChanged;
-			_leftEditor.KeyDown += TextBoxKeyDown;
+			_leftEditor.PreviewKeyDown += TextBoxKeyDown;
 
 			int width = GetWidthFromValue();
 			int height = GetHeightFromValue();
