@@ -204,16 +204,16 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 			}
 
 			_widthEditor.TextChanged += TextBoxTextChanged;
-			_widthEditor.PreviewKeyDown += TextBoxKeyDown;
+			_widthEditor.AddHandler(KeyDownEvent, new KeyEventHandler(TextBoxKeyDown), true);
 
 			_heightEditor.TextChanged += TextBoxTextChanged;
-			_heightEditor.PreviewKeyDown += TextBoxKeyDown;
+			_heightEditor.AddHandler(KeyDownEvent, new KeyEventHandler(TextBoxKeyDown), true);
 
 			_topEditor.TextChanged += TextBoxTextChanged;
-			_topEditor.PreviewKeyDown += TextBoxKeyDown;
+			_topEditor.AddHandler(KeyDownEvent, new KeyEventHandler(TextBoxKeyDown), true);
 
 			_leftEditor.TextChanged += TextBoxTextChanged;
-			_leftEditor.PreviewKeyDown += TextBoxKeyDown;
+			_leftEditor.AddHandler(KeyDownEvent, new KeyEventHandler(TextBoxKeyDown), true);
 
 			int width = GetWidthFromValue();
 			int height = GetHeightFromValue();
@@ -777,8 +777,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 				}
 			}
 
-			// Delete, the horizontal arrows and any Ctrl shortcut are blocked, which keeps pasted
-			// or cut text out.
+			// Delete, the horizontal arrows and any Ctrl shortcut are marked handled; the box has
+			// already acted on those it handles (moving the caret, deleting, pasting).
 			if (_handledKeys.Contains(e.Key) || Keyboard.Modifiers == ModifierKeys.Control)
 			{
 				e.Handled = true;
