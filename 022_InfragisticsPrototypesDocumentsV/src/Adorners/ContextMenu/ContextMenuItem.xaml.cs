@@ -96,12 +96,6 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContextMenu
         /// </summary>
         public static readonly RoutedEvent ActionExecutedEvent = EventManager.RegisterRoutedEvent("ActionExecuted", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(ContextMenuItem));
 
-        public event RoutedEventHandler ActionExecuted
-        {
-            add { AddHandler(ActionExecutedEvent, value); }
-            remove { RemoveHandler(ActionExecutedEvent, value); }
-        }
-
         private void OnActionExecuted(object sender, EventArgs e)
         {
             RaiseEvent(new RoutedEventArgs(ActionExecutedEvent, this));
