@@ -26,7 +26,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
 
         public TimeRuler()
         {
-            DefaultStyleKey = typeof(TimeRuler);
             // Tick spacings in milliseconds: one second, a quarter second and 50 ms.
             MarkerLenghts = new DoubleCollection() { 1000, 250, 50 };
         }
