@@ -1805,7 +1805,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         /// </summary>
         private void SetCommand(ViewElement trigger, DataEvent dataEvent, Command command, CommandCondition condition)
         {
-            var oldCommand = Commands.GetCommand(trigger, dataEvent, condition);
+            var oldCommand = Commands.GetCommand(trigger, dataEvent, condition, false);
             Command newCommand = condition != null
                 ? new ConditionalCommand(condition, command)
                 : command;
@@ -1833,7 +1833,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 DisableSceneTracking();
                 try
                 {
-                    var commandToRemove = Commands.GetCommand(trigger, dataEvent, condition);
+                    var commandToRemove = Commands.GetCommand(trigger, dataEvent, condition, false);
 
                     // Create add operation with new command
                     var keyFrame = CurrentScene.KeyFrames[0];

@@ -316,7 +316,7 @@ namespace Infragistics.Models.Data.Serialization
                 {
                     namespaceUri = _reader.LookupNamespace(string.Empty);
                 }
-                return DataTypeCatalog.GetDataType(namespaceUri, typeName, typeArguments, true);
+                return _namespaceTable.Get(namespaceUri).GetDataType(typeName, typeArguments, true);
             }
 
             object IDataSerializationContext.GetArgument(DataProperty property)
