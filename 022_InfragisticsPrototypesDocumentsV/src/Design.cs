@@ -29,7 +29,7 @@ namespace Infragistics.Prototypes.Documents.Views
             "ShowOpeningAnimation",
             typeof(bool),
             false,
-            DataPropertyFlags.Serializable);
+            DataPropertyFlags.Extension);
 
         public static bool GetShowOpeningAnimation(DataObject obj)
         {
@@ -48,7 +48,7 @@ namespace Infragistics.Prototypes.Documents.Views
             DataTypeInstance,
             "ShowGuides",
             typeof(bool),
-            true, DataPropertyFlags.Serializable);
+            true, DataPropertyFlags.Extension);
 
         public static bool GetShowGuides(DataObject obj)
         {
@@ -72,7 +72,7 @@ namespace Infragistics.Prototypes.Documents.Views
             "DesignTimeOpacity",
             typeof(Double),
             0.6,
-            DataPropertyFlags.Serializable);
+            DataPropertyFlags.Extension);
 
         public static double GetDesignTimeOpacity(DataObject obj)
         {

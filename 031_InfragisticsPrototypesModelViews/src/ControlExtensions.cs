@@ -84,10 +84,10 @@ namespace Infragistics.Prototypes.Model.Views
 		/// <summary>
 		/// Gets the property definition for the <see cref="DesignTimeParent"/> property extender.
 		/// </summary>
-        public static readonly DataProperty DesignTimeParentExtensionProperty = DataProperty.Create(DataTypeInstance, "DesignTimeParent", typeof(ViewElement), null, DataPropertyFlags.None | DataPropertyFlags.Serializable);
+        public static readonly DataProperty DesignTimeParentExtensionProperty = DataProperty.Create(DataTypeInstance, "DesignTimeParent", typeof(ViewElement), null, DataPropertyFlags.Extension | DataPropertyFlags.NotPersistent | DataPropertyFlags.NotSetParent | DataPropertyFlags.Hidden);
 		/// <summary>
 		/// Gets the property definition for the <see cref="Locked"/> property extender.
 		/// </summary>
-        public static readonly DataProperty LockedExtensionProperty = DataProperty.Create(DataTypeInstance, "Locked", typeof(Boolean), false, DataPropertyFlags.Serializable);
+        public static readonly DataProperty LockedExtensionProperty = DataProperty.Create(DataTypeInstance, "Locked", typeof(Boolean), false, DataPropertyFlags.Extension);
 	}
 }

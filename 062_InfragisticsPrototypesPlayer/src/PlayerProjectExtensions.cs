@@ -30,7 +30,7 @@ namespace Infragistics.Prototypes.Player
 			);
 
 		public static readonly DataProperty EmbedRootPathExtensionProperty =
-			DataProperty.Create( DataTypeInstance, "EmbedRootPath", typeof( string ), String.Empty );
+			DataProperty.Create( DataTypeInstance, "EmbedRootPath", typeof( string ), String.Empty, DataPropertyFlags.Extension );
 
 		public PlayerProjectExtensions()
 		{

@@ -5,6 +5,8 @@ using Infragistics.Models.Data.Adapters;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Prototypes.Model.Flows;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Impl.Repository;
 using Xunit;
@@ -97,6 +99,17 @@ namespace Infragistics.Prototypes.Model.Tests
 			var global = new DataObject();
 			Infragistics.Prototypes.Model.Views.StyleConverterSettings.SetDefaultStylePrefix(global, "Flows");
 			Assert.Equal("Flows", Infragistics.Prototypes.Model.Views.StyleConverterSettings.GetDefaultStylePrefix(global));
+		}
+
+		[Fact]
+		public void LockAndUnlockALabel()
+		{
+			// As the layers panel's lock toggle (TreeServices.SetLocked): the attached Locked property on a control.
+			var label = new Label();
+			ControlExtensions.SetLocked(label, true);
+			Assert.True(ControlExtensions.GetLocked(label));
+			ControlExtensions.SetLocked(label, false);
+			Assert.False(ControlExtensions.GetLocked(label));
 		}
 	}
 }

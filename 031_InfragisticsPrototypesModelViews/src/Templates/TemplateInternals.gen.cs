@@ -44,7 +44,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
                 "Instances",
                 typeof(object),
                 null,
-                DataPropertyFlags.None | DataPropertyFlags.ReadOnly );
+                DataPropertyFlags.Extension | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotPersistent );
         //----------------------------------------------------------------
         public static object GetInstances( DataObject obj )
         {
@@ -65,7 +65,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
                 "AppliedCustomizations",
                 typeof(DataCollection<IAppliedOperation>),
                 null,
-                DataPropertyFlags.None | DataPropertyFlags.ReadOnly | DataPropertyFlags.None );
+                DataPropertyFlags.Extension | DataPropertyFlags.ReadOnly | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotPersistent );
         //----------------------------------------------------------------
         public static DataCollection<IAppliedOperation> GetAppliedCustomizations( DataObject obj )
         {
@@ -86,7 +86,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
                 "Customizations",
                 typeof(DataCollection<IAppliedOperation>),
                 null,
-                DataPropertyFlags.None | DataPropertyFlags.ReadOnly | DataPropertyFlags.None );
+                DataPropertyFlags.Extension | DataPropertyFlags.ReadOnly | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotPersistent );
         //----------------------------------------------------------------
         public static DataCollection<IAppliedOperation> GetCustomizations( DataObject obj )
         {
@@ -107,7 +107,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
                 "SourceObject",
                 typeof(InstanceObjectOwner),
                 null,
-                DataPropertyFlags.None | DataPropertyFlags.None );
+                DataPropertyFlags.Extension | DataPropertyFlags.NotSetParent | DataPropertyFlags.Hidden );
         //----------------------------------------------------------------
         public static InstanceObjectOwner GetSourceObject( DataObject obj )
         {

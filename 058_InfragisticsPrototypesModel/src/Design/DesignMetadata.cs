@@ -617,7 +617,7 @@ namespace Infragistics.Prototypes.Model.Design {
         /// <summary>
         /// Identifies a <see cref="DataProperty"/> for the <see cref="GetIsDropSupported"/> and <see cref="SetIsDropSupported"/> methods.
         /// </summary>
-        public static readonly DataProperty IsDropSupportedExtensionProperty = DataProperty.Create(DataTypeInstance, "IsDropSupported", typeof(Optional<bool>), Optional<bool>.Default, DataPropertyFlags.ReadOnly | DataPropertyFlags.Extension);
+        public static readonly DataProperty IsDropSupportedExtensionProperty = DataProperty.Create(DataTypeInstance, "IsDropSupported", typeof(Optional<bool>), Optional<bool>.Default, DataPropertyFlags.Extension);
         
         /// <summary>
         /// Identifies a <see cref="DataProperty"/> for the <see cref="GetIgnore"/> and <see cref="SetIgnore"/> methods.

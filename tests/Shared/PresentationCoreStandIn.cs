@@ -1,0 +1,88 @@
+// Test helper, compiled into the model tests: a stand-in for the few PresentationCore/PresentationFramework types that the
+// model assemblies name, so that they load under Mono, which has no WPF (as ../shared/model-probe loads them). As the test
+// assembly loads, it answers for those two assemblies with itself.
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+internal static class PresentationCoreStandIn
+{
+    [ModuleInitializer]
+    internal static void AnswerForPresentationCore()
+    {
+        AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+            args.Name.StartsWith("PresentationCore,") || args.Name.StartsWith("PresentationFramework,") ? typeof(PresentationCoreStandIn).Assembly : null;
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute { }
+}
+namespace System.Windows.Media {
+  public struct Color {
+    public byte A { get; set; } public byte R { get; set; } public byte G { get; set; } public byte B { get; set; }
+    public static Color FromArgb(byte a, byte r, byte g, byte b) { return new Color { A = a, R = r, G = g, B = b }; }
+    public static bool operator ==(Color x, Color y) { return x.A == y.A && x.R == y.R && x.G == y.G && x.B == y.B; }
+    public static bool operator !=(Color x, Color y) { return !(x == y); }
+    public override bool Equals(object o) { return o is Color && this == (Color)o; }
+    public override int GetHashCode() { return A ^ R ^ G ^ B; }
+    public override string ToString() { return string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", A, R, G, B); }
+  }
+  public static class Colors {
+    static Color C(uint v) { return Color.FromArgb((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v); }
+    public static Color Black { get { return C(0xFF000000); } } public static Color Blue { get { return C(0xFF0000FF); } }
+    public static Color Brown { get { return C(0xFFA52A2A); } } public static Color Cyan { get { return C(0xFF00FFFF); } }
+    public static Color DarkGray { get { return C(0xFFA9A9A9); } } public static Color Gray { get { return C(0xFF808080); } }
+    public static Color Green { get { return C(0xFF008000); } } public static Color LightGray { get { return C(0xFFD3D3D3); } }
+    public static Color Magenta { get { return C(0xFFFF00FF); } } public static Color Orange { get { return C(0xFFFFA500); } }
+    public static Color Purple { get { return C(0xFF800080); } } public static Color Red { get { return C(0xFFFF0000); } }
+    public static Color Transparent { get { return C(0x00FFFFFF); } } public static Color White { get { return C(0xFFFFFFFF); } }
+    public static Color Yellow { get { return C(0xFFFFFF00); } }
+  }
+  public class Visual : DependencyObject { public GeneralTransform TransformToVisual(Visual v) { return null; } }
+  public abstract class GeneralTransform { public Point Transform(Point p) { return p; } }
+  public class Transform : GeneralTransform { public static Transform Identity { get { return new Transform(); } } }
+  public class TranslateTransform : Transform { public double X { get; set; } public double Y { get; set; } }
+  public class TransformCollection : List<Transform> { public new Enumerator GetEnumerator() { return new Enumerator(this); }
+    public new void Add(Transform t) { base.Add(t); }
+    public struct Enumerator { List<Transform>.Enumerator _e; public Enumerator(List<Transform> l) { _e = l.GetEnumerator(); } public bool MoveNext() { return _e.MoveNext(); } public Transform Current { get { return _e.Current; } } } }
+  public class TransformGroup : Transform { TransformCollection _c = new TransformCollection(); public TransformCollection Children { get { return _c; } } }
+  public class Geometry { }
+  public class RectangleGeometry : Geometry { public Rect Rect { get; set; } }
+}
+namespace System.Windows {
+  public enum TextAlignment { Left, Right, Center, Justify }
+  public enum VerticalAlignment { Top, Center, Bottom, Stretch }
+  public enum HorizontalAlignment { Left, Center, Right, Stretch }
+  public struct Thickness {
+    public Thickness(double u) : this() { Left = Top = Right = Bottom = u; }
+    public Thickness(double l, double t, double r, double b) : this() { Left = l; Top = t; Right = r; Bottom = b; }
+    public double Left { get; set; } public double Top { get; set; } public double Right { get; set; } public double Bottom { get; set; }
+    public static bool operator ==(Thickness x, Thickness y) { return x.Left == y.Left && x.Top == y.Top && x.Right == y.Right && x.Bottom == y.Bottom; }
+    public static bool operator !=(Thickness x, Thickness y) { return !(x == y); }
+    public override bool Equals(object o) { return o is Thickness && this == (Thickness)o; } public override int GetHashCode() { return 0; }
+  }
+  public struct CornerRadius {
+    public CornerRadius(double u) : this() { TopLeft = TopRight = BottomLeft = BottomRight = u; }
+    public CornerRadius(double a, double b, double c, double d) : this() { TopLeft = a; TopRight = b; BottomRight = c; BottomLeft = d; }
+    public double TopLeft { get; set; } public double TopRight { get; set; } public double BottomLeft { get; set; } public double BottomRight { get; set; }
+    public static bool operator ==(CornerRadius x, CornerRadius y) { return x.TopLeft == y.TopLeft && x.TopRight == y.TopRight && x.BottomLeft == y.BottomLeft && x.BottomRight == y.BottomRight; }
+    public static bool operator !=(CornerRadius x, CornerRadius y) { return !(x == y); }
+    public override bool Equals(object o) { return o is CornerRadius && this == (CornerRadius)o; } public override int GetHashCode() { return 0; }
+  }
+  public class UIElement : System.Windows.Media.Visual {
+    public static readonly DependencyProperty OpacityProperty = DependencyProperty.Register("Opacity", typeof(double), typeof(UIElement));
+    public void UpdateLayout() { } public System.Windows.Media.Geometry Clip { get; set; } public System.Windows.Media.Transform RenderTransform { get; set; } }
+  public class FrameworkElement : UIElement { public double ActualWidth { get { return 0; } } public double ActualHeight { get { return 0; } } }
+  public class ResourceDictionary { public object this[object k] { get { return null; } } }
+  public class Application { public static Application Current { get { return null; } } public ResourceDictionary Resources { get { return null; } } }
+}
+namespace System.Windows.Controls {
+  public enum Dock { Left, Top, Right, Bottom }
+  public enum Orientation { Horizontal, Vertical }
+  public class Control : FrameworkElement { }
+}
