@@ -263,6 +263,9 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
             DerivedPalettesCount = 7;
             AdjustColorStripDarkness();
             LoadGreyPalette();
+            // The list shows both palettes' colours; a click picks one through
+            // SuggestedColorsSelectionChanged.
+            SuggestedColors = CurrentPalette.Colors.Concat(GreyPalette.Colors).Select(patch => patch.Color).ToList();
             foreach (var strip in ColorStripManager.ColorStrips)
             {
                 // Strips are kept out of the tab order. Their selection changes are forwarded to
@@ -381,6 +384,9 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
         private void SuggestedColorsSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             base.SelectedColor = (Color)_suggestedColorsList.SelectedItem;
+            // A pick is what hover previews revert to, so the swatch's MouseLeave (raised also when
+            // the popup closes) keeps it.
+            LastUserSelectedColor = SelectedColor;
             if (_advancedMode)
             {
                 UpdateAdvancedSectionCurrentColor();
@@ -490,6 +496,11 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
             _originalColor = SelectedColor;
             // Hover previews revert to this until the user picks, types or clicks something else.
             LastUserSelectedColor = SelectedColor;
+            // The list's selection follows the colour without picking, so a click on any other
+            // colour changes the selection and picks it.
+            _suggestedColorsList.SelectionChanged -= SuggestedColorsSelectionChanged;
+            _suggestedColorsList.SelectedItem = SelectedColor;
+            _suggestedColorsList.SelectionChanged += SuggestedColorsSelectionChanged;
             // Each opening starts in simple mode. The advanced section is built again on every
             // click of the advanced button.
             _advancedPlaceholder.Content = null;
