@@ -36,6 +36,7 @@ namespace Infragistics.Prototypes.Controls
 
 		public CustomComboBox()
 		{
+			DefaultStyleKey = typeof (CustomComboBox);
 			Loaded += CustomComboBoxLoaded;
 		}
 
@@ -120,6 +121,18 @@ namespace Infragistics.Prototypes.Controls
 			return base.ArrangeOverride(arrangeBounds);
 		}
 
+		protected override void OnDropDownOpened(EventArgs e)
+		{
+			base.OnDropDownOpened(e);
+			UpdateDropDown();
+		}
+
+		protected override void OnDropDownClosed(EventArgs e)
+		{
+			base.OnDropDownClosed(e);
+			UpdateDropDown();
+		}
+
 		private static void IsOpenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			var combo = (CustomComboBox) d;
@@ -146,7 +159,8 @@ namespace Infragistics.Prototypes.Controls
 		{
 			if (_list != null)
 			{
-				_list.Visibility = IsOpen ? Visibility.Visible : Visibility.Collapsed;
+				// The list holds the template's one items host, so the drop-down opened by a click shows it too.
+				_list.Visibility = IsOpen || IsDropDownOpen ? Visibility.Visible : Visibility.Collapsed;
 			}
 		}
 
