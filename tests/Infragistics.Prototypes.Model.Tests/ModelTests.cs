@@ -4,9 +4,11 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Adapters;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Impl.Repository;
 using Xunit;
@@ -90,6 +92,52 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal("Start", step.Title);
 			Assert.Equal("Pressed", step.ContentState);
 			Assert.True(string.IsNullOrEmpty(step.ContentScene));
+		}
+
+		[Fact]
+		public void AddAStateOnAButtonsClickSetALabelsTextInItAndLoadThePageBack()
+		{
+			// As 022's designer: an empty page as ViewDocumentServices.CreateEmptyPage makes it, opened in a scene editor with
+			// undo (SceneEditorServices.OpenAndValidateDocument); each gesture is one transaction (ExecuteInsideTransaction):
+			// a button and a label dropped on the page, a new state on the button's Click (UpdateInteraction -> AddNew ->
+			// AddNewScene, then SetNextEditedScene), the label's text set in that state.
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().Single();
+			Action<Action> inTransaction = action =>
+			{
+				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
+				{
+					action();
+					transaction.CommitChanges();
+				}
+			};
+			var button = new Button();
+			inTransaction(() =>
+			{
+				editor.SceneView.Content.Layers[0].Add(button);
+				editor.SceneView.Content.Layers[0].Add(new Label { Text = "Initial text" });
+			});
+			Scene state = null;
+			inTransaction(() =>
+			{
+				state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
+			});
+			inTransaction(() => labelIn(editor.SceneView).Text = "Clicked text");
+			editor.Dispose();
+			var xml = DataXmlWriter.SaveToString(page, new DataXmlWriterSettings());
+			_output.WriteLine(xml);
+
+			// Reopened as the designer opens a screen (OpenAndValidateDocument): its scene graph, whose view at each state
+			// applies that state's recorded changes.
+			var copy = DataXmlReader.LoadFromString<Page>(xml);
+			var graph = new SceneGraph(copy);
+			Assert.Equal(new[] { "Initial", state.Title }, copy.Scenes.Select(s => s.Title));
+			Assert.Same(copy.Scenes[1], graph.GetTransitionsFrom(copy.Scenes[0]).Single(t => t.DataEvent == Control.ClickEvent).TargetScene);
+			Assert.Equal(new[] { "Initial text", "Clicked text" }, copy.Scenes.Select(s => labelIn(graph.GetViewAtScene(s)).Text));
 		}
 
 		[Fact]
