@@ -370,6 +370,12 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
 
         private void SuggestedColorsItemMouseLeave(object sender, EventArgs e)
         {
+            // WPF raises the swatch's MouseLeave also after the popup closes (Escape, Enter, a
+            // pick); the colour the picker closed with stays.
+            if (!IsDropDownOpen)
+            {
+                return;
+            }
             base.SelectedColor = LastUserSelectedColor;
             if (_advancedMode)
             {
@@ -384,8 +390,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
         private void SuggestedColorsSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             base.SelectedColor = (Color)_suggestedColorsList.SelectedItem;
-            // A pick is what hover previews revert to, so the swatch's MouseLeave (raised also when
-            // the popup closes) keeps it.
+            // A pick is what hover previews revert to, so leaving the swatch keeps it.
             LastUserSelectedColor = SelectedColor;
             if (_advancedMode)
             {
