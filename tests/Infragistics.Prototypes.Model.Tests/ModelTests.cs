@@ -132,12 +132,16 @@ namespace Infragistics.Prototypes.Model.Tests
 			_output.WriteLine(xml);
 
 			// Reopened as the designer opens a screen (OpenAndValidateDocument): its scene graph, whose view at each state
-			// applies that state's recorded changes.
+			// applies that state's recorded changes, and a scene editor on it, which shows each state's own text.
 			var copy = DataXmlReader.LoadFromString<Page>(xml);
 			var graph = new SceneGraph(copy);
 			Assert.Equal(new[] { "Initial", state.Title }, copy.Scenes.Select(s => s.Title));
 			Assert.Same(copy.Scenes[1], graph.GetTransitionsFrom(copy.Scenes[0]).Single(t => t.DataEvent == Control.ClickEvent).TargetScene);
 			Assert.Equal(new[] { "Initial text", "Clicked text" }, copy.Scenes.Select(s => labelIn(graph.GetViewAtScene(s)).Text));
+			var reopened = SceneEditor.WithUndoSupport(new DataDocument(copy), DataTransactions.CreateUndoManager(), null);
+			Assert.Equal("Initial text", labelIn(reopened.SceneView).Text);
+			reopened.EditScene(copy.Scenes[1]);
+			Assert.Equal("Clicked text", labelIn(reopened.SceneView).Text);
 		}
 
 		[Fact]

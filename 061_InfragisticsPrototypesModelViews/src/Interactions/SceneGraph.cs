@@ -595,13 +595,16 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         }
 
         /// <summary>
-        /// ISceneInstance view of a node at creation time. Id, Owner and Parent work. Adding or
-        /// removing children and CompleteApply do nothing. Everything else throws
+        /// ISceneInstance view of a node at creation time. Id, Owner, Parent and the scene mappings
+        /// work. Adding or removing children and CompleteApply do nothing. Everything else throws
         /// NotSupportedException.
         /// </summary>
         private class RuntimeSceneInstance : ISceneInstance
         {
             private readonly SceneInstance _sceneInstance;
+
+            // Objects of the scene's view by the objects they were made from; created lazily.
+            private Dictionary<DataObject, DataObject> _mappings;
 
             public RuntimeSceneInstance(SceneInstance sceneInstance)
             {
@@ -655,12 +658,16 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
             public DataObject GetSceneMapping(DataObject source)
             {
-                throw new NotSupportedException();
+                // No mapping yet gives null, so the operation creates the object and maps it.
+                DataObject target;
+                return _mappings != null && _mappings.TryGetValue(source, out target) ? target : null;
             }
 
             public void SetSceneMapping(DataObject source, DataObject obj)
             {
-                throw new NotSupportedException();
+                if (_mappings == null)
+                    _mappings = new Dictionary<DataObject, DataObject>();
+                _mappings[source] = obj;
             }
         }
     }
