@@ -58,6 +58,7 @@ namespace Infragistics.Prototypes.Model.Views {
 			_hasTemplate = CreateTemplate().TryApplyTemplate(this, out templateInstance);
 
 			GoToDefaultScene();
+			if (_hasTemplate) templateInstance.ApplyCustomizations();
 		}
 
 		protected override IBindScope CreateBindScope() {

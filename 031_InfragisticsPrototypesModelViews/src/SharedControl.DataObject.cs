@@ -54,7 +54,7 @@ namespace Infragistics.Prototypes.Model.Views {
 			"Instance",  
 			typeof(ViewElement), 
 			null, 
-			DataPropertyFlags.None | DataPropertyFlags.NotSetParent
+			DataPropertyFlags.NotPersistent | DataPropertyFlags.NotUndoable
 		);
 
 		/// <summary>

@@ -90,9 +90,7 @@ namespace Infragistics.Prototypes.Model.Views {
 			if (_templateInstance == null || forced) {
 				_bindScope = null;
 				ApplyTemplate(out _templateInstance);
-				if(_templateInstance != null) {
-					Instance = _templateInstance.Value;
-				}
+				Instance = _templateInstance != null ? _templateInstance.Value : null;
 				NotifyTemplateApplied();
 			}
 		}
@@ -119,9 +117,7 @@ namespace Infragistics.Prototypes.Model.Views {
 		/// </summary>
 		public IEnumerable<Operation> InvalidCustomizations {
 			get {
-				if (_templateInstance == null)
-					throw DataContract.RaiseInvalidOperationException("Template must be applied before invalid customizations can be detected.");
-				if (_templateInstance.Value == null) {
+				if (_templateInstance == null || _templateInstance.Value == null) {
 					IBindScopeRoot root = GetBindScopeRoot(false);
 					return root == null ? this.Customizations : root.BindScope.ToViewObject<SharedControl>(this).Customizations;
 				}

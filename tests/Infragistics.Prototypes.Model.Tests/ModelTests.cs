@@ -1,12 +1,16 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Adapters;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Visitors;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Impl.Repository;
 using Xunit;
@@ -110,6 +114,54 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.True(ControlExtensions.GetLocked(label));
 			ControlExtensions.SetLocked(label, false);
 			Assert.False(ControlExtensions.GetLocked(label));
+		}
+
+		[Fact]
+		public void PlaceACustomizedScreenPartReopenTheScreenThenDeleteThePart()
+		{
+			// As the designer: the part holds its label as its default scene's Add (ScreenPartEditor.Create, as a part made
+			// from a selection) and is saved in the repository; the screen's scene editor places an instance in one
+			// transaction, whose end applies its template (its host loads the part through the view context); the screen's
+			// instance takes the customization in the form SharedPartSceneEditor.InsertOperation writes it.
+			var repository = new MemoryRepositoryServices(null);
+			var viewContext = new RepositoryViewContext(repository);
+			var part = ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "orig" } } });
+			var partRef = repository.Create(new Files.File { Name = "Part.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Part.screenpart") }, RepositoryOptions.Detached, part);
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
+			var editor = SceneEditor.WithUndoSupport(page, () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var placing = editor.DataUndoManager.BeginTransaction("Insert", editor.TransactionManager);
+			editor.SceneView.Content.RootLayer.Children.Add(new ScreenPartInstance { TemplateReference = partRef });
+			placing.CommitChanges();
+			var placed = editor.SceneView.GetObjects().OfType<ScreenPartInstance>().Single();
+			var label = placed.Instance.GetObjects().OfType<Label>().Single();
+			Assert.Equal("orig", label.Text);
+			editor.ToViewObject(placed).Customizations.Add(OperationFactory.Set(placed, label, Label.TextProperty, "custom"));
+
+			// Saved and loaded back, then opened as the Preview opens a screen: its host, then its default scene.
+			var pageRef = repository.Create(new Files.File { Name = "Home.screen", Content = new DocRef("/work/Demo/Home.screen") }, RepositoryOptions.Detached, page);
+			Page reopened = null;
+			repository.Load(pageRef, RepositoryOptions.Detached, result => reopened = (Page)result.Data.DataObject);
+			ViewHost.Attach(reopened, viewContext);
+			SceneManager.GoTo(reopened.DefaultScene.Id, reopened, false, true);
+			var shown = reopened.Content.GetObjects().OfType<ScreenPartInstance>().Single();
+			Assert.Equal("custom", shown.Instance.GetObjects().OfType<Label>().Single().Text);
+
+			// The part's file deleted: the designer's ScreenPartInvalidationMonitor has the scene editor reload its instances.
+			repository.Delete(partRef);
+			editor.InvalidateScreenParts(partRef);
+			Assert.Null(placed.Instance);
+		}
+
+		// As 022's ViewDocumentServices.ViewContext: a linked document is a detached load from the repository.
+		private sealed class RepositoryViewContext : IViewContext
+		{
+			private readonly IRepositoryServices _repository;
+			public RepositoryViewContext(IRepositoryServices repository) { _repository = repository; }
+			public Task<DataObject> LoadFile(DocRef reference)
+			{
+				return _repository.LoadAsync(reference, RepositoryOptions.Detached).ContinueWith(r => r.Status == TaskStatus.RanToCompletion ? r.Result.DataObject : null, TaskContinuationOptions.ExecuteSynchronously);
+			}
+			public void OpenUrl(Uri url) { throw new NotSupportedException(); }
 		}
 	}
 }
