@@ -43,9 +43,9 @@ namespace System.Windows.Media {
     public static Color Transparent { get { return C(0x00FFFFFF); } } public static Color White { get { return C(0xFFFFFFFF); } }
     public static Color Yellow { get { return C(0xFFFFFF00); } }
   }
-  public class Visual : DependencyObject { public GeneralTransform TransformToVisual(Visual v) { return null; } }
-  public abstract class GeneralTransform { public Point Transform(Point p) { return p; } }
-  public class Transform : GeneralTransform { public static Transform Identity { get { return new Transform(); } } }
+  public class Visual : DependencyObject { }
+  public abstract class GeneralTransform { }
+  public class Transform : GeneralTransform { }
   public class TranslateTransform : Transform { public double X { get; set; } public double Y { get; set; } }
   public class TransformCollection : List<Transform> { public new Enumerator GetEnumerator() { return new Enumerator(this); }
     public new void Add(Transform t) { base.Add(t); }
@@ -76,10 +76,8 @@ namespace System.Windows {
   }
   public class UIElement : System.Windows.Media.Visual {
     public static readonly DependencyProperty OpacityProperty = DependencyProperty.Register("Opacity", typeof(double), typeof(UIElement));
-    public void UpdateLayout() { } public System.Windows.Media.Geometry Clip { get; set; } public System.Windows.Media.Transform RenderTransform { get; set; } }
-  public class FrameworkElement : UIElement { public double ActualWidth { get { return 0; } } public double ActualHeight { get { return 0; } } }
-  public class ResourceDictionary { public object this[object k] { get { return null; } } }
-  public class Application { public static Application Current { get { return null; } } public ResourceDictionary Resources { get { return null; } } }
+    public System.Windows.Media.Geometry Clip { get; set; } public System.Windows.Media.Transform RenderTransform { get; set; } }
+  public class FrameworkElement : UIElement { }
 }
 namespace System.Windows.Controls {
   public enum Dock { Left, Top, Right, Bottom }
