@@ -203,6 +203,40 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Null(placed.Instance);
 		}
 
+		[Fact]
+		public void DeleteAPartsCustomizedLabelThenReturnToTheScreen()
+		{
+			// A part placed on a screen with its label customized, as above.
+			var repository = new MemoryRepositoryServices(null);
+			var viewContext = new RepositoryViewContext(repository);
+			var partFile = new Files.File { Name = "Part.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Part.screenpart") };
+			var partRef = repository.Create(partFile, RepositoryOptions.Detached, ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "orig" } } }));
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
+			var editor = SceneEditor.WithUndoSupport(page, () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var placing = editor.DataUndoManager.BeginTransaction("Insert", editor.TransactionManager);
+			editor.SceneView.Content.RootLayer.Children.Add(new ScreenPartInstance { TemplateReference = partRef });
+			placing.CommitChanges();
+			var placed = editor.SceneView.GetObjects().OfType<ScreenPartInstance>().Single();
+			var customization = OperationFactory.Set(placed, placed.Instance.GetObjects().OfType<Label>().Single(), Label.TextProperty, "custom");
+			editor.ToViewObject(placed).Customizations.Add(customization);
+
+			// The part opened in its own scene editor (an attached load, as the designer opens a document), its label
+			// deleted in one transaction and the part saved; back on the screen, ScreenPartInvalidationMonitor has the
+			// screen's editor reload its instances.
+			ScreenPart opened = null;
+			repository.Load(partRef, RepositoryOptions.KeepCurrent, result => opened = (ScreenPart)result.Data.DataObject);
+			var partEditor = SceneEditor.WithUndoSupport(opened, () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var deleting = partEditor.DataUndoManager.BeginTransaction("Delete", partEditor.TransactionManager);
+			partEditor.SceneView.Content.RootLayer.Children.Remove(partEditor.SceneView.GetObjects().OfType<Label>().Single());
+			deleting.CommitChanges();
+			partEditor.Dispose();
+			repository.Save(partFile, opened, true, result => Assert.True(result.Succeeded));
+			editor.InvalidateScreenParts(partRef);
+			Assert.NotNull(placed.Instance);
+			Assert.Empty(placed.Instance.GetObjects().OfType<Label>());
+			Assert.Same(customization, placed.InvalidCustomizations.Single());
+		}
+
 		// As 022's ViewDocumentServices.ViewContext: a linked document is a detached load from the repository.
 		private sealed class RepositoryViewContext : IViewContext
 		{

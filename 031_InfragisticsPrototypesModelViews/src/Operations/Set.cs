@@ -203,7 +203,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
         protected override IAppliedOperation Execute(OperationContext context)
         {
-            var target = context.Resolve(Target);
+            var target = context.Resolve(Target, false);
 
             if (target == null)
             {
