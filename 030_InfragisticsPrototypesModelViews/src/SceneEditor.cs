@@ -2907,7 +2907,9 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         public bool InvalidateScreenParts(params DocRef[] screenParts)
         {
             var refs = new HashSet<DocRef>(screenParts);
-            var instances = SceneView.GetObjects().OfType<ScreenPartInstance>().Where(i => refs.Contains(i.TemplateReference)).ToList();
+            // Those a scene's operations made for another state count too: entering that state again reuses them.
+            var instances = SceneView.GetObjects().Concat(View.Scenes.SelectMany(s => _scenesGraph.GetSceneInstance(s).MappedObjects))
+                .OfType<ScreenPartInstance>().Where(i => refs.Contains(i.TemplateReference)).Distinct().ToList();
             if (instances.Count == 0)
                 return false;
             // Each instance drops the screen part it loaded and applies its template again (as the

@@ -237,6 +237,50 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Same(customization, placed.InvalidCustomizations.Single());
 		}
 
+		[Fact]
+		public void ChangeAScreenPartPlacedInAnotherStateOfTheScreen()
+		{
+			// A part placed in a new state of a screen (on a button's Click, as above), that state left, entered again and left.
+			var repository = new MemoryRepositoryServices(null);
+			var viewContext = new RepositoryViewContext(repository);
+			var partFile = new Files.File { Name = "Part.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Part.screenpart") };
+			var partRef = repository.Create(partFile, RepositoryOptions.Detached, ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "orig" } } }));
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			Action<Action> inTransaction = action =>
+			{
+				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
+				{
+					action();
+					transaction.CommitChanges();
+				}
+			};
+			var button = new Button();
+			inTransaction(() => editor.SceneView.Content.Layers[0].Add(button));
+			Scene state = null;
+			inTransaction(() =>
+			{
+				state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
+			});
+			inTransaction(() => editor.SceneView.Content.RootLayer.Children.Add(new ScreenPartInstance { TemplateReference = partRef }));
+			editor.EditScene(page.Scenes[0]);
+			editor.EditScene(state);
+			editor.EditScene(page.Scenes[0]);
+
+			// The part saved with another text while the screen's first state is edited; ScreenPartInvalidationMonitor has the
+			// editor reload its instances, then the state is entered again.
+			ScreenPart opened = null;
+			repository.Load(partRef, RepositoryOptions.KeepCurrent, result => opened = (ScreenPart)result.Data.DataObject);
+			opened.GetObjects().OfType<Label>().Single().Text = "changed";
+			repository.Save(partFile, opened, true, result => Assert.True(result.Succeeded));
+			editor.InvalidateScreenParts(partRef);
+			editor.EditScene(state);
+			Assert.Equal("changed", editor.SceneView.GetObjects().OfType<ScreenPartInstance>().Single().Instance.GetObjects().OfType<Label>().Single().Text);
+		}
+
 		// As 022's ViewDocumentServices.ViewContext: a linked document is a detached load from the repository.
 		private sealed class RepositoryViewContext : IViewContext
 		{

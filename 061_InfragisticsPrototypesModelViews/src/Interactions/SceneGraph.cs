@@ -67,6 +67,11 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         public ISceneInstance Instance => _sceneInstance;
 
+        /// <summary>
+        /// The objects the scene's operations made in the edited view, which they reuse each time the scene is applied.
+        /// </summary>
+        internal IEnumerable<DataObject> MappedObjects => ((RuntimeSceneInstance)_sceneInstance).MappedObjects;
+
         public bool HasChildScenes
         {
             get
@@ -669,6 +674,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                     _mappings = new Dictionary<DataObject, DataObject>();
                 _mappings[source] = obj;
             }
+
+            public IEnumerable<DataObject> MappedObjects => _mappings == null ? DataPool.Empty<DataObject>() : _mappings.Values;
         }
     }
 
