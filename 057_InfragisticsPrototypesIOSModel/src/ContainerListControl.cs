@@ -52,7 +52,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <summary>
 		/// Identifies the <see cref="ItemKeyExtensionProperty"/> <see cref="DataMemberExtension"/>.
 		/// </summary>
-		public static readonly DataProperty ItemKeyExtensionProperty = DataProperty.Create(DataTypeInstance, "ItemKey", typeof(string), string.Empty, DataPropertyFlags.NotPersistent | DataPropertyFlags.Extension);
+		public static readonly DataProperty ItemKeyExtensionProperty = DataProperty.Create(DataTypeInstance, "ItemKey", typeof(string), string.Empty, DataPropertyFlags.Extension);
 
 		/// <summary>
 		/// ItemKeyExtensionProperty is a field initializer declared after DataTypeInstance, so

@@ -7,6 +7,7 @@ using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Data.Visitors;
+using Infragistics.Prototypes.IOS.Model.Editors;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
@@ -165,6 +166,20 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.True(ControlExtensions.GetLocked(label));
 			ControlExtensions.SetLocked(label, false);
 			Assert.False(ControlExtensions.GetLocked(label));
+		}
+
+		[Fact]
+		public void SaveAnIOSSegmentedControlAndLoadItBack()
+		{
+			// As the toolbox makes it (its LoadDefault: two tabs, each header keyed to its content); the screen saved and loaded.
+			var control = new IOS.Model.IOS7.SegmentedControl();
+			IOS.Model.IOS7.SegmentedControl.LoadDefault(control);
+			var page = new Page { Content = new Content { Layers = { new Layer { Children = { control } }, new AnnotationsLayer() } } };
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			var loaded = (IOS.Model.IOS7.SegmentedControl)copy.Content.Layers[0].Children.Single();
+			var list = loaded.Models.OfType<IOS.Model.ContainerList>().Single();
+			var headers = loaded.Models.OfType<IOS.Model.SegmentedToggle>().Single().Items;
+			Assert.Same(list.Items[1], list.GetContainerFor(headers[1]));
 		}
 
 		[Fact]
