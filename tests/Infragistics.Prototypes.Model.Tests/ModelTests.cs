@@ -158,14 +158,26 @@ namespace Infragistics.Prototypes.Model.Tests
 		}
 
 		[Fact]
-		public void LockAndUnlockALabel()
+		public void LockALabelInTheLayersPanelThenUndo()
 		{
-			// As the layers panel's lock toggle (TreeServices.SetLocked): the attached Locked property on a control.
-			var label = new Label();
-			ControlExtensions.SetLocked(label, true);
-			Assert.True(ControlExtensions.GetLocked(label));
-			ControlExtensions.SetLocked(label, false);
+			// As the layers panel's lock toggle: one transaction (ExecuteInsideTransaction) in which TreeServices.SetLocked has
+			// the scene editor lock the label of the edited view and of the page.
+			var page = new Page { Content = new Content { Layers = { new Layer { Children = { new Label() } }, new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			var label = editor.SceneView.GetObjects().OfType<Label>().Single();
+			using (var transaction = undo.BeginTransaction("Lock", editor.TransactionManager))
+			{
+				editor.UpdateViewObject(label, l => ControlExtensions.SetLocked(l, true));
+				transaction.CommitChanges();
+			}
+
+			// The page saved and loaded keeps the label locked; one undo unlocks it.
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			Assert.True(ControlExtensions.GetLocked(copy.Content.GetObjects().OfType<Label>().Single()));
+			undo.Undo();
 			Assert.False(ControlExtensions.GetLocked(label));
+			Assert.False(ControlExtensions.GetLocked(page.Content.GetObjects().OfType<Label>().Single()));
 		}
 
 		[Fact]
