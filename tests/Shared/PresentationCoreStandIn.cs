@@ -2,7 +2,6 @@
 // model assemblies name, so that they load under Mono, which has no WPF (as ../shared/model-probe loads them). As the test
 // assembly loads, it answers for those two assemblies with itself.
 using System;
-using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -30,7 +29,6 @@ namespace System.Windows.Media {
     public static bool operator !=(Color x, Color y) { return !(x == y); }
     public override bool Equals(object o) { return o is Color && this == (Color)o; }
     public override int GetHashCode() { return A ^ R ^ G ^ B; }
-    public override string ToString() { return string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", A, R, G, B); }
   }
   public static class Colors {
     static Color C(uint v) { return Color.FromArgb((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v); }
@@ -43,21 +41,9 @@ namespace System.Windows.Media {
     public static Color Transparent { get { return C(0x00FFFFFF); } } public static Color White { get { return C(0xFFFFFFFF); } }
     public static Color Yellow { get { return C(0xFFFFFF00); } }
   }
-  public class Visual : DependencyObject { }
-  public abstract class GeneralTransform { }
-  public class Transform : GeneralTransform { }
-  public class TranslateTransform : Transform { public double X { get; set; } public double Y { get; set; } }
-  public class TransformCollection : List<Transform> { public new Enumerator GetEnumerator() { return new Enumerator(this); }
-    public new void Add(Transform t) { base.Add(t); }
-    public struct Enumerator { List<Transform>.Enumerator _e; public Enumerator(List<Transform> l) { _e = l.GetEnumerator(); } public bool MoveNext() { return _e.MoveNext(); } public Transform Current { get { return _e.Current; } } } }
-  public class TransformGroup : Transform { TransformCollection _c = new TransformCollection(); public TransformCollection Children { get { return _c; } } }
-  public class Geometry { }
-  public class RectangleGeometry : Geometry { public Rect Rect { get; set; } }
 }
 namespace System.Windows {
   public enum TextAlignment { Left, Right, Center, Justify }
-  public enum VerticalAlignment { Top, Center, Bottom, Stretch }
-  public enum HorizontalAlignment { Left, Center, Right, Stretch }
   public struct Thickness {
     public Thickness(double u) : this() { Left = Top = Right = Bottom = u; }
     public Thickness(double l, double t, double r, double b) : this() { Left = l; Top = t; Right = r; Bottom = b; }
@@ -74,13 +60,7 @@ namespace System.Windows {
     public static bool operator !=(CornerRadius x, CornerRadius y) { return !(x == y); }
     public override bool Equals(object o) { return o is CornerRadius && this == (CornerRadius)o; } public override int GetHashCode() { return 0; }
   }
-  public class UIElement : System.Windows.Media.Visual {
-    public static readonly DependencyProperty OpacityProperty = DependencyProperty.Register("Opacity", typeof(double), typeof(UIElement));
-    public System.Windows.Media.Geometry Clip { get; set; } public System.Windows.Media.Transform RenderTransform { get; set; } }
-  public class FrameworkElement : UIElement { }
 }
 namespace System.Windows.Controls {
-  public enum Dock { Left, Top, Right, Bottom }
   public enum Orientation { Horizontal, Vertical }
-  public class Control : FrameworkElement { }
 }
