@@ -7,6 +7,7 @@ using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Data.Visitors;
+using Infragistics.Prototypes.IOS.Model.Editors;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
@@ -157,14 +158,40 @@ namespace Infragistics.Prototypes.Model.Tests
 		}
 
 		[Fact]
-		public void LockAndUnlockALabel()
+		public void LockALabelInTheLayersPanelThenUndo()
 		{
-			// As the layers panel's lock toggle (TreeServices.SetLocked): the attached Locked property on a control.
-			var label = new Label();
-			ControlExtensions.SetLocked(label, true);
-			Assert.True(ControlExtensions.GetLocked(label));
-			ControlExtensions.SetLocked(label, false);
+			// As the layers panel's lock toggle: one transaction (ExecuteInsideTransaction) in which TreeServices.SetLocked has
+			// the scene editor lock the label of the edited view and of the page.
+			var page = new Page { Content = new Content { Layers = { new Layer { Children = { new Label() } }, new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			var label = editor.SceneView.GetObjects().OfType<Label>().Single();
+			using (var transaction = undo.BeginTransaction("Lock", editor.TransactionManager))
+			{
+				editor.UpdateViewObject(label, l => ControlExtensions.SetLocked(l, true));
+				transaction.CommitChanges();
+			}
+
+			// The page saved and loaded keeps the label locked; one undo unlocks it.
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			Assert.True(ControlExtensions.GetLocked(copy.Content.GetObjects().OfType<Label>().Single()));
+			undo.Undo();
 			Assert.False(ControlExtensions.GetLocked(label));
+			Assert.False(ControlExtensions.GetLocked(page.Content.GetObjects().OfType<Label>().Single()));
+		}
+
+		[Fact]
+		public void SaveAnIOSSegmentedControlAndLoadItBack()
+		{
+			// As the toolbox makes it (its LoadDefault: two tabs, each header keyed to its content); the screen saved and loaded.
+			var control = new IOS.Model.IOS7.SegmentedControl();
+			IOS.Model.IOS7.SegmentedControl.LoadDefault(control);
+			var page = new Page { Content = new Content { Layers = { new Layer { Children = { control } }, new AnnotationsLayer() } } };
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			var loaded = (IOS.Model.IOS7.SegmentedControl)copy.Content.Layers[0].Children.Single();
+			var list = loaded.Models.OfType<IOS.Model.ContainerList>().Single();
+			var headers = loaded.Models.OfType<IOS.Model.SegmentedToggle>().Single().Items;
+			Assert.Same(list.Items[1], list.GetContainerFor(headers[1]));
 		}
 
 		[Fact]
@@ -235,6 +262,50 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.NotNull(placed.Instance);
 			Assert.Empty(placed.Instance.GetObjects().OfType<Label>());
 			Assert.Same(customization, placed.InvalidCustomizations.Single());
+		}
+
+		[Fact]
+		public void ChangeAScreenPartPlacedInAnotherStateOfTheScreen()
+		{
+			// A part placed in a new state of a screen (on a button's Click, as above), that state left, entered again and left.
+			var repository = new MemoryRepositoryServices(null);
+			var viewContext = new RepositoryViewContext(repository);
+			var partFile = new Files.File { Name = "Part.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Part.screenpart") };
+			var partRef = repository.Create(partFile, RepositoryOptions.Detached, ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "orig" } } }));
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			Action<Action> inTransaction = action =>
+			{
+				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
+				{
+					action();
+					transaction.CommitChanges();
+				}
+			};
+			var button = new Button();
+			inTransaction(() => editor.SceneView.Content.Layers[0].Add(button));
+			Scene state = null;
+			inTransaction(() =>
+			{
+				state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
+			});
+			inTransaction(() => editor.SceneView.Content.RootLayer.Children.Add(new ScreenPartInstance { TemplateReference = partRef }));
+			editor.EditScene(page.Scenes[0]);
+			editor.EditScene(state);
+			editor.EditScene(page.Scenes[0]);
+
+			// The part saved with another text while the screen's first state is edited; ScreenPartInvalidationMonitor has the
+			// editor reload its instances, then the state is entered again.
+			ScreenPart opened = null;
+			repository.Load(partRef, RepositoryOptions.KeepCurrent, result => opened = (ScreenPart)result.Data.DataObject);
+			opened.GetObjects().OfType<Label>().Single().Text = "changed";
+			repository.Save(partFile, opened, true, result => Assert.True(result.Succeeded));
+			editor.InvalidateScreenParts(partRef);
+			editor.EditScene(state);
+			Assert.Equal("changed", editor.SceneView.GetObjects().OfType<ScreenPartInstance>().Single().Instance.GetObjects().OfType<Label>().Single().Text);
 		}
 
 		// As 022's ViewDocumentServices.ViewContext: a linked document is a detached load from the repository.
