@@ -1,26 +1,19 @@
-// Test helper, compiled into the model tests: a stand-in for the few PresentationCore/PresentationFramework types that the
-// model assemblies name, so that they load under Mono, which has no WPF (as ../shared/model-probe loads them). As the test
-// assembly loads, it answers for those two assemblies with itself.
+// Test helper, compiled into the model tests beside PresentationFrameworkStandIn.cs: a stand-in for the few
+// PresentationCore/PresentationFramework types that the model assemblies name, so that they load under Mono, which has no
+// WPF (as ../shared/model-probe loads them). As the test assembly loads, it answers for PresentationCore with itself
+// (PresentationFrameworkStandIn.cs answers for PresentationFramework).
 using System;
-using System.Runtime.CompilerServices;
-
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 internal static class PresentationCoreStandIn
 {
-    [ModuleInitializer]
+    [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void AnswerForPresentationCore()
     {
         AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
-            args.Name.StartsWith("PresentationCore,") || args.Name.StartsWith("PresentationFramework,") ? typeof(PresentationCoreStandIn).Assembly : null;
+            args.Name.StartsWith("PresentationCore,") ? typeof(PresentationCoreStandIn).Assembly : null;
     }
 }
 
-namespace System.Runtime.CompilerServices
-{
-    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
-    internal sealed class ModuleInitializerAttribute : Attribute { }
-}
 namespace System.Windows.Media {
   public struct Color {
     public byte A { get; set; } public byte R { get; set; } public byte G { get; set; } public byte B { get; set; }
@@ -50,7 +43,7 @@ namespace System.Windows {
     public double Left { get; set; } public double Top { get; set; } public double Right { get; set; } public double Bottom { get; set; }
     public static bool operator ==(Thickness x, Thickness y) { return x.Left == y.Left && x.Top == y.Top && x.Right == y.Right && x.Bottom == y.Bottom; }
     public static bool operator !=(Thickness x, Thickness y) { return !(x == y); }
-    public override bool Equals(object o) { return o is Thickness && this == (Thickness)o; } public override int GetHashCode() { return 0; }
+    public override bool Equals(object o) { return o is Thickness && this == (Thickness)o; } public override int GetHashCode() { return (Left, Top, Right, Bottom).GetHashCode(); }
   }
   public struct CornerRadius {
     public CornerRadius(double u) : this() { TopLeft = TopRight = BottomLeft = BottomRight = u; }
@@ -58,7 +51,7 @@ namespace System.Windows {
     public double TopLeft { get; set; } public double TopRight { get; set; } public double BottomLeft { get; set; } public double BottomRight { get; set; }
     public static bool operator ==(CornerRadius x, CornerRadius y) { return x.TopLeft == y.TopLeft && x.TopRight == y.TopRight && x.BottomLeft == y.BottomLeft && x.BottomRight == y.BottomRight; }
     public static bool operator !=(CornerRadius x, CornerRadius y) { return !(x == y); }
-    public override bool Equals(object o) { return o is CornerRadius && this == (CornerRadius)o; } public override int GetHashCode() { return 0; }
+    public override bool Equals(object o) { return o is CornerRadius && this == (CornerRadius)o; } public override int GetHashCode() { return (TopLeft, TopRight, BottomRight, BottomLeft).GetHashCode(); }
   }
 }
 namespace System.Windows.Controls {
