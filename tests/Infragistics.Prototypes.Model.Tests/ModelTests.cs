@@ -20,7 +20,7 @@ using Xunit.Abstractions;
 
 namespace Infragistics.Prototypes.Model.Tests
 {
-	public class ModelTests
+	public partial class ModelTests
 	{
 		private readonly ITestOutputHelper _output;
 
