@@ -44,7 +44,8 @@ namespace Infragistics.Models.Data
 			{
 				for (int i = 0; i < handlers.Length; i++)
 				{
-					if (handlers[i].Event == evnt && !(handlers[i].Handler is DataCollection<IDataEventCommand>))
+					var commands = handlers[i].Handler as DataCollection<IDataEventCommand>;
+					if (handlers[i].Event == evnt && (commands == null || commands.Count > 0))
 						return true;
 				}
 			}
