@@ -20,10 +20,10 @@ namespace Infragistics.Prototypes.Model.Expressions
         readonly Func<DataProperty, DataType, ICalculatedProperty<TModel, TValue>> _factory;
 
         /// <summary>
-        /// The default property is registered on TModel's data type as read-only and transient,
-        /// since its value is derived and not stored.
+        /// The default property is registered on TModel's data type as read-only, transient and
+        /// calculated, since its value is derived and not stored.
         /// </summary>
-        internal PerTypeCalculatedProperty(string name, Func<DataProperty, DataType, ICalculatedProperty<TModel, TValue>> factory) : this(DataProperty.Create(DataTypeCatalog.GetDataType(typeof(TModel)), name, typeof(TValue), null, DataPropertyFlags.ReadOnly | DataPropertyFlags.Transient), factory) { }
+        internal PerTypeCalculatedProperty(string name, Func<DataProperty, DataType, ICalculatedProperty<TModel, TValue>> factory) : this(DataProperty.Create(DataTypeCatalog.GetDataType(typeof(TModel)), name, typeof(TValue), null, DataPropertyFlags.ReadOnly | DataPropertyFlags.Transient | DataPropertyFlags.Calculated), factory) { }
         internal PerTypeCalculatedProperty(DataProperty dataProperty, Func<DataProperty, DataType, ICalculatedProperty<TModel, TValue>> factory)
         {
             Debug.Assert(dataProperty != null);
