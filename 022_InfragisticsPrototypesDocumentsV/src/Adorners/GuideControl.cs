@@ -462,7 +462,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners {
 			VisualStateManager.GoToState(this, "ValidTextInput", true);
 			GoToNotConfiguringMode();
 
-			if (!IsValidPosition()) {
+			if (IsValidPosition()) {
 				RaiseBeginPositionChange();
 				ViewModel.UpdateModelPosition();
 			}
