@@ -2740,6 +2740,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 if (isNew)
                 {
                     ControlMap.AddSceneMapping(_sourceScene.Instance, source, copy);
+                    _sourceScene.Instance.SetSceneMapping(source, copy);
                 }
 
                 return copy;
@@ -2775,6 +2776,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                     result = base.CreateInstance(source, property, out isNew);
                     DataContract.Assert(isNew, "If not previously mapped, the object must be new");
                     ControlMap.AddSceneMapping(_sourceScene.Instance, result, source);
+                    _sourceScene.Instance.SetSceneMapping(result, source);
                 }
                 else
                 {

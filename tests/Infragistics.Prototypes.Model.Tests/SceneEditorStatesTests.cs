@@ -1,0 +1,53 @@
+using System;
+using System.Linq;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Transactions;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Xunit;
+
+namespace Infragistics.Prototypes.Model.Tests
+{
+	public partial class ModelTests
+	{
+		[Fact]
+		public void LeaveAStateComeBackToItThenUndoAndRedo()
+		{
+			// As 022's designer (see AddAStateOnAButtonsClick...): a "More" button, a state "Expanded" on its Click as
+			// SceneEditorServices.UpdateInteraction adds it, a label added in that state, the base state edited and Expanded again.
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			Action<Action> inTransaction = action =>
+			{
+				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
+				{
+					action();
+					transaction.CommitChanges();
+				}
+			};
+			Func<View, string[]> texts = view => view.Content.Layers[0].Children.Select(c => (c as Label)?.Text ?? ((Button)c).Text).ToArray();
+			var button = new Button { Text = "More" };
+			inTransaction(() => editor.SceneView.Content.Layers[0].Add(button));
+			Scene expanded = null;
+			inTransaction(() =>
+			{
+				expanded = editor.AddNewScene(button, Control.ClickEvent, null, null, 0, "Expanded");
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), expanded.KeyFrames[0]);
+			});
+			inTransaction(() => editor.SceneView.Content.Layers[0].Add(new Label { Text = "Shipping: 2 days" }));
+			editor.EditScene(page.Scenes[0]);
+			editor.EditScene(expanded);
+
+			// Ctrl+Z takes the label out of the view and of the page's Expanded state; Ctrl+Y brings it back.
+			undo.Undo();
+			Assert.Equal(new[] { "More" }, texts(editor.SceneView));
+			Assert.Equal(new[] { "More" }, texts(new SceneGraph(page).GetViewAtScene(expanded)));
+			undo.Redo();
+			Assert.Equal(new[] { "More", "Shipping: 2 days" }, texts(editor.SceneView));
+			Assert.Equal(new[] { "More", "Shipping: 2 days" }, texts(new SceneGraph(page).GetViewAtScene(expanded)));
+		}
+	}
+}
