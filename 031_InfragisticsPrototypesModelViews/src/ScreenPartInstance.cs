@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using System.Threading.Tasks;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Clone;
@@ -16,6 +17,7 @@ namespace Infragistics.Prototypes.Model.Views {
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
 	public partial class ScreenPartInstance : SharedControl {
 		bool _hasTemplate;
+		ISceneInstance _defaultScene;
 
 		public static Func<DocRef, ScreenPart> PlatformTemplateLoader { get; set; }
 
@@ -70,8 +72,29 @@ namespace Infragistics.Prototypes.Model.Views {
 
 		void GoToDefaultScene() {
 			if (_hasTemplate) {
-				SceneManager.GoTo(Template.DefaultScene.Id, Instance, false, true);
+				_defaultScene = SceneManager.GoTo(Template.DefaultScene.Id, Instance, false, true);
+				GoToState();
 			}
+		}
+
+		/// <summary>
+		/// Shows the part's State over its default scene (as 060's SetState): the default scene's children are
+		/// rolled back, then the state is entered along its BasedOn path; an empty or unknown id shows the default.
+		/// </summary>
+		internal void GoToState() {
+			if (_hasTemplate) {
+				foreach (var child in _defaultScene.Children.Reverse().ToList()) {
+					child.Rollback(false, 1, RollbackOption.Scene, null);
+				}
+				EnterScene(Template.Scenes.FirstOrDefault(s => s.Id == State));
+			}
+		}
+
+		ISceneInstance EnterScene(Scene scene) {
+			if (scene == null || scene == Template.DefaultScene) {
+				return _defaultScene;
+			}
+			return SceneManager.Next(scene.Id, Instance, EnterScene(Template.Scenes.FirstOrDefault(s => s.Id == scene.BasedOnScene)), false, false);
 		}
 
 		ScreenPartTemplate CreateTemplate() {

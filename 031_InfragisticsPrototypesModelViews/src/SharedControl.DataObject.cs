@@ -75,7 +75,7 @@ namespace Infragistics.Prototypes.Model.Views {
 			set {
 				if (_state != value) {
 					DataObjectImpl.ValidateStringValue(value, "State");
-					DataObjectImpl.SetValue<string>(this, StateProperty, value, null, ref _state);
+					DataObjectImpl.SetValue<string>(this, StateProperty, value, (oldState, newState) => (this as ScreenPartInstance)?.GoToState(), ref _state);
 				}
 			}
 		}

@@ -391,8 +391,9 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 						string scene = (string)setOperation.GetValue();
 
 						// A null or empty scene name is never treated as invalid. Only a name the
-						// child graph lacks makes the set invalid.
-						if (!string.IsNullOrEmpty(scene) && !childGraph.HasScene(scene))
+						// child graph lacks, or a part that can't be loaded (no child graph), makes
+						// the set invalid.
+						if (!string.IsNullOrEmpty(scene) && (childGraph == null || !childGraph.HasScene(scene)))
 						{
 							return true;
 						}
