@@ -90,6 +90,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			SceneManager.GoTo(played.Scenes[1].Id, played, false, true);
 			Assert.Equal(new[] { "Banner expanded", "Banner expanded" }, shown(played));
 		}
+
 		[Fact]
 		public void OpenAScreenWhosePartWasDeleted()
 		{
