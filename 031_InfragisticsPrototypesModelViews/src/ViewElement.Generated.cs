@@ -59,7 +59,7 @@ namespace Infragistics.Prototypes.Model.Views {
 		/// <summary>
 		/// Gets the definition of the DataProperty for the DataType.
 		/// </summary>
-		public static readonly DataProperty IdProperty = DataProperty.Create(DataTypeInstance, "Id", typeof(string), string.Empty, DataPropertyFlags.ReadOnly);
+		public static readonly DataProperty IdProperty = DataProperty.Create(DataTypeInstance, "Id", typeof(string), string.Empty, DataPropertyFlags.None);
 
 		/// <summary>
 		/// Gets or sets the value of the data property.

@@ -37,6 +37,7 @@ namespace System.Windows.Media {
 }
 namespace System.Windows {
   public enum TextAlignment { Left, Right, Center, Justify }
+  public class FrameworkElement { } // named by IDocumentTypeServices.CreateEditor, which the local repository's DocumentTypeServices implements
   public struct Thickness {
     public Thickness(double u) : this() { Left = Top = Right = Bottom = u; }
     public Thickness(double l, double t, double r, double b) : this() { Left = l; Top = t; Right = r; Bottom = b; }
