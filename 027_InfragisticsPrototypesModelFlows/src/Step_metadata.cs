@@ -13,7 +13,7 @@ namespace Infragistics.Prototypes.Model.Flows
 		public static readonly DataType DataTypeInstance =
 			new DataType("Infragistics.Prototypes.Model.Flows", "Step", DataTypeKind.CompositeType, typeof(Step), typeof(FlowItem), null, t => new Step(), LoadTypeMembers, null);
 		public static readonly DataProperty ConnectorsProperty =
-			DataProperty.Create(DataTypeInstance, "Connectors", typeof(DataCollection<Connector>), null, DataPropertyFlags.Hidden | DataPropertyFlags.NotPersistent | DataPropertyFlags.None);
+			DataProperty.Create(DataTypeInstance, "Connectors", typeof(DataCollection<Connector>), null, DataPropertyFlags.Hidden | DataPropertyFlags.NotPersistent | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotUndoable);
 		public static readonly DataProperty TitleProperty =
 			DataProperty.Create(DataTypeInstance, "Title", typeof(string), string.Empty, DataPropertyFlags.None);
 		public static readonly DataProperty TextProperty =

@@ -24,7 +24,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         // Data Members
 
         // ParentControl
-        public static readonly DataProperty ParentControlProperty = DataProperty.Create(DataTypeInstance, "ParentControl", typeof(global::Infragistics.Prototypes.Model.Views.SharedControl), null, DataPropertyFlags.ReadOnly | DataPropertyFlags.None | DataPropertyFlags.None);
+        public static readonly DataProperty ParentControlProperty = DataProperty.Create(DataTypeInstance, "ParentControl", typeof(global::Infragistics.Prototypes.Model.Views.SharedControl), null, DataPropertyFlags.ReadOnly | DataPropertyFlags.Parent | DataPropertyFlags.None);
 
         // Customizes
         public static readonly DataProperty CustomizesProperty = DataProperty.Create(DataTypeInstance, "Customizes", typeof(string), string.Empty, DataPropertyFlags.None);
