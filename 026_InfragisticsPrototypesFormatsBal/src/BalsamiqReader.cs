@@ -688,7 +688,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         /// </summary>
         private static readonly DataType[] _CoreTypes =
 		{
-			Group.DataTypeInstance
+			Group.DataTypeInstance, OptionGroup.DataTypeInstance, Infragistics.Prototypes.Model.Views.Controls.Shapes.Rectangle.DataTypeInstance, Infragistics.Prototypes.Model.Views.Controls.Shapes.Polyline.DataTypeInstance
 		};
 
         private void Log(string message)

@@ -55,5 +55,6 @@ namespace System.Windows {
   }
 }
 namespace System.Windows.Controls {
+  public enum Dock { Left, Top, Right, Bottom }
   public enum Orientation { Horizontal, Vertical }
 }

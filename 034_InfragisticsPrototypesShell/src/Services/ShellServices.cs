@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Infragistics.Models.Data;
+using Infragistics.Models.Data.Clone;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Documents.Views;
 using Infragistics.Prototypes.Extensions;
@@ -1753,8 +1754,9 @@ namespace Infragistics.Prototypes.Shell.Services {
 
 					sceneEditor.UpdateViewObject(sceneEditor.SceneView.Content,
 						(sceneContent) => {
+							// Runs on the view copy, then on the scene object: each run adds its own copy.
 							foreach (var importedObject in importedObjects) {
-								sceneContent.Layers[0].Add((Infragistics.Prototypes.Model.Views.Control)importedObject);
+								sceneContent.Layers[0].Add(((Infragistics.Prototypes.Model.Views.Control)importedObject).Clone(true));
 							}
 						});
 

@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using Infragistics.Models.Data.Adapters;
+using Infragistics.Models.Data.Clone;
+using Infragistics.Models.Data.Serialization;
+using Infragistics.Prototypes.Model.Primitives;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Services;
+using Infragistics.Prototypes.Services.Impl.Repository;
+using Xunit;
+
+namespace Infragistics.Prototypes.Model.Tests
+{
+	public partial class ModelTests
+	{
+		private const string LoginMockup =
+			"<mockup version=\"1.0\" skin=\"sketch\" measuredW=\"460\" measuredH=\"520\" mockupW=\"440\" mockupH=\"500\"><controls>" +
+			"<control controlID=\"0\" controlTypeID=\"com.balsamiq.mockups::Label\" x=\"20\" y=\"20\" w=\"-1\" h=\"-1\" measuredW=\"70\" measuredH=\"21\" zOrder=\"0\"><controlProperties><text>User%20name</text></controlProperties></control>" +
+			"<control controlID=\"1\" controlTypeID=\"com.balsamiq.mockups::TextInput\" x=\"20\" y=\"45\" w=\"200\" h=\"27\" measuredW=\"79\" measuredH=\"27\" zOrder=\"1\"><controlProperties><text>jdoe</text></controlProperties></control>" +
+			"<control controlID=\"2\" controlTypeID=\"com.balsamiq.mockups::CheckBox\" x=\"20\" y=\"80\" w=\"-1\" h=\"-1\" measuredW=\"110\" measuredH=\"21\" zOrder=\"2\"><controlProperties><state>selected</state><text>Remember%20me</text></controlProperties></control>" +
+			"<control controlID=\"3\" controlTypeID=\"com.balsamiq.mockups::ComboBox\" x=\"20\" y=\"110\" w=\"150\" h=\"27\" measuredW=\"85\" measuredH=\"27\" zOrder=\"3\"><controlProperties><text>English%0AFrench%0AGerman</text></controlProperties></control>" +
+			"<control controlID=\"4\" controlTypeID=\"com.balsamiq.mockups::List\" x=\"20\" y=\"145\" w=\"150\" h=\"80\" measuredW=\"150\" measuredH=\"80\" zOrder=\"4\"><controlProperties><text>Recent%0AFavorites%0AArchive</text></controlProperties></control>" +
+			"<control controlID=\"5\" controlTypeID=\"com.balsamiq.mockups::Image\" x=\"240\" y=\"20\" w=\"100\" h=\"100\" measuredW=\"77\" measuredH=\"79\" zOrder=\"5\"><controlProperties><src>logo.png</src></controlProperties></control>" +
+			"<control controlID=\"6\" controlTypeID=\"com.balsamiq.mockups::Link\" x=\"20\" y=\"235\" w=\"-1\" h=\"-1\" measuredW=\"115\" measuredH=\"21\" zOrder=\"6\"><controlProperties><text>Forgot%20password%3F</text></controlProperties></control>" +
+			"<control controlID=\"7\" controlTypeID=\"com.balsamiq.mockups::Button\" x=\"20\" y=\"265\" w=\"80\" h=\"27\" measuredW=\"80\" measuredH=\"27\" zOrder=\"7\"><controlProperties><text>Sign%20in</text></controlProperties></control>" +
+			"<control controlID=\"8\" controlTypeID=\"com.balsamiq.mockups::Tree\" x=\"240\" y=\"145\" w=\"150\" h=\"100\" measuredW=\"150\" measuredH=\"100\" zOrder=\"8\"><controlProperties><text>f%20Documents%0A%20%20-%20Report%0AF%20Pictures</text></controlProperties></control>" +
+			"<control controlID=\"9\" controlTypeID=\"com.balsamiq.mockups::RadioButtonGroup\" x=\"240\" y=\"265\" w=\"-1\" h=\"-1\" measuredW=\"80\" measuredH=\"42\" zOrder=\"9\"><controlProperties><text>%28o%29%20Email%0A%28%20%29%20Phone</text></controlProperties></control>" +
+			"</controls></mockup>";
+
+		[Fact]
+		public void ImportABalsamiqMockupIntoANewScreenThenSaveLoadAndPlayIt()
+		{
+			// As 034's AppInitializer: the format services bound, then the mockup reader registered by its module.
+			var factory = new DependenciesFactory();
+			factory.Bind<IFormatServices>().To<FormatServices>().AsSingleton();
+			factory.Bind<IImageServices>().To(null);
+			factory.Bind<IEnvironmentServices>().To(null);
+			Formats.Balsamiq.Module.RegisterModule(factory);
+			var fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bmml");
+			File.WriteAllText(fileName, LoginMockup);
+
+			// As ShellServices.LoadImportedFile (WPF, so not called here): a new screen as ViewDocumentServices.CreateEmptyPage
+			// makes it, its scene editor, the matching format's LoadFromFile, and the controls added in UpdateViewObject.
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var sceneEditor = SceneEditor.Create(page);
+			var format = factory.Get<IFormatServices>().GetMatching(File.ReadAllText(fileName)).First();
+			var importedObjects = format.LoadFromFile(fileName, new Dimensions(sceneEditor.View.Content.Width, sceneEditor.View.Content.Height));
+			sceneEditor.UpdateViewObject(sceneEditor.SceneView.Content,
+				(sceneContent) => {
+					foreach (var importedObject in importedObjects) {
+						sceneContent.Layers[0].Add(((Control)importedObject).Clone(true));
+					}
+				});
+			var kinds = new[] { typeof(Label), typeof(TextBox), typeof(CheckBox), typeof(ComboBox), typeof(ListBox), typeof(Image), typeof(Link), typeof(Button), typeof(Tree), typeof(OptionGroup) };
+			Assert.Equal(kinds, sceneEditor.SceneView.Content.Layers[0].Children.Select(c => c.GetType()));
+
+			// Saved, loaded and played as the preview plays a screen from its first state.
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			ViewHost.Attach(copy, new RepositoryViewContext(new MemoryRepositoryServices(null)));
+			SceneManager.GoTo(copy.DefaultScene.Id, copy, true, true);
+			var played = copy.Content.Layers[0].Children;
+			Assert.Equal(kinds, played.Select(c => c.GetType()));
+			Assert.True(played.OfType<CheckBox>().Single().IsChecked);
+			Assert.Equal(new[] { "French", "German" }, played.OfType<ComboBox>().Single().Items.Select(i => i.Text));
+			Assert.Equal(new[] { "Recent", "Favorites", "Archive" }, played.OfType<ListBox>().Single().Items.Select(i => i.Text));
+			Assert.Equal("Report", played.OfType<Tree>().Single().Items[0].Children.Single().Text);
+			Assert.Equal(new[] { "Email", "Phone" }, played.OfType<OptionGroup>().Single().Items.Select(i => i.Text));
+		}
+	}
+}
