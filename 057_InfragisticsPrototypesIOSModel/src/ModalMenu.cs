@@ -121,49 +121,49 @@ namespace Infragistics.Prototypes.IOS.Model
 				"Overlay",
 				typeof(Infragistics.Prototypes.Model.Views.Controls.Shapes.Rectangle),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
+				Infragistics.Models.Data.DataPropertyFlags.NotSetParent);
 
 			ButtonsOverlayProperty = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"ButtonsOverlay",
 				typeof(Infragistics.Prototypes.Model.Views.Controls.Shapes.Rectangle),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
+				Infragistics.Models.Data.DataPropertyFlags.NotSetParent);
 
 			TitleProperty = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"Title",
 				typeof(Infragistics.Prototypes.IOS.Model.Label),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
+				Infragistics.Models.Data.DataPropertyFlags.NotSetParent);
 
 			DeleteProperty = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"Delete",
 				typeof(Infragistics.Prototypes.IOS.Model.ActionSheetButton),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
+				Infragistics.Models.Data.DataPropertyFlags.NotSetParent);
 
 			CancelProperty = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"Cancel",
 				typeof(Infragistics.Prototypes.IOS.Model.ActionSheetButton),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
+				Infragistics.Models.Data.DataPropertyFlags.NotSetParent);
 
 			Button1Property = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"Button1",
 				typeof(Infragistics.Prototypes.IOS.Model.ActionSheetButton),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
+				Infragistics.Models.Data.DataPropertyFlags.NotSetParent);
 
 			Button2Property = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
 				"Button2",
 				typeof(Infragistics.Prototypes.IOS.Model.ActionSheetButton),
 				null,
-				Infragistics.Models.Data.DataPropertyFlags.None | Infragistics.Models.Data.DataPropertyFlags.None);
+				Infragistics.Models.Data.DataPropertyFlags.NotSetParent);
 
 			IsModalMenuExtensionProperty = Infragistics.Models.Data.DataProperty.Create(
 				DataTypeInstance,
