@@ -35,8 +35,8 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
             // The common controls are those these bindings render; the toolbox's Essentials pack
             // keeps the ones it displays (as the iOS module does for its own bindings).
             factory.Get<PackManager>().AddCommonControls(
-                ControlBindings.DataTypeInstance
-                    .GetMembers<DataBindings>(true)
+                new[] { ControlBindings.DataTypeInstance, GridBindings.DataTypeInstance, CoreBindings.DataTypeInstance }
+                    .SelectMany(bindings => bindings.GetMembers<DataBindings>(true))
                     .Select(db => DataTypeCatalog.GetDataType(db.SourceType)));
         }
 
