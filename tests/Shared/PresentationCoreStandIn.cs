@@ -37,6 +37,8 @@ namespace System.Windows.Media {
 }
 namespace System.Windows {
   public enum TextAlignment { Left, Right, Center, Justify }
+  public enum HorizontalAlignment { Left, Center, Right, Stretch }
+  public enum VerticalAlignment { Top, Center, Bottom, Stretch }
   public struct Thickness {
     public Thickness(double u) : this() { Left = Top = Right = Bottom = u; }
     public Thickness(double l, double t, double r, double b) : this() { Left = l; Top = t; Right = r; Bottom = b; }

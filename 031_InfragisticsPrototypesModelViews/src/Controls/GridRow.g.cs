@@ -60,7 +60,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 (DataType t) => new GridRow(), 
                 LoadTypeMembers,
 null);
-            CellsProperty = DataProperty.Create(DataTypeInstance, "Cells", typeof(DataCollection<GridCell>), null, (DataPropertyFlags)(DataPropertyFlags.None | DataPropertyFlags.None | DataPropertyFlags.NotPersistent));
+            CellsProperty = DataProperty.Create(DataTypeInstance, "Cells", typeof(DataCollection<GridCell>), null, (DataPropertyFlags)(DataPropertyFlags.NotCloneable | DataPropertyFlags.NotUndoable | DataPropertyFlags.NotPersistent));
             HeightProperty = DataProperty.Create(DataTypeInstance, "Height", typeof(int), 0, DataPropertyFlags.None);
             BackgroundProperty = DataProperty.Create<GridRow, global::System.Windows.Media.Color>(DataTypeInstance, "Background", Primitives.ColorDataType.Instance, (GridRow obj) => GetDefaultBackgroundFor(obj), DataPropertyFlags.None);
             DataProperty = DataProperty.Create(DataTypeInstance, "Data", typeof(DataCollection<GridCellData>), null, DataPropertyFlags.None);

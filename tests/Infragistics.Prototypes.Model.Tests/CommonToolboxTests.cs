@@ -1,0 +1,65 @@
+using System;
+using System.Linq;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Clone;
+using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Transactions;
+using Infragistics.Prototypes.Model.Design;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Model.Views.Interactions.Controls;
+using Xunit;
+
+namespace Infragistics.Prototypes.Model.Tests
+{
+	public partial class ModelTests
+	{
+		[Fact]
+		public void DropAGridEditItsColumnsAndRowsUndoAndRedoEachThenReopenPreviewAndCopyIt()
+		{
+			// A Grid made as the toolbox makes it and dropped in one transaction of the scene editor.
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			var grid = (Grid)Grid.DataTypeInstance.CreateInstance();
+			Grid.DataTypeInstance.GetMetadata<DesignMetadata>(true).LoadDefault(grid);
+			Func<Grid, string> cells = g => string.Join("|", new GridRow[] { g.HeaderRow }.Concat(g.Rows).Select(r => string.Join(",", r.Cells.Select(c => c.Column.Header + "=" + c.Value))));
+			Action<Action> edit = action =>
+			{
+				var before = cells(grid);
+				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
+				{
+					action();
+					transaction.CommitChanges();
+				}
+				var after = cells(grid);
+				undo.Undo();
+				Assert.Equal(before, cells(grid));
+				undo.Redo();
+				Assert.Equal(after, cells(grid));
+			};
+			edit(() => editor.SceneView.Content.Layers[0].Add(grid));
+
+			// The cell manager's steps (017 GridCellManager, each in a transaction of 020 ControlDesignServices): a column
+			// inserted, its header and a cell typed, a row inserted and deleted, three columns deleted.
+			var grids = new GridEditor();
+			edit(() => grids.InsertColumn(grid, 3));
+			edit(() => grid.Columns[3].Header = "Price");
+			edit(() => grids.InsertRow(grid, 0));
+			edit(() => grid.Rows[0].Cells[3].Value = "9.50");
+			edit(() => grids.InsertRow(grid, 1));
+			edit(() => grids.RemoveRow(grid, 1));
+			for (int i = 0; i < 3; i++)
+				edit(() => grids.RemoveColumn(grid, 0));
+			var expected = cells(grid);
+			Assert.Equal("Price=9.50", expected.Split('|')[1]);
+
+			// Copied (CopyPasteEditor.Copy), saved and reopened in a scene editor, and cloned as the preview clones the page.
+			Assert.Equal(expected, cells((Grid)new CopyPasteEditor(editor).Copy(new Control[] { grid }).Single()));
+			var xml = DataXmlWriter.SaveToString(page, new DataXmlWriterSettings());
+			foreach (var opened in new[] { DataXmlReader.LoadFromString<Page>(xml), page.Clone(true) })
+				Assert.Equal(expected, cells(SceneEditor.WithUndoSupport(new DataDocument(opened), DataTransactions.CreateUndoManager(), null).SceneView.Content.Layers[0].Children.OfType<Grid>().Single()));
+		}
+	}
+}
