@@ -7,8 +7,12 @@ using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Model.Design;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Controls.Bootstrap;
+using Infragistics.Prototypes.Model.Views.Controls.Shapes;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Interactions.Controls;
+using Infragistics.Prototypes.Model.Platforms;
+using Infragistics.Prototypes.Model.Views.Primitives;
 using Xunit;
 
 namespace Infragistics.Prototypes.Model.Tests
@@ -60,6 +64,39 @@ namespace Infragistics.Prototypes.Model.Tests
 			var xml = DataXmlWriter.SaveToString(page, new DataXmlWriterSettings());
 			foreach (var opened in new[] { DataXmlReader.LoadFromString<Page>(xml), page.Clone(true) })
 				Assert.Equal(expected, cells(SceneEditor.WithUndoSupport(new DataDocument(opened), DataTransactions.CreateUndoManager(), null).SceneView.Content.Layers[0].Children.OfType<Grid>().Single()));
+		}
+
+		[Fact]
+		public void PlaceSixControlsOnAResponsiveScreenAndLoadThePageBack()
+		{
+			// A responsive screen as 022 ResponsiveServices sees one: the Browser device, a BootstrapBox in the root layer.
+			var page = new Page { Device = new DeviceInfo { Id = "Browser" }, Content = new Content { Layers = { new Layer { Children = { new BootstrapBox() } }, new AnnotationsLayer() } },
+				Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+
+			// Each control made as the toolbox makes it, then aligned as its init action's InitForFluid does (022 IconInit, ArrowInit,
+			// GaugeMockInit and CalloutInit centre it; ControlInit pins one that can't widen to the left), dropped in one transaction.
+			var placed = new[] { Tuple.Create(Link.DataTypeInstance, "Left"), Tuple.Create(Icon.DataTypeInstance, "Center"),
+				Tuple.Create(CheckBox.DataTypeInstance, "Left"), Tuple.Create(Arrow.DataTypeInstance, "Center"),
+				Tuple.Create(GaugeMock.DataTypeInstance, "Center"), Tuple.Create(Callout.DataTypeInstance, "Center") };
+			foreach (var control in placed)
+			{
+				var model = (Control)control.Item1.CreateInstance();
+				control.Item1.GetMetadata<DesignMetadata>(true).LoadDefault?.Invoke(model);
+				BootstrapContainer.SetHorizontalAlignment(model, HorizontalAlignmentDataType.Instance.Parse(control.Item2));
+				using (var transaction = undo.BeginTransaction("Add", editor.TransactionManager))
+				{
+					editor.SceneView.Content.Layers[0].Add(model);
+					transaction.CommitChanges();
+				}
+			}
+
+			// Saved, loaded and reopened in a scene editor, each keeps its alignment.
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			var reopened = SceneEditor.WithUndoSupport(new DataDocument(copy), DataTransactions.CreateUndoManager(), null).SceneView.Content.Layers[0].Children.Skip(1);
+			Assert.Equal(placed.Select(c => c.Item1), reopened.Select(c => c.GetDataType()));
+			Assert.Equal(placed.Select(c => c.Item2), reopened.Select(c => BootstrapContainer.GetHorizontalAlignment(c).ToString()));
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// How an element is aligned horizontally inside its column.
 		/// </summary>
 		public static readonly DataProperty HorizontalAlignmentExtensionProperty = DataProperty.Create(
-			DataTypeInstance, "HorizontalAlignment", typeof(HorizontalAlignment), HorizontalAlignment.Left, DataPropertyFlags.Extension);
+			DataTypeInstance, "HorizontalAlignment", Primitives.HorizontalAlignmentDataType.Instance, HorizontalAlignment.Left, DataPropertyFlags.Extension);
 
 		/// <summary>
 		/// How many of the grid's columns an element spans, and by how many it is pushed right, per form factor; -1 takes the smaller form factor's value.
