@@ -39,7 +39,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Bootstrap
 		/// <summary>
 		/// The element's margin inside its column.
 		/// </summary>
-		public static readonly DataProperty MarginExtensionProperty = Extension("Margin", typeof(Thickness), new Thickness(0));
+		public static readonly DataProperty MarginExtensionProperty = DataProperty.Create(DataTypeInstance, "Margin", Primitives.ThicknessDataType.Instance, new Thickness(0), DataPropertyFlags.Extension);
 
 		/// <summary>
 		/// Whether the designer shows an element that its form factor visibility hides.
