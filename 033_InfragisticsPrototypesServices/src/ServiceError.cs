@@ -79,17 +79,18 @@ namespace Infragistics.Prototypes.Services
         ProjectFileIsCorrupted,
         Unexpected,
         Unknown,
-        FilePathNotFound,
         ProjectRequireMigrationToCurrentVersion,
         LicensingError,
         ProjectOrItemMalformed,
-        FileDoesNotExists,
         ProjectMigrationFailed,
         ErrorOpeningDocument,
         FileUnsupportedWithoutLicense,
         ProjectCouldNotBeOpened,
         FileAccess,
         NetworkError,
-        UnlicensedDocumentType
+        UnlicensedDocumentType,
+        // Names that the shell's open handlers give DocumentDoesNotExist.
+        FilePathNotFound = DocumentDoesNotExist,
+        FileDoesNotExists = DocumentDoesNotExist
     }
 }

@@ -36,6 +36,7 @@ namespace System.Windows.Media {
   }
 }
 namespace System.Windows {
+  public class FrameworkElement { }
   public enum TextAlignment { Left, Right, Center, Justify }
   public struct Thickness {
     public Thickness(double u) : this() { Left = Top = Right = Bottom = u; }
@@ -56,4 +57,7 @@ namespace System.Windows {
 }
 namespace System.Windows.Controls {
   public enum Orientation { Horizontal, Vertical }
+}
+namespace System.Windows.Media.Imaging {
+  public class WriteableBitmap { }
 }

@@ -402,6 +402,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                             _shellServices.NotificationServices.WarningPopup(
                                 SR.Error_UnableToUnpackLibraryFile(fileInGlobalFolder.FullName));
                             break;
+                        case ImportResultStatus.PreparedLibraryLoadError:
                         case ImportResultStatus.InvalidDore:
                             _shellServices.NotificationServices.WarningPopup(
                                 SR.Error_InternalLibraryImport(fileInGlobalFolder.FullName));

@@ -15,15 +15,16 @@ namespace Infragistics.Prototypes.Services.ScreenpartLibraries
         LibraryContentIsNewerVersionThanApp,
         PreparedLibraryLoadError,
         ProjectMergeError,
-        Success,
-        DbVersionIncompatible,
-        ProtocolIncompatible,
-        PackEmpty,
-        PackMalformed,
-        PackNotFound,
-        ApplicationError,
         ProjectIsReadonly,
-        InvalidDore,
-        DestinationProjectConflict
+        // Names that the libraries panel gives the outcomes above.
+        Success = Succeed,
+        DbVersionIncompatible = LibraryIsNewerVersionThanApp,
+        ProtocolIncompatible = LibraryContentIsNewerVersionThanApp,
+        PackEmpty = NoScreenpartsFound,
+        PackMalformed = UnpackingError,
+        PackNotFound = NoProjectFileFound,
+        ApplicationError = LoadProjectError,
+        InvalidDore = PrepareLibraryError,
+        DestinationProjectConflict = ProjectMergeError
     }
 }

@@ -7,9 +7,10 @@ namespace Infragistics.Prototypes.Services.Share
     {
         Prototype,
         ScreenpartLibrary,
-        Documents,
-        Screenpart,
-        Library,
-        AppShare
+        // Names that other callers give the two kinds above.
+        Documents = Prototype,
+        Screenpart = ScreenpartLibrary,
+        Library = ScreenpartLibrary,
+        AppShare = Prototype
     }
 }

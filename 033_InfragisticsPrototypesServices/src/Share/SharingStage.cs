@@ -5,15 +5,16 @@ namespace Infragistics.Prototypes.Services.Share
     /// </summary>
     public enum SharingStage
     {
-        CreatingContent,
-        ProcessingContent,
         PackingShare,
         CreatingShareID,
-        CreatingShare,
         UpladingImages,
-        UploadingImages,
-        UploadingFiles,
         UploadingShare,
-        ServerProcessingShare
+        ServerProcessingShare,
+        // Names that the share dialogs give the stages above.
+        CreatingContent = PackingShare,
+        ProcessingContent = ServerProcessingShare,
+        CreatingShare = CreatingShareID,
+        UploadingImages = UpladingImages,
+        UploadingFiles = UploadingShare
     }
 }
