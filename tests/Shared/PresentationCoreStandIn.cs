@@ -61,3 +61,6 @@ namespace System.Windows.Controls {
   public enum Dock { Left, Top, Right, Bottom }
   public enum Orientation { Horizontal, Vertical }
 }
+namespace System.Windows.Media.Imaging {
+  public class WriteableBitmap { }
+}
