@@ -98,8 +98,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		/// </summary>
 		protected override VisitorAction Visit(DataProperty property, object value)
 		{
-			if (IgnoreProperty(property))
-				return VisitorAction.Continue;
+			if (IgnoreProperty(property) || Target == null)
+				return VisitorAction.Skip;
 
 			// We get the value in the target and compare it with the value of source.
 			// If they are different, an operation is created (set) and added to
@@ -313,9 +313,11 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 						AddSet(OperationFactory.Set(null, Source, property, Copy(property, targetValue)));
 					}
 				}
+
+				return VisitorAction.Skip;
 			}
 
-			return VisitorAction.Skip;
+			return VisitorAction.Continue;
 		}
 
 		/// <summary>

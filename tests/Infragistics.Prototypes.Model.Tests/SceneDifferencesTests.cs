@@ -1,0 +1,108 @@
+using System;
+using System.Linq;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Transactions;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Xunit;
+
+namespace Infragistics.Prototypes.Model.Tests
+{
+	public partial class ModelTests
+	{
+		[Fact]
+		public void CopyAStateIntoANewStateOnAnotherButtonsClickAndLoadThePageBack()
+		{
+			// As in AddAStateOnAButtonsClick...: buttons Red and Blue and a label; a state on Red's Click where the label says
+			// "Red it is". Then, editing the first state, a new state on Blue's Click copied from it (SceneEditorServices.CopyScene:
+			// UpdateInteraction -> AddNewSceneCopiedFrom).
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().Single();
+			Action<Action> inTransaction = action =>
+			{
+				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
+				{
+					action();
+					transaction.CommitChanges();
+				}
+			};
+			Button red = new Button { Text = "Red" }, blue = new Button { Text = "Blue" };
+			inTransaction(() =>
+			{
+				editor.SceneView.Content.Layers[0].Add(red);
+				editor.SceneView.Content.Layers[0].Add(blue);
+				editor.SceneView.Content.Layers[0].Add(new Label { Text = "No colour" });
+			});
+			Scene redChosen = null;
+			inTransaction(() =>
+			{
+				redChosen = editor.AddNewScene(red, Control.ClickEvent, null, null, 0, "Red chosen");
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, red, Control.ClickEvent), redChosen.KeyFrames[0]);
+			});
+			inTransaction(() => labelIn(editor.SceneView).Text = "Red it is");
+			editor.EditScene(page.Scenes[0]);
+			Scene copied = null;
+			inTransaction(() =>
+			{
+				copied = editor.AddNewSceneCopiedFrom(blue, Control.ClickEvent, null, redChosen, null, 0, null, true);
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, blue, Control.ClickEvent), copied.KeyFrames[0]);
+			});
+			Assert.Equal("Red it is", labelIn(editor.SceneView).Text);
+			editor.Dispose();
+
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			var graph = new SceneGraph(copy);
+			Assert.Equal("Red it is", labelIn(graph.GetViewAtScene(copy.Scenes.Single(s => s.Id == copied.Id))).Text);
+			Assert.Equal("No colour", labelIn(graph.GetViewAtScene(copy.Scenes[0])).Text);
+		}
+
+		[Fact]
+		public void DeleteAStateButNotItsChildState()
+		{
+			// A state on the first button's Click where the label says "Parent", and in it a child state on the second
+			// button's Click where the label says "Child"; then, from the states explorer, the parent state deleted without
+			// its child (RemoveScenes(list, false), which rebases the child on the first state).
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().Single();
+			Action<Action> inTransaction = action =>
+			{
+				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
+				{
+					action();
+					transaction.CommitChanges();
+				}
+			};
+			inTransaction(() =>
+			{
+				editor.SceneView.Content.Layers[0].Add(new Button());
+				editor.SceneView.Content.Layers[0].Add(new Button());
+				editor.SceneView.Content.Layers[0].Add(new Label { Text = "Initial" });
+			});
+			var states = new[] { "Parent", "Child" }.Select((title, i) =>
+			{
+				var button = editor.SceneView.Content.Layers[0].Children.OfType<Button>().ElementAt(i);
+				Scene state = null;
+				inTransaction(() =>
+				{
+					state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0, title);
+					editor.Flush();
+					editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
+				});
+				inTransaction(() => labelIn(editor.SceneView).Text = title);
+				return state;
+			}).ToArray();
+			inTransaction(() => editor.RemoveScenes(new[] { states[0] }, false));
+
+			Assert.Equal(new[] { "Initial", "Child" }, page.Scenes.Select(s => s.Title));
+			Assert.Equal("Child", labelIn(editor.ScenesGraph.GetViewAtScene(states[1])).Text);
+		}
+	}
+}
