@@ -30,36 +30,71 @@ namespace Infragistics.Prototypes.Model.Tests
 					transaction.CommitChanges();
 				}
 			};
-			Button red = new Button { Text = "Red" }, blue = new Button { Text = "Blue" };
+			Func<string, Button> button = text => editor.SceneView.Content.Layers[0].Children.OfType<Button>().Single(b => b.Text == text);
 			inTransaction(() =>
 			{
-				editor.SceneView.Content.Layers[0].Add(red);
-				editor.SceneView.Content.Layers[0].Add(blue);
+				editor.SceneView.Content.Layers[0].Add(new Button { Text = "Red" });
+				editor.SceneView.Content.Layers[0].Add(new Button { Text = "Blue" });
 				editor.SceneView.Content.Layers[0].Add(new Label { Text = "No colour" });
 			});
 			Scene redChosen = null;
 			inTransaction(() =>
 			{
-				redChosen = editor.AddNewScene(red, Control.ClickEvent, null, null, 0, "Red chosen");
+				redChosen = editor.AddNewScene(button("Red"), Control.ClickEvent, null, null, 0, "Red chosen");
 				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, red, Control.ClickEvent), redChosen.KeyFrames[0]);
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button("Red"), Control.ClickEvent), redChosen.KeyFrames[0]);
 			});
 			inTransaction(() => labelIn(editor.SceneView).Text = "Red it is");
 			editor.EditScene(page.Scenes[0]);
 			Scene copied = null;
 			inTransaction(() =>
 			{
-				copied = editor.AddNewSceneCopiedFrom(blue, Control.ClickEvent, null, redChosen, null, 0, null, true);
+				copied = editor.AddNewSceneCopiedFrom(button("Blue"), Control.ClickEvent, null, redChosen, null, 0, null, true);
 				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, blue, Control.ClickEvent), copied.KeyFrames[0]);
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button("Blue"), Control.ClickEvent), copied.KeyFrames[0]);
 			});
 			Assert.Equal("Red it is", labelIn(editor.SceneView).Text);
 			editor.Dispose();
 
 			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
 			var graph = new SceneGraph(copy);
-			Assert.Equal("Red it is", labelIn(graph.GetViewAtScene(copy.Scenes.Single(s => s.Id == copied.Id))).Text);
+			Assert.Same(copy.Scenes[2], graph.GetTransitionsFrom(copy.Scenes[0]).Single(t => t.Trigger == button("Blue").Id).TargetScene);
+			Assert.Equal("Red it is", labelIn(graph.GetViewAtScene(copy.Scenes[2])).Text);
 			Assert.Equal("No colour", labelIn(graph.GetViewAtScene(copy.Scenes[0])).Text);
+		}
+
+		[Fact]
+		public void CopyAListWhoseItemsWereEditedInPlaceAndReadItBackAsPasteDoes()
+		{
+			// A list whose item template holds a label, with two items; in the designer the first item gets a label of its
+			// own and the second item's label another text, each edited in place (one transaction each).
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			Action<Action> inTransaction = action =>
+			{
+				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
+				{
+					action();
+					transaction.CommitChanges();
+				}
+			};
+			var list = new List();
+			((ListItemContent)list.Template.Content).Content.Children.Add(new Label { Text = "Template" });
+			list.Items.Add((ListItem)list.CreateTemplatedItem());
+			list.Items.Add((ListItem)list.CreateTemplatedItem());
+			inTransaction(() => editor.SceneView.Content.Layers[0].Add(list));
+			Func<List, int, Panel> itemIn = (l, i) => ((ListItemContent)((SharedPart)l.Items[i].Content).Instance).Content;
+			inTransaction(() => itemIn(list, 0).Children.Add(new Label { Text = "Own" }));
+			inTransaction(() => itemIn(list, 1).Children.OfType<Label>().Single().Text = "Second");
+
+			// As ViewClipboardServices.Copy: the scene editor's copy of the list, saved as the clipboard's text; read back as
+			// Paste reads it, each item of the copy shows its own content.
+			var text = DataXmlWriter.SaveToString(new DataCollection<Control>(new CopyPasteEditor(editor).Copy(new Control[] { list })), new DataXmlWriterSettings());
+			var copy = (List)DataXmlReader.LoadFromString<DataCollection<Control>>(text).Single();
+			foreach (var item in copy.Items) ((SharedPart)item.Content).ApplyTemplate();
+			Assert.Equal(new[] { "Template", "Own" }, itemIn(copy, 0).Children.OfType<Label>().Select(l => l.Text));
+			Assert.Equal(new[] { "Second" }, itemIn(copy, 1).Children.OfType<Label>().Select(l => l.Text));
 		}
 
 		[Fact]
