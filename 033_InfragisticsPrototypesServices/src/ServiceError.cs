@@ -79,10 +79,7 @@ namespace Infragistics.Prototypes.Services
         ProjectFileIsCorrupted,
         Unexpected,
         Unknown,
-        ProjectRequireMigrationToCurrentVersion,
-        LicensingError,
         ProjectOrItemMalformed,
-        ProjectMigrationFailed,
         ErrorOpeningDocument,
         FileUnsupportedWithoutLicense,
         ProjectCouldNotBeOpened,
@@ -91,6 +88,11 @@ namespace Infragistics.Prototypes.Services
         UnlicensedDocumentType,
         // Names that the shell's open handlers give DocumentDoesNotExist.
         FilePathNotFound = DocumentDoesNotExist,
-        FileDoesNotExists = DocumentDoesNotExist
+        FileDoesNotExists = DocumentDoesNotExist,
+        // The shell's open handler's names for the failures the services raise: a project left at its older
+        // version, a document (project too) whose migration failed, a screen part opened without the license.
+        ProjectRequireMigrationToCurrentVersion = ProjectVersionMigrationRequired,
+        ProjectMigrationFailed = DocumentMigrationFailed,
+        LicensingError = UnlicensedDocumentType
     }
 }
