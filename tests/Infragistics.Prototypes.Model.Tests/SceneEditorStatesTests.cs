@@ -4,6 +4,7 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Xunit;
 
@@ -48,6 +49,11 @@ namespace Infragistics.Prototypes.Model.Tests
 			undo.Redo();
 			Assert.Equal(new[] { "More", "Shipping: 2 days" }, texts(editor.SceneView));
 			Assert.Equal(new[] { "More", "Shipping: 2 days" }, texts(new SceneGraph(page).GetViewAtScene(expanded)));
+
+			// Expanded deleted from the states explorer (OnStateDeleted -> RemoveScenesAndTransitions(its owner transition, false)):
+			// the button's Click no longer leads anywhere in the editor's view.
+			inTransaction(() => editor.RemoveSceneAndTransitions(editor.ScenesGraph.GetTransitionsTo(expanded).Where(t => t.IsOwnerTransition).ToList(), false));
+			Assert.Null(Commands.GetCommand(editor.SceneView.Content.Layers[0].Children.OfType<Button>().Single(), Control.ClickEvent, null, false));
 		}
 	}
 }
