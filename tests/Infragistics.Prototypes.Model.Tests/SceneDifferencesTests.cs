@@ -139,5 +139,58 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal(new[] { "Initial", "Child" }, page.Scenes.Select(s => s.Title));
 			Assert.Equal("Child", labelIn(editor.ScenesGraph.GetViewAtScene(states[1])).Text);
 		}
+
+		[Fact]
+		public void SwitchAButtonsInteractionToAStateWithAutoRevertOnThenOff()
+		{
+			// A button and a label, and two states besides the first, on the button's Click and Double-click, where the label
+			// says "One" and "Two". Then, as the interaction editor's "switch to state" (SceneEditorServices.SwitchToScene ->
+			// UpdateInteraction), the Click switches to "Two" with auto-revert on, the first state's label is edited, and the
+			// Click switches back to "One" with auto-revert off.
+			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var undo = DataTransactions.CreateUndoManager();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().Single();
+			Func<Button> button = () => editor.SceneView.Content.Layers[0].Children.OfType<Button>().Single();
+			Action<Action> inTransaction = action =>
+			{
+				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
+				{
+					action();
+					transaction.CommitChanges();
+				}
+			};
+			inTransaction(() => { editor.SceneView.Content.Layers[0].Add(new Button()); editor.SceneView.Content.Layers[0].Add(new Label { Text = "Initial" }); });
+			var states = new[] { Control.ClickEvent, Control.DoubleClickEvent }.Select((dataEvent, i) =>
+			{
+				Scene state = null;
+				inTransaction(() => { state = editor.AddNewScene(button(), dataEvent, null, null, 0, i == 0 ? "One" : "Two"); editor.Flush();
+					editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button(), dataEvent), state.KeyFrames[0]); });
+				inTransaction(() => labelIn(editor.SceneView).Text = state.Title);
+				editor.EditScene(page.Scenes[0]);
+				return state;
+			}).ToArray();
+			Action<Scene, DataEvent> switchTo = (state, autoRevert) => inTransaction(() =>
+			{
+				var old = editor.GetTransition(editor.CurrentScene, button(), Control.ClickEvent);
+				editor.RemoveCommand(button(), Control.ClickEvent, null);
+				editor.AddSwitchToScene(button(), Control.ClickEvent, null, state, autoRevert, -1);
+				editor.UpdateReplacedCommand(button(), Control.ClickEvent, null, old);
+				editor.Flush();
+			});
+			switchTo(states[1], Control.ClickEvent);
+			inTransaction(() => labelIn(editor.SceneView).Text = "Start");
+			switchTo(states[0], null);
+			while (undo.CanUndo) undo.Undo();
+			while (undo.CanRedo) undo.Redo();
+			Assert.Equal("Start", labelIn(editor.SceneView).Text);
+			editor.Dispose();
+
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			var graph = new SceneGraph(copy);
+			var click = graph.GetTransition(copy.Scenes[0], button().Id, Control.ClickEvent);
+			Assert.True(click.TargetScene == copy.Scenes[1] && click.AutoRevertEvent == null);
+			Assert.Equal(new[] { "Start", "One", "Two" }, copy.Scenes.Select(s => labelIn(graph.GetViewAtScene(s)).Text));
+		}
 	}
 }
