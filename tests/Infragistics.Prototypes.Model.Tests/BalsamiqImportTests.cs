@@ -44,7 +44,7 @@ namespace Infragistics.Prototypes.Model.Tests
 
 			// As ShellServices.LoadImportedFile (WPF, so not called here): a new screen as ViewDocumentServices.CreateEmptyPage
 			// makes it, its scene editor, the matching format's LoadFromFile, and the controls added in UpdateViewObject.
-			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var page = NewPage();
 			var sceneEditor = SceneEditor.Create(page);
 			var format = factory.Get<IFormatServices>().GetMatching(File.ReadAllText(fileName)).First();
 			var importedObjects = format.LoadFromFile(fileName, new Dimensions(sceneEditor.View.Content.Width, sceneEditor.View.Content.Height));

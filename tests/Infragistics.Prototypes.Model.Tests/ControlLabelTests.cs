@@ -20,14 +20,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
 			var button = editor.SceneView.GetObjects().OfType<Button>().Single();
 			var labels = editor.SceneView.Content.Layers[0].Children.Select(c => ViewElementModel.ControlLabel.Bind(c)).ToList();
-			System.Action<System.Action> inTransaction = action =>
-			{
-				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
-				{
-					action();
-					transaction.CommitChanges();
-				}
-			};
+			System.Action<System.Action> inTransaction = InTransaction(editor);
 
 			// The button's text edited in place, then undone; the button renamed (SceneEditorServices.UpdateElementName), then undone.
 			inTransaction(() => button.Text = "Pay now");

@@ -15,7 +15,7 @@ namespace Infragistics.Prototypes.Model.Tests
 		{
 			// As 022's designer, each gesture one transaction: a button navigating to another screen, a check box going to a
 			// new state, a plain label, and a button whose navigate interaction was removed again (RemoveInteraction).
-			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var page = NewPage();
 			var undo = DataTransactions.CreateUndoManager();
 			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
 			var controls = new Control[] { new Button(), new CheckBox(), new Label(), new Button() };

@@ -43,6 +43,25 @@ namespace Infragistics.Prototypes.Model.Tests
 			_output = output;
 		}
 
+		// An empty page as 022's ViewDocumentServices.CreateEmptyPage makes it.
+		static Page NewPage()
+		{
+			return new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+		}
+
+		// Runs one gesture in one undo transaction of the editor, as the designer's ExecuteInsideTransaction does.
+		static Action<Action> InTransaction(SceneEditor editor)
+		{
+			return action =>
+			{
+				using (var transaction = editor.DataUndoManager.BeginTransaction("Edit", editor.TransactionManager))
+				{
+					action();
+					transaction.CommitChanges();
+				}
+			};
+		}
+
 		[Fact]
 		public void AddAFlowWithStepsAndConnectors()
 		{
@@ -105,18 +124,11 @@ namespace Infragistics.Prototypes.Model.Tests
 			// undo (SceneEditorServices.OpenAndValidateDocument); each gesture is one transaction (ExecuteInsideTransaction):
 			// a button and a label dropped on the page, a new state on the button's Click (UpdateInteraction -> AddNew ->
 			// AddNewScene, then SetNextEditedScene), the label's text set in that state.
-			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var page = NewPage();
 			var undo = DataTransactions.CreateUndoManager();
 			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
 			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().Single();
-			Action<Action> inTransaction = action =>
-			{
-				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
-				{
-					action();
-					transaction.CommitChanges();
-				}
-			};
+			Action<Action> inTransaction = InTransaction(editor);
 			var button = new Button();
 			inTransaction(() =>
 			{
@@ -273,16 +285,8 @@ namespace Infragistics.Prototypes.Model.Tests
 			var partFile = new Files.File { Name = "Part.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Part.screenpart") };
 			var partRef = repository.Create(partFile, RepositoryOptions.Detached, ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "orig" } } }));
 			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
-			var undo = DataTransactions.CreateUndoManager();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
-			Action<Action> inTransaction = action =>
-			{
-				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
-				{
-					action();
-					transaction.CommitChanges();
-				}
-			};
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			Action<Action> inTransaction = InTransaction(editor);
 			var button = new Button();
 			inTransaction(() => editor.SceneView.Content.Layers[0].Add(button));
 			Scene state = null;

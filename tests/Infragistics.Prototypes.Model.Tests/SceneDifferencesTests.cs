@@ -18,18 +18,10 @@ namespace Infragistics.Prototypes.Model.Tests
 			// As in AddAStateOnAButtonsClick...: buttons Red and Blue and a label; a state on Red's Click where the label says
 			// "Red it is". Then, editing the first state, a new state on Blue's Click copied from it (SceneEditorServices.CopyScene:
 			// UpdateInteraction -> AddNewSceneCopiedFrom).
-			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
-			var undo = DataTransactions.CreateUndoManager();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			var page = NewPage();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), null);
 			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().Single();
-			Action<Action> inTransaction = action =>
-			{
-				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
-				{
-					action();
-					transaction.CommitChanges();
-				}
-			};
+			Action<Action> inTransaction = InTransaction(editor);
 			Func<string, Button> button = text => editor.SceneView.Content.Layers[0].Children.OfType<Button>().Single(b => b.Text == text);
 			inTransaction(() =>
 			{
@@ -69,16 +61,8 @@ namespace Infragistics.Prototypes.Model.Tests
 			// A list whose item template holds a label, with two items; in the designer the first item gets a label of its
 			// own and the second item's label another text, each edited in place (one transaction each).
 			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
-			var undo = DataTransactions.CreateUndoManager();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
-			Action<Action> inTransaction = action =>
-			{
-				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
-				{
-					action();
-					transaction.CommitChanges();
-				}
-			};
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), null);
+			Action<Action> inTransaction = InTransaction(editor);
 			var list = new List();
 			((ListItemContent)list.Template.Content).Content.Children.Add(new Label { Text = "Template" });
 			list.Items.Add((ListItem)list.CreateTemplatedItem());
@@ -103,18 +87,10 @@ namespace Infragistics.Prototypes.Model.Tests
 			// A state on the first button's Click where the label says "Parent", and in it a child state on the second
 			// button's Click where the label says "Child"; then, from the states explorer, the parent state deleted without
 			// its child (RemoveScenes(list, false), which rebases the child on the first state).
-			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
-			var undo = DataTransactions.CreateUndoManager();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
+			var page = NewPage();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), null);
 			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().Single();
-			Action<Action> inTransaction = action =>
-			{
-				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
-				{
-					action();
-					transaction.CommitChanges();
-				}
-			};
+			Action<Action> inTransaction = InTransaction(editor);
 			inTransaction(() =>
 			{
 				editor.SceneView.Content.Layers[0].Add(new Button());
@@ -147,19 +123,12 @@ namespace Infragistics.Prototypes.Model.Tests
 			// says "One" and "Two". Then, as the interaction editor's "switch to state" (SceneEditorServices.SwitchToScene ->
 			// UpdateInteraction), the Click switches to "Two" with auto-revert on, the first state's label is edited, and the
 			// Click switches back to "One" with auto-revert off.
-			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var page = NewPage();
 			var undo = DataTransactions.CreateUndoManager();
 			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
 			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().Single();
 			Func<Button> button = () => editor.SceneView.Content.Layers[0].Children.OfType<Button>().Single();
-			Action<Action> inTransaction = action =>
-			{
-				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
-				{
-					action();
-					transaction.CommitChanges();
-				}
-			};
+			Action<Action> inTransaction = InTransaction(editor);
 			inTransaction(() => { editor.SceneView.Content.Layers[0].Add(new Button()); editor.SceneView.Content.Layers[0].Add(new Label { Text = "Initial" }); });
 			var states = new[] { Control.ClickEvent, Control.DoubleClickEvent }.Select((dataEvent, i) =>
 			{

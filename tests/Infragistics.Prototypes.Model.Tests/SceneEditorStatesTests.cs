@@ -17,17 +17,10 @@ namespace Infragistics.Prototypes.Model.Tests
 		{
 			// As 022's designer (see AddAStateOnAButtonsClick...): a "More" button, a state "Expanded" on its Click as
 			// SceneEditorServices.UpdateInteraction adds it, a label added in that state, the base state edited and Expanded again.
-			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { Title = "Initial", KeyFrames = { new KeyFrame() } } } };
+			var page = NewPage();
 			var undo = DataTransactions.CreateUndoManager();
 			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, null);
-			Action<Action> inTransaction = action =>
-			{
-				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
-				{
-					action();
-					transaction.CommitChanges();
-				}
-			};
+			Action<Action> inTransaction = InTransaction(editor);
 			Func<View, string[]> texts = view => view.Content.Layers[0].Children.Select(c => (c as Label)?.Text ?? ((Button)c).Text).ToArray();
 			var button = new Button { Text = "More" };
 			inTransaction(() => editor.SceneView.Content.Layers[0].Add(button));

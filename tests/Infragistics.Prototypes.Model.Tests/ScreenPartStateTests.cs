@@ -101,16 +101,8 @@ namespace Infragistics.Prototypes.Model.Tests
 			var part = ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "Banner closed" } } });
 			var partRef = repository.Create(new Files.File { Name = "Banner.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Banner.screenpart") }, RepositoryOptions.Detached, part);
 			var page = new Page { Content = new Content { Layers = { new Layer(), new AnnotationsLayer() } }, Scenes = { new Scene { KeyFrames = { new KeyFrame() } } } };
-			var undo = DataTransactions.CreateUndoManager();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), undo, () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
-			Action<Action> inTransaction = action =>
-			{
-				using (var transaction = undo.BeginTransaction("Edit", editor.TransactionManager))
-				{
-					action();
-					transaction.CommitChanges();
-				}
-			};
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			Action<Action> inTransaction = InTransaction(editor);
 			var button = new Button();
 			inTransaction(() =>
 			{
