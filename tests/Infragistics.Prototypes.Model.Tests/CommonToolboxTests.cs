@@ -67,6 +67,19 @@ namespace Infragistics.Prototypes.Model.Tests
 		}
 
 		[Fact]
+		public void TheIOSPacksOfferTheRectangleAndThePolyline()
+		{
+			// 055's Module hands its generic controls, the shapes among them, to both iOS packs of PackManager; 022's
+			// UIElementsToolbox lists IOSControls and IOS7Controls, which keep a type whose design metadata says DisplayInToolbox.
+			var shapes = new[] { Line.DataTypeInstance, Rectangle.DataTypeInstance, Ellipse.DataTypeInstance, Polyline.DataTypeInstance };
+			var packs = new PackManager();
+			packs.AddiOSControls(shapes);
+			packs.AddiOS7Controls(shapes);
+			Assert.Equal(shapes, packs.IOSControls);
+			Assert.Equal(shapes, packs.IOS7Controls);
+		}
+
+		[Fact]
 		public void PlaceSixControlsOnAResponsiveScreenAndLoadThePageBack()
 		{
 			// A responsive screen as 022 ResponsiveServices sees one: the Browser device, a BootstrapBox in the root layer.

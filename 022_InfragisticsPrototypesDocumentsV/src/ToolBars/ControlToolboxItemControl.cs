@@ -58,7 +58,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                 // give the theme framework controls a chance to tweak their defaults based on the current theme
                 if (services is ViewDesignerServices viewDesignerServices)
                 {
-                    designDefaultSize = viewDesignerServices.CurrentThemeServices.InitializeControl(_model, designDefaultSize, viewServices.View.Device, viewServices.SceneEditorServices.CurrentView.Content.Viewbox.ActualSize, ViewDesignSurface.InsertKind.ToolboxDragAndDrop);
+                    designDefaultSize = viewDesignerServices.ControlInitializingServices.InitializeControl(_model, designDefaultSize, viewServices.View.CurrentDevice, viewServices.View.Device, viewServices.SceneEditorServices.CurrentView.Content.Viewbox.ActualSize, ViewDesignSurface.InsertKind.ToolboxDragAndDrop, viewServices.LastUsedFont, viewServices.ResponsiveServices.IsResponsiveEnabled);
                 }
 
                 var renderedObjects = new List<RenderedObject>();
@@ -143,7 +143,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                     controlMetadata.LoadDefault(current);
                 }
 
-                services.CurrentThemeServices.SetDefaultColors(current);
+                services.ControlInitializingServices.SetDefaultColors(current);
 
                 FrameworkElement modelCanvasVisual;
                 // Recursion allows nested composites; the children's size comes from the

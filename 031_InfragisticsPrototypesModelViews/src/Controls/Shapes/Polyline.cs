@@ -46,6 +46,21 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             SegmentsProperty = DataProperty.Create(DataTypeInstance, "Segments", typeof(DataCollection<Segment>));
             IsClosedProperty = DataProperty.Create(DataTypeInstance, "IsClosed", typeof(bool), false, DataPropertyFlags.None);
 
+            DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
+
+            var designMetadata = new Design.ControlDesignMetadata {
+                Width = 100, Height = 100,
+                Index = 8,
+                Category = Design.ControlCategory.Shapes,
+                ControlName = "Polyline"
+            };
+            designMetadata.SearchTerms.Capacity = 4;
+            designMetadata.SearchTerms.Add("Polyline");
+            designMetadata.SearchTerms.Add("Pen");
+            designMetadata.SearchTerms.Add("Draw");
+            designMetadata.SearchTerms.Add("Shape");
+            DataObjectImpl.AddMetadata(DataTypeInstance, designMetadata);
+
             DataObjectImpl.SetMetadataCapacity(ThicknessProperty, 1);
             DataObjectImpl.AddMetadata(ThicknessProperty, new Design.PropertyDesignMetadata { Description = SR.BorderThickness });
         }

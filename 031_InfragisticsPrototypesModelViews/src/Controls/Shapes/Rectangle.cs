@@ -1,5 +1,6 @@
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
+using Infragistics.Prototypes.Model.Views.Design;
 using Infragistics.Prototypes.Model.Views.Primitives;
 
 
@@ -35,6 +36,21 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
                 );
             ThicknessProperty = DataProperty.Create(DataTypeInstance, "Thickness", ThicknessDataType.Instance, new System.Windows.Thickness(1), DataPropertyFlags.None);
             CornerRadiusProperty = DataProperty.Create(DataTypeInstance, "CornerRadius", CornerRadiusDataType.Instance, new System.Windows.CornerRadius(), DataPropertyFlags.None);
+
+            DataObjectImpl.SetMetadataCapacity(DataTypeInstance, 1);
+
+            var designMetadata = new ControlDesignMetadata {
+                Width = 100, Height = 100,
+                Index = 3,
+                Category = ControlCategory.Shapes,
+                ControlName = "Rectangle"
+            };
+            designMetadata.SearchTerms.Capacity = 4;
+            designMetadata.SearchTerms.Add("Rectangle");
+            designMetadata.SearchTerms.Add("Square");
+            designMetadata.SearchTerms.Add("Box");
+            designMetadata.SearchTerms.Add("Shape");
+            DataObjectImpl.AddMetadata(DataTypeInstance, designMetadata);
         }
 
         public Rectangle()
