@@ -1,12 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using Infragistics.Models.Data;
 using Infragistics.Models.Data.Adapters;
-using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Impl.Repository;
@@ -31,7 +33,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			"</controls></mockup>";
 
 		[Fact]
-		public void ImportABalsamiqMockupIntoANewScreenThenSaveLoadAndPlayIt()
+		public void ImportABalsamiqMockupIntoANewScreenThenAddAStateOnItsButtonReopenAndPlayIt()
 		{
 			// As 034's AppInitializer: the format services bound, then the mockup reader registered by its module.
 			var factory = new DependenciesFactory();
@@ -43,31 +45,57 @@ namespace Infragistics.Prototypes.Model.Tests
 			File.WriteAllText(fileName, LoginMockup);
 
 			// As ShellServices.LoadImportedFile (WPF, so not called here): a new screen as ViewDocumentServices.CreateEmptyPage
-			// makes it, its scene editor, the matching format's LoadFromFile, and the controls added in UpdateViewObject.
+			// makes it, its scene editor, the matching format's LoadFromFile, and the controls added to the editor's scene
+			// view in one committed transaction of its TransactionManager: the start state's Add operations.
 			var page = NewPage();
 			var sceneEditor = SceneEditor.Create(page);
 			var format = factory.Get<IFormatServices>().GetMatching(File.ReadAllText(fileName)).First();
 			var importedObjects = format.LoadFromFile(fileName, new Dimensions(sceneEditor.View.Content.Width, sceneEditor.View.Content.Height));
-			sceneEditor.UpdateViewObject(sceneEditor.SceneView.Content,
-				(sceneContent) => {
-					foreach (var importedObject in importedObjects) {
-						sceneContent.Layers[0].Add(((Control)importedObject).Clone(true));
-					}
-				});
+			using (var transaction = sceneEditor.TransactionManager.BeginTransaction())
+			{
+				foreach (var importedObject in importedObjects)
+				{
+					sceneEditor.SceneView.Content.Layers[0].Add((Control)importedObject);
+				}
+				transaction.CommitChanges();
+			}
 			var kinds = new[] { typeof(Label), typeof(TextBox), typeof(CheckBox), typeof(ComboBox), typeof(ListBox), typeof(Image), typeof(Link), typeof(Button), typeof(Tree), typeof(OptionGroup) };
 			Assert.Equal(kinds, sceneEditor.SceneView.Content.Layers[0].Children.Select(c => c.GetType()));
 
-			// Saved, loaded and played as the preview plays a screen from its first state.
+			// Saved and reopened as the designer opens a screen; a state on the imported button's Click and the imported
+			// label's text set in it (as AddAStateOnAButtonsClickSetALabelsTextInItAndLoadThePageBack), saved and reopened again.
 			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
-			ViewHost.Attach(copy, new RepositoryViewContext(new MemoryRepositoryServices(null)));
-			SceneManager.GoTo(copy.DefaultScene.Id, copy, true, true);
-			var played = copy.Content.Layers[0].Children;
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(copy), DataTransactions.CreateUndoManager(), null);
+			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().First();
+			var button = editor.SceneView.Content.Layers[0].Children.OfType<Button>().Single();
+			InTransaction(editor)(() =>
+			{
+				var state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
+			});
+			InTransaction(editor)(() => labelIn(editor.SceneView).Text = "Signed in");
+			editor.Dispose();
+			var xml = DataXmlWriter.SaveToString(copy, new DataXmlWriterSettings());
+			var reopened = SceneEditor.WithUndoSupport(new DataDocument(DataXmlReader.LoadFromString<Page>(xml)), DataTransactions.CreateUndoManager(), null);
+			Assert.Empty(reopened.ScenesGraph.GetInvalidOperations());
+			Assert.NotNull(Commands.GetCommand(reopened.SceneView.Content.Layers[0].Children.OfType<Button>().Single(), Control.ClickEvent, null, false));
+			reopened.EditScene(reopened.View.Scenes[1]);
+			Assert.Equal("Signed in", labelIn(reopened.SceneView).Text);
+
+			// Played as the preview plays a screen: from its first state, then the button's state.
+			var preview = DataXmlReader.LoadFromString<Page>(xml);
+			ViewHost.Attach(preview, new RepositoryViewContext(new MemoryRepositoryServices(null)));
+			SceneManager.GoTo(preview.DefaultScene.Id, preview, true, true);
+			var played = preview.Content.Layers[0].Children;
 			Assert.Equal(kinds, played.Select(c => c.GetType()));
 			Assert.True(played.OfType<CheckBox>().Single().IsChecked);
 			Assert.Equal(new[] { "French", "German" }, played.OfType<ComboBox>().Single().Items.Select(i => i.Text));
 			Assert.Equal(new[] { "Recent", "Favorites", "Archive" }, played.OfType<ListBox>().Single().Items.Select(i => i.Text));
 			Assert.Equal("Report", played.OfType<Tree>().Single().Items[0].Children.Single().Text);
 			Assert.Equal(new[] { "Email", "Phone" }, played.OfType<OptionGroup>().Single().Items.Select(i => i.Text));
+			SceneManager.GoTo(preview.Scenes[1].Id, preview, true, true);
+			Assert.Equal("Signed in", labelIn(preview).Text);
 		}
 	}
 }

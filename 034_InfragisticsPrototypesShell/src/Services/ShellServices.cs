@@ -15,7 +15,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Clone;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Documents.Views;
 using Infragistics.Prototypes.Extensions;
@@ -1752,13 +1751,13 @@ namespace Infragistics.Prototypes.Shell.Services {
 					var format = this._formatServices.GetMatching(imported).First();
 					var importedObjects = format.LoadFromFile(originalName, new Dimensions(sceneEditor.View.Content.Width, sceneEditor.View.Content.Height));
 
-					sceneEditor.UpdateViewObject(sceneEditor.SceneView.Content,
-						(sceneContent) => {
-							// Runs on the view copy, then on the scene object: each run adds its own copy.
-							foreach (var importedObject in importedObjects) {
-								sceneContent.Layers[0].Add(((Infragistics.Prototypes.Model.Views.Control)importedObject).Clone(true));
-							}
-						});
+					// Added in one committed transaction, so the start state records them as its Add operations.
+					using (var transaction = sceneEditor.TransactionManager.BeginTransaction()) {
+						foreach (var importedObject in importedObjects) {
+							sceneEditor.SceneView.Content.Layers[0].Add((Infragistics.Prototypes.Model.Views.Control)importedObject);
+						}
+						transaction.CommitChanges();
+					}
 
 					// This assumes the new view is the active document once OpenAndActivate
 					// succeeds; it marks that document as modified.
