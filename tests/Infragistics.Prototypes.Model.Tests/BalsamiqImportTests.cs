@@ -32,6 +32,10 @@ namespace Infragistics.Prototypes.Model.Tests
 			"<control controlID=\"9\" controlTypeID=\"com.balsamiq.mockups::RadioButtonGroup\" x=\"240\" y=\"265\" w=\"-1\" h=\"-1\" measuredW=\"80\" measuredH=\"42\" zOrder=\"9\"><controlProperties><text>%28o%29%20Email%0A%28%20%29%20Phone</text></controlProperties></control>" +
 			"</controls></mockup>";
 
+		// Kinds left at their default text, for which the mockup writes no <text>.
+		private static readonly string[] DefaultTextKinds = { "Button", "Label", "Title", "SubTitle", "TextInput", "CheckBox", "Link", "List", "ComboBox", "Tree", "DataGrid", "RadioButton", "RadioButtonGroup",
+			"CheckBoxGroup", "MultilineButton", "ButtonBar", "TabBar", "VerticalTabBar", "LinkBar", "BreadCrumbs", "MenuBar", "Accordion", "Alert", "TitleWindow", "FieldSet", "Tooltip", "HCurly", "VCurly" };
+
 		[Fact]
 		public void ImportABalsamiqMockupIntoANewScreenThenAddAStateOnItsButtonReopenAndPlayIt()
 		{
@@ -42,7 +46,8 @@ namespace Infragistics.Prototypes.Model.Tests
 			factory.Bind<IEnvironmentServices>().To(null);
 			Formats.Balsamiq.Module.RegisterModule(factory);
 			var fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bmml");
-			File.WriteAllText(fileName, LoginMockup);
+			File.WriteAllText(fileName, LoginMockup.Replace("</controls>", string.Concat(DefaultTextKinds.Select((kind, i) => "<control controlID=\"" + (10 + i) +
+				"\" controlTypeID=\"com.balsamiq.mockups::" + kind + "\" x=\"20\" y=\"320\" w=\"150\" h=\"100\" measuredW=\"150\" measuredH=\"100\" zOrder=\"" + (10 + i) + "\" />")) + "</controls>"));
 
 			// As ShellServices.LoadImportedFile (WPF, so not called here): a new screen as ViewDocumentServices.CreateEmptyPage
 			// makes it, its scene editor, the matching format's LoadFromFile, and the controls added to the editor's scene
@@ -60,14 +65,15 @@ namespace Infragistics.Prototypes.Model.Tests
 				transaction.CommitChanges();
 			}
 			var kinds = new[] { typeof(Label), typeof(TextBox), typeof(CheckBox), typeof(ComboBox), typeof(ListBox), typeof(Image), typeof(Link), typeof(Button), typeof(Tree), typeof(OptionGroup) };
-			Assert.Equal(kinds, sceneEditor.SceneView.Content.Layers[0].Children.Select(c => c.GetType()));
+			Assert.Equal(kinds, sceneEditor.SceneView.Content.Layers[0].Children.Take(kinds.Length).Select(c => c.GetType()));
+			Assert.Equal(kinds.Length + DefaultTextKinds.Length, sceneEditor.SceneView.Content.Layers[0].Children.Count);
 
 			// Saved and reopened as the designer opens a screen; a state on the imported button's Click and the imported
 			// label's text set in it (as AddAStateOnAButtonsClickSetALabelsTextInItAndLoadThePageBack), saved and reopened again.
 			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
 			var editor = SceneEditor.WithUndoSupport(new DataDocument(copy), DataTransactions.CreateUndoManager(), null);
 			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().First();
-			var button = editor.SceneView.Content.Layers[0].Children.OfType<Button>().Single();
+			var button = editor.SceneView.Content.Layers[0].Children.OfType<Button>().First();
 			InTransaction(editor)(() =>
 			{
 				var state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
@@ -79,7 +85,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			var xml = DataXmlWriter.SaveToString(copy, new DataXmlWriterSettings());
 			var reopened = SceneEditor.WithUndoSupport(new DataDocument(DataXmlReader.LoadFromString<Page>(xml)), DataTransactions.CreateUndoManager(), null);
 			Assert.Empty(reopened.ScenesGraph.GetInvalidOperations());
-			Assert.NotNull(Commands.GetCommand(reopened.SceneView.Content.Layers[0].Children.OfType<Button>().Single(), Control.ClickEvent, null, false));
+			Assert.NotNull(Commands.GetCommand(reopened.SceneView.Content.Layers[0].Children.OfType<Button>().First(), Control.ClickEvent, null, false));
 			reopened.EditScene(reopened.View.Scenes[1]);
 			Assert.Equal("Signed in", labelIn(reopened.SceneView).Text);
 
@@ -88,12 +94,14 @@ namespace Infragistics.Prototypes.Model.Tests
 			ViewHost.Attach(preview, new RepositoryViewContext(new MemoryRepositoryServices(null)));
 			SceneManager.GoTo(preview.DefaultScene.Id, preview, true, true);
 			var played = preview.Content.Layers[0].Children;
-			Assert.Equal(kinds, played.Select(c => c.GetType()));
-			Assert.True(played.OfType<CheckBox>().Single().IsChecked);
-			Assert.Equal(new[] { "French", "German" }, played.OfType<ComboBox>().Single().Items.Select(i => i.Text));
-			Assert.Equal(new[] { "Recent", "Favorites", "Archive" }, played.OfType<ListBox>().Single().Items.Select(i => i.Text));
-			Assert.Equal("Report", played.OfType<Tree>().Single().Items[0].Children.Single().Text);
-			Assert.Equal(new[] { "Email", "Phone" }, played.OfType<OptionGroup>().Single().Items.Select(i => i.Text));
+			Assert.Equal(kinds, played.Take(kinds.Length).Select(c => c.GetType()));
+			Assert.Equal(new[] { "User name", "Label", "Title", "SubTitle" }, played.OfType<Label>().Select(l => l.Text));
+			Assert.Equal(new[] { "Sign in", "Button" }, played.OfType<Button>().Select(b => b.Text));
+			Assert.True(played.OfType<CheckBox>().First().IsChecked);
+			Assert.Equal(new[] { "French", "German" }, played.OfType<ComboBox>().First().Items.Select(i => i.Text));
+			Assert.Equal(new[] { "Recent", "Favorites", "Archive" }, played.OfType<ListBox>().First().Items.Select(i => i.Text));
+			Assert.Equal("Report", played.OfType<Tree>().First().Items[0].Children.Single().Text);
+			Assert.Equal(new[] { "Email", "Phone" }, played.OfType<OptionGroup>().First().Items.Select(i => i.Text));
 			SceneManager.GoTo(preview.Scenes[1].Id, preview, true, true);
 			Assert.Equal("Signed in", labelIn(preview).Text);
 		}
