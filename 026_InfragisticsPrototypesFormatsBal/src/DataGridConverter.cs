@@ -35,13 +35,12 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
             if (lastLine.StartsWith("{", StringComparison.OrdinalIgnoreCase) && lastLine.EndsWith("}", StringComparison.OrdinalIgnoreCase))
             {
                 rowsToAdd = rowsToAdd.Take(rowsToAdd.Count() - 1);
+                SetColumnProperties(grid, lastLine);
             }
             AddRows(grid, rowsToAdd);
 
             // "square" borders become 3 thick; every other style becomes 1.
             grid.BorderThickness = new Thickness(_properties["borderStyle"] == "square" ? 3 : 1);
-
-            SetColumnProperties(grid, lastLine);
         }
 
         private void SetColumnProperties(Grid grid, string lastLine)
@@ -169,7 +168,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         private bool HasDescendingSorting(string column)
         {
             // Excludes "^v" so the combined marker is not counted as descending only.
-            return column.EndsWith("v") && !HasAscendingDescendingSorting(column);
+            return column.EndsWith(" v") && !HasAscendingDescendingSorting(column);
         }
 
         private bool HasAscendingDescendingSorting(string column)

@@ -30,6 +30,8 @@ namespace Infragistics.Prototypes.Model.Tests
 			"<control controlID=\"7\" controlTypeID=\"com.balsamiq.mockups::Button\" x=\"20\" y=\"265\" w=\"80\" h=\"27\" measuredW=\"80\" measuredH=\"27\" zOrder=\"7\"><controlProperties><text>Sign%20in</text></controlProperties></control>" +
 			"<control controlID=\"8\" controlTypeID=\"com.balsamiq.mockups::Tree\" x=\"240\" y=\"145\" w=\"150\" h=\"100\" measuredW=\"150\" measuredH=\"100\" zOrder=\"8\"><controlProperties><text>f%20Documents%0A%20%20-%20Report%0AF%20Pictures</text></controlProperties></control>" +
 			"<control controlID=\"9\" controlTypeID=\"com.balsamiq.mockups::RadioButtonGroup\" x=\"240\" y=\"265\" w=\"-1\" h=\"-1\" measuredW=\"80\" measuredH=\"42\" zOrder=\"9\"><controlProperties><text>%28o%29%20Email%0A%28%20%29%20Phone</text></controlProperties></control>" +
+			"<control controlID=\"10\" controlTypeID=\"com.balsamiq.mockups::DataGrid\" x=\"20\" y=\"320\" w=\"200\" h=\"80\" measuredW=\"200\" measuredH=\"80\" zOrder=\"10\"><controlProperties><text>Name%20v%2CRev%0AAnn%2C1</text></controlProperties></control>" +
+			"<control controlID=\"11\" controlTypeID=\"com.balsamiq.mockups::DataGrid\" x=\"240\" y=\"320\" w=\"200\" h=\"80\" measuredW=\"200\" measuredH=\"80\" zOrder=\"11\"><controlProperties><text>City%2CCode%0AZurich%2C8000%0A%7BC%2C%20R%7D</text></controlProperties></control>" +
 			"</controls></mockup>";
 
 		// Kinds left at their default text, for which the mockup writes no <text>.
@@ -46,8 +48,8 @@ namespace Infragistics.Prototypes.Model.Tests
 			factory.Bind<IEnvironmentServices>().To(null);
 			Formats.Balsamiq.Module.RegisterModule(factory);
 			var fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bmml");
-			File.WriteAllText(fileName, LoginMockup.Replace("</controls>", string.Concat(DefaultTextKinds.Select((kind, i) => "<control controlID=\"" + (10 + i) +
-				"\" controlTypeID=\"com.balsamiq.mockups::" + kind + "\" x=\"20\" y=\"320\" w=\"150\" h=\"100\" measuredW=\"150\" measuredH=\"100\" zOrder=\"" + (10 + i) + "\" />")) + "</controls>"));
+			File.WriteAllText(fileName, LoginMockup.Replace("</controls>", string.Concat(DefaultTextKinds.Select((kind, i) => "<control controlID=\"" + (12 + i) +
+				"\" controlTypeID=\"com.balsamiq.mockups::" + kind + "\" x=\"20\" y=\"320\" w=\"150\" h=\"100\" measuredW=\"150\" measuredH=\"100\" zOrder=\"" + (12 + i) + "\" />")) + "</controls>"));
 
 			// As ShellServices.LoadImportedFile (WPF, so not called here): a new screen as ViewDocumentServices.CreateEmptyPage
 			// makes it, its scene editor, the matching format's LoadFromFile, and the controls added to the editor's scene
@@ -64,7 +66,7 @@ namespace Infragistics.Prototypes.Model.Tests
 				}
 				transaction.CommitChanges();
 			}
-			var kinds = new[] { typeof(Label), typeof(TextBox), typeof(CheckBox), typeof(ComboBox), typeof(ListBox), typeof(Image), typeof(Link), typeof(Button), typeof(Tree), typeof(OptionGroup) };
+			var kinds = new[] { typeof(Label), typeof(TextBox), typeof(CheckBox), typeof(ComboBox), typeof(ListBox), typeof(Image), typeof(Link), typeof(Button), typeof(Tree), typeof(OptionGroup), typeof(Grid), typeof(Grid) };
 			Assert.Equal(kinds, sceneEditor.SceneView.Content.Layers[0].Children.Take(kinds.Length).Select(c => c.GetType()));
 			Assert.Equal(kinds.Length + DefaultTextKinds.Length, sceneEditor.SceneView.Content.Layers[0].Children.Count);
 
@@ -102,6 +104,8 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal(new[] { "Recent", "Favorites", "Archive" }, played.OfType<ListBox>().First().Items.Select(i => i.Text));
 			Assert.Equal("Report", played.OfType<Tree>().First().Items[0].Children.Single().Text);
 			Assert.Equal(new[] { "Email", "Phone" }, played.OfType<OptionGroup>().First().Items.Select(i => i.Text));
+			Assert.Equal(new[] { "Name", "Rev", "City", "Code" }, played.OfType<Grid>().Take(2).SelectMany(g => g.Columns).Select(c => c.Header));
+			Assert.Equal(new[] { "Ann", "1", "Zurich", "8000" }, played.OfType<Grid>().Take(2).SelectMany(g => g.Rows).SelectMany(r => r.Data).Select(d => d.Value));
 			SceneManager.GoTo(preview.Scenes[1].Id, preview, true, true);
 			Assert.Equal("Signed in", labelIn(preview).Text);
 		}
