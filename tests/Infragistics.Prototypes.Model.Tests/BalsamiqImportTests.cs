@@ -91,7 +91,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			reopened.EditScene(reopened.View.Scenes[1]);
 			Assert.Equal("Signed in", labelIn(reopened.SceneView).Text);
 
-			// Played as the preview plays a screen: from its first state, then the button's state.
+			// Played as the preview plays a screen: from its first state, where the button's Click has its handler, then the button's state.
 			var preview = DataXmlReader.LoadFromString<Page>(xml);
 			ViewHost.Attach(preview, new RepositoryViewContext(new MemoryRepositoryServices(null)));
 			SceneManager.GoTo(preview.DefaultScene.Id, preview, true, true);
@@ -99,6 +99,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal(kinds, played.Take(kinds.Length).Select(c => c.GetType()));
 			Assert.Equal(new[] { "User name", "Label", "Title", "SubTitle" }, played.OfType<Label>().Select(l => l.Text));
 			Assert.Equal(new[] { "Sign in", "Button" }, played.OfType<Button>().Select(b => b.Text));
+			Assert.True(Control.ClickEvent.HasHandler(played.OfType<Button>().First()));
 			Assert.True(played.OfType<CheckBox>().First().IsChecked);
 			Assert.Equal(new[] { "French", "German" }, played.OfType<ComboBox>().First().Items.Select(i => i.Text));
 			Assert.Equal(new[] { "Recent", "Favorites", "Archive" }, played.OfType<ListBox>().First().Items.Select(i => i.Text));
