@@ -1,12 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using Infragistics.Models.Data;
 using Infragistics.Models.Data.Adapters;
-using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Impl.Repository;
@@ -28,10 +30,16 @@ namespace Infragistics.Prototypes.Model.Tests
 			"<control controlID=\"7\" controlTypeID=\"com.balsamiq.mockups::Button\" x=\"20\" y=\"265\" w=\"80\" h=\"27\" measuredW=\"80\" measuredH=\"27\" zOrder=\"7\"><controlProperties><text>Sign%20in</text></controlProperties></control>" +
 			"<control controlID=\"8\" controlTypeID=\"com.balsamiq.mockups::Tree\" x=\"240\" y=\"145\" w=\"150\" h=\"100\" measuredW=\"150\" measuredH=\"100\" zOrder=\"8\"><controlProperties><text>f%20Documents%0A%20%20-%20Report%0AF%20Pictures</text></controlProperties></control>" +
 			"<control controlID=\"9\" controlTypeID=\"com.balsamiq.mockups::RadioButtonGroup\" x=\"240\" y=\"265\" w=\"-1\" h=\"-1\" measuredW=\"80\" measuredH=\"42\" zOrder=\"9\"><controlProperties><text>%28o%29%20Email%0A%28%20%29%20Phone</text></controlProperties></control>" +
+			"<control controlID=\"10\" controlTypeID=\"com.balsamiq.mockups::DataGrid\" x=\"20\" y=\"320\" w=\"200\" h=\"80\" measuredW=\"200\" measuredH=\"80\" zOrder=\"10\"><controlProperties><text>Name%20v%2CRev%0AAnn%2C1</text></controlProperties></control>" +
+			"<control controlID=\"11\" controlTypeID=\"com.balsamiq.mockups::DataGrid\" x=\"240\" y=\"320\" w=\"200\" h=\"80\" measuredW=\"200\" measuredH=\"80\" zOrder=\"11\"><controlProperties><text>City%2CCode%0AZurich%2C8000%0A%7BC%2C%20R%7D</text></controlProperties></control>" +
 			"</controls></mockup>";
 
+		// Kinds left at their default text, for which the mockup writes no <text>.
+		private static readonly string[] DefaultTextKinds = { "Button", "Label", "Title", "SubTitle", "TextInput", "CheckBox", "Link", "List", "ComboBox", "Tree", "DataGrid", "RadioButton", "RadioButtonGroup",
+			"CheckBoxGroup", "MultilineButton", "ButtonBar", "TabBar", "VerticalTabBar", "LinkBar", "BreadCrumbs", "MenuBar", "Accordion", "Alert", "TitleWindow", "FieldSet", "Tooltip", "HCurly", "VCurly" };
+
 		[Fact]
-		public void ImportABalsamiqMockupIntoANewScreenThenSaveLoadAndPlayIt()
+		public void ImportABalsamiqMockupIntoANewScreenThenAddAStateOnItsButtonReopenAndPlayIt()
 		{
 			// As 034's AppInitializer: the format services bound, then the mockup reader registered by its module.
 			var factory = new DependenciesFactory();
@@ -40,34 +48,67 @@ namespace Infragistics.Prototypes.Model.Tests
 			factory.Bind<IEnvironmentServices>().To(null);
 			Formats.Balsamiq.Module.RegisterModule(factory);
 			var fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bmml");
-			File.WriteAllText(fileName, LoginMockup);
+			File.WriteAllText(fileName, LoginMockup.Replace("</controls>", string.Concat(DefaultTextKinds.Select((kind, i) => "<control controlID=\"" + (12 + i) +
+				"\" controlTypeID=\"com.balsamiq.mockups::" + kind + "\" x=\"20\" y=\"320\" w=\"150\" h=\"100\" measuredW=\"150\" measuredH=\"100\" zOrder=\"" + (12 + i) + "\" />")) + "</controls>"));
 
 			// As ShellServices.LoadImportedFile (WPF, so not called here): a new screen as ViewDocumentServices.CreateEmptyPage
-			// makes it, its scene editor, the matching format's LoadFromFile, and the controls added in UpdateViewObject.
+			// makes it, its scene editor, the matching format's LoadFromFile, and the controls added to the editor's scene
+			// view in one committed transaction of its TransactionManager: the start state's Add operations.
 			var page = NewPage();
 			var sceneEditor = SceneEditor.Create(page);
 			var format = factory.Get<IFormatServices>().GetMatching(File.ReadAllText(fileName)).First();
 			var importedObjects = format.LoadFromFile(fileName, new Dimensions(sceneEditor.View.Content.Width, sceneEditor.View.Content.Height));
-			sceneEditor.UpdateViewObject(sceneEditor.SceneView.Content,
-				(sceneContent) => {
-					foreach (var importedObject in importedObjects) {
-						sceneContent.Layers[0].Add(((Control)importedObject).Clone(true));
-					}
-				});
-			var kinds = new[] { typeof(Label), typeof(TextBox), typeof(CheckBox), typeof(ComboBox), typeof(ListBox), typeof(Image), typeof(Link), typeof(Button), typeof(Tree), typeof(OptionGroup) };
-			Assert.Equal(kinds, sceneEditor.SceneView.Content.Layers[0].Children.Select(c => c.GetType()));
+			using (var transaction = sceneEditor.TransactionManager.BeginTransaction())
+			{
+				foreach (var importedObject in importedObjects)
+				{
+					sceneEditor.SceneView.Content.Layers[0].Add((Control)importedObject);
+				}
+				transaction.CommitChanges();
+			}
+			var kinds = new[] { typeof(Label), typeof(TextBox), typeof(CheckBox), typeof(ComboBox), typeof(ListBox), typeof(Image), typeof(Link), typeof(Button), typeof(Tree), typeof(OptionGroup), typeof(Grid), typeof(Grid) };
+			Assert.Equal(kinds, sceneEditor.SceneView.Content.Layers[0].Children.Take(kinds.Length).Select(c => c.GetType()));
+			Assert.Equal(kinds.Length + DefaultTextKinds.Length, sceneEditor.SceneView.Content.Layers[0].Children.Count);
 
-			// Saved, loaded and played as the preview plays a screen from its first state.
+			// Saved and reopened as the designer opens a screen; a state on the imported button's Click and the imported
+			// label's text set in it (as AddAStateOnAButtonsClickSetALabelsTextInItAndLoadThePageBack), saved and reopened again.
 			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
-			ViewHost.Attach(copy, new RepositoryViewContext(new MemoryRepositoryServices(null)));
-			SceneManager.GoTo(copy.DefaultScene.Id, copy, true, true);
-			var played = copy.Content.Layers[0].Children;
-			Assert.Equal(kinds, played.Select(c => c.GetType()));
-			Assert.True(played.OfType<CheckBox>().Single().IsChecked);
-			Assert.Equal(new[] { "French", "German" }, played.OfType<ComboBox>().Single().Items.Select(i => i.Text));
-			Assert.Equal(new[] { "Recent", "Favorites", "Archive" }, played.OfType<ListBox>().Single().Items.Select(i => i.Text));
-			Assert.Equal("Report", played.OfType<Tree>().Single().Items[0].Children.Single().Text);
-			Assert.Equal(new[] { "Email", "Phone" }, played.OfType<OptionGroup>().Single().Items.Select(i => i.Text));
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(copy), DataTransactions.CreateUndoManager(), null);
+			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().First();
+			var button = editor.SceneView.Content.Layers[0].Children.OfType<Button>().First();
+			InTransaction(editor)(() =>
+			{
+				var state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
+			});
+			InTransaction(editor)(() => labelIn(editor.SceneView).Text = "Signed in");
+			editor.Dispose();
+			var xml = DataXmlWriter.SaveToString(copy, new DataXmlWriterSettings());
+			var reopened = SceneEditor.WithUndoSupport(new DataDocument(DataXmlReader.LoadFromString<Page>(xml)), DataTransactions.CreateUndoManager(), null);
+			Assert.Empty(reopened.ScenesGraph.GetInvalidOperations());
+			Assert.NotNull(Commands.GetCommand(reopened.SceneView.Content.Layers[0].Children.OfType<Button>().First(), Control.ClickEvent, null, false));
+			reopened.EditScene(reopened.View.Scenes[1]);
+			Assert.Equal("Signed in", labelIn(reopened.SceneView).Text);
+
+			// Played as the preview plays a screen: from its first state, where the button's Click has its handler, then the button's state.
+			var preview = DataXmlReader.LoadFromString<Page>(xml);
+			ViewHost.Attach(preview, new RepositoryViewContext(new MemoryRepositoryServices(null)));
+			SceneManager.GoTo(preview.DefaultScene.Id, preview, true, true);
+			var played = preview.Content.Layers[0].Children;
+			Assert.Equal(kinds, played.Take(kinds.Length).Select(c => c.GetType()));
+			Assert.Equal(new[] { "User name", "Label", "Title", "SubTitle" }, played.OfType<Label>().Select(l => l.Text));
+			Assert.Equal(new[] { "Sign in", "Button" }, played.OfType<Button>().Select(b => b.Text));
+			Assert.True(Control.ClickEvent.HasHandler(played.OfType<Button>().First()));
+			Assert.True(played.OfType<CheckBox>().First().IsChecked);
+			Assert.Equal(new[] { "French", "German" }, played.OfType<ComboBox>().First().Items.Select(i => i.Text));
+			Assert.Equal(new[] { "Recent", "Favorites", "Archive" }, played.OfType<ListBox>().First().Items.Select(i => i.Text));
+			Assert.Equal("Report", played.OfType<Tree>().First().Items[0].Children.Single().Text);
+			Assert.Equal(new[] { "Email", "Phone" }, played.OfType<OptionGroup>().First().Items.Select(i => i.Text));
+			Assert.Equal(new[] { "Name", "Rev", "City", "Code" }, played.OfType<Grid>().Take(2).SelectMany(g => g.Columns).Select(c => c.Header));
+			Assert.Equal(new[] { "Ann", "1", "Zurich", "8000" }, played.OfType<Grid>().Take(2).SelectMany(g => g.Rows).SelectMany(r => r.Data).Select(d => d.Value));
+			SceneManager.GoTo(preview.Scenes[1].Id, preview, true, true);
+			Assert.Equal("Signed in", labelIn(preview).Text);
 		}
 	}
 }
