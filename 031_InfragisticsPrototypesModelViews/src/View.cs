@@ -121,6 +121,8 @@ namespace Infragistics.Prototypes.Model.Views {
 			scene.PropertyChanged += OnMainChangeThrowNotSupported;
 			scene.CollectionCreated += OnMainChangeThrowNotSupported;
 
+			keyFrame.Operations.CollectionChanged += OnMainChangeThrowNotSupported;
+			keyFrame.ResizedGroups.CollectionChanged += OnMainChangeThrowNotSupported;
 			keyFrame.PropertyChanged += OnMainChangeThrowNotSupported;
 			keyFrame.CollectionCreated += OnMainChangeThrowNotSupported;
 
