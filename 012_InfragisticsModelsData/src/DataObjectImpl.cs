@@ -547,7 +547,7 @@ namespace Infragistics.Models.Data
 
 				// Raise event last
 				if (handlers != null)
-					DataEventManager.Raise(handlers, obj, DataObject.PropertyChangedEvent, new DataPropertyChangedEventArgs(expression.Property, oldValue, new Func<Object>(expression.EvaluateObject)));
+					DataEventManager.Raise(handlers, obj, DataObject.PropertyChangedEvent, DataPropertyChangedEventArgs.CreateCalculated(expression.Property, oldValue, new Func<Object>(expression.EvaluateObject)));
 			}
 			finally
 			{
