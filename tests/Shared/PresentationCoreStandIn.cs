@@ -24,6 +24,8 @@ namespace System.Windows.Media {
     public override int GetHashCode() { return A ^ R ^ G ^ B; }
   }
   public class FontFamily { public FontFamily(string source) { Source = source; } public string Source { get; } }
+  public abstract class ImageSource { } // the Flow view's screens hold their thumbnails as one
+  public static class CompositionTarget { public static event EventHandler Rendering; } // the Flow view's animation waits for its frames
   public static class Colors {
     static Color C(uint v) { return Color.FromArgb((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v); }
     public static Color Black { get { return C(0xFF000000); } } public static Color Blue { get { return C(0xFF0000FF); } }

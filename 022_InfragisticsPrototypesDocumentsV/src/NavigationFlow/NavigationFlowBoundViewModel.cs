@@ -543,8 +543,8 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
 
         private Point GetPackerArea(Dictionary<List<INavigationFlowItem>, Rect> groupAreas)
         {
-            var maxWidth = groupAreas.Max(pair => pair.Value.Width);
-            var maxHeigth = groupAreas.Max(pair => pair.Value.Height);
+            var maxWidth = groupAreas.Select(pair => pair.Value.Width).DefaultIfEmpty().Max();
+            var maxHeigth = groupAreas.Select(pair => pair.Value.Height).DefaultIfEmpty().Max();
             var groupSum = groupAreas.Sum(pair => pair.Value.Height * pair.Value.Width);
 
             var currentWidthHeight = Math.Sqrt(groupSum);
