@@ -312,8 +312,9 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal("changed", editor.SceneView.GetObjects().OfType<ScreenPartInstance>().Single().Instance.GetObjects().OfType<Label>().Single().Text);
 		}
 
-		// As 022's ViewDocumentServices.ViewContext: a linked document is a detached load from the repository.
-		private sealed class RepositoryViewContext : IViewContext
+		// As 022's ViewDocumentServices.ViewContext: a linked document is a detached load from the repository; and as the
+		// designer's laid out view (ViewDesignerViewContext) of a screen whose containers all stand at its origin.
+		private sealed class RepositoryViewContext : IVisualContext, ITransform
 		{
 			private readonly IRepositoryServices _repository;
 			public RepositoryViewContext(IRepositoryServices repository) { _repository = repository; }
@@ -322,6 +323,11 @@ namespace Infragistics.Prototypes.Model.Tests
 				return _repository.LoadAsync(reference, RepositoryOptions.Detached).ContinueWith(r => r.Status == TaskStatus.RanToCompletion ? r.Result.DataObject : null, TaskContinuationOptions.ExecuteSynchronously);
 			}
 			public void OpenUrl(Uri url) { throw new NotSupportedException(); }
+			public System.Windows.Rect GetBounds(ViewElement element, ViewElement relativeTo) { throw new NotSupportedException(); }
+			public System.Windows.Point GetPosition(ViewElement element, ViewElement relativeTo) { throw new NotSupportedException(); }
+			public ITransform GetTransform(ViewElement from, ViewElement to) { return this; }
+			public System.Windows.Point Transform(System.Windows.Point point) { return point; }
+			public void UpdateLayout() { throw new NotSupportedException(); }
 		}
 	}
 }

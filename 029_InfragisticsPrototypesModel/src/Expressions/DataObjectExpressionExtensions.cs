@@ -29,14 +29,14 @@ namespace Infragistics.Prototypes.Model.Expressions
        /// </summary>
        public static readonly DataProperty CalculatedPropertyExtensionProperty =
           DataProperty.Create(DataTypeInstance, "CalculatedProperty", typeof(object), null,
-             DataPropertyFlags.ReadWrite | DataPropertyFlags.Extension);
+             DataPropertyFlags.ReadWrite | DataPropertyFlags.Extension | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotPersistent);
 
        /// <summary>
        /// Extension property BoundCalculatedProperties.
        /// </summary>
        public static readonly DataProperty BoundCalculatedPropertiesExtensionProperty =
           DataProperty.Create(DataTypeInstance, "BoundCalculatedProperties", typeof(object), null,
-             DataPropertyFlags.ReadWrite | DataPropertyFlags.Extension);
+             DataPropertyFlags.ReadWrite | DataPropertyFlags.Extension | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotPersistent);
 
        /// <summary>
        /// Invokes the specified action when the underlying expression changes.
