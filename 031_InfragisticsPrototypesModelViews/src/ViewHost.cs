@@ -185,7 +185,7 @@ namespace Infragistics.Prototypes.Model.Views
         /// instance) by <see cref="Attach(ViewElement, ViewHost)"/>; callers Reset it when done.
         /// </summary>
         public static readonly DataProperty HostExtensionProperty = DataProperty.Create(DataTypeInstance, "Host", typeof(ViewHost), null,
-            DataPropertyFlags.Extension | DataPropertyFlags.NotPersistent | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotUndoable);
+            DataPropertyFlags.Extension | DataPropertyFlags.NotPersistent | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotUndoable | DataPropertyFlags.Weak);
 
         /// <summary>
         /// Lends the host to an element outside the hosted view, until HostExtensionProperty is reset on it.

@@ -387,7 +387,7 @@ namespace Infragistics.Prototypes.Model.Views.Animations
         /// <summary>
         /// Flagged as a view extension property, storing the manager on any DataObject.
         /// </summary>
-        public static readonly global::Infragistics.Models.Data.DataProperty AnimationManagerExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "AnimationManager", typeof(object), null, global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.ExtensionProperty);
+        public static readonly global::Infragistics.Models.Data.DataProperty AnimationManagerExtensionProperty = global::Infragistics.Models.Data.DataProperty.Create(DataTypeInstance, "AnimationManager", typeof(object), null, global::Infragistics.Models.Data.DataPropertyFlags.None | global::Infragistics.Models.Data.DataPropertyFlags.ExtensionProperty | global::Infragistics.Models.Data.DataPropertyFlags.NotCloneable | global::Infragistics.Models.Data.DataPropertyFlags.NotPersistent);
 
         static void LoadTypeMembers(Infragistics.Models.Data.DataType type, Infragistics.Models.Data.DataCollection<Infragistics.Models.Data.DataMember> collection)
         {

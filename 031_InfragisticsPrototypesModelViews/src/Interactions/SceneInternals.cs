@@ -24,10 +24,10 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         // Data Members
 
         // SceneManagerExtension
-        public static readonly DataProperty SceneManagerExtensionProperty = DataProperty.Create(DataTypeInstance, "SceneManager", typeof(object), null, DataPropertyFlags.Extension | DataPropertyFlags.Transient);
+        public static readonly DataProperty SceneManagerExtensionProperty = DataProperty.Create(DataTypeInstance, "SceneManager", typeof(object), null, DataPropertyFlags.Extension | DataPropertyFlags.Transient | DataPropertyFlags.NotCloneable);
 
         // AppliedScenesExtension
-        public static readonly DataProperty AppliedScenesExtensionProperty = DataProperty.Create(DataTypeInstance, "AppliedScenes", typeof(object), null, DataPropertyFlags.Extension | DataPropertyFlags.Transient);
+        public static readonly DataProperty AppliedScenesExtensionProperty = DataProperty.Create(DataTypeInstance, "AppliedScenes", typeof(object), null, DataPropertyFlags.Extension | DataPropertyFlags.Transient | DataPropertyFlags.NotCloneable);
 
 
 

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Transactions;
+using Infragistics.Models.Data.Visitors;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Services;
+using Infragistics.Prototypes.Services.Impl.Repository;
+using Xunit;
+
+namespace Infragistics.Prototypes.Model.Tests
+{
+	public partial class ModelTests
+	{
+		[Fact]
+		public void CopyPasteCutAndDuplicateAPlacedScreenPartThenUndo()
+		{
+			// A part placed on a screen in one transaction, as in PlaceACustomizedScreenPart...; then, as ViewClipboardServices
+			// does each in one transaction, copied to the clipboard's text and pasted, cut and pasted, and duplicated, each undone.
+			var repository = new MemoryRepositoryServices(null);
+			var viewContext = new RepositoryViewContext(repository);
+			var partRef = repository.Create(new Files.File { Name = "Part.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Part.screenpart") }, RepositoryOptions.Detached,
+				ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "orig" } } }));
+			var page = NewPage();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			Action<Action> inTransaction = InTransaction(editor);
+			var layer = editor.SceneView.Content.Layers[0];
+			inTransaction(() => layer.Add(new ScreenPartInstance { TemplateReference = partRef }));
+			var clipboard = new CopyPasteEditor(editor);
+			Func<IEnumerable<Control>, IEnumerable<Control>> viaText = controls => DataXmlReader.LoadFromString<DataCollection<Control>>(
+				DataXmlWriter.SaveToString(new DataCollection<Control>(controls), new DataXmlWriterSettings(true, DataXmlFormat.ModelsXml)), new DataXmlReaderSettings(DataXmlFormat.ModelsXml));
+			Func<string[]> shown = () => layer.Children.OfType<ScreenPartInstance>().Select(i => i.Instance.GetObjects().OfType<Label>().Single().Text).ToArray();
+			Func<List<Control>> all = () => layer.Children.OfType<Control>().ToList();
+
+			var copied = viaText(clipboard.Copy(all()));
+			inTransaction(() => clipboard.Paste(copied, layer).ToList());
+			Assert.Equal(new[] { "orig", "orig" }, shown());
+			editor.DataUndoManager.Undo();
+			IEnumerable<Control> cut = null;
+			inTransaction(() => cut = clipboard.Cut(all()).ToList());
+			Assert.Empty(shown());
+			inTransaction(() => clipboard.Paste(viaText(cut), layer).ToList());
+			Assert.Equal(new[] { "orig" }, shown());
+			editor.DataUndoManager.Undo();
+			editor.DataUndoManager.Undo();
+			inTransaction(() => clipboard.Duplicate(all()).ToList());
+			Assert.Equal(new[] { "orig", "orig" }, shown());
+			editor.DataUndoManager.Undo();
+			Assert.Equal(new[] { "orig" }, shown());
+		}
+	}
+}
