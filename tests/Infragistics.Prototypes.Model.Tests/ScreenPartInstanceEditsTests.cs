@@ -5,9 +5,12 @@ using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Data.Visitors;
+using Infragistics.Prototypes.Model.Design;
+using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Impl.Repository;
 using Xunit;
@@ -51,6 +54,49 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal(new[] { "orig", "orig" }, shown());
 			editor.DataUndoManager.Undo();
 			Assert.Equal(new[] { "orig" }, shown());
+		}
+
+		[Fact]
+		public void ResetACustomizedScreenPartThenEnterAndLeaveAnotherState()
+		{
+			// A part placed beside a button with a state on its Click (as in ChangeAScreenPartPlacedInAnotherState...), its label
+			// customized in the first state (as in PlaceACustomizedScreenPart...); the screen saved and opened as
+			// SceneEditorServices.OpenAndValidateDocument opens it, the part reset as ResetScreenPartInstanceAction does
+			// (SceneEditorServices.ResetToSource: ResetTemplate, then the part auto-sized where it stands), the state entered and left.
+			var repository = new MemoryRepositoryServices(null);
+			var viewContext = new RepositoryViewContext(repository);
+			var partRef = repository.Create(new Files.File { Name = "Part.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Part.screenpart") }, RepositoryOptions.Detached,
+				ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "orig" } } }));
+			var page = NewPage();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			Action<Action> inTransaction = InTransaction(editor);
+			var button = new Button();
+			inTransaction(() => { editor.SceneView.Content.Layers[0].Add(button); editor.SceneView.Content.Layers[0].Add(new ScreenPartInstance { TemplateReference = partRef }); });
+			inTransaction(() =>
+			{
+				var state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
+			});
+			editor.EditScene(page.Scenes[0]);
+			var placed = editor.SceneView.GetObjects().OfType<ScreenPartInstance>().Single();
+			editor.ToViewObject(placed).Customizations.Add(OperationFactory.Set(placed, placed.Instance.GetObjects().OfType<Label>().Single(), Label.TextProperty, "custom"));
+
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			var document = new DataDocument(copy);
+			var undo = DataTransactions.CreateUndoManager();
+			var reopened = SceneEditor.WithUndoSupport(document, DocumentTransactionManager.ManageDocument(document, true), undo, new SceneGraph(document, undo, viewContext), viewContext);
+			Func<ScreenPartInstance> instance = () => reopened.SceneView.GetObjects().OfType<ScreenPartInstance>().Single();
+			Assert.Equal("custom", instance().Instance.GetObjects().OfType<Label>().Single().Text);
+			InTransaction(reopened)(() =>
+			{
+				reopened.ResetTemplate(instance());
+				var bounds = BoundsHelper.GetBounds(instance());
+				BoundsHelper.SetBounds(instance(), Bounds.CreateAutoSize(bounds.Left, bounds.Top, 0, 0));
+			});
+			reopened.EditScene(copy.Scenes[1]);
+			reopened.EditScene(copy.Scenes[0]);
+			Assert.Equal("orig", instance().Instance.GetObjects().OfType<Label>().Single().Text);
 		}
 	}
 }
