@@ -49,6 +49,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			// inserted, its header and a cell typed, a row inserted and deleted, three columns deleted.
 			var grids = new GridEditor();
 			edit(() => grids.InsertColumn(grid, 3));
+			Assert.Equal("New Column", grid.Columns[3].Header);
 			edit(() => grid.Columns[3].Header = "Price");
 			edit(() => grids.InsertRow(grid, 0));
 			edit(() => grid.Rows[0].Cells[3].Value = "9.50");

@@ -24,6 +24,7 @@ namespace System.Windows.Media {
     public override int GetHashCode() { return A ^ R ^ G ^ B; }
   }
   public class FontFamily { public FontFamily(string source) { Source = source; } public string Source { get; } }
+  public class GeneralTransform { } // named with UIElement, ScrollViewer and RangeBase by 017's IDesignManagerHelper, which a model test answers
   public static class Colors {
     static Color C(uint v) { return Color.FromArgb((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v); }
     public static Color Black { get { return C(0xFF000000); } } public static Color Blue { get { return C(0xFF0000FF); } }
@@ -40,7 +41,8 @@ namespace System.Windows {
   public enum TextAlignment { Left, Right, Center, Justify }
   public struct FontStyle { }
   public static class FontStyles { public static FontStyle Normal { get; } public static FontStyle Italic { get; } }
-  public class FrameworkElement { // named by IDocumentTypeServices.CreateEditor, which the local repository's DocumentTypeServices implements
+  public class UIElement { }
+  public class FrameworkElement : UIElement { // named by IDocumentTypeServices.CreateEditor, which the local repository's DocumentTypeServices implements
     public double ActualWidth { get; } public double ActualHeight { get; } // 0 until arranged, as WPF's
   }
   public enum HorizontalAlignment { Left, Center, Right, Stretch }
@@ -65,10 +67,14 @@ namespace System.Windows {
 namespace System.Windows.Controls {
   public enum Dock { Left, Top, Right, Bottom }
   public enum Orientation { Horizontal, Vertical }
+  public class ScrollViewer { }
   public class TextBlock : FrameworkElement { // named by the Balsamiq import's CharacterWidthMapper, which measures text unarranged
     public System.Windows.Media.FontFamily FontFamily { get; set; } public double FontSize { get; set; } public FontStyle FontStyle { get; set; }
     public string Text { get; set; }
   }
+}
+namespace System.Windows.Controls.Primitives {
+  public class RangeBase { }
 }
 namespace System.Windows.Media.Imaging {
   public class WriteableBitmap { }

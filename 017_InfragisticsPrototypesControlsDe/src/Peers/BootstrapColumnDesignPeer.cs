@@ -899,7 +899,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
                     {
                         // The copy is made without extending the selection and is inserted right
                         // after the original. The editor then moves to the copy.
-                        var cloneContext = new CopyOptions { ExtendSelection = false, CloneContext = new Models.Data.Clone.CloneContext(false) };
+                        var cloneContext = new CopyOptions { ExtendSelection = false, CloneContext = new Models.Data.Clone.CloneContext(false), IdGenerator = id => ViewElement.NewId() };
                         var copyColumn = this._copyPasteEditor.CopyOne(this.Model, cloneContext);
                         var column = this._editor.InsertColumnAfter(this._row, this.Model, copyColumn);
                         this.Helper.GetService<ICellEditorServices>().MoveTo(column);

@@ -487,7 +487,8 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 				                                           		var copy = new CopyOptions
 				                                           		           {
 				                                           		           	ExtendSelection = false,
-				                                           		           	CloneContext = new Models.Data.Clone.CloneContext(false)
+				                                           		           	CloneContext = new Models.Data.Clone.CloneContext(false),
+				                                           		           	IdGenerator = id => ViewElement.NewId()
 				                                           		           };
 				                                           		var newRow = _copyPasteEditor.CopyOne<Row>(Model, copy);
 				                                           		var toSelect = _editor.InsertRowAfter(box, _row, newRow);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.Models.Data.Clone;
+using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 
 namespace Infragistics.Prototypes.Controls.Design.Peers
@@ -49,7 +50,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 						var newRow = new GridRow { Height = this._grid.RowHeight };
 						foreach (GridCellData item in row.Data)
 						{
-							newRow.Data.Add(item.Clone<GridCellData>());
+							newRow.Data.Add(item.Clone<GridCellData>(new MappingCloneWriter()));
 						}
 
 						generatedRows[i] = newRow;

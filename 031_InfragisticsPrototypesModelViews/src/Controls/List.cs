@@ -162,13 +162,16 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		}
 
 		/// <summary>
-		/// A copy of the item at index whose shared part takes the given id (or a new one).
+		/// A copy of the item at index with new ids, whose shared part takes the given id (or a new one). The ids of the
+		/// template's elements map to themselves, so the customizations of the copy still refer to them.
 		/// </summary>
 		public IContentItem CopyItem(int index, string id = null)
 		{
-			ListItem copy = Infragistics.Models.Data.Clone.CloneExtensions.Clone(this.Items[index]);
-			((IContentItem)copy).Content.Id = id ?? ViewElement.NewId();
-			return copy;
+			var writer = new MappingCloneWriter();
+			this.AddTemplateMap(this.Template, new HashSet<Template>(), writer);
+			if (id != null)
+				writer.SetId(this.Items[index].Content.Id, id);
+			return Infragistics.Models.Data.Clone.CloneExtensions.Clone(this.Items[index], writer);
 		}
 
 		protected override ListItemEventArgs CreateItemEventArgs(ListItem item)

@@ -53,6 +53,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 			readonly ITemplate _template;
 			ViewElement _value;
 			bool _isApplyingTemplate;
+			bool _isApplyingCustomizations;
 			HashSet<DataObject> _recreatedInstances;
 
 			InstanceToTemplateCloneWriter _instanceToTemplateCloneWriter;
@@ -70,7 +71,9 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 
 			public bool IsApplyingTemplate
 			{
-				get { return this._isApplyingTemplate; }
+				// Also while the customizations are applied (060's newer core), so that the scene editor doesn't take
+				// what they add for changes of its own.
+				get { return this._isApplyingTemplate || this._isApplyingCustomizations; }
 			}
 
 			IEnumerable<IAppliedOperation> ITemplateInstance.AppliedCustomizations
@@ -564,10 +567,18 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 					var operationContext = new CustomizationsOperationContext(
 						this, this._sharedControl.BindScope, this._sharedControl.GetOwnerScene( false ), this._sharedControl, false );
 
-					for ( int i = 0; i < customizations.Count; i++ )
+					this._isApplyingCustomizations = true;
+					try
 					{
-						var customization = customizations[i];
-						this.AddCustomization( customization, operationContext );
+						for ( int i = 0; i < customizations.Count; i++ )
+						{
+							var customization = customizations[i];
+							this.AddCustomization( customization, operationContext );
+						}
+					}
+					finally
+					{
+						this._isApplyingCustomizations = false;
 					}
 				}
 			}
