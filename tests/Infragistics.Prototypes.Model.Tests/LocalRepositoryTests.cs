@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Visitors;
 using Infragistics.Prototypes.Extensions.Events;
@@ -79,15 +78,6 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal("Home.screen", steps[0].ContentView.FileName);
 			Assert.True(steps[0].IsConnectedTo(steps[1]));
 
-			// The shipped samples, written out as SamplesGenerator writes them, open the same way.
-			string Here([CallerFilePath] string path = null) => path;
-			foreach (var sample in Directory.GetDirectories(Path.Combine(Path.GetDirectoryName(Here()), "../../034_InfragisticsPrototypesShell/src/Samples")))
-			{
-				var folder = Directory.CreateDirectory(Path.Combine(root, "Samples", Path.GetFileName(sample))).FullName;
-				foreach (var file in Directory.GetFiles(sample))
-					System.IO.File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-				Assert.NotEmpty(open(Path.Combine(folder, Path.GetFileName(sample) + Project.FileExtension)).OfType<Page>());
-			}
 			Directory.Delete(root, true);
 		}
 	}

@@ -15,7 +15,7 @@ using File = Infragistics.Prototypes.Model.Files.File;
 
 namespace Infragistics.Prototypes.Services.Tests
 {
-    public class LocalRepositoryServicesTests
+    public partial class LocalRepositoryServicesTests
     {
         static LocalRepositoryServicesTests()
         {
