@@ -19,7 +19,6 @@ namespace Infragistics.Reports.Pdf
 
         // The origins, in pixels on the page, of the items being rendered: an item's place is relative to its parent's.
         private readonly Stack<System.Windows.Point> _origins = new Stack<System.Windows.Point>();
-        private readonly Dictionary<string, Tuple<string, byte[]>> _fonts = new Dictionary<string, Tuple<string, byte[]>>();
         private Writer.Report.Report _writer;
 
         internal Writer.Report.Section.ISectionPage Page { get; private set; }
@@ -101,40 +100,17 @@ namespace Infragistics.Reports.Pdf
             return new System.Windows.Point(ToPoints(origin.X + item.PositionXInPx), ToPoints(origin.Y + item.PositionYInPx));
         }
 
-        // The TrueType font of a family: an embedded font of that name, else the system's file of that name, else DejaVu Sans.
+        // The TrueType font of a family: an embedded font of that name, else the font named alone, which the writer reads from the system's file of that name, else DejaVu Sans.
         internal Writer.Graphics.Font GetFont(string family, float size, Writer.Graphics.FontStyle style)
         {
             family = family ?? string.Empty;
-            Tuple<string, byte[]> font;
-            if (!this._fonts.TryGetValue(family, out font))
-            {
-                var embedded = this.EmbeddedFonts == null ? null : this.EmbeddedFonts.FirstOrDefault(f => string.Equals(f.FontFamily, family, StringComparison.OrdinalIgnoreCase) && f.Data != null);
-                var file = embedded == null ? FindFontFile(family) : null;
-                this._fonts[family] = font = embedded != null ? Tuple.Create(family, embedded.Data) : Tuple.Create(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
-            }
-
-            return new Writer.Graphics.Font(font.Item1, size, style, font.Item2);
+            var embedded = this.EmbeddedFonts == null ? null : this.EmbeddedFonts.FirstOrDefault(f => string.Equals(f.FontFamily, family, StringComparison.OrdinalIgnoreCase) && f.Data != null);
+            return embedded != null ? new Writer.Graphics.Font(family, size, style, embedded.Data) : new Writer.Graphics.Font(family, size, style);
         }
 
         private System.Windows.Point Origin
         {
             get { return this._origins.Count == 0 ? new System.Windows.Point() : this._origins.Peek(); }
-        }
-
-        private static string FindFontFile(string family)
-        {
-            var fonts = new[] { "/usr/share/fonts", Environment.GetFolderPath(Environment.SpecialFolder.Fonts) }
-                .Where(folder => !string.IsNullOrEmpty(folder) && Directory.Exists(folder))
-                .SelectMany(folder => Directory.GetFiles(folder, "*.ttf", SearchOption.AllDirectories)).ToList();
-            var name = family.Replace(" ", string.Empty);
-            var file = fonts.FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase))
-                ?? fonts.FirstOrDefault(f => Path.GetFileName(f) == "DejaVuSans.ttf") ?? fonts.FirstOrDefault();
-            if (file == null)
-            {
-                throw new FileNotFoundException("No TrueType font file found for " + family + ".");
-            }
-
-            return file;
         }
     }
 }

@@ -95,15 +95,31 @@ namespace Infragistics.Documents.Reports.TTF
         public FontSilverlight(MemoryStream ms) : base(ms) { }
 
         /// <summary>
-        /// Embedded font data takes precedence; only without it is the font looked up by name and
-        /// style.
+        /// Embedded font data takes precedence; without it the font is read from the system's
+        /// TrueType file of its family, else DejaVu Sans (the build ships no metrics resources).
         /// </summary>
         public static new Font Create(Infragistics.Documents.Reports.Graphics.Font fnt)
         {
             if (fnt.Data != null)
                 return new Font(fnt.ToStream());
             else
-                return FontSilverlight.FromNameAndStyle(fnt.Name, fnt.Style);
+                return new Font(new MemoryStream(System.IO.File.ReadAllBytes(FindFontFile(fnt.Name))));
+        }
+
+        private static string FindFontFile(string family)
+        {
+            var fonts = new[] { "/usr/share/fonts", Environment.GetFolderPath(Environment.SpecialFolder.Fonts) }
+                .Where(folder => !string.IsNullOrEmpty(folder) && System.IO.Directory.Exists(folder))
+                .SelectMany(folder => System.IO.Directory.GetFiles(folder, "*.ttf", SearchOption.AllDirectories)).ToList();
+            var name = family.Replace(" ", string.Empty);
+            var file = fonts.FirstOrDefault(f => string.Equals(System.IO.Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase))
+                ?? fonts.FirstOrDefault(f => System.IO.Path.GetFileName(f) == "DejaVuSans.ttf") ?? fonts.FirstOrDefault();
+            if (file == null)
+            {
+                throw new FileNotFoundException("No TrueType font file found for " + family + ".");
+            }
+
+            return file;
         }
 
 		public static TTF.Font FromNameAndStyle(string name, FontStyle style)
