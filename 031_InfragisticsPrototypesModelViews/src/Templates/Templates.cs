@@ -55,7 +55,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 			DataContract.NotNull( instanceObject, "instanceObject" );
 
 			var sourceObjectOwner = TemplateInternals.GetSourceObject( instanceObject );
-			return sourceObjectOwner != null ? sourceObjectOwner.Root : null;
+			return sourceObjectOwner != null ? sourceObjectOwner.Root : GetScreenPartInstance( instanceObject );
 		}
 
 		public static bool IsTemplatePart( this DataObject obj, bool checkLastParent = false )
@@ -90,7 +90,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 		{
 			DataContract.NotNull( obj, "obj" );
 
-			return TemplateInternals.GetSourceObject( obj ) != null;
+			return GetInstanceRoot( obj ) != null;
 		}
 
 		public static bool WasAddedByInstantiatedTemplate( this DataObject obj )
@@ -99,8 +99,18 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 
 			var instanceObjectOwner = TemplateInternals.GetSourceObject( obj );
 			// The recorded source decides: a copy whose source is a template part came from the
-			// template, otherwise from a customization.
-			return instanceObjectOwner != null && IsTemplatePart( instanceObjectOwner.Source );
+			// template, otherwise from a customization; without one, a placed part's scene content
+			// came from the template.
+			return instanceObjectOwner != null ? IsTemplatePart( instanceObjectOwner.Source ) : GetScreenPartInstance( obj ) != null;
+		}
+
+		// A placed screen part's content is its part's scenes' Adds, applied on the instance by its scene manager: such an
+		// element records no source, but its owner scene is one of the part's and its bind scope is the instance's.
+		static ScreenPartInstance GetScreenPartInstance( DataObject obj )
+		{
+			var element = obj as ViewElement;
+			var scene = element != null ? element.GetOwnerScene( false ) : null;
+			return scene != null && scene.Owner is ScreenPart ? element.GetBindScopeRoot() as ScreenPartInstance : null;
 		}
 
 		public static bool WasAddedByCustomization( DataObject obj )
