@@ -36,8 +36,12 @@ namespace Infragistics.Prototypes.Model.Tests
 			inTransaction(() => editor.SceneView.Content.GetObjects().OfType<ScreenPartInstance>().Last().Instance.GetObjects().OfType<Label>().Single().Text = "7 items");
 			Assert.Equal(new[] { "3 items", "7 items" }, shown(editor.SceneView));
 			Assert.Equal(new[] { 0, 1 }, page.GetObjects().OfType<ScreenPartInstance>().Select(i => i.Customizations.Count));
+			editor.DataUndoManager.Undo();
+			Assert.Equal(new[] { "3 items", "3 items" }, shown(editor.SceneView));
+			editor.DataUndoManager.Redo();
+			Assert.Equal(new[] { "3 items", "7 items" }, shown(editor.SceneView));
 
-			// Saved and loaded back, then played as the Preview plays a screen.
+			// Undone, redone, saved and loaded back, then played as the Preview plays a screen.
 			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
 			ViewHost.Attach(copy, viewContext);
 			SceneManager.GoTo(copy.DefaultScene.Id, copy, false, true);

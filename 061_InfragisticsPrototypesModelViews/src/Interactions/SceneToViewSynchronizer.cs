@@ -633,6 +633,13 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         private void OnSceneCollectionChanged(object sender, DataCollectionChangedEventArgs e)
         {
             IDataCollection collection = (IDataCollection)sender;
+            // An undone or redone customization is shown by applying the control's template again
+            // when the transaction ends.
+            if (this.IsUndoRedo && collection.OwnerProperty == SharedControl.CustomizationsProperty)
+            {
+                _addedSharedControls.Add((SharedControl)collection.OwnerObject);
+            }
+
             // Changes are recorded only inside a transaction, with the sync enabled, outside undo
             // and redo, and for properties that are not ignored. Undo and redo replay changes that
             // already exist as operations.
