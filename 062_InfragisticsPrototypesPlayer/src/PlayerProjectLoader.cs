@@ -20,8 +20,8 @@ namespace Infragistics.Prototypes.Player
 		private readonly IRepositoryServices _repository;
 
 		private readonly Dictionary<string, Folder> _folders;
-		private readonly List<Tuple<File, Page>> _screens;
-		private readonly List<Tuple<string, Page>> _topLevelScreens;
+		private readonly List<Tuple<File, View>> _screens;
+		private readonly List<Tuple<string, View>> _topLevelScreens;
 		private readonly Dictionary<string, byte[]> _assets;
 
 		private readonly DataXmlReaderSettings _readerSettings;
@@ -34,8 +34,8 @@ namespace Infragistics.Prototypes.Player
 			_environment = environment;
 			_repository = repository;
 			_folders = new Dictionary<string, Folder>();
-			_screens = new List<Tuple<File, Page>>();
-			_topLevelScreens = new List<Tuple<string, Page>>();
+			_screens = new List<Tuple<File, View>>();
+			_topLevelScreens = new List<Tuple<string, View>>();
 			_assets = new Dictionary<string, byte[]>( StringComparer.OrdinalIgnoreCase );
 			// Unknown extension properties are ignored so archives saved with extra data still
 			// load, and migration is always checked.
@@ -151,17 +151,17 @@ namespace Infragistics.Prototypes.Player
 							else
 							{
 								//here thumbnails and other content can appear, filter them out
-								var dataObject = DataXmlReader.Load<DataObject>( new StringReader( reader.ReadToEnd() ), _readerSettings ) as Page;
+								var dataObject = DataXmlReader.Load<DataObject>( new StringReader( reader.ReadToEnd() ), _readerSettings ) as View;
 								if(dataObject!=null)
 								{
 									if( parentFolder != null )
 									{
 										var f = new File( parentFolder, name, new DocRef( FileExtensions.Separator + entryName.Replace("/", FileExtensions.Separator) ), false );
-										_screens.Add( new Tuple<File, Page>( f, dataObject ) );
+										_screens.Add( new Tuple<File, View>( f, dataObject ) );
 									}
 									else
 									{
-										_topLevelScreens.Add( new Tuple<string, Page>( name, dataObject ) );
+										_topLevelScreens.Add( new Tuple<string, View>( name, dataObject ) );
 									}
 								}
 							}

@@ -1,0 +1,64 @@
+using System.IO;
+using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Infragistics.Compression;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Visitors;
+using Infragistics.Prototypes.Model.Ide;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Model.Views.Operations;
+using Infragistics.Prototypes.Player;
+using Infragistics.Prototypes.Services;
+using Infragistics.Prototypes.Services.Impl.Repository;
+using Xunit;
+
+namespace Infragistics.Prototypes.Model.Tests
+{
+	public partial class ModelTests
+	{
+		[Fact]
+		public void PlayASharedScreenThatPlacesAScreenPart()
+		{
+			// The screen "Home" places the part "Cart" (its default scene's Add, as the designer saves it); both are packed as
+			// SharingServices packs a share (the project file at the root, each document in its folder, the parts it uses too).
+			var part = ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "3 items" } } });
+			var page = NewPage();
+			page.Scenes[0].KeyFrames[0].Operations.Add(OperationFactory.Add(page, page.Content.Layers[0].Children, new ScreenPartInstance { TemplateReference = new DocRef("/Screen Parts/Cart.screenpart") }, null));
+			var zip = new ZipFile();
+			zip.Entries.Add(ZipEntry.CreateFile("Demo.proj", "", DataXmlWriter.SaveToString(new Project { StartScreens = { new DocRef("/Home.screen") } }, new DataXmlWriterSettings())));
+			zip.Entries.Add(ZipEntry.CreateFile("Home.screen", "", DataXmlWriter.SaveToString(page, new DataXmlWriterSettings())));
+			zip.Entries.Add(ZipEntry.CreateFile("Cart.screenpart", "Screen Parts", DataXmlWriter.SaveToString(part, new DataXmlWriterSettings())));
+			var archive = new MemoryStream();
+			zip.Save(archive);
+			archive.Position = 0;
+
+			// Opened by the Player's loader into its memory repository, then its home screen loaded and played as MainPage's
+			// preview plays it (its host loads the part from the repository).
+			var repository = new MemoryRepositoryServices(null);
+			DocRef home;
+			new PlayerProjectLoader((IEnvironmentServices)new PlayerEnvironment().GetTransparentProxy(), repository).OpenProject(archive, "", out home);
+			Page played = null;
+			repository.Load(home, RepositoryOptions.Detached, result => played = (Page)result.Data.DataObject);
+			ViewHost.Attach(played, new RepositoryViewContext(repository));
+			SceneManager.GoTo(played.DefaultScene.Id, played, false, true);
+			Assert.Equal("3 items", played.Content.GetObjects().OfType<ScreenPartInstance>().Single().Instance.GetObjects().OfType<Label>().Single().Text);
+		}
+
+		// The Player's environment as its loader uses it: the workspace that takes the user root, and the project's opening.
+		private sealed class PlayerEnvironment : RealProxy
+		{
+			private readonly Workspace _workspace = new Workspace();
+			public PlayerEnvironment() : base(typeof(IEnvironmentServices)) { }
+			public override IMessage Invoke(IMessage message)
+			{
+				var call = (IMethodCallMessage)message;
+				Assert.Contains(call.MethodName, new[] { "get_Workspace", "OpenAndActivate" });
+				return new ReturnMessage(call.MethodName == "get_Workspace" ? _workspace : null, null, 0, call.LogicalCallContext, call);
+			}
+		}
+	}
+}
