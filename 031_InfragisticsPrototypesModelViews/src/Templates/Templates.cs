@@ -157,7 +157,9 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 				{
 					var bindScope = DataBindingResolver.GetBindScope( instanceElement, true );
 
-					return bindScope.ToViewObject( instanceObject );
+					// The scope of a shared control (a placed part, a list item) asks this method first:
+					// there the part's scene mapping answers, as the part's own view scope does.
+					return bindScope.Control is SharedControl ? ControlMap.GetSceneMapping( instanceObject ) : bindScope.ToViewObject( instanceObject );
 				}
 			}
 
