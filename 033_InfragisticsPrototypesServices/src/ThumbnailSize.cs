@@ -14,7 +14,8 @@ namespace Infragistics.Prototypes.Services
         /// The content's own size rather than a scaled one.
         /// </summary>
         Natural,
-        Large,
-        Normal
+        // Names that other callers (the states' navigation rows, the navigation flow's screens) give Medium.
+        Large = Medium,
+        Normal = Medium
     }
 }

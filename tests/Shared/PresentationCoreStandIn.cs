@@ -23,6 +23,7 @@ namespace System.Windows.Media {
     public override bool Equals(object o) { return o is Color && this == (Color)o; }
     public override int GetHashCode() { return A ^ R ^ G ^ B; }
   }
+  public class ImageSource : System.Windows.DependencyObject { }
   public class FontFamily { public FontFamily(string source) { Source = source; } public string Source { get; } }
   public static class Colors {
     static Color C(uint v) { return Color.FromArgb((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v); }
@@ -40,7 +41,10 @@ namespace System.Windows {
   public enum TextAlignment { Left, Right, Center, Justify }
   public struct FontStyle { }
   public static class FontStyles { public static FontStyle Normal { get; } public static FontStyle Italic { get; } }
-  public class FrameworkElement { // named by IDocumentTypeServices.CreateEditor, which the local repository's DocumentTypeServices implements
+  public class Application : System.Windows.Threading.DispatcherObject { public static Application Current { get; set; } } // the Shell's, as WPF's
+  public class ResourceDictionary { } // named by the modules' resource registrations
+  public class UIElement : DependencyObject { } // named by the thumbnail services' renderer and the action manager's host
+  public class FrameworkElement : UIElement { // named by IDocumentTypeServices.CreateEditor, which the local repository's DocumentTypeServices implements
     public double ActualWidth { get; } public double ActualHeight { get; } // 0 until arranged, as WPF's
   }
   public enum HorizontalAlignment { Left, Center, Right, Stretch }
@@ -70,6 +74,8 @@ namespace System.Windows.Controls {
     public string Text { get; set; }
   }
 }
-namespace System.Windows.Media.Imaging {
-  public class WriteableBitmap { }
+namespace System.Windows.Media.Imaging { // named by the fields and signatures of the image and thumbnail services; nothing decodes
+  public class BitmapSource : System.Windows.Media.ImageSource { }
+  public class BitmapImage : BitmapSource { }
+  public class WriteableBitmap : BitmapSource { }
 }
