@@ -156,7 +156,7 @@ namespace Infragistics.Prototypes.Services.Tests
         /// <summary>Runs the UI's posts, as the Shell's thread would, until none is left and done.</summary>
         public void Run(Func<bool> done)
         {
-            var deadline = DateTime.UtcNow.AddSeconds(60);
+            var deadline = DateTime.UtcNow.AddSeconds(30);
             while (true)
             {
                 Action post = null;

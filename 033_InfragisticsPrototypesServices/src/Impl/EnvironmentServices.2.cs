@@ -588,6 +588,13 @@ namespace Infragistics.Prototypes.Services.Impl
                                 NotifyHomeOperationEnded();
                                 completionSource.SetCanceled();
                             }
+                            else
+                            {
+                                NotifyDeleteFolderEnded();
+                                ActiveProject.RemoveFolder(folder);
+                                NotifyHomeOperationEnded();
+                                completionSource.SetResult(new object());
+                            }
                         });
                 }
                 else
@@ -637,11 +644,17 @@ namespace Infragistics.Prototypes.Services.Impl
                                                                            completionSource.SetException(
                                                                                task3.Exception );
                                                                        }
-
-                                                                       if ( task3.IsCanceled )
+                                                                       else if ( task3.IsCanceled )
                                                                        {
                                                                            NotifyHomeOperationEnded();
                                                                            completionSource.SetCanceled();
+                                                                       }
+                                                                       else
+                                                                       {
+                                                                           NotifyDeleteFolderEnded();
+                                                                           ActiveProject.RemoveFolder( folder );
+                                                                           NotifyHomeOperationEnded();
+                                                                           completionSource.SetResult( new object() );
                                                                        }
                                                                    } );
                                         }
