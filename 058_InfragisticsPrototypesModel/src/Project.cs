@@ -337,7 +337,7 @@ namespace Infragistics.Prototypes.Model
             NameProperty = DataProperty.Create(DataTypeInstance, "Name", typeof(string), string.Empty,
                 DataPropertyFlags.Calculated | DataPropertyFlags.NotUndoable | DataPropertyFlags.Transient | DataPropertyFlags.None);
             FilesProperty = DataProperty.Create(DataTypeInstance, "Files", typeof(DataCollection<File>), null,
-                DataPropertyFlags.NotUndoable | DataPropertyFlags.None);
+                DataPropertyFlags.NotUndoable | DataPropertyFlags.Transient);
             SharesProperty = DataProperty.Create(DataTypeInstance, "Shares", typeof(DataCollection<File>), null,
                 DataPropertyFlags.None);
             IsForLooseFilesProperty = DataProperty.Create(DataTypeInstance, "IsForLooseFiles", typeof(bool), false,

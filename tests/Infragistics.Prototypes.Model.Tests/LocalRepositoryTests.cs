@@ -23,13 +23,17 @@ namespace Infragistics.Prototypes.Model.Tests
 		[Fact]
 		public void SaveAProjectCloseItAndOpenItsDocumentsFromDisk()
 		{
-			// As 034's App (the path gateway, the analytics tracker, which stays disabled, the document types, here without the
-			// designers' services) and EnvironmentServices.CreateNewProject: a local repository and a project in which a screen
-			// part, a screen holding several controls and an instance of the part, and a flow are each created and saved.
+			// As 034's App (the path gateway, the analytics tracker, which stays disabled, the document types as the designers'
+			// modules register them, by which an opened project's documents are found on disk) and
+			// EnvironmentServices.CreateNewProject: a local repository and a project in which a screen part, a screen holding
+			// several controls and an instance of the part, and a flow are each created and saved.
 			Infragistics.UX.Portable.Module.Configure();
 			Infragistics.Prototypes.Services.Analytics.AnalyticsTracker.ConfigureTracker(null);
 			var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 			var documentTypes = new DocumentTypeServices();
+			documentTypes.RegisterService(new Documents.Views.ViewDocumentServices(null, null, null, null, null));
+			documentTypes.RegisterService(new Documents.Views.ScreenPartDocumentServices(null));
+			documentTypes.RegisterService(new Documents.Flows.FlowDocumentServices(null, null));
 			var repository = new LocalRepositoryServices(root, documentTypes, new AutoRecoverServices(new EventAggregator(), documentTypes, Path.Combine(root, "Projects")), null, false);
 			repository.GetUserRoot(null, r => Assert.True(r.Succeeded));
 			var projectFile = new File(new Folder { Name = Path.Combine(root, "Projects", "Garden Planner") }, "Garden Planner" + Project.FileExtension);

@@ -87,7 +87,9 @@ namespace Infragistics.Prototypes.Model.Tests
 			var xml = DataXmlWriter.SaveToString(project, new DataXmlWriterSettings());
 			_output.WriteLine(xml);
 			var copy = DataXmlReader.LoadFromString<Project>(xml);
-			Assert.Equal(new[] { "Home.screen" }, copy.Files.Select(f => f.Name));
+			// Its files are gathered from its folder when it opens; the project file keeps the rest.
+			Assert.Equal(project.Id, copy.Id);
+			Assert.Empty(copy.Files);
 		}
 
 		[Fact]

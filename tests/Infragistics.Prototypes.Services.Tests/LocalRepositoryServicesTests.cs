@@ -52,10 +52,10 @@ namespace Infragistics.Prototypes.Services.Tests
         {
             var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             var projectFolder = Path.Combine(root, "Projects", "Garden Planner");
-            var repository = CreateSavedProject(root, projectFolder, out _, out var projectFile, out _);
+            CreateSavedProject(root, projectFolder, out _, out _, out var screen);
 
-            var saved = (Project)repository.LoadDataObject(Path.Combine(projectFolder, projectFile.Name), projectFolder);
-            var content = saved.Files.Single().Content.FullName;
+            // The project file keeps no list of its documents (they are gathered from the folder when it opens).
+            var content = screen.Content.FullName;
             Assert.Equal(Path.Combine(projectFolder, "Home.screen"), content);
             Assert.True(System.IO.File.Exists(content));
             Directory.Delete(root, true);

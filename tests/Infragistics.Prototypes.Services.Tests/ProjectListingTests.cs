@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Infragistics.Prototypes.Model.Files;
+using Xunit;
+
+namespace Infragistics.Prototypes.Services.Tests
+{
+    public class ProjectListingTests
+    {
+        [Fact]
+        public void AReopenedProjectListsEachDocumentOnceAndARenameADeleteAndItsUndoLeaveOneEntryEach()
+        {
+            var session = ShellSession.Start();
+            var env = session.Environment;
+            var saved = session.NewSavedProject(out _);
+            var names = saved.GetAllFiles().Select(f => f.FullName).OrderBy(n => n).ToList();
+            var project = session.Reopen(saved);
+            Func<IEnumerable<string>> listing = () => project.GetAllFiles().Select(f => f.FullName).OrderBy(n => n);
+            Assert.Equal(names, listing());
+            Assert.Single(project.GetAllFolders());
+
+            // The project home's rename of a screen (not open) to "Harvest" (ProjectFileViewModel: opened detached, renamed).
+            var screen = project.GetAllFiles().First(f => f.IsScreen);
+            var harvest = Path.Combine(Path.GetDirectoryName(screen.FullName), "Harvest.screen");
+            names = names.Select(n => n == screen.FullName ? harvest : n).OrderBy(n => n).ToList();
+            AsyncResult<RenameResult> renamed = null;
+            env.Open(screen, RepositoryOptions.Detached, r => env.Rename(screen, r.Data, "Harvest.screen", done => renamed = done));
+            session.Run(() => renamed != null);
+            Assert.Equal(names, listing());
+
+            // Its delete (ProjectHomeFilesViewModel.DeleteFiles), then the undo panel's undo (OnUndoDelete).
+            var deleted = env.Delete(new[] { project.GetAllFiles().Single(f => f.FullName == harvest) });
+            session.Run(() => deleted.IsCompleted);
+            Assert.Equal(names.Where(n => n != harvest), listing());
+            var undone = env.UndoDelete(env.FileUndoService.GetDeletedFiles(project));
+            session.Run(() => undone.IsCompleted);
+            Assert.Equal(names, listing());
+        }
+    }
+}
