@@ -24,7 +24,7 @@ namespace System.Windows.Media {
     public override int GetHashCode() { return A ^ R ^ G ^ B; }
   }
   public class FontFamily { public FontFamily(string source) { Source = source; } public string Source { get; } }
-  public abstract class ImageSource { } // the Flow view's screens hold their thumbnails as one
+  public class ImageSource : System.Windows.DependencyObject { } // the Flow view's screens hold their thumbnails as one
   public static class CompositionTarget { public static event EventHandler Rendering; } // the Flow view's animation waits for its frames
   public class GeneralTransform { } // named with UIElement, ScrollViewer and RangeBase by 017's IDesignManagerHelper, which a model test answers
   public static class Colors {
@@ -43,7 +43,9 @@ namespace System.Windows {
   public enum TextAlignment { Left, Right, Center, Justify }
   public struct FontStyle { }
   public static class FontStyles { public static FontStyle Normal { get; } public static FontStyle Italic { get; } }
-  public class UIElement { }
+  public class Application : System.Windows.Threading.DispatcherObject { public static Application Current { get; set; } } // the Shell's, as WPF's
+  public class ResourceDictionary { } // named by the modules' resource registrations
+  public class UIElement : DependencyObject { } // named by the thumbnail services' renderer and the action manager's host
   public class FrameworkElement : UIElement { // named by IDocumentTypeServices.CreateEditor, which the local repository's DocumentTypeServices implements
     public double ActualWidth { get; } public double ActualHeight { get; } // 0 until arranged, as WPF's
   }
@@ -78,6 +80,8 @@ namespace System.Windows.Controls {
 namespace System.Windows.Controls.Primitives {
   public class RangeBase { }
 }
-namespace System.Windows.Media.Imaging {
-  public class WriteableBitmap { }
+namespace System.Windows.Media.Imaging { // named by the fields and signatures of the image and thumbnail services; nothing decodes
+  public class BitmapSource : System.Windows.Media.ImageSource { }
+  public class BitmapImage : BitmapSource { }
+  public class WriteableBitmap : BitmapSource { }
 }
