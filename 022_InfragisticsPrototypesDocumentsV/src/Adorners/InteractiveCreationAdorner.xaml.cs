@@ -96,7 +96,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 
         public void ShowQuickAdd(bool isAltDrag, InsertControlDelegate insert, Action<DataObject> select, Func<IEnumerable<Tuple<DataType, bool>>> supportedControls, bool isIosDevice)
         {
-            QuickAddTextBox.Initialize(insert, select, supportedControls, _services.CurrentThemeServices.SelectedThemeKey);
+            QuickAddTextBox.Initialize(insert, select, supportedControls, _services.ControlInitializingServices.SelectedThemeKey);
 
             double x;
             double y;
