@@ -29,13 +29,13 @@ namespace Infragistics.Prototypes.Model.Tests
 {
 	public partial class ModelTests
 	{
-		// The designer's services as the design peers call them (020's DesignManagerHelper needs the WPF surface): each call
-		// is answered by the given function.
-		class DesignerCalls<T> : RealProxy
+		// A service that needs WPF or the whole Shell here (the designer's as the design peers call them, the Flow view's
+		// shell services, the Player's environment): each call is answered by the given function.
+		class ServiceCalls<T> : RealProxy
 		{
 			readonly Func<IMethodCallMessage, object> _answer;
 
-			public DesignerCalls(Func<IMethodCallMessage, object> answer) : base(typeof(T)) { _answer = answer; }
+			public ServiceCalls(Func<IMethodCallMessage, object> answer) : base(typeof(T)) { _answer = answer; }
 
 			public T Services => (T)GetTransparentProxy();
 
@@ -53,7 +53,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			// whose item template holds a label and whose item has a label of its own (each gesture one transaction).
 			var page = NewPage();
 			page.Device = new DeviceInfo { Id = "Browser" };
-			var surface = new DesignerCalls<IVisualContext>(call => new System.Windows.Point()).Services;
+			var surface = new ServiceCalls<IVisualContext>(call => new System.Windows.Point()).Services;
 			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(surface, ViewHost.DefaultErrorHandler));
 			Action<Action> inTransaction = InTransaction(editor);
 			var grid = (Grid)Grid.DataTypeInstance.CreateInstance();
@@ -70,8 +70,8 @@ namespace Infragistics.Prototypes.Model.Tests
 			// The designer's copy commands: 022 AddSampleDataEditor on the Grid's peer in a transaction; 017's "Duplicate row" and
 			// "Duplicate cell" actions, whose helper runs their transactions in the scene editor; and 022 CreateItemTask's handle
 			// dragged two items down in one transaction (ListCellManager.CopyItem, each copy inserted, then its template applied).
-			var cells = new DesignerCalls<ICellEditorServices>(call => null).Services;
-			var helper = new DesignerCalls<IDesignManagerHelper>(call =>
+			var cells = new ServiceCalls<ICellEditorServices>(call => null).Services;
+			var helper = new ServiceCalls<IDesignManagerHelper>(call =>
 			{
 				if (call.MethodName == "ExecuteTransaction")
 					inTransaction((Action)call.Args[1]);

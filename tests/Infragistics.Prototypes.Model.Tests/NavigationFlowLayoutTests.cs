@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using Infragistics.Models.Data;
 using Infragistics.Prototypes.Documents.Views.NavigationFlow;
 using Infragistics.Prototypes.Model.Views;
@@ -13,28 +11,6 @@ namespace Infragistics.Prototypes.Model.Tests
 {
 	public partial class ModelTests
 	{
-		// The shell's services as the Flow view asks them: the active project, and each screen opened as ShellServices.Open
-		// hands an open document's content to its callback.
-		private sealed class FlowShellServices : RealProxy
-		{
-			private readonly Project _project;
-			private readonly Dictionary<File, Page> _pages;
-
-			public FlowShellServices(Project project, Dictionary<File, Page> pages) : base(typeof(IShellServices))
-			{
-				_project = project;
-				_pages = pages;
-			}
-
-			public override IMessage Invoke(IMessage message)
-			{
-				var call = (IMethodCallMessage)message;
-				if (call.MethodName == "Open")
-					((AsyncCallback<DataObject, File>)call.Args[1]).Ok(_pages[(File)call.Args[0]], (File)call.Args[0]);
-				return new ReturnMessage(call.MethodName == "get_ActiveProject" ? _project : null, null, 0, call.LogicalCallContext, call);
-			}
-		}
-
 		[Fact]
 		public void TheFlowViewLaysOutANewProjectsUnlinkedScreens()
 		{
@@ -50,7 +26,15 @@ namespace Infragistics.Prototypes.Model.Tests
 				page.Content.Height = 768;
 				return page;
 			});
-			var flow = new NavigationFlowBoundViewModel { Services = (IShellServices)new FlowShellServices(project, pages).GetTransparentProxy() };
+			// The shell's services as the Flow view asks them: the active project, and each screen opened as ShellServices.Open
+			// hands an open document's content to its callback.
+			var shell = new ServiceCalls<IShellServices>(call =>
+			{
+				if (call.MethodName == "Open")
+					((AsyncCallback<DataObject, File>)call.Args[1]).Ok(pages[(File)call.Args[0]], (File)call.Args[0]);
+				return call.MethodName == "get_ActiveProject" ? project : null;
+			}).Services;
+			var flow = new NavigationFlowBoundViewModel { Services = shell };
 			flow.DrawFlow(pages.Keys);
 			var screens = flow.Items.OfType<ScreenViewModel>().ToList();
 			Assert.Equal(2, screens.Count);

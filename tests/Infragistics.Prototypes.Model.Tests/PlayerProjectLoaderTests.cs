@@ -1,7 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using Infragistics.Compression;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
@@ -39,26 +37,20 @@ namespace Infragistics.Prototypes.Model.Tests
 			// Opened by the Player's loader into its memory repository, then its home screen loaded and played as MainPage's
 			// preview plays it (its host loads the part from the repository).
 			var repository = new MemoryRepositoryServices(null);
+			// The Player's environment as its loader uses it: the workspace that takes the user root, and the project's opening.
+			var workspace = new Workspace();
+			var environment = new ServiceCalls<IEnvironmentServices>(call =>
+			{
+				Assert.Contains(call.MethodName, new[] { "get_Workspace", "OpenAndActivate" });
+				return call.MethodName == "get_Workspace" ? workspace : null;
+			}).Services;
 			DocRef home;
-			new PlayerProjectLoader((IEnvironmentServices)new PlayerEnvironment().GetTransparentProxy(), repository).OpenProject(archive, "", out home);
+			new PlayerProjectLoader(environment, repository).OpenProject(archive, "", out home);
 			Page played = null;
 			repository.Load(home, RepositoryOptions.Detached, result => played = (Page)result.Data.DataObject);
 			ViewHost.Attach(played, new RepositoryViewContext(repository));
 			SceneManager.GoTo(played.DefaultScene.Id, played, false, true);
 			Assert.Equal("3 items", played.Content.GetObjects().OfType<ScreenPartInstance>().Single().Instance.GetObjects().OfType<Label>().Single().Text);
-		}
-
-		// The Player's environment as its loader uses it: the workspace that takes the user root, and the project's opening.
-		private sealed class PlayerEnvironment : RealProxy
-		{
-			private readonly Workspace _workspace = new Workspace();
-			public PlayerEnvironment() : base(typeof(IEnvironmentServices)) { }
-			public override IMessage Invoke(IMessage message)
-			{
-				var call = (IMethodCallMessage)message;
-				Assert.Contains(call.MethodName, new[] { "get_Workspace", "OpenAndActivate" });
-				return new ReturnMessage(call.MethodName == "get_Workspace" ? _workspace : null, null, 0, call.LogicalCallContext, call);
-			}
 		}
 	}
 }
