@@ -100,12 +100,20 @@ namespace Infragistics.Reports.Pdf
             return new System.Windows.Point(ToPoints(origin.X + item.PositionXInPx), ToPoints(origin.Y + item.PositionYInPx));
         }
 
-        // The TrueType font of a family: an embedded font of that name, else the font named alone, which the writer reads from the system's file of that name, else DejaVu Sans.
+        // The TrueType font of a family: an embedded font of that name, else the font named alone, which the writer reads from the system's file of that name, else DejaVu Sans; either is embedded (subset) in the PDF.
         internal Writer.Graphics.Font GetFont(string family, float size, Writer.Graphics.FontStyle style)
         {
             family = family ?? string.Empty;
             var embedded = this.EmbeddedFonts == null ? null : this.EmbeddedFonts.FirstOrDefault(f => string.Equals(f.FontFamily, family, StringComparison.OrdinalIgnoreCase) && f.Data != null);
-            return embedded != null ? new Writer.Graphics.Font(family, size, style, embedded.Data) : new Writer.Graphics.Font(family, size, style);
+            if (embedded != null)
+            {
+                return new Writer.Graphics.Font(family, size, style, embedded.Data);
+            }
+
+            var font = new Writer.Graphics.Font(family, size, style);
+            font.Preferences.Embed = true;
+            font.Preferences.Subset = true;
+            return font;
         }
 
         private System.Windows.Point Origin

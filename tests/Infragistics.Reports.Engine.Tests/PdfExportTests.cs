@@ -25,6 +25,8 @@ namespace Infragistics.Reports.Engine.Tests
             var stream = new MemoryStream();
             new ReportExporter(processor, new AssemblyCatalog(System.Reflection.Assembly.Load("Infragistics.Reports.Pdf"))).Export(null, stream, "PDF", Enumerable.Empty<EmbeddedFont>(), pageCount);
 
+            // Its text is written in the font it carries: the font's descriptor holds the TrueType file.
+            Assert.Contains("/FontFile2 ", Latin1.GetString(stream.ToArray()));
             var pages = PageTexts(stream.ToArray());
             Assert.Equal(3, pages.Count);
             Assert.StartsWith("Orders Region Amount North 10 South 20 Customer 1: 1 Customer 2: 2 ", pages[0]);
