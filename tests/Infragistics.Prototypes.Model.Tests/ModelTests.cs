@@ -325,8 +325,8 @@ namespace Infragistics.Prototypes.Model.Tests
 				return _repository.LoadAsync(reference, RepositoryOptions.Detached).ContinueWith(r => r.Status == TaskStatus.RanToCompletion ? r.Result.DataObject : null, TaskContinuationOptions.ExecuteSynchronously);
 			}
 			public void OpenUrl(Uri url) { throw new NotSupportedException(); }
-			public System.Windows.Rect GetBounds(ViewElement element, ViewElement relativeTo) { throw new NotSupportedException(); }
-			public System.Windows.Point GetPosition(ViewElement element, ViewElement relativeTo) { throw new NotSupportedException(); }
+			public System.Windows.Rect GetBounds(ViewElement element, ViewElement relativeTo) { var bounds = Infragistics.Prototypes.Model.Design.BoundsHelper.GetBounds(element); return new System.Windows.Rect(bounds.Left, bounds.Top, bounds.Width, bounds.Height); }
+			public System.Windows.Point GetPosition(ViewElement element, ViewElement relativeTo) { var bounds = GetBounds(element, relativeTo); return new System.Windows.Point(bounds.X, bounds.Y); }
 			public ITransform GetTransform(ViewElement from, ViewElement to) { return this; }
 			public System.Windows.Point Transform(System.Windows.Point point) { return point; }
 			public void UpdateLayout() { throw new NotSupportedException(); }

@@ -606,7 +606,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                                 // ApplyTemplate is skipped.
                                 var parent = control.Ancestors<SharedControl>(false /*includeSelf*/)
                                                     .Prefix(control)
-                                                    .LastOrDefault(s => this._rootEditor.GetOwner(s) == _rootEditor.CurrentKeyFrame);
+                                                    .LastOrDefault(s => this._rootEditor.GetOwner(s, false) == _rootEditor.CurrentKeyFrame);
                                 if (parent != null)
                                 {
                                     parent.Reapply();
