@@ -114,6 +114,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
             _rootEditor.SceneViewDocument.CollectionChanged += this.OnSceneCollectionChanged;
             _rootEditor.SceneViewDocument.PropertyChanged += this.OnScenePropertyChanged;
+            _rootEditor.ViewDocument.CollectionChanged += this.OnViewChanged;
+            _rootEditor.ViewDocument.PropertyChanged += this.OnViewChanged;
 
             _rootEditor.SceneViewDocument.DataObjectDetached += this.OnSceneObjectDetached;
             _rootEditor.SceneViewDocument.DataObjectAttached += this.OnSceneObjectAttached;
@@ -138,6 +140,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
             _rootEditor.SceneViewDocument.CollectionChanged -= this.OnSceneCollectionChanged;
             _rootEditor.SceneViewDocument.PropertyChanged -= this.OnScenePropertyChanged;
+            _rootEditor.ViewDocument.CollectionChanged -= this.OnViewChanged;
+            _rootEditor.ViewDocument.PropertyChanged -= this.OnViewChanged;
 
             _rootEditor.SceneViewDocument.DataObjectDetached -= this.OnSceneObjectDetached;
             _rootEditor.SceneViewDocument.DataObjectAttached -= this.OnSceneObjectAttached;
@@ -667,6 +671,20 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             finally
             {
                 this.Enable();
+            }
+        }
+
+        private void OnViewChanged(object sender, EventArgs e)
+        {
+            // Undoing a Reset, or an edit inside an existing customization, changes only the
+            // document's customizations, not the canvas's, so the control they customize is
+            // queued from here too.
+            var customizations = !this.IsUndoRedo ? null : _rootEditor.ViewDocument.GetAncestors<DataObject>((DataObject)sender, true).Prefix((DataObject)sender)
+                .OfType<IDataCollection>().FirstOrDefault(c => c.OwnerProperty == SharedControl.CustomizationsProperty);
+            var control = customizations == null ? null : this.ToSceneObject((SharedControl)customizations.OwnerObject, false);
+            if (control != null)
+            {
+                _addedSharedControls.Add(control);
             }
         }
 
