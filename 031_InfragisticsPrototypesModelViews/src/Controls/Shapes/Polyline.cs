@@ -41,7 +41,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls.Shapes", "Polyline",
                 DataTypeKind.CompositeType, typeof(Polyline), typeof(Shape), null, t => new Polyline(), LoadTypeMembers);
             ThicknessProperty = DataProperty.Create(DataTypeInstance, "Thickness", typeof(double), 1.0, DataPropertyFlags.None);
-            TypeProperty = DataProperty.Create(DataTypeInstance, "Type", typeof(ShapeType), ShapeType.Custom, DataPropertyFlags.None);
+            TypeProperty = DataProperty.Create(DataTypeInstance, "Type", typeof(ShapeType), ShapeType.Polyline, DataPropertyFlags.None);
             StartPointProperty = DataProperty.Create(DataTypeInstance, "StartPoint", typeof(Point), default(Point), DataPropertyFlags.None);
             SegmentsProperty = DataProperty.Create(DataTypeInstance, "Segments", typeof(DataCollection<Segment>));
             IsClosedProperty = DataProperty.Create(DataTypeInstance, "IsClosed", typeof(bool), false, DataPropertyFlags.None);
@@ -52,7 +52,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
                 Width = 100, Height = 100,
                 Index = 8,
                 Category = Design.ControlCategory.Shapes,
-                ControlName = "Polyline"
+                ControlName = "Polyline",
+                LoadDefault = LoadDefault
             };
             designMetadata.SearchTerms.Capacity = 4;
             designMetadata.SearchTerms.Add("Polyline");
@@ -68,7 +69,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         public Polyline()
         {
             this.Thickness = 1;
-            this.Type = ShapeType.Custom;
+            this.Type = ShapeType.Polyline;
         }
 
         /// <summary>
@@ -79,6 +80,16 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             var metadata = this.GetDataType().GetMetadata<Design.ControlDesignMetadata>();
             if (doLoad && metadata != null && metadata.LoadDefault != null)
                 metadata.LoadDefault(this);
+        }
+
+        /// <summary>
+        /// The toolbox default: a start point and one zero-length segment there, from which the points are drawn.
+        /// </summary>
+        private static void LoadDefault(DataObject obj)
+        {
+            var target = (Polyline)obj;
+            target.StartPoint = new Point(0, 0);
+            target.Segments.Add(new Segment(new Point(0, 0)));
         }
 
         public double Thickness
