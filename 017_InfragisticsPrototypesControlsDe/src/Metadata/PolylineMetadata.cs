@@ -20,6 +20,7 @@ namespace Infragistics.Prototypes.Controls.Design.Metadata
                 var polyline = ((Polyline)control);
                 
                 // Initial values of polyline
+                polyline.Type = ShapeType.Polyline;
                 polyline.IsClosed = false;
                 polyline.StartPoint = new Model.Views.Controls.Shapes.Point() { X = 0.0, Y = 0.0 };
                 polyline.Segments.Add(new Model.Views.Controls.Shapes.Segment(new Model.Views.Controls.Shapes.Point() { X = 0.0, Y = 0.0 }));

@@ -41,7 +41,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             DataTypeInstance = new DataType("Infragistics.Prototypes.Model.Views.Controls.Shapes", "Polyline",
                 DataTypeKind.CompositeType, typeof(Polyline), typeof(Shape), null, t => new Polyline(), LoadTypeMembers);
             ThicknessProperty = DataProperty.Create(DataTypeInstance, "Thickness", typeof(double), 1.0, DataPropertyFlags.None);
-            TypeProperty = DataProperty.Create(DataTypeInstance, "Type", typeof(ShapeType), ShapeType.Polyline, DataPropertyFlags.None);
+            TypeProperty = DataProperty.Create(DataTypeInstance, "Type", typeof(ShapeType), ShapeType.Custom, DataPropertyFlags.None);
             StartPointProperty = DataProperty.Create(DataTypeInstance, "StartPoint", typeof(Point), default(Point), DataPropertyFlags.None);
             SegmentsProperty = DataProperty.Create(DataTypeInstance, "Segments", typeof(DataCollection<Segment>));
             IsClosedProperty = DataProperty.Create(DataTypeInstance, "IsClosed", typeof(bool), false, DataPropertyFlags.None);
@@ -69,7 +69,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         public Polyline()
         {
             this.Thickness = 1;
-            this.Type = ShapeType.Polyline;
+            this.Type = ShapeType.Custom;
         }
 
         /// <summary>
@@ -88,6 +88,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         private static void LoadDefault(DataObject obj)
         {
             var target = (Polyline)obj;
+            target.Type = ShapeType.Polyline;
             target.StartPoint = new Point(0, 0);
             target.Segments.Add(new Segment(new Point(0, 0)));
         }
