@@ -46,11 +46,11 @@ namespace Infragistics.Prototypes.Model.Tests
 			editor.DataUndoManager.Redo();
 			Assert.Equal("0,0 40,30 0,0", points(inserted));
 
-			// Saved and reopened, each is a Polyline with as many points.
+			// Saved and reopened, each is a Polyline with its points where they were.
 			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
 			var reopened = SceneEditor.WithUndoSupport(new DataDocument(copy), DataTransactions.CreateUndoManager(), null).SceneView.Content.Layers[0].Children.Cast<Polyline>().ToArray();
 			Assert.All(reopened, p => Assert.Equal(ShapeType.Polyline, p.Type));
-			Assert.Equal(new[] { 2, 3 }, reopened.Select(p => p.Segments.Count + 1));
+			Assert.Equal(new[] { "0,0 0,0", "0,0 40,30 0,0" }, reopened.Select(points));
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
 {
     /// <summary>A point of a shape (a polyline's start, a segment's end or control point), edited in place.</summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public class Point : DataObject
+    public class Point : ViewElement
     {
         public static new readonly DataType DataTypeInstance;
         public static readonly DataProperty XProperty;
@@ -25,7 +25,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         {
             DataTypeInstance = new DataType(
                 "Infragistics.Prototypes.Model.Views.Controls.Shapes", "Point",
-                DataTypeKind.CompositeType, typeof(Point), typeof(DataObject),
+                DataTypeKind.CompositeType, typeof(Point), typeof(ViewElement),
                 null,
                 t => new Point(),
                 LoadTypeMembers
