@@ -52,7 +52,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
                 Width = 100, Height = 100,
                 Index = 8,
                 Category = Design.ControlCategory.Shapes,
-                ControlName = "Polyline"
+                ControlName = "Polyline",
+                LoadDefault = LoadDefault
             };
             designMetadata.SearchTerms.Capacity = 4;
             designMetadata.SearchTerms.Add("Polyline");
@@ -79,6 +80,17 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             var metadata = this.GetDataType().GetMetadata<Design.ControlDesignMetadata>();
             if (doLoad && metadata != null && metadata.LoadDefault != null)
                 metadata.LoadDefault(this);
+        }
+
+        /// <summary>
+        /// The toolbox default: a start point and one zero-length segment there, from which the points are drawn.
+        /// </summary>
+        private static void LoadDefault(DataObject obj)
+        {
+            var target = (Polyline)obj;
+            target.Type = ShapeType.Polyline;
+            target.StartPoint = new Point(0, 0);
+            target.Segments.Add(new Segment(new Point(0, 0)));
         }
 
         public double Thickness
