@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Infragistics.Models.Data;
+using Infragistics.Models.Data.Clone;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Controls.Design;
@@ -15,7 +16,7 @@ namespace Infragistics.Prototypes.Model.Tests
 	public partial class ModelTests
 	{
 		[Fact]
-		public void DropAPolylineToDrawItAndInsertOneByDoubleClickToEditItsPointsThenReopenBoth()
+		public void DropAPolylineToDrawItAndInsertOneByDoubleClickToEditItsPointsAndCloseItThenReopenBoth()
 		{
 			// Each made as the toolbox makes it (ControlToolboxItemViewModel.CreateInstance) and given its defaults by 017's
 			// PolylineMetadata: interactively as ControlToolboxItemControl's drag does, plainly as a double-click's insert does.
@@ -46,11 +47,16 @@ namespace Infragistics.Prototypes.Model.Tests
 			editor.DataUndoManager.Redo();
 			Assert.Equal("0,0 40,30 0,0", points(inserted));
 
-			// Saved and reopened, each is a Polyline with its points where they were.
+			// Then closed as a click on its start point closes it (OnLeftButtonDown: a segment back to a copy of the start point).
+			inTransaction(() => { inserted.Segments.Add(new Segment(inserted.StartPoint.Clone())); inserted.Close(); });
+
+			// Saved and reopened as the designer opens a screen (SceneEditorServices.OpenAndValidateDocument: its scene graph,
+			// which refuses two elements of one Id, then a scene editor), each is a Polyline with its points where they were.
 			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
 			var reopened = SceneEditor.WithUndoSupport(new DataDocument(copy), DataTransactions.CreateUndoManager(), null).SceneView.Content.Layers[0].Children.Cast<Polyline>().ToArray();
 			Assert.All(reopened, p => Assert.Equal(ShapeType.Polyline, p.Type));
-			Assert.Equal(new[] { "0,0 0,0", "0,0 40,30 0,0" }, reopened.Select(points));
+			Assert.Equal(new[] { "0,0 0,0", "0,0 40,30 0,0 0,0" }, reopened.Select(points));
+			Assert.True(reopened[1].IsClosed);
 		}
 	}
 }
