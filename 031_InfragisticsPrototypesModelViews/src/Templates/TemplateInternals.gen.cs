@@ -86,7 +86,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
                 "Customizations",
                 typeof(DataCollection<IAppliedOperation>),
                 null,
-                DataPropertyFlags.Extension | DataPropertyFlags.ReadOnly | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotPersistent );
+                DataPropertyFlags.Extension | DataPropertyFlags.ReadOnly | DataPropertyFlags.NotCloneable | DataPropertyFlags.NotPersistent | DataPropertyFlags.NotUndoable );
         //----------------------------------------------------------------
         public static DataCollection<IAppliedOperation> GetCustomizations( DataObject obj )
         {
