@@ -91,11 +91,11 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             double ux = length == 0 ? 1 : dx / length, uy = length == 0 ? 0 : dy / length;
             double head = System.Math.Min(BarbLength, length);
             double baseX = tip.X - ux * head, baseY = tip.Y - uy * head;
-            Segments[0].EndPoint = new Point(baseX, baseY);
-            Segments[1].EndPoint = new Point(baseX - uy * BarbWidth, baseY + ux * BarbWidth);
-            Segments[3].EndPoint = new Point(baseX + uy * BarbWidth, baseY - ux * BarbWidth);
-            Segments[4].EndPoint = new Point(baseX, baseY);
-            Segments[5].EndPoint = new Point(start.X, start.Y);
+            MovePointTo(1, baseX, baseY);
+            MovePointTo(2, baseX - uy * BarbWidth, baseY + ux * BarbWidth);
+            MovePointTo(4, baseX + uy * BarbWidth, baseY - ux * BarbWidth);
+            MovePointTo(5, baseX, baseY);
+            MovePointTo(6, start.X, start.Y);
         }
 
         private const double BarbLength = 20;
