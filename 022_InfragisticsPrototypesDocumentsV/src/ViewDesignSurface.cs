@@ -292,6 +292,9 @@ namespace Infragistics.Prototypes.Documents.Views
 								   InsertKind kind, double width = double.NaN, double height = double.NaN,
 								   FrameworkElement visualRepresentation = null, bool duringInteractiveCreation = false, Action postInsertAction = null, bool performInitialization = true)
 		{
+			// Nothing is added to a placed screen part's content while it is entered: it is read-only.
+			if (Services.GetRootContainer().Control.FirstAncestor<ScreenPartInstance>() != null)
+				return;
 			Size size;
 			IDesignMetadata customMetadata = Services.ControlDesignServices.GetMetadata(control);
 			// NaN means "use the metadata default size".

@@ -27,6 +27,7 @@ namespace System.Windows.Media {
   public class ImageSource : System.Windows.DependencyObject { } // the Flow view's screens hold their thumbnails as one
   public static class CompositionTarget { public static event EventHandler Rendering; } // the Flow view's animation waits for its frames
   public class GeneralTransform { } // named with UIElement, ScrollViewer and RangeBase by 017's IDesignManagerHelper, which a model test answers
+  public class Transform : GeneralTransform { } // named by the designers' IModelViewServices, which a model test answers
   public static class Colors {
     static Color C(uint v) { return Color.FromArgb((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v); }
     public static Color Black { get { return C(0xFF000000); } } public static Color Blue { get { return C(0xFF0000FF); } }
@@ -72,6 +73,8 @@ namespace System.Windows.Controls {
   public enum Dock { Left, Top, Right, Bottom }
   public enum Orientation { Horizontal, Vertical }
   public class ScrollViewer { }
+  public class Control : FrameworkElement { } // with ContentControl, the base of the designers' DesignSurface, the type of a field of
+  public class ContentControl : Control { } // 022's ViewDesignerServices (its Surface), which a model test makes
   public class TextBlock : FrameworkElement { // named by the Balsamiq import's CharacterWidthMapper, which measures text unarranged
     public System.Windows.Media.FontFamily FontFamily { get; set; } public double FontSize { get; set; } public FontStyle FontStyle { get; set; }
     public string Text { get; set; }

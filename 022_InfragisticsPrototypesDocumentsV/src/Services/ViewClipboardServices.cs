@@ -62,7 +62,9 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
 		public void Cut()
 		{
-			if (CanCut)
+			// Nothing inside a placed screen part's content is cut: that content is read-only
+			// (ScreenPartInstanceContainer.CanRemoveElement).
+			if (CanCut && !GetSelectedControls().Any(c => c.FirstAncestor<ScreenPartInstance>() != null))
 			{
 				// ToList runs the cut inside the transaction, so the clipboard gets exactly the
 				// controls that were removed.
@@ -98,6 +100,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
 		public IList<DataObject> Duplicate()
 		{
+			if (GetSelectedControls().Any(c => c.FirstAncestor<ScreenPartInstance>() != null))
+				return DataPool.Empty<Control>();
 			List<DataObject> pastedObjects = _services.ExecuteInsideTransaction(SR.TransactionDuplicate, () =>
 			{
 				List<DataObject> pasted = Editor.Duplicate(GetSelectedControls()).Cast<DataObject>().ToList();
@@ -177,6 +181,9 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
 		private IList<DataObject> Paste(IEnumerable<Control> controls, bool comesFromSameDocument)
 		{
+			// Nothing is pasted into a placed screen part's content, which is read-only.
+			if (_services.ContainerEditServices.CurrentContainer.Control.FirstAncestor<ScreenPartInstance>() != null)
+				return DataPool.Empty<Control>();
 			List<DataObject> pastedObjects = _services.ExecuteInsideTransaction(SR.TransactionPaste, () =>
 			{
 				// Materialized inside the transaction so the new selection and the returned list

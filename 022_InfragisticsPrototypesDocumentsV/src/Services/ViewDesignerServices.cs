@@ -698,14 +698,16 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 			this.DeleteElementsAndLayersSelectedElements();
 
 			// The snapshot is taken before UnselectAll clears the selection. Objects that are not
-			// deletable are selected again, so they stay selected after the delete.
+			// deletable, or lie inside a placed screen part's content (read-only, as
+			// ScreenPartInstanceContainer.CanRemoveElement says), are selected again, so they stay
+			// selected after the delete.
 			var objectsToDelete = this.TreeHelper.GetTopLevelElements(this.SelectionServices.Selection.OfType<ViewElement>()).ToArray();
 			this.SelectionServices.UnselectAll();
 			for (var i = 0; i < objectsToDelete.Length; i++)
 			{
 				var obj = objectsToDelete[i];
 				var metadata = this.ControlDesignServices.GetMetadata(obj);
-				if (metadata.IsDeletable)
+				if (metadata.IsDeletable && obj.FirstAncestor<ScreenPartInstance>() == null)
 				{
 					this.RemoveChild(obj);
 				}
@@ -1003,7 +1005,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 			{
 				var obj = objectsToDelete[i];
 				var metadata = this.ControlDesignServices.GetMetadata(obj);
-				if (metadata.IsDeletable)
+				if (metadata.IsDeletable && obj.FirstAncestor<ScreenPartInstance>() == null)
 				{
 					this.RemoveChild(obj);
 				}
