@@ -571,8 +571,13 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
                 public void Reapply()
                 {
-                    _source.Customizations.Clear();
-                    _source.Customizations.AddRange(_target.Customizations.Select(c => c.Clone(true)));
+                    // A list already holding as many customizations of the same kinds keeps its
+                    // objects, so the undo records of that list still meet them.
+                    if (!_source.Customizations.Select(c => c.OperationType).SequenceEqual(_target.Customizations.Select(c => c.OperationType)))
+                    {
+                        _source.Customizations.Clear();
+                        _source.Customizations.AddRange(_target.Customizations.Select(c => c.Clone(true)));
+                    }
                     _source.Reapply();
                 }
             }

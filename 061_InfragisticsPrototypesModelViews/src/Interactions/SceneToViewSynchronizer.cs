@@ -686,6 +686,19 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             {
                 _addedSharedControls.Add(control);
             }
+
+            // A Set on an object inside a placed part's instance, which is not undoable, is
+            // undone or redone only in the current key frame's operations, so the canvas is
+            // given its old or new value from here.
+            var changed = this.IsUndoRedo && sender == _rootEditor.CurrentKeyFrame.Operations ? (DataCollectionChangedEventArgs)e : null;
+            foreach (var set in changed == null ? Enumerable.Empty<Set>() : changed.OldItems.Concat(changed.NewItems).OfType<Set>())
+            {
+                var operation = this.GetOperation(set, false) as SetOperation;
+                if (operation != null && operation.SceneTarget.IsTemplateInstance())
+                {
+                    SetOperation.SetValue(operation.SceneTarget, operation.Property, changed.NewItems.Contains(set) ? operation.SceneNewValue : operation.SceneOldValue);
+                }
+            }
         }
 
         private void OnScenePropertyChanged(object sender, DataPropertyChangedEventArgs e)

@@ -157,7 +157,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             }
         }
 
-        private static void SetValue(ViewElement target, DataProperty prop, object value)
+        internal static void SetValue(ViewElement target, DataProperty prop, object value)
         {
             // For bounds, only auto-size and min/max limits are taken from the value. The target's
             // current size and position stay.

@@ -1,0 +1,80 @@
+using System;
+using System.Linq;
+using Infragistics.Models.Data;
+using Infragistics.Models.Data.Serialization;
+using Infragistics.Models.Data.Transactions;
+using Infragistics.Models.Data.Visitors;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Model.Views.Operations;
+using Infragistics.Prototypes.Services;
+using Infragistics.Prototypes.Services.Impl.Repository;
+using Xunit;
+
+namespace Infragistics.Prototypes.Model.Tests
+{
+	public partial class ModelTests
+	{
+		[Fact]
+		public void UndoAnEditInsideAPlacedScreenPartMadeInALaterState()
+		{
+			// A part "Card" placed twice beside a button "Go", the second instance's label edited in place; a state "Paid"
+			// added on Go's Click and, while it is edited, that label given a font size and its text edited in place, each
+			// undone and redone, then all undone and redone; the same in the screen saved before the Paid edits and reopened.
+			var repository = new MemoryRepositoryServices(null);
+			var viewContext = new RepositoryViewContext(repository);
+			var partRef = repository.Create(new Files.File { Name = "Card.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Card.screenpart") }, RepositoryOptions.Detached,
+				ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "Total 12.40" }, new Button { Text = "Pay" } } }));
+			var page = NewPage();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var go = new Button { Text = "Go" };
+			InTransaction(editor)(() =>
+			{
+				editor.SceneView.Content.Layers[0].Add(new ScreenPartInstance { TemplateReference = partRef });
+				editor.SceneView.Content.Layers[0].Add(new ScreenPartInstance { TemplateReference = partRef });
+				editor.SceneView.Content.Layers[0].Add(go);
+			});
+			Func<SceneEditor, Label> label = e => e.SceneView.Content.GetObjects().OfType<ScreenPartInstance>().Last().Instance.GetObjects().OfType<Label>().Single();
+			InTransaction(editor)(() => label(editor).Text = "Total 9.99");
+			InTransaction(editor)(() =>
+			{
+				var paid = editor.AddNewScene(go, Control.ClickEvent, null, null, 0, "Paid");
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, go, Control.ClickEvent), paid.KeyFrames[0]);
+			});
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			Action<SceneEditor> editPaid = e =>
+			{
+				Action<double, string, int> holds = (size, text, sets) =>
+				{
+					Assert.Equal(sets, e.CurrentKeyFrame.Operations.OfType<Set>().Count());
+					Assert.Equal(size, label(e).FontSize);
+					Assert.Equal(text, label(e).Text);
+				};
+				var oldSize = label(e).FontSize;
+				InTransaction(e)(() => label(e).FontSize = 30);
+				InTransaction(e)(() => label(e).Text = "Total 0.00");
+				holds(30, "Total 0.00", 2);
+				e.DataUndoManager.Undo();
+				holds(30, "Total 9.99", 1);
+				e.DataUndoManager.Undo();
+				holds(oldSize, "Total 9.99", 0);
+				e.DataUndoManager.Redo();
+				holds(30, "Total 9.99", 1);
+				e.DataUndoManager.Redo();
+				holds(30, "Total 0.00", 2);
+				while (e.DataUndoManager.CanUndo) e.DataUndoManager.Undo();
+				while (e.DataUndoManager.CanRedo) e.DataUndoManager.Redo();
+				holds(30, "Total 0.00", 2);
+			};
+			editPaid(editor);
+
+			var document = new DataDocument(copy);
+			var undo = DataTransactions.CreateUndoManager();
+			var reopened = SceneEditor.WithUndoSupport(document, DocumentTransactionManager.ManageDocument(document, true), undo, new SceneGraph(document, undo, viewContext), viewContext);
+			reopened.EditScene(copy.Scenes[1]);
+			editPaid(reopened);
+		}
+	}
+}
