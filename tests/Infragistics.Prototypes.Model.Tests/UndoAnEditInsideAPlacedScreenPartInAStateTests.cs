@@ -19,9 +19,9 @@ namespace Infragistics.Prototypes.Model.Tests
 		[Fact]
 		public void UndoAnEditInsideAPlacedScreenPartMadeInALaterState()
 		{
-			// A part "Card" placed twice beside a button "Go", the second instance's label edited in place; a state "Paid"
+			// A part "Card" placed twice beside a button "Go", the second instance's label edited in place twice; a state "Paid"
 			// added on Go's Click and, while it is edited, that label given a font size and its text edited in place, each
-			// undone and redone, then all undone and redone; the same in the screen saved before the Paid edits and reopened.
+			// undone and redone, then all undone and redone; the same in the screen saved after the Paid edits and reopened.
 			var repository = new MemoryRepositoryServices(null);
 			var viewContext = new RepositoryViewContext(repository);
 			var partRef = repository.Create(new Files.File { Name = "Card.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Card.screenpart") }, RepositoryOptions.Detached,
@@ -37,44 +37,47 @@ namespace Infragistics.Prototypes.Model.Tests
 			});
 			Func<SceneEditor, Label> label = e => e.SceneView.Content.GetObjects().OfType<ScreenPartInstance>().Last().Instance.GetObjects().OfType<Label>().Single();
 			InTransaction(editor)(() => label(editor).Text = "Total 9.99");
+			InTransaction(editor)(() => label(editor).Text = "Total 8.88");
 			InTransaction(editor)(() =>
 			{
 				var paid = editor.AddNewScene(go, Control.ClickEvent, null, null, 0, "Paid");
 				editor.Flush();
 				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, go, Control.ClickEvent), paid.KeyFrames[0]);
 			});
-			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
-			Action<SceneEditor> editPaid = e =>
+			Assert.Equal("Total 8.88", label(editor).Text);
+			Action<SceneEditor, double, string> editPaid = (e, size, text) =>
 			{
-				Action<double, string, int> holds = (size, text, sets) =>
+				var before = new object[] { label(e).FontSize, label(e).Text };
+				Action<object, object> holds = (s, t) =>
 				{
-					Assert.Equal(sets, e.CurrentKeyFrame.Operations.OfType<Set>().Count());
-					Assert.Equal(size, label(e).FontSize);
-					Assert.Equal(text, label(e).Text);
+					// The canvas shows s and t, and so do the key frame's Sets (or, without a Set, the values from before).
+					var sets = new[] { "FontSize", "Text" }.Select((p, i) => e.CurrentKeyFrame.Operations.OfType<Set>().Where(x => x.Property.Name == p).Select(x => x.GetValue()).DefaultIfEmpty(before[i]).Single());
+					Assert.Equal(new[] { s, t, s, t }, new object[] { label(e).FontSize, label(e).Text }.Concat(sets));
 				};
-				var oldSize = label(e).FontSize;
-				InTransaction(e)(() => label(e).FontSize = 30);
-				InTransaction(e)(() => label(e).Text = "Total 0.00");
-				holds(30, "Total 0.00", 2);
+				InTransaction(e)(() => label(e).FontSize = size);
+				InTransaction(e)(() => label(e).Text = text);
+				holds(size, text);
 				e.DataUndoManager.Undo();
-				holds(30, "Total 9.99", 1);
+				holds(size, before[1]);
 				e.DataUndoManager.Undo();
-				holds(oldSize, "Total 9.99", 0);
+				holds(before[0], before[1]);
 				e.DataUndoManager.Redo();
-				holds(30, "Total 9.99", 1);
+				holds(size, before[1]);
 				e.DataUndoManager.Redo();
-				holds(30, "Total 0.00", 2);
+				holds(size, text);
 				while (e.DataUndoManager.CanUndo) e.DataUndoManager.Undo();
 				while (e.DataUndoManager.CanRedo) e.DataUndoManager.Redo();
-				holds(30, "Total 0.00", 2);
+				holds(size, text);
 			};
-			editPaid(editor);
+			editPaid(editor, 30, "Total 0.00");
 
+			// Reopened, the same edits made again are merged into the Sets saved.
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
 			var document = new DataDocument(copy);
 			var undo = DataTransactions.CreateUndoManager();
 			var reopened = SceneEditor.WithUndoSupport(document, DocumentTransactionManager.ManageDocument(document, true), undo, new SceneGraph(document, undo, viewContext), viewContext);
 			reopened.EditScene(copy.Scenes[1]);
-			editPaid(reopened);
+			editPaid(reopened, 40, "Total 1.00");
 		}
 	}
 }

@@ -688,15 +688,18 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             }
 
             // A Set on an object inside a placed part's instance, which is not undoable, is
-            // undone or redone only in the current key frame's operations, so the canvas is
-            // given its old or new value from here.
+            // undone or redone only in the current key frame's operations (a later edit merged
+            // into the Set, only in the Set's value), so the canvas is given its old or new value
+            // from here.
             var changed = this.IsUndoRedo && sender == _rootEditor.CurrentKeyFrame.Operations ? (DataCollectionChangedEventArgs)e : null;
-            foreach (var set in changed == null ? Enumerable.Empty<Set>() : changed.OldItems.Concat(changed.NewItems).OfType<Set>())
+            var merged = this.IsUndoRedo && _rootEditor.CurrentKeyFrame.Operations.Contains(sender) ? sender as Set : null;
+            foreach (var set in changed == null ? new[] { merged }.OfType<Set>() : changed.OldItems.Concat(changed.NewItems).OfType<Set>())
             {
                 var operation = this.GetOperation(set, false) as SetOperation;
                 if (operation != null && operation.SceneTarget.IsTemplateInstance())
                 {
-                    SetOperation.SetValue(operation.SceneTarget, operation.Property, changed.NewItems.Contains(set) ? operation.SceneNewValue : operation.SceneOldValue);
+                    var value = changed == null ? set.GetValue() : changed.NewItems.Contains(set) ? operation.SceneNewValue : operation.SceneOldValue;
+                    SetOperation.SetValue(operation.SceneTarget, operation.Property, changed == null && value is DataObject ? this.ToSceneObject((DataObject)value, false) : value);
                 }
             }
         }
