@@ -48,13 +48,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			undo.Redo();
 			Assert.Equal(first, points(editor.SceneView));
 
-			Scene moved = null;
-			inTransaction(() =>
-			{
-				moved = editor.AddNewScene(button, Control.ClickEvent, null, null, 0, "Moved");
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), moved.KeyFrames[0]);
-			});
+			var moved = AddStateOn(editor, button, "Moved");
 			dragTip(0, 100);
 			string later = points(editor.SceneView);
 			Assert.Equal("0,0 0,80 -10,80 0,100 10,80 0,80 0,0", later);

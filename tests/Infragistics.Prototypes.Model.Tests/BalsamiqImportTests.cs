@@ -76,12 +76,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			var editor = SceneEditor.WithUndoSupport(new DataDocument(copy), DataTransactions.CreateUndoManager(), null);
 			Func<View, Label> labelIn = view => view.Content.Layers[0].Children.OfType<Label>().First();
 			var button = editor.SceneView.Content.Layers[0].Children.OfType<Button>().First();
-			InTransaction(editor)(() =>
-			{
-				var state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
-			});
+			AddStateOn(editor, button);
 			InTransaction(editor)(() => labelIn(editor.SceneView).Text = "Signed in");
 			editor.Dispose();
 			var xml = DataXmlWriter.SaveToString(copy, new DataXmlWriterSettings());

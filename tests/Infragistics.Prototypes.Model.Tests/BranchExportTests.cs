@@ -33,24 +33,13 @@ namespace Infragistics.Prototypes.Model.Tests
 				editor.SceneView.Content.Layers[0].Add(check);
 				editor.SceneView.Content.Layers[0].Add(new Label { Text = "Order" });
 			});
-			Func<Text, string, Scene> addState = (trigger, title) =>
-			{
-				Scene state = null;
-				inTransaction(() =>
-				{
-					state = editor.AddNewScene(trigger, Control.ClickEvent, null, null, 0, title);
-					editor.Flush();
-					editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, trigger, Control.ClickEvent), state.KeyFrames[0]);
-				});
-				return state;
-			};
-			var wrapped = addState(check, "Wrapped");
+			var wrapped = AddStateOn(editor, check, "Wrapped");
 			inTransaction(() =>
 			{
 				editor.SceneView.Content.Layers[0].Children.OfType<Label>().Single().Text = "Wrapped";
 				editor.SceneView.Content.Layers[0].Add(addNote);
 			});
-			addState(addNote, "Note");
+			AddStateOn(editor, addNote, "Note");
 
 			var part = editor.ExportBranchAsScreenPart(wrapped, true);
 			Assert.Equal(new[] { "Wrap", "Wrapped", "Add note" }, texts(part, part.DefaultScene));

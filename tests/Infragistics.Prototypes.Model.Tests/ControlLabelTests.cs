@@ -48,13 +48,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			var button = new Button();
 			inTransaction(() => { editor.SceneView.Content.Layers[0].Add(button); editor.SceneView.Content.Layers[0].Add(new Label { Text = "Initial" }); });
 			foreach (var control in editor.SceneView.Content.Layers[0].Children) ViewElementModel.ControlLabel.Bind(control);
-			Scene state = null;
-			inTransaction(() =>
-			{
-				state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
-			});
+			var state = AddStateOn(editor, button);
 			editor.EditScene(page.Scenes[0]);
 			editor.EditScene(state);
 			inTransaction(() => labelsIn(editor.SceneView)[0].Text = "Clicked");

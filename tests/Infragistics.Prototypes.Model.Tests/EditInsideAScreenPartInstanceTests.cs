@@ -2,13 +2,11 @@ using System;
 using System.Linq;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Data.Visitors;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Services.Impl.Repository;
 using Xunit;
 
 namespace Infragistics.Prototypes.Model.Tests
@@ -20,12 +18,7 @@ namespace Infragistics.Prototypes.Model.Tests
 		{
 			// A part "Cart" made from a label (its default scene's Add) placed twice on a screen; the second instance's label
 			// edited in place in one transaction, as EditInPlaceAdorner's "InlineTextEdit" has LabelEditor set the canvas label.
-			var repository = new MemoryRepositoryServices(null);
-			var viewContext = new RepositoryViewContext(repository);
-			var part = ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "3 items" } } });
-			var partRef = repository.Create(new Files.File { Name = "Cart.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Cart.screenpart") }, RepositoryOptions.Detached, part);
-			var page = NewPage();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var editor = EditorWithAPart("Cart", new DataObject[] { new Label { Text = "3 items" } }, out var partRef, out var page, out var viewContext);
 			Action<Action> inTransaction = InTransaction(editor);
 			inTransaction(() =>
 			{

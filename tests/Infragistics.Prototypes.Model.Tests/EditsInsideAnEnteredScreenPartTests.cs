@@ -7,7 +7,6 @@ using System.Runtime.Remoting.Proxies;
 using System.Runtime.Serialization;
 using Infragistics.Designers.Services;
 using Infragistics.Models.Data;
-using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Data.Visitors;
 using Infragistics.Prototypes.Controls.Design;
 using Infragistics.Prototypes.Controls.Design.Metadata;
@@ -17,7 +16,6 @@ using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Services.Impl.Repository;
 using Xunit;
 
 namespace Infragistics.Prototypes.Model.Tests
@@ -28,12 +26,7 @@ namespace Infragistics.Prototypes.Model.Tests
 		public void DeleteCutAndDuplicateInsideAPlacedScreenPartChangeNothing()
 		{
 			// A part "Cart" (a label and a button) placed twice on a screen, as in EditTheLabelInsideOnePlacedScreenPartInstance.
-			var repository = new MemoryRepositoryServices(null);
-			var viewContext = new RepositoryViewContext(repository);
-			var partRef = repository.Create(new Files.File { Name = "Cart.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Cart.screenpart") }, RepositoryOptions.Detached,
-				ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "3 items" }, new Button { Text = "Checkout" } } }));
-			var page = NewPage();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var editor = EditorWithAPart("Cart", new DataObject[] { new Label { Text = "3 items" }, new Button { Text = "Checkout" } }, out var partRef, out var page, out _);
 			Action<Action> inTransaction = InTransaction(editor);
 			inTransaction(() =>
 			{

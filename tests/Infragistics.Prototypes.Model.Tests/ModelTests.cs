@@ -62,6 +62,32 @@ namespace Infragistics.Prototypes.Model.Tests
 			};
 		}
 
+		// A new state on the trigger's Click, then edited, in one transaction: as 022's designer adds it (UpdateInteraction ->
+		// AddNew -> AddNewScene, then SetNextEditedScene).
+		static Scene AddStateOn(SceneEditor editor, Control trigger, string title = null)
+		{
+			Scene state = null;
+			InTransaction(editor)(() =>
+			{
+				state = editor.AddNewScene(trigger, Control.ClickEvent, null, null, 0, title);
+				editor.Flush();
+				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, trigger, Control.ClickEvent), state.KeyFrames[0]);
+			});
+			return state;
+		}
+
+		// A part made from the content (ScreenPartEditor.Create) saved as "Screen Parts/<name>.screenpart" in a memory
+		// repository, and an empty page in a scene editor with undo whose host loads parts through that repository.
+		static SceneEditor EditorWithAPart(string name, DataObject[] content, out DocRef partRef, out Page page, out RepositoryViewContext viewContext)
+		{
+			var repository = new MemoryRepositoryServices(null);
+			var context = viewContext = new RepositoryViewContext(repository);
+			partRef = repository.Create(new Files.File { Name = name + ".screenpart", Content = new DocRef("/work/Demo/Screen Parts/" + name + ".screenpart") }, RepositoryOptions.Detached,
+				ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = content }));
+			page = NewPage();
+			return SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(context, ViewHost.DefaultErrorHandler));
+		}
+
 		[Fact]
 		public void AddAFlowWithStepsAndConnectors()
 		{
@@ -137,13 +163,7 @@ namespace Infragistics.Prototypes.Model.Tests
 				editor.SceneView.Content.Layers[0].Add(button);
 				editor.SceneView.Content.Layers[0].Add(new Label { Text = "Initial text" });
 			});
-			Scene state = null;
-			inTransaction(() =>
-			{
-				state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
-			});
+			var state = AddStateOn(editor, button);
 			inTransaction(() => labelIn(editor.SceneView).Text = "Clicked text");
 			editor.Dispose();
 			var xml = DataXmlWriter.SaveToString(page, new DataXmlWriterSettings());
@@ -291,13 +311,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			Action<Action> inTransaction = InTransaction(editor);
 			var button = new Button();
 			inTransaction(() => editor.SceneView.Content.Layers[0].Add(button));
-			Scene state = null;
-			inTransaction(() =>
-			{
-				state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
-			});
+			var state = AddStateOn(editor, button);
 			inTransaction(() => editor.SceneView.Content.RootLayer.Children.Add(new ScreenPartInstance { TemplateReference = partRef }));
 			editor.EditScene(page.Scenes[0]);
 			editor.EditScene(state);

@@ -29,13 +29,7 @@ namespace Infragistics.Prototypes.Model.Tests
 				editor.SceneView.Content.Layers[0].Add(new Button { Text = "Blue" });
 				editor.SceneView.Content.Layers[0].Add(new Label { Text = "No colour" });
 			});
-			Scene redChosen = null;
-			inTransaction(() =>
-			{
-				redChosen = editor.AddNewScene(button("Red"), Control.ClickEvent, null, null, 0, "Red chosen");
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button("Red"), Control.ClickEvent), redChosen.KeyFrames[0]);
-			});
+			var redChosen = AddStateOn(editor, button("Red"), "Red chosen");
 			inTransaction(() => labelIn(editor.SceneView).Text = "Red it is");
 			editor.EditScene(page.Scenes[0]);
 			Scene copied = null;
@@ -100,13 +94,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			var states = new[] { "Parent", "Child" }.Select((title, i) =>
 			{
 				var button = editor.SceneView.Content.Layers[0].Children.OfType<Button>().ElementAt(i);
-				Scene state = null;
-				inTransaction(() =>
-				{
-					state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0, title);
-					editor.Flush();
-					editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
-				});
+				var state = AddStateOn(editor, button, title);
 				inTransaction(() => labelIn(editor.SceneView).Text = title);
 				return state;
 			}).ToArray();

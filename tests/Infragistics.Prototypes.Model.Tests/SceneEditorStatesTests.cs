@@ -24,13 +24,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			Func<View, string[]> texts = view => view.Content.Layers[0].Children.Select(c => (c as Label)?.Text ?? ((Button)c).Text).ToArray();
 			var button = new Button { Text = "More" };
 			inTransaction(() => editor.SceneView.Content.Layers[0].Add(button));
-			Scene expanded = null;
-			inTransaction(() =>
-			{
-				expanded = editor.AddNewScene(button, Control.ClickEvent, null, null, 0, "Expanded");
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), expanded.KeyFrames[0]);
-			});
+			var expanded = AddStateOn(editor, button, "Expanded");
 			inTransaction(() => editor.SceneView.Content.Layers[0].Add(new Label { Text = "Shipping: 2 days" }));
 			editor.EditScene(page.Scenes[0]);
 			editor.EditScene(expanded);

@@ -12,7 +12,6 @@ using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Services.Impl.Repository;
 using Xunit;
 
 namespace Infragistics.Prototypes.Model.Tests
@@ -24,12 +23,7 @@ namespace Infragistics.Prototypes.Model.Tests
 		{
 			// A part placed on a screen in one transaction, as in PlaceACustomizedScreenPart...; then, as ViewClipboardServices
 			// does each in one transaction, copied to the clipboard's text and pasted, cut and pasted, and duplicated, each undone.
-			var repository = new MemoryRepositoryServices(null);
-			var viewContext = new RepositoryViewContext(repository);
-			var partRef = repository.Create(new Files.File { Name = "Part.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Part.screenpart") }, RepositoryOptions.Detached,
-				ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "orig" } } }));
-			var page = NewPage();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var editor = EditorWithAPart("Part", new DataObject[] { new Label { Text = "orig" } }, out var partRef, out _, out _);
 			Action<Action> inTransaction = InTransaction(editor);
 			var layer = editor.SceneView.Content.Layers[0];
 			inTransaction(() => layer.Add(new ScreenPartInstance { TemplateReference = partRef }));
@@ -63,21 +57,11 @@ namespace Infragistics.Prototypes.Model.Tests
 			// customized in the first state (as in PlaceACustomizedScreenPart...); the screen saved and opened as
 			// SceneEditorServices.OpenAndValidateDocument opens it, the part reset as ResetScreenPartInstanceAction does
 			// (SceneEditorServices.ResetToSource: ResetTemplate, then the part auto-sized where it stands), the state entered and left.
-			var repository = new MemoryRepositoryServices(null);
-			var viewContext = new RepositoryViewContext(repository);
-			var partRef = repository.Create(new Files.File { Name = "Part.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Part.screenpart") }, RepositoryOptions.Detached,
-				ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "orig" } } }));
-			var page = NewPage();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var editor = EditorWithAPart("Part", new DataObject[] { new Label { Text = "orig" } }, out var partRef, out var page, out var viewContext);
 			Action<Action> inTransaction = InTransaction(editor);
 			var button = new Button();
 			inTransaction(() => { editor.SceneView.Content.Layers[0].Add(button); editor.SceneView.Content.Layers[0].Add(new ScreenPartInstance { TemplateReference = partRef }); });
-			inTransaction(() =>
-			{
-				var state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
-			});
+			AddStateOn(editor, button);
 			editor.EditScene(page.Scenes[0]);
 			var placed = editor.SceneView.GetObjects().OfType<ScreenPartInstance>().Single();
 			editor.ToViewObject(placed).Customizations.Add(OperationFactory.Set(placed, placed.Instance.GetObjects().OfType<Label>().Single(), Label.TextProperty, "custom"));

@@ -109,12 +109,7 @@ namespace Infragistics.Prototypes.Model.Tests
 				editor.SceneView.Content.Layers[0].Add(button);
 				editor.SceneView.Content.Layers[0].Add(new ScreenPartInstance { TemplateReference = partRef });
 			});
-			inTransaction(() =>
-			{
-				var state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
-			});
+			AddStateOn(editor, button);
 			inTransaction(() => editor.SetSharedControlState(editor.SceneView.Content.GetObjects().OfType<ScreenPartInstance>().Single(), part.DefaultScene.Id));
 			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
 			repository.Delete(partRef);

@@ -2,14 +2,12 @@ using System;
 using System.Linq;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
-using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Data.Visitors;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Services.Impl.Repository;
 using Xunit;
 
 namespace Infragistics.Prototypes.Model.Tests
@@ -25,12 +23,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			var item = new SharedPart();
 			item.Customizations.Add(OperationFactory.Add(item, ((IContainer)list.Template.Content).Children, new Label { Text = "Item" }, null));
 			list.Items.Add(new ListItem { Content = item });
-			var repository = new MemoryRepositoryServices(null);
-			var viewContext = new RepositoryViewContext(repository);
-			var part = ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { list } });
-			var partRef = repository.Create(new Files.File { Name = "Cart.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Cart.screenpart") }, RepositoryOptions.Detached, part);
-			var page = NewPage();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var editor = EditorWithAPart("Cart", new DataObject[] { list }, out var partRef, out var page, out var viewContext);
 			InTransaction(editor)(() => editor.SceneView.Content.Layers[0].Add(new ScreenPartInstance { TemplateReference = partRef }));
 			Func<View, string> shown = view => view.Content.GetObjects().OfType<ScreenPartInstance>().Single().Instance.GetObjects().OfType<SharedPart>().Single().Instance.GetObjects().OfType<Label>().Single().Text;
 			Assert.Equal("Item", shown(editor.SceneView));

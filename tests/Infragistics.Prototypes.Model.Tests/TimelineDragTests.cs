@@ -29,13 +29,7 @@ namespace Infragistics.Prototypes.Model.Tests
 				editor.SceneView.Content.Layers[0].Add(button);
 				editor.SceneView.Content.Layers[0].Add(new Label());
 			});
-			Scene state = null;
-			inTransaction(() =>
-			{
-				state = editor.AddNewScene(button, Control.ClickEvent, null, null, 0);
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, button, Control.ClickEvent), state.KeyFrames[0]);
-			});
+			var state = AddStateOn(editor, button);
 			inTransaction(() => editor.SceneView.Content.Layers[0].Children.OfType<Label>().Single().Opacity = 0.5);
 			inTransaction(() =>
 			{

@@ -9,7 +9,6 @@ using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Services;
-using Infragistics.Prototypes.Services.Impl.Repository;
 using Xunit;
 
 namespace Infragistics.Prototypes.Model.Tests
@@ -22,12 +21,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			// A part "Card" placed twice beside a button "Go", the second instance's label edited in place twice; a state "Paid"
 			// added on Go's Click and, while it is edited, that label given a font size and its text edited in place, each
 			// undone and redone, then all undone and redone; the same in the screen saved after the Paid edits and reopened.
-			var repository = new MemoryRepositoryServices(null);
-			var viewContext = new RepositoryViewContext(repository);
-			var partRef = repository.Create(new Files.File { Name = "Card.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Card.screenpart") }, RepositoryOptions.Detached,
-				ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "Total 12.40" }, new Button { Text = "Pay" } } }));
-			var page = NewPage();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var editor = EditorWithAPart("Card", new DataObject[] { new Label { Text = "Total 12.40" }, new Button { Text = "Pay" } }, out var partRef, out var page, out var viewContext);
 			var go = new Button { Text = "Go" };
 			InTransaction(editor)(() =>
 			{
@@ -38,12 +32,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			Func<SceneEditor, Label> label = e => e.SceneView.Content.GetObjects().OfType<ScreenPartInstance>().Last().Instance.GetObjects().OfType<Label>().Single();
 			InTransaction(editor)(() => label(editor).Text = "Total 9.99");
 			InTransaction(editor)(() => label(editor).Text = "Total 8.88");
-			InTransaction(editor)(() =>
-			{
-				var paid = editor.AddNewScene(go, Control.ClickEvent, null, null, 0, "Paid");
-				editor.Flush();
-				editor.SetNextEditedScene(editor.GetTransition(editor.CurrentScene, go, Control.ClickEvent), paid.KeyFrames[0]);
-			});
+			AddStateOn(editor, go, "Paid");
 			Assert.Equal("Total 8.88", label(editor).Text);
 			Action<SceneEditor, double, string> editPaid = (e, size, text) =>
 			{

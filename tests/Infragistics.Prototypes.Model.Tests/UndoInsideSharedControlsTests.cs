@@ -23,12 +23,7 @@ namespace Infragistics.Prototypes.Model.Tests
 		{
 			// The part placed twice and the second instance's label edited in place, as in EditTheLabelInsideOnePlacedScreenPartInstance;
 			// then that instance reset as SceneEditorServices.ResetToSource does, undone and redone.
-			var repository = new MemoryRepositoryServices(null);
-			var viewContext = new RepositoryViewContext(repository);
-			var partRef = repository.Create(new Files.File { Name = "Cart.screenpart", Content = new DocRef("/work/Demo/Screen Parts/Cart.screenpart") }, RepositoryOptions.Detached,
-				ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = new DataObject[] { new Label { Text = "3 items" } } }));
-			var page = NewPage();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
+			var editor = EditorWithAPart("Cart", new DataObject[] { new Label { Text = "3 items" } }, out var partRef, out var page, out _);
 			Action<Action> inTransaction = InTransaction(editor);
 			inTransaction(() =>
 			{
