@@ -1,12 +1,22 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
+using Infragistics.Designers.Services;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Adapters;
 using Infragistics.Models.Data.Bindings;
 using Infragistics.Models.Data.Serialization;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Data.Visitors;
+using Infragistics.Prototypes.Controls.Design;
+using Infragistics.Prototypes.Controls.Design.Metadata;
+using Infragistics.Prototypes.Documents.Services;
+using Infragistics.Prototypes.Documents.Views.Services;
 using Infragistics.Prototypes.IOS.Model.Editors;
 using Infragistics.Prototypes.Model.Flows;
 using Infragistics.Prototypes.Model.Views;
@@ -86,6 +96,41 @@ namespace Infragistics.Prototypes.Model.Tests
 				ScreenPartEditor.Create(new CreateScreenPartOptions { InitialContent = content }));
 			page = NewPage();
 			return SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(context, ViewHost.DefaultErrorHandler));
+		}
+
+		// The view designer's services over a scene editor, each resolved from its container as ViewDesignerDependencies
+		// binds it; what needs WPF or the surface is answered: the metadata peers by the general ViewElementMetadata, the
+		// undo services as inside the gesture's transaction, and the scene editor services by their copy-paste editor.
+		// exported holds the services so far (a test may add its own); proxy answers any other service type.
+		static ViewDesignerServices DesignerServices(SceneEditor editor, out Dictionary<Type, object> exported, out Func<Type, object> proxy)
+		{
+			var services = new Dictionary<Type, object>();
+			Func<IMethodCallMessage, object> answer = null;
+			Func<Type, object> make = null;
+			make = type => ((RealProxy)Activator.CreateInstance(typeof(ServiceCalls<>).MakeGenericType(type), answer)).GetTransparentProxy();
+			answer = call =>
+			{
+				var type = ((MethodInfo)call.MethodBase).ReturnType;
+				object value;
+				if (call.MethodName == "GetExportedValue")
+					return services.TryGetValue(type, out value) ? value : services[type] = make(type);
+				if (call.MethodName == "GetPeer")
+					return new ViewElementMetadata((ViewElement)call.Args[0], null);
+				return type == typeof(bool) ? (object)(call.MethodName == "get_IsTransactionInProgress") : null;
+			};
+			exported = services;
+			proxy = make;
+			var designer = new ViewDesignerServices((IContainerServices)make(typeof(IContainerServices)));
+			var treeHelper = new TreeHelper(designer);
+			services[typeof(TreeHelper)] = treeHelper;
+			services[typeof(TreeServices)] = new TreeServices(designer, treeHelper);
+			services[typeof(ControlDesignServices)] = new ControlDesignServices(designer, (IControlDesignPeerFactory)make(typeof(IControlDesignPeerFactory)), null, null, null);
+			services[typeof(ExtendedSelectionServices)] = new ExtendedSelectionServices(designer, (ISelectionServices)Activator.CreateInstance(typeof(ISelectionServices).Assembly
+				.GetType("Infragistics.Designers.Services.SelectionServices"), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { designer.ModelServices, designer.UndoRedoServices }, null));
+			var sceneEditorServices = FormatterServices.GetUninitializedObject(typeof(SceneEditorServices));
+			typeof(SceneEditorServices).GetField("_copyPasteEditor", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sceneEditorServices, new CopyPasteEditor(editor));
+			services[typeof(SceneEditorServices)] = sceneEditorServices;
+			return designer;
 		}
 
 		[Fact]
