@@ -31,15 +31,20 @@ namespace Infragistics.Prototypes.Model.Tests
 			inTransaction(() => { editor.SceneView.Content.Layers[0].Add(arrow); editor.SceneView.Content.Layers[0].Add(button); });
 			Func<View, string> points = view => view.Content.Layers[0].Children.OfType<Arrow>().Select(a => string.Join(" ", new[] { a.StartPoint }.Concat(a.Segments.Select(s => s.EndPoint)).Select(q => q.X + "," + q.Y))).Single();
 
-			// The tip dragged as 022 LineEditAdornerTask's MovePolylinePoint and UpdateBounds do it, in one transaction.
+			// The tip dragged as 022 LineEditAdornerTask's MovePolylinePoint and UpdateBounds do it, in one transaction; the tail
+			// stays where it was on the canvas, as the task's CorrectOtherPointPosition measures it (ILineExtensions: the bounds'
+			// corner plus the tail's offset from the ends' top-left).
+			Func<Arrow, string> tail = a => (a.GetBounds().Left + a.GetRelativePositionX(0)) + "," + (a.GetBounds().Top + a.GetRelativePositionY(0));
 			Action<int, int> dragTip = (x, y) => inTransaction(() =>
 			{
 				var shown = editor.SceneView.Content.Layers[0].Children.OfType<Arrow>().Single();
 				var initial = shown.Clone<Polyline>();
 				var bounds = shown.GetBounds();
+				string before = tail(shown);
 				shown.MovePointTo(shown.GetEndPosition(), x, y);
 				shown.SetRotationAngle();
 				shown.SetBounds(Polyline.CalculateNewBounds(bounds, initial, shown, 1, 1));
+				Assert.Equal(before, tail(shown));
 			});
 			dragTip(100, 0);
 			string first = points(editor.SceneView);

@@ -8,6 +8,7 @@ using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
+using Infragistics.Prototypes.Model.Views.Controls.Shapes;
 using Infragistics.Prototypes.Model.Views.Data.Commands;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Services;
@@ -38,6 +39,9 @@ namespace Infragistics.Prototypes.Model.Tests
 		private static readonly string[] DefaultTextKinds = { "Button", "Label", "Title", "SubTitle", "TextInput", "CheckBox", "Link", "List", "ComboBox", "Tree", "DataGrid", "RadioButton", "RadioButtonGroup",
 			"CheckBoxGroup", "MultilineButton", "ButtonBar", "TabBar", "VerticalTabBar", "LinkBar", "BreadCrumbs", "MenuBar", "Accordion", "Alert", "TitleWindow", "FieldSet", "Tooltip", "HCurly", "VCurly" };
 
+		// A 150 x 100 arrow, direction top: 026 ArrowConverter runs it from 0,0 to its tip at 150,100.
+		private const string ArrowControl = "<control controlID=\"40\" controlTypeID=\"com.balsamiq.mockups::Arrow\" x=\"240\" y=\"420\" w=\"150\" h=\"100\" measuredW=\"150\" measuredH=\"100\" zOrder=\"40\"><controlProperties><direction>top</direction></controlProperties></control>";
+
 		[Fact]
 		public void ImportABalsamiqMockupIntoANewScreenThenAddAStateOnItsButtonReopenAndPlayIt()
 		{
@@ -49,7 +53,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			Formats.Balsamiq.Module.RegisterModule(factory);
 			var fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bmml");
 			File.WriteAllText(fileName, LoginMockup.Replace("</controls>", string.Concat(DefaultTextKinds.Select((kind, i) => "<control controlID=\"" + (12 + i) +
-				"\" controlTypeID=\"com.balsamiq.mockups::" + kind + "\" x=\"20\" y=\"320\" w=\"150\" h=\"100\" measuredW=\"150\" measuredH=\"100\" zOrder=\"" + (12 + i) + "\" />")) + "</controls>"));
+				"\" controlTypeID=\"com.balsamiq.mockups::" + kind + "\" x=\"20\" y=\"320\" w=\"150\" h=\"100\" measuredW=\"150\" measuredH=\"100\" zOrder=\"" + (12 + i) + "\" />")) + ArrowControl + "</controls>"));
 
 			// As ShellServices.LoadImportedFile (WPF, so not called here): a new screen as ViewDocumentServices.CreateEmptyPage
 			// makes it, its scene editor, the matching format's LoadFromFile, and the controls added to the editor's scene
@@ -68,7 +72,11 @@ namespace Infragistics.Prototypes.Model.Tests
 			}
 			var kinds = new[] { typeof(Label), typeof(TextBox), typeof(CheckBox), typeof(ComboBox), typeof(ListBox), typeof(Image), typeof(Link), typeof(Button), typeof(Tree), typeof(OptionGroup), typeof(Grid), typeof(Grid) };
 			Assert.Equal(kinds, sceneEditor.SceneView.Content.Layers[0].Children.Take(kinds.Length).Select(c => c.GetType()));
-			Assert.Equal(kinds.Length + DefaultTextKinds.Length, sceneEditor.SceneView.Content.Layers[0].Children.Count);
+			Assert.Equal(kinds.Length + DefaultTextKinds.Length + 1, sceneEditor.SceneView.Content.Layers[0].Children.Count);
+			// The arrow's head (base, barb, tip, barb, base) 20 back from the tip along the line, 10 to each side; closed at its start.
+			Func<Arrow, string> points = a => string.Join(" ", new[] { a.StartPoint }.Concat(a.Segments.Select(s => s.EndPoint)).Select(q => Math.Round(q.X, 2) + "," + Math.Round(q.Y, 2)));
+			const string arrow = "0,0 133.36,88.91 127.81,97.23 150,100 138.91,80.59 133.36,88.91 0,0";
+			Assert.Equal(arrow, points(sceneEditor.SceneView.Content.Layers[0].Children.OfType<Arrow>().Single()));
 
 			// Saved and reopened as the designer opens a screen; a state on the imported button's Click and the imported
 			// label's text set in it (as AddAStateOnAButtonsClickSetALabelsTextInItAndLoadThePageBack), saved and reopened again.
@@ -96,6 +104,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal(new[] { "Sign in", "Button" }, played.OfType<Button>().Select(b => b.Text));
 			Assert.True(Control.ClickEvent.HasHandler(played.OfType<Button>().First()));
 			Assert.True(played.OfType<CheckBox>().First().IsChecked);
+			Assert.Equal(arrow, points(played.OfType<Arrow>().Single()));
 			Assert.Equal(new[] { "French", "German" }, played.OfType<ComboBox>().First().Items.Select(i => i.Text));
 			Assert.Equal(new[] { "Recent", "Favorites", "Archive" }, played.OfType<ListBox>().First().Items.Select(i => i.Text));
 			Assert.Equal("Report", played.OfType<Tree>().First().Items[0].Children.Single().Text);

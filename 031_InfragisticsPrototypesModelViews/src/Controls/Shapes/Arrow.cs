@@ -77,6 +77,16 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         }
 
         /// <summary>
+        /// Moves the point; after the start or the tip moved, the head is laid out again.
+        /// </summary>
+        public override void MovePointTo(int position, double valueX, double valueY)
+        {
+            base.MovePointTo(position, valueX, valueY);
+            if (position == 0 || position == GetEndPosition())
+                SetRotationAngle();
+        }
+
+        /// <summary>
         /// After an end moved, lays the head's base and barbs out along the line from the start to the tip.
         /// </summary>
         public override void SetRotationAngle()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
@@ -178,7 +179,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             return System.Math.Sqrt(dx * dx + dy * dy);
         }
 
-        public void MovePointTo(int position, double valueX, double valueY)
+        public virtual void MovePointTo(int position, double valueX, double valueY)
         {
             var point = position == 0 ? StartPoint : Segments[position - 1].EndPoint;
             if (point == null)
@@ -247,13 +248,14 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
 
         /// <summary>
         /// The extent of the drawn figure in point coordinates, whole units: its points and, for a curved
-        /// segment, as far as the curve reaches.
+        /// segment, as far as the curve reaches. A shape edited as a line is measured by its two ends, as the
+        /// line edit task places them (ILineExtensions.GetTopLeft); an arrow's head around its tip is left out.
         /// </summary>
         public static void GetLimits(Polyline polyline, ref int left, ref int top, ref int right, ref int bottom)
         {
             var previous = polyline.StartPoint;
             double minX = previous.X, minY = previous.Y, maxX = previous.X, maxY = previous.Y;
-            foreach (var segment in polyline.Segments)
+            foreach (var segment in polyline.IsEditedAsLine() ? polyline.Segments.Skip(polyline.GetEndPosition() - 1).Take(1) : polyline.Segments)
             {
                 var bezier = segment as CubicBezierSegment;
                 if (bezier != null)
