@@ -571,13 +571,11 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
                 public void Reapply()
                 {
-                    // A list already holding as many customizations of the same kinds keeps its
-                    // objects, so the undo records of that list still meet them.
-                    if (!_source.Customizations.Select(c => c.OperationType).SequenceEqual(_target.Customizations.Select(c => c.OperationType)))
-                    {
-                        _source.Customizations.Clear();
-                        _source.Customizations.AddRange(_target.Customizations.Select(c => c.Clone(true)));
-                    }
+                    // The list keeps its objects, so the undo records of that list still meet them;
+                    // only clones of the customizations it lacks are appended. After a Reset, which
+                    // empties only the document's list, it keeps entries the document no longer has:
+                    // the template instance applies the document's list, so they are not read.
+                    _source.Customizations.AddRange(_target.Customizations.Skip(_source.Customizations.Count).Select(c => c.Clone(true)));
                     _source.Reapply();
                 }
             }

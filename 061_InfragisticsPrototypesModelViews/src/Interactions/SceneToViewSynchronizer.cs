@@ -690,12 +690,13 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             // A Set on an object inside a placed part's instance, which is not undoable, is
             // undone or redone only in the current key frame's operations (a later edit merged
             // into the Set, only in the Set's value), so the canvas is given its old or new value
-            // from here.
+            // from here. A Set put back by undo after it was dropped is found in the editor's cache,
+            // as undo restores it before the tracker's operation.
             var changed = this.IsUndoRedo && sender == _rootEditor.CurrentKeyFrame.Operations ? (DataCollectionChangedEventArgs)e : null;
             var merged = this.IsUndoRedo && _rootEditor.CurrentKeyFrame.Operations.Contains(sender) ? sender as Set : null;
             foreach (var set in changed == null ? new[] { merged }.OfType<Set>() : changed.OldItems.Concat(changed.NewItems).OfType<Set>())
             {
-                var operation = this.GetOperation(set, false) as SetOperation;
+                var operation = (this.GetOperation(set, false) ?? ((ISceneEditor)_rootEditor).GetCachedOperation(set)) as SetOperation;
                 if (operation != null && operation.SceneTarget.IsTemplateInstance())
                 {
                     var value = changed == null ? set.GetValue() : changed.NewItems.Contains(set) ? operation.SceneNewValue : operation.SceneOldValue;
