@@ -117,7 +117,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
 						// 1. if the bounds changed because of size, we include one operation.
 						if (WasResized(sourceBounds, targetBounds))
-							this.AddResize(OperationFactory.Resize(null, control, targetBounds.Width, targetBounds.Height));
+							this.AddResize(OperationFactory.Resize(_rootSource, control, targetBounds.Width, targetBounds.Height));
 
 						// 2. if the bounds changed because of moved, we include one operation.
 						if (!_state.AlreadyMoved && WasMoved(sourceBounds, targetBounds))
@@ -125,16 +125,16 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
 						// 3. if the bounds changed in any other way, we include a set.
 						if (sourceBounds.MoveTo(targetBounds.Location).ResizeTo(targetBounds.Size) != targetBounds)
-							this.AddSet(OperationFactory.Set(null, Source, property, Copy(property, targetValue)));
+							this.AddSet(OperationFactory.Set(_rootSource, Source, property, Copy(property, targetValue)));
 					}
 					else
 					{
-						this.AddSet(OperationFactory.Set(null, Source, property, Copy(property, targetValue)));
+						this.AddSet(OperationFactory.Set(_rootSource, Source, property, Copy(property, targetValue)));
 					}
 				}
 				else
 				{
-					this.AddSet(OperationFactory.Set(null, Source, property, Copy(property, targetValue)));
+					this.AddSet(OperationFactory.Set(_rootSource, Source, property, Copy(property, targetValue)));
 				}
 			}
 
@@ -270,7 +270,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 				// We remove the element in the source.
 				if (property.IsCloneable && targetValue == null)
 				{
-					this.AddSet(OperationFactory.Set(null, Source, property, null));
+					this.AddSet(OperationFactory.Set(_rootSource, Source, property, null));
 				}
 				else if (targetElement != null)
 				{
@@ -280,7 +280,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 					}
 					else
 					{
-						this.AddSet(OperationFactory.Set(null, Source, property, Copy(property, targetElement)));
+						this.AddSet(OperationFactory.Set(_rootSource, Source, property, Copy(property, targetElement)));
 					}
 				}
 
@@ -310,7 +310,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 						(!dataObject.Equals(targetDataObject) &&
 						DataXmlWriter.SaveToString(dataObject) != DataXmlWriter.SaveToString(targetDataObject)))
 					{
-						AddSet(OperationFactory.Set(null, Source, property, Copy(property, targetValue)));
+						AddSet(OperationFactory.Set(_rootSource, Source, property, Copy(property, targetValue)));
 					}
 				}
 
@@ -796,7 +796,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
 		private Move AddChangePosition(Control control, int left, int top)
 		{
-			string scope = GetScope(control);
+			string scope = GetSourceScope(control);
 			Move operation = OperationFactory.Move(scope, scope, control, new Position(left, top), null, null, false);
 			_operations.Add(operation);
 			return operation;
@@ -833,13 +833,18 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
 		private void AddRemove(IDataCollection collection, object targetItem)
 		{
-			var scope = this.GetScope((ViewElement)collection.OwnerObject);
+			var scope = this.GetSourceScope((ViewElement)collection.OwnerObject);
 			_removes.Add(OperationFactory.Remove(scope, collection, targetItem));
 		}
 
 		private string GetScope(ViewElement element)
 		{
 			return ObjectReference.GetScope(ObjectReference.Build(_rootTarget, element));
+		}
+
+		private string GetSourceScope(ViewElement element)
+		{
+			return ObjectReference.GetScope(ObjectReference.Build(_rootSource, element));
 		}
 
 		private StackState Update(ViewElement source, ViewElement target, bool alreadyMoved)
