@@ -13,7 +13,7 @@ namespace Infragistics.Prototypes.Model.Views
     /// Represnts a grouping of controls that can be moved and layered as a unit.
     /// </summary>
     [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public class Group : Panel
+    public class Group : Panel, IEditableContainer
     {
         /// <summary>
         /// An instance of the DataType class which represents the data type facts about Group instances.
@@ -113,6 +113,23 @@ namespace Infragistics.Prototypes.Model.Views
             this.GroupName = "Group";
         }
         #endregion (internal)
+
+        #region IEditableContainer
+
+        /// <summary>
+        /// The group itself: its children are edited in place.
+        /// </summary>
+        public IContainer EditableContent
+        {
+            get { return this; }
+        }
+
+        Control IEditableContainer.Owner
+        {
+            get { return this; }
+        }
+
+        #endregion IEditableContainer
 
         #region Serialization Methods
 

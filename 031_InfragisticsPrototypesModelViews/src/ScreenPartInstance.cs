@@ -15,7 +15,7 @@ using Infragistics.Prototypes.Model.Views.Templates;
 
 namespace Infragistics.Prototypes.Model.Views {
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public partial class ScreenPartInstance : SharedControl {
+	public partial class ScreenPartInstance : SharedControl, IEditableContainer {
 		bool _hasTemplate;
 		ISceneInstance _defaultScene;
 
@@ -33,6 +33,10 @@ namespace Infragistics.Prototypes.Model.Views {
 				}
 				return null;
 			}
+		}
+
+		Control IEditableContainer.Owner {
+			get { return this; }
 		}
 
 		public string NameWithoutExtension {

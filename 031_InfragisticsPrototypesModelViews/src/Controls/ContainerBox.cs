@@ -20,7 +20,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
     #region ContainerBox
 
     [GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public class ContainerBox : Control, IContainer
+    public class ContainerBox : Control, IContainer, IEditableContainer
     {
         #region Generated
 
@@ -429,6 +429,13 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         }
 
         #endregion // IContainer Members
+
+        #region IEditableContainer Members
+
+        Control IEditableContainer.Owner { get { return this; } }
+        IContainer IEditableContainer.EditableContent { get { return this.Content; } }
+
+        #endregion // IEditableContainer Members
 
         #region Thickness
 

@@ -10,7 +10,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 	/// Item of a List; it does not appear in the toolbox and is selected through its parent rather
 	/// than on its own.
 	/// </summary>
-	public class ListItem : ControlItemBase
+	public class ListItem : ControlItemBase, IEditableContainer
 	{
 		#region Class Metadata
 
@@ -89,6 +89,41 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		public List List { get { return this.ParentControl as List; } }
 
 			#endregion //List	
+
+			#region ListItemContent
+
+		/// <summary>
+		/// The applied instance of the item's content; null while the content is not a SharedPart
+		/// whose instance is a <see cref="ListItemContent"/>.
+		/// </summary>
+		public ListItemContent ListItemContent
+		{
+			get
+			{
+				var sharedPart = this.Content as SharedPart;
+				return sharedPart == null ? null : sharedPart.Instance as ListItemContent;
+			}
+		}
+
+			#endregion //ListItemContent
+
+			#region IEditableContainer
+
+		Control IEditableContainer.Owner { get { return this; } }
+
+		/// <summary>
+		/// The item's editable region: its content's, or null while it has none.
+		/// </summary>
+		IContainer IEditableContainer.EditableContent
+		{
+			get
+			{
+				IEditableContainer listItemContent = this.ListItemContent;
+				return listItemContent == null ? null : listItemContent.EditableContent;
+			}
+		}
+
+			#endregion //IEditableContainer
     
 		#endregion //Properties
 	}
