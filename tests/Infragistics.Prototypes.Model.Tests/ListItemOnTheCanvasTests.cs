@@ -17,6 +17,7 @@ using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Services;
 using Infragistics.Prototypes.Services.Impl.Repository;
+using Infragistics.UX.Logging;
 using Xunit;
 
 namespace Infragistics.Prototypes.Model.Tests
@@ -67,19 +68,22 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal("Two", label().Text);
 		}
 
-		// DesignerServices with what the canvas adds: the licensed feature set, the screen's content in the layer manager, the
+		// DesignerServices with what the canvas adds: the feature set as the activation module picks it, the screen's content in the layer manager, the
 		// View document's adapters (ViewDesignerDependencies through DocumentDesignerDependencies), the composite controls and
 		// the container edit stack over the active layer.
 		static ViewDesignerServices CanvasServices(SceneEditor editor)
 		{
-			typeof(Features).GetMethod("SetCurrent", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null,
-				new[] { Activator.CreateInstance(typeof(Features).Assembly.GetType("Infragistics.Prototypes.Activation.ProFeatures"), new Version(1, 0)) });
 			var services = DesignerServices(editor, out var exported, out _);
+			var factory = new DependenciesFactory();
+			var keys = new FileInstallationKeyStorageVersion2(new SimpleFileLicenseStore(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".db")));
+			var licenses = new LicenseManager(new DateTimeTimeService(), new LicensingVersionDetector(new System.Collections.Generic.List<IInstallationKeyReader>(), keys, keys), null, new NullLog(), null);
+			licenses.Initialize(new Version(5, 0));
+			factory.Bind<ILicenseManager>().To(licenses);
+			Activation.Module.RegisterModule(factory);
 			var sceneEditorServices = services.SceneEditorServices;
 			typeof(SceneEditorServices).GetField("_editor", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sceneEditorServices, editor);
 			typeof(SceneEditorServices).GetField("_compositeControlEditor", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sceneEditorServices, new CompositeControlEditor(editor));
 			services.LayerManager.RootContents.Add(editor.SceneView.Content);
-			var factory = new DependenciesFactory();
 			factory.Bind<DependenciesFactory>().To(factory);
 			factory.Bind<ViewDesignerServices>().To(services);
 			new ViewDesignerDependencies().RegisterControlDesignServices(factory);
