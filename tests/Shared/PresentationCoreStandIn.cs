@@ -26,7 +26,7 @@ namespace System.Windows.Media {
   public class FontFamily { public FontFamily(string source) { Source = source; } public string Source { get; } }
   public class ImageSource : System.Windows.DependencyObject { } // the Flow view's screens hold their thumbnails as one
   public static class CompositionTarget { public static event EventHandler Rendering; } // the Flow view's animation waits for its frames
-  public class GeneralTransform { } // named with UIElement, ScrollViewer and RangeBase by 017's IDesignManagerHelper, which a model test answers
+  public class GeneralTransform { public Rect TransformBounds(Rect rect) { return rect; } } // named with UIElement, ScrollViewer and RangeBase by 017's IDesignManagerHelper, which a model test answers; 022's template editor maps its bounds
   public class Transform : GeneralTransform { } // named by the designers' IModelViewServices, which a model test answers
   public static class Colors {
     static Color C(uint v) { return Color.FromArgb((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v); }
@@ -46,9 +46,12 @@ namespace System.Windows {
   public static class FontStyles { public static FontStyle Normal { get; } public static FontStyle Italic { get; } }
   public class Application : System.Windows.Threading.DispatcherObject { public static Application Current { get; set; } } // the Shell's, as WPF's
   public class ResourceDictionary { } // named by the modules' resource registrations
-  public class UIElement : DependencyObject { } // named by the thumbnail services' renderer and the action manager's host
+  public class UIElement : DependencyObject { // named by the thumbnail services' renderer and the action manager's host
+    public double Opacity { get; set; } public void UpdateLayout() { } public bool Focus() { return false; } // 022's template editor dims the page, lays out, focuses the surface
+  }
   public class FrameworkElement : UIElement { // named by IDocumentTypeServices.CreateEditor, which the local repository's DocumentTypeServices implements
     public double ActualWidth { get; } public double ActualHeight { get; } // 0 until arranged, as WPF's
+    public bool IsInitialized { get; } // false: a surface not loaded takes focus by Focus()
   }
   public enum HorizontalAlignment { Left, Center, Right, Stretch }
   public enum VerticalAlignment { Top, Center, Bottom, Stretch }
@@ -75,6 +78,8 @@ namespace System.Windows.Controls {
   public class ScrollViewer { }
   public class Control : FrameworkElement { } // with ContentControl, the base of the designers' DesignSurface, the type of a field of
   public class ContentControl : Control { } // 022's ViewDesignerServices (its Surface), which a model test makes
+  public class UserControl : ContentControl { } // named by the fields of 022's ViewDesignSurface, which a model test makes uninitialized
+  public class Canvas { public static void SetLeft(UIElement element, double length) { } public static void SetTop(UIElement element, double length) { } } // 022's template editor places its overlay with it
   public class TextBlock : FrameworkElement { // named by the Balsamiq import's CharacterWidthMapper, which measures text unarranged
     public System.Windows.Media.FontFamily FontFamily { get; set; } public double FontSize { get; set; } public FontStyle FontStyle { get; set; }
     public string Text { get; set; }

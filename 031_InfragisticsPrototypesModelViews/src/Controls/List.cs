@@ -111,7 +111,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			name: "Template",
 			instanceType: typeof(Template),
 			defaultValue: CreateDefaultTemplate(),
-			flags: DataPropertyFlags.None
+			flags: DataPropertyFlags.NotSetParent
 		);
 
 		/// <summary>
@@ -435,8 +435,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 				case 8:
 					if (prop == TemplateProperty)
 					{
-						// A null value here reaches the setter even though the property is
-						// declared NonNull.
+						// A null value here reaches the setter too; the property's flags don't refuse it.
 						this.Template = (Template)value;
 						return;
 					}

@@ -687,6 +687,16 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 _addedSharedControls.Add(control);
             }
 
+            // Undoing an edit of a List's template changes only the template, so the shared parts
+            // of the List's items on the canvas are queued too, as leaving the template editor
+            // applies them.
+            var template = !this.IsUndoRedo ? null : _rootEditor.ViewDocument.GetAncestors<DataObject>((DataObject)sender, true).Prefix((DataObject)sender).OfType<Template>().FirstOrDefault();
+            var items = template == null ? null : this.ToSceneObject(template.TemplateOwner, false) as ITemplatedItemsControl;
+            if (items != null)
+            {
+                _addedSharedControls.UnionWith(items.Children.OfType<IContentItem>().Select(items.GetSharedPart).Where(part => part != null));
+            }
+
             // A Set on an object inside a placed part's instance, which is not undoable, is
             // undone or redone only in the current key frame's operations (a later edit merged
             // into the Set, only in the Set's value), so the canvas is given its old or new value
