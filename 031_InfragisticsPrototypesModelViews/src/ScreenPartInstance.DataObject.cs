@@ -46,7 +46,7 @@ namespace Infragistics.Prototypes.Model.Views {
 			"Template", 
 			typeof(ScreenPart), 
 			null, 
-			DataPropertyFlags.NotCloneable | DataPropertyFlags.NotPersistent | DataPropertyFlags.NotSetParent | DataPropertyFlags.NotUndoable
+			DataPropertyFlags.NotCloneable | DataPropertyFlags.NotPersistent | DataPropertyFlags.NotSetParent | DataPropertyFlags.NotUndoable | DataPropertyFlags.Weak
 		);
 
 		static ScreenPartInstance() {

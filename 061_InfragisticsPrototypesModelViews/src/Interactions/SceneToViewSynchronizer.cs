@@ -9,11 +9,14 @@ using Infragistics.Models.Data.Transactions;
 
 using Infragistics.UX;
 using Infragistics.UX.Logging;
+using Infragistics.Prototypes.Model.Design;
+using Infragistics.Prototypes.Model.Primitives;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using Infragistics.Prototypes.Model.Views.Templates;
 using Infragistics.Prototypes.Model.Views.Interactions.Operations;
 using Infragistics.Prototypes.Model.Views.Operations;
 using Infragistics.Prototypes.Model.Views.Data;
+using Infragistics.Prototypes.Model.Views.Primitives;
 using Infragistics.Models.Injection;
 
 namespace Infragistics.Prototypes.Model.Views.Interactions
@@ -700,6 +703,25 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 {
                     var value = changed == null ? set.GetValue() : changed.NewItems.Contains(set) ? operation.SceneNewValue : operation.SceneOldValue;
                     SetOperation.SetValue(operation.SceneTarget, operation.Property, changed == null && value is DataObject ? this.ToSceneObject((DataObject)value, false) : value);
+                }
+            }
+
+            // A Move or Resize there likewise: the canvas target is given the location (if the Move
+            // has one) or the size that the key frame's Move or Resize holds, or its old one once
+            // the Move or Resize is removed.
+            var changedBounds = this.IsUndoRedo && _rootEditor.CurrentKeyFrame.Operations.Contains(sender) ? new[] { sender } : changed == null ? new object[0] : changed.OldItems.Concat(changed.NewItems);
+            foreach (var definition in changedBounds.OfType<ChangeOperation>())
+            {
+                var operation = this.GetOperation(definition, false);
+                var move = operation as MoveOperation;
+                var resize = operation as ResizeOperation;
+                var target = move != null ? move.SceneTarget : resize != null ? resize.SceneTarget : null;
+                if (target != null && target.IsTemplateInstance())
+                {
+                    var removed = changed != null && !changed.NewItems.Contains(definition);
+                    var bounds = BoundsHelper.GetBounds(target);
+                    var location = move == null ? OptionalPosition.Empty : removed ? (OptionalPosition)move.OldBounds.Location : ((Move)definition).To;
+                    BoundsHelper.SetBounds(target, location.HasValue ? bounds.MoveTo(location.Value) : move != null ? bounds : bounds.ResizeTo(removed ? ((Bounds)resize.SceneOldValue).Size : ((Resize)definition).To));
                 }
             }
         }
