@@ -3,6 +3,8 @@ using System.Linq;
 using System.Reflection;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Adapters;
+using Infragistics.Models.Data.Clone;
+using Infragistics.Models.Data.Serialization;
 using Infragistics.Models.Data.Transactions;
 using Infragistics.Models.Data.Visitors;
 using Infragistics.Prototypes.Activation;
@@ -68,9 +70,86 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal("Two", label().Text);
 		}
 
+		[Fact]
+		public void EditAListItemsLabelInsideAPlacedScreenPartInTwoStatesThenUndo()
+		{
+			// A part holding a List with two items (each its own label, as ListCellManager.CreateItem makes them) placed twice
+			// beside a button "Go"; the Player's view of a state, and what an edit must leave alone: the part file, the first placement.
+			var list = new List();
+			foreach (var text in new[] { "One", "Two" })
+			{
+				var part = new SharedPart();
+				part.Customizations.Add(OperationFactory.Add(part, ((IContainer)list.Template.Content).Children, new Label { Text = text }, null));
+				list.Items.Add(new ListItem { Content = part });
+			}
+			var editor = EditorWithAPart("Cart", new DataObject[] { list }, out var partRef, out var page, out var viewContext);
+			var go = new Button();
+			InTransaction(editor)(() =>
+			{
+				editor.SceneView.Content.Layers[0].Add(new ScreenPartInstance { TemplateReference = partRef });
+				editor.SceneView.Content.Layers[0].Add(new ScreenPartInstance { TemplateReference = partRef });
+				editor.SceneView.Content.Layers[0].Add(go);
+			});
+			Func<ViewElement, string> shown = view => string.Join(",", view.GetObjects().OfType<ScreenPartInstance>().SelectMany(i => i.Instance.GetObjects().OfType<SharedPart>())
+				.Select(p => p.Instance.GetObjects().OfType<Label>().Single().Text));
+			Func<Page, int, string> played = (p, state) =>
+			{
+				var preview = p.Clone(true);
+				ViewHost.Attach(preview, viewContext);
+				SceneManager.GoTo(preview.Scenes[state].Id, preview, false, true);
+				return shown(preview.Content);
+			};
+			Func<string> untouched = () => DataXmlWriter.SaveToString(viewContext.LoadFile(partRef).Result, new DataXmlWriterSettings())
+				+ DataXmlWriter.SaveToString(page.GetObjects().OfType<ScreenPartInstance>().First(), new DataXmlWriterSettings());
+			var before = untouched();
+			var services = CanvasServices(editor);
+
+			// In the first state, then in a state "Paid" on Go's Click: the second placement entered, then its second item
+			// (ContainerEditTask's double-clicks), the item's label edited in place as LabelEditor writes it; the canvas shows
+			// what the Player shows, after undo (which undoes the edit, not the placement) and redo too.
+			Action<string, string> edit = (text, was) =>
+			{
+				var placed = editor.SceneView.Content.GetObjects().OfType<ScreenPartInstance>().Last();
+				var item = placed.Instance.GetObjects().OfType<List>().Single().Items[1];
+				services.ContainerEditServices.EditContainer(placed, ContainerEditSource.UserInteractive);
+				services.ContainerEditServices.EditContainer(item, ContainerEditSource.UserInteractive);
+				Assert.Same(item, services.ContainerEditServices.EditingObject);
+				var label = ((SharedPart)item.Content).Instance.GetObjects().OfType<Label>().Single();
+				InTransaction(editor)(() =>
+				{
+					label.Text = "Dummy";
+					label.Text = text;
+				});
+				var state = page.Scenes.IndexOf(editor.CurrentScene);
+				Action<string> holds = expected =>
+				{
+					Assert.Equal("One,Two,One," + expected, shown(editor.SceneView));
+					Assert.Equal(shown(editor.SceneView), played(page, state));
+					Assert.Equal(before, untouched());
+				};
+				holds(text);
+				editor.DataUndoManager.Undo();
+				holds(was);
+				editor.DataUndoManager.Redo();
+				holds(text);
+			};
+			edit("Edited", "Two");
+			AddStateOn(editor, go, "Paid");
+			edit("Paid", "Edited");
+
+			// Saved, reopened as SceneEditorServices.OpenAndValidateDocument opens it, and played.
+			var copy = DataXmlReader.LoadFromString<Page>(DataXmlWriter.SaveToString(page, new DataXmlWriterSettings()));
+			var document = new DataDocument(copy);
+			var undo = DataTransactions.CreateUndoManager();
+			var reopened = SceneEditor.WithUndoSupport(document, DocumentTransactionManager.ManageDocument(document, true), undo, new SceneGraph(document, undo, viewContext), viewContext);
+			Assert.Equal(new[] { "One,Two,One,Edited", "One,Two,One,Edited" }, new[] { shown(reopened.SceneView), played(copy, 0) });
+			reopened.EditScene(copy.Scenes[1]);
+			Assert.Equal(new[] { "One,Two,One,Paid", "One,Two,One,Paid" }, new[] { shown(reopened.SceneView), played(copy, 1) });
+		}
+
 		// DesignerServices with what the canvas adds: the feature set as the activation module picks it, the screen's content in the layer manager, the
-		// View document's adapters (ViewDesignerDependencies through DocumentDesignerDependencies), the composite controls and
-		// the container edit stack over the active layer.
+		// View document's adapters (ViewDesignerDependencies through DocumentDesignerDependencies), the composite controls,
+		// the container edit stack over the active layer and the profile (entering a placed part reads its tips flag).
 		static ViewDesignerServices CanvasServices(SceneEditor editor)
 		{
 			var services = DesignerServices(editor, out var exported, out _);
@@ -93,6 +172,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			exported[typeof(AdapterService)] = new AdapterService(registry);
 			exported[typeof(CompositeControlsServices)] = new CompositeControlsServices(services);
 			exported[typeof(ContainerEditServices)] = new ContainerEditServices(services, new EditingContainerPolicy(new ScrollableContainerEditPolicy()));
+			exported[typeof(IProfileServices)] = new ServiceCalls<IProfileServices>(call => new Profile()).Services;
 			return services;
 		}
 	}

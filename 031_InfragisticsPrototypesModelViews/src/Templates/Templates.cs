@@ -99,9 +99,10 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 
 			var instanceObjectOwner = TemplateInternals.GetSourceObject( obj );
 			// The recorded source decides: a copy whose source is a template part came from the
-			// template, otherwise from a customization; without one, a placed part's scene content
-			// came from the template.
-			return instanceObjectOwner != null ? IsTemplatePart( instanceObjectOwner.Source ) : GetScreenPartInstance( obj ) != null;
+			// template, otherwise from a customization, which is the template's too when its shared
+			// control came from one (a List item in a placed part); without one, a placed part's
+			// scene content came from the template.
+			return instanceObjectOwner != null ? IsTemplatePart( instanceObjectOwner.Source ) || WasAddedByInstantiatedTemplate( instanceObjectOwner.Root ) : GetScreenPartInstance( obj ) != null;
 		}
 
 		// A placed screen part's content is its part's scenes' Adds, applied on the instance by its scene manager: such an
