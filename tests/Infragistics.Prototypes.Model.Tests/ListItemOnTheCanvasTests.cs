@@ -30,10 +30,7 @@ namespace Infragistics.Prototypes.Model.Tests
 		public void SelectEnterAndEditAListItemsLabelOnTheCanvasThenUndo()
 		{
 			// A List on a screen with three items as ListCellManager.CreateItem makes them (each its own label), one gesture each.
-			var viewContext = new RepositoryViewContext(new MemoryRepositoryServices(null));
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(NewPage()), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
-			var list = new List();
-			InTransaction(editor)(() => editor.SceneView.Content.Layers[0].Add(list));
+			var editor = EditorWithAList(out var list, out _, out _);
 			foreach (var text in new[] { "One", "Two", "Three" })
 				InTransaction(editor)(() =>
 				{

@@ -62,11 +62,7 @@ namespace Infragistics.Prototypes.Model.Tests
 		{
 			// A List with two items on a screen; its Edit-template action (TemplateEditorServices.EditTemplate); a label
 			// dropped into the template and its text edited, each in its gesture's transaction; the editor left.
-			var viewContext = new RepositoryViewContext(new MemoryRepositoryServices(null));
-			var page = NewPage();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
-			var list = new List();
-			InTransaction(editor)(() => editor.SceneView.Content.Layers[0].Add(list));
+			var editor = EditorWithAList(out var list, out var page, out _);
 			for (int i = 0; i < 2; i++)
 				InTransaction(editor)(() => list.Items.Add((ListItem)list.CreateTemplatedItem()));
 			var services = TemplateEditorOver(editor);

@@ -21,11 +21,7 @@ namespace Infragistics.Prototypes.Model.Tests
 		{
 			// A List with two items as ListCellManager.CreateItem makes them (each its own "Sample Content" label), then a label
 			// added to the List's template and the items applied again, as the template editor's end does.
-			var viewContext = new RepositoryViewContext(new MemoryRepositoryServices(null));
-			var page = NewPage();
-			var editor = SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(viewContext, ViewHost.DefaultErrorHandler));
-			var list = new List();
-			InTransaction(editor)(() => editor.SceneView.Content.Layers[0].Add(list));
+			var editor = EditorWithAList(out var list, out var page, out var viewContext);
 			for (int i = 0; i < 2; i++)
 				InTransaction(editor)(() =>
 				{

@@ -98,6 +98,16 @@ namespace Infragistics.Prototypes.Model.Tests
 			return SceneEditor.WithUndoSupport(new DataDocument(page), DataTransactions.CreateUndoManager(), () => new ViewHost(context, ViewHost.DefaultErrorHandler));
 		}
 
+		// An empty page in a scene editor with undo, over a memory repository, holding a List added in its own gesture.
+		static SceneEditor EditorWithAList(out List list, out Page page, out RepositoryViewContext viewContext)
+		{
+			var context = viewContext = new RepositoryViewContext(new MemoryRepositoryServices(null));
+			var added = list = new List();
+			var editor = SceneEditor.WithUndoSupport(new DataDocument(page = NewPage()), DataTransactions.CreateUndoManager(), () => new ViewHost(context, ViewHost.DefaultErrorHandler));
+			InTransaction(editor)(() => editor.SceneView.Content.Layers[0].Add(added));
+			return editor;
+		}
+
 		// The view designer's services over a scene editor, each resolved from its container as ViewDesignerDependencies
 		// binds it; what needs WPF or the surface is answered: the metadata peers by the general ViewElementMetadata, the
 		// undo services as inside the gesture's transaction, and the scene editor services by their copy-paste editor.
