@@ -156,9 +156,7 @@ namespace Infragistics.Prototypes.Model.Tests
 			licenses.Initialize(new Version(5, 0));
 			factory.Bind<ILicenseManager>().To(licenses);
 			Activation.Module.RegisterModule(factory);
-			var sceneEditorServices = services.SceneEditorServices;
-			typeof(SceneEditorServices).GetField("_editor", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sceneEditorServices, editor);
-			typeof(SceneEditorServices).GetField("_compositeControlEditor", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sceneEditorServices, new CompositeControlEditor(editor));
+			typeof(SceneEditorServices).GetField("_compositeControlEditor", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(services.SceneEditorServices, new CompositeControlEditor(editor));
 			services.LayerManager.RootContents.Add(editor.SceneView.Content);
 			factory.Bind<DependenciesFactory>().To(factory);
 			factory.Bind<ViewDesignerServices>().To(services);

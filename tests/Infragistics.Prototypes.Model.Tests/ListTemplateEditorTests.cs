@@ -43,7 +43,6 @@ namespace Infragistics.Prototypes.Model.Tests
 			set("_modelViewServices", new ServiceCalls<IModelViewServices>(call => call.MethodName == "GetViewFor" ? new System.Windows.FrameworkElement() : null).Services);
 			set("_controlDesignServices", new ControlDesignServices(services, new ServiceCalls<IControlDesignPeerFactory>(call =>
 				((MethodInfo)call.MethodBase).ReturnType == typeof(IDesignMetadata) ? new ViewElementMetadata((ViewElement)call.Args[0], null) : null).Services, null, null, null));
-			typeof(SceneEditorServices).GetField("_editor", flags).SetValue(exported[typeof(SceneEditorServices)], editor);
 			typeof(ViewDesignerServices).GetProperty("Surface").SetValue(services, FormatterServices.GetUninitializedObject(typeof(ViewDesignSurface)));
 			root("LoadContentRoot", editor.SceneView.Content);
 			var adapters = new AdapterRegistry();

@@ -110,7 +110,7 @@ namespace Infragistics.Prototypes.Model.Tests
 
 		// The view designer's services over a scene editor, each resolved from its container as ViewDesignerDependencies
 		// binds it; what needs WPF or the surface is answered: the metadata peers by the general ViewElementMetadata, the
-		// undo services as inside the gesture's transaction, and the scene editor services by their copy-paste editor.
+		// undo services as inside the gesture's transaction, and the scene editor services by their editor and copy-paste editor.
 		// exported holds the services so far (a test may add its own); proxy answers any other service type.
 		static ViewDesignerServices DesignerServices(SceneEditor editor, out Dictionary<Type, object> exported, out Func<Type, object> proxy)
 		{
@@ -139,6 +139,7 @@ namespace Infragistics.Prototypes.Model.Tests
 				.GetType("Infragistics.Designers.Services.SelectionServices"), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { designer.ModelServices, designer.UndoRedoServices }, null));
 			var sceneEditorServices = FormatterServices.GetUninitializedObject(typeof(SceneEditorServices));
 			typeof(SceneEditorServices).GetField("_copyPasteEditor", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sceneEditorServices, new CopyPasteEditor(editor));
+			typeof(SceneEditorServices).GetField("_editor", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sceneEditorServices, editor);
 			services[typeof(SceneEditorServices)] = sceneEditorServices;
 			return designer;
 		}

@@ -90,35 +90,19 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 
 			#endregion //List	
 
-			#region ListItemContent
-
-		/// <summary>
-		/// The applied instance of the item's content; null while the content is not a SharedPart
-		/// whose instance is a <see cref="ListItemContent"/>.
-		/// </summary>
-		public ListItemContent ListItemContent
-		{
-			get
-			{
-				var sharedPart = this.Content as SharedPart;
-				return sharedPart == null ? null : sharedPart.Instance as ListItemContent;
-			}
-		}
-
-			#endregion //ListItemContent
-
 			#region IEditableContainer
 
 		Control IEditableContainer.Owner { get { return this; } }
 
 		/// <summary>
-		/// The item's editable region: its content's, or null while it has none.
+		/// The item's editable region: that of its content's applied ListItemContent, or null while it has none.
 		/// </summary>
 		IContainer IEditableContainer.EditableContent
 		{
 			get
 			{
-				IEditableContainer listItemContent = this.ListItemContent;
+				var sharedPart = this.Content as SharedPart;
+				IEditableContainer listItemContent = sharedPart == null ? null : sharedPart.Instance as ListItemContent;
 				return listItemContent == null ? null : listItemContent.EditableContent;
 			}
 		}

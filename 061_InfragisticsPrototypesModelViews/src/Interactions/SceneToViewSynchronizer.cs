@@ -682,8 +682,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             // Undoing a Reset, or an edit inside an existing customization, changes only the
             // document's customizations, not the canvas's, so the control they customize is
             // queued from here too.
-            var customizations = !this.IsUndoRedo ? null : _rootEditor.ViewDocument.GetAncestors<DataObject>((DataObject)sender, true).Prefix((DataObject)sender)
-                .OfType<IDataCollection>().FirstOrDefault(c => c.OwnerProperty == SharedControl.CustomizationsProperty);
+            var ancestors = !this.IsUndoRedo ? null : _rootEditor.ViewDocument.GetAncestors<DataObject>((DataObject)sender, true).Prefix((DataObject)sender);
+            var customizations = ancestors == null ? null : ancestors.OfType<IDataCollection>().FirstOrDefault(c => c.OwnerProperty == SharedControl.CustomizationsProperty);
             var control = customizations == null ? null : this.ToSceneObject((SharedControl)customizations.OwnerObject, false);
             if (control != null)
             {
@@ -693,7 +693,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             // Undoing an edit of a List's template changes only the template, so the shared parts
             // of the List's items on the canvas are queued too, as leaving the template editor
             // applies them.
-            var template = !this.IsUndoRedo ? null : _rootEditor.ViewDocument.GetAncestors<DataObject>((DataObject)sender, true).Prefix((DataObject)sender).OfType<Template>().FirstOrDefault();
+            var template = ancestors == null ? null : ancestors.OfType<Template>().FirstOrDefault();
             var items = template == null ? null : this.ToSceneObject(template.TemplateOwner, false) as ITemplatedItemsControl;
             if (items != null)
             {

@@ -73,7 +73,6 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
         public void MoveArrowEnd(double x, double y)
         {
             MovePointTo(3, x, y);
-            SetRotationAngle();
         }
 
         /// <summary>
