@@ -371,7 +371,7 @@ namespace Infragistics.Controls.Grids
                 // iterate the  columns in the column layout 
                 foreach (Column column in columnLayout.Columns.DataColumns)
                 {
-                    if (!this.ResolveColumnExportability(column))
+                    if (this.ResolveColumnExportability(column))
                     {
                         tableColumnCount++;
                         ColumnWidth width = column.WidthResolved;
