@@ -594,13 +594,13 @@ namespace Infragistics.Controls.Grids
                     // pattern's 'Foreground' is backround's 'Pattern'
                     if (pattern.PatternStyle == FillPatternStyle.Solid)
                     {
-                        FillPatternBackgroundColor = pattern.PatternColorInfo.GetResolvedColor(workbook);
-                        FillPatternForegroundColor = pattern.BackgroundColorInfo.GetResolvedColor(workbook);
+                        FillPatternBackgroundColor = pattern.PatternColorInfo == null ? EmptyColor : pattern.PatternColorInfo.GetResolvedColor(workbook);
+                        FillPatternForegroundColor = pattern.BackgroundColorInfo == null ? EmptyColor : pattern.BackgroundColorInfo.GetResolvedColor(workbook);
                     }
                     else
                     {
-                        FillPatternBackgroundColor = pattern.BackgroundColorInfo.GetResolvedColor(workbook);
-                        FillPatternForegroundColor = pattern.PatternColorInfo.GetResolvedColor(workbook);
+                        FillPatternBackgroundColor = pattern.BackgroundColorInfo == null ? EmptyColor : pattern.BackgroundColorInfo.GetResolvedColor(workbook);
+                        FillPatternForegroundColor = pattern.PatternColorInfo == null ? EmptyColor : pattern.PatternColorInfo.GetResolvedColor(workbook);
                     }
                     return;
                 }
