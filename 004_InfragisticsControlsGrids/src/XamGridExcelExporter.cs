@@ -668,6 +668,12 @@ namespace Infragistics.Controls.Grids
                     ExcelTimerTrackingObject returnToken = new ExcelTimerTrackingObject(new ExportingRowsManager(this.ClonedXamGrid.RowsManager));
                     this._exportingRowsManager.Push(returnToken);
 
+                    if (this._dispatcherTimer != null)
+                    {
+                        this._dispatcherTimer.Stop();
+                        this._dispatcherTimer.Tick -= DispatcherTimer_Tick;
+                    }
+
                     this._dispatcherTimer = new DispatcherTimer();
                     this._dispatcherTimer.Tick += DispatcherTimer_Tick;
 
