@@ -23,7 +23,7 @@ namespace Infragistics.UX.Logging {
             }
             this.Capacity = capacity;
             _formatter = formatter;
-            _buffer = new CircularBuffer<string>(capacity);
+            _buffer = new CircularBuffer<string>(capacity + 1);
         }
 
 
