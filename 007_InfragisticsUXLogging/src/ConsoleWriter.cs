@@ -73,7 +73,7 @@ namespace Infragistics.UX.Logging {
             }
 
             string asText = _formatter.Format(context, level, exception, message, arguments);
-            if (level.Enables(LogLevel.Error)) {
+            if (LogLevel.Error.Enables(level)) {
                 Console.Error.Write(asText);
                 if (this.FlushOnError) {
                     Console.Error.Flush();
