@@ -101,9 +101,13 @@ namespace Infragistics.UX.Logging {
             string writeNow;
             lock (_lines) {
                 if (!_writing) {
-                    writeNow = (_lines.Count == 0)
-                                    ? line
-                                    : _lines.Get();
+                    if (_lines.Count == 0) {
+                        writeNow = line;
+                    }
+                    else {
+                        writeNow = _lines.Get();
+                        _lines.Put(line);
+                    }
                     _writing = true;
                 }
                 else {
