@@ -105,6 +105,9 @@ namespace Infragistics.UX.Logging {
             lock (_lines) {
                 // nothing in the air, preempt queue
                 if (_current == null) {
+                    if (_lines.Count != 0) {
+                        _lines.Put(line);
+                    }
                     _current = (_lines.Count == 0)
                                     ? line
                                     : _lines.Get();
@@ -288,7 +291,14 @@ namespace Infragistics.UX.Logging {
             logEntry.Append("&i=").Append(Uri.EscapeDataString(context.SessionId));
             logEntry.Append("&t=").Append(Uri.EscapeDataString(context.Timestamp.ToString(DateTimeFormatInfo.InvariantInfo)));
             logEntry.Append("&l=").Append(level.ToString());
-            logEntry.Append("&m=").Append(Uri.EscapeDataString(string.Format(CultureInfo.InvariantCulture, message, arguments)));
+            string formatted;
+            try {
+                formatted = string.Format(CultureInfo.InvariantCulture, message, arguments);
+            }
+            catch (FormatException) {
+                formatted = message;
+            }
+            logEntry.Append("&m=").Append(Uri.EscapeDataString(formatted));
             if (exception != null) {
                 logEntry.Append("&em=").Append(Uri.EscapeDataString(exception.Message ?? string.Empty));
                 logEntry.Append("&es=").Append(Uri.EscapeDataString(exception.StackTrace ?? string.Empty));
