@@ -51,14 +51,14 @@ namespace Infragistics.Prototypes.Shell.Win {
 				    LogProxySettings();
 				}
 
-				// The check is a substring match on the whole URL, so any URL containing
-				// "localhost" stays inside. "StartupErrorHandler" URLs are always sent out.
-				if ((!url.Contains("localhost") &&
-					!url.Contains("127.0.0.1") &&
-					!url.Contains("about:blank") &&
-					!url.Contains("intro.html") &&
-					!url.Contains("intro-lite.html") &&
-					!url.Contains("://www.youtube.com/")) ||
+				// The check matches the host, or the file name of the intro pages, so only
+				// those URLs stay inside. "StartupErrorHandler" URLs are always sent out.
+				if ((e.Url.Host != "localhost" &&
+					e.Url.Host != "127.0.0.1" &&
+					!url.StartsWith("about:blank") &&
+					!e.Url.AbsolutePath.EndsWith("/intro.html") &&
+					!e.Url.AbsolutePath.EndsWith("/intro-lite.html") &&
+					e.Url.Host != "www.youtube.com") ||
                     url.Contains("StartupErrorHandler"))
                 {
 					// Only absolute http or https links open in the default browser. Either way,
