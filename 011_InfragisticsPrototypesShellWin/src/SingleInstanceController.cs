@@ -40,7 +40,7 @@ namespace Infragistics.Prototypes.Shell.Win
                 var assemblyResourceName = AssembliesRootNamespace + "." + new AssemblyName(args.Name).Name + ".dll";
                 using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(assemblyResourceName)) {
                     if (stream == null) {
-                        throw new InvalidOperationException("Unable to resolve " + args.Name);
+                        return null;
                     }
                     var assemblyData = new Byte[stream.Length];
                     stream.Read(assemblyData, 0, assemblyData.Length);
