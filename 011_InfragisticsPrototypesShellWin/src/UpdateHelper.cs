@@ -133,12 +133,64 @@ namespace Infragistics.Prototypes.Shell.Win
                 var thisAppPath = assembl.Location;
                 var thisCert = X509Certificate.CreateFromSignedFile(thisAppPath);
                 var updateCert = X509Certificate.CreateFromSignedFile(path);
-                return updateCert.Equals(thisCert);
+                return updateCert.Equals(thisCert) && IsSignatureValid(path);
             }
             catch (Exception)
             {
                 // no valid signing cert found
                 return false;
+            }
+        }
+
+        private static readonly Guid WintrustActionGenericVerifyV2 = new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE");
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct WinTrustFileInfo
+        {
+            public uint cbStruct;
+            public IntPtr pcwszFilePath;
+            public IntPtr hFile;
+            public IntPtr pgKnownSubject;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct WinTrustData
+        {
+            public uint cbStruct;
+            public IntPtr pPolicyCallbackData;
+            public IntPtr pSIPClientData;
+            public uint dwUIChoice;
+            public uint fdwRevocationChecks;
+            public uint dwUnionChoice;
+            public IntPtr pFile;
+            public uint dwStateAction;
+            public IntPtr hWVTStateData;
+            public IntPtr pwszURLReference;
+            public uint dwProvFlags;
+            public uint dwUIContext;
+        }
+
+        [DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
+        private static extern int WinVerifyTrust(IntPtr hwnd, [MarshalAs(UnmanagedType.LPStruct)] Guid pgActionID, ref WinTrustData pWVTData);
+
+        /// <summary>
+        /// Returns whether the Authenticode signature of a file is intact and trusted.
+        /// </summary>
+        private static bool IsSignatureValid(string path)
+        {
+            var filePath = Marshal.StringToHGlobalUni(path);
+            var filePtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WinTrustFileInfo)));
+            try
+            {
+                var fileInfo = new WinTrustFileInfo { cbStruct = (uint)Marshal.SizeOf(typeof(WinTrustFileInfo)), pcwszFilePath = filePath };
+                Marshal.StructureToPtr(fileInfo, filePtr, false);
+                var data = new WinTrustData { cbStruct = (uint)Marshal.SizeOf(typeof(WinTrustData)), dwUIChoice = 2, dwUnionChoice = 1, pFile = filePtr };
+                return WinVerifyTrust(IntPtr.Zero, WintrustActionGenericVerifyV2, ref data) == 0;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(filePtr);
+                Marshal.FreeHGlobal(filePath);
             }
         }
 
