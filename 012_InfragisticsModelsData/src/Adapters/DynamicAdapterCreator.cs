@@ -69,7 +69,7 @@ namespace Infragistics.Models.Data.Adapters
           {
             // Each attribute type needs a public parameterless constructor, and no property or
             // field values are set on it.
-            typeBuilder.SetCustomAttribute(new CustomAttributeBuilder(typeAttributes[i].GetConstructor(Type.EmptyTypes), null));
+            typeBuilder.SetCustomAttribute(new CustomAttributeBuilder(typeAttributes[i].GetConstructor(Type.EmptyTypes), new object[0]));
           }
         }
 
