@@ -571,8 +571,9 @@ namespace Infragistics.Models.Data.Bindings.Cases
                 }
 
                 // For example, with collectionCount 10, index 2 and count 3, the copy moves slots
-                // 5 to 9 into slots 2 to 6. Slots 7 to 9 keep stale references.
+                // 5 to 9 into slots 2 to 6. Slots 7 to 9 are then cleared.
                 Array.Copy(itemBindings, index + count, itemBindings, index, collectionCount - index - count);
+                Array.Clear(itemBindings, collectionCount - count, count);
             }
         }
 
