@@ -445,6 +445,9 @@ namespace Infragistics.Models.Data.Clone
                     {
 
                         Array target = Array.CreateInstance(arrayType, array.Length);
+                        // Mapped before the elements are copied, so a reference back to this
+                        // array during the copy finds this target.
+                        Map(array, target);
                         for (int i = 0; i < array.Length; i++)
                         {
                             DataObject obj = array.GetValue(i) as DataObject;
@@ -479,7 +482,9 @@ namespace Infragistics.Models.Data.Clone
                     clone = array.Clone();
                 }
 
-                Map(array, clone);
+                object mapped;
+                if (!TryGetClone(array, out mapped))
+                    Map(array, clone);
             }
 
             property.SetValueEvenReadOnly(_target, clone);
