@@ -61,7 +61,7 @@ namespace Infragistics.Models.Data
                 // Reaching the end of the string closes the last item, and an empty string yields
                 // an empty array.
                 int tokenStartIndex = 0, commaIndex = 0;
-                while (tokenStartIndex < value.Length)
+                while (value.Length > 0 && tokenStartIndex <= value.Length)
                 {
                     if (commaIndex == value.Length || value[commaIndex] == ',')
                     {
