@@ -127,7 +127,7 @@ namespace Infragistics.Models.Data {
 			// The document is stored on the object, so repeated calls for the same object share
 			// one instance.
 			DataDocument document = DataDocumentInternals.GetDataDocument(obj) as DataDocument;
-			if (document == null) {
+			if (document == null || document.IsDisposed) {
 				document = new DataDocument(obj);
 				DataDocumentInternals.SetDataDocument(obj, document);
 			}
@@ -515,6 +515,7 @@ namespace Infragistics.Models.Data {
 				// reachable only through it.
 				Detach(_rootObject, null);
 				_objects = null;
+				_objectsById = null;
 				_rootAttached = false;
 			}
 		}
@@ -556,7 +557,8 @@ namespace Infragistics.Models.Data {
 		}
 
 		private bool HasListeners() {
-			return _propertyChanged != null || _collectionChanged != null || _collectionCreated != null;
+			return _propertyChanged != null || _collectionChanged != null || _collectionCreated != null
+				|| _dataObjectAttached != null || _dataObjectDetached != null;
 		}
 
 		private void AddToDocument(DataObject obj, DataObject parent) {
@@ -721,8 +723,8 @@ namespace Infragistics.Models.Data {
 		/// Occurs when a <see cref="DataCollection"/> object changes.
 		/// </summary>
 		public event System.EventHandler<DataCollectionChangedEventArgs> CollectionChanged {
-			// The first subscriber attaches the root. Removal detaches it once no
-			// property-changed, collection-changed or collection-created handler remains, and
+			// The first subscriber attaches the root. Removal detaches it once no handler of any
+			// of the document's events remains, and
 			// DetachRoot clears _objects so the next query rebuilds it.
 			add {
 				DataContract.Requires(!IsDisposed, "!IsDisposed");
