@@ -141,7 +141,7 @@ namespace Infragistics.Models.Data
 						// Entries are taken in Values order, and each entry's bits are cleared
 						// once it is written, so no remaining bit is named twice. Example: with A
 						// = 1, B = 2 and C = 4, the value 5 gives A|C.
-						if ((enumSymbol.Value & enumValue) != 0)
+						if (enumSymbol.Value != 0 && (enumSymbol.Value & enumValue) == enumSymbol.Value)
 						{
 							if (string.IsNullOrEmpty(result))
 							{
