@@ -6,7 +6,7 @@ namespace Infragistics.Models.Data
 {
 	/// <summary>
 	/// Text form of an event command reference is "&lt;owner type name&gt;.&lt;event name&gt;",
-	/// split at the first dot.
+	/// split at a dot.
 	/// </summary>
 	public class DataEventCommandPropertySerializer :
 		DataSerializer
@@ -21,13 +21,13 @@ namespace Infragistics.Models.Data
 
 			// A missing dot or a trailing dot leaves no event name, so both are rejected as bad
 			// format.
-			int index = value.IndexOf( '.' );
+			int index = value.LastIndexOf( '.' );
 			if ( index == -1 || index == value.Length - 1 )
 			{
 				throw new ArgumentException( SR.InvalidPropertyFormat );
 			}
 
-			// Splitting at the first dot means the owner type name must itself hold no dot.
+			// Splitting at the last dot lets the owner type name hold dots; the event name holds none.
 			string dataTypeName = value.Substring( 0, index );
 
 			DataType currentDataType = DataTypeCatalog.GetDataType( dataTypeName );
