@@ -98,7 +98,7 @@ namespace Infragistics.Models.Data
 			field = value;
 			obj.NotifyValueWritten(property);
 			if (obj.DataContext != null && !property.IsHidden)
-				obj.DataContext.NotifySetPropertyValue(obj, property, value, oldValue);
+				obj.DataContext.NotifySetPropertyValue(obj, property, oldValue, value);
 			return oldValue;
 		}
 
