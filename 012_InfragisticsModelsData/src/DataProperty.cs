@@ -408,7 +408,7 @@ namespace Infragistics.Models.Data
 			if (validate != null)
 				return new ValidateCustomDefaultDataProperty<TOwner, TValue>( ownerDataType, name, typeof( TValue ), dataType, defaultValue, flags, validate );
 
-			return DataProperty.Create( ownerDataType, name, typeof(TValue), defaultValue, flags );
+			return DataProperty.Create<TOwner, TValue>( ownerDataType, name, dataType, defaultValue, flags );
 		}
 
 		public static DataProperty Create<TOwner, TValue>(
