@@ -177,6 +177,12 @@ namespace Infragistics.Models.Data
 
                 // lets find the raw value
                 int k = property.GlobalIndex % entries.Length;
+                // A stored entry for the property is updated in place wherever it sits in the chain.
+                int found = FindIndex(property, entries, k);
+                if (found >= 0)
+                {
+                    k = found;
+                }
                 // SetValue probes at most four slots from the home slot, unlike the lookups, which
                 // scan the whole table.
                 int cycleCount = 0;
@@ -185,8 +191,8 @@ namespace Infragistics.Models.Data
                 // iterating the colliding keys
                 while (true)
                 {
-                    // The first null or tombstone slot is reused. A matching entry further along
-                    // in the chain is not checked first.
+                    // The first null or tombstone slot is reused. A matching entry anywhere in
+                    // the chain was located before this loop.
                     if ((en == null) || (en == _EmptySlot))
                     {
                         // found an empty/unused slot
@@ -240,6 +246,11 @@ namespace Infragistics.Models.Data
 
                 // if we are here, we know that there are no empty slots.
                 // we add a new one and find the raw value
+                oldValue = (T)property.GetDefaultValue(obj);
+                if (DataObject.EqualValues(value, oldValue))
+                {
+                    return false;
+                }
 
                 // not noly set the value but also left that the parent properly
                 InvokeSetParent(property, value, obj);
@@ -364,6 +375,21 @@ namespace Infragistics.Models.Data
             {
                 oldValue = (T)newProperty.GetDefaultValue(obj);
             }
+        }
+
+        // THIS METHOD IS NOT THREAD SAFE, IT HAS TO BE CALLED ONLY IN A THREAD-SAFE CONTEXT
+        private static int FindIndex<T>(DataProperty property, DataPropertyValue<T>[] entries, int start)
+        {
+            for (int i = 0; i < entries.Length; i++)
+            {
+                int pos = (start + i) % entries.Length;
+                DataProperty prop = entries[pos].Property;
+                if (prop == null)
+                    return -1;
+                if (prop == property)
+                    return pos;
+            }
+            return -1;
         }
 
         // THIS METHOD IS NOT THREAD SAFE, IT HAS TO BE CALLED ONLY IN A THREAD-SAFE CONTEXT
