@@ -6,7 +6,7 @@ namespace Infragistics.Models.Data
 {
 	/// <summary>
 	/// Text form of a property reference is "&lt;owner type name&gt;.&lt;property name&gt;", split
-	/// at the first dot.
+	/// at a dot.
 	/// </summary>
 	public class DataPropertySerializer :
 		DataSerializer
@@ -19,14 +19,14 @@ namespace Infragistics.Models.Data
 
 			// A missing dot or a dot as the last character leaves no property name, so the text is
 			// rejected.
-			int index = value.IndexOf( '.' );
+			int index = value.LastIndexOf( '.' );
 			if ( index == -1 || index == value.Length - 1 )
 			{
 				throw new ArgumentException( SR.InvalidPropertyFormat );
 			}
 
-			// Everything before the first dot is the type name, so a type name containing a dot
-			// would be cut short.
+			// Everything before the last dot is the type name, so the type name may itself
+			// contain dots.
 			string dataTypeName = value.Substring( 0, index );
 
 			DataType currentDataType = DataTypeCatalog.GetDataType( dataTypeName );
