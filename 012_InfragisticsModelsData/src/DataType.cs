@@ -514,7 +514,7 @@ namespace Infragistics.Models.Data
         /// <returns>Enumerable of extension properties.</returns>
         public IEnumerable<DataProperty> GetExtensionProperties(bool includeBaseTypes = true)
         {
-            foreach (DataProperty prop in this.GetMembers<DataProperty>(true))
+            foreach (DataProperty prop in this.GetMembers<DataProperty>(includeBaseTypes))
             {
                 if (prop.IsExtension)
                     yield return prop;
@@ -623,7 +623,7 @@ namespace Infragistics.Models.Data
         /// <returns>An array of properties.</returns>
         public IEnumerable<DataProperty> GetProperties(bool includeBaseTypes = true, bool includeCommandProperties = false)
         {
-            foreach (DataProperty prop in this.GetMembers<DataProperty>(true))
+            foreach (DataProperty prop in this.GetMembers<DataProperty>(includeBaseTypes))
             {
                 if (prop.IsExtension)
                     continue;
@@ -633,7 +633,7 @@ namespace Infragistics.Models.Data
 
             if (includeCommandProperties == true)
             {
-                foreach (DataEvent e in this.GetMembers<DataEvent>(true))
+                foreach (DataEvent e in this.GetMembers<DataEvent>(includeBaseTypes))
                     yield return e.CommandProperty;
             }
         }
