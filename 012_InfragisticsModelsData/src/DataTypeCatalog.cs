@@ -89,7 +89,11 @@ namespace Infragistics.Models.Data
 
 				_AssemblyCache.Add(assemblyName, assembly);
 
-				LoadXmlNamespacesFromAssembly(assembly);
+				lock (_XmlNamespaceContentCache)
+				lock (_XmlNamespaceByAssemblyNamespace)
+				{
+					LoadXmlNamespacesFromAssembly(assembly);
+				}
 			}
 		}
 
@@ -431,7 +435,10 @@ namespace Infragistics.Models.Data
 
 		public static Type GetType(string assemblyName, string namespaceName, string typeName, bool throwExceptionIfNotFound)
 		{
-			Assembly assembly = GetAssembly(assemblyName);
+			Assembly assembly = GetAssembly(assemblyName, throwExceptionIfNotFound);
+
+			if (assembly == null)
+				return null;
 
 			string typeFullName = string.IsNullOrEmpty(namespaceName)
 				? typeName
@@ -579,6 +586,7 @@ namespace Infragistics.Models.Data
 
 		public static string GetXmlNamespace(string assemblyName, string namespaceName)
 		{
+			lock (_XmlNamespaceContentCache)
 			lock (_XmlNamespaceByAssemblyNamespace)
 			{
 				AssemblyNamespaceKey key = new AssemblyNamespaceKey(assemblyName, namespaceName);
@@ -760,8 +768,8 @@ namespace Infragistics.Models.Data
 					}
 				}
 
-				// If no separator is found before the end of the string, start is not advanced and
-				// the loop keeps scanning the same text.
+				// If no separator is found before the end of the string, start moves to the end
+				// and the loop ends.
 				if (end < typeFullName.Length)
 				{
 					list.Add(GetDataType(typeFullName.Substring(start, end - start), throwExceptionIfNotFoundType));
@@ -775,6 +783,10 @@ namespace Infragistics.Models.Data
 					// Steps over the ';' and the one character after it, so "A,x; B,y" reads "B,y"
 					// as the second argument.
 					start = end + 2;
+				}
+				else
+				{
+					start = end;
 				}
 			}
 
@@ -1102,6 +1114,9 @@ namespace Infragistics.Models.Data
 				// array only equals another null array.
 				if (_typeArguments != other._typeArguments)
 				{
+					if (_typeArguments == null || other._typeArguments == null)
+						return false;
+
 					if (_typeArguments.Length != other._typeArguments.Length)
 						return false;
 
