@@ -92,6 +92,7 @@ namespace Infragistics.Models.Data.Serialization
                         object o;
                         if ( !reader.ReadObject(null, out o) )
                         {
+                            NotifyEndRead(settings, default(T));
                             break;
                         }
                         T obj = o as T;
@@ -224,7 +225,7 @@ namespace Infragistics.Models.Data.Serialization
             private string _modelName;
 
             public Reader(TextReader input, DataXmlReaderSettings settings, bool updateObject, DataObject arguments)
-                : this(XmlReader.Create(input, new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Document }), settings, updateObject, arguments)
+                : this(XmlReader.Create(input, new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment }), settings, updateObject, arguments)
             {
             }
 
@@ -534,14 +535,14 @@ namespace Infragistics.Models.Data.Serialization
                     {
                         if ( _reader.Prefix == "xmlns" )
                         {
-                            // This records every xmlns declaration on the root element. Add throws
-                            // on a duplicate prefix. GetPrefix resolves only namespaces declared
-                            // here.
-                            _prefixByNamespace.Add(_reader.LocalName, _reader.Value);
+                            // This records every xmlns declaration on the root element. A namespace
+                            // declared twice keeps the last prefix. GetPrefix resolves only
+                            // namespaces declared here.
+                            _prefixByNamespace[_reader.Value] = _reader.LocalName;
                         }
                         else if ( ( string.IsNullOrEmpty(_reader.Prefix) ) && _reader.LocalName == "xmlns" )
                         {
-                            _prefixByNamespace.Add(string.Empty, _reader.Value);
+                            _prefixByNamespace[_reader.Value] = string.Empty;
                         }
                     }
                     // The reader is left on the first attribute, and the attribute loops then
@@ -829,11 +830,15 @@ namespace Infragistics.Models.Data.Serialization
                 int collectionIndex = 0;
                 while ( startIndex < value.Length )
                 {
-                    // Items are split on every comma before unescaping. A value such as "1,2,3"
-                    // gives three items, and an empty string returns early and leaves the
+                    // Items are split on every unescaped comma before unescaping. A value such as
+                    // "1,2,3" gives three items, and an empty string returns early and leaves the
                     // collection untouched.
-                    int commaIndex = value.IndexOf(',', startIndex);
-                    if ( commaIndex == -1 )
+                    int commaIndex = startIndex;
+                    while ( commaIndex < value.Length && value[commaIndex] != ',' )
+                    {
+                        commaIndex += value[commaIndex] == '\\' ? 2 : 1;
+                    }
+                    if ( commaIndex > value.Length )
                     {
                         commaIndex = value.Length;
                     }
@@ -1404,7 +1409,7 @@ namespace Infragistics.Models.Data.Serialization
                             if ( string.IsNullOrEmpty(_reader.Prefix) )
                             {
                                 bool ignored;
-                                var property = GetProperty(prop.Type, null, _reader.LocalName, false, dotIndex, string.Empty, _reader.NamespaceURI, prop.Type, out ignored);
+                                var property = GetProperty(prop.Type, null, _reader.LocalName, false, _reader.LocalName.IndexOf('.'), string.Empty, _reader.NamespaceURI, prop.Type, out ignored);
                                 if ( property != null )
                                 {
                                     var objValue = ReadObjectData(objectToUpdate, prop.Type, null, depth, objType, prop.Type);
