@@ -94,9 +94,9 @@ namespace Infragistics.Models.Data.Serialization.Migration
 					var localNamespaceName = attribute.Name.Namespace;
 					var xamlNamespace = XNamespace.Get(attribute.Value);
 
-					// Two declarations that produce the same key make Add throw ArgumentException.
+					// Of two declarations that produce the same key, the later one is kept.
 					var namespaceKey = GetNamespaceKey(attribute);
-					namespaces.Add(namespaceKey, xamlNamespace);
+					namespaces[namespaceKey] = xamlNamespace;
 
 					// A default xmlns="…" declaration has no namespace on its own name; that is
 					// how it is recognised.
