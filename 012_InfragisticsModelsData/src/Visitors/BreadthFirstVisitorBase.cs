@@ -149,6 +149,20 @@ namespace Infragistics.Models.Data.Visitors
 			}
 
 			#endregion // Dequeue
+
+			#region SkipCollection
+
+			public void SkipCollection(DataObject obj)
+			{
+				// Only drops the collection if it is the object just dequeued, so siblings are kept.
+				if (object.ReferenceEquals(_currentCollection, obj))
+				{
+					_currentCollection = null;
+					_currentIndex = 0;
+				}
+			}
+
+			#endregion // SkipCollection
 			
 			#endregion // Public Methods
 
@@ -273,6 +287,8 @@ namespace Infragistics.Models.Data.Visitors
 						_QueueDataObjectsVisitor.Visit(obj, queue);
 					else if (visitAction.IsResult)
 						return visitAction.Result;
+					else
+						queue.SkipCollection(obj);
 				}
 			}
 			
