@@ -145,7 +145,7 @@ namespace Infragistics.Models.Data.Visitors {
 
             public void WriteCollection(DataProperty property, IDataCollection value) {
                 DataObject dataObj = value as DataObject;
-                if (value != null) {
+                if (dataObj != null) {
                     this.WriteDataObject(property, dataObj);
                 }
             }
