@@ -136,7 +136,7 @@ namespace Infragistics.Models.Data.Visitors
             public void WriteCollection(DataProperty property, IDataCollection value)
             {
                 DataObject dataObject = value as DataObject;
-                if (value != null)
+                if (dataObject != null)
                 {
                     WriteDataObject(property, dataObject);
                 }
