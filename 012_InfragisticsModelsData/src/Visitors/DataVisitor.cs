@@ -342,6 +342,7 @@ namespace Infragistics.Models.Data.Visitors
         {
             private readonly DataProperty _property;
             private readonly Func<DataObject, object, bool> _selector;
+            private readonly HashSet<DataObject> _seen = new HashSet<DataObject>();
 
             public FindByPropertyVisitorWriter(DataProperty property, Func<DataObject, object, bool> selector)
             {
@@ -392,6 +393,12 @@ namespace Infragistics.Models.Data.Visitors
                 if (this._property == property && this._selector(VisitedObject, dataObject))
                 {
                     return VisitorAction.Return(dataObject);
+                }
+
+                // An object reached again is not walked a second time; this also ends cycles.
+                if (this._seen.Add(dataObject) == false)
+                {
+                    return VisitorAction.Skip;
                 }
 
                 return base.VisitDataObject(property, dataObject);
