@@ -53,7 +53,7 @@ namespace Infragistics.Models.Data.Visitors
 
         internal bool IsContinue
         {
-            get { return !ReferenceEquals(_result, Continue); }
+            get { return ReferenceEquals(this, Continue); }
         }
     }
 }
