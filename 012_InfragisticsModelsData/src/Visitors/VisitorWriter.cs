@@ -267,7 +267,7 @@ namespace Infragistics.Models.Data.Visitors
                 visitAction = this.VisitDataObject(prop, (DataObject)value);
             }
 
-            if (visitAction == null || visitAction.IsContinue)
+            if (value != null && (visitAction == null || visitAction.IsContinue))
             {
                 this.VisitCollection(prop, value);
             }
