@@ -32,9 +32,19 @@ namespace Infragistics.Models.Presentation
             DataEvaluation evaluation = (DataEvaluation)context;
             DataRendererBindingContext bindingContext = (DataRendererBindingContext)evaluation.BindingContext;
             // The conversion is recorded before rendering. NotifyConvertBindingApplied reports the
-            // matching completion, but only for a non-null result.
+            // matching completion for a non-null result; otherwise it is reported here.
             bindingContext.ConvertedUiElement();
-            return Render(bindingContext, model, evaluation);
+            object result = null;
+            try
+            {
+                result = Render(bindingContext, model, evaluation);
+            }
+            finally
+            {
+                if (result == null)
+                    bindingContext.ConvertedUiElementBindingApplied();
+            }
+            return result;
         }
 
         /// <summary>Converts back a <see cref="System.Windows.FrameworkElement"/> to a <see cref="Infragistics.Models.Data.DataObject"/>.</summary>
