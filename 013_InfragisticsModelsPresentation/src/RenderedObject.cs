@@ -375,6 +375,8 @@ namespace Infragistics.Models.Presentation
             element.Unloaded += this.OnElementUnloaded;
 
             var uiObject = GetRenderData(element);
+            if (!uiObject.Added)
+                _context.NotifyChildAdded(element, uiObject.Model);
             try
             {
                 AddElement(uiObject);
