@@ -739,6 +739,8 @@ namespace Infragistics.Models.PropertyEditor
 
         private void InitializeEditor(PropertyEditorControl editor)
         {
+            editor.PropertyChanged -= OnVisualControlPropertyChanged;
+            editor.GotFocus -= OnEditorGotFocus;
             editor.PropertyChanged += OnVisualControlPropertyChanged;
             editor.GotFocus += OnEditorGotFocus;
         }
@@ -1105,6 +1107,8 @@ namespace Infragistics.Models.PropertyEditor
         /// </summary>
         private IEnumerable<object> GetAffectedObjects(IEditableProperty property)
         {
+            if (_loadedObjects == null)
+                return Enumerable.Empty<object>();
             return _loadedObjects.Where(property.IsDefinedFor);
         }
 
@@ -1459,16 +1463,16 @@ namespace Infragistics.Models.PropertyEditor
             }
 
             /// <summary>
-            /// True only if every merged property reports itself defined for obj.
+            /// True if any merged property reports itself defined for obj.
             /// </summary>
             public bool IsDefinedFor(object obj)
             {
                 for (int i = 0; i < _properties.Count; i++)
                 {
-                    if (!_properties[i].IsDefinedFor(obj))
-                        return false;
+                    if (_properties[i].IsDefinedFor(obj))
+                        return true;
                 }
-                return true;
+                return false;
             }
 
             /// <summary>
