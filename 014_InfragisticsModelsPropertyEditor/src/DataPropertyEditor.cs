@@ -1007,6 +1007,8 @@ namespace Infragistics.Models.PropertyEditor
 
         private void InitializeEditor(PropertyEditorControl editor)
         {
+            editor.PropertyChanged -= OnVisualControlPropertyChanged;
+            editor.GotFocus -= OnEditorGotFocus;
             editor.PropertyChanged += OnVisualControlPropertyChanged;
             editor.GotFocus += OnEditorGotFocus;
         }
