@@ -113,8 +113,13 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         void SourcesListBoxSelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             object item = _sourcesListBox.SelectedItem;
-            // A value that isn't IEnumerable empties the list. A null selection or a missing
+            // A value that isn't IEnumerable, or a null selection, empties the list. A missing
             // property throws.
+            if (item == null)
+            {
+                _itemsListBox.ItemsSource = null;
+                return;
+            }
             IEnumerable property = item.GetType().GetProperty(DataSourceChildMember).GetValue(item, null) as IEnumerable;
 
             _itemsListBox.ItemsSource = property;
