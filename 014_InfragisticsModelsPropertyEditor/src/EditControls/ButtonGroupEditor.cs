@@ -17,6 +17,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         private readonly ButtonGroupItem[] _items;
 
         private StackPanel _buttonPanel;
+        private bool _updatingButtons;
 
         public ButtonGroupEditor(bool flags, ButtonGroupItem[] items)
         {
@@ -35,9 +36,9 @@ namespace Infragistics.Models.PropertyEditor.EditControls
             if (_buttonPanel != null)
             {
                 LoadItems();
-                // The bound value must already be an int; the cast throws for anything else, which
-                // matches GetControlExpectedType.
-                UpdateButtons((int)Value);
+                // A null value shows no button checked; otherwise the bound value must already be an
+                // int and the cast throws for anything else, which matches GetControlExpectedType.
+                UpdateButtons(Value == null ? 0 : (int)Value);
             }
         }
 
@@ -48,7 +49,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
         protected override void ValueChanged()
         {
-            UpdateButtons((int)Value);
+            UpdateButtons(Value == null ? 0 : (int)Value);
         }
 
         private void LoadItems()
@@ -75,11 +76,16 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         }
 
         /// <summary>
-        /// Setting IsChecked from UpdateButtons also lands here, so a programmatic update writes
-        /// the same value back.
+        /// Setting IsChecked from UpdateButtons also lands here, but is ignored so a programmatic
+        /// update writes nothing back.
         /// </summary>
         private void OnValueChanged(object sender, RoutedEventArgs e)
         {
+            if (_updatingButtons)
+            {
+                return;
+            }
+
             var toggleButton = (ToggleButton) sender;
 
             bool isChecked = toggleButton.IsChecked ?? false;
@@ -89,7 +95,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
             // gives 1.
             if (_flags)
             {
-                var newValue = (int)Value;
+                var newValue = Value == null ? 0 : (int)Value;
                 if (isChecked)
                 {
                     newValue |= item.Value;
@@ -136,6 +142,9 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         {
             if (_buttonPanel != null)
             {
+                _updatingButtons = true;
+                try
+                {
                 for (int i = 0; i < _buttonPanel.Children.Count; i++)
                 {
                     var button = (ToggleButton)_buttonPanel.Children[i];
@@ -150,6 +159,11 @@ namespace Infragistics.Models.PropertyEditor.EditControls
                     {
                         button.IsChecked = value == item.Value;
                     }
+                }
+                }
+                finally
+                {
+                    _updatingButtons = false;
                 }
             }
         }
