@@ -46,7 +46,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
                 object value = this.Value;
                 if (value != null)
                 {
-                    _checkBox.IsChecked = (bool?)value;
+                    _checkBox.IsChecked = (bool?)Property.ConvertTo(value, typeof(bool), PropertyEditor.MetadataService);
                 }
             }
         }
