@@ -472,6 +472,14 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
         private void SetLightnessBox(double huePosition)
         {
             double hueRectangleActualHeight = _hueRectangle.ActualHeight;
+            if (hueRectangleActualHeight <= 0)
+            {
+                hueRectangleActualHeight = _hueRectangle.Height;
+            }
+            if (!(hueRectangleActualHeight > 0))
+            {
+                return;
+            }
             // The position becomes 0..255 across the whole rectangle, then is multiplied by the
             // number of segments, so the quotient by 255 picks the segment and the remainder is
             // the ramp inside it. With 6 segments, quanta 128 gives total 768: segment 3, ramp 3,
