@@ -14,7 +14,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         /// Swallows the first SelectedDateChanged, raised when OnApplyTemplate copies Value into
         /// the picker, so loading is not reported as an edit.
         /// </summary>
-        private bool _customInitializing = true;
+        private bool _customInitializing = false;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="DateEditor"/> class.
@@ -49,7 +49,9 @@ namespace Infragistics.Models.PropertyEditor.EditControls
                 if (value != null)
                 {
                     // Throws InvalidCastException if Value holds anything other than a DateTime.
+                    _customInitializing = true;
                     _datePicker.SelectedDate = (DateTime)value;
+                    _customInitializing = false;
                 }
             }
         }
