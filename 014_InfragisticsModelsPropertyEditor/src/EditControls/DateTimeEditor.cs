@@ -52,12 +52,14 @@ namespace Infragistics.Models.PropertyEditor.EditControls
             {
                 _datePicker.SelectedDateChanged += DatePickerSelectedDateChanged;
 
+                _customInitializing = true;
                 var value = Value;
 
                 if (value != null)
                 {
                     _datePicker.SelectedDate = (DateTime)value;
                 }
+                _customInitializing = false;
             }
 
             // Detaches from the previous template's time picker, as for the date picker above.
@@ -70,13 +72,13 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
             if (_timePicker != null)
             {
-                _timePicker.ValueChanged += TimePickerValueChanged;
-
                 var value = Value;
                 if (value != null)
                 {
                     _timePicker.Value = (DateTime)value;
                 }
+
+                _timePicker.ValueChanged += TimePickerValueChanged;
             }
         }
 
@@ -116,8 +118,8 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
         private void DatePickerSelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Only the first date change is skipped; the time picker has no such guard and relies
-            // only on Initializing.
+            // Date changes raised while the template loads the value are skipped; the time picker
+            // is subscribed only after its value is loaded.
             if (_customInitializing || Initializing)
             {
                 _customInitializing = false;
