@@ -238,7 +238,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         {
             // A typed value is committed as one begin/end edit pair when the text box loses focus.
             RaiseBeginEdit();
-            InvokePropertyChanged(_content.Text);
+            InvokePropertyChanged(IsKeyValueItemsSource ? (object)GetKeyValuePairByValue(_content.Text).Key : _content.Text);
             RaiseEndEdit();
         }
         #endregion
@@ -485,7 +485,25 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
         private void OnMouseLeftButtonDownHandler(object sender, MouseButtonEventArgs e)
         {
+            // Presses on the toggle button are left to its click handler, which closes the popup.
+            if (_toggleButton != null && IsWithin(e.OriginalSource as DependencyObject, _toggleButton))
+            {
+                return;
+            }
             ClosePopup();
+        }
+
+        private bool IsWithin(DependencyObject element, DependencyObject ancestor)
+        {
+            while (element != null)
+            {
+                if (element == ancestor)
+                {
+                    return true;
+                }
+                element = VisualTreeHelper.GetParent(element);
+            }
+            return false;
         }
 
 
