@@ -648,7 +648,28 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
         private void OnMouseLeftButtonDownHandler(object sender, MouseButtonEventArgs e)
         {
+            // Presses on the toggle button are left to ToggleButtonClick, which closes the list.
+            if (IsInToggleButton(e.OriginalSource as DependencyObject))
+            {
+                return;
+            }
+
             ClosePopup();
+        }
+
+        private bool IsInToggleButton(DependencyObject element)
+        {
+            while (element != null)
+            {
+                if (element == _toggleButton)
+                {
+                    return true;
+                }
+
+                element = VisualTreeHelper.GetParent(element);
+            }
+
+            return false;
         }
 
         private void UpdateSelectedItem(object value)
