@@ -426,7 +426,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 			int i = 0;
 			foreach(object itemData in _items.Items)
 			{
-                if (!this.ItemsSource[i].Equals(((FrameworkElement)itemData).DataContext))
+                if (!object.Equals(this.ItemsSource[i], ((FrameworkElement)itemData).DataContext))
 					return false;
 				i++;
 			}
@@ -523,7 +523,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
             // enters edit state. This relies on editors and ItemsSource having the same count.
             if (index == this.ItemsSource.Count - 1)
             {
-                this.AddItem(this.InstantiateNewItem(this.ItemType));
+                this.AddItem(this.ItemType != null ? this.InstantiateNewItem(null) : null);
             }
             else
             {
