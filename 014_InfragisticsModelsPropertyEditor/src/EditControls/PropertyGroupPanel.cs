@@ -20,7 +20,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
             DependencyProperty.Register("Properties", typeof(ObservableCollection<FrameworkElement>), typeof(PropertyGroupPanel), null);
 
         public static readonly DependencyProperty SecondaryLevelPropertiesProperty = 
-            DependencyProperty.Register("SecondaryLevelProperties", typeof(ObservableCollection<FrameworkElement>), typeof(PropertyGroupPanel), null);
+            DependencyProperty.Register("SecondaryLevelProperties", typeof(ObservableCollection<FrameworkElement>), typeof(PropertyGroupPanel), new PropertyMetadata(OnSecondaryLevelPropertiesChanged));
 
         public static readonly DependencyProperty TipsProperty = 
             DependencyProperty.Register("Tips", typeof(String), typeof(PropertyGroupPanel), new PropertyMetadata(null));
@@ -152,6 +152,22 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         private void Properties_CollectionChanged(Object sender, NotifyCollectionChangedEventArgs e)
         {
             UpdateSecondaryGroupsButton();
+        }
+
+        private static void OnSecondaryLevelPropertiesChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            PropertyGroupPanel panel = (PropertyGroupPanel)d;
+            ObservableCollection<FrameworkElement> oldValue = e.OldValue as ObservableCollection<FrameworkElement>;
+            ObservableCollection<FrameworkElement> newValue = e.NewValue as ObservableCollection<FrameworkElement>;
+            if (oldValue != null)
+            {
+                oldValue.CollectionChanged -= panel.Properties_CollectionChanged;
+            }
+            if (newValue != null)
+            {
+                newValue.CollectionChanged += panel.Properties_CollectionChanged;
+                panel.UpdateSecondaryGroupsButton();
+            }
         }
 
         /// <summary>
