@@ -83,7 +83,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
                         GroupName = RadioButtonEditorGroup
                     };
 
-                    if (value == Value)
+                    if (Equals(value, Value))
                     {
                         radioButton.IsChecked = true;
                     }
