@@ -39,16 +39,16 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
         protected override object GetValueFromContentText()
         {
-            return Content.Text == "..." ? this._customValue : new CornerRadius(double.Parse(Content.Text));
+            return Content.Text == "..." ? this._customValue : new CornerRadius(double.Parse(Content.Text, CultureInfo.InvariantCulture));
         }
 
         protected override object GetNewValue()
         {
             var newValue = new CornerRadius(
-                double.Parse(string.IsNullOrEmpty(LeftValue.Text) ? "0" : LeftValue.Text),
-                double.Parse(string.IsNullOrEmpty(TopValue.Text) ? "0" : TopValue.Text),
-                double.Parse(string.IsNullOrEmpty(RightValue.Text) ? "0" : RightValue.Text),
-                double.Parse(string.IsNullOrEmpty(BottomValue.Text) ? "0" : BottomValue.Text));
+                double.Parse(string.IsNullOrEmpty(LeftValue.Text) ? "0" : LeftValue.Text, CultureInfo.InvariantCulture),
+                double.Parse(string.IsNullOrEmpty(TopValue.Text) ? "0" : TopValue.Text, CultureInfo.InvariantCulture),
+                double.Parse(string.IsNullOrEmpty(RightValue.Text) ? "0" : RightValue.Text, CultureInfo.InvariantCulture),
+                double.Parse(string.IsNullOrEmpty(BottomValue.Text) ? "0" : BottomValue.Text, CultureInfo.InvariantCulture));
             return newValue;
         }
 
