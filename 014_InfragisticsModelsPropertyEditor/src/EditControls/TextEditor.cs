@@ -162,7 +162,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 		void TextBoxLostFocus(object sender, RoutedEventArgs e)
 		{
 			// Enter already ends the edit and clears _editing, so the LostFocus that follows does
-			// not commit or end the edit a second time.
+			// not commit or end the edit a second time unless the text has changed since.
 			if (this._editing)
 			{
 				this.EndTextEditorEdit();
@@ -185,6 +185,8 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 		{
 			if (this.UpdateOnTextChange)
 				this.InvokePropertyChanged(this._textBox.Text);
+			else
+				this._editing = true;
 		}
 
 		void TextBoxKeyDown(object sender, KeyEventArgs e)
