@@ -198,7 +198,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
             }
             else
             {
-                this.Content.Text = text;
+                this.Content.Text = ((double)Options.SelectedItem).ToString(CultureInfo.InvariantCulture);
                 // Every non-Custom item is cast to double, so list values must be boxed doubles.
                 this.InvokePropertyChanged(GetValueFromItem((double)Options.SelectedItem));
                 this.ClosePopup();
@@ -223,7 +223,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         {
             // "..." marks differing sides, so the stored custom value is used; otherwise the text
             // is one uniform number.
-            return Content.Text == "..." ? this._customValue : new Thickness(double.Parse(Content.Text));
+            return Content.Text == "..." ? this._customValue : new Thickness(double.Parse(Content.Text, CultureInfo.InvariantCulture));
         }
 
         protected override void OptionsItemMouseEnter(object sender, EventArgs e)
@@ -276,10 +276,10 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         protected virtual object GetNewValue()
         {
             var newValue = new Thickness(
-                double.Parse(string.IsNullOrEmpty(_leftValue.Text) ? "0" : _leftValue.Text),
-                double.Parse(string.IsNullOrEmpty(_topValue.Text) ? "0" : _topValue.Text),
-                double.Parse(string.IsNullOrEmpty(_rightValue.Text) ? "0" : _rightValue.Text),
-                double.Parse(string.IsNullOrEmpty(_bottomValue.Text) ? "0" : _bottomValue.Text));
+                double.Parse(string.IsNullOrEmpty(_leftValue.Text) ? "0" : _leftValue.Text, CultureInfo.InvariantCulture),
+                double.Parse(string.IsNullOrEmpty(_topValue.Text) ? "0" : _topValue.Text, CultureInfo.InvariantCulture),
+                double.Parse(string.IsNullOrEmpty(_rightValue.Text) ? "0" : _rightValue.Text, CultureInfo.InvariantCulture),
+                double.Parse(string.IsNullOrEmpty(_bottomValue.Text) ? "0" : _bottomValue.Text, CultureInfo.InvariantCulture));
             return newValue;
         }
 
@@ -361,7 +361,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         private bool ValidateValue(TextBox text)
         {
             double value;
-            if (double.TryParse(text.Text, out value))
+            if (double.TryParse(text.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
             {
                 if (value < 0)
                 {
