@@ -30,6 +30,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         private Border _sampleRectangle;
         private bool _mouseOverItem;
         private bool _throwValueChanged = false;
+        private bool _loadingFields;
         private Thickness? _customValue;
         private Button _openButton;
         private TextBlock _contentTextBlock;
@@ -139,7 +140,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         public override void Activated()
         {
             base.Activated();
-            LoadFromValue();
+            LoadFields();
         }
 
         protected override void OnListBoxSelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -335,7 +336,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         protected override void ToggleButtonClick(object sender, RoutedEventArgs e)
         {
             base.ToggleButtonClick(sender, e);
-            LoadFromValue();
+            LoadFields();
             _popUpBorder.Visibility = Visibility.Visible;
             _customValueGrid.Visibility = Visibility.Collapsed;
         }
@@ -352,7 +353,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
             }
             if (Content != null)
             {
-                LoadFromValue();
+                LoadFields();
             }
         }
 
@@ -429,7 +430,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
                 getValue = (Thickness)Value;
                 if (getValue.Left == getValue.Top && getValue.Top == getValue.Bottom && getValue.Bottom == getValue.Right)
                 {
-                    Content.Text = getValue.Top.ToString(CultureInfo.InvariantCulture);
+                    Content.Text = getValue.Top.ToString(CultureInfo.CurrentCulture);
                 }
                 else
                 {
@@ -438,13 +439,29 @@ namespace Infragistics.Models.PropertyEditor.EditControls
                 }
             }
 
-            // Setting Text raises TextChanged on each box, which pushes the value back through
-            // ProcessChangeAndInvokeChanged.
-            _leftValue.Text = getValue.Left.ToString(CultureInfo.InvariantCulture);
-            _topValue.Text = getValue.Top.ToString(CultureInfo.InvariantCulture);
-            _rightValue.Text = getValue.Right.ToString(CultureInfo.InvariantCulture);
-            _bottomValue.Text = getValue.Bottom.ToString(CultureInfo.InvariantCulture);
+            // Setting Text raises TextChanged on each box. LoadFields has the handler ignore it,
+            // so nothing is pushed back.
+            _leftValue.Text = getValue.Left.ToString(CultureInfo.CurrentCulture);
+            _topValue.Text = getValue.Top.ToString(CultureInfo.CurrentCulture);
+            _rightValue.Text = getValue.Right.ToString(CultureInfo.CurrentCulture);
+            _bottomValue.Text = getValue.Bottom.ToString(CultureInfo.CurrentCulture);
             _sampleRectangle.BorderThickness = getValue;
+        }
+
+        /// <summary>
+        /// Runs LoadFromValue, an override too, while TextBoxTextChanged ignores the boxes.
+        /// </summary>
+        private void LoadFields()
+        {
+            _loadingFields = true;
+            try
+            {
+                LoadFromValue();
+            }
+            finally
+            {
+                _loadingFields = false;
+            }
         }
         #endregion
 
@@ -460,6 +477,11 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
         private void TextBoxTextChanged(object sender, TextChangedEventArgs e)
         {
+            if (_loadingFields)
+            {
+                return;
+            }
+
             if (ValidateValue((TextBox)sender))
             {
                 ProcessChangeAndInvokeChanged(sender);
