@@ -271,15 +271,15 @@ namespace Infragistics.Models.PropertyEditor
             // ToDictionary throws on duplicate keys, so an attribute type applied more than once
             // to a property throws ArgumentException.
             Dictionary<Type, object> attributes = property.GetCustomAttributes(true).ToDictionary(a => a.GetType());
-            // Only the presence of BrowsableAttribute counts. Browsable(false) still produces an
-            // entry with IsBrowsable set to true.
+            // Only properties carrying BrowsableAttribute produce an entry. Browsable(false)
+            // produces an entry with IsBrowsable set to false.
             if (attributes.ContainsKey(typeof(BrowsableAttribute)))
             {
                 var newProperty = new EditableProperty
                                         {
                                             DeclaringType = property.DeclaringType,
                                             Name = property.Name,
-                                            IsBrowsable = true,
+                                            IsBrowsable = ((BrowsableAttribute)attributes[typeof(BrowsableAttribute)]).Browsable,
                                             
                                         };
                 if (attributes.ContainsKey(typeof(DescriptionAttribute)))
