@@ -53,9 +53,9 @@ namespace Infragistics.Models.PropertyEditor.Utils
 					double val = (int)Math.Round(newValue / SmallChange) * SmallChange;
 					// Notifications are raised only when the snapped step changes, and the old
 					// value reported is the last snapped one.
+					Value = val;
 					if (val != _discreteValue)
 					{
-						Value = val;
 						base.OnValueChanged(_discreteValue, val);
 						_discreteValue = val;
 					}
@@ -84,9 +84,9 @@ namespace Infragistics.Models.PropertyEditor.Utils
 			// do smaller adjustments. Also makes the behavior standard when zoomed and allows for larger tracks with smaller thumbs.
 
 			Point mousePoint = e.GetPosition(this);
-			// Maps the mouse X onto 0..Maximum with half a thumb width trimmed from each end.
-			// Minimum is ignored, and a track as narrow as the thumb divides by zero.
-			Value = ((mousePoint.X - _horizontalThumb.ActualWidth / 2.0) / (this.ActualWidth - _horizontalThumb.ActualWidth)) * this.Maximum;
+			// Maps the mouse X onto Minimum..Maximum with half a thumb width trimmed from each end.
+			// A track as narrow as the thumb divides by zero.
+			Value = this.Minimum + ((mousePoint.X - _horizontalThumb.ActualWidth / 2.0) / (this.ActualWidth - _horizontalThumb.ActualWidth)) * (this.Maximum - this.Minimum);
 		}
 
 		#endregion //OnMoveThumbToMouse
