@@ -53,9 +53,9 @@ namespace Infragistics.Models.PropertyEditor.Utils
                         (Int32)Math.Round(newValue / base.SmallChange) * base.SmallChange;
                     // Listeners are notified only when the snapped value changes. The reported old
                     // value is the last snapped value, which starts at 0, not the raw oldValue.
+                    base.Value = delta;
                     if (delta != this._discreteValue)
                     {
-                        base.Value = delta;
 
                         base.OnValueChanged(this._discreteValue, delta);
                         this._discreteValue = delta;
@@ -87,7 +87,7 @@ namespace Infragistics.Models.PropertyEditor.Utils
             Double offset = relativePointToSlider.X - this._horizontalThumb.ActualWidth / 2;
             Double availableWidth = this.ActualWidth - this._horizontalThumb.ActualWidth;
 
-            Value = offset / availableWidth * this.Maximum;
+            Value = this.Minimum + offset / availableWidth * (this.Maximum - this.Minimum);
         }
 
         public event MouseButtonEventHandler MouseLeftButtonDownOnTrack;
