@@ -252,7 +252,7 @@ namespace Infragistics.Prototypes.CEF
 
             if (args.Length > 0)
             {
-                var combined = String.Join(" ", args.Select(Uri.EscapeDataString));
+                var combined = String.Join(" ", args.Select(a => a == null ? String.Empty : Uri.EscapeDataString(a)));
                 sb.AppendFormat(", '{0}'", combined.Replace("'", "\\'"));
             }
 
@@ -283,6 +283,7 @@ namespace Infragistics.Prototypes.CEF
         private void NotifyLoadEnded()
         {
             _documentReady = true;
+            this.FlushBrowserInvokes();
             OnEvent(LoadEnded);
         }
 
