@@ -182,7 +182,7 @@ namespace Infragistics.Prototypes.CEF
             // change to windows \\ style for relative to be correct
             var path = NormalizeLocalFolderPath(url);
 
-            if (rootPath == null)
+            if (string.IsNullOrEmpty(rootPath))
             {
                 // strip leading \\
                 if (path.StartsWith(@"\"))
