@@ -58,6 +58,7 @@ namespace Infragistics.Prototypes.CEF {
                 return true; // handled
             }
 
+            callback.Continue();
             return true;
         }
 
