@@ -49,6 +49,8 @@ namespace Infragistics.Prototypes.Controls
 
         private BitmapImage _currentSource;
 
+        private bool _isShrinking;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="CustomImage"/> class.
         /// </summary>
@@ -149,10 +151,15 @@ namespace Infragistics.Prototypes.Controls
         public static void CustomImageSourceChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
         {
             CustomImage control = (CustomImage)obj;
+            if (control._isShrinking)
+            {
+                return;
+            }
+
             BitmapImage newImage = control.Source as BitmapImage;
             control.TrackNewSource(newImage);
 
-            if (newImage == null)
+            if (newImage == null || (newImage.PixelHeight == 0 && newImage.PixelWidth == 0))
             {
                 return;
             }
@@ -176,10 +183,13 @@ namespace Infragistics.Prototypes.Controls
                 return;
             }
 
-            // Setting Source here re-enters this callback with a WriteableBitmap, which is not a
-            // BitmapImage, so the nested call only clears tracking and returns.
+            // Setting Source here re-enters this callback with a WriteableBitmap; the nested call
+            // returns at once, so ValidSource stays as decided for the loaded source.
             WriteableBitmap smallImage = CreateSmallerWriteableBitmap(control.ShrinkToPixels, newImage);
+            control._isShrinking = true;
             control.Source = smallImage;
+            control._isShrinking = false;
+            control._currentSource = null;
 
             GC.Collect();
         }
@@ -276,6 +286,7 @@ namespace Infragistics.Prototypes.Controls
         {
             ValidSource = true;
             UnsuscribeFromSource();
+            CustomImageSourceChanged(this, default(DependencyPropertyChangedEventArgs));
         }
 
         private void CurrentSourceOnImageFailed(object sender, ExceptionRoutedEventArgs e)
