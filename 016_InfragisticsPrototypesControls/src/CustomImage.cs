@@ -234,6 +234,7 @@ namespace Infragistics.Prototypes.Controls
             }
             WriteableBitmap shrunkSource = CreateSmallerWriteableBitmap(d.ShrinkToPixels, newBitmap);
             d.Source = shrunkSource;
+            d.InvalidateMeasure();
         }
 
         public event EventHandler<EventArgs> SourceChanged;
@@ -379,6 +380,13 @@ namespace Infragistics.Prototypes.Controls
             // The handlers are one-shot: the first outcome detaches both.
             ValidSource = true;
             UnsuscribeFromSource();
+            OriginalPixelHeight = _currentSource.PixelHeight;
+            OriginalPixelWidth = _currentSource.PixelWidth;
+            if (ShrinkImageIfBig && _currentSource.PixelHeight * _currentSource.PixelWidth > ShrinkToPixels)
+            {
+                Source = CreateSmallerWriteableBitmap(ShrinkToPixels, _currentSource);
+            }
+            InvalidateMeasure();
         }
 
         private void CurrentSourceOnImageFailed(object sender, ExceptionRoutedEventArgs e)
