@@ -66,7 +66,7 @@ namespace Infragistics.Prototypes.Controls
                             break;
                         }
                         child.Visibility = Visibility.Visible;
-                        totalWidth += child.DesiredSize.Width;
+                        totalWidth += _calculatedSizeCached[child].Width;
                     }
                 }
             }
@@ -126,7 +126,7 @@ namespace Infragistics.Prototypes.Controls
         }
 
         /// <summary>
-        /// Add or replace, so the cache always holds the most recent overflow width.
+        /// Add or replace, so the cache always holds the most recent overflow width measured while visible.
         /// </summary>
         private void AddDesiredSizeToCache(UIElement child)
         {
@@ -134,7 +134,7 @@ namespace Infragistics.Prototypes.Controls
             {
                 _calculatedSizeCached.Add(child, child.DesiredSize);
             }
-            else
+            else if (child.Visibility != Visibility.Collapsed)
             {
                 _calculatedSizeCached[child] = child.DesiredSize;
             }
