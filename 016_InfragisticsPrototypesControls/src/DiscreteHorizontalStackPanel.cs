@@ -57,7 +57,7 @@ namespace Infragistics.Prototypes.Controls
                             if (totalWidth + this._calculatedSizeCached[child].Width < width)
                             {
                                 child.Visibility = Visibility.Visible;
-                                totalWidth += child.DesiredSize.Width;
+                                totalWidth += this._calculatedSizeCached[child].Width;
                             }
                             else
                             {
@@ -115,7 +115,7 @@ namespace Infragistics.Prototypes.Controls
             {
                 _calculatedSizeCached.Add(child, child.DesiredSize);
             }
-            else
+            else if (child.Visibility != Visibility.Collapsed)
             {
                 _calculatedSizeCached[child] = child.DesiredSize;
             }
