@@ -850,7 +850,7 @@ namespace Infragistics.Prototypes.Controls
         /// </summary>
         private void UpdateFullScreenChanged()
         {
-            if (this.IsFullScreen)
+            if (this.IsFullScreen && this.IsOpen)
             {
                 if (this.IsOpen)
                 {
