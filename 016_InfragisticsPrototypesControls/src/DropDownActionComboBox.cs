@@ -19,7 +19,7 @@ namespace Infragistics.Prototypes.Controls
             set { this.SetValue(SeparatorStyleProperty, value); }
         }
 
-        public static readonly DependencyProperty SeparatorStyleProperty = DependencyProperty.Register("SeparatorStylew", typeof(Style), typeof(DropDownActionComboBox), new PropertyMetadata(null));
+        public static readonly DependencyProperty SeparatorStyleProperty = DependencyProperty.Register("SeparatorStyle", typeof(Style), typeof(DropDownActionComboBox), new PropertyMetadata(null));
 
         protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
         {
