@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.Controls
     /// </summary>
     [TemplateVisualState(Name = "MultipleActions", GroupName = "ActionStates")]
     [TemplateVisualState(Name = "SingleAction", GroupName = "ActionStates")]
-    [ContentProperty("Actions")]    
+    [ContentProperty("AlternativeActions")]    
     [TemplateVisualState(Name = "Normal", GroupName = "CommonStates")]
     [TemplateVisualState(Name = "DropDownOpenOrMouseOver", GroupName = "CommonStates")]
     public class DropDownButton : Control
@@ -54,7 +54,7 @@ namespace Infragistics.Prototypes.Controls
         }
 
         /// <summary>
-        /// The content property: actions listed in XAML join the alternative actions.
+        /// The same collection as AlternativeActions, the content property.
         /// </summary>
         public ObservableCollection<DropDownAction> Actions
         {
@@ -101,7 +101,7 @@ namespace Infragistics.Prototypes.Controls
         /// </summary>
         private void DropDownButtonMouseLeave(object sender, MouseEventArgs e)
         {
-            if (!this._actionsCombo.IsDropDownOpen)
+            if (this._actionsCombo == null || !this._actionsCombo.IsDropDownOpen)
             {
                 VisualStateManager.GoToState(this, "Normal", true);
             }
