@@ -427,8 +427,6 @@ namespace Infragistics.Prototypes.Controls
 
         private void EditableTextBlockUnloaded(object sender, RoutedEventArgs e)
         {
-            _isLoaded = false;
-
             if (IsInEditMode)
             {
                 ValidateEditableText((PopupMessageResultEventArgs result) =>
@@ -451,6 +449,8 @@ namespace Infragistics.Prototypes.Controls
                     }
                 });
             }
+
+            _isLoaded = false;
         }
 
         private void OnTextBoxGotFocus(object sender, RoutedEventArgs e)
@@ -497,6 +497,7 @@ namespace Infragistics.Prototypes.Controls
                 {
                     // Escape leaves edit mode without calling ValidateEditableText.
                     _updatedOn = UpdatedOnEventType.KeyDown;
+                    _textBox.Text = EditableText;
                     IsInEditMode = false;
                     keyEventArgs.Handled = true;
                     return;
