@@ -65,6 +65,7 @@ namespace Infragistics.Prototypes.Controls
         private Border _popupBorder;
         private ExtendedListBox _expandedListBox;
         private ExtendedListBox _collapsedListBox;
+        private ListBox _lastSelectionList;
         private Button _showMoreButton;
         private ToggleButton _optionsToggleButton;
         private DismissibleContent _dismissibleContent;
@@ -157,10 +158,10 @@ namespace Infragistics.Prototypes.Controls
         /// </summary>
         public object SelectedItem
         {
-            // Reads from the expanded list only, so the template must already be applied.
+            // Reads from the list that last changed selection (the expanded list by default), so the template must already be applied.
             get
             {
-                return this._expandedListBox.SelectedItem;
+                return (this._lastSelectionList ?? this._expandedListBox).SelectedItem;
             }
         }
 
@@ -314,12 +315,13 @@ namespace Infragistics.Prototypes.Controls
 
         /// <summary>
         /// Handles both lists. Selection from either list copies the ListBox's SelectedValue and
-        /// forwards the event with the list as sender. It then raises Closed directly, without
-        /// changing IsDropDownOpen.
+        /// forwards the event with the list as sender. It then closes the drop-down through
+        /// IsDropDownOpen.
         /// </summary>
         private void ItemsListSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var list = sender as ListBox;
+            this._lastSelectionList = list;
             this.SelectedValue = list.SelectedValue;
 
             if (SelectionChanged != null)
@@ -327,7 +329,7 @@ namespace Infragistics.Prototypes.Controls
                 SelectionChanged(sender, e);
             }
 
-            this.Close();
+            this.IsDropDownOpen = false;
         }
 
         private void DismissibleContentDismiss(object sender, DismissEventArgs e)
