@@ -63,6 +63,13 @@ namespace Infragistics.Prototypes.Controls
             // One wrapper and one clip are created per instance and reused on every wrap.
             this._wrapper = new Canvas();
             this._clip = new RectangleGeometry();
+            this.SizeChanged += (sender, e) =>
+            {
+                if (e.PreviousSize.Width != e.NewSize.Width)
+                {
+                    this.HeightUpdate();
+                }
+            };
         }
 
         /// <summary>
@@ -145,6 +152,7 @@ namespace Infragistics.Prototypes.Controls
             if (_content != null)
             {
                 this.Content = this._wrapper;
+                this._wrapper.Children.Clear();
                 this._wrapper.Children.Add(_content);
             }
 
