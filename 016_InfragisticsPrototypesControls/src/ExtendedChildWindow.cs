@@ -249,6 +249,10 @@ namespace Infragistics.Prototypes.Controls
                     // descendant of the ChildWindow and is visible.
                 }
             }
+            else
+            {
+                base.OnOpened();
+            }
             // Set whether or not base.OnOpened ran, so IsOpen is true whenever the window has
             // opened.
             IsOpen = true;
