@@ -154,8 +154,8 @@ namespace Infragistics.Prototypes.Controls
                 extendedItem.MouseLeftButtonUp += ItemMouseLeftButtonUpHandler;
                 extendedItem.MouseEnter += ListBoxItemMouseEnter;
                 extendedItem.MouseLeave += ListBoxItemMouseLeave;
-                extendedItem.CleanMouseLeftButtonDown += ItemCleanMouseLeftButtonDown;
-                extendedItem.CleanMouseLeftButtonUp += ItemCleanMouseLeftButtonUp;
+                extendedItem.CleanMouseLeftButtonDown += OnItemCleanLeftButtonDownHandler;
+                extendedItem.CleanMouseLeftButtonUp += OnItemCleanLeftButtonUpHandler;
             }
         }
 
@@ -174,8 +174,8 @@ namespace Infragistics.Prototypes.Controls
                 extendedItem.MouseLeftButtonUp -= ItemMouseLeftButtonUpHandler;
                 extendedItem.MouseEnter -= ListBoxItemMouseEnter;
                 extendedItem.MouseLeave -= ListBoxItemMouseLeave;
-                extendedItem.CleanMouseLeftButtonDown -= ItemCleanMouseLeftButtonDown;
-                extendedItem.CleanMouseLeftButtonUp -= ItemCleanMouseLeftButtonUp;
+                extendedItem.CleanMouseLeftButtonDown -= OnItemCleanLeftButtonDownHandler;
+                extendedItem.CleanMouseLeftButtonUp -= OnItemCleanLeftButtonUpHandler;
             }
             base.ClearContainerForItemOverride(element, item);
         }
