@@ -399,11 +399,13 @@ namespace Infragistics.Prototypes.Controls
         }
 
         /// <summary>
-        /// Resets drag state for this press. _isMouseCaptured is cleared only by the lost-capture
-        /// handler.
+        /// Resets drag state for this press. _isMouseCaptured is cleared before capture is released
+        /// so the lost-capture handler does not treat the release as an interruption.
         /// </summary>
         private void EndDrag(FrameworkElement item)
         {
+            _isMouseCaptured = false;
+            item.LostMouseCapture -= new MouseEventHandler(LastItemPressedLostMouseCapture);
             item.ReleaseMouseCapture();
             _lastItemHighlighted = null;
             _lastItemPressed = null;
@@ -414,8 +416,8 @@ namespace Infragistics.Prototypes.Controls
         private void ListBoxItemMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             _lastItemPressed = (FrameworkElement)sender;
-            // Subscribed on each press and removed on the first loss of capture, so repeated
-            // presses do not stack handlers.
+            // Subscribed on each press and removed when the press ends or capture is first lost,
+            // so repeated presses do not stack handlers.
             _lastItemPressed.LostMouseCapture += new MouseEventHandler(LastItemPressedLostMouseCapture);
             _lastItemPressed.CaptureMouse();
             _isMouseCaptured = true;
