@@ -483,6 +483,10 @@ namespace Infragistics.Prototypes.Controls
         void OnLayoutUpdated(object sender, EventArgs e)
         {
             UpdateItems(true);
+            if (_itemsControl == null)
+            {
+                return;
+            }
             int activeItemIndex = _itemsControl.Items.IndexOf(ActiveItem);
             
             if (_lastActiveItemIndex != activeItemIndex)
@@ -621,6 +625,11 @@ namespace Infragistics.Prototypes.Controls
 
         void UpdateCommandButtonPosition()
         {
+            if (_commandButton == null)
+            {
+                return;
+            }
+
             if (HideCommandButton)
             {
                 _dockedCommandButton.Visibility = Visibility.Collapsed;
