@@ -54,10 +54,11 @@ namespace Infragistics.Prototypes.Controls
 
         protected override void OnKeyDown( KeyEventArgs e )
         {
-            // Enter commits only in single-line mode. With AcceptsReturn set, the base handler is
-            // not called for any key.
+            // Enter commits only in single-line mode. With AcceptsReturn set, every key goes to the
+            // base handler.
             if ( this.AcceptsReturn )
             {
+                base.OnKeyDown( e );
                 return;
             }
 
@@ -81,7 +82,10 @@ namespace Infragistics.Prototypes.Controls
         {
             base.OnTextChanged( sender, e );
             BindingExpression bindingExpression = this.GetBindingExpression( TextBox.TextProperty );
-            this._clearButton.Visibility = String.IsNullOrEmpty( this.Text ) ? Visibility.Collapsed : Visibility.Visible;
+            if ( this._clearButton != null )
+            {
+                this._clearButton.Visibility = String.IsNullOrEmpty( this.Text ) ? Visibility.Collapsed : Visibility.Visible;
+            }
 
             if ( this.SearchTextChanged != null )
             {
@@ -100,7 +104,8 @@ namespace Infragistics.Prototypes.Controls
 
                 // One-shot timer (period -1). Its callback runs on a thread-pool thread, so
                 // UpdateSource is sent to the UI thread through the Dispatcher.
-                this._timer = new Timer( o => {
+                Timer timer = null;
+                this._timer = timer = new Timer( o => {
                     Method action = bindingExpression.UpdateSource;
 
                     // Checked again because the binding may have lost its source during the delay,
@@ -110,7 +115,10 @@ namespace Infragistics.Prototypes.Controls
                         this.Dispatcher.BeginInvoke( action );
                     }
 
-                    this._timer.Dispose();
+                    if ( timer != null )
+                    {
+                        timer.Dispose();
+                    }
                 }, null, this.DelayTime, -1 );
             }
         }
