@@ -27,8 +27,8 @@ namespace Infragistics.Prototypes.Controls
 
 	    public override void OnApplyTemplate()
 	    {
-            // Items are built only when the template is applied, and Text must not be null by
-            // then.
+            // Items are built only when the template is applied; a null Text is treated as
+            // empty.
             this.DataContext = TransformTextToItems();
 	    }
 
@@ -39,7 +39,7 @@ namespace Infragistics.Prototypes.Controls
             // between them.
             Regex rx = new Regex(@"(\[.*?\])");
             Regex isShortcut = new Regex(@"(\[)(.*?)(\])");
-            string[] splitString = rx.Split(this.Text);
+            string[] splitString = rx.Split(this.Text ?? string.Empty);
             List<ShortcutTextBlockItem> shortcutTextBlockItems = new List<ShortcutTextBlockItem>();
 
             foreach(string split in splitString)
