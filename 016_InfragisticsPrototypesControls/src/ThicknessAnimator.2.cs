@@ -67,8 +67,8 @@ namespace Infragistics.Prototypes.Controls
 
         #region Variables used for Caching
         /// <summary>
-        /// Cached result of the reflection lookup in GetProperty. It is never cleared when Target
-        /// or PropertyName changes, so a later change keeps using the property found first.
+        /// Cached result of the reflection lookup in GetProperty. It is cleared when Target,
+        /// PropertyName or Side changes, so the next update looks the property up again.
         /// </summary>
         private DependencyProperty _property = null;
         #endregion Variables used for Caching
@@ -167,6 +167,7 @@ namespace Infragistics.Prototypes.Controls
         #region OnPropertyChanged
         private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs args)
         {
+            ((ThicknessAnimator)d).InvalidateProperty();
             ((ThicknessAnimator)d).UpdateMargin();
         }
         #endregion // OnPropertyChanged
