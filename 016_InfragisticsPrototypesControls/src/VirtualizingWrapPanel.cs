@@ -272,7 +272,7 @@ namespace Infragistics.Prototypes.Controls
         private static void OnItemsSizeChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             var panel = (VirtualizingWrapPanel)sender;
-            panel.InvalidateArrange();
+            panel.InvalidateMeasure();
         }
 
         /// <summary>
