@@ -49,8 +49,9 @@ namespace Infragistics.Prototypes.Controls.Design {
             add {
                 // Only the first subscriber triggers resolving the cell. Later subscribers are
                 // just added to the existing delegate chain.
-                if (_boundsChangedEvent == null) {
-                    _boundsChangedEvent += value;
+                bool isFirst = _boundsChangedEvent == null;
+                _boundsChangedEvent += value;
+                if (isFirst) {
 
                     if (_cell == null) {
                         _cell = _getCellVisual();
