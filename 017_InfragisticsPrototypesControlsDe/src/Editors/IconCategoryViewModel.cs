@@ -29,7 +29,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
 		/// </summary>
 		public void SelectIcon(Icon icon)
 		{
-			SelectedIcon = Icons.FirstOrDefault( i => string.Compare(i.Name, icon.CatalogId, System.StringComparison.Ordinal) == 0);
+			SelectedIcon = icon == null ? null : Icons.FirstOrDefault( i => string.Compare(i.Name, icon.CatalogId, System.StringComparison.Ordinal) == 0);
 		}
 	}
 }
