@@ -28,9 +28,8 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
         
         public sealed override void PickImage()
         {            
-            // Passing a null callback is only safe if no file is chosen, because a chosen file
-            // invokes the callback.
-            PickImage(null, null);
+            // A chosen file is delivered through ImageSelected, as the callback.
+            PickImage(null, RaiseImageSelected);
         }
 
         public sealed override void PickImages(ResourceFile currentControl, Action<List<ResourceFile>> imagesSelectedCallback)
