@@ -87,7 +87,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
 
 		private void SelectedImagesChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			OkButton.IsEnabled = _selectedImages.Count > 1;
+			OkButton.IsEnabled = MultipleSelection && _selectedImages.Count > 0;
 		}
 
 		private void SelectProjectImages(List<string> imageSelectedRelativePath)
