@@ -514,12 +514,12 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
                             if (direction == CellDirections.Right)
                             {
                                 // With a row selected there is no current column, so Right puts
-                                // the new column at the start of the row.
-                                insertIndex = col == null ? 0 : colIndex + 1;
+                                // the new column at the end of the row.
+                                insertIndex = col == null ? row.Children.Count : colIndex + 1;
                             }
                             else
                             {
-                                insertIndex = col == null ? row.Children.Count : colIndex;
+                                insertIndex = col == null ? 0 : colIndex;
                             }
 
                             // When a column is selected, the new column is created from it through
