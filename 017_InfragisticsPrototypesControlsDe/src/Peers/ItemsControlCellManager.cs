@@ -76,12 +76,11 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
 
 
 		/// <summary>
-		/// Deletion is allowed whenever any item exists; the caller is expected to have a valid
-		/// CurrentState.
+		/// Deletion is allowed only when CurrentState is a valid index of an existing item.
 		/// </summary>
 		public override bool CanDeleteCurrent()
 		{
-			return Control.Items.Count > 0;
+			return IsValidPosition();
 		}
 
 		public override bool DeleteCurrent()
