@@ -171,6 +171,8 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
         public override bool DeleteCurrent()
         {
             TreeItem item = GetCurrentStateItem();
+            if (item == null)
+                return false;
 
             TreeItem parent = item.ParentControl as TreeItem;
             if (parent != null)
