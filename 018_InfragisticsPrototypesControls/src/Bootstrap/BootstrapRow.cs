@@ -116,6 +116,7 @@ namespace Infragistics.Prototypes.Controls.Bootstrap
                 // Outside a BootstrapContainer the row sizes to zero, and with ClipToContainer on,
                 // the clip is a 0x0 rect, so nothing shows.
                 _size = new Size(0, 0);
+                AllocateChildrenMeasures(_collection.Count);
             }
 
             UpdateClip();
