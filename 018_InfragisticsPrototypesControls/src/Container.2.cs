@@ -426,7 +426,7 @@ namespace Infragistics.Prototypes.Controls
             {
                 var child = children[index] as FrameworkElement;
                 ElementInfo elementInfo = _elements[index];
-                if (child != null)
+                if (child != null && GetControl(child) != null)
                 {
                     if (elementInfo == null)
                     {
@@ -437,7 +437,11 @@ namespace Infragistics.Prototypes.Controls
                         invalidate = true;
                 }
                 else if (elementInfo != null)
+                {
                     elementInfo.Reset();
+                    _elements[index] = null;
+                    invalidate = true;
+                }
             }
             // The count and delta are recorded only when a recalculation will follow.
             if (invalidate || _elementCount != children.Count || _layoutDesignSizeDelta != designSizeDelta)
@@ -704,7 +708,7 @@ namespace Infragistics.Prototypes.Controls
                     return null;
                 for (int i = 0; i < elements.Length; i++)
                 {
-                    if (elements[i]._control.Id == snapTo)
+                    if (elements[i] != null && elements[i]._control != null && elements[i]._control.Id == snapTo)
                         return elements[i];
                 }
                 return null;
