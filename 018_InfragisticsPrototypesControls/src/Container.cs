@@ -309,10 +309,13 @@ namespace Infragistics.Prototypes.Controls
 
                     if (info.LoadElement(element, availableSize))
                         changed = true;
+                    else if (info.Element == null)
+                        _elements[i] = null;
                 }
                 else if (info != null)
                 {
                     info.Reset();
+                    _elements[i] = null;
                     changed = true;
                 }
             }
@@ -587,11 +590,9 @@ namespace Infragistics.Prototypes.Controls
 
             private void OnVisualUpdated(object sender, EventArgs e)
             {
-                // Only call invalidate if we're not within the Arrange
-                // step, since within the arrange step we can
-                // just call ArrangeOverride explicitly.
-                if(!_parent._runningArrange)
-                    _parent.Invalidate();
+                // Within the Arrange step, Invalidate only records the
+                // request, which is handled once after the arrange loop.
+                _parent.Invalidate();
             }
 
             private void OnControlPropertyChanged(object sender, DataPropertyChangedEventArgs e)
