@@ -117,6 +117,10 @@ namespace Infragistics.Prototypes.Controls
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
             LayoutUpdated -= OnLayoutUpdated;
+            if (_popup != null)
+            {
+                ClosePopup();
+            }
         }
 
         /// <summary>
