@@ -90,6 +90,10 @@ namespace Infragistics.Prototypes.Controls
 		private void OnUnloaded(object sender, RoutedEventArgs e)
 		{
 			LayoutUpdated -= OnLayoutUpdated;
+			if (_popup != null)
+			{
+				ClosePopup();
+			}
 		}
 
 		private void OnLayoutUpdated(object sender, EventArgs args)
