@@ -97,7 +97,10 @@ namespace Infragistics.Prototypes.Controls
         /// </param>
         internal void SelectItem(ExtendedTreeViewItem item)
         {
-            this.SelectedItems.Add(item.DataContext);
+            if (!this.SelectedItems.Contains(item.DataContext))
+            {
+                this.SelectedItems.Add(item.DataContext);
+            }
 
             // With Control held, the clicked item is added and everything already selected stays
             // selected.
@@ -210,6 +213,18 @@ namespace Infragistics.Prototypes.Controls
         protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
         {
             base.OnItemsChanged(e);
+
+            // A Reset that leaves the tree empty carries no OldItems, so every selected item is
+            // deselected here.
+            if (e.Action == NotifyCollectionChangedAction.Reset && this.Items.Count == 0)
+            {
+                foreach (object item in this.SelectedItems.ToList())
+                {
+                    this.SelectedItems.Remove(item);
+                }
+
+                return;
+            }
 
             // When OldItems is null, as for an Add, nothing is deselected.
             if (e.OldItems == null)
