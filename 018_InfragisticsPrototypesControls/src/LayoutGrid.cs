@@ -33,15 +33,15 @@ namespace Infragistics.Prototypes.Controls
 
 		public static readonly DependencyProperty ColumnsBackgroundProperty
 			= DependencyProperty.Register("ColumnsBackground", typeof (Color), typeof (LayoutGrid),
-				new PropertyMetadata(new Color {A = 155, R = 249, G = 237, B = 251}));
+				new PropertyMetadata(new Color {A = 155, R = 249, G = 237, B = 251}, UpdateColumns));
 
 		public static readonly DependencyProperty ColumnsStrokeProperty
 			= DependencyProperty.Register("ColumnsStroke", typeof (Color), typeof (LayoutGrid),
-				new PropertyMetadata(new Color {A = 255, R = 249, G = 237, B = 251}));
+				new PropertyMetadata(new Color {A = 255, R = 249, G = 237, B = 251}, UpdateColumns));
 
 		public static readonly DependencyProperty ColumnsStrokeThicknessProperty
 			= DependencyProperty.Register("ColumnsStrokeThickness", typeof (double), typeof (LayoutGrid),
-				new PropertyMetadata(1.0));
+				new PropertyMetadata(1.0, UpdateColumns));
 
 		public double ColumnMargin
 		{
