@@ -47,7 +47,7 @@ namespace Infragistics.Prototypes.Controls
         {
             get
             {
-                return ((SolidColorBrush)_path.Stroke).Color;
+                return (Color)GetValue(ColorProperty);
             }
             set
             {
@@ -59,7 +59,7 @@ namespace Infragistics.Prototypes.Controls
         {
             get
             {
-                return _path.StrokeThickness;
+                return (double)GetValue(StrokeThicknessProperty);
             }
             set
             {
@@ -78,6 +78,8 @@ namespace Infragistics.Prototypes.Controls
                 // The old model is unhooked before the swap so its collection changes stop
                 // reaching this control.
                 DeinitializeSource();
+                OnUnload(this, null);
+                _pointPositions.Clear();
                 _sourcePolyline = value;
 
                 if (_sourcePolyline != null)
@@ -386,7 +388,15 @@ namespace Infragistics.Prototypes.Controls
         {
             // Unhooks every point and segment handler; OnLoad hooks them again through
             // RefreshPointsBindings.
-            SourcePolyline.StartPoint.PropertyChanged -= UpdatePoint;
+            if (SourcePolyline == null)
+            {
+                return;
+            }
+
+            if (SourcePolyline.StartPoint != null)
+            {
+                SourcePolyline.StartPoint.PropertyChanged -= UpdatePoint;
+            }
             for (int i = 0; i < SourcePolyline.Segments.Count; i++)
             {
                 Segment segment = SourcePolyline.Segments[i];
@@ -504,7 +514,7 @@ namespace Infragistics.Prototypes.Controls
         /// </summary>
         private void Refresh()
         {
-            if (_path != null)
+            if (_path != null && SourcePolyline != null)
             {
                 PathGeometry geometry = Convert();
                 _path.Data = geometry;
@@ -518,8 +528,8 @@ namespace Infragistics.Prototypes.Controls
 
         private void RefreshPointsBindings()
         {
-            // Without a start point nothing is mapped or hooked, including the segment end points.
-            if (SourcePolyline.StartPoint == null)
+            // Without a source or start point nothing is mapped or hooked, including the segment end points.
+            if (SourcePolyline == null || SourcePolyline.StartPoint == null)
             {
                 return;
             }
