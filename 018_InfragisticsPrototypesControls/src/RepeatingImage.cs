@@ -70,6 +70,12 @@ namespace Infragistics.Prototypes.Controls
         {
             int numberOfContainers = 0;
 
+            // Nothing can be repeated until the source image is set.
+            if (Image == null)
+            {
+                return;
+            }
+
             if (RepeatOrientation == Orientation.Horizontal)
             {
                 var width = Items.Count == 0 ? Image.ActualWidth : ((Image)Items[0]).ActualWidth;
