@@ -60,7 +60,7 @@ namespace Infragistics.Prototypes.Controls
 				}
 				if (double.IsInfinity(availableSize.Width) && !double.IsInfinity(availableSize.Height))
 				{
-					return new Size(availableSize.Width/WidthToHeightRatio.Value, availableSize.Height);
+					return new Size(availableSize.Height/WidthToHeightRatio.Value, availableSize.Height);
 				}
 			}
 			return base.MeasureOverride(availableSize);
