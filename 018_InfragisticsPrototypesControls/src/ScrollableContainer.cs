@@ -384,6 +384,7 @@ namespace Infragistics.Prototypes.Controls
 			// Property values set before the template existed could not reach the parts. They are
 			// pushed here, after the parts have been looked up.
 			UpdateLayoutProperty();
+			UpdateParentPadding();
 			UpdateVerticalContainerOffsets();
 			UpdateHorizontalContainerOffsets();
 			UpdateDisplayOverlay();
