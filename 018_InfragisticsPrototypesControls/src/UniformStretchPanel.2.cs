@@ -211,7 +211,7 @@ namespace Infragistics.Prototypes.Controls
                             int delta = (int)(distribute / (count - i));
                             distribute -= delta;
 
-                            Size size = new Size(_itemSizes[i].Width + delta, _itemSizes[i].Height);
+                            Size size = new Size(orientation == Orientation.Vertical ? availableSize.Width : _itemSizes[i].Width + delta, _itemSizes[i].Height);
                             // Remeasure at the enlarged slot so the child's desired size matches
                             // the size it is arranged in.
                             child.Measure(size);
@@ -242,7 +242,7 @@ namespace Infragistics.Prototypes.Controls
                             int delta = (int)(distribute / (count - i));
                             distribute -= delta;
 
-                            Size size = new Size(_itemSizes[i].Width, _itemSizes[i].Height + delta);
+                            Size size = new Size(_itemSizes[i].Width, orientation == Orientation.Horizontal ? availableSize.Height : _itemSizes[i].Height + delta);
                             child.Measure(size);
 
                             _itemSizes[i] = size;
