@@ -170,9 +170,8 @@ namespace Infragistics.Prototypes.Controls
 				if ( Orientation == Orientation.Horizontal )
 				{
 					// The reported size leaves out the remainder units, so it is 99 in the example
-					// above, although the slots add up to 100. The cross size comes from the first
-					// child only.
-					return new Size( widthPerChild * _itemSizes.Length, _itemSizes[0].Height );
+					// above, although the slots add up to 100. The cross size is the tallest slot.
+					return new Size( widthPerChild * _itemSizes.Length, _itemSizes.Max( s => s.Height ) );
 				}
 				else
 				{
@@ -263,13 +262,14 @@ namespace Infragistics.Prototypes.Controls
 						// combined children height smaller then height, expand all children size's proportionally
 						double extra = availableSize.Height - height;
 						UIElementCollection c = Children;
-						// Same whole-unit sharing of the spare height as for the width above.
+						// When vertical, same whole-unit sharing of the spare height as for the width above.
+						// When horizontal, each child stretches to the full height.
 						for ( int i = 0, count = c.Count; i < count; ++i )
 						{
 							UIElement child = c[i];
 							int current = (int)( extra / ( count - i ) );
 							extra -= current;
-							Size newSize = new Size( _itemSizes[i].Width, _itemSizes[i].Height + current );
+							Size newSize = new Size( _itemSizes[i].Width, orientation == Orientation.Horizontal ? availableSize.Height : _itemSizes[i].Height + current );
 							child.Measure( newSize );
 							_itemSizes[i] = newSize;
 						}
