@@ -537,6 +537,9 @@ namespace Infragistics.Prototypes.Controls
                 InvokeAction(control, Control.DoMouseOutAction);
             }
 
+            foreach (var group in _mouseOverNotifiedControls.OfType<Group>().ToList())
+                InvokeAction(group, Control.DoMouseOutAction);
+
             _mouseOverStack.Clear();
             _mouseOverNotifiedControls.Clear();
         }
@@ -579,13 +582,15 @@ namespace Infragistics.Prototypes.Controls
 
         private void OutideElementMouseLeave(object sender, MouseEventArgs e)
         {
-            _outsideElementlMouseOver.Remove((FrameworkElement)sender);
+            if (_outsideElementlMouseOver != null)
+                _outsideElementlMouseOver.Remove((FrameworkElement)sender);
             HandleMouseLeave();
         }
 
         private void OutideElementMouseEnter(object sender, MouseEventArgs e)
         {
-            _outsideElementlMouseOver.Add((FrameworkElement)sender);
+            if (_outsideElementlMouseOver != null)
+                _outsideElementlMouseOver.Add((FrameworkElement)sender);
         }
 
         /// <summary>
