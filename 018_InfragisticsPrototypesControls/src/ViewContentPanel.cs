@@ -19,12 +19,12 @@ namespace Infragistics.Prototypes.Controls
         }
 
         /// <summary>
-        /// When height is unbounded, for example inside a scroll viewer, the configured content
+        /// When width or height is unbounded, for example inside a scroll viewer, the configured content
         /// size is used instead; this assumes a ViewContent ancestor exists.
         /// </summary>
         protected override Size MeasureOverride(Size availableSize)
         {
-            if (double.IsInfinity(availableSize.Height))
+            if (double.IsInfinity(availableSize.Width) || double.IsInfinity(availableSize.Height))
             {
                 var viewContent = GetViewContent();
                 availableSize = new Size(viewContent.ContentWidth, viewContent.ContentHeight);
