@@ -343,6 +343,11 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
             }
 
             var result = new Style();
+            if (style.TargetType != null)
+            {
+                result.TargetType = style.TargetType;
+            }
+            result.BasedOn = style.BasedOn;
 
             for (int i = 0; i < style.Setters.Count; i++)
             {
