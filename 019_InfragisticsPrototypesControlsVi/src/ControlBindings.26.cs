@@ -58,11 +58,11 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
             {
                 var control = (System.Windows.Controls.Control)source;
 
-                // An odd ClickCount means the first, third, fifth release of a click run fires the
-                // action. The second release of a double-click does not, so a double-click invokes
-                // the action once.
+                // An even ClickCount means the second, fourth, sixth release of a click run fires the
+                // action. The first release does not, so a single click does nothing and a
+                // double-click invokes the action once.
                 if (_LastControlClickHandler == this &&
-                    e.ClickCount % 2 == 1)
+                    e.ClickCount % 2 == 0)
                 {
                     _invoker.Invoke(control.Tag);
                 }
