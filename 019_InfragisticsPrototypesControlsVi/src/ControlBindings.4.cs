@@ -226,14 +226,18 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings
 						{
 							e.RegisterBoundProperty(o, null, "BorderBrush").BorderBrush = v;
 						});
-					// Unlike the siblings above, this binding has no Validate guard. It reads
-					// o.Tabs directly, so a tab that has no parent Tabs is not shielded here the
-					// way indices 5, 6, 8 and 9 are. The model's BorderThickness is turned into a
+					// Like the siblings above, this binding has a Validate guard, so a tab that
+					// has no parent Tabs is shielded here the way indices 5, 6, 8 and 9 are.
+					// The model's BorderThickness is turned into a
 					// Thickness by CreateThickness.
 					tabsChildrenBindings[10] = DataBindingDefinition.SourceToTarget<global::Infragistics.Prototypes.Model.Views.Controls.TabItem, TabItem, global::System.Windows.Thickness, global::System.Windows.Thickness>(null, null,
 						(o, e) =>
 						{
-							return CreateThickness(e.RegisterDependency(e.RegisterDependency(o, "Tabs").Tabs, "BorderThickness").BorderThickness);
+							return e.Validate(o != null && e.RegisterDependency(o, "Tabs").Tabs != null, o,
+								(o2, e2) =>
+								{
+									return CreateThickness(e2.RegisterDependency(o2.Tabs, "BorderThickness").BorderThickness);
+								});
 						},
 						o =>
 						{
