@@ -9,6 +9,8 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings.Converters
     {
         public override ImageSource Convert(string value, IConvertContext context)
         {
+            if (value == null)
+                return null;
             return new BitmapImage(new Uri(value, UriKind.RelativeOrAbsolute));
         }
 
