@@ -132,15 +132,15 @@ namespace Infragistics.Prototypes.Controls.Views.Bindings.Converters
         }
 
         /// <summary>
-        /// For an item, styles are defined by its parent container type, so ParentContainer must
-        /// not be null here.
+        /// For an item, styles are defined by its parent container type, or by the item's own
+        /// type when it has no parent container.
         /// </summary>
         static Type DefiningTypeForStyles(IConvertContext context)
         {
             var sourceType = context.Source.GetType();
 
             var sourceAsIItem = context.Source as IItem;
-            if (sourceAsIItem != null)
+            if (sourceAsIItem != null && sourceAsIItem.ParentContainer != null)
                 sourceType = sourceAsIItem.ParentContainer.GetType();
 
             return sourceType;
