@@ -86,6 +86,7 @@ namespace Infragistics.Prototypes.Documents.Adorners
             // keep this adorner alive.
             this.Services.InteractiveOperationsServices.OperationBegan -= OnOperationBegan;
             this.Services.InteractiveOperationsServices.OperationEnded -= OnOperationEnded;
+            this.Services.ViewportServices.ViewportChanged -= ViewportServicesViewportChanged;
 
             this.Services.MainTool.Tasks.Remove(this._task);
 
@@ -106,6 +107,9 @@ namespace Infragistics.Prototypes.Documents.Adorners
 
             this.Services.InteractiveOperationsServices.OperationBegan += OnOperationBegan;
             this.Services.InteractiveOperationsServices.OperationEnded += OnOperationEnded;
+            // The adorner is reused, so the handler removed at dispose is attached again here.
+            this.Services.ViewportServices.ViewportChanged -= ViewportServicesViewportChanged;
+            this.Services.ViewportServices.ViewportChanged += ViewportServicesViewportChanged;
         }
 
         private void OnOperationBegan(object sender, EventArgs e)
@@ -141,7 +145,11 @@ namespace Infragistics.Prototypes.Documents.Adorners
         private void UpdateVisualState()
         {
             double zoom = this.Services.ViewportServices.Zoom / 100.0;
-            // Assumes a current cell exists; this dereferences _cell without a null check.
+            // Nothing to position when there is no current cell.
+            if (this._cell == null)
+            {
+                return;
+            }
             Rect originalRect = this._cell.Bounds;
             // Cell bounds are unzoomed; zoom is a percentage, so at Zoom 150 a cell at (10, 20)
             // sized 40x30 becomes (15, 30) sized 60x45.
