@@ -151,6 +151,9 @@ namespace Infragistics.Prototypes.Documents.Adorners
 
             // Subscribe for any changes in the sub selection.
             this.Services.SelectionServices.SubSelectionChanged += this.SelectionServicesSubSelectionChanged;
+
+            this.Services.ViewportServices.ViewportChanged -= this.ViewportServicesViewportChanged;
+            this.Services.ViewportServices.ViewportChanged += this.ViewportServicesViewportChanged;
         }
 
         /// <summary>
@@ -163,6 +166,7 @@ namespace Infragistics.Prototypes.Documents.Adorners
 
             // Unsubscribe for any changes in the sub selection.
             this.Services.SelectionServices.SubSelectionChanged -= this.SelectionServicesSubSelectionChanged;
+            this.Services.ViewportServices.ViewportChanged -= this.ViewportServicesViewportChanged;
 
             if (_lastSelectedElement != null)
             {
@@ -419,7 +423,7 @@ namespace Infragistics.Prototypes.Documents.Adorners
         {
             // The highlight depends only on zoom and cell bounds, so viewport changes without a
             // zoom change are ignored.
-            if (e.NewZoom != e.OldZoom)
+            if (e.NewZoom != e.OldZoom && _cell != null)
             {
                 this.UpdateVisualState();
             }
