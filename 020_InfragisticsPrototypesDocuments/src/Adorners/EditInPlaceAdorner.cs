@@ -117,12 +117,16 @@ namespace Infragistics.Prototypes.Documents.Adorners
 
         protected override void OnAdornerLoaded()
         {
+            Services.ViewportServices.ViewportChanged -= ViewportServicesViewportChanged;
+            Services.ViewportServices.ViewportChanged += ViewportServicesViewportChanged;
+            UpdateScale(Services.ViewportServices.Zoom);
             AddNextState(_capture, null, null);
         }
 
         protected override void OnAdornerDisposed()
         {
             base.OnAdornerDisposed();
+            Services.ViewportServices.ViewportChanged -= ViewportServicesViewportChanged;
             AddNextState(_disposed, null, null);
         }
 
@@ -362,10 +366,10 @@ namespace Infragistics.Prototypes.Documents.Adorners
                 if (e.Key == Key.Escape || e.Key == Key.Enter)
                 {
                     bool shiftDown = (Keyboard.Modifiers & ModifierKeys.Shift) != 0;
-                    // Enter or Escape that the editor takes as a new line, for example Enter in a
+                    // Enter that the editor takes as a new line, for example Enter in a
                     // multi-line editor without Shift, stays in the text.
-                    if (Parent._editor.AcceptsReturn && !shiftDown ||
-                        Parent._editor.AcceptsReturnOnShift && shiftDown)
+                    if (e.Key == Key.Enter && (Parent._editor.AcceptsReturn && !shiftDown ||
+                        Parent._editor.AcceptsReturnOnShift && shiftDown))
                     {
                         return;
                     }
