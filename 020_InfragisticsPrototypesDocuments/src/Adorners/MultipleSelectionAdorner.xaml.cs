@@ -35,8 +35,8 @@ namespace Infragistics.Prototypes.Documents.Adorners
         /// </summary>
         private int _movable;
         /// <summary>
-        /// Set when any selected item has a fluid-layout parent; it hides the top handles. Only
-        /// UpdateCount clears it.
+        /// Set when any selected item has a fluid-layout parent; it hides the top handles. It is
+        /// recomputed from the whole selection on every selection change.
         /// </summary>
         private bool _anyInsideFluid;
         #endregion Members
@@ -180,6 +180,9 @@ namespace Infragistics.Prototypes.Documents.Adorners
             // Removed items subtract from _movable, so the counter relies on every removed item
             // having been counted when added.
             e.RemovedItems.ForEach(CountRemoved);
+
+            _anyInsideFluid = false;
+            Services.SelectionServices.Selection.ForEach(m => _anyInsideFluid = _anyInsideFluid || BootstrapContainer.ParentHasFluidLayout(m));
 
             UpdateVisibility();
         }
