@@ -305,7 +305,7 @@ namespace Infragistics.Prototypes.Documents.Adorners
                 {
                     double offset = (scrollBarBounds.Height - _thumbSize) * (scrollBar.Value - scrollBar.Minimum) / (scrollBar.Maximum - scrollBar.Minimum);
                     scrollablePart.Height = ThumbActualSize;
-                    Canvas.SetTop(scrollablePart, transform.Transform(new Point(scrollBarBounds.Top + offset, 0)).Y);
+                    Canvas.SetTop(scrollablePart, transform.Transform(new Point(0, scrollBarBounds.Top + offset)).Y);
                 }
             }
         }
