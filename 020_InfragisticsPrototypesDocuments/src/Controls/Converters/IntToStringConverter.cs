@@ -17,7 +17,7 @@ namespace Infragistics.Prototypes.Documents.Controls.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return double.Parse((string)value, CultureInfo.InvariantCulture);
+            return int.Parse((string)value, CultureInfo.InvariantCulture);
         }
     }
 }
