@@ -463,6 +463,7 @@ namespace Infragistics.Prototypes.Documents.Controls
 
             this.OverviewedImage.Source = writeableBitmap;
 
+            OverviewedImage.MouseLeftButtonDown -= this.OnOverviewMouseDown;
             OverviewedImage.MouseLeftButtonDown += this.OnOverviewMouseDown;
         }
 
@@ -612,6 +613,12 @@ namespace Infragistics.Prototypes.Documents.Controls
         {
             // The timer keeps ticking while the surface is still busy, so the last queued refresh
             // only runs once MustQueueRender turns false.
+            if (Surface == null)
+            {
+                this._timer.Stop();
+                this._queuedRender = false;
+                return;
+            }
             if (!Surface.MustQueueRender)
             {
                 // to insure that overview is calculated after the rendering process
