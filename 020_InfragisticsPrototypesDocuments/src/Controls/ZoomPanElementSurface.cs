@@ -37,6 +37,7 @@ namespace Infragistics.Prototypes.Documents.Controls
 
         public ZoomPanElementSurface()
         {
+            _scale = 1.0;
             ZoomMinimum = 10;
             ZoomMaximum = 400;
             ZoomHandlerEnabled = true;
@@ -217,9 +218,8 @@ namespace Infragistics.Prototypes.Documents.Controls
         {
             get
             {
-                // Only the zoomable element is checked for null, yet the size comes from the host,
-                // so a set element with a null host throws.
-                if (_zoomableElement == null)
+                // The size comes from the host, so both the zoomable element and the host must be set.
+                if (_zoomableElement == null || _elementHost == null)
                 {
                     return Size.Empty;
                 }
