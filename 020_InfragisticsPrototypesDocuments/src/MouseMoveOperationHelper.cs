@@ -337,7 +337,10 @@ namespace Infragistics.Prototypes.Documents
             _currentPoint.X = _startPoint.X + _currentDelta.X;
             _currentPoint.Y = _startPoint.Y + _currentDelta.Y;
             _surface.ViewportCenter = center;
-            _action();
+            if (_action != null)
+            {
+                _action();
+            }
         }
     }
 }
