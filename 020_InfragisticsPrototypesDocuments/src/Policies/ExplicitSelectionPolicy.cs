@@ -76,11 +76,19 @@ namespace Infragistics.Prototypes.Documents.Policies
         protected override void OnActivated()
         {
             _selectionServices.SelectionChanged += OnSelectionChanged;
+            foreach (var polyline in _selectionServices.Selection.OfType<Polyline>())
+            {
+                polyline.PropertyChanged += OnPropertyChanged;
+            }
         }
 
         protected override void OnDeactivated()
         {
             _selectionServices.SelectionChanged -= OnSelectionChanged;
+            foreach (var polyline in _selectionServices.Selection.OfType<Polyline>())
+            {
+                polyline.PropertyChanged -= OnPropertyChanged;
+            }
         }
 
         private void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
