@@ -21,8 +21,8 @@ namespace Infragistics.Prototypes.Documents.Policies
         /// <param name="modelServices">The model services of the document.</param>
         public NotPolicy(T policy, IModelServices modelServices)
         {
-            // The subscription from the constructor is followed by another in OnActivated, so each
-            // inner change can be handled more than once while active.
+            // The subscription from the constructor is replaced by the one in OnActivated, so each
+            // inner change is handled once while active.
             _policy = policy;
             _policy.PolicyItemsChanged += OnPolicyItemsChanged;
             _modelServices = modelServices;
@@ -48,6 +48,7 @@ namespace Infragistics.Prototypes.Documents.Policies
             // The inner policy is activated here so its items are tracked while this policy
             // depends on them.
             _policy.Activate(container);
+            _policy.PolicyItemsChanged -= OnPolicyItemsChanged;
             _policy.PolicyItemsChanged += OnPolicyItemsChanged;
             _modelServices.ModelAttached += OnModelAttached;
             _modelServices.ModelDetached += OnModelDetached;
