@@ -71,6 +71,7 @@ namespace Infragistics.Prototypes.Documents.Policies
             base.OnActivated();
             _modelServices.ModelPropertyChanged += OnModelPropertyChanged;
             _modelServices.ModelAttached += OnModelAttached;
+            _modelServices.ModelDetached += OnModelDetached;
 
             // The first fill when activated is silent; listeners see only later changes.
             foreach (DataObject model in _modelServices.RootModels)
@@ -94,6 +95,7 @@ namespace Infragistics.Prototypes.Documents.Policies
         {
             _modelServices.ModelPropertyChanged -= OnModelPropertyChanged;
             _modelServices.ModelAttached -= OnModelAttached;
+            _modelServices.ModelDetached -= OnModelDetached;
             _models.Clear();
             base.OnDeactivated();
         }
@@ -121,9 +123,9 @@ namespace Infragistics.Prototypes.Documents.Policies
         }
 
         /// <summary>
-        /// Nothing subscribes this handler to ModelDetached, so it never runs.
+        /// Invoked on ModelDetached; removes the models in the detached subtree from the policy items.
         /// </summary>
-        private void OnModelDetached(object sender, DataObjectAttachedEventArgs e)
+        private void OnModelDetached(object sender, DataObjectDetachedEventArgs e)
         {
             HashSet<DataObject> removedObjects = null;
             DataVisitor.VisitProperty(e.Object, Property, delegate(DataObject model, object value)
