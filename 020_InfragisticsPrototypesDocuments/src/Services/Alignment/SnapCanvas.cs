@@ -357,7 +357,12 @@ namespace Infragistics.Prototypes.Documents.Services.Alignment
                         if (getMax(l) > primaryLine.Max)
                         {
                             // primary inside secondary -> split in two lines
-                            SecondaryLine(getFixedDimension(l), primaryLine.Max, getFixedDimension(l), getMax(l), PlotSide.None, false);
+                            var piece = BuildSegment(l.X1, l.Y1, l.X2, l.Y2, PlotSide.None, false);
+                            setMin(piece, primaryLine.Max);
+                            piece.Stroke = new SolidColorBrush(_Color);
+                            piece.StrokeDashArray = new DoubleCollection { 2, 2 };
+                            piece.Opacity = .7;
+                            Children.Add(piece);
                         }
 
                         setMax(l, primaryLine.Min);
