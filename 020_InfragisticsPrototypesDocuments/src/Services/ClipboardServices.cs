@@ -149,8 +149,9 @@ namespace Infragistics.Prototypes.Documents.Services
 			// deserialized copies, and they are treated as coming from the same document.
 			if (_lastOperationIsCut && _lastCopiedObjects != null && ReuseCutObjects(text))
 			{
-				InsertPastedItems(_lastCopiedObjects, "Paste", true, isSameText);
-				return _lastCopiedObjects;
+				var reused = InsertPastedItems(_lastCopiedObjects, "Paste", true, isSameText);
+				_invalidPasteText = !reused.Any();
+				return reused;
 			}
 
 
