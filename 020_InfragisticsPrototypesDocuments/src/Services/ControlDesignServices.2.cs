@@ -269,10 +269,11 @@ namespace Infragistics.Prototypes.Documents.Services
         /// </summary>
         public void DeactivateCell()
         {
-            // Unlike the other entry points this does not check for a cell manager, so it requires
-            // an active peer that implements ICellManager.
+            // The selection is cleared only when an active peer implements ICellManager; the
+            // adorner is turned off in any case.
             ICellManager manager = CellManager;
-            manager.ClearSelection();
+            if (manager != null)
+                manager.ClearSelection();
             TurnOff();
         }
 
@@ -419,9 +420,9 @@ namespace Infragistics.Prototypes.Documents.Services
         /// <returns>True if handled otherwise false</returns>
         public bool HandleTab()
         {
-            // Requires an active cell manager. The adorner is refreshed only on success; nothing
+            // Returns false when no cell manager is active. The adorner is refreshed only on success; nothing
             // is turned off here when Tab is not handled.
-            if (CellManager.HandleTab(_services.ExecuteInsideTransaction))
+            if (CellManager != null && CellManager.HandleTab(_services.ExecuteInsideTransaction))
             {
                 TurnOn(CellManager);
                 return true;
@@ -436,8 +437,8 @@ namespace Infragistics.Prototypes.Documents.Services
         /// <returns>True if handled otherwise false</returns>
         public bool MoveOrInsertNext()
         {
-            // Requires an active cell manager, as HandleTab does.
-            if (CellManager.MoveOrInsertNext(_services.ExecuteInsideTransaction))
+            // Returns false when no cell manager is active, as HandleTab does.
+            if (CellManager != null && CellManager.MoveOrInsertNext(_services.ExecuteInsideTransaction))
             {
                 TurnOn(CellManager);
                 return true;
