@@ -281,7 +281,7 @@ namespace Infragistics.Prototypes.Documents.Services
         public bool Insert(CellDirections direction)
         {
             var manager = CellManager;
-            if (manager.CanInsertCell(direction))
+            if (manager != null && manager.CanInsertCell(direction))
                 return ExecuteInsideTransaction(SR.TransactionInsertCell, () =>
                     {
                         return manager.InsertCell(direction);
