@@ -67,11 +67,12 @@ namespace Infragistics.Prototypes.Documents.Services
                 {
                     OnNodeAdded(node);
                     _unrootedElements.RemoveAt(i);
+                    // Start over so held elements earlier in the list can attach to this node.
+                    i = 0;
                 }
                 else
                 {
-                    // The index advances only on failure because a removal shifts the next element
-                    // into slot i.
+                    // The index advances only on failure; a success restarts the scan.
                     i++;
                 }
             }
