@@ -236,13 +236,14 @@ namespace Infragistics.Prototypes.Documents.Services
                 _editorCanvasAdornerProvider = editorCanvasAdornerProvider;
                 _services = services;
                 _canvas = canvas;
-                // The handler is never removed, so the adorner keeps this wrapper reachable and
-                // keeps raising its event after Dispose.
+                // The handler is removed in Dispose, so the adorner stops raising its event to
+                // this wrapper once it is disposed.
                 _canvas.Updated += OnUpdated;
             }
 
             public void Dispose()
             {
+                _canvas.Updated -= OnUpdated;
                 Clear();
                 _editorCanvasAdornerProvider.TurnOff();
             }
