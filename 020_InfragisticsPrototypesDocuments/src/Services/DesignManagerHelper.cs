@@ -216,6 +216,7 @@ namespace Infragistics.Prototypes.Documents.Services
             {
                 // Drawn elements are removed before the adorner is turned off.
                 Clear();
+                _canvas.Updated -= OnUpdated;
                 _editorCanvasAdornerProvider.TurnOff();
             }
 
