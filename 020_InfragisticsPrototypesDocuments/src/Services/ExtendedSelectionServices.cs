@@ -32,7 +32,7 @@ namespace Infragistics.Prototypes.Documents.Services
         private bool _recalculateBounds;
         private bool _boundsChanged;
         /// <summary>
-        /// Collects attaches and in-transaction detaches. OnTransactionEnded reads its Removed side
+        /// Collects in-transaction attaches and detaches. OnTransactionEnded reads its Removed side
         /// once the transaction is over, so the subselection is not dropped at each intermediate
         /// detach.
         /// </summary>
@@ -312,15 +312,18 @@ namespace Infragistics.Prototypes.Documents.Services
                         SubSelection = null;
                     }
                 }
-                // Reset so the next transaction starts with an empty record.
-                _detachedObjects.Clear();
             }
+            // Reset so the next transaction starts with an empty record.
+            _detachedObjects.Clear();
         }
 
         private void OnModelAttached(object sender, DataObjectAttachedEventArgs e)
         {
-            // Attaches are recorded whether or not a transaction is running.
-            _detachedObjects.Add(e.Object);
+            // Attaches are recorded only while a transaction is running.
+            if (_services.UndoRedoServices.IsTransactionInProgress)
+            {
+                _detachedObjects.Add(e.Object);
+            }
         }
 
         private void OnModelDetached(object sender, DataObjectDetachedEventArgs e)
@@ -400,8 +403,8 @@ namespace Infragistics.Prototypes.Documents.Services
         }
 
         /// <summary>
-        /// Raises BoundsChanged only when a recomputed box differs from the stored one. If the box
-        /// only grew through IncludeBounds, just BoundsChangeCompleted is raised.
+        /// Raises BoundsChanged when a recomputed box differs from the stored one. If the box
+        /// only grew through IncludeBounds, BoundsChanged is raised without a recompute.
         /// </summary>
         private void OnNotificationFinished(object sender, EventArgs e)
         {
@@ -409,7 +412,7 @@ namespace Infragistics.Prototypes.Documents.Services
             {
                 if (this._boundsChanged)
                 {
-                    bool notifyBoundsChanged = false;
+                    bool notifyBoundsChanged = !this._recalculateBounds;
                     // Cleared before the work, so a failure below, which is only logged, does not
                     // leave the flag set.
                     this._boundsChanged = false;
