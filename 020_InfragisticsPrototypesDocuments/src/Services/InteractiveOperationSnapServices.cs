@@ -123,6 +123,7 @@ namespace Infragistics.Prototypes.Documents.Services
             // cleared and the element keeps its unsnapped bounds.
             if ((Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Windows)) > 0)
             {
+                _snapResult = null;
                 _provider.ClearSnaps();
                 return;
             }
