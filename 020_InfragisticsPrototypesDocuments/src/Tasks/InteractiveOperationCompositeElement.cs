@@ -38,10 +38,10 @@ namespace Infragistics.Prototypes.Documents.Tasks
 				(int)_helper.InitialBoundingBox.Top,
 				(int)_helper.InitialBoundingBox.Width,
 				(int)_helper.InitialBoundingBox.Height);
-			// A zero width or height gives an infinite or NaN ratio, which then flows into
-			// proportional resizing.
-			_widthHeightRatio = (double) _initialBounds.Width / _initialBounds.Height;
-			_heightWidthRatio = (double) _initialBounds.Height / _initialBounds.Width;
+			// A zero width or height is divided as one unit, so the ratio used in proportional
+			// resizing stays finite.
+			_widthHeightRatio = (double) _initialBounds.Width / Math.Max(1, _initialBounds.Height);
+			_heightWidthRatio = (double) _initialBounds.Height / Math.Max(1, _initialBounds.Width);
 		}
 
 		public bool EnableSnapping
