@@ -53,10 +53,9 @@ namespace Infragistics.Prototypes.Documents.Flows.Adorners
             {
                 // The step at the other end of the connector.
                 var t = conn.Source == step ? conn.Target : conn.Source;
-                // The loop ends at the first connector whose far step is uncommitted, so later
-                // connectors get no placeholder.
+                // Connectors whose far step is uncommitted are skipped and get no placeholder.
                 if (!t.GetIsCommitted())
-                    break;
+                    continue;
                 var position = GetAdornerPosition(conn);
                 var placeholder = new ContentControl
                 {
