@@ -502,7 +502,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Controls
 			}
 			else
 			{
-				endSegment = this._flatten[0];
+				endSegment = this._flatten[this._flatten.Length - 1];
 			}
 			this.End = end;
 
@@ -641,6 +641,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Controls
 
 				this._revertActionTextBlock.Text = this.RevertTransitionText;
 				this._revertActionTextBlock.Measure(new System.Windows.Size(double.PositiveInfinity, double.PositiveInfinity));
+				this.UpdateBidirectional();
 				PlaceText(this.Start, this._arrowLine3, this._revertActionTextContainer, this._revertActionTextBlock);
 			}
 			else
