@@ -488,7 +488,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Controls
             if (item != null
                 && item.ThumbnailPath != null
                 && !string.IsNullOrEmpty(item.ThumbnailPath.FullName)
-                && item.ThumbnailImage == null)
+                && item.Thumbnail == null)
             {
                 item.MissingImage.Visibility = Visibility.Visible;
                 item.MissingImage.Text = SR.MissingImageHint(item.ThumbnailPath.FullName);
