@@ -389,7 +389,6 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
                 else
                 {
                     NewStep(currentStep);
-                    CommitTransaction();
                 }
             }
         }
