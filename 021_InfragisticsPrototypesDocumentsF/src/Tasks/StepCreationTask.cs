@@ -88,7 +88,7 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
             _insertInBranchAdornerPolicy.ActivateOnItem(sourceStep);
             _operationHelper.BeginOperation(position, OnMouseMoved);
             _services.ShouldCloseOpenedTransaction += ServicesOnShouldCloseOpenedTransaction;
-            _services.UndoRedoServices.BeforeStart -= UndoRedoServicesOnBeforeStart;
+            _services.UndoRedoServices.BeforeStart += UndoRedoServicesOnBeforeStart;
             // Every step except the source is made transparent for the drag. RemoveTask restores
             // them.
             SetAllStepsTransparent(true);
@@ -268,18 +268,18 @@ namespace Infragistics.Prototypes.Documents.Flows.Tasks
                     // Only recorded here. RemoveTask acts on it.
                     _mustEnableDragConnectorBehavior = true;
                 }
-            }
-            var rect = _modifiedConnector.Source.GetBoundsRect();
-            rect.Intersect(_modifiedConnector.Target.GetBoundsRect());
-            // If the source and target bounds don't overlap, the connector is selected. Otherwise
-            // the target is selected.
-            if (rect.IsEmpty)
-            {
-                _services.SelectionServices.SelectOnly(_modifiedConnector);
-            }
-            else
-            {
-                _services.SelectionServices.SelectOnly(_modifiedConnector.Target);
+                var rect = _modifiedConnector.Source.GetBoundsRect();
+                rect.Intersect(_modifiedConnector.Target.GetBoundsRect());
+                // If the source and target bounds don't overlap, the connector is selected. Otherwise
+                // the target is selected.
+                if (rect.IsEmpty)
+                {
+                    _services.SelectionServices.SelectOnly(_modifiedConnector);
+                }
+                else
+                {
+                    _services.SelectionServices.SelectOnly(_modifiedConnector.Target);
+                }
             }
             if (e != null)
             {
