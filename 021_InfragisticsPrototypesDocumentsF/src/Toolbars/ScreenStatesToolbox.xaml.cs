@@ -124,11 +124,11 @@ namespace Infragistics.Prototypes.Documents.Flows.Toolbars
 
         public bool HasScreen(File screenFile)
         {
-            // Finds the categories whose header equals the file name without extension, then looks
-            // in their items for one whose ViewId equals the file's content reference.
+            // Finds the category registered for the file's content reference, then looks in its
+            // items for one whose ViewId equals the file's content reference.
             return
                 WidgetContainer.Children.OfType<HeaderedContentControl>().Where(
-                    ex => ((HeaderedContentControl)ex).Header.ToString() == screenFile.NameWithoutExtension).SelectMany(
+                    ex => ContentControls.ContainsKey(screenFile.Content) && ContentControls[screenFile.Content] == ex).SelectMany(
                         ex => ((ItemsControl)((HeaderedContentControl)ex).Content).ItemsSource.Cast<ScreenStateToolboxItem>()).Any(item => item.ViewId == screenFile.Content);
         }
 
