@@ -172,9 +172,15 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             public int IndexOf(IReusableAdorner item)
             {
                 // The left list is searched first, so an item found there wins; an index from the
-                // right list is its position in that list alone, not offset by the left count.
+                // right list is its position in that list offset by the left count.
                 var index = _left.IndexOf(item);
-                return index >= 0 ? index : _right.IndexOf(item);
+                if (index >= 0)
+                {
+                    return index;
+                }
+
+                var rightIndex = _right.IndexOf(item);
+                return rightIndex >= 0 ? rightIndex + _left.Count : -1;
             }
 
             public void Insert(int index, IReusableAdorner item)
