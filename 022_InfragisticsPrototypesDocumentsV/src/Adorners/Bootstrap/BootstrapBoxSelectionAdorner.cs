@@ -177,7 +177,10 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.Bootstrap
         {
             base.OnAdornerDisposed();
             _adorners.Clear();
-            _canvas.Children.Clear();
+            if (_canvas != null)
+            {
+                _canvas.Children.Clear();
+            }
             ViewDesignerServices services = ViewServices;
             services.ModelServices.ModelAttached -= OnModelAttached;
             services.ModelServices.ModelDetached -= OnModelDetached;
