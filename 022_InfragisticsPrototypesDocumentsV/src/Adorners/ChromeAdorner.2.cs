@@ -221,6 +221,11 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
                 UpdateVisual();
             }
 
+            if (_chrome == null)
+            {
+                return;
+            }
+
             var viewboxActualSize = _viewbox.ActualSize;
             _chrome.CanvasWidth = viewboxActualSize.Width;
             _chrome.CanvasHeight = viewboxActualSize.Height;
