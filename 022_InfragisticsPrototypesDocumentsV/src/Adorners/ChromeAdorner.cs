@@ -104,6 +104,8 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 			}
 			private void OnRelease(object sender, ExecutedToolEventArgs e)
 			{
+				if (!_moving)
+					return;
 				_helper.EndOperation();
 				_moving = false;
 				_services.AdornerHandlingServices.ShowAdorner("ViewportPropertiesAdorner");
@@ -348,6 +350,8 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 			// Completes an update that was deferred because the template had not yet been applied.
 			if (_pendingVisualUpdate)
 				UpdateVisual();
+			if (_chrome == null)
+				return;
 
 			var viewbox = Viewbox;
 			var size = viewbox.ActualSize;
