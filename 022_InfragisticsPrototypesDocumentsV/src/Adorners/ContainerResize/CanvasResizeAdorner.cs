@@ -140,11 +140,12 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContainerResize
         {
             var viewportServices = this.PageViewportServices;
 
-            // With both axes fitted, only the viewport is resized, with all refitting suppressed,
-            // so the canvas is never set directly.
+            // With both axes fitted, the canvas and the viewport are both resized, with fitting
+            // left active on both axes.
             if (viewportServices.FitCanvasToViewportHeight && viewportServices.FitCanvasToViewportWidth)
             {
-                viewportServices.ChangeViewportSize(false, width, height, false, suppressVerticalFitting: true, suppressHorizontalFitting: true);
+                viewportServices.ChangeCanvasSize(width, height, false);
+                viewportServices.ChangeViewportSize(false, width, height, false, suppressVerticalFitting: false, suppressHorizontalFitting: false);
                 return;
             }
 
