@@ -195,7 +195,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.ContainerResize
 
                 // A faded descendant of the newly faded element is restored, so masks are not
                 // stacked. A double fade would give 0.3 x 0.3 = 0.09 opacity.
-                foreach (var element in this._fadedElementsVisuals.Where(faded => addedViewElement.IsAncestorOf(faded)))
+                foreach (var element in this._fadedElementsVisuals.Where(faded => addedViewElement.IsAncestorOf(faded)).ToList())
                 {
                     this.UnfadeElement(element);
                 }
