@@ -193,12 +193,14 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         #region Protected methods
 
         /// <summary>
-        /// Any change to a view-model property, including Position, writes Enabled back to the
-        /// guide's Show flag.
+        /// A change to Enabled writes it back to the guide's Show flag.
         /// </summary>
         protected override void OnPropertyChanged(string property)
         {
-            _guide.Show = Enabled;
+            if (property == "Enabled")
+            {
+                _guide.Show = Enabled;
+            }
         }
 
         #endregion
