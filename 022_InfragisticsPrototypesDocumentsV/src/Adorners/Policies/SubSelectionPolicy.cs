@@ -51,7 +51,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.Policies
         protected override void OnActivated()
         {
             this.Services.SelectionServices.SubSelectionChanged += this.SubSelectionChanged;
-            if (this.Services.SelectionServices.SubSelection != null)
+            if (this.Services.SelectionServices.SubSelection is T)
             {
                 // Takes the current sub-selection when activated, without raising a change
                 // notification.
