@@ -148,6 +148,12 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.Policies
 		{
 			// Nothing is raised when classification changed nothing. The buffers are cleared after
 			// raising so that changes are reported only once.
+			if (_services.TemplateEditorServices.IsEditingTemplate)
+			{
+				_added.Clear();
+				_removed.Clear();
+				return;
+			}
 			if (_added.Count > 0 || _removed.Count > 0)
 			{
 				OnPolicyItemsChanged(new Infragistics.Designers.PolicyItemsChangedEventArgs(this, _added.ToArray(), _removed.ToArray()));
