@@ -32,7 +32,7 @@ namespace Infragistics.UX.Logging
 
             Capacity = capacity;
             _formatter = formatter;
-            _buffer = new CircularBuffer<string>(capacity);
+            _buffer = new CircularBuffer<string>(capacity + 1);
         }
 
         public int Capacity
