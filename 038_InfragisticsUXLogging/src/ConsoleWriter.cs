@@ -54,9 +54,8 @@ namespace Infragistics.UX.Logging
 
             var formatted = _formatter.Format(context, level, exception, message, arguments);
 
-            // This is true for Error and anything more severe, assuming Enables means "at or
-            // above".
-            if (level.Enables(LogLevel.Error))
+            // This is true for Error and anything more severe.
+            if (LogLevel.Error.Enables(level))
             {
                 Console.Error.Write(formatted);
 
