@@ -103,7 +103,16 @@ namespace Infragistics.UX.Logging
                 if (_writing == false)
                 {
                     // If lines are already queued, the oldest goes first and the new line waits.
-                    current = _lines.Count == 0 ? line : _lines.Get();
+                    if (_lines.Count == 0)
+                    {
+                        current = line;
+                    }
+                    else
+                    {
+                        current = _lines.Get();
+                        _lines.Put(line);
+                    }
+
                     _writing = true;
                 }
                 else
