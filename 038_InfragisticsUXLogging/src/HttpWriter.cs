@@ -121,6 +121,11 @@ namespace Infragistics.UX.Logging
                 // line is retried, and is cleared only on success.
                 if (_current == null)
                 {
+                    if (_lines.Count != 0)
+                    {
+                        _lines.Put(line);
+                    }
+
                     _current = _lines.Count == 0 ? line : _lines.Get();
                     current = _current;
                 }
@@ -321,7 +326,17 @@ namespace Infragistics.UX.Logging
             data.Append("&i=").Append(Uri.EscapeDataString(context.SessionId));
             data.Append("&t=").Append(Uri.EscapeDataString(context.Timestamp.ToString(DateTimeFormatInfo.InvariantInfo)));
             data.Append("&l=").Append(level);
-            data.Append("&m=").Append(EscapeDataStringBlock(string.Format(CultureInfo.InvariantCulture, message, arguments)));
+            string formatted;
+            try
+            {
+                formatted = string.Format(CultureInfo.InvariantCulture, message, arguments);
+            }
+            catch (FormatException)
+            {
+                formatted = message;
+            }
+
+            data.Append("&m=").Append(EscapeDataStringBlock(formatted));
 
             if (exception != null)
             {
