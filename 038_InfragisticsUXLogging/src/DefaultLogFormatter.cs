@@ -25,8 +25,16 @@ namespace Infragistics.UX.Logging
                              params object[] arguments)
         {
             // The message is formatted with the current culture. A format string with no
-            // placeholders passes through unchanged.
-            var log = string.Format(message, arguments);
+            // placeholders passes through unchanged, and so does one that is not a valid format.
+            string log;
+            try
+            {
+                log = string.Format(message, arguments);
+            }
+            catch (FormatException)
+            {
+                log = message;
+            }
             
             if (exception == null)
             {
