@@ -216,6 +216,9 @@ namespace Infragistics.Models.Data.Clone {
 				{
 					// set up a new array of data objects containing the clones of the references
 					var clonedArray = Array.CreateInstance(arrayItemType, array.Length);
+					// Mapped before the elements are copied, so a reference back to this array
+					// during the copy finds this clone.
+					Map(array, clonedArray);
 					for (int i = 0; i < array.Length; i++)
 					{
 						var obj = array.GetValue(i) as DataObject;
@@ -241,9 +244,8 @@ namespace Infragistics.Models.Data.Clone {
 				else {
 					// object, primitive or immutable array items are copied by ref
 					clone = array.Clone();
+					Map(array, clone);
 				}
-
-				Map(array, clone);
 			}
 
 			SetProperty(_target, property, clone);
