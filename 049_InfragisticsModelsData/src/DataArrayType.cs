@@ -92,9 +92,9 @@ namespace Infragistics.Models.Data
                 int p = 0;
                 // Items are split on commas not preceded by a backslash; a backslash makes the
                 // next character literal. Example: a\,b,c gives "a,b" and "c". Empty text gives an
-                // empty array. A trailing comma adds no empty item, but a leading one does. A lone
-                // backslash at the end is kept as an ordinary character.
-                while (start < value.Length)
+                // empty array. A leading or trailing comma adds an empty item. A lone backslash at
+                // the end is kept as an ordinary character.
+                while (value.Length > 0 && start <= value.Length)
                 {
                     if (p == value.Length || value[p] == ',')
                     {
