@@ -181,7 +181,7 @@ namespace Infragistics.Models.Data
             // instance and its listeners.
             var document = DataDocumentInternals.GetDataDocument(root) as DataDocument;
 
-            if (document == null)
+            if (document == null || document.IsDisposed)
             {
                 document = new DataDocument(root);
                 DataDocumentInternals.SetDataDocument(root, document);
@@ -766,7 +766,9 @@ namespace Infragistics.Models.Data
         {
             return _propertyChanged != null ||
                 _collectionChanged != null ||
-                _collectionCreated != null;
+                _collectionCreated != null ||
+                _dataObjectAttached != null ||
+                _dataObjectDetached != null;
         }
         #endregion // HasListeners
 
@@ -1128,6 +1130,7 @@ namespace Infragistics.Models.Data
                 // RemoveFromDocument, every object reachable from it, unhooking all handlers.
                 Detach(_rootObject, null);
                 _objects = null;
+                _objectsById = null;
 
                 _rootAttached = false;
             }
