@@ -90,10 +90,10 @@ namespace Infragistics.Models.Data
                     for (int i = 0; i < enumType.Values.Count; i++)
                     {
                         DataEnumValue value = enumType.Values[i];
-                        // In declaration order, a member is added whenever it shares any bit with
-                        // what remains, not only when all its bits are set. Its bits are then
-                        // cleared. Example: 3 with only Read = 1 and Write = 2 gives Read|Write.
-                        if ((value.Value & enumValue) != 0)
+                        // In declaration order, a member is added when all its bits are still set.
+                        // Its bits are then cleared. Example: 3 with only Read = 1 and Write = 2
+                        // gives Read|Write.
+                        if (value.Value != 0 && (value.Value & enumValue) == value.Value)
                         {
                             if (string.IsNullOrEmpty(enumName))
                             {
