@@ -23,9 +23,10 @@ namespace Infragistics.Models.Data
                 return null;
             }
 
-            // The text is split at the first dot: the type name comes before it and the property
-            // name after. For example, "Order.Total" gives type "Order" and property "Total".
-            int dot = value.IndexOf('.');
+            // The text is split at the last dot: the assembly-qualified type name comes before it
+            // and the property name after. For example, "Order.Total" gives type "Order" and
+            // property "Total".
+            int dot = value.LastIndexOf('.');
             // Text with no dot, or ending in a dot, has no property name and is rejected.
             if (dot == -1 || dot == value.Length - 1)
             {
