@@ -23,10 +23,10 @@ namespace Infragistics.Models.Data
                 return null;
             }
 
-            // The text is split at the first dot: the part before it names the type and the rest
-            // names the event. For example, "Order.Submitted" gives type "Order" and event
-            // "Submitted".
-            int dot = value.IndexOf('.');
+            // The text is split at the last dot: the part before it names the type, which may hold
+            // dots, and the rest names the event. For example, "Order.Submitted" gives type
+            // "Order" and event "Submitted".
+            int dot = value.LastIndexOf('.');
             // Text with no dot, or ending in a dot, has no event name and is rejected.
             if (dot == -1 || dot == value.Length - 1)
             {
