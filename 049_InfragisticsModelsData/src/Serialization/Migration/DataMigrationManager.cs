@@ -185,8 +185,8 @@ namespace Infragistics.Models.Data.Serialization.Migration
                     var prefix = attr.Name.Namespace;
                     var ns = XNamespace.Get(attr.Value);
                     var key = GetNamespaceKey(attr);
-                    // Two declarations yielding the same key make Add throw.
-                    namespaces.Add(key, ns);
+                    // Of two declarations yielding the same key, the later one is kept.
+                    namespaces[key] = ns;
 
                     // An unprefixed xmlns attribute has no namespace on its name, which marks it
                     // as the default namespace.
