@@ -80,6 +80,10 @@ namespace Infragistics.Models.Data.Visitors
                         // obj but queues none of its children.
                         return action.Result;
                     }
+                    else
+                    {
+                        remaining.SkipCollection(obj);
+                    }
                 }
             }
 
@@ -186,6 +190,19 @@ namespace Infragistics.Models.Data.Visitors
                 }
 
                 return obj;
+            }
+
+            /// <summary>
+            /// Drops the items of obj if it is the collection just dequeued, so they are not
+            /// handed out.
+            /// </summary>
+            public void SkipCollection(DataObject obj)
+            {
+                if (object.ReferenceEquals(_currentCollection, obj))
+                {
+                    _currentCollection = null;
+                    _currentIndex = 0;
+                }
             }
 
             private Entry Release(Entry entry)
