@@ -350,6 +350,7 @@ namespace Infragistics.Models.Data.Visitors
         {
             readonly DataProperty _property;
             readonly Func<DataObject, object, bool> _selector;
+            readonly HashSet<DataObject> _seen = new HashSet<DataObject>();
 
             public FindByPropertyVisitorWriter(DataProperty property, Func<DataObject, object, bool> selector)
             {
@@ -401,6 +402,12 @@ namespace Infragistics.Models.Data.Visitors
                     {
                         return VisitorAction.Return(dataObject);
                     }
+                }
+
+                // An object reached again is not walked a second time; this also ends cycles.
+                if (!_seen.Add(dataObject))
+                {
+                    return VisitorAction.Skip;
                 }
 
                 return base.VisitDataObject(property, dataObject);
