@@ -828,7 +828,7 @@ namespace Infragistics.Models.Data.Serialization
                 var serializer = itemType.Serializer;
                 int startIndex = 0;
                 int collectionIndex = 0;
-                while ( startIndex < value.Length )
+                while ( startIndex <= value.Length )
                 {
                     // Items are split on every unescaped comma before unescaping. A value such as
                     // "1,2,3" gives three items, and an empty string returns early and leaves the
