@@ -12,7 +12,7 @@ namespace Infragistics.Prototypes.Controls
 	[TemplateVisualState(Name = "MultipleActions", GroupName = "ActionStates")]
 	[TemplateVisualState(Name = "SingleAction", GroupName = "ActionStates")]
 	[TemplateVisualState(Name = "DropDownOpenOrMouseOver", GroupName = "CommonStates")]
-	[ContentProperty("Actions")]
+	[ContentProperty("AlternativeActions")]
 	[TemplateVisualState(Name = "Normal", GroupName = "CommonStates")]
 	public class DropDownButton : Control
 	{
@@ -140,7 +140,7 @@ namespace Infragistics.Prototypes.Controls
 		{
 			// Keeps the hover look while the drop-down is open. DropDownClosed then returns the
 			// button to Normal.
-			if (!this._actionsCombo.IsDropDownOpen)
+			if (this._actionsCombo == null || !this._actionsCombo.IsDropDownOpen)
 			{
 				VisualStateManager.GoToState(this, "Normal", true);
 			}
