@@ -71,6 +71,7 @@ namespace Infragistics.Prototypes.Controls
 
 		private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs args)
 		{
+			((ThicknessAnimator)d)._property = null;
 			((ThicknessAnimator)d).UpdateMargin();
 		}
 
