@@ -59,6 +59,11 @@ namespace Infragistics.Prototypes.Controls
         private void ImageSizeChanged(object sender, SizeChangedEventArgs e)
         {
             int count = 0;
+            // Nothing can be repeated until the source image is set.
+            if (Image == null)
+            {
+                return;
+            }
             if (RepeatOrientation == Orientation.Horizontal)
             {
                 // The tile size comes from the first item.
