@@ -228,16 +228,16 @@ namespace Infragistics.Prototypes.Controls
 						// combined children width smaller then width, expand all children size's proportionally
 						double extra = availableSize.Width - width;
 						UIElementCollection c = Children;
-						// Spare width is dealt out in whole units: each child gets what is left
-						// divided by the children still to go, truncated. For example, 10 spare
-						// over 3 children gives 3, 3 and 4. A fraction below one unit is not given
-						// to any child.
+						// When horizontal, spare width is dealt out in whole units: each child gets
+						// what is left divided by the children still to go, truncated. For example,
+						// 10 spare over 3 children gives 3, 3 and 4. A fraction below one unit is not
+						// given to any child. When vertical, each child stretches to the full width.
 						for ( int i = 0, count = c.Count; i < count; ++i )
 						{
 							UIElement child = c[i];
 							int current = (int)( extra / ( count - i ) );
 							extra -= current;
-							Size newSize = new Size( _itemSizes[i].Width + current, _itemSizes[i].Height );
+							Size newSize = new Size( orientation == Orientation.Vertical ? availableSize.Width : _itemSizes[i].Width + current, _itemSizes[i].Height );
 							child.Measure( newSize );
 							_itemSizes[i] = newSize;
 						}
