@@ -161,7 +161,7 @@ namespace Infragistics.Prototypes.Controls
                 // The reported size leaves out the remainder pixels, so it can be up to count
                 // minus one smaller than the sum of the slots.
                 if (Orientation == Orientation.Horizontal)
-                    return new Size(quotientHoriz * (_itemSizes.Length), _itemSizes[0].Height);
+                    return new Size(quotientHoriz * (_itemSizes.Length), _itemSizes.Max(s => s.Height));
                 else
                     return new Size(_itemSizes[0].Width, quotientVert * (_itemSizes.Length));
             }
