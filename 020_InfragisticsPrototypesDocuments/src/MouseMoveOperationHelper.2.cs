@@ -379,9 +379,10 @@ namespace Infragistics.Prototypes.Documents
             _currentPoint.Y = _startPoint.Y + _currentDelta.Y;
 
             _surface.ViewportCenter = angularStep;
-            // Unlike Move, this is not null-checked, so an operation with auto-scroll enabled
-            // needs a non-null action.
-            _action();
+            if (_action != null)
+            {
+                _action();
+            }
         }
         #endregion
     }
