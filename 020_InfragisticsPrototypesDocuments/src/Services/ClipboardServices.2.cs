@@ -209,8 +209,9 @@ namespace Infragistics.Prototypes.Documents.Services
             // identity, instead of deserialized copies.
             if (_lastOperationIsCut && _lastCopiedObjects != null && ReuseCutObjects(text))
             {
-                this.InsertPastedItems(this._lastCopiedObjects, "Paste", true, isSecondPaste);
-                return this._lastCopiedObjects;
+                var reused = this.InsertPastedItems(this._lastCopiedObjects, "Paste", true, isSecondPaste);
+                this._invalidPasteText = !reused.Any();
+                return reused;
             }
             else
             {
