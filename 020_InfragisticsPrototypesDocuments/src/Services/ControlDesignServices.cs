@@ -199,8 +199,8 @@ namespace Infragistics.Prototypes.Documents.Services
         public void DeactivateCell()
         {
             var manager = CellManager;
-            // Expects an active peer that manages cells.
-            manager.ClearSelection();
+            if (manager != null)
+                manager.ClearSelection();
             TurnOff();
         }
 
