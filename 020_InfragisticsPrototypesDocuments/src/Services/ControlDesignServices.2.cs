@@ -404,9 +404,7 @@ namespace Infragistics.Prototypes.Documents.Services
         public bool Insert(CellDirections direction)
         {
             var manager = CellManager;
-            // Requires an active cell manager; with none this throws instead of returning false,
-            // unlike CanInsertCell.
-            if (manager.CanInsertCell(direction))
+            if (manager != null && manager.CanInsertCell(direction))
             {
                 return ExecuteInsideTransaction(SR.TransactionInsertCell,() => manager.InsertCell(direction));
             }
