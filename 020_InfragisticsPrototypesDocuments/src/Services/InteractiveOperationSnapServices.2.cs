@@ -96,6 +96,7 @@ namespace Infragistics.Prototypes.Documents.Services {
 			// Holding Control or Windows turns snapping off for this update and removes the shown
 			// guides.
 			if ((Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Windows)) > 0) {
+				_snapResult = null;
 				this._provider.ClearSnaps();
 				return;
 			}
