@@ -353,6 +353,11 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
 
             private void OnRelease(object sender, ExecutedToolEventArgs e)
             {
+                if (!_moving)
+                {
+                    return;
+                }
+
                 // Release also clears focus, so the next press starts a new drag.
                 _helper.EndOperation();
 
