@@ -247,9 +247,10 @@ namespace Infragistics.Prototypes.Controls.Design
         {
             add
             {
-                if (this._boundsChangedEvent == null)
+                bool isFirst = this._boundsChangedEvent == null;
+                this._boundsChangedEvent += value;
+                if (isFirst)
                 {
-                    this._boundsChangedEvent += value;
                     if (this._cell == null)
                     {
                         this._cell = this._getCellVisual();
