@@ -53,8 +53,8 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
         public override bool CanDeleteCurrent()
         {
             // The last remaining tab can never be deleted, so a tab control always keeps at least
-            // one tab.
-            return Control.Items.Count > 1;
+            // one tab; with no current tab there is nothing to delete.
+            return Control.Items.Count > 1 && IsValidPosition();
         }
 
         protected override void ActiveCellHasChanged()
