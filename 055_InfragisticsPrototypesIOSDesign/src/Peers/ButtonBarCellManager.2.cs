@@ -64,7 +64,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
 		/// </summary>
 		public override bool CanDeleteCurrent()
 		{
-			return this.Control.Items.Count > 2;
+			return this.Control.Items.Count > 2 && this.IsValidPosition();
 		}
         public override ICell GetCurrentCell()
         {

@@ -57,7 +57,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
         {
             // Deletion never takes a bar below two items. This also keeps an item for
             // ItemVisualWidth after a delete.
-            return Control.Items.Count > 2;
+            return Control.Items.Count > 2 && IsValidPosition();
         }
 
         public override ICell GetCurrentCell()

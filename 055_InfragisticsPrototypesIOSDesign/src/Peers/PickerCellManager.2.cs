@@ -131,7 +131,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
         /// </summary>
         public override bool CanDeleteCurrent()
         {
-            return this.Control.Items.Count > 1;
+            return this.Control.Items.Count > 1 && this.IsValidPosition();
         }
 
         /// <summary>

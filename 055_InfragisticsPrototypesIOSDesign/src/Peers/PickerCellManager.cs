@@ -118,7 +118,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
         public override bool CanDeleteCurrent()
         {
             // Deleting is refused while only one item remains.
-            return this.Control.Items.Count > 1;
+            return this.Control.Items.Count > 1 && IsValidPosition();
         }
 
         public override Rect AdjustBoundsAccordingToCurrentDesignTimeState(Rect bounds)

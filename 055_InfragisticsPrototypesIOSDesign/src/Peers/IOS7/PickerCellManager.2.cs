@@ -113,7 +113,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
         public override bool CanDeleteCurrent()
         {
             // A picker always keeps at least one item.
-            return Control.Items.Count > 1;
+            return Control.Items.Count > 1 && IsValidPosition();
         }
 
         public override Rect AdjustBoundsAccordingToCurrentDesignTimeState(Rect bounds)

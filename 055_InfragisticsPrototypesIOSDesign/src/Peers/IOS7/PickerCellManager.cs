@@ -105,7 +105,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
         public override bool CanDeleteCurrent()
         {
             // At least one entry must remain, so deleting the only entry is refused.
-            return Control.Items.Count > 1;
+            return Control.Items.Count > 1 && IsValidPosition();
         }
 
         public override Rect AdjustBoundsAccordingToCurrentDesignTimeState(Rect bounds)
