@@ -1406,6 +1406,8 @@ namespace Infragistics.Models.PropertyEditor
         {
             // Lazy: evaluated whenever it is enumerated, against _loadedObjects as it is at that
             // moment.
+            if (_loadedObjects == null)
+                return Enumerable.Empty<object>();
             return _loadedObjects.Where(property.IsDefinedFor);
         }
 
@@ -1924,18 +1926,18 @@ namespace Infragistics.Models.PropertyEditor
 
 
 			/// <summary>
-			/// True only when every merged source defines the property for obj. GetAffectedObjects
-			/// therefore reports only objects covered by all of them.
+			/// True when any merged source defines the property for obj, as GetProperty finds the
+			/// source that edits it.
 			/// </summary>
 			public bool IsDefinedFor(object obj)
 			{
 				for (int i = 0; i < _properties.Count; i++)
 				{
-					if(!_properties[i].IsDefinedFor(obj))
-						return false;
+					if(_properties[i].IsDefinedFor(obj))
+						return true;
 				}
 
-				return true;
+				return false;
 			}
 
             public bool IsNotSetValue(object obj)
