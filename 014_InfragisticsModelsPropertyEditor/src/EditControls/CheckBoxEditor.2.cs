@@ -54,9 +54,8 @@ namespace Infragistics.Models.PropertyEditor.EditControls
                 object valueObject = this.Value;
                 if (valueObject != null)
                 {
-                    // When set, Value must be a bool, because it is unboxed directly here, unlike
-                    // in ValueChanged.
-                    _checkBox.IsChecked = (bool?)valueObject;
+                    // Converted as in ValueChanged, so the bound property needn't be bool.
+                    _checkBox.IsChecked = (bool?)this.Property.ConvertTo(valueObject, typeof(bool), this.PropertyEditor.MetadataService);
                 }
             }
         }
