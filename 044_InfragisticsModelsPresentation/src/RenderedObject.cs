@@ -491,6 +491,8 @@ namespace Infragistics.Models.Presentation
             element.Unloaded += OnElementUnloaded;
 
             RenderData renderData = (RenderData)element.GetValue(_RenderDataProperty);
+            if (!renderData.Added)
+                _context.NotifyChildAdded(element, renderData.Model);
             try
             {
                 AddElement(renderData);
