@@ -120,7 +120,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
       #region SecondaryLevelPropertiesProperty
 
       public static readonly DependencyProperty SecondaryLevelPropertiesProperty =
-          DependencyProperty.Register("SecondaryLevelProperties", typeof(ObservableCollection<FrameworkElement>), typeof(PropertyGroupPanel), null);
+          DependencyProperty.Register("SecondaryLevelProperties", typeof(ObservableCollection<FrameworkElement>), typeof(PropertyGroupPanel), new PropertyMetadata(OnSecondaryLevelPropertiesChanged));
 
       /// <summary>
       /// Gets or sets the collection of FrameElements that should be shown in a separate dropdown
@@ -159,12 +159,26 @@ namespace Infragistics.Models.PropertyEditor.EditControls
          this.UpdateSecondaryGroupsButton();
       }
 
+      private static void OnSecondaryLevelPropertiesChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+      {
+         var panel = (PropertyGroupPanel)d;
+         var oldValue = e.OldValue as ObservableCollection<FrameworkElement>;
+         var newValue = e.NewValue as ObservableCollection<FrameworkElement>;
+         if (oldValue != null)
+            oldValue.CollectionChanged -= panel.Properties_CollectionChanged;
+         if (newValue != null)
+         {
+            newValue.CollectionChanged += panel.Properties_CollectionChanged;
+            panel.UpdateSecondaryGroupsButton();
+         }
+      }
+
       private void UpdateSecondaryGroupsButton()
       {
          if (this._expansionButton != null)
          {
-            // Visibility follows SecondaryLevelProperties, although only changes to Properties
-            // trigger this refresh.
+            // Visibility follows SecondaryLevelProperties, whose changes also trigger this
+            // refresh.
             this._expansionButton.Visibility = this.SecondaryLevelProperties.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
          }
       }
