@@ -89,7 +89,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
                 getValue = (CornerRadius)Value;
                 if (getValue.TopLeft == getValue.TopRight && getValue.TopRight == getValue.BottomRight && getValue.BottomRight == getValue.BottomLeft)
                 {
-                    Content.Text = getValue.TopLeft.ToString(CultureInfo.InvariantCulture);
+                    Content.Text = getValue.TopLeft.ToString(CultureInfo.CurrentCulture);
                 }
                 else
                 {
@@ -100,10 +100,10 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
             // The side boxes are reused for corners: Left is TopLeft, Top is TopRight, Right is
             // BottomRight, Bottom is BottomLeft. This matches the argument order in GetNewValue.
-            LeftValue.Text = getValue.TopLeft.ToString(CultureInfo.InvariantCulture);
-            TopValue.Text = getValue.TopRight.ToString(CultureInfo.InvariantCulture);
-            RightValue.Text = getValue.BottomRight.ToString(CultureInfo.InvariantCulture);
-            BottomValue.Text = getValue.BottomLeft.ToString(CultureInfo.InvariantCulture);
+            LeftValue.Text = getValue.TopLeft.ToString(CultureInfo.CurrentCulture);
+            TopValue.Text = getValue.TopRight.ToString(CultureInfo.CurrentCulture);
+            RightValue.Text = getValue.BottomRight.ToString(CultureInfo.CurrentCulture);
+            BottomValue.Text = getValue.BottomLeft.ToString(CultureInfo.CurrentCulture);
             SampleRectangle.CornerRadius = getValue;
         }
 
