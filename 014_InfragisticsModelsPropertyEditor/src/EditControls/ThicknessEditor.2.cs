@@ -36,6 +36,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         /// later Enter presses recompute and commit.
         /// </summary>
         private bool _throwValueChanged;
+        private bool _loadingFields;
         private double _maxValue = 200;
         private Thickness _customValue;
         private Button _openButton;
@@ -171,7 +172,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         public override void Activated()
         {
             base.Activated();
-            LoadFromValue();
+            LoadFields();
         }
         #endregion        
 
@@ -242,7 +243,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
             // The base call rebuilds the list and opens or closes the popup; the list view is then
             // shown, not the custom grid.
             base.ToggleButtonClick(sender, e);
-            LoadFromValue();
+            LoadFields();
 
             this._popUpBorder.Visibility = Visibility.Visible;
             this._customValueGrid.Visibility = Visibility.Collapsed;
@@ -257,7 +258,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
             if (this.Content != null)
             {
-                this.LoadFromValue();
+                this.LoadFields();
             }
         }
 
@@ -339,6 +340,23 @@ namespace Infragistics.Models.PropertyEditor.EditControls
             _sampleRectangle.BorderThickness = value;
         }
 
+        /// <summary>
+        /// Runs LoadFromValue, an override too, while TextBoxTextChanged ignores the side boxes,
+        /// so loading them pushes nothing back.
+        /// </summary>
+        private void LoadFields()
+        {
+            _loadingFields = true;
+            try
+            {
+                this.LoadFromValue();
+            }
+            finally
+            {
+                _loadingFields = false;
+            }
+        }
+
         #endregion
 
         #region Private methods
@@ -352,7 +370,7 @@ namespace Infragistics.Models.PropertyEditor.EditControls
         {
             // Out-of-range text is clamped, which raises TextChanged again, and the clamped text
             // is then committed on that second pass.
-            if (ValidateValue((TextBox)sender))
+            if (!_loadingFields && ValidateValue((TextBox)sender))
             {
                 this.ProcessChangeAndInvokeChanged(sender);
             }
