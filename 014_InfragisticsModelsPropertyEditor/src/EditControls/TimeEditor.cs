@@ -31,13 +31,13 @@ namespace Infragistics.Models.PropertyEditor.EditControls
             _timePicker = GetTemplateChild("TimePicker") as TimeUpDown;
             if (_timePicker != null)
             {
-                _timePicker.ValueChanged += TimePickerValueChanged;
-
                 var value = Value;
                 if (value != null)
                 {
                     _timePicker.Value = (DateTime)value;
                 }
+
+                _timePicker.ValueChanged += TimePickerValueChanged;
             }
         }
 
