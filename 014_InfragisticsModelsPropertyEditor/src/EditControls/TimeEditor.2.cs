@@ -28,8 +28,6 @@ namespace Infragistics.Models.PropertyEditor.EditControls
 
             if (this._timePicker != null)
             {
-                this._timePicker.ValueChanged += this.TimePickerValueChanged;
-
                 var value = this.Value;
                 if (value != null)
                 {
@@ -37,6 +35,8 @@ namespace Infragistics.Models.PropertyEditor.EditControls
                     // cast.
                     this._timePicker.Value = (DateTime)value;
                 }
+
+                this._timePicker.ValueChanged += this.TimePickerValueChanged;
             }
         }
 
