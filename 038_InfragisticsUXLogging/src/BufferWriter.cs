@@ -23,8 +23,8 @@ namespace Infragistics.UX.Logging
 
         public BufferWriter(ILogFormatter formatter, int capacity)
         {
-            // Zero is rejected here even though CircularBuffer accepts it, because Put on an empty
-            // array would throw.
+            // Zero is rejected here even though CircularBuffer accepts it. The buffer gets one
+            // slot more than Capacity, as it keeps one slot empty.
             if (capacity <= 0)
             {
                 throw new ArgumentException("Must be greater than zero", "capacity");
