@@ -47,8 +47,8 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
         private void UpdateParts( int x, int y )
         {
             // Invariant culture keeps the digits and sign independent of the user's locale.
-            this.XLabel.Text = y.ToString(System.Globalization.CultureInfo.InvariantCulture);
-            this.YLabel.Text = x.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            this.XLabel.Text = x.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            this.YLabel.Text = y.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 	}
 
