@@ -887,6 +887,7 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners
             {
                 _updatePending |= UpdateOptions.AdjustPositionForViewport;
                 _updatePending |= UpdateOptions.UseEditorActualSize;
+                _updatePending |= UpdateOptions.Queued;
                 this.FlushPendingUpdate();
                 return;
             }
