@@ -156,6 +156,9 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners.RulersAndGuides.Snaps
 			// Detaches from the removed adorner's rulers so they stop driving mark updates.
 			adorner.VerticalRuler.MarksChanged -= RulerMarksChanged;
 			adorner.HorizontalRuler.MarksChanged -= RulerMarksChanged;
+			if (_adorner == adorner) {
+				_adorner = null;
+			}
 		}
 
 		private void AdornerAdded(object sender, AdornerProviderEventArgs e) {
