@@ -257,9 +257,9 @@ namespace Infragistics.Prototypes.Documents.Views.Editors
                 BrowseButtonCaption = "Change";
                 BrowseButtonCaptionTooltip = SR.CtxPanelListDefaultIconPickTooltip;
                 SelectedIcon.CatalogId = _currentlyEditingTree.ItemsIcon.CatalogId;
-                // Indexing the catalog throws if the id is not present in it; a null or empty id
-                // yields no path.
-                SelectedIcon.PathData = !string.IsNullOrEmpty(SelectedIcon.CatalogId) ? IconCatalog.GetDictionaryInstance()[SelectedIcon.CatalogId].Path : null; // Force refresh to manage ValueDoesNotMatch cases correctly.
+                // An id that is null, empty or not present in the catalog yields no path.
+                var catalog = IconCatalog.GetDictionaryInstance();
+                SelectedIcon.PathData = !string.IsNullOrEmpty(SelectedIcon.CatalogId) && catalog.ContainsKey(SelectedIcon.CatalogId) ? catalog[SelectedIcon.CatalogId].Path : null; // Force refresh to manage ValueDoesNotMatch cases correctly.
             }
 
             // If we don't have any path right now that it's because we're trying to edit an icon that 
