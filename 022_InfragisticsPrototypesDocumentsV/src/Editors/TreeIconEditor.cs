@@ -427,10 +427,11 @@ namespace Infragistics.Prototypes.Documents.Views.Editors {
 
 
 		/// <summary>
-		/// Changes inside the icon only refresh the visuals; the editor value is not rebuilt here.
+		/// Changes inside the icon refresh the visuals and rebuild the editor value from the model.
 		/// </summary>
 		private void IconPropertyChanged(object sender, DataPropertyChangedEventArgs e) {
 			this.UpdateVisualState();
+			this.UpdateValue();
 		}
 	}
 }
