@@ -22,7 +22,7 @@ namespace Infragistics.Prototypes.Documents.Views.Editors
 
         public override Type GetControlExpectedType()
         {
-            return typeof(TextAlignment);
+            return typeof(VerticalAlignment);
         }
 
         public override void OnApplyTemplate()
