@@ -126,13 +126,12 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
 
 		public void Translate(int deltaX, int deltaY)
 		{
-			// The raw position moves first so that, at scale 1, the EndX and EndY setters keep the
-			// size. Example: X 10, Width 50 and delta 5 give EndX 65 and Width 65 - 15 = 50.
-			this._x += deltaX;
-			this._y += deltaY;
+			// The raw position moves and the size is kept, so EndX and EndY move with it.
+			// Example: X 10, Width 50 and delta 5 give X 15, Width 50 and EndX 65.
+			this.X = this._x + deltaX;
+			this.Y = this._y + deltaY;
 
-			this.EndX += deltaX;
-			this.EndY += deltaY;
+			this.RaisePropertyChanged( "EndX", "EndY" );
 		}
 
 		public void Zoom(double scale)
