@@ -70,12 +70,10 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
 
         public void Translate(int deltaX, int deltaY)
         {
-            // _x and _y move first, so the EndX and EndY setters subtract the already shifted X
-            // and Y.
+            // _x and _y move while width and height stay, so EndX and EndY shift with them.
             _x += deltaX;
             _y += deltaY;
-            EndX += deltaX;
-            EndY += deltaY;
+            RaisePropertyChanged("X", "Y", "EndX", "EndY");
         }
 
         public void Zoom(double scale)
