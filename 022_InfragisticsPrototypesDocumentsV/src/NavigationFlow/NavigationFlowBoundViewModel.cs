@@ -651,6 +651,10 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
                                                           {
                                                               tempDictionary.Remove(fileToLoad);
 			                                                  pendingFiles.Remove(fileToLoad);
+                                                              if (!pendingFiles.Any())
+                                                              {
+                                                                  PerformLayout(selectedViews, tempDictionary);
+                                                              }
                                                           }
                                                       }
                                                   });
