@@ -334,7 +334,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
                 screen = screen.Parent;
             }
 
-            result.Add(this);
+            result.Insert(0, this);
             result.Reverse();
 
             return result;
@@ -352,7 +352,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
             if (ves.Contains(toViewModel))
             {
                 // The reverse call walks up from this item until it reaches the ancestor.
-                return toViewModel.GetPath(this);
+                return toViewModel.GetPath(this).Reverse();
             }
 
             // find the common ancestor (if exists)
@@ -373,7 +373,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
             if (temp != null && temp != this)
             {
                 // this means that currently temp is the common parent, calculate the path from the target VM to the common ancestor 
-                result.AddRange(temp.GetPath(this));
+                result.AddRange(temp.GetPath(this).TakeWhile(item => item != this));
             }
 
             result.Add(this);
