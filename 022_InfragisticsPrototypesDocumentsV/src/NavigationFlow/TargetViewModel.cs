@@ -249,13 +249,13 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
         public IEnumerable<TargetViewModel> GetAncestors()
         {
             var ancestors = new List<TargetViewModel>();
+            ancestors.Add(this);
             TargetViewModel current = Parent;
             while (current != null)
             {
                 ancestors.Add(current);
                 current = current.Parent;
             }
-            ancestors.Add(this);
             ancestors.Reverse();
             return ancestors;
         }
@@ -289,8 +289,8 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
 
             if (current != null && current != this)
                 path.AddRange(current.GetPath(this));
-
-            path.Add(this);
+            else
+                path.Add(this);
             path.Reverse();
             return path;
         }
