@@ -59,9 +59,9 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Actions
         {
             
             var screenPart = model as ScreenPartInstance;
-            // Unlike the state action, the reloader is loaded only when the Instance is already
-            // present.
-            if (screenPart != null && screenPart.Instance != null)
+            // The reloader is loaded for any screen part, so the action reloads once the Instance
+            // is present.
+            if (screenPart != null)
             {
                 _reloader.Load(screenPart, reloadActionCallback);
                 // If we've loaded screen part that is already rendered (i.e. the template has succeeded) then we should show this command.
