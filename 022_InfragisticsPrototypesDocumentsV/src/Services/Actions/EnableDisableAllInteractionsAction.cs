@@ -146,14 +146,14 @@ namespace Infragistics.Prototypes.Documents.Views.Services.Actions
         private void SceneEditorServicesTransitionRemoved(object sender, SceneTransitionEventArgs e)
         {
             // A hidden action reloads only once the last active transition is gone.
-            if (_modelMetadata.HideEnableDisableAllIteractionsAction && !Services.SceneEditorServices.GetActiveTransitions(_model, true).Any())
+            if (_modelMetadata != null && _modelMetadata.HideEnableDisableAllIteractionsAction && !Services.SceneEditorServices.GetActiveTransitions(_model, true).Any())
                 Reload(this);
         }
 
         private void SceneEditorServicesTransitionAdded(object sender, SceneTransitionEventArgs e)
         {
             // Any added transition can make a hidden action visible, so it always reloads.
-            if (_modelMetadata.HideEnableDisableAllIteractionsAction)
+            if (_modelMetadata != null && _modelMetadata.HideEnableDisableAllIteractionsAction)
                 Reload(this);
         }
 
