@@ -205,8 +205,13 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             // Removes the part from its old group before adding it under the new key, so it is
             // never listed twice.
             if (!string.IsNullOrEmpty(e.OldValue.ToString()) && _compositeControlElements.ContainsKey(e.OldValue.ToString()))
+            {
                 _compositeControlElements[e.OldValue.ToString()].Remove(part as Control);
-            ProcessNewCompositeControlPart(part, e.NewValue.ToString());
+                if (_compositeControlElements[e.OldValue.ToString()].Count == 0)
+                    _compositeControlElements.Remove(e.OldValue.ToString());
+            }
+            if (!string.IsNullOrEmpty(e.NewValue.ToString()))
+                ProcessNewCompositeControlPart(part, e.NewValue.ToString());
         }
 
         private void ProcessNewCompositeControlPart(DataObject part, string compositeControlKey)
