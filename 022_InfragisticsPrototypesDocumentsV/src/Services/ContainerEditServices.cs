@@ -28,6 +28,10 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         /// re-enter through OnActiveLayerChanged.
         /// </summary>
         bool _editingContainer;
+        /// <summary>
+        /// Set while the undo manager restores a state, so the stack changes are made as undo/redo.
+        /// </summary>
+        bool _isUndoRedo;
         readonly ViewDesignerServices _services;
         public ContainerEditServices(ViewDesignerServices services)
         {
@@ -134,7 +138,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                     // The path is gathered from the element outward. Reversing it gives
                     // layer-first order, which matches the stack.
                     Array.Reverse(containers);
-                    EditContainerPath(containers, originalKeyFrame, editAtKeyFrame, false); 
+                    EditContainerPath(containers, originalKeyFrame, editAtKeyFrame, _isUndoRedo); 
                 }
             }
             return RootContainer.Container.Control;
@@ -178,6 +182,12 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             {
                 // Pops must go from the top down, because PopRootContainer throws unless the entry
                 // is the last one.
+                if (originalKeyFrame == null && editAtKeyFrame != null && index < containers.Length
+                    && entries[i].OriginalKeyFrame != null && entries[i].EditAtKeyFrame == editAtKeyFrame)
+                {
+                    originalKeyFrame = entries[i].OriginalKeyFrame;
+                    _rootContainers[i] = new ContainerEntry(entries[i].Container, null, null);
+                }
                 PopRootContainer(entries[i], isUndoRedo);
             }
 
@@ -311,7 +321,15 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             {
                 // Undo and redo rebuild the stack by entering that control's container again.
                 // EditContainer skips the rebuild when the control is already the top.
-                ContainerEditServices.EditContainer(state.RootContainerControl);
+                ContainerEditServices._isUndoRedo = true;
+                try
+                {
+                    ContainerEditServices.EditContainer(state.RootContainerControl);
+                }
+                finally
+                {
+                    ContainerEditServices._isUndoRedo = false;
+                }
             }
         }
 
