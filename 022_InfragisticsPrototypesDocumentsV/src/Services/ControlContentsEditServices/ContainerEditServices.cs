@@ -563,6 +563,12 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
 				else
 				{
 					var element = services.SceneEditorServices.Get(state.RootContainerControl, false);
+					if (element == null)
+					{
+						// If the element no longer exists, the active layer is edited.
+						this.ContainerEditServices.EditContainer(services.LayerManager.ActiveLayer);
+						return;
+					}
 
 				    // Inside a template, the template owner's bounds decide. Otherwise the
 				    // element's own bounds decide. Empty bounds leave the edited container
