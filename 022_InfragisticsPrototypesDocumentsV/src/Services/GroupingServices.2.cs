@@ -854,7 +854,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             // translating the element a second time.
             foreach (var item in elementsWithAdjustement)
             {
-                AddElementToGroup(item.Element, group, index, false);
+                AddElementToGroup(item.Element, group, index++, false);
             }
         }
 
