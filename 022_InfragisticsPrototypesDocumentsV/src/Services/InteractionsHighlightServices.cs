@@ -210,11 +210,19 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             var control = collection.OwnerObject as ViewElement;
             if (control != null)
             {
-                // A change that removes items is treated as a removal even if it also adds items.
+                // A change that removes items unhighlights the owner only if it has no active transitions left.
                 // Additions highlight only owners that have an owner view.
                 if (e.OldItems != null && e.OldItems.Length > 0)
                 {
-                    TransitionRemoved(collection.OwnerObject);
+                    if (control.OwnerView != null
+                        && _services.SceneEditorServices.GetActiveTransitions(control).Any())
+                    {
+                        TransitionAdded(collection.OwnerObject);
+                    }
+                    else
+                    {
+                        TransitionRemoved(collection.OwnerObject);
+                    }
                 }
                 else
                 {
