@@ -291,7 +291,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 			for (int i = 0; i < ((object[])args.OldItems).Length; i++)
 			{
 				var oldItem = (Layer)((object[])args.OldItems)[i];
-				var oldIndex = args.OldStartingIndex + i;
+				var oldIndex = args.OldStartingIndex;
 
 				// Layers has already shrunk at this point. If the active layer itself is removed,
 				// the modulo keeps the index in range. For example, removing active layer 2 out of
@@ -300,7 +300,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 				{
 					if (oldIndex == _activeLayerPosition)
 					{
-						ActivateLayerOfActiveContent(_activeLayerPosition % content.Layers.Count);
+						SetActiveElements(_activeContentPosition, _activeLayerPosition % content.Layers.Count, true);
 					}
 					else if (oldIndex < _activeLayerPosition)
 					{
