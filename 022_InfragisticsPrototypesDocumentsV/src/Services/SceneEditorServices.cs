@@ -2106,7 +2106,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             // Runs after the finally block, so the selection is already restored and the switch is
             // not part of the undo step. Back, Close, NavigateToScreen and OpenUrl always pass
             // false and never get here.
-            if (editTargetScene && !newTransition.IsToScene)
+            if (editTargetScene && newTransition != null && !newTransition.IsToScene)
             {
                 this.EditTransition(newTransition);
             }
