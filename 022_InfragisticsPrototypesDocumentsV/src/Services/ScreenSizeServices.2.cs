@@ -49,7 +49,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		{
 			this._disposed = true;
 
-			foreach (DataObjectTreeNode node in _nodes)
+			foreach (DataObjectTreeNode node in new List<DataObjectTreeNode>(_nodes))
 			{
 				this.UnregisterNode(node);
 			}
