@@ -172,11 +172,13 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             while (elementsCopy.Count > 0)
             {
                 Control currentParent = null;
+                var parentChosen = false;
                 for (var i = 0; i < elementsCopy.Count; i++)
                 {
-                    if (currentParent == null)
+                    if (!parentChosen)
                     {
                         currentParent = elementsCopy[i].ParentControl;
+                        parentChosen = true;
                     }
 
                     if (elementsCopy[i].ParentControl == currentParent)
