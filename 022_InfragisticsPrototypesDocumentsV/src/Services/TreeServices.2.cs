@@ -495,7 +495,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             var visible = node.Model is Control ? ((Control)node.Model).IsVisible : false;
             SetVisible(node, visible);
             if (!visible)
-                SetAncestorInvisibleForDescendants(node, true);
+                SetAncestorInvisibleForDescendants(node, false);
 
             // A root node, with no parent, is never ancestor-invisible or ancestor-locked.
             SetAncestorInvisible(node, node.Parent != null && (!GetVisible(node.Parent) || GetAncestorInvisible(node.Parent)));
@@ -538,7 +538,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                         var visible = control.IsVisible;
 
                         SetVisible(node, visible);
-                        SetAncestorInvisibleForDescendants(node, visible);
+                        SetAncestorInvisibleForDescendants(node, visible && !GetAncestorInvisible(node));
 
                         var selectable = UpdateSelectable(node, GetLocked(node), visible);
                         // When a node stops being selectable, the node and all its descendants are
@@ -554,7 +554,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
                         // flag is cleared.
                         var locked = IsLocked(control);
                         SetLocked(node, locked);
-                        SetAncestorLockedForDescendants(node, locked);
+                        SetAncestorLockedForDescendants(node, locked || GetAncestorLocked(node));
 
                         var selectable = UpdateSelectable(node, locked, GetVisible(node));
                         if (!selectable)
