@@ -560,7 +560,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 				SetVisible(node, visible);
 				if (!visible)
 				{
-					SetAncestorInvisibleForDescendants(node, true);
+					SetAncestorInvisibleForDescendants(node, false);
 				}
 			}
 			SetAncestorInvisible(node, node.Parent != null && (!GetVisible(node.Parent) || GetAncestorInvisible(node.Parent)));
