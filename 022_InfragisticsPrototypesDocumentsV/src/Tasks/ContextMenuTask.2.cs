@@ -102,7 +102,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
         {
             // Leaving or entering an edit state closes the menu; this runs only while the menu is
             // subscribed.
-            _contextualPropertyEditor.Dismiss();
+            PropertyEditor.Dismiss();
         }
 
         private void DisplayContextMenu(Point position, IMultiActionAdorner<InteractiveOperation> adorner)
