@@ -168,14 +168,13 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
 
             // A line whose start and end coincide is treated as being created by dragging; mouse
             // moves then drive its end point until the first left button press.
-            if (model.IsEditedAsLine() && Polyline.Distance(model.StartPoint, model.Segments[0].EndPoint) == 0)
+            if (Polyline.IsEditedAsLine() && Polyline.Distance(Polyline.StartPoint, Polyline.Segments[0].EndPoint) == 0)
             {
                 _creationMode = true;
                 InitializeOperation();
             }
 
-            // Called in both paths, so in creation mode the snapshot is taken twice; model must
-            // not be null here, because it is dereferenced after the type check.
+            // Called in both paths, so in creation mode the snapshot is taken twice.
             InitializeOperation();
         }
 
@@ -294,9 +293,9 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             var gesture = (PressHoldMoveGesture)eventArgs.InputGesture;
             var interactiveAdorner = eventArgs.Adorner as IMultiActionAdorner<InteractiveOperation>;
 
-            // Ignored only when the gesture neither hits an adorner nor targets the edited model;
-            // Adorner must not be null here.
-            if (interactiveAdorner == null && eventArgs.ModelItem != Adorner.AdornedModel)
+            // Ignored when no line adorner is active, or when the gesture neither hits an adorner
+            // nor targets the edited model.
+            if (Adorner == null || (interactiveAdorner == null && eventArgs.ModelItem != Adorner.AdornedModel))
             {
                 return;
             }
@@ -582,7 +581,10 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             }
             // Runs even when no operation was open, so the length display is hidden on every
             // release.
-            Adorner.HildeLength();
+            if (Adorner != null)
+            {
+                Adorner.HildeLength();
+            }
         }
 
         private void OnElementDeleted(object sender, ExecutedToolEventArgs e)
