@@ -115,7 +115,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             }
             // A zero-length line means it is still being drawn. Creation mode lets plain mouse
             // moves drag its end before any button is pressed.
-            if (model.IsEditedAsLine() && Polyline.Distance(model.StartPoint, model.Segments[0].EndPoint) == 0)
+            if (Polyline.IsEditedAsLine() && Polyline.Distance(Polyline.StartPoint, Polyline.Segments[0].EndPoint) == 0)
             {
                 _creationMode = true;
                 InitializeOperation();
