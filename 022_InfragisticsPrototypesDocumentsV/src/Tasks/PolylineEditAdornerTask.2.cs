@@ -428,9 +428,9 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             var g = (PressHoldMoveGesture)gesture.InputGesture;
 
             var adorner = Adorner;
-            // This condition reads Adorner.AdornedModel while adorner is null, so it only returns
-            // when there is no adorner.
-            if (adorner == null && gesture.ModelItem != Adorner.AdornedModel)
+            // Returns when there is no adorner, or when the gesture neither hits an adorner nor
+            // targets the edited model.
+            if (adorner == null || (gesture.Adorner == null && gesture.ModelItem != adorner.AdornedModel))
                 return;
 
             if (_currentAction == InteractiveOperation.None && adorner != null)
@@ -1286,7 +1286,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
                     {
                         var start = CurrentOperationPointPosition == 0 ? 
                             _initialPolyline.Segments[0].EndPoint :
-                            _initialPolyline.Segments[CurrentOperationPointPosition > 1 ? _initialPolyline.Segments.Count - 2 : 0].EndPoint;
+                            (CurrentOperationPointPosition > 1 ? _initialPolyline.Segments[_initialPolyline.Segments.Count - 2].EndPoint : _initialPolyline.StartPoint);
 
                         var point1 = GetInputPositionFromModel(start);
                         newPosition = BezierUtils.GetShiftPoint(new Infragistics.Prototypes.Model.Views.Controls.Shapes.Point(point1), new Infragistics.Prototypes.Model.Views.Controls.Shapes.Point(gesture.MousePosition)).ToWindowsPoint();
