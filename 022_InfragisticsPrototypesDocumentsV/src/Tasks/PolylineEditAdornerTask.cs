@@ -534,7 +534,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
             var gesture = (PressHoldMoveGesture)args.InputGesture;
             var adorner = Adorner;
 
-            if (adorner == null && args.ModelItem != Adorner.AdornedModel)
+            if (adorner == null || (args.GetHitAdorner() == null && args.ModelItem != adorner.AdornedModel))
             {
                 return;
             }
@@ -1552,7 +1552,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
                     {
                         // The neighbour of point 0 is point 1. The neighbour of the last point is
                         // the end of the second-to-last segment.
-                        var initialPosition = CurrentOperationPointPosition == 0 ? _initialPolyline.Segments[0].EndPoint : _initialPolyline.Segments[CurrentOperationPointPosition > 1 ? _initialPolyline.Segments.Count - 2 : 0].EndPoint;
+                        var initialPosition = CurrentOperationPointPosition == 0 ? _initialPolyline.Segments[0].EndPoint : CurrentOperationPointPosition > 1 ? _initialPolyline.Segments[_initialPolyline.Segments.Count - 2].EndPoint : _initialPolyline.StartPoint;
                         var initialPositionInput = GetInputPositionFromModel(initialPosition);
 
                         newPosition = BezierUtils.GetShiftPoint(initialPositionInput.ToModel(), gesture.MousePosition.ToModel()).ToNative();
