@@ -163,6 +163,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             var custom = DefaultSizes.Single(ds => ds.Custom);
             custom.Width = SizeContent.Width;
             custom.Height = SizeContent.Height;
+            RaisePropertyChanged("SelectedDefaultSize");
         }
 
         private void ChangeCanvasSize(SizePreset selected)
