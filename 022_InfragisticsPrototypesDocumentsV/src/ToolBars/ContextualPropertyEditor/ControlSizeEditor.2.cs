@@ -418,7 +418,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 
         private void TextBoxLostFocus(object sender, RoutedEventArgs e)
         {
-            if (this._editing)
+            if (this._editing && (this._throwValueChanged || sender != this._widthEditor))
             {
                 this.EndTextEditorEdit(sender);
             }
@@ -428,7 +428,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
         {
             // Skipped when each keystroke already commits, or when Tab from width to height has
             // postponed the commit until height editing ends.
-            if (!this.UpdateOnTextChange && this._throwValueChanged)
+            if (!this.UpdateOnTextChange && (this._throwValueChanged || sender != this._widthEditor))
             {
                 this.ProcessChangeAndInvokeChanged(sender);
             }
