@@ -177,9 +177,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 									}
 									else
 									{
-										// TransitionDuration is written with the invariant culture
-										// but parsed with the current one, and parsing throws on
-										// non-numeric text.
+										// TransitionDuration is written and parsed with the current
+										// culture; its setter refuses non-numeric text.
 										double duration = double.Parse(this.TransitionDuration);
 										navigateEditedTransition.Transition.Duration = duration == 0 ? 300 : duration;
 									}
@@ -351,7 +350,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 			// Initialize fields only if it's a navigation transition
 			if (EditedTransition.IsNavigation)
 			{
-				this.TransitionDuration = ((CommandNavigate)this.EditedTransition.Command).Transition.Duration.ToString(CultureInfo.InvariantCulture);
+				this.TransitionDuration = ((CommandNavigate)this.EditedTransition.Command).Transition.Duration.ToString(CultureInfo.CurrentCulture);
 				this.TransitionType = ((CommandNavigate)this.EditedTransition.Command).Transition.Type;
 				this.TransitionDirection = ((CommandNavigate)this.EditedTransition.Command).Transition.Direction;
 			}
