@@ -401,7 +401,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
             // defaults.
             if (EditedTransition.IsNavigation)
             {
-                TransitionDuration = ((CommandNavigate)EditedTransition.Command).Transition.Duration.ToString(CultureInfo.InvariantCulture);
+                TransitionDuration = ((CommandNavigate)EditedTransition.Command).Transition.Duration.ToString(CultureInfo.CurrentCulture);
                 TransitionType = ((CommandNavigate)EditedTransition.Command).Transition.Type;
                 TransitionDirection = ((CommandNavigate)EditedTransition.Command).Transition.Direction;
             }
