@@ -370,8 +370,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 
                 // A missing or zero duration is replaced by DefaultDuration only for types that
                 // use a duration; for example switching from Fade with "0" to another type gives
-                // "300". int.Parse throws if the stored text is not a whole number.
-                if (string.IsNullOrEmpty(TransitionDuration) || int.Parse(TransitionDuration) == 0)
+                // "300". The stored text is read the same way the duration setter reads it.
+                if (string.IsNullOrEmpty(TransitionDuration) || double.Parse(TransitionDuration) == 0d)
                     if ( DurationEnabled )
                         TransitionDuration = DefaultDuration.ToString(CultureInfo.InvariantCulture);
 
