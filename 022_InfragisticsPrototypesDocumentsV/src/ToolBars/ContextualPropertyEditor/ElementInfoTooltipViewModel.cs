@@ -102,7 +102,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
 
         protected override void OnBind()
         {
-            base.OnUnbind();
+            base.OnBind();
 
             _services.Tree.NodeBoundsChanged += OnNodeBoundsChanged;
 
