@@ -137,6 +137,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
         {
             var trigger = this.Services.SceneEditorServices.SceneView.Content;
             var editedTransition = this.Services.SceneEditorServices.GetCurrentOnLoadTransition();
+            if ( editedTransition == null )
+            {
+                return;
+            }
 
             this.OpenEditInteraction( trigger, editedTransition, false, false, false );
         }
