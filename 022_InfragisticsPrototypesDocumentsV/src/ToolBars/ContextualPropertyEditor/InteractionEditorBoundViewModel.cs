@@ -67,9 +67,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
         {
             var content = Services.SceneEditorServices.ToSceneObject(Services.View.Content);
             var transition = Services.SceneEditorServices.GetCurrentOnLoadTransition();
-            // Passes the transition unchecked; with no on-load transition, OpenEditInteraction
-            // dereferences null.
-            OpenEditInteraction(content, transition, false, false, false);
+            // Does nothing when the current scene has no on-load transition.
+            if (transition != null)
+                OpenEditInteraction(content, transition, false, false, false);
         }
 
 
