@@ -136,14 +136,14 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEdi
         private void DefaultViewportSizesDropDownOpened(object sender, EventArgs e)
         {
             // This is so the substituted list item that is being used to edit the custom size shows the value that is in the model and not the value that user might be editing in the textboxes.
-            SizePreset customSize = ViewModel.ViewportSizes.Single(v => v.Custom);
-            customSize.DisplaySizeIfCustom = false;
+            SizePreset customSize = ViewModel.ViewportSizes.FirstOrDefault(v => v.Custom);
+            if (customSize != null) customSize.DisplaySizeIfCustom = false;
         }
 
         private void DefaultViewportSizesDropDownClosed(object sender, EventArgs e)
         {
-            SizePreset customSize = ViewModel.ViewportSizes.Single(v => v.Custom);
-            customSize.DisplaySizeIfCustom = true;
+            SizePreset customSize = ViewModel.ViewportSizes.FirstOrDefault(v => v.Custom);
+            if (customSize != null) customSize.DisplaySizeIfCustom = true;
         }
 
         private void TogglePanel(object sender, RoutedEventArgs e)
