@@ -142,6 +142,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             // Clearing first keeps _loadedActions free of duplicates, and means no action is
             // loaded twice without an Unload in between.
             ClearActionsForElement();
+            RaisePropertyChanged("HasActions");
+            RaisePropertyChanged("HasControlSpecificActions");
+            RaisePropertyChanged("HasControlGeneralActions");
 
             // A locked element shows no actions. The lists stay empty after the clear.
             if (ControlExtensions.GetLocked(_element.Model))
