@@ -23,6 +23,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 
         private DataProperty _textProperty;
 
+        private bool _isLoaded;
+
         public ControlNameDisplay()
         {
             DefaultStyleKey = typeof(ControlNameDisplay);
@@ -62,7 +64,14 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 
         private static void OnControlChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
-            ((ControlNameDisplay)sender).UpdateControl();
+            var display = (ControlNameDisplay)sender;
+            var oldControl = e.OldValue as ViewElement;
+            if (oldControl != null)
+                oldControl.PropertyChanged -= display.ControlPropertyChanged;
+            var newControl = e.NewValue as ViewElement;
+            if (display._isLoaded && newControl != null)
+                newControl.PropertyChanged += display.ControlPropertyChanged;
+            display.UpdateControl();
         }
 
         /// <summary>
@@ -96,6 +105,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 
         private void ControlNameDisplayUnloaded(object sender, RoutedEventArgs e)
         {
+            _isLoaded = false;
             if (Control == null)
                 return;
 
@@ -104,6 +114,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 
         private void ControlNameDisplayLoaded(object sender, RoutedEventArgs e)
         {
+            _isLoaded = true;
             UpdateName();
 
             if (Control == null)
@@ -124,6 +135,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 
         private DataProperty GetTextProperty()
         {
+            if (Control == null)
+                return null;
             DesignMetadata designMetadata = Control.GetDataType().GetMetadata<DesignMetadata>(true);
             if (designMetadata != null && designMetadata.TextProperty != null)
                 return designMetadata.TextProperty;
