@@ -454,7 +454,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                                          _dropDisabledForCurrentDraggingItem ? "DropDisabled" : "DropEnabled", true);
 
                 Point newOrigin = ElementModelCoordinates();
-                Point position = GetDraggingPositionDelta(_services, item.ControlModel, this._currentDraggingItem.ModelVisual.ActualWidth, this._currentDraggingItem.ModelVisual.ActualHeight);
+                double draggingWidth = this._currentDraggingItem.ModelVisual != null ? this._currentDraggingItem.ModelVisual.ActualWidth : this._currentDraggingItem.Control.ActualWidth;
+                double draggingHeight = this._currentDraggingItem.ModelVisual != null ? this._currentDraggingItem.ModelVisual.ActualHeight : this._currentDraggingItem.Control.ActualHeight;
+                Point position = GetDraggingPositionDelta(_services, item.ControlModel, draggingWidth, draggingHeight);
                 _mouseInputTask.ActivateContainersBelowWhileMoving(new Point(newOrigin.X + position.X, newOrigin.Y + position.Y), item.ControlModel);
             }
 
@@ -507,7 +509,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
         private void ClearFirstInsertedOnNewTransaction()
         {
-            // Subscribes to Ended at most once per instance, guarded by
+            // Subscribes to Ended at most once at a time, guarded by
             // _registeredToTransactionEnded.
             if(!_registeredToTransactionEnded)
             {
@@ -525,6 +527,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             {
                 this._firstInsertedItem = false;
                 this._services.UndoRedoServices.Ended -= OnTransactionEnded;
+                this._registeredToTransactionEnded = false;
             }
         }
 
