@@ -115,6 +115,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             {
                 _services.InteractiveOperationsServices.Unregister(this);
                 _services.View.Device.PropertyChanged -= DevicePropertyChanged;
+                _services.UndoRedoServices.Ended -= OnTransactionEnded;
                 _services = null;
             }
 
