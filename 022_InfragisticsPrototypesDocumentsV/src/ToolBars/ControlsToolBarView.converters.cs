@@ -529,9 +529,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             {
                 if (!String.IsNullOrEmpty(strValue))
                 {
-                    // Values are split on commas and parsed with the current culture, not the
-                    // culture argument. Where the decimal separator is a comma, "1,5" is read as
-                    // two values, 1 and 5, rather than 1.5.
+                    // Values are split on commas and parsed with the invariant culture, not the
+                    // culture argument, so "1,5" is always read as two values, 1 and 5, and
+                    // "1.5" as one and a half.
                     String[] vals = strValue.Split(',');
 
                     // Four values go in order to the Thickness constructor's left, top, right,
@@ -540,10 +540,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                     if (vals.Length == 4)
                     {
 
-                        double top = Double.Parse(vals[0], CultureInfo.CurrentCulture);
-                        double left = Double.Parse(vals[1], CultureInfo.CurrentCulture);
-                        double right = Double.Parse(vals[2], CultureInfo.CurrentCulture);
-                        double bottom = Double.Parse(vals[3], CultureInfo.CurrentCulture);
+                        double top = Double.Parse(vals[0], CultureInfo.InvariantCulture);
+                        double left = Double.Parse(vals[1], CultureInfo.InvariantCulture);
+                        double right = Double.Parse(vals[2], CultureInfo.InvariantCulture);
+                        double bottom = Double.Parse(vals[3], CultureInfo.InvariantCulture);
 
                         // Any negative side rejects the whole value with FormatException. A
                         // non-numeric part has already thrown from Double.Parse.
@@ -558,8 +558,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                     // Right 10, Bottom 5, which ConvertTo writes back as "10,5".
                     if (vals.Length == 2)
                     {
-                        double top = Double.Parse(vals[0], CultureInfo.CurrentCulture);
-                        double left = Double.Parse(vals[1], CultureInfo.CurrentCulture);
+                        double top = Double.Parse(vals[0], CultureInfo.InvariantCulture);
+                        double left = Double.Parse(vals[1], CultureInfo.InvariantCulture);
                         if (top >= 0 && left >= 0)
                         {
                             return new Thickness(top, left, top, left);
@@ -570,7 +570,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                     // One value applies to all four sides, so "3" gives 3 on every side.
                     if (vals.Length == 1)
                     {
-                        double thick = Double.Parse(vals[0], CultureInfo.CurrentCulture);
+                        double thick = Double.Parse(vals[0], CultureInfo.InvariantCulture);
 
                         if (thick >= 0)
                         {
@@ -612,14 +612,14 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                 // reads back.
                 if (val.Bottom == val.Left && val.Bottom == val.Right && val.Bottom == val.Top)
                 {
-                    return val.Bottom.ToString(CultureInfo.CurrentCulture);
+                    return val.Bottom.ToString(CultureInfo.InvariantCulture);
                 }
                 // Equal left/right and top/bottom pairs are written as "Left,Bottom", the order
-                // the two-value parse expects. The concatenation formats the doubles with the
-                // current culture.
+                // the two-value parse expects. The doubles are formatted with the invariant
+                // culture.
                 if (val.Left == val.Right && val.Bottom == val.Top)
                 {
-                    return val.Left + "," + val.Bottom;
+                    return val.Left.ToString(CultureInfo.InvariantCulture) + "," + val.Bottom.ToString(CultureInfo.InvariantCulture);
                 }
                 // Any other combination falls back to Thickness.ToString, whose format this class
                 // does not set.
@@ -947,8 +947,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         }
 
         /// <summary>
-        /// Parses with the invariant culture, so "1.5" is always one and a half, unlike
-        /// ThicknessConverter, which uses the current culture. Null gives 0 rather than null, and
+        /// Parses with the invariant culture, so "1.5" is always one and a half, as
+        /// ThicknessConverter does. Null gives 0 rather than null, and
         /// an empty or non-numeric string throws FormatException.
         /// </summary>
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
@@ -1108,8 +1108,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             {
                 if (!String.IsNullOrEmpty(strValue))
                 {
-                    // Splitting and parsing follow the same current-culture rules as
-                    // ThicknessConverter, so a comma decimal separator splits a number in two.
+                    // Splitting and parsing follow the same invariant-culture rules as
+                    // ThicknessConverter, so a comma always separates values.
                     String[] vals = strValue.Split(',');
 
                     // Four values go in order to the CornerRadius constructor's topLeft, topRight,
@@ -1118,10 +1118,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                     if (vals.Length == 4)
                     {
 
-                        double top = Double.Parse(vals[0], CultureInfo.CurrentCulture);
-                        double left = Double.Parse(vals[1], CultureInfo.CurrentCulture);
-                        double right = Double.Parse(vals[2], CultureInfo.CurrentCulture);
-                        double bottom = Double.Parse(vals[3], CultureInfo.CurrentCulture);
+                        double top = Double.Parse(vals[0], CultureInfo.InvariantCulture);
+                        double left = Double.Parse(vals[1], CultureInfo.InvariantCulture);
+                        double right = Double.Parse(vals[2], CultureInfo.InvariantCulture);
+                        double bottom = Double.Parse(vals[3], CultureInfo.InvariantCulture);
 
                         if (top >= 0 && left >= 0 && right >= 0 && bottom >= 0)
                         {
@@ -1133,7 +1133,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                     // through to FormatException.
                     if (vals.Length == 1)
                     {
-                        double thick = Double.Parse(vals[0], CultureInfo.CurrentCulture);
+                        double thick = Double.Parse(vals[0], CultureInfo.InvariantCulture);
 
                         if (thick >= 0)
                         {
@@ -1169,7 +1169,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                 // CornerRadius.ToString.
                 if (val.TopLeft == val.TopRight && val.TopLeft == val.BottomLeft && val.TopLeft == val.BottomRight)
                 {
-                    return val.TopLeft.ToString(CultureInfo.CurrentCulture);
+                    return val.TopLeft.ToString(CultureInfo.InvariantCulture);
                 }
                 return value.ToString();
             }
