@@ -8,7 +8,7 @@ using System.Globalization;
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {
     /// <summary>
-    /// Converts corner radius text in the current culture into a CornerRadius. It accepts four
+    /// Converts corner radius text in the invariant culture into a CornerRadius. It accepts four
     /// values or a single uniform value.
     /// </summary>
     public class CornerRadiusConverter: TypeConverter
@@ -34,17 +34,17 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             {
                 if (!String.IsNullOrEmpty(text))
                 {
-                    // Values are split on commas, so a culture with a comma decimal mark turns
-                    // "2,5" into two values.
+                    // Values are split on commas and parsed with the invariant culture, the one
+                    // CornerRadius.ToString writes, so "2.5" is always two and a half.
                     string[] array = text.Split(',');
                     // The order is top-left, top-right, bottom-left, bottom-right, and this is not
                     // the clockwise order CornerRadius uses.
                     if (array.Length == 4)
                     {
-                        double Topleft = Double.Parse(array[0], CultureInfo.CurrentCulture);
-                        double Topright = Double.Parse(array[1], CultureInfo.CurrentCulture);
-                        double Bottomleft = Double.Parse(array[2], CultureInfo.CurrentCulture);
-                        double Bottomright = Double.Parse(array[3], CultureInfo.CurrentCulture);
+                        double Topleft = Double.Parse(array[0], CultureInfo.InvariantCulture);
+                        double Topright = Double.Parse(array[1], CultureInfo.InvariantCulture);
+                        double Bottomleft = Double.Parse(array[2], CultureInfo.InvariantCulture);
+                        double Bottomright = Double.Parse(array[3], CultureInfo.InvariantCulture);
 
                         // A negative radius is rejected.
                         if ((Topleft >= 0.0 && Topright >= 0.0) && (Bottomleft >= 0.0 && Bottomright >= 0.0))
@@ -54,7 +54,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                     }
                     else if (array.Length == 1)
                     {
-                        double uniform = Double.Parse(array[0], CultureInfo.CurrentCulture);
+                        double uniform = Double.Parse(array[0], CultureInfo.InvariantCulture);
                        
                         if (uniform >= 0.0)
                             return new CornerRadius(uniform, uniform, uniform, uniform);
@@ -86,7 +86,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                 // a uniform radius.
                 if ((rectangle.TopLeft == rectangle.TopRight) && (rectangle.TopLeft == rectangle.BottomLeft) && (rectangle.TopLeft == rectangle.BottomRight))
 
-                    return rectangle.TopLeft.ToString(CultureInfo.CurrentCulture);
+                    return rectangle.TopLeft.ToString(CultureInfo.InvariantCulture);
 
                 return value.ToString();
             }
