@@ -490,8 +490,14 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ElementsAndLayers
                         {
                             // Panels are moved through PanelManager with both bounds, so the
                             // element's placement is recalculated for the new panel rather than
-                            // only relinked.
+                            // only relinked. It already shifts the index for a node moved from
+                            // before it in this panel; any other node moves the index on.
+                            var movesIndexOn = nodeModel.ParentContainer != container || container.IndexOf(nodeModel) >= beforeElementDropTargetIndex;
                             PanelManager.MoveToContainter(nodeModel, LayersPanelListBox.Services.Tree.GetBounds(nodeModel), dropTargetPanel, LayersPanelListBox.Services.Tree.GetBounds(dropTargetPanel), beforeElementDropTargetIndex);
+                            if (movesIndexOn)
+                            {
+                                beforeElementDropTargetIndex++;
+                            }
                         }
                         else
                         {
@@ -499,12 +505,13 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ElementsAndLayers
                             // Example: container holds A,B,C,D and B is dropped before D (index
                             // 3). Removing B first makes D index 2, so inserting at 3 would land
                             // after D; decrementing to 2 keeps B before D.
-                            if (beforeElementDropTargetIndex > nodeContainer.IndexOf(nodeModel))
+                            if (nodeContainer == container && beforeElementDropTargetIndex > nodeContainer.IndexOf(nodeModel))
                             {
                                 beforeElementDropTargetIndex--;
                             }
                             nodeContainer.Remove(nodeModel);
                             container.Insert(beforeElementDropTargetIndex, nodeModel);
+                            beforeElementDropTargetIndex++;
                         }
                     }
                 }
