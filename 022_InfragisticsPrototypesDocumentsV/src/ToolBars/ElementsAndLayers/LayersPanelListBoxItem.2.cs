@@ -264,6 +264,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ElementsAndLayers
 
         private void ExpandItemOnMouseOverWhileDraggingTimerTick(object sender, EventArgs e)
         {
+            ((DispatcherTimer)sender).Stop();
             LayersPanel.SetIsExpanded(this.ItemContext, true);
         }
 
