@@ -299,7 +299,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ElementsAndLayers
 
         private void UpdateEnabled()
         {
-            if (Node != null)
+            if (Node != null && Node.Model != null)
             {
                 // The whole control is disabled for model types that Features does not support.
                 IsEnabled = Features.SupportsControl(Node.Model.GetDataType().FullName);
