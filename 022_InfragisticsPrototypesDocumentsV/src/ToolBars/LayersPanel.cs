@@ -377,12 +377,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                         });
                 this.ElementsTreeHorizontalScrollBar.ValueChanged += this.HorizontalScrollBarValueChanged;
                 this._registeredScrolls = true;
-
-
-                // handledEventsToo is true, so clicks already handled elsewhere still reach
-                // SurfaceMouseDown.
-                Application.Current.RootVisual.AddHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(this.SurfaceMouseDown), true);
             }
+
+            // handledEventsToo is true, so clicks already handled elsewhere still reach
+            // SurfaceMouseDown.
+            Application.Current.RootVisual.AddHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(this.SurfaceMouseDown), true);
         }
 
         /// <summary>
@@ -472,8 +471,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
         private void LayersPanelKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Delete)
+            if (e.Key == Key.Delete && this._services != null)
             {
+                e.Handled = true;
                 this._services.ExecuteInsideTransaction("Delete", () => this._services.DeleteSelectedElements());
             }
         }
