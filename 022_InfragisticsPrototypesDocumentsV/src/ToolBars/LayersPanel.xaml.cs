@@ -551,7 +551,13 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             // The scroll bar is looked up in the template, so setup only runs once and only after
             // it exists. The mouse-wheel hook is registered on every load because Unloaded removes
             // it.
-            if (_registeredScrolls || ElementsTreeHorizontalScrollBar == null)
+            if (_registeredScrolls)
+            {
+                Application.Current.RootVisual.AddHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(this.SurfaceMouseDown), true);
+                return;
+            }
+
+            if (ElementsTreeHorizontalScrollBar == null)
                 return;
 
             this.UpdateHorizontalScrollProperties();
