@@ -135,8 +135,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 		      return;
 		  }
 
-      // DisplayOnElements must be non-null here, because a foreach over null throws.
-      foreach (DataObjectTreeNode content in this.DisplayOnElements)
+      // A null DisplayOnElements is treated as an empty selection.
+      foreach (DataObjectTreeNode content in this.DisplayOnElements ?? new DataObjectTreeNode[0])
       {
           var dataObject = this.GetContent(content);
           if (dataObject != null)
@@ -169,6 +169,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 		private static void OnDesignerServicesPropertyChanged( DependencyObject sender, DependencyPropertyChangedEventArgs e )
 		{
 			var propertyEditor = (PropertyEditor)sender;
+			propertyEditor._factory = null;
 			propertyEditor.UpdateVisibility();
 			if ( propertyEditor.DesignerServices != null )
 			{
