@@ -23,7 +23,12 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             : base(
             name: name,
             getter: _GetBounds,
-            setter: (content, bounds) => GetScreenPartInstance(content).SetBounds(bounds))
+            setter: (content, bounds) =>
+            {
+                DataObject screenPartInstance = GetScreenPartInstance(content);
+                if (screenPartInstance != null)
+                    screenPartInstance.SetBounds(bounds);
+            })
         {
         }
 
