@@ -20,7 +20,14 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             : base(
             name: name,
             getter: _GetIsEnabled,
-            setter: (content, value) => GetScreenPartInstance(content).IsEnabled = value)
+            setter: (content, value) =>
+            {
+                ScreenPartInstance screenPartInstance = GetScreenPartInstance(content);
+                if (screenPartInstance != null)
+                {
+                    screenPartInstance.IsEnabled = value;
+                }
+            })
         {
         }
 
