@@ -169,7 +169,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         /// </summary>
         private void OnDocumentCreated(DocumentCreatedEventArgs e)
         {
-            if (e.Document.GetProject() == _project)
+            if (e.Document.GetProject() == _project && ScreenPartServices.FileExtension.Matches(e.Document.Extension))
             {
                 // A newly created part is highlighted, unlike those found by the initial load.
                 AddToolboxItem(e.Document, true);
