@@ -583,8 +583,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                     .ContinueWith(x => UIElementExtensions.RunOnUi(() =>
                     {
                         // This runs whether the undo succeeded or failed, so the deleted-file list
-                        // is always cleared afterwards.
-                        _services.EnvironmentServices.FileUndoService.ClearDeletedFiles(_services.EnvironmentServices.ActiveProject);
+                        // is always cleared afterwards, unless the view has been unbound.
+                        if (_services != null)
+                        {
+                            _services.EnvironmentServices.FileUndoService.ClearDeletedFiles(_services.EnvironmentServices.ActiveProject);
+                        }
                     }));
             }
         }
