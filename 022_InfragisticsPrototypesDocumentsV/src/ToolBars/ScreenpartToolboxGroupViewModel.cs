@@ -146,7 +146,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         {
             get
             {
-                return Header;
+                return Name;
             }
 
             set
