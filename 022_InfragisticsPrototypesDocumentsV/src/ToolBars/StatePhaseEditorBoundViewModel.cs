@@ -195,8 +195,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 				_timelineScenesData.ClearCurrentSceneOperations();
 			}
 
-			// ClearTimeline uses _timelineScenesData without a null check, so this line relies on
-			// OnBind having run first.
+			// ClearTimeline skips _timelineScenesData when it was never created, so this line
+			// does not rely on OnBind having run first.
 			ClearTimeline();
 		}
 
@@ -435,7 +435,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
 		private void ClearTimeline()
 		{
-			_timelineScenesData.ClearCurrentSceneOperations();
+			if ( _timelineScenesData != null )
+				_timelineScenesData.ClearCurrentSceneOperations();
 			ClearAnimationGroups();
 			SelectedAnimationGroup = null;
 		}
