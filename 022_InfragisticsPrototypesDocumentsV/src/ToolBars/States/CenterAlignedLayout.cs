@@ -107,8 +107,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
                 return Rect.Empty;
             }
 
-            // A node with no primary connectors is a leaf and sits exactly at the given corner.
-            if (!target.Connectors.Any(c => !c.IsSecondary))
+            // A node with no primary connector to an unplaced node is a leaf at the given corner.
+            if (!target.Connectors.Any(c => !c.IsSecondary && !seen.Contains(c.Target)))
             {
                 target.X = x;
                 target.Y = y;
@@ -124,6 +124,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
                         // Children go one column to the right and stack downward, each starting
                         // one vertical spacing below the previous child's bottom.
                         Rect childBounds = this.Layout(edge.Target, x + target.Width + this.StateHorizontalSpacing, y, seen);
+                        if (childBounds.IsEmpty)
+                        {
+                            continue;
+                        }
                         bounds.Union(childBounds);
                         y = (int)childBounds.Bottom;
                         y += this.StateVerticalSpacing;
