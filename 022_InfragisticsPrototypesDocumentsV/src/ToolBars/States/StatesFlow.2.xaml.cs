@@ -117,7 +117,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 
         // Using a DependencyProperty as the backing store for ShowZoomPanBox.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty ShowZoomPanBoxProperty =
-            DependencyProperty.Register("ShowZdouoomPanBox", typeof(bool), typeof(StatesFlow), new PropertyMetadata(true, OnShowZoomPanBoxChanged));
+            DependencyProperty.Register("ShowZoomPanBox", typeof(bool), typeof(StatesFlow), new PropertyMetadata(true, OnShowZoomPanBoxChanged));
 
         // Using a DependencyProperty as the backing store for ShowInfobox.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty ShowInfoboxProperty =
