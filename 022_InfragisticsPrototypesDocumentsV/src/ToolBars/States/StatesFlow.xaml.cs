@@ -891,6 +891,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 				if (!selectedItems.Contains(item) || this.FlowListBox.SelectedItem == null)
 				{
 					this.FlowListBox.SelectedItem = item;
+					this._selectedItems.Clear();
+					if (this.SelectionMode != FlowSelectionMode.Single)
+						this._selectedItems.Add(item);
 					selectedItems.Clear();
 					selectedItems.Add(item);
 				}
