@@ -1360,6 +1360,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
             Point point = new Point(margin.Left, FakeContextMenu.Margin.Top);
 
             TargetVisual stateModel = GetHitModel(point);
+            if (stateModel == null)
+            {
+                FakeContextMenu.Visibility = Visibility.Collapsed;
+                return;
+            }
             StateViewModel state = new StateViewModel {Transition = stateModel.Transition};
             StatesDeletedEventArgs args = new StatesDeletedEventArgs(new List<object> { state });
             if (StateDeleted != null)
