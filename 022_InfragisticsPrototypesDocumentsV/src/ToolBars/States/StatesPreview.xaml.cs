@@ -1149,6 +1149,12 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 
             Point point = new Point(FakeContextMenu.Margin.Left, FakeContextMenu.Margin.Top);
             TargetVisual hit = GetHitModel(point);
+            if (hit == null)
+            {
+                FakeContextMenu.Visibility = Visibility.Collapsed;
+                return;
+            }
+
             var viewmodel = new StateViewModel
             {
                 Transition = hit.Transition
