@@ -659,7 +659,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
                 path.Add(current);
             }
 
-            path.Add(this);
+            path.Insert(0, this);
 
             path.Reverse();
             return path;
@@ -700,8 +700,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
             {
                 path.AddRange(toViewModel.GetPath(this));
             }
-
-            path.Add(this);
+            else
+            {
+                path.Add(this);
+            }
 
             path.Reverse();
             return path;
