@@ -674,7 +674,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			{
 				results.AddRange(toViewModel.GetPath(this));
 			}
-			results.Add(this);
+			else
+			{
+				results.Add(this);
+			}
 			results.Reverse();
 			return results;
 		}
