@@ -132,6 +132,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 			{
 				if(_graphChanged)
 				{
+					_graphChanged = false;
 					RefreshFlow();
 					// A rebuild already redraws the thumbnails, so the thumbnail refresh is
 					// skipped.
