@@ -681,7 +681,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline.Data
 
 					if (control == null)
 					{
-						return;
+						continue;
 					}
 
 					_services.TimelineOperationServices.OperationExplicitlyRemovedFromTimeline(operation, control);
