@@ -170,6 +170,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
                     (
                         Observable.FromEventPattern<MouseButtonEventHandler, MouseEventArgs>(handler => this._durationHandle.MouseLeftButtonUp += handler, handler => this._durationHandle.MouseLeftButtonUp -= handler),
                         Observable.FromEventPattern<MouseEventHandler, MouseEventArgs>(handler => this._durationHandle.LostMouseCapture += handler, handler => this._durationHandle.LostMouseCapture -= handler))
+                                        .Take(1)
                                         .Select(evt =>
                                         {
                                             var add = Keyboard.Modifiers.HasFlag(ModifierKeys.Control) || Keyboard.Modifiers.HasFlag(ModifierKeys.Apple);
