@@ -183,6 +183,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
                 if ( null != this.SelectedInterval )
                 {
                     this.SelectedInterval.IsSelected = false;
+                    this.SelectedInterval = null;
                 }
                 else
                 {
