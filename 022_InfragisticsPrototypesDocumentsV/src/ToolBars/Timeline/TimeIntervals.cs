@@ -66,6 +66,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline {
 		}
 
 		internal void OnIntervalUnselected(TimeInterval interval) {
+			if(SelectedInterval == interval) {
+				SelectedInterval = null;
+			}
 		}
 
 		internal void OnIntervalActivated(TimeInterval interval) {
@@ -107,6 +110,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline {
 				// under the pointer is selected only when nothing was selected.
 				if(SelectedInterval != null) {
 					SelectedInterval.IsSelected = false;
+					SelectedInterval = null;
 				} else {
 					activeInterval.IsSelected = true;
 					SelectedInterval = activeInterval;
