@@ -358,6 +358,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
             _scrubber = GetTemplateChild("Scrubber") as TimelineScrubber;
             _emptyTimelineText = GetTemplateChild("EmptyTimelineText") as TextBlock;
             UpdateMilliseconds();
+            UpdateTimeRulerVisibility();
         }
 
         public void SelectControls(IEnumerable<string> controls)
