@@ -385,12 +385,12 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
                         _includedActions.Remove(act.DataContext);
 
                         // An emptied lane is closed up: every lower lane moves up by one bar's
-                        // full height including margins. For example, height 20 with margins 2 and
-                        // 2 gives 24, so a lane at 48 moves to 24 and the canvas shrinks by 24.
+                        // height, as lanes are placed. For example, height 20 moves a lane at 40
+                        // to 20 and the canvas shrinks by 20.
                         if (!(_actionCanvas.Children.OfType<TimelineActionBar>()
                             .Any(child => Canvas.GetTop(child) == actionTop)))
                         {
-                            var heightToMove = act.Height + act.Margin.Top + act.Margin.Bottom;
+                            var heightToMove = act.Height;
                             foreach (var child in _actionCanvas.Children.OfType<TimelineActionBar>())
                             {
                                 var childTop = Canvas.GetTop(child);
@@ -435,13 +435,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
                     _includedActions.Add(action);
                 }
             }
-            // Once set, the warning and the disabled name editor are never reset in this method.
-            if (Actions.OfType<Operation>().All(op => op.IsInvalid))
-            {
-                _invalidOpWarning.Visibility = Visibility.Visible;
-                _controlNameEdit.IsEnabled = false;
-                _controlNameEdit.IsHitTestVisible = false;
-            }
+            // The warning and the disabled name editor follow whether every operation is invalid. A
+            // disabled editor takes no input, so its hit testing stays with the template's binding.
+            var allInvalid = Actions.OfType<Operation>().Any() && Actions.OfType<Operation>().All(op => op.IsInvalid);
+            _invalidOpWarning.Visibility = allInvalid ? Visibility.Visible : Visibility.Collapsed;
+            _controlNameEdit.IsEnabled = !allInvalid;
 
             // A row left with no actions asks the timeline to remove it.
             if (_includedActions.Count == 0)
@@ -523,7 +521,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
         /// Picks a bar's lane: a bar whose DescriptionText equals one already on the canvas shares
         /// that bar's top. Otherwise it goes below the lowest bar scanned before a match. For
         /// example, bars at 0 and 20, each 20 high, put a new unmatched bar at 40. Margins are not
-        /// counted here, unlike the removal step in LoadActions.
+        /// counted here, as in the removal step in LoadActions.
         /// </summary>
         private double GetActionBarTop(TimelineActionBar action)
         {
