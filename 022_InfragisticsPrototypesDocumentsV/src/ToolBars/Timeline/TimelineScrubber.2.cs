@@ -15,8 +15,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
     {
 
         /// <summary>
-        /// No default is given, so PixelsPerSecond starts at 0 and the marker stays put until it is
-        /// set.
+        /// No default is given, so PixelsPerSecond starts at 0 and the marker sits at the left edge
+        /// until it is set.
         /// </summary>
         public static readonly DependencyProperty PixelsPerSecondProperty =
             DependencyProperty.Register("PixelsPerSecond", typeof (int), typeof (TimelineScrubber),
@@ -172,9 +172,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
 
             double currentPosition = ((CurrentMilliseconds) / 1000.0) * PixelsPerSecond;
 
-            // A zero or negative offset leaves the marker at its previous Left instead of moving
-            // it to the origin.
-            if (currentPosition <= 0)
+            // A negative offset leaves the marker at its previous Left instead of moving it.
+            if (currentPosition < 0)
             {
                 return;
             }
