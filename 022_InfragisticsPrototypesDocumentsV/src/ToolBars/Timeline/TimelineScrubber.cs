@@ -144,8 +144,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
             // For example, 1500 ms at 80 px/s gives 120 px.
             var left = (milliseconds / 1000.0) * PixelsPerSecond;
 
-            // A zero or negative offset leaves the marker where it already is.
-            if (left <= 0)
+            // A negative offset leaves the marker where it already is.
+            if (left < 0)
             {
                 return;
             }
