@@ -340,7 +340,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             }
             else if (e.Key == Key.Down)
             {
-                if (hasItems)
+                if (hasItems || (_itemsSource.Count > 0 && !SearchItemsPopup.IsOpen && string.IsNullOrEmpty(SearchBox.Text)))
                 {
                     // Down with an empty box and a closed popup opens the full, unfiltered list.
                     // This is the only way to browse every control without typing.
