@@ -1395,7 +1395,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             // The cell font size is validated by the same ValidFontSize check as the header font
             // size.
             AddMetadata(metadataService, Grid.FontSizeProperty, CellsCategory,
-                column: 0, row: 0, columnSpan: 2,
+                column: 2, row: 0, columnSpan: 2,
                 editorStyle: "FontSizeEditor",
                 validationFunction: ValidFontSize,
                 createEditor: () => new EditableComboBoxEditor(SR.CtxPanelFontSizeTooltip));
