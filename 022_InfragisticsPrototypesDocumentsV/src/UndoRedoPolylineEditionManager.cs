@@ -45,8 +45,10 @@ namespace Infragistics.Prototypes.Documents.Views {
             // If no adorner is active when the state is restored, nothing is selected and the
             // stored indices are ignored.
             if (_adornerProvider.ActiveAdorner != null) {
+                var first = true;
                 foreach (var index in state) {
-                    _adornerProvider.ActiveAdorner.SelectControlPoint(index, multiple: false);
+                    _adornerProvider.ActiveAdorner.SelectControlPoint(index, multiple: !first);
+                    first = false;
                 }
             }
         }
