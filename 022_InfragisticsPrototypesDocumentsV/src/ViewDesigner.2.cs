@@ -180,8 +180,12 @@ namespace Infragistics.Prototypes.Documents.Views
                     this.Loaded += this.ProcessOpenAfterLoaded;
                     return;
                 }
-                // Already in the tree, but the surface is not checked for initialization on this
-                // path.
+                // Already in the tree; the open still waits until the surface has initialized.
+                if (!this.Surface.IsInitialized)
+                {
+                    this.Surface.Initialized += this.ProcessOpenAfterInitialized;
+                    return;
+                }
                 _processOpen();
             }
         }
