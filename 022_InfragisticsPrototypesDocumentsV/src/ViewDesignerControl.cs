@@ -538,6 +538,7 @@ namespace Infragistics.Prototypes.Documents.Views
 				{
 					var top = this.Surface.Services.LayerServices.ModelViewToElementTransformation(this.Surface).TransformBounds(screenBounds);
 					this.UpdateScrollBar(top.Y, top.Height, this.Surface.Viewport.Height, this.VerticalScrollBar);
+					this._previousYScroll = this.VerticalScrollBar.Value;
 					this.UpdateScrollBar(top.X, top.Width, this.Surface.Viewport.Width, this.HorizontalScrollBar);
 				}
 			}
