@@ -79,7 +79,7 @@ namespace Infragistics.Prototypes.Extensions
 				// A new Binding is built because Source cannot be set next to RelativeSource or
 				// ElementName. Only the path, converter settings and StringFormat carry over, and
 				// Mode is always OneWay whatever the original used.
-				return new Binding( binding.Path.Path )
+				return new Binding( binding.Path != null ? binding.Path.Path : string.Empty )
 				{
 					Converter = binding.Converter,
 					ConverterCulture = binding.ConverterCulture,
