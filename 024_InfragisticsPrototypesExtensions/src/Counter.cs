@@ -65,7 +65,7 @@ namespace Infragistics.Prototypes.Extensions
             _count++;
             _total += value;
             double oldMean = _mean;
-            _mean = (float)_total / _count;
+            _mean = (double)_total / _count;
             // Accumulates the sum of squared deviations. Samples 2 then 4 give mean 3 and _sq 0 +
             // (4-2)*(4-3) = 2, so the variance is 2/2 = 1.
             _sq += (value - oldMean) * (value - _mean);
