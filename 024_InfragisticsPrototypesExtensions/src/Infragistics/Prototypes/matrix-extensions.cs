@@ -63,15 +63,15 @@ namespace Infragistics.Prototypes
             if (source.Height > target.Height)
             {
                 // get distance from center outwards
-                var distance = GetDistance(source.GetCenterPosition(), target.GetCenterPosition());
-                dY = -distance;
+                var distance = target.GetCenterPosition().Y - source.GetCenterPosition().Y;
+                dY = distance;
             }
 
             // more horizontal
             if (source.Width > target.Width)
             {
-                var distance = GetDistance(source.GetCenterPosition(), target.GetCenterPosition());
-                dX = -distance;
+                var distance = target.GetCenterPosition().X - source.GetCenterPosition().X;
+                dX = distance;
             }
 
             // if we haven't resolved the delta yet, do it the hard way
@@ -341,10 +341,10 @@ namespace Infragistics.Prototypes
                                 _writeLimit = _readOffset;
                             }
 
-                            // The read side reached its ceiling, so it wraps to 0. It may only
+                            // The read side reached the end of the buffer, so it wraps to 0. It may only
                             // refill up to _writeOffset, because bytes from there on are still
                             // waiting to be written.
-                            if (_readOffset == _readLimit)
+                            if (_readOffset == _buffer.Length)
                             {
                                 // full; start from begining
                                 _readOffset = 0;
@@ -431,6 +431,7 @@ namespace Infragistics.Prototypes
                         {
                             _writeOffset = 0;
                             _writeLimit = _readOffset;
+                            _readLimit = _buffer.Length;
                         }
 
                         // More data is waiting in the current range, so keep draining it.
@@ -460,7 +461,7 @@ namespace Infragistics.Prototypes
                             {
                                 Read();
                             }
-                            else
+                            else if (!_writing)
                             {
                                 done = true;
                             }
@@ -484,8 +485,8 @@ namespace Infragistics.Prototypes
             #region Done/Fail
 
             /// <summary>
-            /// Done and Fail share _done, so the task is completed only once. A second call throws
-            /// instead of calling SetResult or SetException twice.
+            /// Done and Fail share _done, so the task is completed only once. A second Done throws
+            /// and a second Fail is ignored, instead of calling SetResult or SetException twice.
             /// </summary>
             private void Done()
             {
@@ -510,7 +511,7 @@ namespace Infragistics.Prototypes
                 {
                     if (_done)
                     {
-                        throw new ArgumentException("Done already called");
+                        return;
                     }
 
                     _done = true;
