@@ -36,8 +36,8 @@ namespace Infragistics.Prototypes.Extensions
             // folder and is updated to the folder last selected in the dialog.
             IntPtr folderPtr = IntPtr.Zero;
             // SHGetPathFromIDList expects a buffer of MAX_PATH (260) characters, and this one
-            // holds only 256.
-            StringBuilder stringBuilder = new StringBuilder(256);
+            // holds 260.
+            StringBuilder stringBuilder = new StringBuilder(260);
 
             BROWSEINFO browseInfo = new BROWSEINFO();
             browseInfo.hwndOwner = parentHandle;
@@ -97,7 +97,7 @@ namespace Infragistics.Prototypes.Extensions
                     NativeMethods.SendMessage(hWnd, NativeConstants.BFFM_SETSELECTIONW, 1, InitialPath);
                     break;
                 case NativeConstants.BFFM_SELCHANGED:
-                    stringBuilder = new StringBuilder(256);
+                    stringBuilder = new StringBuilder(260);
                     if (NativeMethods.SHGetPathFromIDList(lp, stringBuilder))
                     {
                         if (_isInitialized)
