@@ -75,6 +75,10 @@ namespace Infragistics.Prototypes.Extensions
 				}
 
 				this._watermarkTextBlock = watermark;
+				if (watermark == null)
+				{
+					return;
+				}
 				_wasHitTesteable = _watermarkTextBlock.IsHitTestVisible;
 				_originalVisibility = _watermarkTextBlock.Visibility;
 
