@@ -28,7 +28,8 @@ namespace Infragistics.Prototypes.Extensions
             // constructor.
             var items = (List<T>)Items;
             items.AddRange(source);
-            items.Sort(0, items.Count, Comparer);
+            if (Comparer != null)
+                items.Sort(0, items.Count, Comparer);
         }
 
         public IComparer<T> Comparer
@@ -44,10 +45,13 @@ namespace Infragistics.Prototypes.Extensions
                 {
                     _comparer = value;
                 }
-                // Re-sorts in place without raising CollectionChanged, so bound views do not see
-                // the new order. This happens even when the same comparer is assigned again.
+                // Re-sorts in place and raises a Reset, so bound views see the new order. This
+                // happens even when the same comparer is assigned again.
                 if (value != null)
+                {
                     Sort();
+                    OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+                }
             }
         }
 
