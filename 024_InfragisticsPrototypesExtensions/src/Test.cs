@@ -99,6 +99,7 @@ namespace Infragistics.Prototypes.Extensions
                         {
                             throw new ArgumentException(EX.ItemOfPathWasNotFound(item, label));
                         }
+                        return null;
                     }
                 }
                 // A match of the wrong type gives null, which throws below when
