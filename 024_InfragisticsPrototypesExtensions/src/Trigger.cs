@@ -337,8 +337,8 @@ namespace Infragistics.Prototypes.Extensions
         }
 
         /// <summary>
-        /// ClearValue resets IsTriggerEnabled to true, so an unloaded trigger counts as enabled
-        /// until it is bound again.
+        /// ClearValue resets a bound IsTriggerEnabled to true, so such an unloaded trigger counts
+        /// as enabled until it is bound again.
         /// </summary>
         private void OnTargetUnload(object sender, EventArgs e)
         {
@@ -476,9 +476,9 @@ namespace Infragistics.Prototypes.Extensions
 
             public void Unbind()
             {
-                this.ClearValue(IsTriggerEnabledProperty);
-                this.ClearValue(CommandProperty);
-                this.ClearValue(CommandArgumentProperty);
+                if (this.IsTriggerEnabledBinding != null) this.ClearValue(IsTriggerEnabledProperty);
+                if (this.CommandBinding != null) this.ClearValue(CommandProperty);
+                if (this.CommandArgumentBinding != null) this.ClearValue(CommandArgumentProperty);
             }
 
             private void OnElementDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
