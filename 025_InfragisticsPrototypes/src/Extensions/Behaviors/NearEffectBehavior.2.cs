@@ -119,14 +119,16 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
 
             if (this._previousPosition != null)
             {
-                // Only Y is used, even for Horizontal orientation; moving down opens, moving up
+                // The axis follows Orientation; moving down or right opens, moving up or left
                 // closes. The first move after attach only records the position.
-                double diff = currentPosition.Y - this._previousPosition.Value.Y;
+                bool horizontal = this.Orientation == Orientation.Horizontal;
+                double current = horizontal ? currentPosition.X : currentPosition.Y;
+                double diff = current - (horizontal ? this._previousPosition.Value.X : this._previousPosition.Value.Y);
 
                 if (diff >= 0)
-                    this.UpdateOpening(currentPosition.Y);
+                    this.UpdateOpening(current);
                 else
-                    this.UpdateClosing(currentPosition.Y);
+                    this.UpdateClosing(current);
             }
 
             this._previousPosition = currentPosition;
