@@ -98,7 +98,9 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
             if (HasOverlay)
             {
                 // Puts the original content, the overlay's only child, back as the popup child.
-                this.AssociatedObject.Child = this._overlay.Children[0];
+                UIElement content = this._overlay.Children[0];
+                this._overlay.Children.Clear();
+                this.AssociatedObject.Child = content;
 
                 if (this._root != null)
                     this._root.SizeChanged -= this.ApplicationRootSizeChanged;
