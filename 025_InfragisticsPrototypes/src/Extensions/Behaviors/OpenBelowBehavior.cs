@@ -96,6 +96,8 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
         {
              FrameworkElement child = (FrameworkElement)base.AssociatedObject.Child;
              Point pop = child.TransformToVisual(Application.Current.RootVisual).Transform(new Point());
+             pop.X -= base.AssociatedObject.HorizontalOffset;
+             pop.Y -= base.AssociatedObject.VerticalOffset;
 
             double popX = 0;
 			// Starting at the element's height puts the popup just below it.
