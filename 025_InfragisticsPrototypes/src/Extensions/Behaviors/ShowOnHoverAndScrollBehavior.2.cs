@@ -66,6 +66,13 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
         private RepeatButton _smallDecrease, _smallIncrease;
 
         /// <summary>
+        /// Attached property registered once, only to get a change callback from the Maximum binding.
+        /// </summary>
+        private static readonly DependencyProperty MaximumListenerProperty = DependencyProperty.RegisterAttached(
+            "ListenAttachedMaximumProperty", typeof(double), typeof(ShowOnHoverAndScrollBehavior),
+            new PropertyMetadata(MaximumChanged));
+
+        /// <summary>
         /// Gets or sets the hide object.
         /// </summary>
         /// <value>The hide object.</value>
@@ -120,11 +127,9 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
             this.SetStoryboardsTarget();
 
             var maximumBinding = new Binding("Maximum") { Source = this.AssociatedObject };
-            // A fresh attached property is registered on every attach, only to get a change
+            // A shared attached property is used only to get a change
             // callback from the binding below.
-            var maximumPropertyListener = DependencyProperty.RegisterAttached(
-                "ListenAttachedMaximumProperty", typeof(double), typeof(ShowOnHoverAndScrollBehavior),
-                new PropertyMetadata(MaximumChanged));
+            var maximumPropertyListener = MaximumListenerProperty;
 
             // The Maximum property does not raise an event when changed, 
             // so we bind to it and listen for binding changes.
@@ -136,6 +141,9 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
         /// </summary>
         protected override void OnDetaching()
         {
+            this.AssociatedObject.ClearValue(MaximumListenerProperty);
+            this.AssociatedObject.ValueChanged -= AssociatedObjectValueChanged;
+            this.AssociatedObject.Loaded -= AssociatedObjectLoaded;
             this.AssociatedObject.MouseEnter -= new MouseEventHandler(AssociatedObjectMouseEnter);
             this.AssociatedObject.MouseLeave -= new MouseEventHandler(AssociatedObjectMouseLeave);
             this.AssociatedObject.LostMouseCapture -= new MouseEventHandler(AssociatedObjectLostMouseCapture);
@@ -150,11 +158,13 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
         /// </summary>
         private void SetStoryboardsTarget()
         {
-            this.AssociatedObject.Loaded += (sender, args) =>
-            {
-                this.SetTargetAction();
-            };
+            this.AssociatedObject.Loaded += AssociatedObjectLoaded;
 
+            this.SetTargetAction();
+        }
+
+        private void AssociatedObjectLoaded(object sender, RoutedEventArgs e)
+        {
             this.SetTargetAction();
         }
 
