@@ -121,6 +121,7 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
             this.AssociatedObject.LostMouseCapture -= this.AssociatedObjectLostMouseCapture;
             this.AssociatedObject.MouseLeave -= this.AssociatedObjectMouseLeave;
             this.AssociatedObject.RemoveHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(AssociatedObjectMouseLeftButtonDown));
+            this.AssociatedObject.ValueChanged -= AssociatedObjectValueChanged;
         }
 
         private void SetStoryboardsTarget()
