@@ -57,7 +57,7 @@ namespace Infragistics.Prototypes.Extensions
                 case TypeCode.Int32:
                 {
                     int v;
-                    if (int.TryParse(source, NumberStyles.None, info, out v))
+                    if (int.TryParse(source, NumberStyles.Integer, info, out v))
                     {
                         value = v;
                         return true;
@@ -67,7 +67,7 @@ namespace Infragistics.Prototypes.Extensions
                 case TypeCode.Int16:
                 {
                     short v;
-                    if (short.TryParse(source, NumberStyles.None, info, out v))
+                    if (short.TryParse(source, NumberStyles.Integer, info, out v))
                     {
                         value = v;
                         return true;
@@ -77,7 +77,7 @@ namespace Infragistics.Prototypes.Extensions
                 case TypeCode.Int64:
                 {
                     long v;
-                    if (long.TryParse(source, NumberStyles.None, info, out v))
+                    if (long.TryParse(source, NumberStyles.Integer, info, out v))
                     {
                         value = v;
                         return true;
