@@ -157,11 +157,17 @@ namespace Infragistics.Prototypes.Extensions
 		public object Then { get; set; }
 		public object Else { get; set; }
 
+		private bool _branchesAdded;
+
 		public override object ProvideValue(IServiceProvider serviceProvider)
 		{
-			this.Operands.Add(Condition);
-			this.Operands.Add(Then);
-			this.Operands.Add(Else);
+			if (!_branchesAdded)
+			{
+				this.Operands.Add(Condition);
+				this.Operands.Add(Then);
+				this.Operands.Add(Else);
+				_branchesAdded = true;
+			}
 			return base.ProvideValue(serviceProvider);
 		}
 	}
