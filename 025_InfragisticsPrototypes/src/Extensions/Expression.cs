@@ -386,7 +386,7 @@ namespace Infragistics.Prototypes.Extensions
             {
                 newValue.Loaded += OnTargetLoaded;
                 newValue.Unloaded += OnTargetUnloaded;
-                if (!HasVisualTreeDependencies)
+                if (!HasVisualTreeDependencies && newValue != this)
                     Bind();
             }
         }
