@@ -28,7 +28,7 @@ namespace Infragistics.Prototypes.Extensions
         /// Identifies the Duration DependencyProperty, used to set the transition length.
         /// </summary>
         public static readonly DependencyProperty DurationProperty =
-            DependencyProperty.Register("Duration", typeof(Duration), typeof(FlipAction), new PropertyMetadata(null));
+            DependencyProperty.Register("Duration", typeof(Duration), typeof(FlipAction), new PropertyMetadata(new Duration(TimeSpan.Zero)));
 
         /// <summary>
         /// Identifies the Rotation DependencyProperty, used to specify the rotation direction.
