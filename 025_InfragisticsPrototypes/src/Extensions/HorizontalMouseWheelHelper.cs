@@ -107,6 +107,7 @@ namespace Infragistics.Prototypes.Extensions
 			}
 
 			// set the handler, so we can unregister from the proper event
+			element.RemoveHandler( UIElement.MouseWheelEvent, new MouseWheelEventHandler( OnMouseWheel ) );
 			element.AddHandler( UIElement.MouseWheelEvent, new MouseWheelEventHandler( OnMouseWheel ), handledEventToo );
 
 			// 3. Add this to the HelperData event invocation list
@@ -129,12 +130,11 @@ namespace Infragistics.Prototypes.Extensions
 
 				// Delegates to the same static method compare equal, so a new wrapper matches the
 				// one added at registration.
-				element.RemoveHandler( UIElement.MouseWheelEvent, new MouseWheelEventHandler( OnMouseWheel ) );
-
 				// The attached data is cleared only when no delegate remains, so a later
 				// registration starts from fresh data.
 				if ( !helperData.HasHandlers )
 				{
+					element.RemoveHandler( UIElement.MouseWheelEvent, new MouseWheelEventHandler( OnMouseWheel ) );
 					element.SetValue( _HorizontalMouseWheelHelperDataProperty, null );
 				}
 			}
@@ -181,7 +181,6 @@ namespace Infragistics.Prototypes.Extensions
 				}
 
 				_helpers.Add( new HelperEntry( handler, helper ) );
-				MouseWheel += handler;
 			}
 
 			/// <summary>
@@ -190,8 +189,6 @@ namespace Infragistics.Prototypes.Extensions
 			/// </summary>
 			public void TryRemoveHelper(FrameworkElement element, EventHandler<MouseWheelEventArgs> handler)
 			{
-				MouseWheel -= handler;
-
 				if (_helpers == null)
 				{
 					return;
@@ -295,7 +292,12 @@ namespace Infragistics.Prototypes.Extensions
 				if ( helperData != null )
 				{
 					// send local notice
-					helperData.Raise( element, new MouseWheelEventArgs( e.Delta, e.GetPosition(element) ) );
+					MouseWheelEventArgs wheelArgs = new MouseWheelEventArgs( e.Delta, e.GetPosition(element) );
+					helperData.Raise( element, wheelArgs );
+					if ( wheelArgs.Handled )
+					{
+						e.Handled = true;
+					}
 				}
 			}
 
