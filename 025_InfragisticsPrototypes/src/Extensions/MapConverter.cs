@@ -44,7 +44,7 @@ namespace Infragistics.Prototypes.Extensions
             }
 
             object mapped;
-            if (Map.TryGetValue(key, out mapped))
+            if (key != null && Map.TryGetValue(key, out mapped))
             {
                 return mapped;
             }
