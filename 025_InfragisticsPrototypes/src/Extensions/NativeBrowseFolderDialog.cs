@@ -41,12 +41,12 @@ namespace Infragistics.Prototypes.Extensions
 		{
 			StringBuilder dir = new StringBuilder(256);
 
-			// The initial path is passed in pszDisplayName. The dialog is actually pointed at that
-			// folder by BFFM_SETSELECTIONW in the callback.
+			// pszDisplayName receives the chosen display name, so it needs a MAX_PATH sized buffer.
+			// The dialog is pointed at the initial folder by BFFM_SETSELECTIONW in the callback.
 			BROWSEINFO better = new BROWSEINFO();
 			better.hwndOwner = parentHandle;
 			better.pidlRoot = System.IntPtr.Zero;
-			better.pszDisplayName = InitialPath;
+			better.pszDisplayName = new string('\0', 260);
 			better.lpszTitle = Title;
 			better.ulFlags = NativeConstants.BIF_NEWDIALOGSTYLE;
 			better.lParam = System.IntPtr.Zero;
