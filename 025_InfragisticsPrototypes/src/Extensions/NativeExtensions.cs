@@ -167,7 +167,7 @@ namespace Infragistics.Prototypes.Extensions
 
         public static string ReadRegistryClassesRootKey(string key, string name)
         {
-            return TryHtmlPageInvoke("ReadRegistryClassesRootKey", key, name).ToString();
+            return Convert.ToString(TryHtmlPageInvoke("ReadRegistryClassesRootKey", key, name));
         }
 
 
