@@ -49,6 +49,11 @@ namespace Infragistics.Prototypes.Extensions
                 }
 
                 _watermarkTextBlock = watermark;
+                if (_watermarkTextBlock == null)
+                {
+                    return;
+                }
+
                 _wasHitTesteable = _watermarkTextBlock.IsHitTestVisible;
                 _originalVisibility = _watermarkTextBlock.Visibility;
                 // The watermark stops taking input so clicks pass through to whatever lies under
