@@ -205,7 +205,10 @@ namespace Infragistics.Prototypes.Extensions
             // returns error code
             var result = TryHtmlPageInvoke("ShowPreviewWindow", width, height, title, projectRootPath, screenName, state);
 
-            if (result == null || (result is int && ((int)result) != 0))
+            double code;
+            if (result == null || (result is int && ((int)result) != 0)
+                || (result is double && ((double)result) != 0)
+                || (result is string && (!double.TryParse((string)result, out code) || code != 0)))
             {
                 throw new NativeMethodException("ShowPreviewWindow", result);
             }                        
@@ -254,6 +257,11 @@ namespace Infragistics.Prototypes.Extensions
             try
             {
                 var ret = TryHtmlPageInvoke("Ping", url) as string;
+
+                if (ret == null)
+                {
+                    return -1;
+                }
 
                 if (!string.IsNullOrEmpty(ret))
                 {
