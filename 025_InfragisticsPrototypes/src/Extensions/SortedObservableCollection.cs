@@ -41,8 +41,9 @@ namespace Infragistics.Prototypes.Extensions
       var list = (List<T>)this.Items;
       list.AddRange(source);
       // Passing the Comparer property rather than the field gives the same result. A null comparer
-      // uses the default ordering for T.
-      list.Sort(0, list.Count, this.Comparer);
+      // leaves the items in insertion order.
+      if (this.Comparer != null)
+        list.Sort(0, list.Count, this.Comparer);
     }
 
     /// <summary>
@@ -58,10 +59,13 @@ namespace Infragistics.Prototypes.Extensions
           _comparer = value;
         }
 
-        // Assigning any non-null comparer, even the same one, re-sorts. The sort raises no change
-        // event, so bound views are not refreshed.
+        // Assigning any non-null comparer, even the same one, re-sorts, followed by a Reset
+        // notification so bound views are refreshed.
         if (value != null)
+        {
           Sort();
+          this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
       }
     }
     /// <summary>
