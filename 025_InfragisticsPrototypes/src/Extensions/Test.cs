@@ -143,12 +143,12 @@ namespace Infragistics.Prototypes.Extensions
 
 					if (root == null)
 					{
-                        // When not throwing, root becomes null and the next segment dereferences
-                        // it.
+                        // When not throwing, the search stops and null is returned.
                         if (throwExceptionIfNotFound)
                         {
                             throw new ArgumentException(EX.ItemOfPathWasNotFound(item, label));
                         }
+                        break;
                     }
                 }
 
