@@ -20,6 +20,7 @@ namespace Infragistics.Prototypes.Extensions
 		private readonly SynchronizationContext _context;
         private bool _completed;
         private Action _timeoutAction;
+        private readonly object _syncRoot = new object();
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="TimedWebClient"/> class.
@@ -54,8 +55,11 @@ namespace Infragistics.Prototypes.Extensions
 		/// <param name="timeoutAction">The timeout action.</param>
 		public void OpenReadAsync(int timeOut, Uri uri, Action timeoutAction)
 		{
-			_completed = false;
-			_timeoutAction = timeoutAction;
+			lock (_syncRoot)
+			{
+				_completed = false;
+				_timeoutAction = timeoutAction;
+			}
 			_webClient.OpenReadAsync(uri);
             
 			// A one-shot timer. Calling this again on the same instance restarts it and replaces
@@ -74,8 +78,11 @@ namespace Infragistics.Prototypes.Extensions
 			// _completed flag covers the rest.
 			_dispatcherTimer.Change(Timeout.Infinite, Timeout.Infinite);
 
-			_timeoutAction = null;
-			_completed = true;
+			lock (_syncRoot)
+			{
+				_timeoutAction = null;
+				_completed = true;
+			}
 
             //dispatch the event to the creating context when there is one.
 			if (_context != null)
@@ -106,14 +113,21 @@ namespace Infragistics.Prototypes.Extensions
         private void DoTimeout()
         {
             // Skips the cancel and the action if the read has already completed.
-            if (!_completed)
+            Action action;
+            lock (_syncRoot)
             {
+                if (_completed)
+                    return;
+
+                action = _timeoutAction;
+                _timeoutAction = null;
+
                 //stops any async activities currently running
                 _webClient.CancelAsync();
-
-                if (_timeoutAction != null)
-                    _timeoutAction();
             }
+
+            if (action != null)
+                action();
         }
 
 		/// <summary>
