@@ -122,9 +122,9 @@ namespace Infragistics.Prototypes.Extensions
 				}
 				else
 				{
-					// A non-Binding value must unbox to bool; a null or any other type throws
-					// here.
-					_bindingTarget.IsTriggerEnabled = (bool)value;
+					// A non-Binding value must be a bool or a string that parses as one; a null or
+					// any other type throws here.
+					_bindingTarget.IsTriggerEnabled = value is string ? bool.Parse((string)value) : (bool)value;
 				}
 			}
 		}
@@ -444,9 +444,8 @@ namespace Infragistics.Prototypes.Extensions
 			if (_bindingTarget != null)
 			{
 				_bindingTarget.IsTriggerEnabledChanged -= this.OnIsTriggerEnabledChanged;
-				// Unbind clears every property back to its default, so enabled returns to true and
-				// the command to null. A literal command or argument set in XAML is lost as well
-				// and is not restored by the next Bind.
+				// Unbind clears each bound property back to its default. Literal values set in
+				// XAML are kept for the next load.
 				_bindingTarget.Unbind();
 			}
 		}
@@ -664,9 +663,20 @@ namespace Infragistics.Prototypes.Extensions
 			/// </summary>
 			public void Unbind()
 			{
-				ClearValue(IsTriggerEnabledProperty);
-				ClearValue(CommandProperty);
-				ClearValue(CommandArgumentProperty);
+				if (IsTriggerEnabledBinding != null)
+				{
+					ClearValue(IsTriggerEnabledProperty);
+				}
+
+				if (CommandBinding != null)
+				{
+					ClearValue(CommandProperty);
+				}
+
+				if (CommandArgumentBinding != null)
+				{
+					ClearValue(CommandArgumentProperty);
+				}
 			}
 
 			/// <summary>
