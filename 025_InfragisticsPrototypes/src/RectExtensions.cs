@@ -30,18 +30,18 @@ namespace Infragistics.Prototypes
 
             double deltaX = 0, deltaY = 0;
 
-            // A rect taller than the target cannot fit, so the vertical shift becomes the negated
-            // distance between the two centres.
+            // A rect taller than the target cannot fit, so the vertical shift becomes the vertical
+            // offset between the two centres.
             if (source.Height > target.Height)
             {
-                var distance = source.GetCenterPosition().GetDistance(target.GetCenterPosition());
-                deltaY = -distance;
+                var distance = source.GetCenterPosition().GetDelta(target.GetCenterPosition());
+                deltaY = distance.Y;
             }
 
             if (source.Width > target.Width)
             {
-                var distance = source.GetCenterPosition().GetDistance(target.GetCenterPosition());
-                deltaX = -distance;
+                var distance = source.GetCenterPosition().GetDelta(target.GetCenterPosition());
+                deltaX = distance.X;
             }
 
             // The edge adjustment runs only when no shift was set above; bottom overflow is
