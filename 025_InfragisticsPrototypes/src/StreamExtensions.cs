@@ -115,7 +115,7 @@ namespace Infragistics.Prototypes
                             if (_writeLimit < _readOffset)
                                 _writeLimit = _readOffset;
 
-                            if (_readOffset == _readLimit)
+                            if (_readOffset == _buffer.Length)
                             {
                                 // Once the read side reaches its limit it wraps to the start, and
                                 // it may only refill up to where the writer has drained.
@@ -181,6 +181,7 @@ namespace Infragistics.Prototypes
                         {
                             _writeOffset = 0;
                             _writeLimit = _readOffset;
+                            _readLimit = _buffer.Length;
                         }
 
                         if (_writeOffset < _writeLimit)
@@ -196,10 +197,10 @@ namespace Infragistics.Prototypes
                         if (!_reading)
                         {
                             // A finished write restarts an idle reader. When input has already
-                            // ended and no read is pending, the copy is complete.
+                            // ended and no read or write is pending, the copy is complete.
                             if (!_readingDone)
                                 Read();
-                            else
+                            else if (!_writing)
                                 complete = true;
                         }
                     }
@@ -225,9 +226,16 @@ namespace Infragistics.Prototypes
                     _done = true;
                 }
 
-                // A Flush exception here escapes to the callback thread and leaves the task
-                // uncompleted.
-                _outputStream.Flush();
+                // A Flush exception here completes the task with that exception.
+                try
+                {
+                    _outputStream.Flush();
+                }
+                catch (Exception ex)
+                {
+                    _result.SetException(ex);
+                    return;
+                }
                 _result.SetResult(null);
             }
 
