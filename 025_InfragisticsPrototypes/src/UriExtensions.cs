@@ -174,8 +174,8 @@ namespace Infragistics.Prototypes
 					// only q[1] is kept.
 					if (q.Length > 1)
 					{
-						// Keys are not unescaped, and a repeated key makes Add throw.
-						dict.Add(q[0], Uri.UnescapeDataString(q[1]));
+						// Keys are not unescaped, and for a repeated key the last value is kept.
+						dict[q[0]] = Uri.UnescapeDataString(q[1]);
 					}
 				}
 			}
