@@ -453,8 +453,8 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
                 // The deltas accumulate, so nested groups place their children at the sum of all
                 // enclosing origins. For example, a group at 10,20 inside a group at 100,50 gives
                 // its children an offset of 110,70.
-                int groupX = Convert.ToInt32(control.Attribute("x").Value, CultureInfo.InvariantCulture) + deltaX;
-                int groupY = Convert.ToInt32(control.Attribute("y").Value, CultureInfo.InvariantCulture) + deltaY;
+                int groupX = (int)Convert.ToDouble(control.Attribute("x").Value, CultureInfo.InvariantCulture) + deltaX;
+                int groupY = (int)Convert.ToDouble(control.Attribute("y").Value, CultureInfo.InvariantCulture) + deltaY;
                 foreach (var child in groupChildren)
                 {
                     // An exception from any child propagates out of this loop, so the remaining
