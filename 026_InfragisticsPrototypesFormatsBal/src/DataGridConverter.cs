@@ -73,7 +73,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         private void SetColumnAlignment(GridColumn column, string columnProperty)
         {
             // Only the final character counts, so "50R" gives "r".
-            var alignment = columnProperty.Substring(columnProperty.Length - 1).ToLowerInvariant();
+            var alignment = columnProperty.Length == 0 ? string.Empty : columnProperty.Substring(columnProperty.Length - 1).ToLowerInvariant();
             var horizontalAlignment = GetAlignment(alignment);
             if (!horizontalAlignment.HasValue)
             {
