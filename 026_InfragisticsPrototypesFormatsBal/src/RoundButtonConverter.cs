@@ -114,7 +114,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
                     // top edge.
                     top = (int)((_shapeBounds.Height - Math.Max(textSize.Height, iconHeight))/2);
 
-                    left = GetLeftMargin((int)(textSize.Width - iconWidth - textMargin));
+                    left = GetLeftMargin((int)(textSize.Width + iconWidth + textMargin));
                     // The label starts just to the right of the icon. Without an icon, iconWidth
                     // and textMargin are 0 and the label starts at left.
                     label.SetBounds(Bounds.CreateAutoSize(left + iconWidth, top, 0, 0));
