@@ -97,7 +97,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
             var firstControl = ids[0];
             var controlToOverride = group.Element("groupChildrenDescriptors").Elements("control").FirstOrDefault(d => d.Attribute("controlID").Value == firstControl);
 
-            if (ids.Length != 1)
+            if (ids.Length != 1 && controlToOverride != null)
             {
                 return FindControlToOverride(controlToOverride, string.Join(":", ids.Skip(1)));
             }
