@@ -59,6 +59,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
             Stack<DataCollection<TreeItem>> treeItemsStack = new Stack<DataCollection<TreeItem>>();
             TreeItem parentTreeItem = null;
             treeItemsStack.Push(_tree.Items);
+            Stack<int> parentIndentStack = new Stack<int>();
             int currentIndentLevel = 0;
 
             // Each line yields indent level (the symbol's position), icon symbol and text.
@@ -84,10 +85,17 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
                 if (currentIndentLevel < treeItem.Item1)
                 {
                     if (parentTreeItem != null)
+                    {
                         treeItemsStack.Push(parentTreeItem.Children);
+                        parentIndentStack.Push(currentIndentLevel);
+                    }
                 }
                 else if (currentIndentLevel > treeItem.Item1)
-                    treeItemsStack.Pop();
+                    while (parentIndentStack.Count > 0 && parentIndentStack.Peek() >= treeItem.Item1)
+                    {
+                        parentIndentStack.Pop();
+                        treeItemsStack.Pop();
+                    }
 
                 treeItemsStack.Peek().Add(catalogTreeItem);
 
