@@ -85,7 +85,7 @@ namespace Infragistics.Prototypes.Model.Flows
 		public IEnumerable<Step> GetAllNextSteps()
 		{
 			return
-				this.Connectors.Where(c => c.Source == this && c.Bidirectional == false).Select(c => c.Target)
+				this.Connectors.Where(c => c.Source == this).Select(c => c.Target)
 					.Union(
 						this.Connectors.Where(c => c.Target == this && c.Bidirectional == true).Select(c => c.Source));
 		}
