@@ -162,15 +162,19 @@ namespace Infragistics.Prototypes.Model
 			{
 				action(item, actionResult =>
 				{
-					// The counter is not synchronized, so callbacks arriving concurrently on
-					// several threads can miscount and the result callback may fire twice or
-					// never.
-					count++;
-					if (!actionResult.Succeeded)
-						failedResults.Add(actionResult);
+					// The counter and list are updated under a lock, so callbacks arriving
+					// concurrently on several threads fire the result callback exactly once.
+					bool done;
+					lock (failedResults)
+					{
+						count++;
+						if (!actionResult.Succeeded)
+							failedResults.Add(actionResult);
+						done = count == items.Length;
+					}
 
 					// If any action never calls back, the result callback is never invoked.
-					if (count == items.Length)
+					if (done)
 					{
 						if (failedResults.Count > 0)
 							resultCallback.Error(failedResults[0]);
@@ -201,11 +205,16 @@ namespace Infragistics.Prototypes.Model
 			{
 				action(item, actionResult =>
 				{
-					count++;
-					if (!actionResult.Succeeded)
-						failedResults.Add(actionResult);
+					bool done;
+					lock (failedResults)
+					{
+						count++;
+						if (!actionResult.Succeeded)
+							failedResults.Add(actionResult);
+						done = count == items.Length;
+					}
 
-					if (count == items.Length)
+					if (done)
 					{
 						if (failedResults.Count > 0)
 							resultCallback.Error(failedResults[0]);
