@@ -177,7 +177,8 @@ namespace Infragistics.Prototypes.Model.Design
       {
          if ( TextProperty != null )
          {
-            return TextProperty.GetValue( obj ).ToString();
+            var value = TextProperty.GetValue( obj );
+            return value != null ? value.ToString() : string.Empty;
          }
 
          return string.Empty;
