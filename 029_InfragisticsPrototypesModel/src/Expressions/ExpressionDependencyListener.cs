@@ -371,7 +371,7 @@ namespace Infragistics.Prototypes.Model.Expressions
                 depHandlerCount.References++;
                 if (depHandlerCount.Add(calculatedProperty))
                 {
-                    this.ReferenceChildren(model, depHandlerCount);
+                    this.ReferenceChildren(model, new ModelCalculatedProperties(0, calculatedProperty));
                 }
             }
         }
@@ -401,12 +401,20 @@ namespace Infragistics.Prototypes.Model.Expressions
             {
                 if (collection != null)
                 {
-                    for (int i = 0; i < collection.Count; i++)
+                    for (int k = 0; k < calculatedProperties.Count; k++)
                     {
-                        var child = collection[i] as DataObject;
-                        if (child != null)
+                        if (calculatedProperties[k].Dependencies == null)
                         {
-                            this.Dereference(child);
+                            continue;
+                        }
+
+                        for (int i = 0; i < collection.Count; i++)
+                        {
+                            var child = collection[i] as DataObject;
+                            if (child != null)
+                            {
+                                this.Dereference(child);
+                            }
                         }
                     }
                 }
