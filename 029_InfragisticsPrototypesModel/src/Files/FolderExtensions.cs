@@ -310,17 +310,17 @@ namespace Infragistics.Prototypes.Model.Files
             }
 
             // 2. Get the first folder in the remaining path, if any
-            Folder result = targetFolder.GetFolder(firstSegment);
+            Folder result = targetFolder.Files.OfType<Folder>().FirstOrDefault(x => x.NameWithoutExtension.ToLower(CultureInfo.CurrentCulture) == firstSegment.ToLower(CultureInfo.CurrentCulture));
             if (result == null)
             {
-                // An existing folder with this name anywhere in the subtree is reused, since
-                // GetFolder searches recursively. A new folder is created only when none exists.
+                // An existing direct child folder with this name is reused. A new folder is
+                // created only when none exists.
                 result = new Folder() { Name = firstSegment };
                 targetFolder.Files.Add(result);
             }
 
             //recurse to the next level
-            return result.CreateFolder(relativeFolder.Replace(firstSegment, string.Empty));
+            return result.CreateFolder(relativeFolder.Substring(relativeFolder.IndexOf(firstSegment, StringComparison.Ordinal) + firstSegment.Length));
         }
 
         /// <summary>
