@@ -156,6 +156,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 							}
 							else
 							{
+								op.StartTimeMilliseconds = keyFrame.Start;
 								op.Duration = keyFrame.Duration;
 							}
 						}
