@@ -352,7 +352,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
             if (isCurrentContext == true && context.InTransaction == false
                 && this.IsPanelChanged == false && this.NewIndex == this.OldIndex)
             {
-                this.ViewTarget.SetBounds(this.ViewTarget.GetBounds().MoveTo(this.NewBounds.Location));
+                if (this.NewBounds != null)
+                    this.ViewTarget.SetBounds(this.ViewTarget.GetBounds().MoveTo(this.NewBounds.Location));
                 return true;
             }
 
@@ -370,7 +371,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
                         {
                             if (isCurrentContext == true && this.IsPanelChanged == false && this.NewIndex == this.OldIndex)
                             {
-                                this.ViewTarget.SetBounds(this.ViewTarget.GetBounds().MoveTo(this.NewBounds.Location));
+                                if (this.NewBounds != null)
+                                    this.ViewTarget.SetBounds(this.ViewTarget.GetBounds().MoveTo(this.NewBounds.Location));
                             }
                             else if (context.WasAddedInCurrentContext(this.NewScenePanel.OwnerObject))
                             {
@@ -400,7 +402,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
                                 MergeOperations.SwapDown(context, newAdd, operations, idxOfAddParentOperation);
 
                                 //Now move our view control.
-                                this.ViewTarget.SetBounds(this.ViewTarget.GetBounds().MoveTo(this.NewBounds.Location));
+                                if (this.NewBounds != null)
+                                    this.ViewTarget.SetBounds(this.ViewTarget.GetBounds().MoveTo(this.NewBounds.Location));
 
                                 //Now insert
                                 newAdd.ViewCollection.Insert(newAdd.Index, newAdd.ViewItem);
@@ -491,7 +494,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
                             else
                                 if (siblingMove.IsPanelChanged == false
                                     && siblingMove.OldIndex == siblingMove.NewIndex
-                                    && this.NewBounds.Location == siblingMove.OldBounds.Location)
+                                    && this.NewBounds != null && this.NewBounds.Location == siblingMove.OldBounds.Location)
                                 context.RemoveOperation(siblingMove);
                             else
                             {
@@ -519,7 +522,8 @@ namespace Infragistics.Prototypes.Model.Views.Interactions.Operations
                 this.OldViewCollection.RemoveAt(oldViewIndex);
 
                 //Now move the view control to its new bounds.
-                this.ViewTarget.SetBounds(this.ViewTarget.GetBounds().MoveTo(this.NewBounds.Location));
+                if (this.NewBounds != null)
+                    this.ViewTarget.SetBounds(this.ViewTarget.GetBounds().MoveTo(this.NewBounds.Location));
 
                 AddOperation undo = new AddOperation(context, this.OldSceneCollection, this.OldViewCollection, this.SceneTarget, this.ViewTarget, oldViewIndex, oldBeforeSceneControl);
                 MergeOperations.SwapUp(context, undo, operations, 0);
