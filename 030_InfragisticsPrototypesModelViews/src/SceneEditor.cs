@@ -248,7 +248,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         public static SceneEditor Create(DataDocument viewDocument, Func<ViewHost> viewHostFactory)
         {
             var document = viewDocument.RootObject.SupportsTransactions() ? viewDocument.RootObject.GetTransactionManager() : DocumentTransactionManager.ManageDocument(viewDocument, true);
-            var editor = new SceneEditor(viewDocument, document, null, new SceneGraph(viewDocument), null);
+            var editor = new SceneEditor(viewDocument, document, null, new SceneGraph(viewDocument), viewHostFactory);
             editor.Bind();
 
             return editor;
@@ -765,6 +765,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 {
                     Id = writer.GetId(s.Id, true),
                     Created = DateTime.UtcNow,
+                    BasedOn = s.BasedOn,
                     ParentScene = s.ParentScene // this is set outside of the loop
                 });
             }
@@ -1906,11 +1907,12 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                         // outer walk.
                         do
                         {
-                            count++;
+                            op = enumerator.Current;
                             if (op.Definition.KeyFrame != CurrentScene.KeyFrames[0])
                             {
                                 break;
                             }
+                            count++;
                         } while (enumerator.MoveNext());
 
                         break;
