@@ -52,7 +52,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 				// An earlier RemoveScene call with child deletion may already have detached this
 				// scene.
 				if (scene.OwnerView != null)
-					editor.RemoveScene(scene, true);
+					editor.RemoveScene(scene, deleteChildScenes);
 			}
 		}
 
