@@ -933,9 +933,9 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             var ownerInstance = GetKeyFrameInstance(owner, throwExceptionIfNotFound: true);
 
             KeyFrameInstance ownedBy;
-            // The recorded owner is kept when it is the same step or its scene is an ancestor of
+            // The recorded owner is kept when it is the same step or its scene is a descendant of
             // the new owner's scene; any other new owner replaces it.
-            if (_ownerByObject.TryGetValue(element, out ownedBy) && (ownedBy == ownerInstance || ownedBy.Scene.IsAncestorOf(ownerInstance.Scene)))
+            if (_ownerByObject.TryGetValue(element, out ownedBy) && (ownedBy == ownerInstance || ownerInstance.Scene.IsAncestorOf(ownedBy.Scene)))
                 return;
 
             _ownerByObject[element] = ownerInstance;
