@@ -954,7 +954,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 			{
 				SceneInstance target = removedTransition.Target;				
 				// Root scenes have no parent to preserve, so their last next edge is just removed.
-				if(!target.Scene.IsRootScene)
+				if(!target.Scene.IsRootScene && target.Parent != null)
 				{
 					// see if the transition creating the parent relationship is the last one
 					if (target.Parent.GetTransitionsTo(target).All(t => object.ReferenceEquals(t, removedTransition)))
