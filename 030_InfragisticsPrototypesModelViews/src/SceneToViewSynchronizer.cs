@@ -242,6 +242,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 			}
 
 			this._trackerBySharedControl.Clear();
+			this._dirtyTrackers.Clear();
 		}
 
 		/// <summary>
@@ -267,6 +268,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 			}
 
 			this._trackerBySharedControl.Clear();
+			this._dirtyTrackers.Clear();
 		}
 
 		/// <summary>
