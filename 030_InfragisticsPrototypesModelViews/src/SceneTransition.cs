@@ -237,22 +237,22 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         /// <summary>
         /// Gets a reader-friendly string for the trigger/event action of this transition
         /// </summary>
-        public string InteractionPresentForm { get { return this.IsDisconnected ? string.Empty : this.DataEvent.GetPresentForm(this.CurrentDevice, this.SourceScene.Title); } }
+        public string InteractionPresentForm { get { return this.IsDisconnected || this.DataEvent == null ? string.Empty : this.DataEvent.GetPresentForm(this.CurrentDevice, this.SourceScene.Title); } }
 
         /// <summary>
         /// Gets a reader friendly string for the trigger/event action (including trigger object name) of this transition
         /// </summary>
-        public string InteractionPresentFormOnTrigger { get { return this.IsDisconnected ? string.Empty : this.DataEvent.GetPresentFormOnTrigger(this.CurrentDevice, this.SourceScene.Title, ViewElementModel.ControlLabel.Get(this.TriggerObject)); } }
+        public string InteractionPresentFormOnTrigger { get { return this.IsDisconnected || this.DataEvent == null ? string.Empty : this.DataEvent.GetPresentFormOnTrigger(this.CurrentDevice, this.SourceScene.Title, ViewElementModel.ControlLabel.Get(this.TriggerObject)); } }
 
         /// <summary>
         /// Gets a past tense verb representing the trigger/event action of this transition.
         /// </summary>
-        public string InteractionPastForm { get { return this.IsDisconnected ? string.Empty : this.DataEvent.GetPastForm(this.CurrentDevice, this.SourceScene.Title); } }
+        public string InteractionPastForm { get { return this.IsDisconnected || this.DataEvent == null ? string.Empty : this.DataEvent.GetPastForm(this.CurrentDevice, this.SourceScene.Title); } }
 
         /// <summary>
         /// Gets a past-tense verb representing the trigger/event action including trigger object name) of this transition
         /// </summary>
-        public string InteractionPastFormOnTrigger { get { return this.IsDisconnected ? string.Empty : this.DataEvent.GetPastFormOnTrigger(this.CurrentDevice, this.SourceScene.Title, ViewElementModel.ControlLabel.Get(this.TriggerObject)); } }
+        public string InteractionPastFormOnTrigger { get { return this.IsDisconnected || this.DataEvent == null ? string.Empty : this.DataEvent.GetPastFormOnTrigger(this.CurrentDevice, this.SourceScene.Title, ViewElementModel.ControlLabel.Get(this.TriggerObject)); } }
 
         /// <summary>
         /// Gets the event that we are transitioning on
