@@ -273,7 +273,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
 				// The operation's own root takes precedence; explicitRoot is used only when the
 				// operation has none.
-				var root = operation.BindScopeRoot ?? explicitRoot.BindScopeRoot;
+				var root = operation.BindScopeRoot ?? (explicitRoot != null ? explicitRoot.BindScopeRoot : _currentRoot);
 
 				var itemAsObject = add.Item as DataObject;
 				if (itemAsObject != null)
