@@ -540,6 +540,7 @@ namespace Infragistics.Prototypes.Documents.Views
 					this.UpdateScrollBar(top.Y, top.Height, this.Surface.Viewport.Height, this.VerticalScrollBar);
 					this._previousYScroll = this.VerticalScrollBar.Value;
 					this.UpdateScrollBar(top.X, top.Width, this.Surface.Viewport.Width, this.HorizontalScrollBar);
+					this._previousXScroll = this.HorizontalScrollBar.Value;
 				}
 			}
 			catch (ArgumentException)
