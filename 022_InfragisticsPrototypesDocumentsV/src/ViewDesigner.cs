@@ -157,6 +157,10 @@ namespace Infragistics.Prototypes.Documents.Views
                 {
                     this.Loaded += this.ProcessOpenAfterLoaded;
                 }
+                else if (!Surface.IsInitialized)
+                {
+                    Surface.Initialized += this.ProcessOpenAfterInitialized;
+                }
                 else
                 {
                     _processOpen();
