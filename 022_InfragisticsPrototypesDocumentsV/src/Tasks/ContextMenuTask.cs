@@ -148,7 +148,7 @@ namespace Infragistics.Prototypes.Documents.Views.Tasks
         private void EditedStateChanged(object sender, SceneEditorEventArgs e)
         {
             // Any change in edited state closes the menu.
-            this._contextualPropertyEditor.Dismiss(false);
+            this.PropertyEditor.Dismiss(false);
         }
 
         private void DisplayContextMenu(Point position, IMultiActionAdorner<InteractiveOperation> adorner)
