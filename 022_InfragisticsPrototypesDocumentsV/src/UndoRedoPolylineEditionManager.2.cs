@@ -43,11 +43,13 @@ namespace Infragistics.Prototypes.Documents.Views
             // Without an active adorner, restoring does nothing.
             if ( null != this._adornerProvider.ActiveAdorner )
             {                
+                var first = true;
                 foreach ( var value in state )
                 {
-                    // Each saved index is passed with false as the second argument; the -1 marker
-                    // is passed through like any other value.
-                    this._adornerProvider.ActiveAdorner.SelectControlPoint( value, false );
+                    // The first saved index replaces the selection and the others are added to it;
+                    // the -1 marker is passed through like any other value.
+                    this._adornerProvider.ActiveAdorner.SelectControlPoint( value, !first );
+                    first = false;
                 }
             }
         }
