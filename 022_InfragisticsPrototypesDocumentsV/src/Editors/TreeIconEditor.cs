@@ -348,8 +348,8 @@ namespace Infragistics.Prototypes.Documents.Views.Editors {
 				this.BrowseButtonCaptionTooltip = SR.CtxPanelListDefaultIconPickTooltip;
 
 				this.SelectedIcon.CatalogId = _currentlyEditingTree.ItemsIcon.CatalogId;
-				// An empty or null catalog id gives no path data.
-				this.SelectedIcon.PathData = !String.IsNullOrEmpty(this.SelectedIcon.CatalogId) ? IconCatalog.GetDictionaryInstance()[this.SelectedIcon.CatalogId].Path : null;
+				// An empty or null catalog id, or one not in the catalog, gives no path data.
+				this.SelectedIcon.PathData = !String.IsNullOrEmpty(this.SelectedIcon.CatalogId) && IconCatalog.GetDictionaryInstance().ContainsKey(this.SelectedIcon.CatalogId) ? IconCatalog.GetDictionaryInstance()[this.SelectedIcon.CatalogId].Path : null;
 			}
 
 			// This final pass overrides the no icon button's visibility from the branches above:
