@@ -243,7 +243,7 @@ namespace Infragistics.Prototypes.Documents.Views.Editors {
 				// Without its own icon, the item shows the tree's ItemsIcon, or nothing if the
 				// tree has none.
 				this.SelectedIcon.CatalogId = (_currentlyEditingTree.ItemsIcon != null) ? _currentlyEditingTree.ItemsIcon.CatalogId : null;
-				this.SelectedIcon.PathData = !String.IsNullOrEmpty(this.SelectedIcon.CatalogId) ? IconCatalog.GetDictionaryInstance()[this.SelectedIcon.CatalogId].Path : null;
+				this.SelectedIcon.PathData = !String.IsNullOrEmpty(this.SelectedIcon.CatalogId) && IconCatalog.GetDictionaryInstance().ContainsKey(this.SelectedIcon.CatalogId) ? IconCatalog.GetDictionaryInstance()[this.SelectedIcon.CatalogId].Path : null;
 
 			} else {
 				this.NoIconButton.Visibility = System.Windows.Visibility.Visible;
@@ -255,7 +255,7 @@ namespace Infragistics.Prototypes.Documents.Views.Editors {
 				this.BrowseButtonCaptionTooltip = SR.CtxPanelListPickIconTooltip;
 
 				this.SelectedIcon.CatalogId = _currentlyEditingItem.Icon.CatalogId;
-				this.SelectedIcon.PathData = !String.IsNullOrEmpty(this.SelectedIcon.CatalogId) ? IconCatalog.GetDictionaryInstance()[this.SelectedIcon.CatalogId].Path : null;
+				this.SelectedIcon.PathData = !String.IsNullOrEmpty(this.SelectedIcon.CatalogId) && IconCatalog.GetDictionaryInstance().ContainsKey(this.SelectedIcon.CatalogId) ? IconCatalog.GetDictionaryInstance()[this.SelectedIcon.CatalogId].Path : null;
 			}
 
 			// This final pass overrides the no icon button's visibility from the branches above.
