@@ -205,7 +205,7 @@ namespace Infragistics.Prototypes.Documents.Views.Editors
                 this.BrowseButtonCaptionTooltip = SR.CtxPanelListPickIconTooltip;
 
                 this.SelectedIcon.CatalogId = _currentlyEditingTree.ItemsIcon != null ? _currentlyEditingTree.ItemsIcon.CatalogId : null;
-                this.SelectedIcon.PathData = string.IsNullOrEmpty(SelectedIcon.CatalogId) ? null : IconCatalog.GetDictionaryInstance()[this.SelectedIcon.CatalogId].Path;
+                this.SelectedIcon.PathData = string.IsNullOrEmpty(SelectedIcon.CatalogId) || !IconCatalog.GetDictionaryInstance().ContainsKey(this.SelectedIcon.CatalogId) ? null : IconCatalog.GetDictionaryInstance()[this.SelectedIcon.CatalogId].Path;
             }
             else
             {
@@ -220,7 +220,7 @@ namespace Infragistics.Prototypes.Documents.Views.Editors
                 this.BrowseButtonCaptionTooltip = SR.CtxPanelListPickIconTooltip;
 
                 this.SelectedIcon.CatalogId = _currentlyEditingItem.Icon.CatalogId;
-                this.SelectedIcon.PathData = string.IsNullOrEmpty(SelectedIcon.CatalogId) ? null : IconCatalog.GetDictionaryInstance()[this.SelectedIcon.CatalogId].Path;
+                this.SelectedIcon.PathData = string.IsNullOrEmpty(SelectedIcon.CatalogId) || !IconCatalog.GetDictionaryInstance().ContainsKey(this.SelectedIcon.CatalogId) ? null : IconCatalog.GetDictionaryInstance()[this.SelectedIcon.CatalogId].Path;
             }
 
             // When no glyph path resolves, the No Icon button is hidden as well, overriding the
