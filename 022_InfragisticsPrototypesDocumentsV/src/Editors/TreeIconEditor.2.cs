@@ -341,6 +341,7 @@ namespace Infragistics.Prototypes.Documents.Views.Editors
         private void IconPropertyChanged(object sender, DataPropertyChangedEventArgs e)
         {
             UpdateVisualState();
+            UpdateValue();
         }
     }
 }
