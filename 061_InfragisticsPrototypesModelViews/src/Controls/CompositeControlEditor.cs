@@ -219,8 +219,13 @@ namespace Infragistics.Prototypes.Model.Views.Controls {
 			var part = (DataObject)sender;
 			if (!String.IsNullOrEmpty(e.OldValue.ToString()) && _compositeControlElements.ContainsKey(e.OldValue.ToString())) {
                  _compositeControlElements[e.OldValue.ToString()].Remove(part as Control);
+				if (_compositeControlElements[e.OldValue.ToString()].Count == 0) {
+					_compositeControlElements.Remove(e.OldValue.ToString());
+				}
 			}
-            ProcessNewCompositeControlPart(part, e.NewValue.ToString());
+			if (!String.IsNullOrEmpty(e.NewValue.ToString())) {
+				ProcessNewCompositeControlPart(part, e.NewValue.ToString());
+			}
 		}
 
 		/// <summary>
