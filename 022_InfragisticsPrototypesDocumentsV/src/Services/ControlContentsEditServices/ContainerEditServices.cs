@@ -297,8 +297,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
 						// Argument order is deliberate: the frame the user left goes in as the
 						// entry's original key frame, and the owner frame goes in as its edit-at
 						// frame. A pop switches back only while the edit-at frame is still
-						// current. With no switch, both key frames are null, so a pop never
-						// changes frames.
+						// current. With no switch, the entry takes over the original key frame
+						// of a popped entry edited at the same frame, and that pop stays put.
 						EditContainerPath(containers, changedFromKeyFrame, originalKeyFrame, editSource);
 					}
 				}
@@ -349,6 +349,12 @@ namespace Infragistics.Prototypes.Documents.Views.Services.ControlContentsEditSe
 				// last.
 				for (var i = currentContainers.Length - 1; i >= sharedChildrenIndex; --i)
 				{
+					if (originalKeyFrame == null && editAtKeyFrame != null && sharedChildrenIndex < containers.Length
+						&& currentContainers[i].OriginalKeyFrame != null && currentContainers[i].EditAtKeyFrame == editAtKeyFrame)
+					{
+						originalKeyFrame = currentContainers[i].OriginalKeyFrame;
+						_rootContainers[i] = new ContainerEntry(currentContainers[i].Container, null, null);
+					}
 					PopRootContainer(currentContainers[i], actionSource, false);
 				}
 
