@@ -183,7 +183,8 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         {
             SceneTransition transition = e.Transition;
             var triggerObject = GetTriggerObject(transition);
-            TransitionRemoved(triggerObject);
+            if (triggerObject != null && !_services.SceneEditorServices.GetActiveTransitions(triggerObject).Any())
+                TransitionRemoved(triggerObject);
         }
 
         private void TransitionRemoved(DataObject triggerObject)
