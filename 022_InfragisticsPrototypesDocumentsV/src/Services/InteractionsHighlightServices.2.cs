@@ -221,7 +221,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
 		private void TransitionRemoved(DataObject triggerObject)
 		{
-			if (_isHighlightAll && triggerObject != null)
+			if (_isHighlightAll && triggerObject != null && !_services.SceneEditorServices.GetActiveTransitions((ViewElement)triggerObject).Any())
 			{
 				_policy.Deactivate(triggerObject);
 			}
