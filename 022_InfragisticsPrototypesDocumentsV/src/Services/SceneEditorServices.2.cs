@@ -1764,8 +1764,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
 									// If the creator produced no transition from the current scene
 									// for this event, the method returns null, and the edit step
-									// after the transaction would then fail on it when
-									// editTargetScene is true.
+									// after the transaction is skipped.
 									if ( newTransition == null )
 									{
 										return null;
@@ -1791,7 +1790,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 
 			// Targets that are not scenes are opened only after the transaction has committed,
 			// through EditTransition, which may navigate to another screen or open a URL.
-			if ( editTargetScene && !newOrUpdatedTransition.IsToScene )
+			if ( editTargetScene && newOrUpdatedTransition != null && !newOrUpdatedTransition.IsToScene )
 			{
 				EditTransition( newOrUpdatedTransition );
 			}
