@@ -198,11 +198,13 @@ namespace Infragistics.Prototypes.Model.Views
             while (controls.Count > 0)
             {
                 Control commonParent = null;
+                var parentChosen = false;
                 for (int i = 0; i < controls.Count; i++)
                 {
-                    if (commonParent == null)
+                    if (!parentChosen)
                     {
                         commonParent = controls[i].ParentControl;
+                        parentChosen = true;
                     }
 
                     if (controls[i].ParentControl == commonParent)
