@@ -588,7 +588,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 					{
 						bool visible = element.IsVisible;
 						SetVisible(node, visible);
-						SetAncestorInvisibleForDescendants(node, visible);
+						SetAncestorInvisibleForDescendants(node, visible && !GetAncestorInvisible(node));
 						if (!visible)
 						{
 							// Hiding a node also drops it and its control descendants from the
@@ -600,7 +600,7 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 					{
 						bool locked = IsLocked(element);
 						SetLocked((DependencyObject)node, locked);
-						SetAncestorLockedForDescendants(node, locked);
+						SetAncestorLockedForDescendants(node, locked || GetAncestorLocked(node));
 						if (locked)
 						{
 							RemoveFromSelection(node);
