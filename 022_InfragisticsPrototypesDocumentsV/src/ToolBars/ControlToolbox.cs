@@ -178,6 +178,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             {
                 _services.InteractiveOperationsServices.Unregister(this);
                 _services.View.Device.PropertyChanged -= DevicePropertyChanged;
+                _services.UndoRedoServices.Ended -= OnTransactionEnded;
                 this._services = null;
             }
             this._surfaceOverlay = null;
