@@ -420,6 +420,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             {
                 _firstInsertedItem = false;
                 _services.UndoRedoServices.Ended -= OnTransactionEnded;
+                _registeredToTransactionEnded = false;
             }
         }
 
