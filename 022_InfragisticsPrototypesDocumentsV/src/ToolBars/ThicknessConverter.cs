@@ -8,7 +8,7 @@ using System.Globalization;
 namespace Infragistics.Prototypes.Documents.Views.ToolBars
 {
     /// <summary>
-    /// Converts margin text in the current culture into a Thickness. It accepts "l,t,r,b", "h,v" or
+    /// Converts margin text in the invariant culture into a Thickness. It accepts "l,t,r,b", "h,v" or
     /// a single uniform value.
     /// </summary>
     public class ThicknessConverter : TypeConverter
@@ -34,15 +34,15 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             {
                 if (!String.IsNullOrEmpty(text))
                 {
-                    // The list separator is a comma. In cultures whose decimal mark is also a
-                    // comma, "1,5" splits into two values.
+                    // The list separator is a comma, and numbers are parsed with the invariant
+                    // culture, so "1,5" is always two values and "1.5" one and a half.
                     string[] array = text.Split(',');
                     if (array.Length == 4)
                     {
-                        double left = Double.Parse(array[0], CultureInfo.CurrentCulture);
-                        double top = Double.Parse(array[1], CultureInfo.CurrentCulture);
-                        double right = Double.Parse(array[2], CultureInfo.CurrentCulture);
-                        double bottom = Double.Parse(array[3], CultureInfo.CurrentCulture);
+                        double left = Double.Parse(array[0], CultureInfo.InvariantCulture);
+                        double top = Double.Parse(array[1], CultureInfo.InvariantCulture);
+                        double right = Double.Parse(array[2], CultureInfo.InvariantCulture);
+                        double bottom = Double.Parse(array[3], CultureInfo.InvariantCulture);
 
                         // A negative side is rejected with a FormatException, and so is any part
                         // that fails to parse.
@@ -53,8 +53,8 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                     }
                     else if (array.Length == 2)
                     {
-                        double horizontal = Double.Parse(array[0], CultureInfo.CurrentCulture);
-                        double vertical = Double.Parse(array[1], CultureInfo.CurrentCulture);
+                        double horizontal = Double.Parse(array[0], CultureInfo.InvariantCulture);
+                        double vertical = Double.Parse(array[1], CultureInfo.InvariantCulture);
 
                         if (horizontal >= 0.0 && vertical >= 0.0)
                             return new Thickness(horizontal, vertical, horizontal, vertical);
@@ -63,7 +63,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                     }
                     else if (array.Length == 1)
                     {
-                        double uniform = Double.Parse(array[0], CultureInfo.CurrentCulture);
+                        double uniform = Double.Parse(array[0], CultureInfo.InvariantCulture);
                        
                         if (uniform >= 0.0)
                             return new Thickness(uniform, uniform, uniform, uniform);
@@ -97,12 +97,12 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
                 // back as a uniform thickness.
                 if ((rectangle.Bottom == rectangle.Left) && (rectangle.Bottom == rectangle.Right) && (rectangle.Bottom == rectangle.Top))
 
-                    return rectangle.Bottom.ToString(CultureInfo.CurrentCulture);
+                    return rectangle.Bottom.ToString(CultureInfo.InvariantCulture);
 
                 // The two-value form "h,v" round-trips through the parser above.
                 if ((rectangle.Left == rectangle.Right) && (rectangle.Bottom == rectangle.Top))
 
-                    return rectangle.Left + "," + rectangle.Bottom;
+                    return rectangle.Left.ToString(CultureInfo.InvariantCulture) + "," + rectangle.Bottom.ToString(CultureInfo.InvariantCulture);
 
                 return value.ToString();
             }
