@@ -39,7 +39,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 			metadataService.AddConverter(typeof(ButtonBarItem), new ButtonBarItemConverter());
 
 			metadataService.AddConverter(typeof(Thickness), new ThicknessConverter());
-			metadataService.AddConverter(typeof(Thickness), new DataConverter<Thickness>());
 			// From here on, plain values and enums use the generic DataConverter<T>. Only fonts,
 			// orientation and scroll settings at the end get dedicated converters.
 			metadataService.AddConverter(typeof(CornerRadius), new DataConverter<CornerRadius>());
