@@ -661,8 +661,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
         private void LayersPanelKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Delete)
+            if (e.Key == Key.Delete && this._services != null)
             {
+                e.Handled = true;
                 // Deleting runs in one transaction, so it is undone as one step, and queued node
                 // removals are applied when it ends.
                 ViewDesignerServices.ExecuteInsideTransaction("Delete", () =>
