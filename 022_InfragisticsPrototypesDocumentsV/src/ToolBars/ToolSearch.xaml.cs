@@ -384,7 +384,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
                 case Key.Down:
                     {
-                        if (hasItems)
+                        if (hasItems || (_itemsSource.Count > 0 && !SearchItemsPopup.IsOpen && string.IsNullOrEmpty(SearchBox.Text)))
                         {
                             // Down in an empty, closed box opens the full unfiltered list instead
                             // of moving the highlight.
