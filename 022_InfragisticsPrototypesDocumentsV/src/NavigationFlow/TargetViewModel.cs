@@ -4,6 +4,7 @@ using Infragistics.Prototypes.Extensions;
 using Infragistics.Prototypes.Model.Views.Interactions;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 
@@ -269,11 +270,11 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
 
             var myAncestor = new HashSet<TargetViewModel>(number);
             // When the target is one of this node's ancestors, the path is built from the target's
-            // side instead.
+            // side instead, then reversed to run from this node.
             if (myAncestor.Contains(toViewModel))
             {
                 var fromAncestor = toViewModel.GetPath(this);
-                return fromAncestor;
+                return fromAncestor.Reverse();
             }
 
             var path = new List<TargetViewModel>();
