@@ -237,6 +237,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ElementsAndLayers
 
         private void ExpandItemOnMouseOverWhileDraggingTimerTick(object sender, EventArgs e)
         {
+            ((DispatcherTimer)sender).Stop();
             LayersPanel.SetIsExpanded(ItemContext, true);
         }
 
