@@ -22,6 +22,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 
         private const int TextMaxCharacters = 20;
         private DataProperty _textProperty;
+        private bool _isLoaded;
 
         public ControlNameDisplay()
         {
@@ -50,7 +51,18 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 
         private static void OnControlChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
-            ((ControlNameDisplay)sender).UpdateControl();
+            var display = (ControlNameDisplay)sender;
+            if (e.OldValue != null)
+            {
+                ((DataObject)e.OldValue).PropertyChanged -= display.ControlPropertyChanged;
+            }
+
+            if (display._isLoaded && e.NewValue != null)
+            {
+                ((DataObject)e.NewValue).PropertyChanged += display.ControlPropertyChanged;
+            }
+
+            display.UpdateControl();
         }
 
         private static string TrimControlText(string controlText)
@@ -81,6 +93,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 
         private void ControlNameDisplayUnloaded(object sender, RoutedEventArgs e)
         {
+            _isLoaded = false;
             if (Control == null)
             {
                 return;
@@ -91,6 +104,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 
         private void ControlNameDisplayLoaded(object sender, RoutedEventArgs e)
         {
+            _isLoaded = true;
             // Refreshes before subscribing so the name is current even when Control was set while
             // the control was unloaded.
             UpdateName();
@@ -115,8 +129,12 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.ControlNames
 
         private DataProperty GetTextProperty()
         {
-            // Casts Control to DataObject without a null check, so this assumes Control is set
-            // whenever it changes.
+            // A cleared Control has no text property.
+            if (Control == null)
+            {
+                return null;
+            }
+
             DesignMetadata designMetadata = ((DataObject)Control).GetDataType().GetMetadata<DesignMetadata>(true);
             if (designMetadata != null && designMetadata.TextProperty != null)
             {
