@@ -860,6 +860,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
                 if (!selected.Contains(clickedItem) || this.FlowListBox.SelectedItem == null)
                 {
                     this.FlowListBox.SelectedItem = clickedItem;
+                    this._selectedItems.Clear();
+                    if (this.SelectionMode != FlowSelectionMode.Single)
+                    {
+                        this._selectedItems.Add(clickedItem);
+                    }
                 }
 
                 XamContextMenu contextMenu = sender as XamContextMenu;
