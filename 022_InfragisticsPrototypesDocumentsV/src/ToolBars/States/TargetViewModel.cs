@@ -638,7 +638,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 				results.Add(parent);
 				parent = parent.Parent;
 			}
-			results.Add(this);
+			results.Insert(0, this);
 			results.Reverse();
 			return results;
 		}
