@@ -123,6 +123,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline {
 				// held, the interval stays active for the next multi-interval adjustment.
 				var mouseUpOrRelease = Observable.
 					Merge(mouseUp, lostMouseCapture).
+					Take(1).
 					Select(evt => {
 						var isShiftPressed = Keyboard.Modifiers.HasFlag(ModifierKeys.Shift) ||
 																 Keyboard.Modifiers.HasFlag(ModifierKeys.Control);
