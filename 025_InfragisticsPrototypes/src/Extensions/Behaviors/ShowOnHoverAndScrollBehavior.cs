@@ -49,6 +49,8 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
             typeof(ShowOnHoverAndScrollBehavior),
             null);
 
+        private static readonly DependencyProperty ListenAttachedMaximumProperty = DependencyProperty.RegisterAttached("ListenAttachedMaximumProperty", typeof(double), typeof(ShowOnHoverAndScrollBehavior), new PropertyMetadata(MaximumChanged));
+
         /// <summary>
         /// Set on a left press and cleared on capture loss. While set, hover and leave start no
         /// animations.
@@ -109,9 +111,7 @@ namespace Infragistics.Prototypes.Extensions.Behaviors
             // attached property whose callback is MaximumChanged.
             var bindingSource = new Binding("Maximum");
             bindingSource.Source = this.AssociatedObject;
-            var propertyToBind = DependencyProperty.RegisterAttached("ListenAttachedMaximumProperty", typeof(double), typeof(ShowOnHoverAndScrollBehavior), new PropertyMetadata(MaximumChanged));
-
-            this.AssociatedObject.SetBinding(propertyToBind, bindingSource);
+            this.AssociatedObject.SetBinding(ListenAttachedMaximumProperty, bindingSource);
         }
 
         protected override void OnDetaching()
