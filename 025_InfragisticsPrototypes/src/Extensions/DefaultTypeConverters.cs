@@ -36,7 +36,7 @@ namespace Infragistics.Prototypes.Extensions
                     byte byteResult;
                     // NumberStyles.None allows digits only: no sign, whitespace, thousands
                     // separator, decimal point or exponent. So "-5" and " 5" fail for every
-                    // numeric type, and "300" fails for byte by overflow.
+                    // numeric type but int, short and long, and "300" fails for byte by overflow.
                     if (byte.TryParse(source, System.Globalization.NumberStyles.None, info, out byteResult))
                     {
                         value = byteResult;
@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.Extensions
                     return false;
                 case TypeCode.Int32:
                     int intResult;
-                    if (int.TryParse(source, System.Globalization.NumberStyles.None, info, out intResult))
+                    if (int.TryParse(source, System.Globalization.NumberStyles.Integer, info, out intResult))
                     {
                         value = intResult;
                         return true;
@@ -53,7 +53,7 @@ namespace Infragistics.Prototypes.Extensions
                     return false;
                 case TypeCode.Int16:
                     short shortResult;
-                    if (short.TryParse(source, System.Globalization.NumberStyles.None, info, out shortResult))
+                    if (short.TryParse(source, System.Globalization.NumberStyles.Integer, info, out shortResult))
                     {
                         value = shortResult;
                         return true;
@@ -61,7 +61,7 @@ namespace Infragistics.Prototypes.Extensions
                     return false;
                 case TypeCode.Int64:
                     long longResult;
-                    if (long.TryParse(source, System.Globalization.NumberStyles.None, info, out longResult))
+                    if (long.TryParse(source, System.Globalization.NumberStyles.Integer, info, out longResult))
                     {
                         value = longResult;
                         return true;
