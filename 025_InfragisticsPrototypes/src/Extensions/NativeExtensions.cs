@@ -189,9 +189,12 @@ namespace Infragistics.Prototypes.Extensions
         public static void ShowPreviewWindow(int width, int height, string title, string projectRootPath, string screenName, string state)
         {
             var retVal = TryHtmlPageInvoke("ShowPreviewWindow", width, height, title, projectRootPath, screenName, state);
-            // A null result means there was no host or the call failed. An int result other than 0
-            // is an error code. Any other non-null result counts as success.
-            if (retVal == null || (retVal is int && (int)retVal != 0))
+            // A null result means there was no host or the call failed. A result other than 0,
+            // which arrives as an int, a double or a string, is an error code.
+            double code;
+            if (retVal == null || (retVal is int && (int)retVal != 0)
+                || (retVal is double && (double)retVal != 0)
+                || (retVal is string && (!double.TryParse((string)retVal, out code) || code != 0)))
                 throw new NativeMethodException("ShowPreviewWindow", retVal);
         }
 
