@@ -181,8 +181,7 @@ namespace Infragistics.Prototypes.Extensions
 
         public static string ReadRegistryClassesRootKey(string key, string name)
         {           
-            // Throws NullReferenceException when the invoke fails, since null has no ToString.
-            return TryHtmlPageInvoke("ReadRegistryClassesRootKey", key, name).ToString();           
+            return Convert.ToString(TryHtmlPageInvoke("ReadRegistryClassesRootKey", key, name));           
         }
 
 
