@@ -156,7 +156,7 @@ namespace Infragistics.Prototypes.CEF
 
                     if (data.Length > 1)
                     {
-                        results.Add(data[0], Uri.UnescapeDataString(data[1]));
+                        results[data[0]] = Uri.UnescapeDataString(data[1]);
                     }
                 }
             }
