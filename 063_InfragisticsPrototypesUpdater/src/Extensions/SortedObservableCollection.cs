@@ -25,6 +25,7 @@ namespace Infragistics.Prototypes.Updater.Extensions
                 if (value != null)
                 {
                     Sort();
+                    OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
                 }
             }
         }
