@@ -37,9 +37,9 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
             if (lastLine.StartsWith("{", comparison) && lastLine.EndsWith("}", comparison))
             {
                 rows = rows.Take(rows.Count() - 1);
+                SetColumnProperties(grid, lastLine);
             }
             AddRows(grid, rows);
-            SetColumnProperties(grid, lastLine);
         }
 
         private void SetColumnProperties(Grid grid, string lastLine)
@@ -71,7 +71,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
             // Only the last character counts, e.g. "40R" gives "r" and so Right. An unrecognised
             // letter falls back to the control-wide "align" value, and if that also fails the
             // column is left unchanged.
-            var alignment = columnProperty.Substring(columnProperty.Length - 1).ToLowerInvariant();
+            var alignment = columnProperty.Length == 0 ? string.Empty : columnProperty.Substring(columnProperty.Length - 1).ToLowerInvariant();
             var horizontalAlignment = GetAlignment(alignment);
             if (!horizontalAlignment.HasValue)
             {
