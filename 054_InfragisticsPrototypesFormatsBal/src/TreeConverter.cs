@@ -61,6 +61,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
       var stack = new Stack<DataCollection<TreeItem>>();
       TreeItem treeItem = null;
       stack.Push(this._tree.Items);
+      var parentLevels = new Stack<int>();
 
       var current = 0;
 
@@ -82,17 +83,23 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         }
 
         // Any deeper marker column nests one level under the previous item, and a shallower column
-        // pops exactly one level. With no previous item the entry stays at the root.
+        // pops every level whose parent sits at that column or deeper. With no previous item the
+        // entry stays at the root.
         if (current < xx.Item1)
         {
           if (treeItem != null)
           {
             stack.Push(treeItem.Children);
+            parentLevels.Push(current);
           }
         }
         else if (current > xx.Item1)
         {
-          stack.Pop();
+          while (parentLevels.Count > 0 && parentLevels.Peek() >= xx.Item1)
+          {
+            parentLevels.Pop();
+            stack.Pop();
+          }
         }
         stack.Peek().Add(item);
         treeItem = item;
