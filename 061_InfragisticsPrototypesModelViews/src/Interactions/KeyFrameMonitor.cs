@@ -196,6 +196,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                             }
                             else
                             {
+                                operation.StartTimeMilliseconds = keyFrame.Start;
                                 operation.Duration = keyFrame.Duration;
                             }
                         }
