@@ -299,6 +299,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             }
 
             _trackerBySharedControl.Clear();
+            _dirtyTrackers.Clear();
         }
 
         internal void Rollback()
@@ -321,6 +322,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             }
 
             _trackerBySharedControl.Clear();
+            _dirtyTrackers.Clear();
         }
 
         internal void FlushCurrentChanges()
