@@ -268,25 +268,25 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 		{
 			get 
 			{ 
-				return IsDisconnected ? string.Empty : DataEvent.GetPresentForm(CurrentDevice, SourceScene.Title);
+				return IsDisconnected || DataEvent == null ? string.Empty : DataEvent.GetPresentForm(CurrentDevice, SourceScene.Title);
 			}
 		}
 		public String InteractionPresentFormOnTrigger
 		{
-			get { return IsDisconnected ? String.Empty : DataEvent.GetPresentFormOnTrigger(CurrentDevice, SourceScene.Title, ViewElementModel.ControlLabel.Get(TriggerObject)); }
+			get { return IsDisconnected || DataEvent == null ? String.Empty : DataEvent.GetPresentFormOnTrigger(CurrentDevice, SourceScene.Title, ViewElementModel.ControlLabel.Get(TriggerObject)); }
 		}
 		public String InteractionPastForm
 		{
 			get 
 			{ 
-				return IsDisconnected ? string.Empty : DataEvent.GetPastForm(CurrentDevice, SourceScene.Title) ;
+				return IsDisconnected || DataEvent == null ? string.Empty : DataEvent.GetPastForm(CurrentDevice, SourceScene.Title) ;
 			}
 		}
 		public String InteractionPastFormOnTrigger
 		{
 			get 
 			{ 
-				return IsDisconnected ? string.Empty : DataEvent.GetPastFormOnTrigger(CurrentDevice, SourceScene.Title, ViewElementModel.ControlLabel.Get(TriggerObject));
+				return IsDisconnected || DataEvent == null ? string.Empty : DataEvent.GetPastFormOnTrigger(CurrentDevice, SourceScene.Title, ViewElementModel.ControlLabel.Get(TriggerObject));
 			}
 		}
 
