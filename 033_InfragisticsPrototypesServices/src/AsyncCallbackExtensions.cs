@@ -219,14 +219,14 @@ namespace Infragistics.Prototypes.Services
 			for ( int i = 0; i < items.Length; i++ )
 				action( items[i], re = actionResult =>
 				{
-					// The counter is not synchronized, so the action's callbacks must not run
-					// concurrently on different threads.
-					count++;
+					// The counter and the list are updated atomically, so the action's callbacks may
+					// run concurrently on different threads.
 					if ( !actionResult.Succeeded )
-						failedResults.Add( actionResult );
+						lock ( failedResults )
+							failedResults.Add( actionResult );
 					// Completion waits for every callback. If an action never calls back, the
 					// result callback never fires; if one calls back twice, the count is off.
-					if ( count == items.Length )
+					if ( System.Threading.Interlocked.Increment( ref count ) == items.Length )
 					{
 						// Only the first recorded failure is reported; the others are discarded.
 						if ( failedResults.Count > 0 )
@@ -256,10 +256,10 @@ namespace Infragistics.Prototypes.Services
 			for ( int i = 0; i < items.Length; i++ )
 				action( items[i], re = actionResult =>
 				{
-					count++;
 					if ( !actionResult.Succeeded )
-						failedResults.Add( actionResult );
-					if ( count == items.Length )
+						lock ( failedResults )
+							failedResults.Add( actionResult );
+					if ( System.Threading.Interlocked.Increment( ref count ) == items.Length )
 					{
 						if ( failedResults.Count > 0 )
 							resultCallback.Error(failedResults[0]);
