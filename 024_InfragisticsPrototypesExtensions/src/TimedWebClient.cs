@@ -24,6 +24,7 @@ namespace Infragistics.Prototypes.Extensions
 
         private bool _completed;
         private Action _timeoutAction;
+        private readonly object _syncRoot = new object();
 
         public TimedWebClient()
         {
@@ -61,8 +62,11 @@ namespace Infragistics.Prototypes.Extensions
 
         public void OpenReadAsync(int timeOut, Uri uri, Action timeoutAction)
         {
-            _completed = false;
-            _timeoutAction = timeoutAction;
+            lock (_syncRoot)
+            {
+                _completed = false;
+                _timeoutAction = timeoutAction;
+            }
 
             _webClient.OpenReadAsync(uri);
             // One-shot, because the period is Infinite.
@@ -73,10 +77,13 @@ namespace Infragistics.Prototypes.Extensions
         {
             // Disarms the timer first, so no new timeout fires for a finished request.
             _dispatcherTimer.Change(Timeout.Infinite, Timeout.Infinite);
-            _timeoutAction = null;
             // Set before posting, so a timeout already queued on the context sees it and does
             // nothing.
-            _completed = true;
+            lock (_syncRoot)
+            {
+                _timeoutAction = null;
+                _completed = true;
+            }
 
             if (_context != null)
                 _context.Post(s => NotifyOpenReadCompleted(sender, e), null);
@@ -100,14 +107,19 @@ namespace Infragistics.Prototypes.Extensions
 
         private void DoTimeout()
         {
-            if (!_completed)
+            Action action;
+            lock (_syncRoot)
             {
+                if (_completed)
+                    return;
+                action = _timeoutAction;
+                _timeoutAction = null;
                 // CancelAsync makes OpenReadCompleted arrive later with Cancelled set.
                 _webClient.CancelAsync();
-                if (_timeoutAction != null)
-                {
-                    _timeoutAction(); // dispatch on the UI thread
-                }
+            }
+            if (action != null)
+            {
+                action(); // dispatch on the UI thread
             }
         }
 
