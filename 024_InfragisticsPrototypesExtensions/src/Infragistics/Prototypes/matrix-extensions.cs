@@ -500,7 +500,15 @@ namespace Infragistics.Prototypes
                     _done = true;
                 }
 
-                _outputStream.Flush();
+                try
+                {
+                    _outputStream.Flush();
+                }
+                catch (Exception ex)
+                {
+                    _result.SetException(ex);
+                    return;
+                }
 
                 _result.SetResult(null);
             }
