@@ -219,8 +219,8 @@ namespace Infragistics.Prototypes
             {
                 lock (_sync)
                 {
-                    // _done guards against completing twice. A second Done or Fail throws instead
-                    // of setting the task again.
+                    // _done guards against completing twice. A second Done throws and a second Fail is ignored
+                    // instead of setting the task again.
                     if (_done)
                         throw new ArgumentException("Done already called");
                     _done = true;
@@ -245,7 +245,7 @@ namespace Infragistics.Prototypes
                 lock (_sync)
                 {
                     if (_done)
-                        throw new ArgumentException("Done already called");
+                        return;
                     _done = true;
                     // _failure makes later callbacks return without touching the buffer.
                     _failure = e;
