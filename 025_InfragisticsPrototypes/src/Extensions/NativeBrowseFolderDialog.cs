@@ -39,7 +39,7 @@ namespace Infragistics.Prototypes.Extensions
 		[AllowReversePInvokeCalls]
 		public string SelectFolder(System.IntPtr parentHandle)
 		{
-			StringBuilder dir = new StringBuilder(256);
+			StringBuilder dir = new StringBuilder(260);
 
 			// pszDisplayName receives the chosen display name, so it needs a MAX_PATH sized buffer.
 			// The dialog is pointed at the initial folder by BFFM_SETSELECTIONW in the callback.
@@ -91,7 +91,7 @@ namespace Infragistics.Prototypes.Extensions
 					break;
 
 				case NativeConstants.BFFM_SELCHANGED:
-					StringBuilder path = new StringBuilder(256);
+					StringBuilder path = new StringBuilder(260);
 					if (NativeMethods.SHGetPathFromIDList(lp, path))
 					{
 						// Selection changes that arrive before initialization do not overwrite
