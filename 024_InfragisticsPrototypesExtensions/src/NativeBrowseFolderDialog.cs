@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.Extensions
             //Root stays empty - starting node of the browse dialog must remain desktop
             browseInfo.pidlRoot = IntPtr.Zero;
 
-            browseInfo.pszDisplayName = InitialPath; //optional
+            browseInfo.pszDisplayName = new string('\0', 260); // receives the display name
             browseInfo.lpszTitle = Title; //optional
             // 0x40 is BIF_NEWDIALOGSTYLE, the resizable layout, which requires OLE to be
             // initialized on the calling thread.
