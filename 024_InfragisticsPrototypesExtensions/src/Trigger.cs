@@ -37,7 +37,7 @@ namespace Infragistics.Prototypes.Extensions
 
         /// <summary>
         /// Write-only for markup: the getter always returns null. A Binding is stored for later
-        /// binding; any other value must be a bool, or the cast throws.
+        /// binding; any other value must be a bool or a string that parses as one, or it throws.
         /// </summary>
         public object IsEnabled
         {
@@ -58,7 +58,7 @@ namespace Infragistics.Prototypes.Extensions
                 }
                 else
                 {
-                    _bindingTarget.IsTriggerEnabled = (bool)value;
+                    _bindingTarget.IsTriggerEnabled = value is string ? bool.Parse((string)value) : (bool)value;
                 }
             }
         }
