@@ -87,7 +87,7 @@ namespace Infragistics.Prototypes.Model.Views.Animations.PropertyAnimation {
             var begin = context.ApplyTransitions ? context.BeginTicks : 0;
             // The reverse easing is passed as the easing and must be linked back to revert below,
             // after revert has been created.
-            var revert = AnimationManager.StartPropertyAnimation(Target, Property, System.Windows.Media.Colors.Transparent, From,
+            var revert = AnimationManager.StartPropertyAnimation(Target, Property, To, From,
                 duration, begin, new Easing("Reverse", reverseEasing),
                 context.NotifyEnded, GetValue, SetValue, GetAnimationTo, Create, Source);
             reverseEasing.Animation = revert;
