@@ -308,6 +308,7 @@ namespace   Infragistics.Prototypes.Model.Views.Controls
                     {
                         // Items added with IsSelected property initially set to true will not be captured by the property changed handlers
                         // That is why this code is here, not in OnItemAdded
+                        item.IsSelected = false;
                         this.SelectItem(item);
                         return;
                     }
