@@ -155,7 +155,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes {
                 tPosition = 1;
                 minDistance = d;
             }
-            closestPoint = new Point(0, 0);
+            closestPoint = tPosition == 0 ? startPoint.Clone() : bezierSegment.EndPoint.Clone();
           
             foreach (var r in roots) {
                 // Roots outside [0,1] lie off the segment.
