@@ -21,6 +21,7 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         private readonly Command _sourceCommand;
         private readonly DataEvent _revertEvent;
         private readonly Command _command;
+        private bool _moved;
 
         /// <summary>
         /// Construct a revert command handler for a given source and revert event and command
@@ -192,6 +193,7 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
 
                 // add this command to the target
                 _revertEvent.AddCommand(_target, _command);
+                _moved = true;
             }
         }
 
@@ -201,10 +203,13 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         private void Rollback(Prototypes.Model.Views.Operations.RollbackContext context)
         {
             // undo these actions in reverse order
-            _revertEvent.RemoveCommand(_target, _command);
-            // Rollback runs the two moves of Apply in reverse order, so the source command goes
-            // back to the source event. It runs the same way even when Apply skipped the move.
-            _sourceEvent.AddCommand(_target, _sourceCommand);
+            if (_moved)
+            {
+                _revertEvent.RemoveCommand(_target, _command);
+                // Rollback runs the two moves of Apply in reverse order, so the source command goes
+                // back to the source event. Nothing is moved when Apply skipped the move.
+                _sourceEvent.AddCommand(_target, _sourceCommand);
+            }
 
             // notify of the end of the rollback operation
             context.NotifyEnded(true);
