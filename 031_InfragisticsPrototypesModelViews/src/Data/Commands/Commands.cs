@@ -274,10 +274,9 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
             var ownerObject = collection.OwnerObject;
             var dataEvent = ((DataEventCommandProperty) collection.OwnerProperty).Event;
             var conditional = command as ConditionalCommand;
-            // This overload throws ArgumentException when nothing matches, unlike RemoveCommand,
-            // which returns null.
+            // This overload returns null when nothing matches, like RemoveCommand.
             return Commands.GetCommand(ownerObject, dataEvent,
-                conditional != null ? conditional.Condition : null);
+                conditional != null ? conditional.Condition : null, false);
         }
         #endregion //GetMatchingCommand
 
