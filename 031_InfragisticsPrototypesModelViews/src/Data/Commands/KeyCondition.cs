@@ -110,7 +110,7 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         public override bool Matches(CommandExecuteContext context)
         {
             KeyEventArgs args = context.Arguments as KeyEventArgs;
-            return args != null && args.Key == _key && (_modifiers == ModifierKeys.None || (_modifiers & args.Modifiers) != 0);
+            return args != null && args.Key == _key && args.Modifiers == _modifiers;
         }
 
         #endregion
