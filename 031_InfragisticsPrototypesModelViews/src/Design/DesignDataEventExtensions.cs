@@ -57,7 +57,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
         public static string GetPastForm(this DataEvent dataEvent, Device device, string sourceStateName, string triggerName)
         {
             DesignEventMetadata metadata = dataEvent.GetMetadata<DesignEventMetadata>();
-            bool appliesOverTrigger = metadata.AppliesOverTrigger;
+            bool appliesOverTrigger = metadata != null && metadata.AppliesOverTrigger;
             if (!appliesOverTrigger)
                 return GetPastForm(dataEvent, device, sourceStateName);
             return GetPastFormOnTrigger(dataEvent, device, sourceStateName, triggerName);
