@@ -198,7 +198,7 @@ namespace Infragistics.Prototypes.Model.Views
 			}
 
 			var modelElement = obj as ViewElement;
-			if (modelElement != null)
+			if (modelElement != null && !String.IsNullOrEmpty(modelElement.Id))
 			{
 				AddInternal(modelElement.Id, modelElement, ref _elementById);
 			}
@@ -222,7 +222,7 @@ namespace Infragistics.Prototypes.Model.Views
 			}
 
 			var modelElement = obj as ViewElement;
-			if (modelElement != null)
+			if (modelElement != null && !String.IsNullOrEmpty(modelElement.Id))
 			{
 				RemoveInternal(modelElement.Id, _elementById);
 			}
