@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Infragistics.Models.Data.Serialization.Migration;
 using Xml = System.Xml.Linq;
@@ -62,19 +63,21 @@ namespace Infragistics.Prototypes.Model.Views.Migration
                     Xml.XAttribute vertAttr = grid.Attribute("VerticalGridLinesVisible");
                     Xml.XAttribute horAttr = grid.Attribute("HorizontalGridLinesVisible");
                     // Only vertical lines were stored. Writing Horizontal=False keeps the row
-                    // lines hidden. The vertical attribute is then removed, because a missing
+                    // lines hidden. A true vertical attribute is then removed, because a missing
                     // attribute loads as true.
                     if (vertAttr != null && horAttr == null)
                     {
                         grid.SetAttributeValue("HorizontalGridLinesVisible", "False");
-                        vertAttr.Remove();
+                        if (!string.Equals(vertAttr.Value.Trim(), "False", StringComparison.OrdinalIgnoreCase))
+                            vertAttr.Remove();
                     }
                     else if (horAttr != null && vertAttr == null)
                     {
                         // This is the mirror case: column lines are hidden and the stored
-                        // horizontal attribute is dropped so it falls back to true.
+                        // horizontal attribute is dropped only when true, since it falls back to true.
                         grid.SetAttributeValue("VerticalGridLinesVisible", "False");
-                        horAttr.Remove();
+                        if (!string.Equals(horAttr.Value.Trim(), "False", StringComparison.OrdinalIgnoreCase))
+                            horAttr.Remove();
                     }
                 }
             
