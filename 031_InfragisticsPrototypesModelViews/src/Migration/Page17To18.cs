@@ -122,9 +122,9 @@ namespace Infragistics.Prototypes.Model.Views.Migration
         // until it finds an operation with a Target or another element with an Id.
         private string GetOwnerId(Xml.XElement element, Xml.XName[] operations)
         {
-            // The walk starts at the command itself. A command that carries its own Id therefore
-            // resolves to itself.
-            Xml.XElement commandOwner = element;
+            // The walk starts at the command's parent, so an Id on the command itself is not
+            // taken as its owner.
+            Xml.XElement commandOwner = element.Parent;
             while (commandOwner != null)
             {
                 // Set, Add and Remove name their owner through Target. Any other element names it
