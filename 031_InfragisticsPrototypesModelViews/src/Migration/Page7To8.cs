@@ -31,9 +31,9 @@ namespace Infragistics.Prototypes.Model.Views.Migration
                     {
                         var iconElement = new XElement(pageNS + "Icon");
                         iconElement.SetAttributeValue("Path", icon);
-                        // The wrapper name has no namespace, unlike the Icon inside it. This
-                        // differs from the other page elements, which all use pageNS.
-                        var treeItemsIconElement = new XElement("Tree.ItemsIcon");
+                        // The wrapper name uses pageNS, like the Icon inside it and the other
+                        // page elements.
+                        var treeItemsIconElement = new XElement(pageNS + "Tree.ItemsIcon");
                         treeItemsIconElement.Add(iconElement);
                         tree.Add(treeItemsIconElement);
                     }
@@ -44,7 +44,7 @@ namespace Infragistics.Prototypes.Model.Views.Migration
             IEnumerable<XElement> treeItems = source.Descendants(pageNS + "TreeItem");
 
             // Tree items get the same conversion: an Icon attribute becomes a TreeItem.Icon
-            // element with no namespace, holding an Icon whose Path is the old value.
+            // element in pageNS, holding an Icon whose Path is the old value.
             foreach (var treeItem in treeItems)
             {
                 if (null != treeItem.Attribute("Icon"))
@@ -55,7 +55,7 @@ namespace Infragistics.Prototypes.Model.Views.Migration
                     {
                         var iconElement = new XElement(pageNS + "Icon");
                         iconElement.SetAttributeValue("Path", icon);
-                        var treeItemIconElement = new XElement("TreeItem.Icon");
+                        var treeItemIconElement = new XElement(pageNS + "TreeItem.Icon");
                         treeItemIconElement.Add(iconElement);
                         treeItem.Add(treeItemIconElement);
                     }
