@@ -55,11 +55,9 @@ namespace Infragistics.Prototypes.Model.Views.Migration
                 // NullReferenceException and the migration fails.
                 string innerId = shallowContainer.Attribute("Id").Value;
 
-                // This walks the ancestors of the whole set, not just this container, so every
-                // enclosing container id across all lifted containers maps to this innerId. Add
-                // throws on a duplicate outerId, so two lifted containers sharing an enclosing
-                // container make the migration fail.
-                foreach (XElement ancestor in shallowContainers.Ancestors())
+                // This walks the ancestors of this container, so each enclosing container id maps
+                // to this innerId. An outer id shared by two lifted containers keeps the last mapping.
+                foreach (XElement ancestor in shallowContainer.Ancestors())
                 {
                     // Is this a container
                     if (ancestor.Name == containerName)
@@ -68,12 +66,12 @@ namespace Infragistics.Prototypes.Model.Views.Migration
                         string outerId = ancestor.Attribute("Id").Value;
 
                         // Remember this association.
-                        shellContainerids.Add(outerId, innerId);
+                        shellContainerids[outerId] = innerId;
                     }
                     else
                     {
                         // The walk stops at the first non-container ancestor, so only the unbroken
-                        // chain of containers directly enclosing the set is mapped.
+                        // chain of containers directly enclosing this container is mapped.
                         break;
                     }
                 }

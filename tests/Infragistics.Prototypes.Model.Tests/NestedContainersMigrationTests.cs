@@ -1,0 +1,30 @@
+using System.Linq;
+using System.Xml.Linq;
+using Infragistics.Prototypes.Model.Views.Migration;
+using Xunit;
+
+namespace Infragistics.Prototypes.Model.Tests
+{
+	public partial class ModelTests
+	{
+		[Fact]
+		public void AVersion8PageWithTwoNestedContainersPointsItsStatesAtBothLiftedContainers()
+		{
+			// A version 8 screen with two layers, each holding a container nested in another one, and a state that
+			// changes the outer container of the second layer.
+			var ns = (XNamespace)"http://prototypes.infragistics.com/";
+			var document = new XDocument(new XElement(ns + "Page",
+				new XElement(ns + "Layer", new XElement(ns + "Container", new XAttribute("Id", "outer1"),
+					new XElement(ns + "Container", new XAttribute("Id", "inner1"), new XElement(ns + "Label")))),
+				new XElement(ns + "Layer", new XElement(ns + "Container", new XAttribute("Id", "outer2"),
+					new XElement(ns + "Container", new XAttribute("Id", "inner2"), new XElement(ns + "Label")))),
+				new XElement(ns + "KeyFrame", new XElement(ns + "Set", new XAttribute("Target", "outer2")))));
+
+			var migrated = new Page8To9().Migrate(document, null);
+
+			// Each inner container replaces its outer one, and the state now changes the second inner container.
+			Assert.Equal(new[] { "inner1", "inner2" }, migrated.Descendants(ns + "Container").Select(c => (string)c.Attribute("Id")));
+			Assert.Equal("inner2", (string)migrated.Descendants(ns + "Set").Single().Attribute("Target"));
+		}
+	}
+}
