@@ -253,7 +253,8 @@ namespace Infragistics.Prototypes.Model.Views
 
 			// The last parent segment is compared with the same-length slice of the child.
 			int remainingLenth = parentScope.Length - start;
-			return parentScope.Substring(start, remainingLenth) == childScope.Substring(start, remainingLenth);
+			return parentScope.Substring(start, remainingLenth) == childScope.Substring(start, remainingLenth)
+				&& (childScope.Length == parentScope.Length || childScope[parentScope.Length] == ScopeSeparator);
 		}
 
 		/// <summary>
