@@ -293,6 +293,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 				}
 
 				// We visit the subelements.
+				if (targetElement == null)
+					return VisitorAction.Skip;
 				return this.VisitDataObjectInternal(viewElement, property, targetElement, false);
 			}
 
