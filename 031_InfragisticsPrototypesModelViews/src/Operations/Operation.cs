@@ -303,7 +303,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                     }
                     // An item whose type has no serializer leaves its slot null in the result.
                     if (dataType.Serializer != null)
-                        newValues[i] = dataType.Serializer.ObjectFromString(valueType, (string)items[i]);
+                        newValues[i] = dataType.Serializer.ObjectFromString(dataType, dataType.Serializer.ObjectToString(dataType, item));
                 }
             }
             return newValues;
