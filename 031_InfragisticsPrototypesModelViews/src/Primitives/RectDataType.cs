@@ -63,6 +63,7 @@ namespace Infragistics.Prototypes.Model.Views.Primitives
                     case 3: height = value; break;
                 }
             }
+            if (double.IsNegativeInfinity(width) && double.IsNegativeInfinity(height)) return Rect.Empty;
             return new Rect(x, y, width, height);
         }
 
