@@ -150,9 +150,9 @@ namespace Infragistics.Prototypes.Model.Views.Recovery
                 report.ReportUnfixedError(new ErrorDescription(ErrorKind.BasedOnCycle, SR.ErrorDescriptionBasedOnCycle));
             }
 
-            // Scenes based on a removed scene are removed too; the set is grown while it is
-            // enumerated, which throws once anything is added.
-            foreach (Scene scene in sceneRefs)
+            // Scenes based on a removed scene are removed too; the walk runs over a snapshot
+            // of the set, which is grown as it goes.
+            foreach (Scene scene in new List<Scene>(sceneRefs))
             {
                 foreach (var reachable in basedOnGraph.GetReachableFrom(scene))
                 {

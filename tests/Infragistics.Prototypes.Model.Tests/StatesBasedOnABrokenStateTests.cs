@@ -1,0 +1,27 @@
+using System.Linq;
+using Infragistics.Prototypes.Model.Views;
+using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Model.Views.Recovery;
+using Xunit;
+
+namespace Infragistics.Prototypes.Model.Tests
+{
+	public partial class ModelTests
+	{
+		[Fact]
+		public void FixingAScreenRemovesAStateBasedOnAMissingStateAndTheStateBasedOnIt()
+		{
+			// A screen whose state "Pressed" is based on a state that is gone, and "Released" is based on "Pressed".
+			var page = NewPage();
+			page.Scenes.Add(new Scene { Id = "Pressed", Title = "Pressed", BasedOn = "Gone", KeyFrames = { new KeyFrame() } });
+			page.Scenes.Add(new Scene { Id = "Released", Title = "Released", BasedOn = "Pressed", KeyFrames = { new KeyFrame() } });
+
+			// Fixed as 022's SceneEditorServices fixes a screen it opens.
+			var result = new DocumentFixer().Fix(page, new FixReport());
+
+			// Both states go; the initial one stays.
+			Assert.Equal(FixResult.Fixed, result.FixResult);
+			Assert.Equal(new[] { "Initial" }, page.Scenes.Select(s => s.Title));
+		}
+	}
+}
