@@ -122,8 +122,8 @@ namespace Infragistics.Prototypes.Model.Views {
                 defaultObject = viewObject;
             }
             T mappedObject = defaultObject;
-            if (this._templateInstance.IsTemplateInstance(viewObject)) {
-                return viewObject;
+            if (this._templateInstance.IsTemplateInstance(mappedObject)) {
+                return mappedObject;
             }
             // The result goes through the template instance, so callers get the instance-side
             // object. Only this step honours throwIfNotFound.
