@@ -322,6 +322,7 @@ using global::Infragistics.Prototypes.Model.Design;
                 // Detached before ApplyTemplate runs; ApplyTemplate can subscribe again, now to
                 // the templates collection if OwnerContent exists.
                 this.PropertyChanged -= new EventHandler<DataPropertyChangedEventArgs>(OnSharedPartPropertyChanged);
+                _applyTemplateDeferred = false;
                 this.ApplyTemplate(false);
             }
         }
@@ -346,10 +347,11 @@ using global::Infragistics.Prototypes.Model.Design;
                     // Asserts that the content set when the listener was attached is still
                     // recorded before detaching from it.
                     DataContract.Assert(_ownerContent != null);
-                    // Detaching the handler only after ApplyTemplate runs lets a further match in
-                    // the same batch call ApplyTemplate again.
+                    // The handler is detached after ApplyTemplate runs, and the first match in
+                    // the batch ends the loop.
                     _ownerContent.Templates.CollectionChanged -= new EventHandler<DataCollectionChangedEventArgs>(OnTemplateCollectionChanged);
                     _ownerContent = null;
+                    break;
                 }
             }
         }
