@@ -21,7 +21,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 
 		public static IEnumerable<T> ToInstanceObject<T>( T templateObject ) where T : DataObject
 		{
-			// Yields lazily, stops at the first null slot and skips collected instances. Each live
+			// Yields lazily, skips null slots and skips collected instances. Each live
 			// instance must hold a copy of the object, or GetInstanceObject throws.
 			var instances = TemplateInternals.GetInstances( templateObject ) as WeakReference[];
 			if ( instances != null )
@@ -31,7 +31,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 					var instance = instances[i];
 
 					if ( instance == null )
-						break;
+						continue;
 
 					if ( instance.IsAlive )
 					{
@@ -441,7 +441,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 						var instance = instances[i];
 
 						if ( instance == null )
-							break;
+							continue;
 
 						var templateInstance = instance.Target as TemplateInstance;
 						if ( templateInstance != null )
