@@ -252,7 +252,7 @@ namespace Infragistics.Prototypes.Model.Views
                 task.ContinueWith(result =>
                 {
                     // Check for success.
-                    if (result.IsCompleted && !result.IsCanceled)
+                    if (result.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
                     {
                         var newView = result.Result as View;
                         if (newView != null)
@@ -271,8 +271,9 @@ namespace Infragistics.Prototypes.Model.Views
                             _errorHandler.Handle(ErrorKind.NavigateTargetScreenNotFound, ErrorData.Empty);
                         }
 
-                        _navigatedScreens.Remove(screen);
                     }
+
+                    _navigatedScreens.Remove(screen);
                 }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
