@@ -26,9 +26,9 @@ namespace Infragistics.Prototypes.Rendering
         public void Complete()
         {
             if (this.IsDone) return;
-            // Forces the final state, passing the full delay plus duration in ticks with
+            // Forces the final state, passing the full duration in milliseconds with
             // normalized time 1.0.
-            this.Update(this._delay + this._duration, 1.0);
+            this.Update(this._duration / TimeSpan.TicksPerMillisecond, 1.0);
             // Pushes the time past any end point so IsDone reports true from now on.
             this._time = long.MaxValue;
         }
