@@ -53,9 +53,10 @@ namespace Infragistics.Prototypes.Services.Cache
             // scan all the directories under the root node
             foreach (var directory in _cacheDirectory.EnumerateDirectoriesSafe("*", SearchOption.AllDirectories))
             {
-                // skip the static "fingerprints" directory
+                // prefix directories hold source entries, purged by the file's last write time
                 if (directory.Name.Length <= DirectoryEntryLength)
                 {
+                    PurgeFileBefore(directory, before);
                     continue;
                 }
 
