@@ -52,9 +52,9 @@ namespace Infragistics.Prototypes.Services.Cache
 
                     foreach (var file in store.GetFileNames(_cacheDirectoryName + FileExtensions.Separator + "*" + CacheFileExtension))
                     {
-                        if (store.GetLastWriteTime(file) < before)
+                        if (store.GetLastWriteTime(Path.Combine(_cacheDirectoryName, file)) < before)
                         {
-                            store.DeleteFile(file);
+                            store.DeleteFile(Path.Combine(_cacheDirectoryName, file));
                         }
                     }
                 }
@@ -77,7 +77,7 @@ namespace Infragistics.Prototypes.Services.Cache
 
                     foreach (var file in store.GetFileNames(_cacheDirectoryName + FileExtensions.Separator + "*" + CacheFileExtension))
                     {
-                        store.DeleteFile(file);
+                        store.DeleteFile(Path.Combine(_cacheDirectoryName, file));
                     }
                 }
             }
@@ -112,6 +112,7 @@ namespace Infragistics.Prototypes.Services.Cache
                     var files = new FileEntry[fileNames.Length];
                     for (var i = 0; i < fileNames.Length; i++)
                     {
+                        fileNames[i] = Path.Combine(_cacheDirectoryName, fileNames[i]);
                         files[i] = new FileEntry(fileNames[i], store.GetLastWriteTime(fileNames[i]));
                     }
 
@@ -165,9 +166,17 @@ namespace Infragistics.Prototypes.Services.Cache
                     // CreateNew applies when the file is absent and Create truncates an existing
                     // one. Either way an entry is fully replaced.
                     var mode = store.FileExists(filename) ? FileMode.Create : FileMode.CreateNew;
-                    using (var stream = new IsolatedStorageFileStream(filename, mode, FileAccess.Write, FileShare.None, store))
+                    try
                     {
-                        writer(stream);
+                        using (var stream = new IsolatedStorageFileStream(filename, mode, FileAccess.Write, FileShare.None, store))
+                        {
+                            writer(stream);
+                        }
+                    }
+                    catch
+                    {
+                        store.DeleteFile(filename);
+                        throw;
                     }
                 }
 
