@@ -58,6 +58,7 @@ namespace Infragistics.Prototypes.Services.Errors
                 result.Tooltip = action.Tooltip ?? this.Tooltip;
 				result.Title = action.Title ?? this.Title;
 				result.Subtitle = action.Subtitle ?? this.Subtitle;
+				result.Close = action.Close || this.Close;
 			}
 			else
 			{
