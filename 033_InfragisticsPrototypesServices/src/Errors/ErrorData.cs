@@ -215,9 +215,9 @@ namespace Infragistics.Prototypes.Services.Errors
 			if (data != null)
 			{
                 // Code follows the argument only if the argument has an ErrorType. ErrorType
-                // itself is always copied, even when it is null.
+                // itself is taken from the argument when it is set, otherwise from this error.
                 result.Code = data.ErrorType != null ? data.Code : this.Code;
-                result.ErrorType = data.ErrorType;
+                result.ErrorType = data.ErrorType ?? this.ErrorType;
                 result.Icon = data.Icon != ErrorIcon.Undefined ? data.Icon : this.Icon;
 			    result.Severity = data.Severity != ErrorSeverity.Undefined ? data.Severity : this.Severity;
 			    result.DialogTitle = data.DialogTitle ?? this.DialogTitle;
