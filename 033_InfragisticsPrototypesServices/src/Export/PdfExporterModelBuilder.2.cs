@@ -49,9 +49,10 @@ namespace Infragistics.Prototypes.Services.Export
                 }
                 else
                 {
-                    // Any object that is not a Page is handed on as a flow.
+                    // Any object that is not a Page is handed on when it is a flow.
                     var flow = dataObject as Flow;
-                    ExportFlow(null, flow, pdfModel);
+                    if (flow != null)
+                        ExportFlow(null, flow, pdfModel);
                 }
             }
             // The whole model is sorted once, after pages and flows have been collected.
