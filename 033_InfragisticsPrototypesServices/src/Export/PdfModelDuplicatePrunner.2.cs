@@ -88,16 +88,20 @@ namespace Infragistics.Prototypes.Services.Export
                 return false;
             }
 
-            // Counts every matching pair across both trees, so a nested entry repeated in one tree
-            // can make the count reach the total without a one-to-one match.
+            // Each nested entry of the second tree can be matched at most once, so the count only
+            // reaches the total with a one-to-one match.
             int count = 0;
+            var unmatched = two.RecursiveNestedEntries.OfType<PdfExportTableOfContentsSceneEntry>().ToList();
             foreach (var node1 in one.RecursiveNestedEntries.OfType<PdfExportTableOfContentsSceneEntry>())
             {
-                foreach (var node2 in two.RecursiveNestedEntries.OfType<PdfExportTableOfContentsSceneEntry>())
+                for (int j = 0; j < unmatched.Count; j++)
                 {
+                    var node2 = unmatched[j];
                     if (node1.Scene.Id == node2.Scene.Id && node1.DisplayName == node2.DisplayName)
                     {
                         count++;
+                        unmatched.RemoveAt(j);
+                        break;
                     }
                 }
             }
