@@ -107,18 +107,18 @@ namespace Infragistics.Prototypes.Services.Export
 
 
 
-            // Counts every pair with equal Scene.Id and DisplayName across both subtrees,
-            // regardless of position or depth. Example: subtrees {A, B} and {B, A} give 2 matches
-            // and count as duplicates.
+            // Pairs each entry of one subtree with at most one entry of the other that has equal
+            // Scene.Id and DisplayName, regardless of position or depth. Example: subtrees {A, B}
+            // and {B, A} give 2 matches and count as duplicates.
             int matches = 0;
+            var unmatched = two.RecursiveNestedEntries.OfType<PdfExportTableOfContentsSceneEntry>().ToList();
             foreach (var sceneOne in one.RecursiveNestedEntries.OfType<PdfExportTableOfContentsSceneEntry>())
             {
-                foreach (var sceneTwo in two.RecursiveNestedEntries.OfType<PdfExportTableOfContentsSceneEntry>())
+                int k = unmatched.FindIndex(sceneTwo => sceneOne.Scene.Id == sceneTwo.Scene.Id && sceneOne.DisplayName == sceneTwo.DisplayName);
+                if (k >= 0)
                 {
-                    if (sceneOne.Scene.Id == sceneTwo.Scene.Id && sceneOne.DisplayName == sceneTwo.DisplayName)
-                    {
-                        matches++;
-                    }
+                    unmatched.RemoveAt(k);
+                    matches++;
                 }
             }
 
