@@ -99,7 +99,7 @@ namespace Infragistics.Prototypes.Services.FileSystem
             if (_monitorFoldersThread != null)
                 _monitorFoldersThread.Abort();
 
-            _monitorFoldersThread = new Thread(MonitorFolders);
+            _monitorFoldersThread = new Thread(MonitorFolders) { IsBackground = true };
             _monitorFoldersThread.Start();
         }
 
@@ -184,6 +184,9 @@ namespace Infragistics.Prototypes.Services.FileSystem
             catch (Exception ex)
             {
                 _Log.Error(ex, "Error while monitoring folder, query: {0}", query);
+                var handler = ErrorWhileMonitoring;
+                if (!(ex is ThreadAbortException) && handler != null)
+                    handler(this, EventArgs.Empty);
             }
         }
 
