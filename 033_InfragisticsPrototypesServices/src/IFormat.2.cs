@@ -1,6 +1,7 @@
 namespace Infragistics.Prototypes.Services
 {
     using Infragistics.Models.Data;
+    using DataObject = Infragistics.Models.Data.DataObject;
     using System;
     using System.Windows;
 
