@@ -248,7 +248,8 @@ namespace Infragistics.Prototypes.Services.Impl
                                                                                 {
                                                                                     var info = Export.GetInfo(loadResult.Result.DataObject);
                                                                                     if (info != null)
-                                                                                        importedCategories[screenpart] = info;
+                                                                                        lock (importedCategories)
+                                                                                            importedCategories[screenpart] = info;
                                                                                 }
                                                                             });
     
