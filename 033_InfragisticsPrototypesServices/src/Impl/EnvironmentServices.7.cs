@@ -31,7 +31,27 @@ namespace Infragistics.Prototypes.Services.Impl
 
 			if (count == 1)
 			{
-				UndoDelete(files.First().Item1, files.First().Item2);
+				UndoDelete(files.First().Item1, files.First().Item2).ContinueWith(r =>
+				{
+					NotifyHomeOperationEnded();
+					if (r.IsFaulted)
+					{
+						completionSource.SetException(r.Exception);
+					}
+					else if (r.IsCanceled)
+					{
+						completionSource.SetCanceled();
+					}
+					else
+					{
+						if (!r.Result.Success)
+						{
+							_shellDialogServices.ShowUndoDeleteErrorDialog(new List<string> { r.Result.ArchivedFullName });
+						}
+
+						completionSource.SetResult(new object());
+					}
+				});
 			}
 			else
 			{
