@@ -105,6 +105,10 @@ namespace Infragistics.Prototypes.Services.Impl
 						if (this.actionCount == this.totalActionCount && this.failedCount == 0)
 						{
 							// NotSaved is reported only when every action was a discard.
+							if (!this.result.DocumentActions.All(x=>x.Discard))
+							{
+								this.afterSaveAction();
+							}
 							this.callback.Ok(
 								this.result.DocumentActions.All(x=>x.Discard) ? SaveResult.NotSaved : SaveResult.Saved
 							);
@@ -158,8 +162,8 @@ namespace Infragistics.Prototypes.Services.Impl
 								this.actionCount++;
 								if (this.actionCount == this.totalActionCount && this.failedCount == 0)
 								{
-									// This runs only when the last action to finish is a save. A
-									// discard that finishes last reports without running it.
+									// This runs when the last action to finish is a save. A
+									// discard that finishes last runs it in its own branch.
 									this.afterSaveAction();
 									this.callback.Ok(SaveResult.Saved);
 								}
