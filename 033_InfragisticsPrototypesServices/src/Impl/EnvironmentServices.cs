@@ -626,7 +626,7 @@ namespace Infragistics.Prototypes.Services.Impl
 				return false;
 			}
 
-			return false;
+			return true;
 		}
 
 		public ProjectHomeSortType GetProjectHomeSortType(Project project)
