@@ -45,7 +45,13 @@ namespace Infragistics.Prototypes.Services.Impl
 			_progressCounter = 0;			
 			var fileContainer = new FileContainerWrapper(FileContainerWrapper.FileContainerType.FileSystem, null, 0);
 			// Files[0] is the name of the first image added to this container.
-			ExportAsImage(activeProject,  folder, docRef, x => callback.Ok(Tuple.Create(x.Data, fileContainer.Files[0])), new List<DocRef>(), fileContainer, raiseEvents, preventExistingFileNameCollision);
+			ExportAsImage(activeProject,  folder, docRef, x =>
+			{
+				if (x.Succeeded)
+					callback.Ok(Tuple.Create(x.Data, fileContainer.Files[0]));
+				else
+					callback.Error(x);
+			}, new List<DocRef>(), fileContainer, raiseEvents, preventExistingFileNameCollision);
 		}
 
 		public void ExportAsImage(Project sourceProject,  string folder, DocRef docRef, string state, string animationSegment, bool includeAnnotations, AsyncCallback<Tuple<byte[], string>> callback)
@@ -223,8 +229,12 @@ namespace Infragistics.Prototypes.Services.Impl
 							}
 							if (res.Succeeded)
 								result.MarkSuccess(reference);
+							else
+								result.MarkFailure(reference);
 								
-							if (result.Succeeded)
+							if (!res.Succeeded)
+								callback.Error(res);
+							else if (result.Succeeded)
 								callback.Ok(res.Data);
 						}, otherExportedFiles, fileContainer, preventExistingFileNameCollision);
 					}
