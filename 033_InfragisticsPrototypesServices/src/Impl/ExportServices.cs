@@ -67,6 +67,7 @@ namespace Infragistics.Prototypes.Services.Impl
             {
                 if (!res.Succeeded)
                 {
+                    callback.Error(res);
                     return;
                 }
 
@@ -166,6 +167,10 @@ namespace Infragistics.Prototypes.Services.Impl
             if (result.Succeeded)
             {
                 callback.Ok(result);
+            }
+            else
+            {
+                callback.Error(ServiceError.UnhandledError);
             }
         }
 
@@ -419,6 +424,11 @@ namespace Infragistics.Prototypes.Services.Impl
                             if (res.Succeeded)
                             {
                                 result.MarkSuccess(reference);
+                            }
+                            else
+                            {
+                                result.MarkFailure(reference);
+                                callback.Error(res);
                             }
 
                             if (result.Succeeded)
