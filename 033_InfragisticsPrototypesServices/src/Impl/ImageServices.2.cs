@@ -263,7 +263,7 @@ namespace Infragistics.Prototypes.Services.Impl
                 newName = name + "(" + counter + ")" + extension;
             }
 
-            while (images.Any(im => im.Name == newName))
+            while (images.Any(im => string.Equals(im.Name, newName, StringComparison.OrdinalIgnoreCase)))
             {
                 newName = name + "(" + counter + ")" + extension;
                 counter ++;
@@ -395,9 +395,9 @@ namespace Infragistics.Prototypes.Services.Impl
                         if (File.Exists(path))
                         {
                             var data = File.ReadAllBytes(path);
-                            // The source is not checked for null. Embedded data read from a
-                            // missing file will throw here.
-                            if (data.SequenceEqual(image.SourceFile.Source))
+                            // Embedded data read from a missing file has a null source and
+                            // never matches.
+                            if (image.SourceFile.Source != null && data.SequenceEqual(image.SourceFile.Source))
                             {
                                 // the image present in the project is the same with the one in the temporary data (from property path)
                                 image.SourcePath = Project.GetImageDocRef(image.SourceFile.Name);
@@ -529,7 +529,7 @@ namespace Infragistics.Prototypes.Services.Impl
         /// Resolves the image path in this order: repository path, then project root, then the
         /// project of the owning document, then relative to the root document's folder. Returns
         /// null if the file cannot be found or fails to decode. The project is used as the cache
-        /// key, so a null project throws when the cache lookup is made.
+        /// key, so with a null project the bitmap is not cached.
         /// </summary>
         public BitmapImage GetBitmapImage(DocRef imageSourcePath, DataObject rootObject, Project project, bool addToCache = true)
         {
@@ -588,10 +588,10 @@ namespace Infragistics.Prototypes.Services.Impl
             try
             {
                 // avoiding multiple instances of the same image in the memory
-                Dictionary<string, BitmapImage> dictionary;
+                Dictionary<string, BitmapImage> dictionary = null;
                 // With addToCache false and no existing dictionary, nothing is cached for this
                 // call.
-                if (!this._bitmapImageCache.TryGetValue(project, out dictionary))
+                if (project != null && !this._bitmapImageCache.TryGetValue(project, out dictionary))
                 {
                     if (addToCache)
                     {
