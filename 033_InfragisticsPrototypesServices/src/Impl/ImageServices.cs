@@ -358,7 +358,8 @@ namespace Infragistics.Prototypes.Services.Impl
 					var bitmapFile = (File)File.GetSource(rootObject);
 					if (bitmapFile != null)
 					{
-						path = GetAbsoluteImagePathForProject(imageSourcePath.FullName, bitmapFile.GetProject() != null ? bitmapFile.GetProject() : project);
+						var ownerProject = bitmapFile.GetProject() != null ? bitmapFile.GetProject() : project;
+						path = ownerProject != null ? GetAbsoluteImagePathForProject(imageSourcePath.FullName, ownerProject) : imageSourcePath.FullName;
 					}
 					else
 						return null;
