@@ -272,11 +272,14 @@ namespace Infragistics.Prototypes.Services.Impl
         private void ReplaceInMemoryProjectReferences(DocRef oldRef, DocRef newRef, RenameResult renameResult)
         {
             // Picks the first open project whose root matches either path; if none matches,
-            // project is null and the failure is recorded in the catch, which itself dereferences
-            // project.
+            // there is no in-memory project to update.
             var project =
             _environmentServices.OpenProjects.FirstOrDefault(
             x => x.ProjectFile.RootFolder.FullName == oldRef.RootPath || x.ProjectFile.RootFolder.FullName == newRef.RootPath);
+            if (project == null)
+            {
+                return;
+            }
 
             try
             {
