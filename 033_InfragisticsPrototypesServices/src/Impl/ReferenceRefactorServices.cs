@@ -81,8 +81,8 @@ namespace Infragistics.Prototypes.Services.Impl
             };
 
             RenameInternal(renameList[0].OldRef, renameList[0].NewRef)
-                .ContinueWith(nextTask)
-                .ContinueWith((result) =>
+                .ContinueWith(nextTask);
+            completionSource.Task.ContinueWith((result) =>
                 {
                     _autoRecoverServices.StartBackup();
                 });
@@ -318,6 +318,10 @@ namespace Infragistics.Prototypes.Services.Impl
             // Only the first open project whose root folder matches either the old or the new root
             // path is rewritten.
             Project project = _environmentServices.OpenProjects.FirstOrDefault(x => x.ProjectFile.RootFolder.FullName == oldRef.RootPath || x.ProjectFile.RootFolder.FullName == newRef.RootPath);
+            if (project == null)
+            {
+                return;
+            }
             try
             {
                 ReplaceProjectReferences(project, BuildRenames(oldRef, newRef));
@@ -427,7 +431,7 @@ namespace Infragistics.Prototypes.Services.Impl
 
                     if (!Directory.Exists(projectRootPath))
                     {
-                        return;
+                        continue;
                     }
 
                     var directoryInfo = new DirectoryInfo(projectRootPath);
