@@ -273,9 +273,9 @@ namespace Infragistics.Prototypes.Services.Impl
 				var newDocReference = dataPropertyChangedEventArgs.NewValue as DocRef;
 				var sender_flowItem = sender as FlowItem;
 				OpenItem sourceDocument = null;
-				if (sender_flowItem != null)
+				if (sender_flowItem != null && sender_flowItem.Flow != null)
 				{
-					// sourceDocument stays null when the sender is not a FlowItem.
+					// sourceDocument stays null when the sender is not a FlowItem or has no flow.
 					sourceDocument = _environmentServices.Workspace.OpenItems.FirstOrDefault(x => x.File == sender_flowItem.Flow.FlowFile);
 				}
 
