@@ -381,7 +381,7 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
             // example, Home.xml becomes Home_1.xml.
             while (FileSystem.FileExists(destinationFilePath))
             {
-                destinationFilePath = destinationFilePath.Replace(file.NameWithoutExtension, file.NameWithoutExtension+"_"+index);
+                destinationFilePath = Path.Combine(archivesFolderPath, Path.GetFileNameWithoutExtension(file.Name) + "_" + index + Path.GetExtension(file.Name));
                 ++index;
             }
 
@@ -637,17 +637,19 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
                     {
                         try
                         {
-                            Delete(originalFile.Content);
                             Save(refDocumentRef, content);
+                            if (!string.Equals(originalFile.Content.FullName, refDocumentRef.FullName, StringComparison.OrdinalIgnoreCase))
+                                Delete(originalFile.Content);
                              
                             renamed.IsNew = false;
                             originalFile.IsNew = false;
                         }
                         catch (Exception ex)
                         {
-                            // A failure while deleting or saving is reported, but the steps below
-                            // still run, so the callback can fire a second time with Ok.
+                            // A failure while deleting or saving is reported and the rename
+                            // stops here.
                             callback.Error(ex);
+                            return;
                         }
 
                     }
