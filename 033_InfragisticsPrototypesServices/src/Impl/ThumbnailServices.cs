@@ -793,6 +793,7 @@ namespace Infragistics.Prototypes.Services.Impl
         {
             if (request.IsCanceled)
             {
+                stream.Dispose();
                 callback.Error(ServiceError.RequestCanceled, request);
                 return;
             }
@@ -802,6 +803,7 @@ namespace Infragistics.Prototypes.Services.Impl
                 stream.CopyToAsync(request.OutputStream, 128 * 1024).ContinueWith(
                     t =>
                     {
+                        stream.Dispose();
                         // Empty output is treated as a cancellation, not as success with no data.
                         if (t.IsCanceled || request.OutputStream.Length == 0)
                         {
@@ -821,6 +823,7 @@ namespace Infragistics.Prototypes.Services.Impl
             }
             catch (Exception ex)
             {
+                stream.Dispose();
                 callback.Error(ex, request);
             }
         }
@@ -1608,9 +1611,9 @@ namespace Infragistics.Prototypes.Services.Impl
                 {
                     for (int i = 0; i < _duplicateRequests.Count; i++)
                     {
-                        // Assumes every duplicate has a bitmap. Duplicates without one, such as
-                        // disk-cache updates, would fail here.
-                        if (!_duplicateRequests[i].Bitmap.IsCanceled())
+                        // Duplicates without a bitmap, such as disk-cache updates, are queued
+                        // again as well.
+                        if (_duplicateRequests[i].Bitmap == null || !_duplicateRequests[i].Bitmap.IsCanceled())
                         {
                             _services.QueueUpdateThumbnailRequest(_duplicateRequests[i]);
                         }
