@@ -89,6 +89,7 @@ namespace Infragistics.Prototypes.Services.Share.LegacyVersion
             var memoryStream = new MemoryStream();
 
             await resourceStream.CopyToAsync(memoryStream);
+            memoryStream.Position = 0;
 
             return memoryStream;
         }
