@@ -120,6 +120,7 @@ namespace Infragistics.Prototypes.Services.Share
 
             this.DoPost(projectContent.GetProjectZipStream(), sharingUri, (s) =>
             {
+                s.Close();
                 callback();
 
             }, errCallback);
@@ -139,6 +140,7 @@ namespace Infragistics.Prototypes.Services.Share
 
             this.DoPost(asset, sharingUri, (s) =>
             {
+                s.Close();
                 callback();
             }, errCallback);
         }
@@ -332,9 +334,16 @@ namespace Infragistics.Prototypes.Services.Share
             request.BeginGetRequestStream(x =>
                 {
                     // The body is fully written and the stream closed before the response is
-                    // requested. A failure here is not caught, so errCallback is not called for
-                    // it.
-                    writeBody(request.EndGetRequestStream(x));
+                    // requested. A failure here is reported as ShareServiceResult.Unknown.
+                    try
+                    {
+                        writeBody(request.EndGetRequestStream(x));
+                    }
+                    catch (Exception)
+                    {
+                        errCallback(ShareServiceResult.Unknown);
+                        return;
+                    }
 
                     request.BeginGetResponse(y =>
                         {
