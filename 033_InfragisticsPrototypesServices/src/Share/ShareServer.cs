@@ -183,11 +183,18 @@ namespace Infragistics.Prototypes.Services.Share {
     }
 
     private static string GenerateId(int shareSize) {
-      var random = new Random();
-      return new string(
-          Enumerable.Repeat("ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789", shareSize)
-                    .Select(s => s[random.Next(s.Length)])
-                    .ToArray());
+      const string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
+      var result = new char[shareSize];
+      using (var rng = RandomNumberGenerator.Create()) {
+        var buffer = new byte[1];
+        for (int i = 0; i < shareSize;) {
+          rng.GetBytes(buffer);
+          // skip values that would bias the distribution
+          if (buffer[0] < 256 - (256 % chars.Length))
+            result[i++] = chars[buffer[0] % chars.Length];
+        }
+      }
+      return new string(result);
     }
 
     private static string HashPassword(string password, string shareId) {
