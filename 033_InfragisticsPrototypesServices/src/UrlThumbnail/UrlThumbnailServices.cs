@@ -108,6 +108,7 @@ namespace Infragistics.Prototypes.Services.UrlThumbnail
             if ((requestStream != null) && (requestStream.Length != 0))
             {
                 thumbCache = GetBytes(requestStream);
+                requestStream.Dispose();
                 var bitmapImageOriginal = CreateBitmapImage(bitmapImageOpened, bitmapImageFailed, thumbCache);
                 // Disk hits are promoted into the memory cache, so the next request for this URL
                 // skips the file read.
@@ -116,6 +117,9 @@ namespace Infragistics.Prototypes.Services.UrlThumbnail
             }
 
             // or fetch from web and cache
+            if (requestStream != null)
+                requestStream.Dispose();
+            requestStream = null;
             try
             {
                 // The data is keyed by data.Url but downloaded from data.ThumbnailUrl.
