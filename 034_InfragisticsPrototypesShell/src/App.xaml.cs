@@ -290,7 +290,10 @@ namespace Infragistics.Prototypes.Shell
 
                 // Notify to Raygun. Do not wait for result, Raygun handles
                 // thread sending with retries, etc.
-                App._RaygunService.Send(_LogBufferWriter, unhandledExceptionEventArgs.ExceptionObject);
+                if(App._RaygunService != null)
+                {
+                    App._RaygunService.Send(_LogBufferWriter, unhandledExceptionEventArgs.ExceptionObject);
+                }
 
                 // Raygun has already been sent the exception above, so filtering only skips the
                 // fatal log entry and the dialog; the exception still stays handled.
