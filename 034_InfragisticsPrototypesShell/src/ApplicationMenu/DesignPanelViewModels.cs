@@ -114,7 +114,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
                     DesignType = DesignType.Screen,
                     Name = SR.NewDesign_Screen,
                     Description = SR.NewDesign_ScreenDesignDescription,
-                    Image = new BitmapImage(new Uri(@"/Infragistics.Prototypes.Shell;;component/Resources/Screen.png", UriKind.Relative)),
+                    Image = new BitmapImage(new Uri(@"/Infragistics.Prototypes.Shell;component/Resources/Screen.png", UriKind.Relative)),
                     IsSupported = true,
                     ShortcutAction = ShortcutAction.None
                 },
@@ -123,7 +123,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
                     DesignType = DesignType.ScreenPart,
                     Name = SR.NewDesign_ScreenPart,
                     Description = SR.NewDesign_ScreenPartDesignDescription,
-                    Image = new BitmapImage(new Uri(@"/Infragistics.Prototypes.Shell;;component/Resources/ScreenPart.png", UriKind.Relative)),
+                    Image = new BitmapImage(new Uri(@"/Infragistics.Prototypes.Shell;component/Resources/ScreenPart.png", UriKind.Relative)),
                     IsSupported = Prototypes.Activation.Features.SupportsScreenParts(),
                     ShortcutAction = ShortcutAction.None
                 },
@@ -132,7 +132,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
                     DesignType = DesignType.Storyboard,
                     Name = SR.NewDesign_Storyboard,
                     Description = SR.NewDesign_StoryboardDesignDescription,
-                    Image = new BitmapImage(new Uri(@"/Infragistics.Prototypes.Shell;;component/Resources/Storyboard.png", UriKind.Relative)),
+                    Image = new BitmapImage(new Uri(@"/Infragistics.Prototypes.Shell;component/Resources/Storyboard.png", UriKind.Relative)),
                     IsSupported = true,
                     ShortcutAction = ShortcutAction.None
                 }
