@@ -463,8 +463,9 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
                         explorer.Dispose();
                     }
 
-                    this._firstTimeIntroWindow.Close();
-                    this._firstTimeIntroWindow.Content = null;
+                    var introWindow = this._firstTimeIntroWindow;
+                    introWindow.Close();
+                    introWindow.Content = null;
                 }
             }
             else if (EnvironmentHelper.IsHosted)
