@@ -433,8 +433,9 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
                         helpExplorer.Dispose();
                     }
 
-                    _firstTimeIntroWindow.Close();
-                    _firstTimeIntroWindow.Content = null;
+                    var introWindow = _firstTimeIntroWindow;
+                    introWindow.Close();
+                    introWindow.Content = null;
                 }
             }
             else if (EnvironmentHelper.IsHosted)
