@@ -35,8 +35,8 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
 
         private void HelpBrowserLoadCompleted(object sender, NavigationEventArgs e)
         {
-            // Runs on every load, so repeated navigations add the handler again and one
-            // notification may fire it several times.
+            // Runs on every load; the handler is removed first so it stays attached only once.
+            HelpBrowser.ScriptNotify -= HelpBrowserScriptNotify;
             HelpBrowser.ScriptNotify += HelpBrowserScriptNotify;
         }
 
