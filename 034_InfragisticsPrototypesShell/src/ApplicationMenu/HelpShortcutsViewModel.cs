@@ -28,6 +28,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
 				// The shortcut manager may not exist yet when this is built, so filling the list
 				// waits for the app's initialization event; with no current App the list stays
 				// null.
+				Shortcuts = new ObservableCollection<ShortcutViewModel>();
 				if (_app.ShortcutActionManager == null)
 				{
 					_app.ShortcutsInitialized += this.OnShortcutsInitialized;
