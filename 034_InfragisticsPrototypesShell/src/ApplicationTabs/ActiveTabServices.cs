@@ -143,7 +143,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
             // activate
             if (newActiveInfo != null)
             {
-                newActiveInfo.ActiveProject.Documents.ForEach(d => d.IsActive = false);
+                newActiveInfo.ActiveProject.Documents.ForEach(d => d.IsActive = ReferenceEquals(d, newActiveInfo.ActiveDocument));
                 if (newActiveInfo.ActiveDocument != null)
                 {
                     _shellServices.Activate(newActiveInfo.ActiveDocument.OpenItem);
