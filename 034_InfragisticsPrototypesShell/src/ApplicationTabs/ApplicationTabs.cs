@@ -91,7 +91,10 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
             }
 
             // Combo.Tag carries the same ShowHome shortcut text that Browse for a Project shows.
-            Combo.Tag = ShortcutManager.ShortcutActionToString( ShortcutAction.ShowHome );
+            if (ShortcutManager != null)
+            {
+                Combo.Tag = ShortcutManager.ShortcutActionToString( ShortcutAction.ShowHome );
+            }
         }
 
         #endregion //Constructor 
@@ -681,6 +684,10 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
         private void OnShortcutsInitialized(object sender, ShortcutInitializedEventArgs e)
 		{
 			this.ShortcutManager = e.ShortcutManager;
+			if (this.ShortcutManager != null)
+			{
+				Combo.Tag = this.ShortcutManager.ShortcutActionToString( ShortcutAction.ShowHome );
+			}
 
 			_app.ShortcutsInitialized -= this.OnShortcutsInitialized;                
 		} 
