@@ -672,9 +672,14 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
 
         private void AfterConfirmCloseDocumentAction(SaveResult saveResult)
         {
-            // On cancel the tab stays in Documents.
+            // On cancel the tab stays in Documents and its handlers are subscribed again.
             if (saveResult.IsCanceled)
             {
+                if (_closingDocumentTabViewModel != null)
+                {
+                    _services.EventAggregator.GetEvent<DocumentSavedEvent>().Subscribe(_closingDocumentTabViewModel.OnDocumentSaved);
+                    _services.EventAggregator.GetEvent<DocumentClosedEvent>().Subscribe(_closingDocumentTabViewModel.OnDocumentClosed);
+                }
                 return;
             }
 
