@@ -18,8 +18,8 @@ namespace Infragistics.Prototypes.Shell.Controls
         /// <param name="e">The System.Windows.Input.KeyEventArgs that contains the event data.</param>
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            // Arrow keys are marked handled and the base OnKeyDown is never called. The tree
-            // therefore runs none of its own key handling, arrow navigation included.
+            // Arrow keys are marked handled and never reach the base OnKeyDown, so the tree's
+            // arrow navigation is suppressed. All other keys go to the base handler.
             switch (e.Key)
             {
                 case Key.Down:
@@ -27,6 +27,9 @@ namespace Infragistics.Prototypes.Shell.Controls
                 case Key.Left:
                 case Key.Right:
                     e.Handled = true;
+                    break;
+                default:
+                    base.OnKeyDown(e);
                     break;
             }
         }        
