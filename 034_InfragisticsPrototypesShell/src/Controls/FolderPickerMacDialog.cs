@@ -130,7 +130,7 @@ namespace Infragistics.Prototypes.Shell.Controls
             if (button != null)
             {
                 // The old root's nodes are cleared before switching to the chosen root.
-                FolderPickerTree.Nodes.Clear();
+                if (DataContext != GetViewModel(button)) FolderPickerTree.Nodes.Clear();
                 SetDataContext(button);
             }
         }
@@ -138,7 +138,7 @@ namespace Infragistics.Prototypes.Shell.Controls
         public void OnContextMenuNewFolder(object sender, EventArgs e)
         {
             // Uses the node stored by the last OnContextMenuOpening.
-            FolderViewModel folderViewModel = _clickedNode.Data as FolderViewModel;
+            FolderViewModel folderViewModel = _clickedNode != null ? _clickedNode.Data as FolderViewModel : null;
             FolderViewModel folder = null;
             if (folderViewModel != null)
             {
