@@ -183,8 +183,13 @@ namespace Infragistics.Prototypes.Shell.Controls
                     }
                     else // Set the root we want to expand and unwind the recursion.
                     {
-                        // Outside init, an unknown segment restarts from the first root, so
+                        // Outside init, an unknown segment restarts from the first root, which
+                        // skips the folders above it; an unknown last segment ends the descent, so
                         // expansion stops at the deepest folder found.
+                        if (string.IsNullOrEmpty(path) && childFolders != rootFolders)
+                        {
+                            return null;
+                        }
                         period = rootFolders.FirstOrDefault();
                     }
                 }
