@@ -21,7 +21,7 @@ namespace Infragistics.Prototypes.Shell.Controls
         /// </summary>
         [LocalizationRequired(false)]
         public static readonly DependencyProperty EnableContextMenuActionsProperty = DependencyProperty.Register(
-            "EnableContextMenuActionsProperty",
+            "EnableContextMenuActions",
             typeof(bool),
             typeof(ProjectTree),
             new PropertyMetadata(false, OnEnableContextMenuActionsChanged));
@@ -251,7 +251,7 @@ namespace Infragistics.Prototypes.Shell.Controls
                 if (nodeControl != null && nodeControl.Node != null)
                 {
                     var fileRelativePath = nodeControl.Node.Data as ProjectTreeItemViewModel;
-                    if (fileRelativePath != null && SelectedFolderChanged != null)
+                    if (fileRelativePath != null && fileRelativePath.Folder != null && SelectedFolderChanged != null)
                     {
                         SelectedFolderChanged(this, ProjectTreeResultEventArgs.Ok(fileRelativePath.Folder.RelativePath));
                     }
@@ -263,9 +263,9 @@ namespace Infragistics.Prototypes.Shell.Controls
         {
             if (e.Key == Key.Enter)
             {
-                if (_addedTreeItem != null)
+                if (_inEditNode != null)
                 {
-                    var treeItemViewModel = _addedTreeItem.Data as ProjectTreeItemViewModel;
+                    var treeItemViewModel = _inEditNode.Data as ProjectTreeItemViewModel;
                     if (treeItemViewModel != null)
                     {
                         // An invalid name cancels the edit instead of reporting the folder.
