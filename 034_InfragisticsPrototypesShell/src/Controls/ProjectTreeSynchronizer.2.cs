@@ -152,8 +152,8 @@ namespace Infragistics.Prototypes.Shell.Controls
                         }
 
                         // An add cancels a pending remove of the same file, so a move within one
-                        // batch leaves no net change. Folder handlers are attached only when the
-                        // file is newly pending.
+                        // batch leaves no net change. Folder handlers are attached when the file is
+                        // newly pending, or reattached when its pending remove is cancelled.
                         if (!this._removed.Remove(added))
                         {
                             if (this._added.Add(added))
@@ -163,6 +163,14 @@ namespace Infragistics.Prototypes.Shell.Controls
                                 {
                                     this.AddFolderHandlers(folder);
                                 }
+                            }
+                        }
+                        else
+                        {
+                            var movedFolder = added as IFolder;
+                            if (movedFolder != null)
+                            {
+                                this.AddFolderHandlers(movedFolder);
                             }
                         }
                     }
