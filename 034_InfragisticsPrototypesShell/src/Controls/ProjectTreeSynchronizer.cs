@@ -36,6 +36,7 @@ namespace Infragistics.Prototypes.Shell.Controls
 		private static readonly ILog _Log = LogFactory.GetLogger(typeof(ProjectTreeSynchronizer));
 		private readonly HashSet<File> _added;
 		private readonly HashSet<File> _removed;
+		private readonly object _syncRoot = new object();
 
 		private ProjectTreeViewModel _projectTreeViewModel;
 		private IShellServices _shellServices;
@@ -200,6 +201,8 @@ namespace Infragistics.Prototypes.Shell.Controls
 		/// </summary>
 		private void OnFilesCollectionChanged(object sender, DataCollectionChangedEventArgs e)
 		{
+			lock (_syncRoot)
+			{
 			if(e.NewItems != null && e.NewItems.Length > 0)
 			{
 				for(int i = 0; i < e.NewItems.Length; i++)
@@ -247,6 +250,7 @@ namespace Infragistics.Prototypes.Shell.Controls
 			// Queued even when no item was tracked. Repeated calls collapse into one pending
 			// flush.
 			QueueFlushAddedRemoved();
+			}
 		}
 
 		#endregion //Events
@@ -272,7 +276,10 @@ namespace Infragistics.Prototypes.Shell.Controls
 			{
 				// The flag is cleared before flushing, so changes raised during the flush queue a
 				// new one instead of being lost.
-				_queuedFlushAddedRemoved = false;
+				lock (_syncRoot)
+				{
+					_queuedFlushAddedRemoved = false;
+				}
 				FlushAddedRemoved();
 			}, true);
 		}
@@ -288,8 +295,13 @@ namespace Infragistics.Prototypes.Shell.Controls
 		{
 			// Both sets are reduced to their topmost entries and emptied before the view model is
 			// touched.
-			var projectTreeAdded = GetTopLevelFilesAndClear(_added);
-			var projectTreeRemoved = GetTopLevelFilesAndClear(_removed);
+			List<File> projectTreeAdded;
+			List<File> projectTreeRemoved;
+			lock (_syncRoot)
+			{
+				projectTreeAdded = GetTopLevelFilesAndClear(_added);
+				projectTreeRemoved = GetTopLevelFilesAndClear(_removed);
+			}
 
 			if (_projectTreeViewModel != null)
 			{
