@@ -104,6 +104,12 @@ namespace Infragistics.Prototypes.Shell.Controls
     /// </summary>
     internal void Refresh(IShellServices services, Project project, bool keepInSync = true, bool loadOnlyFolders = false)
     {
+      if (this._projectTreeSynchronizer != null)
+      {
+        this._projectTreeSynchronizer.Unbind();
+        this._projectTreeSynchronizer = null;
+      }
+
       this.Project = project;
       this._services = services;
 
@@ -224,7 +230,7 @@ namespace Infragistics.Prototypes.Shell.Controls
           if (subFolder.NameWithoutExtension.ToLowerInvariant() == "assets")
           {
             var directory = new System.IO.DirectoryInfo(subFolder.FullName);
-            if (directory.Exists && directory.EnumerateFilesSafe(System.IO.SearchOption.AllDirectories, GetValidExtensions()).Any())
+            if (this._services != null && directory.Exists && directory.EnumerateFilesSafe(System.IO.SearchOption.AllDirectories, GetValidExtensions()).Any())
             {
               var folderVM = parentTree.AddFolder(currentItem, subFolder, this._services, this, false);
               this.LoadFrom(folderVM, folderVM.Children, subFolder, loadOnlyFolders);
