@@ -44,8 +44,8 @@ namespace Infragistics.Prototypes.Shell.Controls.TreeListBox
     private static void OnHighlightedItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
       var box = (TreeListBox)d;
-      // When the value moves straight from one item to another, only the new item changes state
-      // here. NotHighlighted is applied only when the value becomes null.
+      // The new item goes to Highlighted and the previous item, if any, goes back to
+      // NotHighlighted.
       if (e.NewValue != null)
       {
         // Only generated containers are found, so items without a realized container get no state
@@ -54,7 +54,7 @@ namespace Infragistics.Prototypes.Shell.Controls.TreeListBox
         if (item != null)
           VisualStateManager.GoToState(item, "Highlighted", true);
       }
-      else if (e.OldValue != null)
+      if (e.OldValue != null)
       {
         var item = (System.Windows.Controls.ListBoxItem)box.ItemContainerGenerator.ContainerFromItem(e.OldValue);
         if (item != null)
