@@ -28,13 +28,15 @@ namespace Infragistics.Prototypes.Updater
                 var notification = new ConnectivityError();
                 if(callback != null)
                 {
+                    var invoked = false;
+                    Action once = () => { if (!invoked) { invoked = true; callback(); } };
                     notification.DialogClosed += (sender, args) =>
                         {
-                            callback();
+                            once();
                         };
                     notification.Closing += (object sender, CancelEventArgs args) =>
                         {
-                            callback();
+                            once();
                         };
                 }
                 notification.UpdateLayout();
