@@ -27,16 +27,14 @@ namespace Infragistics.Prototypes.Updater
             {
                 _IsInstanceOpen = true;
                 var notification = new NoUpdatesFound();
-                if (callback != null)
-                {
-                    // Clears the shared flag as the window closes, so the next call can show a
-                    // dialog again.
-                    notification.Closing += (object sender, CancelEventArgs args) =>
-                        {
-                            _IsInstanceOpen = false;
+                // Clears the shared flag as the window closes, so the next call can show a
+                // dialog again.
+                notification.Closing += (object sender, CancelEventArgs args) =>
+                    {
+                        _IsInstanceOpen = false;
+                        if (callback != null)
                             callback();
-                        };
-                }
+                    };
                 notification.UpdateLayout();
                 notification.Show();
             }
