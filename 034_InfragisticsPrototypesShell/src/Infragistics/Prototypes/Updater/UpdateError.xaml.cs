@@ -27,12 +27,19 @@ namespace Infragistics.Prototypes.Updater
                 var notification = new UpdateError();
                 if(callback != null)
                 {
+                    bool callbackInvoked = false;
                     notification.DialogClosed += (sender, args) =>
                         {
+                            if (callbackInvoked)
+                                return;
+                            callbackInvoked = true;
                             callback();
                         };
                     notification.Closing += (object sender, CancelEventArgs args) =>
                         {
+                            if (callbackInvoked)
+                                return;
+                            callbackInvoked = true;
                             callback();
                         };
                 }
