@@ -702,7 +702,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome {
         }
         
         protected override void OnBind() {
-            base.OnUnbind();
+            base.OnBind();
             // Clear the cache before invalidating, so the next read rebuilds the image rather than
             // returning one cached before the item was bound.
             this._stateThumbnail = null;
