@@ -108,6 +108,8 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
         private async void LoadUserTags()
         {
             _userTags = await _services.GetUserTags();
+            RaisePropertyChanged("UserTags");
+            RaisePropertyChanged("HasPrivateTags");
         }
 
         private void SignedOut(object sender, EventArgs e)
