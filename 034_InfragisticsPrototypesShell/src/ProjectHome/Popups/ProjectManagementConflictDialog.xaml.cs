@@ -44,7 +44,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome.Popups
 
             // A null reference count result counts as zero screen parts, so only the plain items
             // list can be shown.
-            var screenPartCount = screenPartReferenceCountResult != null ? screenPartReferenceCountResult.Result.Count : 0;
+            var screenPartCount = screenPartReferenceCountResult != null && screenPartReferenceCountResult.Result != null ? screenPartReferenceCountResult.Result.Count : 0;
 
             // Screen parts take precedence: when any exist, the items list is hidden even if items
             // were passed in.
