@@ -95,6 +95,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome.Popups
 		private void MessageClose( RefreshConflictsResult result )
 		{
 			this._result = result;
+			this.ShouldShow = false;
 			this.Close();
 
 			_CurrentMessage = null;
@@ -111,7 +112,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome.Popups
 				// Reset the flag before showing, so a later refresh-ended event does not open the
 				// dialog a second time.
 				this.ShouldShow = false;
-				_CurrentMessage.Show();
+				this.Show();
 			}
 		}
 
