@@ -130,7 +130,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
         protected override void OnBind()
         {
-            base.OnUnbind();
+            base.OnBind();
 
             this._stateThumbnail = null;
 
