@@ -419,8 +419,8 @@ namespace Infragistics.Prototypes.Shell.ProjectHome {
                         finishRenameAction();
                     }, false);
                 } else {
-                    // If this detached open fails, the rename callback never runs and
-                    // finishRenameAction is not called.
+                    // If this detached open fails, no rename is attempted and the rename state is
+                    // finished directly.
                     _services.Open(File, RepositoryOptions.Detached, r => {
                         if (r.Succeeded) {
                             _services.Rename(File, r.Data, value + _services.GetFileExtension(DocumentType).Extension, renameResult => {
@@ -429,6 +429,8 @@ namespace Infragistics.Prototypes.Shell.ProjectHome {
                                 }
                                 finishRenameAction();
                             });
+                        } else {
+                            finishRenameAction();
                         }
                     });
                 }
