@@ -393,6 +393,12 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
         /// </summary>
         private void UpdateViewStates(ExportTypes lastValue)
         {          
+            // The snapshot is taken once, before any screen's states are cleared, so every
+            // screen's ticked states are kept.
+            if (_exportType == ExportTypes.Files)
+            {
+                _lastViewsSelection = GetCurrentViewsSelection();
+            }
             foreach (var projectFileViewModel in ProjectViews)
             {
                 if (_exportType == ExportTypes.Png || _exportType == ExportTypes.Pdf)
@@ -445,9 +451,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                 }
                 else if (_exportType == ExportTypes.Files)
                 {
-                    // The snapshot is taken before the states are cleared; it is retaken inside
-                    // the loop, so screens cleared earlier in the loop no longer appear in it.
-                    _lastViewsSelection = GetCurrentViewsSelection();
+                    // The snapshot was taken before the loop, before any states were cleared.
                     projectFileViewModel.States.Clear();
                 }
             }
