@@ -600,6 +600,11 @@ public class ProjectHomeExportViewModel : ViewModelBase
         /// </summary>
         private void UpdateViewStates(ExportTypes lastValue)
         {
+            if (_exportType == ExportTypes.Files)
+            {
+                _lastViewsSelection = GetCurrentViewsSelection();
+            }
+
             foreach (var projectFileViewModel in ProjectViews)
             {
                 if ((_exportType == ExportTypes.Png || _exportType == ExportTypes.Pdf) && lastValue == ExportTypes.Files)
@@ -627,7 +632,7 @@ public class ProjectHomeExportViewModel : ViewModelBase
                     }
                     else if (_lastViewsSelection.ContainsKey(projectFileViewModel.File.Content))
                     {
-						if (!projectFileViewModel.States.All(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)))
+						if (!projectFileViewModel.States.Where(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)).All(s => s.IsSelected))
 						{
                             // Reselects the states whose ids were saved for this view when Files
                             // was chosen.
@@ -637,7 +642,6 @@ public class ProjectHomeExportViewModel : ViewModelBase
                 }
                 else if (_exportType == ExportTypes.Files)
                 {
-                    _lastViewsSelection = GetCurrentViewsSelection();
                     // File export works on whole files, so with no states a view counts in
                     // GetSelectedItems only when the view itself is selected.
                     projectFileViewModel.States.Clear();
