@@ -463,7 +463,14 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 			else
 			{
 				foreach (ProjectFileViewModel projectFile in _allProjectFiles)
+				{
 					projectFile.HighlightedText = string.Empty;
+					foreach (ProjectFileStateViewModel state in projectFile.States)
+					{
+						state.HighlightedText = string.Empty;
+						state.Show = IsShowStates;
+					}
+				}
 
 				SearchedProjectFiles.ReplaceWith(_allProjectFiles, _allProjectFiles.Comparer);
 			}
