@@ -205,7 +205,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
         public void OnShowScreenStates(object sender, RoutedEventArgs e)
         {
-            ShowScreenInteractionStates(false);
+            ShowScreenInteractionStates(true);
         }
 
         public void OnShowAllFacets(object sender, RoutedEventArgs e)
