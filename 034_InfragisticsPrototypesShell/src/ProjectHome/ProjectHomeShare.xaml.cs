@@ -247,10 +247,11 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                 if (ViewModel.IsBusy || (ViewModel.ManageSharesViewModel != null && ViewModel.ManageSharesViewModel.RunningTask))
                 {
                     e.Cancel = true;
+                    return;
                 }
-            }
 
-            ViewModel.Closed();
+                ViewModel.Closed();
+            }
         }
     }
 }
