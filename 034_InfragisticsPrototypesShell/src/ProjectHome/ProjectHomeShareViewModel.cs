@@ -963,7 +963,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                 // can yield null for references it cannot resolve.
                 files = _graph.SelectedScreens.Union(
                             _graph.SelectedScreens.SelectMany(f =>
-                                _graph.GetReachableScreens((f.Content)).Select(docRef => f.GetProject().GetFile(docRef, false)))).Distinct();
+                                _graph.GetReachableScreens((f.Content)).Select(docRef => f.GetProject().GetFile(docRef, false)).Where(file => file != null))).Distinct();
             }
             else
             {
