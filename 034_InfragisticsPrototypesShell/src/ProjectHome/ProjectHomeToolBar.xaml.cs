@@ -53,6 +53,10 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
             this.NewDesignPopup.IsOpen = false;
             this.NewDesignButton.IsChecked = false;
             this.NewDesignDismissibleContent.Dismiss -= this.OnDismissed;
+            if (this.ProjectHomeToolBarViewModel != null)
+            {
+                this.ProjectHomeToolBarViewModel.PropertyChanged -= this.ProjectHomeToolBarViewModelPropertyChanged;
+            }
             this.DataContext = null;
         }
 
