@@ -82,15 +82,15 @@ namespace Infragistics.Prototypes.Shell
         [ScriptableMember]
         public void OpenFile(string encodedFullFileName)
         {
-            // The library check runs on the still-encoded name, and a library is imported with
-            // that encoded name. Only other files are unescaped.
-            if (AuthorFile.IsValidLibraryExtension(encodedFullFileName))
+            // The name is unescaped first, and both the library check and the import use the
+            // unescaped name.
+            string fullFileName = encodedFullFileName.UnescapeDataStringSafe();
+
+            if (AuthorFile.IsValidLibraryExtension(fullFileName))
             {
-                _shellServices.ImportLibrary(encodedFullFileName);
+                _shellServices.ImportLibrary(fullFileName);
                 return;
             }
-
-            string fullFileName = encodedFullFileName.UnescapeDataStringSafe();
 
             _shellServices.OpenAndActivate(AuthorFile.Create(fullFileName), x => { });
         }
