@@ -1329,7 +1329,7 @@ namespace Infragistics.Prototypes.Shell.Services {
 		}
 
 		public async Task<IEnumerable<IRemoteShare>> GetUserSharedLibrariesAndFavorites() {
-			return await _sharingServices.GetUserShares();
+			return await _sharingServices.GetUserSharedLibrariesAndFavorites();
 		}
 
 		public ShareUserHistory GetLocalShares(Project project, ShareKind? targetKind) {
