@@ -46,6 +46,7 @@ namespace Infragistics.Prototypes.Shell.Shares
         /// <param name="e">A <see cref="System.EventArgs" /> that contains the event data.</param>
         protected override void OnClosed(EventArgs e)
         {
+            base.OnClosed(e);
             _IsInstanceOpen = false;
             var vm = this.DataContext as ConnectionErrorDialogViewModel;
             // OnClose runs at most once per window, and only when the data context is a view model
