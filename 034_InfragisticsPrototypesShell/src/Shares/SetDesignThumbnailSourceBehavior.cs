@@ -75,6 +75,11 @@ namespace Infragistics.Prototypes.Shell.Shares
 
         private void UpdateSource()
         {
+            if (AssociatedObject == null)
+            {
+                return;
+            }
+
             if (this.RemoteShareInfoViewModel == null)
             {
                 return;
