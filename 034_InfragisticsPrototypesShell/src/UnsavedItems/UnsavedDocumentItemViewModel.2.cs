@@ -265,6 +265,7 @@ namespace Infragistics.Prototypes.Shell.UnsavedItems
 
         public void OnDocumentRenamed(DocumentActionEventArgs documentActionEventArgs)
         {
+            if (_item == null || !Equals(documentActionEventArgs.Document.File, _item.File)) return;
             Name = documentActionEventArgs.Document.File.NameWithoutExtension;
         }
 
