@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using System.Windows.Media;
 using System.Windows.Threading;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Prototypes.Controls;
@@ -238,12 +239,26 @@ namespace Infragistics.Prototypes.Shell.UnsavedItems
         }
 
         /// <summary>
-        /// Runs on every arrange pass, and each run queues a dispatcher callback.
+        /// Runs on every arrange pass; a dispatcher callback is queued only while focus is outside
+        /// this window or parked on DummyTextBox.
         /// </summary>
         protected override Size ArrangeOverride( Size finalSize )
         {
-            FixFocus();
+            var focused = FocusManager.GetFocusedElement() as DependencyObject;
+            if( focused == null || focused == DummyTextBox || !IsInWindow( focused ) )
+            {
+                FixFocus();
+            }
             return base.ArrangeOverride( finalSize );
+        }
+
+        private bool IsInWindow( DependencyObject element )
+        {
+            while( element != null && element != this )
+            {
+                element = VisualTreeHelper.GetParent( element );
+            }
+            return element != null;
         }
 
 
