@@ -244,7 +244,20 @@ namespace Infragistics.UX.Logging
                 response.Close();
                 Close(true);
 
-                FlushNext();
+                string next = null;
+                lock (_lines)
+                {
+                    if (_current == null && _lines.Count != 0)
+                    {
+                        _current = _lines.Get();
+                        next = _current;
+                    }
+                }
+
+                if (next != null)
+                {
+                    Flush(next);
+                }
             }
             catch (Exception)
             {
