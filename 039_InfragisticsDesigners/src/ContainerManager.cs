@@ -602,6 +602,15 @@ namespace Infragistics.Designers
         /// <param name="privateAssembly">true for a private assembly, false otherwise.</param>
         private void LoadAssemblyCatalog(Assembly assembly, bool privateAssembly)
         {
+            if (_publicAggregator == null)
+            {
+                this.InitializeCatalogs();
+                if (this.IsAssemblyAlreadyLoaded(assembly))
+                {
+                    return;
+                }
+            }
+
             AssemblyCatalogKey catalogKey = new AssemblyCatalogKey(_surfaceTypeId, assembly);
             // The cache is static, so catalogs built for one surface type and assembly are shared
             // by every ContainerManager with the same surface type id.
@@ -847,8 +856,8 @@ namespace Infragistics.Designers
         /// </remarks>
         private void InitializeCatalogs()
         {
-            // Both aggregators must exist before LoadAssemblyCatalog runs because it adds catalogs
-            // to them without checking for null.
+            // Both aggregators must exist before LoadAssemblyCatalog runs, because it calls this
+            // method again while the public one is null.
             this._publicAggregator = new AggregateCatalog();
             this._privateAggregator = new AggregateCatalog();
             Assembly assembly = typeof(ContainerManager).Assembly;
