@@ -199,10 +199,15 @@ namespace Infragistics.Designers
                     var key = new PairKey<DataObject, AdornerProvider>(dataObject, provider);
                     if (!_adornersModelMapping.ContainsKey(key))
                     {
-                        // Unlike AddAdorners, new providers are not activated against the view
-                        // here.
-                        _adornersModelMapping.Add(key, new List<IAdorner>(provider.Adorners));
-                        foreach (var adorner in provider.Adorners) { _adornerLayer.AddAdorner(adorner); }
+                        // New providers join the model's existing policy record and are activated
+                        // through AddAdorners once that policy lists the model.
+                        Type policyType = ItemPolicy.FromFeatureProviderType(provider.GetType(), _containerServices);
+                        ItemPolicy policy;
+                        if (policyType == null || !_instantiatedPolicies.TryGetValue(policyType, out policy)) { continue; }
+                        List<FeatureProvider> applicableProviders;
+                        if (!_policyFeatureProviders.TryGetValue(new PairKey<DataObject, ItemPolicy>(dataObject, policy), out applicableProviders)) { continue; }
+                        if (!applicableProviders.Contains(provider)) { applicableProviders.Add(provider); }
+                        if (policy.PolicyItems != null && policy.PolicyItems.Contains(dataObject)) { AddAdorners(provider, dataObject); }
                     }
                 }
             }
@@ -336,7 +341,7 @@ namespace Infragistics.Designers
                 foreach (ItemPolicy policy in surrogatePolicies)
                 {
                     IEnumerable<DataObject> items = policy.GetSurrogateItems(model);
-                    returnValue.AddRange(_policyFeatureProviders.Keys.Where(item => items.Contains(item.Value1)));
+                    returnValue.AddRange(_policyFeatureProviders.Keys.Where(item => item.Value2 == policy && items.Contains(item.Value1)));
                 }
                 _surrogatePolicies.Remove(model);
             }
@@ -412,11 +417,18 @@ namespace Infragistics.Designers
             }
             if (e.RemovedItems.Count > 0)
             {
+                var policy = (ItemPolicy)sender;
                 foreach (DataObject item in e.RemovedItems)
                 {
-                    // Each removed surrogate item is cleaned as a model in its own right, which
-                    // removes all of its keys, including those under other policies.
-                    CleanPolicies(item);
+                    // Only the removed item's key under this policy is unloaded; its other keys,
+                    // including those it holds as a model in the view, stay in place.
+                    var key = new PairKey<DataObject, ItemPolicy>(item, policy);
+                    List<FeatureProvider> providers;
+                    if (_policyFeatureProviders.TryGetValue(key, out providers))
+                    {
+                        foreach (FeatureProvider provider in providers) { UnloadProvider(provider, item); }
+                        _policyFeatureProviders.Remove(key);
+                    }
                 }
             }
         }
