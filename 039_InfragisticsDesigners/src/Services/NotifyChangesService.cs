@@ -116,6 +116,7 @@ namespace Infragistics.Designers.Services
                     if (existingNotInTreeAnyMore)
                     {
                         Remove(node);
+                        i--;
                         continue;
                     }
 
@@ -798,18 +799,19 @@ namespace Infragistics.Designers.Services
                 else if (_dirties.Count > 0)
                 {
                     hadDirty = true;
+                    var dirtyNodes = _dirties.ToArray();
                     try
                     {
-                        foreach (var dirtyNode in _dirties)
+                        foreach (var dirtyNode in dirtyNodes)
                         {
                             NotifyNodeReportableElements(dirtyNode, false);
                         }
                     }
                     finally
                     {
-                        // Cleared even when a listener throws, so a failing node is not retried on
-                        // every layout pass.
-                        _dirties.Clear();
+                        // The notified nodes are removed even when a listener throws, so a failing
+                        // node is not retried on every layout pass.
+                        _dirties.ExceptWith(dirtyNodes);
                     }
                 }
             }
