@@ -309,6 +309,7 @@ namespace Infragistics.Designers
         {
             // An out-of-range value is replaced with the nearest limit, and this call raises no
             // event. Only an in-range value raises one, and only once wiring has started.
+            _viewportDirty = true;
             if (newValue > this.ZoomMaximum)
             {
                 this.Zoom = this.ZoomMaximum;
