@@ -111,8 +111,7 @@ namespace Infragistics.Designers.Layers
 
         private void DisposeMouseWheelHelper()
         {
-            if (Application.Current.IsRunningOutOfBrowser &&
-                _inputCaptureLayer != null)
+            if (_inputCaptureLayer != null)
             {
                 _inputCaptureLayer.MouseWheel -= OnWheelMoved;
             }
