@@ -127,8 +127,8 @@ namespace Infragistics.AutomationPeers
         {
             get 
             { 
-                // Read-only is derived only from IsEnabled.
-                return !OwningMaskedEditor.IsEnabled;
+                // Read-only is derived from IsEnabled and the editor's IsReadOnly setting.
+                return !OwningMaskedEditor.IsEnabled || OwningMaskedEditor.IsReadOnly;
             }
         }
         #endregion //IsReadOnly
@@ -142,7 +142,7 @@ namespace Infragistics.AutomationPeers
         {
             get 
             {
-                return OwningMaskedEditor.Value.ToString();
+                return OwningMaskedEditor.Value == null ? string.Empty : OwningMaskedEditor.Value.ToString();
             }
         }
         #endregion //Value 
