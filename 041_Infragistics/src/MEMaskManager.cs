@@ -351,16 +351,15 @@ namespace Infragistics
         /// <returns>New caret position (number of characters form the start of string).</returns>
         public override int NewSymbol(int selectionStart, string value)
         {
-            // selectionStart is the caret after the keystroke, so the typed character sits at
-            // selectionStart - 1. Substring throws when selectionStart is 0, before the check
-            // below runs.
-            string newSymbol = value.Substring(selectionStart - 1, 1);
-            int previousCaretPosition = 0;
-
             if (selectionStart == 0)
             {
                 return selectionStart;
             }
+
+            // selectionStart is the caret after the keystroke, so the typed character sits at
+            // selectionStart - 1. A caret at 0 has already returned above.
+            string newSymbol = value.Substring(selectionStart - 1, 1);
+            int previousCaretPosition = 0;
 
             if (this.InsertMode)
             {
@@ -456,6 +455,7 @@ namespace Infragistics
                             }
                             else
                             {
+                                this.RejectChanges();
                                 selectionStart--;
                             }
 
@@ -622,6 +622,7 @@ namespace Infragistics
                                 }
                                 else
                                 {
+                                    this.RejectChanges();
                                     selectionStart--;
                                 }
 
