@@ -254,7 +254,12 @@ namespace Infragistics
             if (this.PointPosition == 0 || selectionStart <= this.PointPosition)
             {
                 // Indexes the list by caret offset, which assumes every mask before it is one
-                // character long. No bounds check here.
+                // character long. A caret past the last mask does nothing.
+                if (selectionStart > this.Count - 1)
+                {
+                    return selectionStart;
+                }
+
                 MaskBase tmpMask = this[selectionStart];
 
                 if (tmpMask.IsEditable)
