@@ -81,6 +81,10 @@ namespace Infragistics.Controls.Reports
                 // result starts with a line break.
                 d = this.Errors.Aggregate(d, (current, e) => current + System.Environment.NewLine + e.Detail);
             }
+            if (string.IsNullOrEmpty(this.ExceptionDetail))
+            {
+                return d;
+            }
             return d + System.Environment.NewLine + System.Environment.NewLine + this.ExceptionDetail;
         }
     }
