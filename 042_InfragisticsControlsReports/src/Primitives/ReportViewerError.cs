@@ -110,6 +110,10 @@ namespace Infragistics.Controls.Reports.Primitives
             }
             // Details start hidden until the user toggles them.
             _svrErrorDetail.Visibility = Visibility.Collapsed;
+            ErrorState state = this.ErrorReport;
+            _tbkError.Text = state != null ? state.Message : string.Empty;
+            _tbkDetail.Text = state != null ? state.Detail : null;
+            _btnShow.IsEnabled = state != null && state.HasDetail;
         }
         #endregion    //OnApplyTemplate
 
@@ -127,9 +131,13 @@ namespace Infragistics.Controls.Reports.Primitives
         private static void OnErrorReportChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ReportViewerError error = (ReportViewerError)d;
-            // Forces the template in now so the part fields are filled; without it they would be
-            // null on the first report.
+            // Tries to apply the template now so the part fields are filled; before the control is
+            // loaded they stay null and OnApplyTemplate shows the report later.
             error.ApplyTemplate();
+            if (error._svrErrorDetail == null)
+            {
+                return;
+            }
             // Every new report starts with details collapsed, even if the previous one had them
             // open.
             error._svrErrorDetail.Visibility = Visibility.Collapsed;
