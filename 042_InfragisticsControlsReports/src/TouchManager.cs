@@ -89,6 +89,18 @@ namespace Infragistics.Controls.Reports
 			// The handler is static and global, so every frame from the whole application reaches
 			// this instance; filtering happens per frame.
 			Touch.FrameReported += OnFrameReported;
+
+			// Frames are only listened to while the element is in the visual tree.
+			var frameworkElement = localElement as FrameworkElement;
+			if (null != frameworkElement)
+			{
+				frameworkElement.Loaded += (s, a) =>
+				{
+					Touch.FrameReported -= OnFrameReported;
+					Touch.FrameReported += OnFrameReported;
+				};
+				frameworkElement.Unloaded += (s, a) => Touch.FrameReported -= OnFrameReported;
+			}
 		}
 
 		#endregion // Ctor
