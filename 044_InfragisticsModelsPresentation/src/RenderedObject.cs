@@ -359,13 +359,18 @@ namespace Infragistics.Models.Presentation
                 // staying unchanged while elements are detached.
                 foreach (object uiObject in _objectToUIElement.Values.ToArray())
                 {
-                    DependencyObject depObject = uiObject as DependencyObject;
-                    if (depObject != null)
+                    UIElement[] uiElementArray = uiObject as UIElement[];
+                    object[] uiObjects = uiElementArray != null ? uiElementArray.ToArray() : new[] { uiObject };
+                    foreach (object item in uiObjects)
                     {
-                        SourceDataObject uiElementSourceDataObjectSecondary = DataRenderer.GetSourceDataObject(depObject) as SourceDataObject;
-                        if (uiElementSourceDataObjectSecondary != null)
+                        DependencyObject depObject = item as DependencyObject;
+                        if (depObject != null)
                         {
-                            uiElementSourceDataObjectSecondary.Detach();
+                            SourceDataObject uiElementSourceDataObjectSecondary = DataRenderer.GetSourceDataObject(depObject) as SourceDataObject;
+                            if (uiElementSourceDataObjectSecondary != null)
+                            {
+                                uiElementSourceDataObjectSecondary.Detach();
+                            }
                         }
                     }
                 }
