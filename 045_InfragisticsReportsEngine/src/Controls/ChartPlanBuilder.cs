@@ -102,15 +102,16 @@ namespace Infragistics.Reports.Engine.Controls
             {
                 // The series walks up from the chart's containers, not its own, because series sit
                 // inside the chart.
+                dataSourceName = _chart.DataSourceName;
                 ModelItem container = _chart.Parent;
-                while (container != null)
+                while (container != null && string.IsNullOrEmpty(dataSourceName))
                 {
-                    container = container.Parent;
-                    if (container is IDataRegion && string.IsNullOrEmpty(dataSourceName))
+                    if (container is IDataRegion)
                     {
                         dataSourceName = ((IDataRegion)container).DataSourceName;
                         break;
                     }
+                    container = container.Parent;
                 }
             }
             return ((IServiceModelFacade)_controlModel).ReportModel.GetDataSourceByName(dataSourceName);
