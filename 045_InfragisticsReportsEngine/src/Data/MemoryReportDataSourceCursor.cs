@@ -200,10 +200,11 @@ namespace Infragistics.Reports.Engine.Data
                 while (this._currentGroupByDataContext.Subgroups != null &&
                        !this._currentGroupByDataContext.Subgroups.Any())
                 {
+                    currentPushedGroup.CurrentGroupIndex++;
                     if (!currentPushedGroup.GroupsRecordsEnumerator.MoveNext())
                     {
-                        // Running out while skipping returns false without advancing
-                        // CurrentGroupIndex.
+                        // Running out while skipping returns false after counting the skipped
+                        // groups in CurrentGroupIndex.
                         return false;
                     }
 
@@ -212,7 +213,7 @@ namespace Infragistics.Reports.Engine.Data
 
                 currentPushedGroup.RecordsEnumerator = this._currentGroupByDataContext.Records.GetEnumerator();
 
-                // The index counts only the groups returned by NextGroup, and HasMoreGroups
+                // The index counts the groups returned or skipped by NextGroup, and HasMoreGroups
                 // compares it against the total count.
                 currentPushedGroup.CurrentGroupIndex++;
                 return true;
@@ -233,7 +234,7 @@ namespace Infragistics.Reports.Engine.Data
 
             var currentPushedGroup = this._pushedGroups.Peek();
             // With 3 groups and an index of 2 this is 2 <= 2, which is true. Skipped empty groups
-            // keep the index low, so the result can stay true after the last NextGroup.
+            // are counted in the index as well.
             return currentPushedGroup.CurrentGroupIndex <= currentPushedGroup.GroupRecords.Count() - 1;
         }
 
