@@ -39,18 +39,12 @@ namespace Infragistics.Reports.Engine.Data
         /// <returns>Initialized report data source.</returns>
         public IReportDataSource GetReportDataSource(string dataSourceName)
         {
-            // By-name lookup goes straight to the report's own queries, skipping external and
-            // runtime sources, yet shares the cache with the DataSource overload.
+            // By-name lookup resolves the data source and uses the same priority order and cache
+            // as the DataSource overload.
             DataSource dataSource = ReportModel.GetDataSourceByName(dataSourceName);
 
-            // A null dataSource here makes the dictionary lookup throw before
-            // CreateReportDataSource is reached.
-            if (!_reportDataSourcesCache.ContainsKey(dataSource))
-            {
-                _reportDataSourcesCache[dataSource] = CreateReportDataSource(dataSource);
-            }
-
-            return _reportDataSourcesCache[dataSource];
+            // A null dataSource (unknown name) yields null, as in the DataSource overload.
+            return GetReportDataSource(dataSource);
         }
 
         /// <summary>
