@@ -130,6 +130,7 @@ namespace Infragistics.Reports.Engine
 
 		private void TimeoutOccurred(Object state)
 		{
+			Action executionAction;
 			lock (_timeoutLock)
 			{
 				// Completion won the race, so the timer is only stopped.
@@ -139,17 +140,16 @@ namespace Infragistics.Reports.Engine
 					return;
 				}
 
-				Action executionAction = () =>
+				_timeoutOccurred = true;
+				executionAction = () =>
 				{
-					_timeoutOccurred = true;
 					_webClient.CancelAsync();
 					_result(null);
 				};
-
-				// Cancel and callback run on the UI thread, and the callback still happens under
-				// the timeout lock.
-				UiThreadHelper.DoInUiThread(executionAction, (ex) => ex);
 			}
+
+			// Cancel and callback run on the UI thread, outside the timeout lock.
+			UiThreadHelper.DoInUiThread(executionAction, (ex) => ex);
 		}
 
 		// <summary>
