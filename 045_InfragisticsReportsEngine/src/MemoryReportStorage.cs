@@ -284,14 +284,11 @@ namespace Infragistics.Reports.Engine
 		/// </summary>
 		internal void PathCheck(string module, string key)
 		{
-			if (!Storage.ModuleExists(module))
+			lock (Storage)
 			{
-				lock (Storage)
+				if (!Storage.ModuleExists(module))
 					Storage[module] = new ModuleStorage();
-			}
-			if (!Storage[module].EntryExists(key))
-			{
-				lock (Storage[module])
+				if (!Storage[module].EntryExists(key))
 					Storage[module][key] = new EntryStorage();
 			}
 		}
