@@ -125,6 +125,8 @@ namespace Infragistics.Reports.Engine.Pagination
                     ProcessARowOfPages(lastFragment, sections);
                     PageColumn += 1;
                 }
+
+                PageRow += 1;
             }
         }
 
@@ -417,8 +419,6 @@ namespace Infragistics.Reports.Engine.Pagination
                 positionY = section.InstanceRect.Bottom;
             }
 
-            PageRow += 1;
-
             AddCurrentPage();
 
             // Raised only when the input is exhausted and the queue is empty. The page-created
@@ -590,11 +590,12 @@ namespace Infragistics.Reports.Engine.Pagination
 
             while (fragment.Items.Any())
             {
-                Section section = fragment.Items.FirstOrDefault() as Section;
+                var item = fragment.Items.First();
+                fragment.Items.Remove(item);
+                Section section = item as Section;
 
                 if (section != null)
                 {
-                    fragment.Items.Remove(section);
                     CurrentPage.Sections.Add(section);
 
                     section.Items.Add(new Infragistics.Reports.Instance.HorizontalLine(
