@@ -88,9 +88,9 @@ namespace Infragistics.Reports.Engine
 
         public IReportDataSource GetDataSourceById(Guid dataSourceId)
         {
-            // Scans every cached entry; the first match wins if several share the id, and a null
-            // cached value throws here when reached.
-            var processedDataSource = this._processedDataSourcesByLocation.Values.FirstOrDefault(reportDataSource => reportDataSource.ReportDataSourceId == dataSourceId);
+            // Scans every cached entry; the first match wins if several share the id, and null
+            // cached values are skipped.
+            var processedDataSource = this._processedDataSourcesByLocation.Values.FirstOrDefault(reportDataSource => reportDataSource != null && reportDataSource.ReportDataSourceId == dataSourceId);
             if (processedDataSource == null)
             {
                 throw new InternalEngineException(SR.DataSourceNotFoundErrorMsg);
@@ -114,7 +114,7 @@ namespace Infragistics.Reports.Engine
         public void RemoveDataSourceById(Guid dataSourceId)
         {
             var item = this._processedDataSourcesByLocation
-                .Where(item1 => item1.Value.ReportDataSourceId == dataSourceId)
+                .Where(item1 => item1.Value != null && item1.Value.ReportDataSourceId == dataSourceId)
                 .Select(item1 => item1.Key)
                 .FirstOrDefault();
             // No matching id is a no-op rather than an error.
