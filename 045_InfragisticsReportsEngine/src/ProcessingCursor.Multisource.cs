@@ -14,6 +14,7 @@ namespace Infragistics.Reports.Engine
         private readonly IReportDataSourceCursor reportDataSourceCursor;
         private readonly Stack<IDataProcessingScheme> _processingDataProcessingSchemes = new Stack<IDataProcessingScheme>( );
         private IDataProcessingScheme _currentDataProcessingScheme;
+        private readonly IDataProcessingScheme _rootDataProcessingScheme;
         /// <summary>
         /// Lets a group with no expressions report exactly one group from MoveNextGroup.
         /// </summary>
@@ -30,6 +31,7 @@ namespace Infragistics.Reports.Engine
 
             this.reportDataSourceCursor = reportDataSourceCursor;
             this._currentDataProcessingScheme = rootDataProcessingScheme;
+            this._rootDataProcessingScheme = rootDataProcessingScheme;
         }
         #endregion Construction
 				
@@ -48,10 +50,12 @@ namespace Infragistics.Reports.Engine
                  && _currentDataProcessingScheme.Group.IsDetail )
                 return false;
 
-            _currentDataProcessingScheme = _currentDataProcessingScheme.ChildDataProcessingItems.FirstOrDefault( x => x.Group != null );
+            var childDataProcessingScheme = _currentDataProcessingScheme.ChildDataProcessingItems.FirstOrDefault( x => x.Group != null );
 
-            if ( _currentDataProcessingScheme == null )
+            if ( childDataProcessingScheme == null )
                 return false;
+
+            _currentDataProcessingScheme = childDataProcessingScheme;
 
             var group = _currentDataProcessingScheme.Group;
             var expressions = group.GroupExpressions;
@@ -93,6 +97,8 @@ namespace Infragistics.Reports.Engine
 
             if ( _processingDataProcessingSchemes.Count > 0 )
                 _currentDataProcessingScheme = _processingDataProcessingSchemes.Peek( );
+            else
+                _currentDataProcessingScheme = _rootDataProcessingScheme;
         }
 
         public void Reset( )
