@@ -290,7 +290,15 @@ namespace Infragistics.Reports.Engine
 				{
 					// try to use the default
 					_reportUriResolver = NextReportUriResolver;
-					_reportUriResolver.Resolve(_reportUri, ReportUriResolverProviderReportResolved);
+					try
+					{
+						_reportUriResolver.Resolve(_reportUri, ReportUriResolverProviderReportResolved);
+					}
+					catch
+					{
+						// A synchronous throw is treated like a null result from this resolver.
+						ReportUriResolverProviderReportResolved(null);
+					}
 				}
 				else
 				{
