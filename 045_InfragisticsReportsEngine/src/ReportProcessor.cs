@@ -540,9 +540,11 @@ namespace Infragistics.Reports.Engine
                 this.BuildReport();
 
                 // When cancelled, CheckForCancellation delivers the page count or the cancel
-                // event, yet the lines below still run and raise ProcessReportCompleted, because
-                // the return value is ignored.
-                this.CheckForCancellation();
+                // event, and the run stops there without raising ProcessReportCompleted.
+                if (this.CheckForCancellation())
+                {
+                    return;
+                }
 
                 // We raise the report processed event in here when all processing is complete.
                 // Set the ReportSession ProcessingFinished property.
@@ -593,7 +595,10 @@ namespace Infragistics.Reports.Engine
 
                 this.Repaginate();
 
-                this.CheckForCancellation();
+                if (this.CheckForCancellation())
+                {
+                    return;
+                }
 
                 // Set the ReportSession ProcessingFinished property.
                 ReportSession.ProcessingFinished = true;
