@@ -114,7 +114,7 @@ namespace Infragistics.Reports.Engine
         public void Dispose()
         {
             // MEF returns some services that return true for IDisposable
-            foreach (IDisposable service in _registeredServices.OfType<IDisposable>())
+            foreach (IDisposable service in _registeredServices.Values.OfType<IDisposable>())
                 service.Dispose();
 
             _registeredServices.Clear();
