@@ -29,8 +29,10 @@ namespace Infragistics.Reports.Engine
 			catch (ReflectionTypeLoadException rtex)
 			{
 				var ex = rtex.InnerException;
-				// Rethrows the innermost cause, losing the outer stack trace. It assumes an inner
-				// exception is present.
+				if (ex == null)
+					throw;
+				// Rethrows the innermost cause, losing the outer stack trace. Without an inner
+				// exception the original exception is rethrown.
 				while (ex.InnerException != null)
 					ex = ex.InnerException;
 
