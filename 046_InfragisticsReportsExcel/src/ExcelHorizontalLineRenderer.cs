@@ -21,9 +21,9 @@ namespace Infragistics.Reports.Excel
         /// <returns>The render result</returns>
         public RenderResult BeginRender(IRenderableElementRenderer document, IRenderableElement element)
         {
-            // Reporting failure here, rather than DoNotRender, is what tells the engine the line
+            // Returning DoNotRender is what tells the engine the line
             // produced nothing on the worksheet.
-            return RenderResult.RenderFailed;
+            return RenderResult.DoNotRender;
         }
 
         /// <summary>
