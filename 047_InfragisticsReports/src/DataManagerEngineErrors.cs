@@ -127,6 +127,7 @@ namespace Infragistics.Reports
             // A null report item yields an empty ItemName rather than null, so the serialized
             // ItemName member always holds a string.
             ItemName = (reportItem == null) ? string.Empty : reportItem.Name;
+            this.Message = SR.InvalidGroupWithoutGroupExpressions(ItemName, GroupName);
         }
 
         internal InvalidGroupWithoutGroupExpressions(string groupName, System.Exception exception, ReportItem reportItem,
