@@ -151,13 +151,12 @@ namespace CustomComboEditorColumn
         /// Gets or sets a value indicating the callback that returns the <see cref="System.Windows.Data.DataTemplate"/> used to display each item.
         /// </summary>
         /// <value>The item template.</value>
-        public string ItemTemplate
+        public DataTemplate ItemTemplate
         {
-            // Typed as string while the dependency property is registered as DataTemplate, so the
-            // getter cast throws once a template is set.
+            // Typed as DataTemplate, matching the type the dependency property is registered with.
             get
             {
-                return (string)base.GetValue(CustomComboBoxColumn.ItemTemplateProperty);
+                return (DataTemplate)base.GetValue(CustomComboBoxColumn.ItemTemplateProperty);
             }
             set
             {
