@@ -159,9 +159,9 @@ namespace CustomComboEditorColumn
         public AttributeViewModel(AttributeModel attribute)
         {
             m_Attribute = attribute;
-            // Throws if the attribute's Value is null, because its description is read without a
-            // check.
-            _SelectedValue = Values.FirstOrDefault(val => val.ValueDescription == m_Attribute.Value.ValueDescription);
+            // A null Value leaves the selection empty; otherwise the list entry with the same
+            // description is selected.
+            _SelectedValue = m_Attribute.Value == null ? null : Values.FirstOrDefault(val => val.ValueDescription == m_Attribute.Value.ValueDescription);
         }
 
         private bool IsValid(ValueModel value)
