@@ -372,15 +372,16 @@ namespace Infragistics.Models.Data
                 if (value.Hour == 0 &&
                     value.Minute == 0 &&
                     value.Second == 0 &&
-                    value.Millisecond == 0)
+                    value.Millisecond == 0 &&
+                    value.Ticks % TimeSpan.TicksPerSecond == 0)
                 {
                     return value.ToString("d", CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    // The invariant "G" pattern writes the time to whole seconds, so fractional
-                    // seconds are not written. DateTime.Kind is not part of either pattern.
-                    return value.ToString("G", CultureInfo.InvariantCulture);
+                    // This matches the invariant "G" pattern, with fractional seconds appended only
+                    // when present. DateTime.Kind is not part of either pattern.
+                    return value.ToString("MM/dd/yyyy HH:mm:ss.FFFFFFF", CultureInfo.InvariantCulture);
                 }
             }
         }

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using Infragistics.Models.Data.Transactions;
+using Xunit;
+
+namespace Infragistics.Models.Data.Tests
+{
+	public class ValueAndChangeTests
+	{
+		[Fact]
+		public void DateTimeWithMillisecondsReadsBackTheSame()
+		{
+			var type = DataTypeCatalog.GetDataType(typeof(DateTime));
+			var value = new DateTime(2012, 5, 3, 14, 7, 9, 250);
+			Assert.Equal(value, type.Serializer.ObjectFromString(type, type.Serializer.ObjectToString(type, value)));
+		}
+	}
+}
