@@ -104,7 +104,13 @@ namespace Infragistics.Models.Data
                     case DataCollectionChangedAction.Replace:
                     case DataCollectionChangedAction.ReplaceAll:
                         // Each new item is paired with the old item at the same position and
-                        // reported at NewStartingIndex + i.
+                        // reported at NewStartingIndex + i. Unpaired items are reported as Reset.
+                        if (args.NewItems == null || args.OldItems == null || args.NewItems.Length != args.OldItems.Length)
+                        {
+                            handler(sender, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+                            break;
+                        }
+
                         for (int i = 0; i < args.NewItems.Length; i++)
                             handler(sender, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, args.NewItems[i], args.OldItems[i], args.NewStartingIndex + i));
                         break;
@@ -789,7 +795,15 @@ namespace Infragistics.Models.Data
                 // two occurrences, one per pass.
                 int listItemIndex = _list.IndexOf(item);
                 if (listItemIndex == -1)
+                {
+                    if (continuousCount > 0)
+                    {
+                        NotifyRemoveItems(items, continuousFromIndex, continuousCount, continuousFromListIndex);
+                        continuousCount = 0;
+                    }
+
                     continue;
+                }
 
                 RemoveItemParent(item);
                 _list.RemoveAt(listItemIndex);
@@ -928,7 +942,7 @@ namespace Infragistics.Models.Data
             // With listeners, emptying and refilling are reported as one ReplaceAll event instead
             // of a Clear followed by an Add.
             T[] removedItems = ClearItems();
-            var newItems = newCollection.ToList();
+            var newItems = newCollection != null ? newCollection.ToList() : new List<T>();
             object[] addedItems = null;
 
             if (newItems.Count > 0)
@@ -1386,7 +1400,15 @@ namespace Infragistics.Models.Data
                 var item = (T)items[i];
                 int listItemIndex = _list.IndexOf(item);
                 if (listItemIndex == -1)
+                {
+                    if (continuousCount > 0)
+                    {
+                        NotifyRemoveItems(items, continuousFromIndex, continuousCount, continuousFromListIndex);
+                        continuousCount = 0;
+                    }
+
                     continue;
+                }
 
                 RemoveItemParent(item);
                 _list.RemoveAt(listItemIndex);

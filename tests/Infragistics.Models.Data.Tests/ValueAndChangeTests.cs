@@ -16,5 +16,19 @@ namespace Infragistics.Models.Data.Tests
 			var value = new DateTime(2012, 5, 3, 14, 7, 9, 250);
 			Assert.Equal(value, type.Serializer.ObjectFromString(type, type.Serializer.ObjectToString(type, value)));
 		}
+
+		[Fact]
+		public void ReplaceWithOtherCountReachesAStandardListener()
+		{
+			var root = new Shape();
+			root.Children.Add(new Shape { Name = "a" });
+			var actions = new List<NotifyCollectionChangedAction>();
+			((INotifyCollectionChanged)root.Children).CollectionChanged += (s, e) => actions.Add(e.Action);
+
+			root.Children.ReplaceWith(new[] { new Shape { Name = "b" }, new Shape { Name = "c" } });
+
+			Assert.Equal(new[] { "b", "c" }, root.Children.Select(c => c.Name));
+			Assert.Equal(NotifyCollectionChangedAction.Reset, Assert.Single(actions));
+		}
 	}
 }
