@@ -991,9 +991,7 @@ namespace Infragistics.Models.Data
 
             public static int GetNextIndex()
             {
-                System.Threading.Interlocked.Add(ref _LastIndex, 3);
-
-                return _LastIndex;
+                return System.Threading.Interlocked.Add(ref _LastIndex, 3);
             }
         }
         #endregion // Global Index
