@@ -352,7 +352,7 @@ namespace Infragistics.Models.Data.Transactions
             int len = array.Length;
             for (int i = 0; i < len; i++)
             {
-                if (!ItemEqual(array[i], ((IList)collection)[offset]))
+                if (!ItemEqual(((IList)collection)[offset], array[i]))
                     return false;
 
                 offset++;
