@@ -30,5 +30,25 @@ namespace Infragistics.Models.Data.Tests
 			Assert.Equal(new[] { "b", "c" }, root.Children.Select(c => c.Name));
 			Assert.Equal(NotifyCollectionChangedAction.Reset, Assert.Single(actions));
 		}
+
+		[Fact]
+		public void ParentChangesAPropertyAgainAfterACommittedChildChangedIt()
+		{
+			var root = new Shape { Name = "root" };
+			DataTransactions.AttachTransactionManager(root);
+			var manager = (TransactionManager)DataTransactions.GetTransactionManager(root);
+			manager.SupportsNestedTransactions = true;
+
+			var parent = manager.BeginTransaction();
+			root.Name = "one";
+			var child = manager.BeginTransaction();
+			root.Name = "two";
+			child.CommitChanges();
+			root.Name = "three";
+
+			Assert.Equal("three", root.Name);
+			parent.RejectChanges();
+			Assert.Equal("root", root.Name);
+		}
 	}
 }

@@ -303,7 +303,7 @@ namespace Infragistics.Models.Data.Transactions
                     {
                         var op = _log[i];
 
-                        if (!op.IsCollection)
+                        if (!op.IsCollection && !_validOperations.ContainsKey(op))
                             _validOperations.Add(op, new ValueEntry(op.Value, true));
                     }
                 }
