@@ -104,8 +104,8 @@ namespace Infragistics.Prototypes.Model.Views
 
 			var sceneObject = ObjectReference.ToSceneObject<T>(this, viewObject, includeScene, false) ?? viewObject;
 
-			if (_templateInstance.IsTemplateInstance(viewObject))
-				return viewObject;
+			if (_templateInstance.IsTemplateInstance(sceneObject))
+				return sceneObject;
 
 			// Maps the scene object to its counterpart in this template instance, throwing when it
 			// is absent only if throwIfNotFound is set.
