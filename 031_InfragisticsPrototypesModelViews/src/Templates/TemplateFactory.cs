@@ -474,7 +474,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 						var instance = instances[i];
 
 						if ( instance == null )
-							break;
+							continue;
 
 						var templateInstance = instance.Target as TemplateInstance;
 						if ( templateInstance != null )
