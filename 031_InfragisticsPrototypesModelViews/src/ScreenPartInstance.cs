@@ -115,7 +115,7 @@ namespace Infragistics.Prototypes.Model.Views {
 				task
 					.ContinueWith(
 						result => {
-							if (result.IsCompleted && !result.IsCanceled) {
+							if (result.Status == TaskStatus.RanToCompletion) {
 								template = (ScreenPart)result.Result;
 							}
 						},
