@@ -100,7 +100,7 @@ namespace Infragistics.Prototypes.Model.Views.Animations.PropertyAnimation
 
             var tic = context.ApplyTransitions ? (long)(context.SpeedUp * DurationTicks) : 0;
             var bgn = context.ApplyTransitions ? context.BeginTicks : 0;
-            var animation = AnimationManager.StartPropertyAnimation(Target, Property, Colors.Transparent, From, tic, bgn, new Easing("Reverse", easing), context.NotifyEnded, GetValue, SetValue, GetAnimationTo, Create, Source);
+            var animation = AnimationManager.StartPropertyAnimation(Target, Property, To, From, tic, bgn, new Easing("Reverse", easing), context.NotifyEnded, GetValue, SetValue, GetAnimationTo, Create, Source);
             // Assigned after the start, because the reversed easing needs the animation that was
             // created.
             easing.Animation = animation;
