@@ -18,6 +18,7 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         private readonly Command _sourceCommand;
         private readonly DataEvent _revertEvent;
         private readonly Command _command;
+        private bool _moved;
 
         public AppliedAddRevertHandler(DataEvent sourceEvent, Command sourceCommand, DataObject target, DataEvent revertEvent, Command command)
         {
@@ -81,15 +82,19 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
                     (currentScene as Interactions.IKeyFrameInstance).SetSceneToInstance(_command, _command);
 
                 _revertEvent.AddCommand(_target, _command);
+                _moved = true;
             }
         }
 
         void Rollback(Operations.RollbackContext context)
         {
             // This reverses Apply in the opposite order: the replacement comes off, then the
-            // source command goes back on.
-            _revertEvent.RemoveCommand(_target, _command);
-            _sourceEvent.AddCommand(_target, _sourceCommand);
+            // source command goes back on. Nothing is moved when Apply skipped the swap.
+            if (_moved)
+            {
+                _revertEvent.RemoveCommand(_target, _command);
+                _sourceEvent.AddCommand(_target, _sourceCommand);
+            }
 
             context.NotifyEnded(true);
         }
