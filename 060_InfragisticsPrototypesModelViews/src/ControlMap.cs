@@ -228,7 +228,7 @@ namespace Infragistics.Prototypes.Model.Views
                 collection.CollectionChanged += this.OnCollectionChanged;
 
             var element = obj as ViewElement;
-            if (element != null)
+            if (element != null && !String.IsNullOrEmpty(element.Id))
                 Map(element);
         }
 
@@ -242,7 +242,7 @@ namespace Infragistics.Prototypes.Model.Views
                 collection.CollectionChanged -= this.OnCollectionChanged;
 
             var element = obj as ViewElement;
-            if (element != null)
+            if (element != null && !String.IsNullOrEmpty(element.Id))
                 UnMap(element.Id);
         }
 
