@@ -333,7 +333,8 @@ namespace Infragistics.Prototypes.Model.Views
             // This compares the last parent component. A child equal to the parent counts as
             // inner, so ("a.b", "a.b") is true, as is ("a.b.c", "a.b").
             int length = parentScope.Length - index;
-            return parentScope.Substring(index, length) == childScope.Substring(index, length);
+            return parentScope.Substring(index, length) == childScope.Substring(index, length)
+                && (childScope.Length == parentScope.Length || childScope[parentScope.Length] == ScopeSeparator);
         }
 
         /// <summary>
