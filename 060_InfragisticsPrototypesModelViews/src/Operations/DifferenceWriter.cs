@@ -347,6 +347,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                     }
                 }
 
+                if (targetElement == null)
+                    return VisitorAction.Skip;
                 return VisitDataObjectInternal(viewElement, property, targetElement, false);
             }
 
