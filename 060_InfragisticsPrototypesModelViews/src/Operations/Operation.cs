@@ -212,7 +212,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                 }
 
                 if (newDataType.Serializer != null)
-                    newValues[i] = newDataType.Serializer.ObjectFromString(valueType, (string)items[i]);
+                    newValues[i] = newDataType.Serializer.ObjectFromString(newDataType, newDataType.Serializer.ObjectToString(newDataType, oldValue));
             }
 
             return newValues;
