@@ -120,7 +120,7 @@ namespace Infragistics.Prototypes.Model.Views
 					viewHost.LoadFile( this.TemplateReference ).ContinueWith(
 						result =>
 						{
-							if ( result.IsCompleted && !result.IsCanceled )
+							if ( result.Status == TaskStatus.RanToCompletion )
 							{
 								template = (ScreenPart)result.Result;
 							}
