@@ -1445,6 +1445,8 @@ namespace Infragistics.Prototypes.Services.Impl
                     _Log.Error("Couldn't write project defaults", e);
                     return false;
                 }
+
+                return true;
             }
 
             return false;
