@@ -553,6 +553,10 @@ namespace Infragistics.Prototypes.Services.Impl
                         // and saves completes once.
                         if (actionCount == totalActionCount && failedCount == 0)
                         {
+                            if (!result.DocumentActions.All(x => x.Discard))
+                            {
+                                afterSaveAction();
+                            }
                             callback.Ok(result.DocumentActions.All(x => x.Discard) ? SaveResult.NotSaved : SaveResult.Saved);
                         }
                     }
