@@ -72,6 +72,8 @@ namespace Infragistics.Prototypes.Services.Impl
 							x => callback.Ok(Tuple.Create(x.Data, fileContainer.Files[0])), new List<DocRef>(), fileContainer, true);
 					}
 				}
+				else
+					callback.Error(res);
 			});
 		}
 
@@ -127,6 +129,8 @@ namespace Infragistics.Prototypes.Services.Impl
 			}
 			if (result.Succeeded)
 				callback.Ok(result);
+			else
+				callback.Error(ServiceError.UnhandledError);
 		}
 
 		public void ExportFileAndAssets(Project sourceProject,  string folder, IEnumerable<DocRef> files, AsyncCallback<ExportServiceResult> callback, string zipFileName)
