@@ -69,7 +69,13 @@ namespace Infragistics.Prototypes.Services.Impl
 						var scene = page.Scenes.Find(s => s.Id == state);
 
 						ExportAsImage(docRef, folder, scene, animationSegment, includeAnnotations,
-							x => callback.Ok(Tuple.Create(x.Data, fileContainer.Files[0])), new List<DocRef>(), fileContainer, true);
+							x =>
+							{
+								if (x.Succeeded)
+									callback.Ok(Tuple.Create(x.Data, fileContainer.Files[0]));
+								else
+									callback.Error(x);
+							}, new List<DocRef>(), fileContainer, true);
 					}
 				}
 				else
