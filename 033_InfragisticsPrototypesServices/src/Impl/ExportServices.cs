@@ -54,7 +54,17 @@ namespace Infragistics.Prototypes.Services.Impl
             var fileContainer = new FileContainerWrapper(FileContainerWrapper.FileContainerType.FileSystem, null, 0);
 
             // Files[0] is the name of the first image written into this call's container.
-            ExportAsImage(activeProject, folder, docRef, result => callback.Ok(Tuple.Create(result.Data, fileContainer.Files[0])), new List<DocRef>(), fileContainer, raiseEvents, preventExistingFileNameCollision);
+            ExportAsImage(activeProject, folder, docRef, result =>
+            {
+                if (result.Succeeded)
+                {
+                    callback.Ok(Tuple.Create(result.Data, fileContainer.Files[0]));
+                }
+                else
+                {
+                    callback.Error(result);
+                }
+            }, new List<DocRef>(), fileContainer, raiseEvents, preventExistingFileNameCollision);
         }
 
         public void ExportAsImage(Project sourceProject, string folder, DocRef docRef, string state, string animationSegment, bool includeAnnotations, AsyncCallback<Tuple<byte[], string>> callback)
@@ -82,7 +92,17 @@ namespace Infragistics.Prototypes.Services.Impl
                         scene,
                         animationSegment,
                         includeAnnotations,
-                        x => callback.Ok(Tuple.Create(x.Data, fileContainer.Files[0])),
+                        x =>
+                        {
+                            if (x.Succeeded)
+                            {
+                                callback.Ok(Tuple.Create(x.Data, fileContainer.Files[0]));
+                            }
+                            else
+                            {
+                                callback.Error(x);
+                            }
+                        },
                         new List<DocRef>(),
                         fileContainer,
                         true);
