@@ -719,10 +719,10 @@ namespace Infragistics.Prototypes.Services.Impl
 				fileName = fileName.Substring(0, fileName.LastIndexOf('('));
 				newName = fileName + "(" + lastIdentifier + ")" + extensionImage;
 			}
-			// Uniqueness is checked case-sensitively against the model's image names, not against
+			// Uniqueness is checked case-insensitively against the model's image names, not against
 			// files on disk.
 			var images = project.AssetsFolder.Files.OfType<Image>();
-			while (images.Any(im => im.Name == newName))
+			while (images.Any(im => string.Equals(im.Name, newName, StringComparison.OrdinalIgnoreCase)))
 			{
 				newName = fileName + "(" + lastIdentifier + ")" + extensionImage;
 				lastIdentifier++;
