@@ -82,9 +82,9 @@ namespace Infragistics.Prototypes.Services.Impl
                     RenameInternal(renameList[currentPair].OldRef, renameList[currentPair].NewRef).ContinueWith(nextTask);
                 };
 
-            // Backup restarts when the first continuation finishes, which can be before later
-            // pairs have run.
-            RenameInternal(renameList[0].OldRef, renameList[0].NewRef).ContinueWith(nextTask).ContinueWith((Task result) =>
+            // Backup restarts once the whole run has completed.
+            RenameInternal(renameList[0].OldRef, renameList[0].NewRef).ContinueWith(nextTask);
+            completionSource.Task.ContinueWith((Task result) =>
             {
                 _autoRecoverServices.StartBackup();
             });
