@@ -298,9 +298,8 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                     {
                         this._services.Open(this.File, RepositoryOptions.Detached, (c) =>
                         {
-                            // If the detached open fails, finishRenameAction is never called, so
-                            // IsRenaming, _isUpdatingHeader and IsFixingInteractions keep their
-                            // current values.
+                            // If the detached open fails, no rename is attempted and the rename
+                            // state is finished directly.
                             if (c.Succeeded)
                             {
                                 this._services.Rename(this.File, c.Data, value + this._services.GetFileExtension(this.DocumentType).Extension, (renameResult) =>
@@ -312,6 +311,10 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
                                     finishRenameAction();
                                 });
+                            }
+                            else
+                            {
+                                finishRenameAction();
                             }
                         });
                     }
