@@ -434,10 +434,10 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                         {
                             if (_lastViewsSelection.ContainsKey(projectFileViewModel.File.Content))
                             {
-                                // Restores the remembered state choices only when the current
-                                // states are not already all among them; with none remembered, the
-                                // states keep their current selection.
-                                if (!projectFileViewModel.States.All(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)))
+                                // Restores the remembered state choices unless they are all
+                                // ticked already; with none remembered, the states keep their
+                                // current selection.
+                                if (!projectFileViewModel.States.Where(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)).All(s => s.IsSelected))
                                 {
                                     projectFileViewModel.States.Where(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)).ForEach(s => s.IsSelected = true);
                                 }
