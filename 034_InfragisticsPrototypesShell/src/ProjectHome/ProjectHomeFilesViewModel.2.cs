@@ -463,8 +463,8 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
         {
             List<ProjectFileViewModel> result;
 
-            // An empty or null search returns every file and leaves state Show flags and state
-            // highlights untouched.
+            // An empty or null search returns every file, clears every highlight and shows the
+            // states again when states are shown.
             if (!string.IsNullOrEmpty(searchValue))
             {
                 result = new List<ProjectFileViewModel>();
@@ -527,6 +527,11 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                 foreach (var fileViewModel in _allProjectFiles)
                 {
                     fileViewModel.HighlightedText = string.Empty;
+                    foreach (var stateViewModel in fileViewModel.States)
+                    {
+                        stateViewModel.HighlightedText = string.Empty;
+                        stateViewModel.Show = IsShowStates;
+                    }
                 }
 
                 SearchedProjectFiles.ReplaceWith(_allProjectFiles, _allProjectFiles.Comparer);
