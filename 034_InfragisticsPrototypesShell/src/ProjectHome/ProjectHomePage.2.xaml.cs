@@ -172,7 +172,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
         public void OnShowScreenStates(object sender, RoutedEventArgs e)
         {
-            this.ShowScreenInteractionStates(false);
+            this.ShowScreenInteractionStates(true);
         }
 
         public void OnShowAllFacets(object sender, RoutedEventArgs e)
