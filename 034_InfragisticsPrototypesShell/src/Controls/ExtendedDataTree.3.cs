@@ -4,8 +4,7 @@ namespace Infragistics.Prototypes.Shell.Controls
     using Infragistics.Controls.Menus;
 
     /// <summary>
-    /// Data tree that swallows the arrow keys; every other key is not passed to the base handler
-    /// either.
+    /// Data tree that swallows the arrow keys; every other key goes to the base handler.
     /// </summary>
     public class ExtendedDataTree : XamDataTree
     {
@@ -22,6 +21,7 @@ namespace Infragistics.Prototypes.Shell.Controls
                     e.Handled = true;
                     return;
                 default:
+                    base.OnKeyDown(e);
                     return;
             }
         }
