@@ -150,16 +150,15 @@ namespace Infragistics.Prototypes.Shell.Controls
             {
                 // Nodes are cleared before the data context changes, so the tree rebuilds from the
                 // new root.
-                FolderPickerTree.Nodes.Clear();
+                if (DataContext != GetViewModel(button)) FolderPickerTree.Nodes.Clear();
                 SetDataContext(button);
             }
         }
 
         public void OnContextMenuNewFolder(object sender, EventArgs e)
         {
-            // Relies on OnContextMenuOpening having set _clickedNode first. If it never did, this
-            // throws.
-            FolderViewModel folder = _clickedNode.Data as FolderViewModel;
+            // Uses the node stored by the last OnContextMenuOpening, if any.
+            FolderViewModel folder = _clickedNode != null ? _clickedNode.Data as FolderViewModel : null;
             FolderViewModel newFolder = null;
             if (folder != null)
             {
