@@ -19,6 +19,7 @@ namespace Infragistics.Prototypes.Shell.Controls
         private ProjectTreeViewModel _projectTreeViewModel;
         private readonly HashSet<File> _added;
         private readonly HashSet<File> _removed;
+        private readonly object _syncRoot = new object();
         private Project _project;
         private IShellServices _shellServices;
         private bool _queuedFlushAddedRemoved;
@@ -137,6 +138,8 @@ namespace Infragistics.Prototypes.Shell.Controls
 
         void OnFilesCollectionChanged(object sender, DataCollectionChangedEventArgs e)
         {
+            lock (this._syncRoot)
+            {
             if (e.NewItems != null && e.NewItems.Length > 0)
             {
                 for (int i = 0; i < e.NewItems.Length; i++)
@@ -209,6 +212,7 @@ namespace Infragistics.Prototypes.Shell.Controls
             }
 
             QueueFlushAddedRemoved();
+            }
         }
 
         void QueueFlushAddedRemoved()
@@ -223,7 +227,10 @@ namespace Infragistics.Prototypes.Shell.Controls
             this._queuedFlushAddedRemoved = true;
             UIElementExtensions.RunOnUi(() =>
                 {
-                    this._queuedFlushAddedRemoved = false;
+                    lock (this._syncRoot)
+                    {
+                        this._queuedFlushAddedRemoved = false;
+                    }
                     this.FlushAddedRemoved();
                 }, true);
         }
@@ -232,8 +239,13 @@ namespace Infragistics.Prototypes.Shell.Controls
         {
             // Only top-level entries are kept, because adding or removing a folder already covers
             // its descendants.
-            List<File> addedFiles = GetTopLevelFilesAndClear(this._added);
-            List<File> removedFiles = GetTopLevelFilesAndClear(this._removed);
+            List<File> addedFiles;
+            List<File> removedFiles;
+            lock (this._syncRoot)
+            {
+                addedFiles = GetTopLevelFilesAndClear(this._added);
+                removedFiles = GetTopLevelFilesAndClear(this._removed);
+            }
 
             if (this._projectTreeViewModel != null)
             {
