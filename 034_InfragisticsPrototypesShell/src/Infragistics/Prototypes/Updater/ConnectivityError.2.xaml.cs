@@ -36,8 +36,10 @@ namespace Infragistics.Prototypes.Updater
 				var dialog=new ConnectivityError();
 				if (callback != null)
 				{
-					dialog.DialogClosed += (sender, args) => callback();
-					dialog.Closing += (sender, args) => callback();
+					var invoked = false;
+					Action once = () => { if (!invoked) { invoked = true; callback(); } };
+					dialog.DialogClosed += (sender, args) => once();
+					dialog.Closing += (sender, args) => once();
 				}
 				dialog.UpdateLayout();
 				dialog.Show();
