@@ -33,8 +33,10 @@ namespace Infragistics.Prototypes.Updater
 				var dialog=new UpdateError();
 				if (callback != null)
 				{
-					dialog.DialogClosed += (sender, args) => callback();
-					dialog.Closing += (sender, args) => callback();
+					var invoked = false;
+					Action once = () => { if (!invoked) { invoked = true; callback(); } };
+					dialog.DialogClosed += (sender, args) => once();
+					dialog.Closing += (sender, args) => once();
 				}
 				dialog.UpdateLayout();
 				dialog.Show();
