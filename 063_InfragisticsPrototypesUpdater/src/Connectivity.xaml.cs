@@ -30,10 +30,12 @@ namespace Infragistics.Prototypes.Updater
 
                 if (callback != null)
                 {
-                    // The callback is attached to both Closing and DialogClosed, so one close can
-                    // run it twice.
-                    dialog.DialogClosed += (sender, args) => callback();
-                    dialog.Closing += (sender, args) => callback();
+                    // The callback is attached to both Closing and DialogClosed and runs on the
+                    // first of them only.
+                    var invoked = false;
+                    Action once = () => { if (!invoked) { invoked = true; callback(); } };
+                    dialog.DialogClosed += (sender, args) => once();
+                    dialog.Closing += (sender, args) => once();
                 }
 
                 dialog.UpdateLayout();
