@@ -27,7 +27,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
                                           DesignType = DesignType.Screen,
                                           Name = SR.NewDesign_Screen,
                                           Description = SR.NewDesign_ScreenDesignDescription,
-                                          Image = new BitmapImage(new System.Uri("/Infragistics.Prototypes.Shell;;component/Resources/Screen.png", System.UriKind.RelativeOrAbsolute)),
+                                          Image = new BitmapImage(new System.Uri("/Infragistics.Prototypes.Shell;component/Resources/Screen.png", System.UriKind.RelativeOrAbsolute)),
                                           IsEnabled = true,
                                           ShortcutAction = ShortcutAction.NewView
                                       },
@@ -42,7 +42,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
                     DesignType = DesignType.ScreenPart,
                     Name = SR.NewDesign_ScreenPart,
                     Description = SR.NewDesign_ScreenPartDesignDescription,
-                    Image = new BitmapImage(new System.Uri("/Infragistics.Prototypes.Shell;;component/Resources/ScreenPart.png", System.UriKind.RelativeOrAbsolute)),
+                    Image = new BitmapImage(new System.Uri("/Infragistics.Prototypes.Shell;component/Resources/ScreenPart.png", System.UriKind.RelativeOrAbsolute)),
                     IsEnabled = true,
                     ShortcutAction = ShortcutAction.None
                 });
@@ -53,7 +53,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
                 DesignType = DesignType.Storyboard,
                 Name = SR.NewDesign_Storyboard,
                 Description = SR.NewDesign_StoryboardDesignDescription,
-                Image = new BitmapImage(new System.Uri("/Infragistics.Prototypes.Shell;;component/Resources/Storyboard.png", System.UriKind.RelativeOrAbsolute)),
+                Image = new BitmapImage(new System.Uri("/Infragistics.Prototypes.Shell;component/Resources/Storyboard.png", System.UriKind.RelativeOrAbsolute)),
                 IsEnabled = true,
                 ShortcutAction = ShortcutAction.NewStoryboard
             });
