@@ -55,6 +55,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
             {
                 // Shortcuts may not be registered yet, so this waits for the event instead of
                 // reading a null manager.
+                Shortcuts = new ObservableCollection<ShortcutViewModel>();
                 if (_app.ShortcutActionManager == null)
                 {
                     _app.ShortcutsInitialized += OnShortcutsInitialized;
@@ -67,7 +68,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationMenu
         }
 
         /// <summary>
-        /// Stays null until a shortcut manager has been assigned.
+        /// Stays null only when the current application is not App.
         /// </summary>
         public ObservableCollection<ShortcutViewModel> Shortcuts { get; private set; }
 
