@@ -476,8 +476,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
                 this._closingDocumentTabViewModel = documentTab;
 
                 // The document's save and close subscriptions are dropped before the close is
-                // confirmed, so the document no longer reacts to those events even if the user
-                // cancels.
+                // confirmed, and subscribed again if the user cancels.
                 this._services.EventAggregator.GetEvent<DocumentSavedEvent>().Unsubscribe(this._closingDocumentTabViewModel.OnDocumentSaved);
                 this._services.EventAggregator.GetEvent<DocumentClosedEvent>().Unsubscribe(this._closingDocumentTabViewModel.OnDocumentClosed);
                 this._services.CloseItem(documentTab.OpenItem, this.AfterConfirmCloseDocumentAction);
@@ -495,6 +494,11 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
             // On cancel the stored document stays set and is replaced by the next close request.
             if (saveResult.IsCanceled)
             {
+                if (this._closingDocumentTabViewModel != null)
+                {
+                    this._services.EventAggregator.GetEvent<DocumentSavedEvent>().Subscribe(this._closingDocumentTabViewModel.OnDocumentSaved);
+                    this._services.EventAggregator.GetEvent<DocumentClosedEvent>().Subscribe(this._closingDocumentTabViewModel.OnDocumentClosed);
+                }
                 return;
             }
 
