@@ -276,6 +276,7 @@ namespace Infragistics.Prototypes.Shell.UnsavedItems
 
         public void OnDocumentRenamed(DocumentRenamedEventArgs documentActionEventArgs)
         {
+            if (_item == null || !Equals(documentActionEventArgs.File, _item.File)) return;
             Name = documentActionEventArgs.File.NameWithoutExtension;
         }
 
