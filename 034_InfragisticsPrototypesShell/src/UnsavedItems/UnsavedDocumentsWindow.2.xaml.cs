@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Browser;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Controls;
@@ -247,9 +248,22 @@ namespace Infragistics.Prototypes.Shell.UnsavedItems
         /// </returns>
         protected override Size ArrangeOverride(Size finalSize)
         {
-            this.FixFocus();
+            var focused = FocusManager.GetFocusedElement() as DependencyObject;
+            if (focused == null || focused == this.DummyTextBox || !this.IsInWindow(focused))
+            {
+                this.FixFocus();
+            }
 
             return base.ArrangeOverride(finalSize);
+        }
+
+        private bool IsInWindow(DependencyObject element)
+        {
+            while (element != null && element != this)
+            {
+                element = VisualTreeHelper.GetParent(element);
+            }
+            return element != null;
         }
 
         protected override void OnDismiss(DismissEventArgs e)
