@@ -132,8 +132,8 @@ namespace Infragistics.AutomationPeers
         {
             get 
             { 
-                // As in the masked peer, read-only is derived only from IsEnabled.
-                return !OwningNumericEditor.IsEnabled;
+                // As in the masked peer, read-only is derived from IsEnabled and IsReadOnly.
+                return !OwningNumericEditor.IsEnabled || OwningNumericEditor.IsReadOnly;
             }
         }
         #endregion //IsReadOnly
