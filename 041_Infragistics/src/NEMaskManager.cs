@@ -546,6 +546,11 @@ namespace Infragistics
         /// <returns>New caret position (number of characters form the start of string).</returns>
         public override int NewSymbol(int selectionStart, string value)
         {
+            if (selectionStart == 0)
+            {
+                return selectionStart;
+            }
+
             string newSymbol = value.Substring(selectionStart - 1, 1);
             return this.NewSymbol(selectionStart, value, newSymbol);
         }
@@ -558,20 +563,20 @@ namespace Infragistics
         {
             string newSymbolLocal;
 
+            if (selectionStart == 0)
+            {
+                return selectionStart;
+            }
+
             if (string.IsNullOrEmpty(newSymbol))
             {
-                // With no explicit symbol, it is read from the caret position. This throws when
-                // selectionStart is 0, before the check below.
+                // With no explicit symbol, it is read from the caret position. A caret at 0 has
+                // already returned above.
                 newSymbolLocal = value.Substring(selectionStart - 1, 1);
             }
             else
             {
                 newSymbolLocal = newSymbol;
-            }
-
-            if (selectionStart == 0)
-            {
-                return selectionStart;
             }
 
             bool isSaved = false;
