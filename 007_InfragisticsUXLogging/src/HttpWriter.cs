@@ -224,7 +224,18 @@ namespace Infragistics.UX.Logging {
                 HttpWebResponse response = (HttpWebResponse)_request.EndGetResponse(result);
                 response.Close();
                 Close(true);
-                FlushNext();
+
+                string next = null;
+                lock (_lines) {
+                    if (_current == null && _lines.Count != 0) {
+                        _current = _lines.Get();
+                        next = _current;
+                    }
+                }
+
+                if (next != null) {
+                    Flush(next);
+                }
             }
             catch {
                 Close(false);
