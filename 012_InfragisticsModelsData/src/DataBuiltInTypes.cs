@@ -290,15 +290,15 @@ namespace Infragistics.Models.Data
             protected override string ValueToString(DateTime value)
             {
                 // A value at exact midnight is written with only the date part, for example
-                // "01/15/2010". Any other time of day uses "G", which has no fractional seconds,
-                // so milliseconds are lost on round-trip.
-                if (value.Hour == 0 && value.Minute == 0 && value.Second == 0 && value.Millisecond == 0)
+                // "01/15/2010". Any other time of day uses the "G" pattern, with fractional
+                // seconds appended only when present.
+                if (value.Hour == 0 && value.Minute == 0 && value.Second == 0 && value.Ticks % TimeSpan.TicksPerSecond == 0)
                 {
                     return value.ToString("d", CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    return value.ToString("G", CultureInfo.InvariantCulture);
+                    return value.ToString("MM/dd/yyyy HH:mm:ss.FFFFFFF", CultureInfo.InvariantCulture);
                 }
             }
         }
