@@ -557,8 +557,7 @@ namespace Infragistics.Models.Data
 			private static int _LastIndex;
 			public static int GetNextIndex()
 			{
-				Interlocked.Add( ref _LastIndex, 3 );
-				return _LastIndex;
+				return Interlocked.Add( ref _LastIndex, 3 );
 			}
 		}
 
