@@ -37,9 +37,9 @@ namespace Infragistics.Models.Data
                 }
 
                 // Trim whitespace
-                while (char.IsWhiteSpace(value[start])) { start++; }
+                while (start < end && char.IsWhiteSpace(value[start])) { start++; }
                 int finish = end;
-                while (char.IsWhiteSpace(value[finish - 1])) { finish--; }
+                while (finish > start && char.IsWhiteSpace(value[finish - 1])) { finish--; }
 
                 // Get name
                 string name = value.Substring(start, finish - start);
