@@ -43,14 +43,14 @@ namespace Infragistics.Models.Data
                 }
 
                 // trim leading whitespace
-                while (char.IsWhiteSpace(value[currentPosition]))
+                while (currentPosition < nextSeparator && char.IsWhiteSpace(value[currentPosition]))
                 {
                     currentPosition++;
                 }
 
 
 				// Trim trailing whitespace
-				for (length = nextSeparator; char.IsWhiteSpace(value[length - 1]); length--)
+				for (length = nextSeparator; length > currentPosition && char.IsWhiteSpace(value[length - 1]); length--)
                 {
                 }
 
