@@ -221,7 +221,7 @@ namespace Infragistics.Prototypes.Documents.Views
                                     : GetSnapshotDropFolder(defaultFolder,environment,document);
 
                 exportServices.ExportAsImage(environment.ActiveProject, folder, document.File.Content, sceneEditorServices.CurrentScene.Id, sceneEditorServices.CurrentKeyFrame.Id, includeAnnotations,
-                    x=> callback(x.Data.Item2, x.Data.Item1));
+                    x=> { if (x.Succeeded) callback(x.Data.Item2, x.Data.Item1); else callback(null, null); });
             }
             else
             {
