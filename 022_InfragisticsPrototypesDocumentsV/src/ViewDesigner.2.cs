@@ -289,7 +289,7 @@ namespace Infragistics.Prototypes.Documents.Views
                     sceneEditorServices.CurrentScene.Id,
                     sceneEditorServices.CurrentKeyFrame.Id,
                     includeAnnotations,
-                    x => callback(x.Data.Item2, x.Data.Item1));
+                    x => { if (x.Succeeded) callback(x.Data.Item2, x.Data.Item1); else callback(null, null); });
             }
         }
 
