@@ -141,7 +141,7 @@ namespace Infragistics.Prototypes.Documents.Flows
 			    // callback's (string, byte[]) order.
 			    exportService.ExportAsImage(services.EnvironmentServices.ActiveProject,
                                             snapshotDropFolder, openItem.ContentReference,
-                                            result => callback(result.Data.Item2, result.Data.Item1),
+                                            result => { if (result.Succeeded) callback(result.Data.Item2, result.Data.Item1); else callback(null, null); },
                                             false, true);
 			}
 		}
