@@ -546,9 +546,10 @@ namespace Infragistics.Models.Presentation
             if (_objectToUiElement != null)
             {
                 // The values are copied first because disposing a UI object may change the
-                // dictionary while it is being walked. Only single values that are dependency
-                // objects get disposed; array entries are skipped.
-                foreach (var obj in _objectToUiElement.Values.ToArray())
+                // dictionary while it is being walked. Single values and the entries of arrays that
+                // are dependency objects get disposed.
+                foreach (var value in _objectToUiElement.Values.ToArray())
+                foreach (var obj in value as object[] ?? new[] { value })
                 {
                     var depObj = obj as DependencyObject;
                     if (depObj != null)
