@@ -59,7 +59,10 @@ namespace Infragistics.Prototypes.Services.Export
                 else // is Flow obj
                 {
                     Flow flow = dataObject as Flow;
-                    ExportFlow(null, flow, pdfModel);
+                    if (flow != null)
+                    {
+                        ExportFlow(null, flow, pdfModel);
+                    }
                 }
             }
 
