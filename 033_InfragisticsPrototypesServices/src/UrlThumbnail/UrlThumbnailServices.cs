@@ -51,6 +51,8 @@ namespace Infragistics.Prototypes.Services.UrlThumbnail
                 _urlInfoMemoryCache.AddToCache(url, info);
                 return info;
             }
+            if (stream != null)
+                stream.Close();
             return null;
         }
 
