@@ -584,9 +584,6 @@ namespace Infragistics.Controls.Grids
                 var pattern = value as CellFillPattern;
                 if (pattern != null)
                 {
-                    // This Workbook exists only so theme-based colors can be resolved to concrete
-                    // colors. Theme information is lost: only the resolved color is kept.
-                    var workbook = new Workbook();
                     // Only pattern fills keep both colors. The mapping between the library's two
                     // color slots and these properties depends on whether the style is Solid,
                     // mirroring the getter.
@@ -594,13 +591,13 @@ namespace Infragistics.Controls.Grids
                     // pattern's 'Foreground' is backround's 'Pattern'
                     if (pattern.PatternStyle == FillPatternStyle.Solid)
                     {
-                        FillPatternBackgroundColor = pattern.PatternColorInfo == null ? EmptyColor : pattern.PatternColorInfo.GetResolvedColor(workbook);
-                        FillPatternForegroundColor = pattern.BackgroundColorInfo == null ? EmptyColor : pattern.BackgroundColorInfo.GetResolvedColor(workbook);
+                        FillPatternBackgroundColor = ToColor(pattern.PatternColorInfo);
+                        FillPatternForegroundColor = ToColor(pattern.BackgroundColorInfo);
                     }
                     else
                     {
-                        FillPatternBackgroundColor = pattern.BackgroundColorInfo == null ? EmptyColor : pattern.BackgroundColorInfo.GetResolvedColor(workbook);
-                        FillPatternForegroundColor = pattern.PatternColorInfo == null ? EmptyColor : pattern.PatternColorInfo.GetResolvedColor(workbook);
+                        FillPatternBackgroundColor = ToColor(pattern.BackgroundColorInfo);
+                        FillPatternForegroundColor = ToColor(pattern.PatternColorInfo);
                     }
                     return;
                 }

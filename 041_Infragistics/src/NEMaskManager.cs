@@ -546,13 +546,7 @@ namespace Infragistics
         /// <returns>New caret position (number of characters form the start of string).</returns>
         public override int NewSymbol(int selectionStart, string value)
         {
-            if (selectionStart == 0)
-            {
-                return selectionStart;
-            }
-
-            string newSymbol = value.Substring(selectionStart - 1, 1);
-            return this.NewSymbol(selectionStart, value, newSymbol);
+            return this.NewSymbol(selectionStart, value, null);
         }
 
         /// <summary>

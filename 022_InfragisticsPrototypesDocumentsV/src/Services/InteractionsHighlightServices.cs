@@ -183,13 +183,13 @@ namespace Infragistics.Prototypes.Documents.Views.Services
         {
             SceneTransition transition = e.Transition;
             var triggerObject = GetTriggerObject(transition);
-            if (triggerObject != null && !_services.SceneEditorServices.GetActiveTransitions(triggerObject).Any())
-                TransitionRemoved(triggerObject);
+            TransitionRemoved(triggerObject);
         }
 
         private void TransitionRemoved(DataObject triggerObject)
         {
-            if (_isHighlightAll && triggerObject != null)
+            // A trigger that still has active transitions stays highlighted.
+            if (_isHighlightAll && triggerObject != null && !_services.SceneEditorServices.GetActiveTransitions((ViewElement)triggerObject).Any())
             {
                 _policy.Deactivate(triggerObject);
             }
@@ -211,19 +211,11 @@ namespace Infragistics.Prototypes.Documents.Views.Services
             var control = collection.OwnerObject as ViewElement;
             if (control != null)
             {
-                // A change that removes items unhighlights the owner only if it has no active transitions left.
+                // A change that removes items is treated as a removal even if it also adds items.
                 // Additions highlight only owners that have an owner view.
                 if (e.OldItems != null && e.OldItems.Length > 0)
                 {
-                    if (control.OwnerView != null
-                        && _services.SceneEditorServices.GetActiveTransitions(control).Any())
-                    {
-                        TransitionAdded(collection.OwnerObject);
-                    }
-                    else
-                    {
-                        TransitionRemoved(collection.OwnerObject);
-                    }
+                    TransitionRemoved(collection.OwnerObject);
                 }
                 else
                 {

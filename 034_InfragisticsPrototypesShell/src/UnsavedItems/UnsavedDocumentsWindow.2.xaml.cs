@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Browser;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Windows.Media;
 using Infragistics.Prototypes.Model;
 using Infragistics.Prototypes.Activation;
 using Infragistics.Prototypes.Controls;
@@ -248,22 +247,13 @@ namespace Infragistics.Prototypes.Shell.UnsavedItems
         /// </returns>
         protected override Size ArrangeOverride(Size finalSize)
         {
-            var focused = FocusManager.GetFocusedElement() as DependencyObject;
-            if (focused == null || focused == this.DummyTextBox || !this.IsInWindow(focused))
+            var focused = FocusManager.GetFocusedElement() as UIElement;
+            if (focused == null || focused == this.DummyTextBox || !this.IsVisualParent(focused))
             {
                 this.FixFocus();
             }
 
             return base.ArrangeOverride(finalSize);
-        }
-
-        private bool IsInWindow(DependencyObject element)
-        {
-            while (element != null && element != this)
-            {
-                element = VisualTreeHelper.GetParent(element);
-            }
-            return element != null;
         }
 
         protected override void OnDismiss(DismissEventArgs e)

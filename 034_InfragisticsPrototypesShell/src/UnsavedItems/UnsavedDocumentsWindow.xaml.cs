@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using System.Windows.Media;
 using System.Windows.Threading;
 using Infragistics.Models.Data.Clone;
 using Infragistics.Prototypes.Controls;
@@ -244,21 +243,12 @@ namespace Infragistics.Prototypes.Shell.UnsavedItems
         /// </summary>
         protected override Size ArrangeOverride( Size finalSize )
         {
-            var focused = FocusManager.GetFocusedElement() as DependencyObject;
-            if( focused == null || focused == DummyTextBox || !IsInWindow( focused ) )
+            var focused = FocusManager.GetFocusedElement() as UIElement;
+            if( focused == null || focused == DummyTextBox || !this.IsVisualParent( focused ) )
             {
                 FixFocus();
             }
             return base.ArrangeOverride( finalSize );
-        }
-
-        private bool IsInWindow( DependencyObject element )
-        {
-            while( element != null && element != this )
-            {
-                element = VisualTreeHelper.GetParent( element );
-            }
-            return element != null;
         }
 
 

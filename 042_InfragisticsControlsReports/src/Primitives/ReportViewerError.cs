@@ -110,10 +110,7 @@ namespace Infragistics.Controls.Reports.Primitives
             }
             // Details start hidden until the user toggles them.
             _svrErrorDetail.Visibility = Visibility.Collapsed;
-            ErrorState state = this.ErrorReport;
-            _tbkError.Text = state != null ? state.Message : string.Empty;
-            _tbkDetail.Text = state != null ? state.Detail : null;
-            _btnShow.IsEnabled = state != null && state.HasDetail;
+            OnErrorReportChanged(this, new DependencyPropertyChangedEventArgs());
         }
         #endregion    //OnApplyTemplate
 

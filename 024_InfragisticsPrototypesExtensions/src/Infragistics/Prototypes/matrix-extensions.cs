@@ -63,14 +63,14 @@ namespace Infragistics.Prototypes
             if (source.Height > target.Height)
             {
                 // get distance from center outwards
-                var distance = target.GetCenterPosition().Y - source.GetCenterPosition().Y;
+                var distance = source.GetCenterPosition().GetDelta(target.GetCenterPosition()).Y;
                 dY = distance;
             }
 
             // more horizontal
             if (source.Width > target.Width)
             {
-                var distance = target.GetCenterPosition().X - source.GetCenterPosition().X;
+                var distance = source.GetCenterPosition().GetDelta(target.GetCenterPosition()).X;
                 dX = distance;
             }
 

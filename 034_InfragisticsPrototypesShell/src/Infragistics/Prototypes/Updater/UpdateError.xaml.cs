@@ -27,21 +27,10 @@ namespace Infragistics.Prototypes.Updater
                 var notification = new UpdateError();
                 if(callback != null)
                 {
-                    bool callbackInvoked = false;
-                    notification.DialogClosed += (sender, args) =>
-                        {
-                            if (callbackInvoked)
-                                return;
-                            callbackInvoked = true;
-                            callback();
-                        };
-                    notification.Closing += (object sender, CancelEventArgs args) =>
-                        {
-                            if (callbackInvoked)
-                                return;
-                            callbackInvoked = true;
-                            callback();
-                        };
+                    var invoked = false;
+                    Action once = () => { if (!invoked) { invoked = true; callback(); } };
+                    notification.DialogClosed += (sender, args) => once();
+                    notification.Closing += (object sender, CancelEventArgs args) => once();
                 }
 
                 notification.UpdateLayout();
