@@ -266,9 +266,9 @@ namespace Infragistics.Models.Data.Visitors
                 _visitedObject = baseObject;
             }
 
-            // This is the shared action, so it is Continue unless a Return was stored somewhere
-            // below.
-            return _action;
+            // Continue unless a Return was stored somewhere below; a Skip left in the shared
+            // action by a value visit is not passed on.
+            return _action.IsResult ? _action : VisitorAction.Continue;
         }
 
         protected virtual VisitorAction VisitCollection(DataProperty property, IDataCollection collection)
@@ -289,9 +289,9 @@ namespace Infragistics.Models.Data.Visitors
             {
                 object obj = collection[i];
                 WriteObject(property, obj);
-                // _action also holds the last answer from a value visit, so a Skip left by an item
-                // ends the loop as well as a Return does.
-                if (!_action.IsContinue)
+                // _action also holds the last answer from a value visit, so only a Return ends
+                // the loop.
+                if (_action.IsResult)
                 {
                     break;
                 }
