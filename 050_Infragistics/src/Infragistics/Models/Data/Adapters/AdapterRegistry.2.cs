@@ -155,11 +155,14 @@ namespace Infragistics.Models.Data.Adapters
                 }
 
                 TypeAdapters adapters;
-                // Unlike registration, this path adds the group without taking the lock.
-                if (!_adapters.TryGetValue(target, out adapters))
+                // Like registration, this path adds the group under the lock.
+                lock (_sync)
                 {
-                    adapters = TypeAdapters.ForType(target);
-                    _adapters.Add(target, adapters);
+                    if (!_adapters.TryGetValue(target, out adapters))
+                    {
+                        adapters = TypeAdapters.ForType(target);
+                        _adapters.Add(target, adapters);
+                    }
                 }
 
                 // The fallback factory is remembered so the next request for this source type
@@ -284,13 +287,13 @@ namespace Infragistics.Models.Data.Adapters
                         if (adapters != null)
                         {
                             adapters.Add(adaptedObject.GetType(),
-                                adapters.Get(adaptedObject.GetType()), true);
+                                typeAdaptersItem.Value.Get(adaptedObject.GetType()), true);
                         }
                         else
                         {
-                            // The subtype group is stored under the requested target too, so later
-                            // lookups hit the direct path.
-                            _adapters[targetType] = typeAdaptersItem.Value;
+                            // A group inferred from the subtype group is stored under the requested
+                            // target, so later lookups hit the direct path.
+                            _adapters[targetType] = TypeAdapters.InferredFromSubtype(typeAdaptersItem.Value);
                         }
 
                         return result;
