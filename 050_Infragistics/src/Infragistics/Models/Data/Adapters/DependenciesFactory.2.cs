@@ -284,7 +284,7 @@ namespace Infragistics.Models.Data.Adapters
         /// </summary>
         public object CreateNew(Type type)
         {
-            return this.Create(type, false, false, false, true);
+            return this.Create(type, false, true, false, true);
         }
 
         public object Create(
@@ -304,25 +304,26 @@ namespace Infragistics.Models.Data.Adapters
                     // Composed containers are asked without throwing and without building
                     // unregistered types, so the first one that really holds a registration wins,
                     // in the order they were composed.
-                    object result = entry.Factory.Create(type, false, false, requireSingleton, false);
+                    object result = entry.Factory.Create(type, false, false, requireSingleton, forceNew);
                     if (result != null)
                     {
                         return result;
                     }
                 }
 
-                // forceNew skips these registration checks, since CreateNew always builds a fresh,
-                // unregistered instance even for types that would otherwise be rejected.
-                if (!forceNew)
+                if (type.IsInterface || type.IsAbstract)
                 {
-                    if (type.IsInterface || type.IsAbstract)
-                    {
-                        if (!throwExceptionIfNotFound)
-                            return null;
+                    if (!throwExceptionIfNotFound)
+                        return null;
 
-                        throw new FactoryException(SR.DependenciesFactoryNoRegisteredFactoryForTheType(type.FullName));
-                    }
+                    throw new FactoryException(SR.DependenciesFactoryNoRegisteredFactoryForTheType(type.FullName));
+                }
 
+                // forceNew skips these registration checks, since CreateNew always builds a fresh,
+                // unregistered instance even for types that would otherwise be rejected. Composed
+                // containers, asked not to build unregistered types, still build none.
+                if (!forceNew || !createIfNotRegistered)
+                {
                     if (!createIfNotRegistered
                         || (requireSingleton && !this.UseSingletonsForUnregisteredDependencies))
                     {
