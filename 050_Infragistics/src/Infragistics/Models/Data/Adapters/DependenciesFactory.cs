@@ -1047,19 +1047,19 @@ namespace Infragistics.Models.Data.Adapters
 
 			ConstructorEntry constructorEntry;
 
-			// The cache is keyed by type only, so the constructor chosen for the first call's
-			// arguments is reused by later calls whatever their arguments are.
-			if (_constructorCache.TryGetValue(type, out constructorEntry))
+			var constructor = FindConstructorForFirstArguments(type, firstArguments);
+
+			// The cache is keyed by type only, so the cached entry is reused only when it wraps
+			// the constructor chosen for these arguments; otherwise it is replaced.
+			if (constructor != null && _constructorCache.TryGetValue(type, out constructorEntry) && HasParameterTypes(constructorEntry, constructor))
 			{
 				return CreateWith(constructorEntry, firstArguments);
 			}
 
-			var constructor = FindConstructorForFirstArguments(type, firstArguments);
-
 			if (constructor != null)
 			{
 				constructorEntry = new ConstructorEntry(constructor);
-				_constructorCache.Add(type, constructorEntry);
+				_constructorCache[type] = constructorEntry;
 
 				return CreateWith(constructorEntry, firstArguments);
 			}
@@ -1220,6 +1220,27 @@ namespace Infragistics.Models.Data.Adapters
                 || typeDef == typeof(Func<,,,>)
                 || typeDef == typeof(Func<,,,,>);
         }
+
+		private static bool HasParameterTypes(ConstructorEntry entry, ConstructorInfo constructor)
+		{
+			var parameters = constructor.GetParameters();
+			var types = entry.Parameters;
+
+			if (parameters.Length != types.Length)
+			{
+				return false;
+			}
+
+			for (int i = 0; i < parameters.Length; i++)
+			{
+				if (parameters[i].ParameterType != types[i])
+				{
+					return false;
+				}
+			}
+
+			return true;
+		}
 
 		private static ConstructorInfo FindConstructorForFirstArguments(Type type, object[] firstArguments)
 		{
