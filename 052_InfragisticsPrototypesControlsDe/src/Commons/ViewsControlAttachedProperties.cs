@@ -11,7 +11,7 @@ namespace Infragistics.Prototypes.Controls.Design.Commons
         // Using a DependencyProperty as the backing store for TextDecorations.
         // This enables animation, styling, binding, etc...
         public static readonly DependencyProperty TextDecorationsProperty =
-            DependencyProperty.RegisterAttached("TextDecorations", typeof(CustomTextDecorations), typeof(CustomTextDecorations),
+            DependencyProperty.RegisterAttached("TextDecorations", typeof(CustomTextDecorations), typeof(ViewsControlAttachedProperties),
             new PropertyMetadata(OnDecorationsChanged));
 
         /// <summary>
