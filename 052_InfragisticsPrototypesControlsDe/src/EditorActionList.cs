@@ -49,7 +49,8 @@ namespace Infragistics.Prototypes.Controls.Design
                 Load(model, callback, reloadActionCallback);
 
                 //We reload the previous action, in case its condition still applies
-                reloadActionCallback(editor);
+                if (reloadActionCallback != null)
+                    reloadActionCallback(editor);
             };
 
             foreach (var action in Actions)
