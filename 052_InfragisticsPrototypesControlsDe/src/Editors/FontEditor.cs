@@ -32,6 +32,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
     private bool _mouseEnter;
     private bool _beginEditRaised;
     private FontInfo _valueBeforeTransactionStart;
+    private bool _selectingValue;
     #endregion
 
     #region Construction
@@ -224,7 +225,9 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
       if (_combo != null)
       {
         var font = Value as FontInfo;
+        _selectingValue = true;
         SelectFontInfo(font, _combo.ItemsSource as ObservableCollection<FontViewModel>);
+        _selectingValue = false;
       }
     }
     #endregion
@@ -262,7 +265,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
 
     private void TransactionEnded(object sender, UndoableTransactionEndedEventArgs e)
     {
-      if (Value != null && _valueBeforeTransactionStart != Value)
+      if (Value is FontInfo && _valueBeforeTransactionStart != Value)
       {
         //Store last used fonts in Project properties, for the lastUsedFonts suggested group
         FontInfo font = Value as FontInfo;
@@ -320,7 +323,7 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
     /// </summary>
     private void OnComboBoxSelectionChanged(object sender, EventArgs e)
     {
-      if (Initializing)
+      if (Initializing || _selectingValue)
         return;
 
       var font = (_combo.SelectedValue as FontViewModel).FontInfo;
