@@ -367,6 +367,9 @@ namespace Infragistics.Models.Data.Bindings.Evaluation
 
 		private DependencyProperty GetDependencyProperty( Type propertyOwner, string propertyName )
 		{
+			if ( propertyOwner != _obj.GetType() )
+				return GetTypeInfo( propertyOwner ).GetDependencyProperty( propertyName );
+
 			if ( _typeInfo == null )
 				_typeInfo = GetTypeInfo( propertyOwner );
 
