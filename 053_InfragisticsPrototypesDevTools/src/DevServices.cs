@@ -118,8 +118,9 @@ namespace Infragistics.Prototypes.DevTools
 		{
 			add
 			{
-				if (_activeDocumentModified == null) SubscribeToActiveDocumentModified();
+				bool isFirstHandler = _activeDocumentModified == null;
 				_activeDocumentModified += value;
+				if (isFirstHandler) SubscribeToActiveDocumentModified();
 			}
 			remove
 			{
