@@ -113,6 +113,7 @@ namespace Infragistics.Prototypes.DevTools
             var profile = this._services.UserProfile;
             if (profile != null)
             {
+                this._profileLoaded = false;
                 this.UseHTMLThumbnails.IsChecked = profile.EnableServerThumbnails;
                 this.UseThumbnailCache.IsChecked = profile.EnableThumbnailCache;
                 this.EnableThumbnails.IsChecked = profile.EnableThumbnails;
