@@ -155,6 +155,7 @@ namespace Infragistics.Prototypes.DevTools
 			var profile = _services.UserProfile;
 			if ( profile != null )
 			{
+				_profileLoaded = false;
 				UseHTMLThumbnails.IsChecked = profile.EnableServerThumbnails;
 				UseThumbnailCache.IsChecked = profile.EnableThumbnailCache;
                 EnableThumbnails.IsChecked = profile.EnableThumbnails;
