@@ -19,9 +19,9 @@ namespace Infragistics.Prototypes.IOS.Design.Actions
         protected override bool Load(DataObject model, Action<EditorAction> reloadActionCallback = null)
         {
             _item = model as SegmentedToggleItem;
-            // Only offered when the toggle's content type is Single; other toggles get no icon
+            // Only offered when the toggle's content type is Icon; other toggles get no icon
             // action.
-            if (_item != null && _item.SegmentedToggle.ContentType == SegmentedToggleContentType.Single)
+            if (_item != null && _item.SegmentedToggle.ContentType == SegmentedToggleContentType.Icon)
             {
                 // Starts from a blank icon instead of the item's current one.
                 IconModel = new Icon();
