@@ -164,6 +164,11 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners
 
             if (this._model != adornedModel)
             {
+                if (this._model != null)
+                {
+                    this._model.PropertyChanged -= this.ModelPropertyChanged;
+                }
+
                 // Removing before adding keeps exactly one subscription, since this method runs
                 // again on every relevant model change.
                 adornedModel.PropertyChanged -= this.ModelPropertyChanged;
