@@ -119,9 +119,9 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
             if (leftX && bottomY)
             {
                 leftCorrection = System.Math.Abs(movingRect.Left - dockRect.Left);
-                // topCorrection measures distance to the dock top even for bottom corners, not the
+                // topCorrection measures distance to the dock bottom for bottom corners, the
                 // distance actually moved.
-                topCorrection = System.Math.Abs(movingRect.Top - dockRect.Top);
+                topCorrection = System.Math.Abs(movingRect.Bottom - dockRect.Bottom);
                 x = (int)dockRect.Left;
                 y = (int)(dockRect.Bottom - movingRect.Height);
                 return Corner.BottomLeft;
@@ -143,7 +143,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
             if (rightX && bottomY)
             {
                 leftCorrection = System.Math.Abs(movingRect.Right - dockRect.Right);
-                topCorrection = System.Math.Abs(movingRect.Top - dockRect.Top);
+                topCorrection = System.Math.Abs(movingRect.Bottom - dockRect.Bottom);
                 x = (int)(dockRect.Right - movingRect.Width);
                 y = (int)(dockRect.Bottom - movingRect.Height);
                 return Corner.BottomRight;
