@@ -245,10 +245,14 @@ namespace Infragistics.Prototypes.IOS.Design
                         // The icon path depends on two inputs, the item's own Icon and the parent
                         // toggle's ContentType. Both are registered, so changing either one
                         // recomputes PathData.
-                        return GetSegmentedControlItemIcon(e.RegisterDependency(o, "Icon").
-                                    Icon, e.RegisterDependency(e.RegisterDependency(o, "SegmentedToggle").
-                                    SegmentedToggle, "ContentType").
-                                    ContentType);
+                        return e.Validate(((o != null) 
+                                    && (e.RegisterDependency(o, "SegmentedToggle").
+                                    SegmentedToggle != null)), o, (o2, e2) => {
+                            return GetSegmentedControlItemIcon(e2.RegisterDependency(o2, "Icon").
+                                        Icon, e2.RegisterDependency(o2.SegmentedToggle, "ContentType").
+                                        ContentType);
+                        }
+                        );
                         }, (o) => {
                             return o.PathData;
                         }
