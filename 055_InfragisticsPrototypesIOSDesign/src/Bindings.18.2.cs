@@ -23,7 +23,7 @@ namespace Infragistics.Prototypes.IOS.Design
 
 
 	[GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public static class Bindings
+	public static partial class Bindings
 	{
 		private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Settings, Infragistics.Prototypes.Controls.ListView> _settingsContent;
 		public static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.Settings, Infragistics.Prototypes.Controls.ListView> SettingsContent 
