@@ -8,7 +8,7 @@ namespace Infragistics.Prototypes.IOS.Design
 	/// </summary>
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")] 
-    public static class Bindings
+    public static partial class Bindings
     {
         #region Binding : ActionButton
 
