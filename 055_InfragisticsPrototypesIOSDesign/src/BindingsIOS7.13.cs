@@ -4,7 +4,7 @@ namespace Infragistics.Prototypes.IOS.Design
 	/// Contains all binding expressions for the design-time classes.
 	/// </summary>
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public static class BindingsIOS7
+	public static partial class BindingsIOS7
 	{
 		private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.Badge, Infragistics.Prototypes.IOS.Design.Controls.Badge> _badgeContent;
 		private static Infragistics.Models.Data.Bindings.DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.IconButton, Infragistics.Prototypes.Controls.ReplaceableContentControl> _iconButtonContent;
