@@ -20,7 +20,7 @@ namespace Infragistics.Prototypes.IOS.Design
 	using Infragistics.Prototypes.Data.Sources.Lob;
 	using Infragistics.Prototypes.Controls;
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public static class BindingsIOS7
+	public static partial class BindingsIOS7
 	{
 		#region Static Fields
 		private static DataBindingGroup<PageControlButtons, Infragistics.Prototypes.Controls.UniformStretchPanel> _pageControlButtonsContent;
