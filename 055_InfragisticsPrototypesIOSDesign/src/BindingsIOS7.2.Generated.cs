@@ -10,6 +10,7 @@ using Infragistics.Models.Presentation;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using ListView = Infragistics.Prototypes.Controls.ListView;
 
 namespace Infragistics.Prototypes.IOS.Design
 {
