@@ -8,7 +8,7 @@ using Infragistics.Prototypes.IOS.Design.Controls.IOS7;
 
 namespace Infragistics.Prototypes.IOS.Design {
     [GeneratedCodeAttribute("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public static class BindingsIOS7 {
+    public static partial class BindingsIOS7 {
         
         private static DataBindingGroup<Popover, Controls.IOS7.Popover> _popoverContent;
 
