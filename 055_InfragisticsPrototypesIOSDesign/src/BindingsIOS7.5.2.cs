@@ -126,15 +126,15 @@ namespace Infragistics.Prototypes.IOS.Design
                         ((Control)e.RegisterBoundProperty(o, null, "Background")).Background = v;
                     }, null, null);
                     // The icon path depends on two sources: the item's own Icon and its toggle's
-                    // ContentType. A change to either one recomputes PathData. This slot has no
-                    // Validate guard, unlike the font and colour slots.
+                    // ContentType. A change to either one recomputes PathData. This slot uses the
+                    // same Validate guard as the font and colour slots.
                     all2[12] = DataBindingDefinition.SourceToTarget<SegmentedToggleItem, SegmentedControlButton, string, string>(null, null, delegate(SegmentedToggleItem o, DataEvaluation e)
                     {
                         var icon = e.RegisterDependency(o, "Icon").Icon;
                         // The same icon name can give different path data depending on
                         // ContentType. That is why ContentType is registered as a dependency here
                         // and not only read.
-                        return BindingsIOS7.GetSegmentedControlItemIcon(icon, e.RegisterDependency(((SegmentedToggleItem)e.RegisterDependency(o, "SegmentedToggle")).SegmentedToggle, "ContentType").ContentType);
+                        return e.Validate(o != null && ((SegmentedToggleItem)e.RegisterDependency(o, "SegmentedToggle")).SegmentedToggle != null, o, (SegmentedToggleItem o2, IConvertContext e2) => BindingsIOS7.GetSegmentedControlItemIcon(icon, e2.RegisterDependency(((SegmentedToggleItem)o2).SegmentedToggle, "ContentType").ContentType));
                     }, (SegmentedControlButton o) => o.PathData, delegate(SegmentedControlButton o, DataEvaluation e, string v)
                     {
                         e.RegisterBoundProperty(o, null, "PathData").PathData = v;
