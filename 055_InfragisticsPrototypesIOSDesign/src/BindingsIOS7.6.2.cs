@@ -107,10 +107,10 @@ namespace Infragistics.Prototypes.IOS.Design
     					null, null, static (o, e) => e.Validate(o != null && ((SegmentedToggleItem)e.RegisterDependency<IOS7.SegmentedToggleItem>(o, "SegmentedToggle")).SegmentedToggle != null, o, static (o2, e2) => e2.RegisterDependency<SegmentedToggle>(((SegmentedToggleItem)o2).SegmentedToggle, "Background").Background), static o => ((Control)o).Background, static (o, e, v) => ((Control)e.RegisterBoundProperty<Controls.SegmentedControlButton>(o, null, "Background")).Background = v);
     				// The icon path depends on both the item's Icon and the toggle's ContentType,
     				// so both are registered as dependencies and a change to either recomputes it.
-    				// Unlike the bindings around it, this getter has no Validate guard against a
+    				// Like the bindings around it, this getter is guarded by Validate against a
     				// missing SegmentedToggle.
     				itemResult[12] = DataBindingDefinition.SourceToTarget<IOS7.SegmentedToggleItem, Controls.SegmentedControlButton, string, string>(
-    					null, null, static (o, e) => GetSegmentedControlItemIcon(((SegmentedToggleItem)e.RegisterDependency<IOS7.SegmentedToggleItem>(o, "Icon")).Icon, e.RegisterDependency<SegmentedToggle>(((SegmentedToggleItem)e.RegisterDependency<IOS7.SegmentedToggleItem>(o, "SegmentedToggle")).SegmentedToggle, "ContentType").ContentType), static o => o.PathData, static (o, e, v) => e.RegisterBoundProperty<Controls.SegmentedControlButton>(o, null, "PathData").PathData = v);
+    					null, null, static (o, e) => e.Validate(o != null && ((SegmentedToggleItem)e.RegisterDependency<IOS7.SegmentedToggleItem>(o, "SegmentedToggle")).SegmentedToggle != null, o, static (o2, e2) => GetSegmentedControlItemIcon(((SegmentedToggleItem)e2.RegisterDependency<IOS7.SegmentedToggleItem>(o2, "Icon")).Icon, e2.RegisterDependency<SegmentedToggle>(((SegmentedToggleItem)o2).SegmentedToggle, "ContentType").ContentType)), static o => o.PathData, static (o, e, v) => e.RegisterBoundProperty<Controls.SegmentedControlButton>(o, null, "PathData").PathData = v);
     				// ContentType is also passed to the button itself, alongside the PathData
     				// above, so the button can decide how to present text and icon.
     				itemResult[13] = DataBindingDefinition.SourceToTarget<IOS7.SegmentedToggleItem, Controls.SegmentedControlButton, SegmentedToggleContentType, SegmentedToggleContentType>(
