@@ -11,7 +11,7 @@ namespace Infragistics.Prototypes.IOS.Design
     /// Provides static properties that expose default bindings for view model controls in the model "IOS7".
     /// </summary>
     [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-    public static class BindingsIOS7
+    public static partial class BindingsIOS7
     {
         private static DataBindingGroup<Prototypes.IOS.Model.IOS7.Button, Prototypes.IOS.Design.Controls.Button> _buttonContent;
 
