@@ -6,7 +6,7 @@ using Infragistics.Models.Data.Bindings.Evaluation;
 namespace Infragistics.Prototypes.IOS.Design
 {
 	[System.CodeDom.Compiler.GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
-	public static class BindingsIOS7
+	public static partial class BindingsIOS7
 	{
 		private static DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.ActionButton, Infragistics.Prototypes.IOS.Design.Controls.ActionButton> _actionButtonContent;
 		public static DataBindingGroup<Infragistics.Prototypes.IOS.Model.IOS7.ActionButton, Infragistics.Prototypes.IOS.Design.Controls.ActionButton> ActionButtonContent
