@@ -139,10 +139,12 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
         {
             if (_increaseControl != null)
             {
+                _increaseControl.Click -= IncreaseClick;
                 _increaseControl.Click += IncreaseClick;
             }
             if (_decreaseControl != null)
             {
+                _decreaseControl.Click -= DecreaseClick;
                 _decreaseControl.Click += DecreaseClick;
             }
 
