@@ -45,7 +45,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
             {
                 // The first item's rendered width stands in for every item, so at least one item
                 // with a visual must exist.
-                DataObject item = Control.Items[0];
+                Infragistics.Models.Data.DataObject item = Control.Items[0];
                 FrameworkElement itemControl = (FrameworkElement)Helper.ToVisual(item);
                 return itemControl.ActualWidth;
             }
