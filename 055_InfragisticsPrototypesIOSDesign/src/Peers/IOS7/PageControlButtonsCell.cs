@@ -13,13 +13,13 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
         }
 
         /// <summary>
-        /// Always reports the default editor type, whatever the base Cell would report.
+        /// Always reports the background editor type, whatever the base Cell would report.
         /// </summary>
         public override EditorType EditorType
         {
             get
             {
-                return EditorType.Default;
+                return EditorType.Background;
             }
         }
     }
