@@ -198,16 +198,20 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
             {
                 base.OnBeginEdit();
 
-                _editTextBlock.Visibility = System.Windows.Visibility.Visible;
-                _displayTextBlock.Visibility = System.Windows.Visibility.Collapsed;
+                if (_editTextBlock != null)
+                    _editTextBlock.Visibility = System.Windows.Visibility.Visible;
+                if (_displayTextBlock != null)
+                    _displayTextBlock.Visibility = System.Windows.Visibility.Collapsed;
             }
 
             protected override void OnEndEdit()
             {
                 base.OnEndEdit();
 
-                _editTextBlock.Visibility = System.Windows.Visibility.Collapsed;
-                _displayTextBlock.Visibility = System.Windows.Visibility.Visible;
+                if (_editTextBlock != null)
+                    _editTextBlock.Visibility = System.Windows.Visibility.Collapsed;
+                if (_displayTextBlock != null)
+                    _displayTextBlock.Visibility = System.Windows.Visibility.Visible;
             }
         }
 
