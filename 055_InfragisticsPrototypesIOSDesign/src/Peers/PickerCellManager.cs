@@ -293,16 +293,28 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
             {
                 base.OnBeginEdit();
 
-                _editTextBlock.Visibility = Visibility.Visible;
-                _displayTextBlock.Visibility = Visibility.Collapsed;
+                if (_editTextBlock != null)
+                {
+                    _editTextBlock.Visibility = Visibility.Visible;
+                }
+                if (_displayTextBlock != null)
+                {
+                    _displayTextBlock.Visibility = Visibility.Collapsed;
+                }
             }
 
             protected override void OnEndEdit()
             {
                 base.OnEndEdit();
 
-                _editTextBlock.Visibility = Visibility.Collapsed;
-                _displayTextBlock.Visibility = Visibility.Visible;
+                if (_editTextBlock != null)
+                {
+                    _editTextBlock.Visibility = Visibility.Collapsed;
+                }
+                if (_displayTextBlock != null)
+                {
+                    _displayTextBlock.Visibility = Visibility.Visible;
+                }
             }
         }
 
