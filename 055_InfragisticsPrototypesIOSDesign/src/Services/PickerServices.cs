@@ -170,9 +170,13 @@ namespace Infragistics.Prototypes.IOS.Design.Services
 
                 foreach (var obj in pickerEnabled)
                 {
-                    // This assumes an active overlay exists for each such object. If none exists,
-                    // null is stored in the list and Hide is called on it.
+                    // An object with no active overlay in its provider is skipped.
                     var adorner = GetAdornerFor(obj);
+                    if (adorner == null)
+                    {
+                        continue;
+                    }
+
                     // The overlay is recorded before it is hidden, so EditEnded shows exactly
                     // these overlays again.
                     _hiddenPickers.Add(adorner);
