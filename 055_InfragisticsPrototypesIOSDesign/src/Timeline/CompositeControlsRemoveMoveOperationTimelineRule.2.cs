@@ -85,7 +85,7 @@ namespace Infragistics.Prototypes.IOS.Design.Timeline {
       if (moveOperation.ChangesParent)
         {
 
-        Move changeParentMove = moveOperations.FirstOrDefault(move => move.Target != element.Id && move.KeyFrame == this._services.SceneEditorServices.CurrentKeyFrame);
+        Move changeParentMove = moveOperations.FirstOrDefault(move => move.ChangesParent && move.Target != element.Id && move.KeyFrame == this._services.SceneEditorServices.CurrentKeyFrame);
         if (changeParentMove == null)
             {
             return;
