@@ -96,7 +96,7 @@ namespace Infragistics.Prototypes.IOS.Model.Converter {
         {
             // A themed value that is still current is swapped for the target type's default, so
             // the iOS 7 theme takes over; a new target instance is created for each such call.
-            if (_themeStrategy.HasThemeApplied(source) && sourceProperty.GetValue(source).Equals(sourceValue))
+            if (_themeStrategy.HasThemeApplied(source) && Equals(sourceProperty.GetValue(source), sourceValue))
                 return targetProperty.GetDefaultValue((DataObject)targetType.CreateInstance());
 
             return sourceValue;
