@@ -495,7 +495,7 @@ namespace Infragistics.Prototypes.Model.Design {
         
         private String GetTextValue(DataObject obj) {
 			if(this.TextProperty != null) {
-				return this.TextProperty.GetValue(obj).ToString();
+				return Convert.ToString(this.TextProperty.GetValue(obj));
 			}
 			return String.Empty;
         }
