@@ -240,7 +240,7 @@ namespace Infragistics.Prototypes.Model {
         public DocRef Combine(String relativeSource) {
             // The new reference carries no RootPath; this reference's root, if any, is folded into
             // its source.
-            return new DocRef((!String.IsNullOrEmpty(this.RootPath) ? this.RootPath + this.Source : this.Source) + '/' + relativeSource);
+            return new DocRef((!String.IsNullOrEmpty(this.RootPath) ? this.RootPath + this.Source : this.Source) + Path.Separator + relativeSource);
         }
     }
 }
