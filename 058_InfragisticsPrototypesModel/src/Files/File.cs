@@ -256,8 +256,14 @@ namespace Infragistics.Prototypes.Model.Files
         {
             get
             {
-                // This removes the Name text, then any leading separators.
-                return RelativePath.Replace(Name, string.Empty).TrimStart(Path.Separator);
+                // This removes the trailing Name text, then any leading separators.
+                var relativePath = RelativePath;
+                if (relativePath.EndsWith(Name, StringComparison.Ordinal))
+                {
+                    relativePath = relativePath.Substring(0, relativePath.Length - Name.Length);
+                }
+
+                return relativePath.TrimStart(Path.Separator);
             }
         }
 
