@@ -201,6 +201,11 @@ namespace Infragistics.Prototypes.Model.Files
 						targetFolder.Files.Add(file);
 					}
 				}
+
+				if (!sourceFolder.Files.Contains(file))
+				{
+					i--;
+				}
 			}
 		}
 
