@@ -161,6 +161,7 @@ namespace Infragistics.Prototypes.Model.Views.Animations
                     toVal = Convert.ToDouble(to);
                 }
                 catch (InvalidCastException) { return false; }
+                catch (FormatException) { return false; }
 
                 animation = animationManager.StartPropertyAnimation<double>(this._target, property, DataPropertyAnimation<double>.GetValue(this._target, property), toVal, TimeSpan.FromMilliseconds(duration).Ticks, TimeSpan.FromMilliseconds(beginMilliseconds).Ticks, easing, callback, DataPropertyAnimation<double>.GetValue, DataPropertyAnimation<double>.SetValue, DataPropertyAnimation<double>.GetAnimationTo, DoubleDataPropertyAnimation.Create, source);
             }
