@@ -60,7 +60,7 @@ namespace Infragistics.Prototypes.Model.Views.Animations
 
         /// <summary>
         /// The first read caches the host's ticks, or 0 without a host. The cache lasts until an
-        /// update pass ends or a failed start empties the list.
+        /// update pass ends, a host is attached or a failed start empties the list.
         /// </summary>
         private long Now
         {
@@ -430,6 +430,7 @@ namespace Infragistics.Prototypes.Model.Views.Animations
         private void AttachHost(IAnimationHost host)
         {
             _host = host;
+            _now = -1;
 
             if (_activeAnimations.Count > 0) {
                 // Animations added without a host were started at time 0. Start is called again
