@@ -415,6 +415,14 @@ namespace Infragistics.Prototypes.Model.Views.Controls
         /// </summary>
         private void OnItemsCollectionChanged(object sender, Infragistics.Models.Data.DataCollectionChangedEventArgs e)
         {
+            for (int i = 0; i < e.OldItems.Length; i++)
+            {
+                var old = e.OldItems[i] as TItem;
+
+                if (old != null)
+                    this.OnItemRemoved(old);
+            }
+
             for (int i = 0; i < e.NewItems.Length; i++)
             {
                 var it = e.NewItems[i] as TItem;
