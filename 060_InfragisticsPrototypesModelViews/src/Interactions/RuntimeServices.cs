@@ -337,7 +337,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                         current.Rollback(false, 0, RollbackOption.Scene, null);
                     }
                 }
-                // OnSceneGroupApplied uses Add, which throws if the group or the scene is still
+                // OnSceneGroupApplied uses Add for the group, which throws if the group is still
                 // registered.
                 return this.ApplyScene(scene, parentScene, commandSourceBindScope, trigger, useTransitions, applyOnLoad, this.OnSceneGroupApplied);
             }
@@ -531,7 +531,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         private void OnSceneGroupApplied(SceneInstance sceneInstance)
         {
             _stateGroups.Add(sceneInstance.Scene.StateGroup, sceneInstance);
-            _activeScenes.Add(sceneInstance.Scene, sceneInstance);
+            _activeScenes[sceneInstance.Scene] = sceneInstance;
         }
 
         /// <summary>
