@@ -186,7 +186,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 			else
 			{
 				immediateScene1Child = null;
-				return scene2Ancestors[scene2Ancestors.Count - 1];
+				return scene2Ancestors[0];
 			}
 		}
 
