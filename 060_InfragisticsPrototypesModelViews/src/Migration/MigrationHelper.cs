@@ -135,7 +135,7 @@ namespace Infragistics.Prototypes.Model.Views.Migration
 
                 owner.SetAttributeValue( "Target", annId );
 
-                reparentedAnnLayers.Add( annLayer.Attribute("Id").Value );
+                reparentedAnnLayers.Add( annotation.Attribute("Id").Value );
             }
 
 
