@@ -218,7 +218,10 @@ namespace Infragistics.Prototypes.Model.Views.Operations
         {
             DataContract.NotNull(target, "target");
             return new RollbackAction((context) =>
-                collection.Insert(Math.Min(index, collection.Count), target));
+            {
+                collection.Insert(Math.Min(index, collection.Count), target);
+                context.NotifyEnded(true);
+            });
         }
 
         private void OnInitialized()
