@@ -122,8 +122,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                     }
                     else
                     {
-                        // A stored value that is neither a string nor a DataObject yields null.
-                        _parsedValue = null;
+                        // A stored value that is neither a string nor a DataObject is used as it is.
+                        _parsedValue = this.Value;
                     }
                 }
             }
