@@ -134,11 +134,10 @@ internal class SharedPartBindScope : IBindScopeInternal
                 var view = this.View;
                 if (view != null)
                 {
-                    // Ask the owner view's bind scope. Its answer is used only when that scope
-                    // maps the object to itself; any other answer falls through to the return
-                    // below.
+                    // Ask the owner view's bind scope. Any non-null answer is used; a null answer
+                    // falls through to the return below.
                     viewObject2 = view.BindScope.ToViewObject<T>(sceneObject);
-                    if (viewObject2 == sceneObject)
+                    if (viewObject2 != null)
                         return viewObject2;
                 }
             }
