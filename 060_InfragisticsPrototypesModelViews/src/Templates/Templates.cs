@@ -136,6 +136,10 @@ namespace Infragistics.Prototypes.Model.Views.Templates
             View root = element.OwnerView;
             // The search starts at the parent, so the element's own type is never tested.
             ViewElement parent = element.ParentElement;
+            if (parent == null)
+            {
+                return false;
+            }
 
             // Iterate from element towards root checking for template instances/parts
             do
