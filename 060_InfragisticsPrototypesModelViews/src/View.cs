@@ -172,7 +172,7 @@ namespace Infragistics.Prototypes.Model.Views {
         /// <exception cref="InvalidOperationException">Thrown when name was not found.</exception>
         /// <exception cref="InvalidCastException">Thrown when specified type cannot be cast from the value.</exception>
         public T GetChild<T>(string id) where T : ViewElement {
-            return GetChild<T>(id, false);
+            return GetChild<T>(id, true);
         }
 
         /// <summary>
