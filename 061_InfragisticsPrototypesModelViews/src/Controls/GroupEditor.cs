@@ -68,7 +68,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
             }
 
             var metadata = model.GetDataType().GetMetadata<DesignMetadata>(true);
-            if (!metadata.CanBeGrouped)
+            if (metadata == null || !metadata.CanBeGrouped)
             {
                 return false;
             }
