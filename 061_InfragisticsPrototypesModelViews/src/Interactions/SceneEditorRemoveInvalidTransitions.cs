@@ -305,16 +305,16 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
             }
 
             /// <summary>
-            /// Nothing counts as invalid until at least one invalid id is recorded. Dependency
+            /// Dependency ids count only once at least one invalid id is recorded. Dependency
             /// paths are split into segments, so an invalid id at any depth of a path matches.
             /// </summary>
             private bool IsInvalidOperation(Operation operation) {
                 return (
-                    _invalidIds != null &&
                     (
+                        (_invalidIds != null &&
                         operation.DependsOnIds
                             .SelectMany(ObjectReference.SplitPath)
-                            .Any(_invalidIds.Contains)
+                            .Any(_invalidIds.Contains))
                         ||
 
                         //customizations are allowed to target elements that were not defined in the template
