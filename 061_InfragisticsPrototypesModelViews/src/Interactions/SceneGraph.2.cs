@@ -293,7 +293,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
         public IEnumerable<Scene> GetScenesDependentOn(Scene sourceScene, bool recurse = true) {
             DataContract.NotNull(sourceScene, "sourceScene");
             SceneInstance sceneInstance = GetSceneInstance(sourceScene);
-            return sceneInstance.GetDependentScenes(true).Select(s => s.Scene);
+            return sceneInstance.GetDependentScenes(recurse).Select(s => s.Scene);
         }
 
         public IEnumerable<Scene> GetScenesBasedOn(Scene sourceScene, bool recurse) {
@@ -1165,7 +1165,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
                     var oldElement = e.OldValue as ViewElement;
                     if (oldElement != null) {
                         var keyFrame = GetOwner(oldElement, true);
-                        _removeVisitor.VisitElement(keyFrame.Scene, keyFrame, _scopeTracker.GetQualifiedId(oldElement), oldElement);
+                        _removeVisitor.VisitElement(keyFrame.Scene, keyFrame, _scopeTracker.GetQualifiedId(element), oldElement);
                     }
                     var newElement = e.NewValue as ViewElement;
                     if (newElement != null) {
