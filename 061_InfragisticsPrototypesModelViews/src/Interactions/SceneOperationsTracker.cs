@@ -80,7 +80,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions {
 					result = templateObject;
 				}
 				else {
-					result = this.ToViewObject(templateObject);
+					result = this.ToViewObject(templateObject, throwIfNotFound);
 				}
 			}
 
