@@ -199,7 +199,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                 }
             }
 
-            foreach (var instance in _modifiedScreenPartInstances)
+            foreach (var instance in _modifiedScreenPartInstances ?? Enumerable.Empty<ScreenPartInstance>())
             {
                 if (invalidatedInstances.Contains(instance.TemplateReference))
                 {
