@@ -256,7 +256,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
                      property.IsWeak ||
                      property == View.ScenesProperty ||
                      property == SharedControl.CustomizationsProperty ||
-                     property == SharedControl.CustomizationsProperty ||
+                     property == SharedControl.SceneCustomizationsProperty ||
                      property == SharedControl.InstanceProperty );
         }
 
@@ -424,8 +424,10 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
         {
             foreach ( KeyValuePair<DataObject, ScopeInfo> entry in _scopeInfoByObject.ToList() )
             {
-                if ( entry.Value.Scope == oldScope )
-                    entry.Value.Scope = newScope;
+                string scope = entry.Value.Scope;
+                if ( scope != null && scope.StartsWith( oldScope ) &&
+                     ( scope.Length == oldScope.Length || scope[ oldScope.Length ] == '.' ) )
+                    entry.Value.Scope = newScope + scope.Substring( oldScope.Length );
             }
 
             RemapTransitionScope( oldScope, newScope );
@@ -544,11 +546,11 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             if ( viewElement != null && _scopeInfoByObject.TryGetValue( obj, out previousScopeInfo ) &&
                  previousScopeInfo.Id != id )
             {
-                // The previous and current local ids are compared. A shared control's id is the
-                // scope of its contents, while other elements are matched by the local part of
-                // each trigger.
+                // A shared control's qualified id is the scope of its contents, so its previous
+                // and current qualified ids are compared, while other elements are matched by
+                // local id against the local part of each trigger.
                 if ( viewElement is SharedControl )
-                    RemapScope( previousScopeInfo.Id, id );
+                    RemapScope( ObjectReference.Combine( previousScopeInfo.Scope, previousScopeInfo.Id ), ObjectReference.Combine( scope, id ) );
                 else
                     RemapTransitionTrigger( owner, previousScopeInfo.Id, id, false );
             }
