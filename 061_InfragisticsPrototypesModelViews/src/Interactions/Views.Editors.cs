@@ -216,7 +216,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             if (options.IdGenerator != null)
             {
                 MappingCloneWriter mappingCloneWriter = new MappingCloneWriter(options.IdGenerator);
-                return copiedControls.Select((c) => c.Clone(mappingCloneWriter));
+                return copiedControls.Select((c) => c.Clone(mappingCloneWriter)).ToList();
             }
 
             return copiedControls;
