@@ -75,6 +75,7 @@ namespace Infragistics.Prototypes.Player
 			if( !Debugger.IsAttached )
 			{
 				_Log.Error( e.ExceptionObject, "Player unhandled exception" );
+				e.Handled = true;
 			}
 		}
 
