@@ -46,6 +46,8 @@ namespace Infragistics.Prototypes.Player
 		{
 			_totalImageCount = 0;
 			_pendingImageCount = 0;
+			_queuedOwners.Clear();
+			_queuedBitmaps.Clear();
 
 			if( AllImagesLoaded != null )
 			{
