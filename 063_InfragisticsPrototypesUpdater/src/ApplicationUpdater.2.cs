@@ -312,10 +312,9 @@ namespace Infragistics.Prototypes.Updater
                             if (this.LogInfo != null)
                                 this.LogInfo("Parsed rss feed, {0} items found", new object[] { availableVersions.Count() });
 
-                            // The callback receives the number of all parsed items, not only those
-                            // newer than CurrentVersion. For example, 3 items with one newer gives
-                            // 3.
-                            callback(availableVersions.Count());
+                            // The callback receives the number of parsed items newer than
+                            // CurrentVersion. For example, 3 items with one newer gives 1.
+                            callback(availableVersions.Count(item => item.Version > CurrentVersion));
 
                             // One item with a Version greater than CurrentVersion is enough to
                             // offer the update. If CurrentVersion is null, the comparison is false
