@@ -227,6 +227,11 @@ namespace Infragistics.Prototypes.Updater
             {
                 CheckForUnsavedChanges(result =>
                {
+                   if (!result)
+                   {
+                       return;
+                   }
+
                    _installingUpdate = true;
 
                    if (EnvironmentHelper.IsMac)
