@@ -24,16 +24,14 @@ namespace Infragistics.Prototypes.Updater.Dialogs
             {
                 _IsInstanceOpen = true;
                 UpdatesReady dialog = new UpdatesReady();
-                if (callback != null)
+                // The open flag is cleared as the window closes, so the next call can show a
+                // dialog again. Closing without a button leaves _result null.
+                dialog.Closing += (sender, args) =>
                 {
-                    // The open flag is cleared only in this handler, so with a null callback it
-                    // stays set. Closing without a button leaves _result null.
-                    dialog.Closing += (sender, args) =>
-                    {
-                        _IsInstanceOpen = false;
+                    _IsInstanceOpen = false;
+                    if (callback != null)
                         callback(dialog._result);
-                    };
-                }
+                };
 
                 // The visual state is applied before Show, unlike UpdatesFound, which waits until
                 // the window has opened.
