@@ -26,6 +26,8 @@ namespace Infragistics.Prototypes.Updater.Extensions
         public bool ClearTimeout()
         {
             var result=false;
+            if (_timer == null)
+                return result;
             try
             {
                 _timer.Stop();
