@@ -295,7 +295,7 @@ using System.Linq;
             {
                 foreach (var downloadedFile in downloadedFiles)
                 {
-                    var targetPath = Path.Combine(targetFolder, downloadedFile.Name);
+                    var targetPath = Path.Combine(targetFolder, downloadedFile.RelativeFolder, downloadedFile.Name);
                     if (File.Exists(downloadedFile.FinalPath))
                     {
                         if (File.Exists(targetPath))
@@ -306,6 +306,7 @@ using System.Linq;
                         }
                         else
                         {
+                            Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
                             filesAdded.Add(targetPath);
                         }
                         File.Move(downloadedFile.FinalPath, targetPath);
