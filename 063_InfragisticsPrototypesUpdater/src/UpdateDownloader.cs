@@ -21,6 +21,7 @@ namespace Infragistics.Prototypes.Updater
 
         private List<DownloadedFile> _downloadedFiles;
         private List<DownloadedFile> _filesToDownload;
+        private readonly object _downloadLock = new object();
 
         public UpdateDownloader(IUpdaterCore updaterCore, IApplicationUpdater applicationUpdater)
         {
@@ -131,8 +132,11 @@ namespace Infragistics.Prototypes.Updater
                 {
                     _applicationUpdater.LogError(e, "[Update] - Connection error while downloading file " + downloadedFile.Name);
                     downloadedFile.Status = UpdateDownloadStatus.ConnectionError;
-                    _downloadedFiles.Add(downloadedFile);
-                    SendDownloadResult(callback);
+                    lock (_downloadLock)
+                    {
+                        _downloadedFiles.Add(downloadedFile);
+                        SendDownloadResult(callback);
+                    }
                     return;
                 }
 
@@ -140,15 +144,21 @@ namespace Infragistics.Prototypes.Updater
                 {
                     _updaterCore.WriteDownloadedFile(webResponse.GetResponseStream(), _updateFolder, _updateBackupFolder, ref downloadedFile);
 
-                    _downloadedFiles.Add(downloadedFile);
-                    SendDownloadResult(callback);
+                    lock (_downloadLock)
+                    {
+                        _downloadedFiles.Add(downloadedFile);
+                        SendDownloadResult(callback);
+                    }
                 }
                 catch (Exception e)
                 {
                     _applicationUpdater.LogError(e, "[Update] - Error while downloading file " + downloadedFile.Name);
                     downloadedFile.Status = UpdateDownloadStatus.InvalidHash;
-                    _downloadedFiles.Add(downloadedFile);
-                    SendDownloadResult(callback);
+                    lock (_downloadLock)
+                    {
+                        _downloadedFiles.Add(downloadedFile);
+                        SendDownloadResult(callback);
+                    }
                 }
             }, null);
         }
