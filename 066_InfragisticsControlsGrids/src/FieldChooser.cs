@@ -563,6 +563,15 @@ namespace Infragistics.Controls.Grids
             {
                 if (this.RowsGroup != null)
                     this.RowsGroup.ItemTemplate = newValue;
+
+                if (this.ColumnsGroup != null)
+                    this.ColumnsGroup.ItemTemplate = newValue;
+
+                if (this.FiltersGroup != null)
+                    this.FiltersGroup.ItemTemplate = newValue;
+
+                if (this.MeasuresGroup != null)
+                    this.MeasuresGroup.ItemTemplate = newValue;
             }
         }
 
