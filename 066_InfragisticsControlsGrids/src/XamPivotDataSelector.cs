@@ -326,9 +326,9 @@ namespace Infragistics.Controls.Grids
         protected virtual void CreateBinding()
         {
             // Flat data has no databases, cubes or measure groups, so no drop-down bindings are
-            // made; the visual state hides those parts instead. The cast assumes any non-null
-            // source is a DataSourceBase.
-            if (DataSource == null || (DataSource as DataSourceBase).IsFlatData)
+            // made; the visual state hides those parts instead. Only a DataSourceBase can report
+            // flat data.
+            if (DataSource == null || (DataSource is DataSourceBase && (DataSource as DataSourceBase).IsFlatData))
             {
                 return;
             }
