@@ -461,9 +461,17 @@ namespace Infragistics.Documents.Reports.Graphics
 		/// <returns>A <see cref="Font"/> instance that is an exact copy of the original.</returns>
 		public Font Clone()
 		{
-			// Only name, size and style are copied; font data and preferences are not, so a clone
-			// of a file or stream font falls back to the installed family of that name.
-			return new Font(Name, Size, Style);
+			// Name, size, style, font data and preference values are copied; the clone is not sealed.
+			Font clone = new Font(Name, Size, Style);
+			clone._data = _data;
+			if (_preferences != null)
+			{
+				clone._preferences.Location = _preferences.Location;
+				clone._preferences.Embed = _preferences.Embed;
+				clone._preferences.Subset = _preferences.Subset;
+				clone._preferences.EnableCIDFontRendering = _preferences.EnableCIDFontRendering;
+			}
+			return clone;
 		}
 
 		/// <summary>
