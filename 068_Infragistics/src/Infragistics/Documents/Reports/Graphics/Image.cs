@@ -533,9 +533,9 @@ namespace Infragistics.Documents.Reports.Graphics
 
 		internal Bitmap ToBitmap()
 		{
-			// This returns null once the native image has been collected, and it also throws if
-			// Attach has cleared the reference.
-			if (this._nativeImage.IsAlive)
+			// This returns null once the native image has been collected or the reference has
+			// been cleared.
+			if (this._nativeImage != null && this._nativeImage.IsAlive)
 			{
 				System.Drawing.Image result = this._nativeImage.Target as System.Drawing.Image;
 				if (result != null)
