@@ -81,9 +81,9 @@ namespace Infragistics.Documents.Reports.Graphics
 				byte g = (byte)((color >> 8) & 0xff);
 				byte b = (byte)((color >> 0) & 0xff);
 
-				// Writes the pixel back with alpha set to zero, so the bitmap is changed for good;
+				// Writes the pixel back with its alpha kept, so the bitmap keeps its colors;
 				// this runs only once, because the buffer is then cached.
-				int newCol = (r << 16) | (g << 8) | b;
+				int newCol = (a << 24) | (r << 16) | (g << 8) | b;
 
 				((Bitmap)this._image).SetPixel(i % this.Width, i / this.Width, System.Drawing.Color.FromArgb(newCol));
 				this.AlphaChannel[idx++] = a;

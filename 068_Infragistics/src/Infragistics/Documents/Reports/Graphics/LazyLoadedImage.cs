@@ -64,8 +64,7 @@ namespace Infragistics.Documents.Reports.Graphics
 		}
 
 		/// <summary>
-		/// Null when pixel transparency is off; on first access it fills the alpha buffer and
-		/// strips alpha from the bitmap.
+		/// Null when pixel transparency is off; on first access it fills the alpha buffer.
 		/// </summary>
 		protected internal override byte[] AlphaChannel { get { return _imageData.AlphaChannel; } }
 
