@@ -107,7 +107,9 @@ namespace Infragistics.Documents.Reports.Graphics
 			// The converter decides the pixel layout that the encoder sees, so the same image
 			// compresses differently under the BW, Grey or RGB converter.
 			System.Drawing.Bitmap bitmap = converter.ToNative(image);
-			bitmap.Save(ms, codec, null);
+			System.Drawing.Imaging.EncoderParameters encoderParams = new System.Drawing.Imaging.EncoderParameters(1);
+			encoderParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)_quality);
+			bitmap.Save(ms, codec, encoderParams);
 			return ms;	
 		}
 
