@@ -124,7 +124,7 @@ namespace Infragistics.Documents.Reports.Graphics
         /// <returns>A copy of this Brush.</returns>
 		public override Brush Clone()
 		{
-			return new LinearGradientDirectBrush(Blend, Rectangle, Transform);
+			return new LinearGradientDirectBrush(_blend.Clone(), _rectangle.Clone(), _transform.Clone());
 		}
 
 		/// <summary>
