@@ -310,23 +310,23 @@ namespace Infragistics.Documents.Reports.Graphics
 			{
 				byte type = types[p];
 
-				// Bit 0x02 is masked off before matching the type, and tested separately below to
-				// append a ClosePath after the command's points.
-				switch (type & ~0x02)
+				// The low three bits give the point type; bit 0x80, tested separately below on the
+				// command's last point, appends a ClosePath after the command's points.
+				switch (type & 0x07)
 				{
-					case 7: // MoveTo
+					case 0: // MoveTo
 						{
 							System.Drawing.PointF p1 = points[p++];
 							this.MoveTo(p1.X, p1.Y);
 						} 
 						break;
-					case 4: // LineTo
+					case 1: // LineTo
 						{
 							System.Drawing.PointF p1 = points[p++];
 							this.LineTo(p1.X, p1.Y);
 						} 
 						break;
-					case 0: // CurveTo
+					case 3: // CurveTo
 						{
 							System.Drawing.PointF p1 = points[p++];
 							System.Drawing.PointF p2 = points[p++];
@@ -338,7 +338,7 @@ namespace Infragistics.Documents.Reports.Graphics
 
 				// The ClosePath is added after the point it is attached to, so the figure closes
 				// only after that segment.
-				if ((type & 0x02) == 0x02)
+				if ((types[p - 1] & 0x80) == 0x80)
 					this.ClosePath();
 			}
 		}
@@ -551,9 +551,9 @@ namespace Infragistics.Documents.Reports.Graphics
 						{
 							MoveToCommand cmd = (MoveToCommand)command;
 
-							// Only the first MoveTo of an open figure reaches graphics. Later
-							// MoveTo commands only move the current point, so the next segment
-							// starts there without a new figure.
+							// Every MoveTo reaches graphics and starts a new figure, so the next
+							// segment starts there.
+							contour = false;
 							if (!contour)
 							{
 								sfx = cmd.X;
@@ -645,6 +645,7 @@ namespace Infragistics.Documents.Reports.Graphics
 						{
 							MoveToCommand cmd = (MoveToCommand)command;
 
+							contour = false;
 							if (!contour)
 							{
 								sfx = cmd.X;
