@@ -42,8 +42,8 @@ namespace Infragistics.Documents.Reports.Graphics
             foreach (char currenCh in data)
             {
                 ch = currenCh;
-                // Only digits and dots form numbers, so minus signs and exponents act as
-                // separators; "-5" reads as 5.
+                // Digits and dots form numbers and a minus sign starts a new one;
+                // exponents act as separators.
                 if (char.IsDigit(ch) || ch == '.')
                 {
                     buffer.Add(ch);
@@ -56,6 +56,8 @@ namespace Infragistics.Documents.Reports.Graphics
                         list.Add(Convert.ToSingle(buffer.ToString(), Converter.NumberFormatInfo));
                         buffer.Clear();
                     }
+                    if (ch == '-')
+                        buffer.Add(ch);
                 }
             }
 
