@@ -186,7 +186,13 @@ namespace Infragistics.Documents.Reports.Graphics
 		/// <returns>A copy of the current <see cref="RadialGradientBrush"/> instance.</returns>
 		public override Brush Clone()
 		{
-			return new RadialGradientBrush(Blend, Angle);
+			RadialGradientBrush clone = new RadialGradientBrush(Blend, Angle);
+			clone._center = _center;
+			clone._focus = _focus;
+			clone._radiusX = _radiusX;
+			clone._radiusY = _radiusY;
+			clone._circular = _circular;
+			return clone;
 		}
 
 		public override void Seal()
