@@ -33,8 +33,8 @@ namespace Infragistics.Documents.Reports.PDF
         }
 
         /// <summary>
-        /// Counts visible descendants: a closed or empty child counts as one, an open child adds
-        /// its own count. The result is negative when this node is closed.
+        /// Counts visible descendants: a closed or empty child counts as one, an open child counts
+        /// as one plus its own count. The result is negative when this node is closed.
         /// </summary>
         private int Count
         {
@@ -46,7 +46,7 @@ namespace Infragistics.Documents.Reports.PDF
                 {
                     Bookmark bookmark = this._content[i];
                     if (!bookmark.Opened || bookmark.Content.Count == 0) count++;
-                    else count += bookmark.Count;
+                    else count += 1 + bookmark.Count;
                 }
                 if (!this._opened) count = -count;
                 return count;
