@@ -157,8 +157,10 @@ namespace Infragistics.Documents.Reports.PDF
                             arr.Add(new Integer(level));
                             break;
                         case Graphics.ConverterType.BW:
-                            arr.Add(new Integer(level));
-                            arr.Add(new Integer(level));
+                            Graphics.BWImageConverter bw = (Graphics.BWImageConverter)m_image.Preferences.Converter;
+                            int bit = (level > bw.Level) != bw.Invert ? 1 : 0;
+                            arr.Add(new Integer(bit));
+                            arr.Add(new Integer(bit));
                             break;
                     }
                 }
