@@ -95,7 +95,7 @@ namespace Infragistics.Documents.Reports.PDF.Operators
                     float y = this._matrix.OffsetY - this._posY;
                     x /= this._matrix.M11;
                     y /= this._matrix.M22;
-                    x -= y * this._matrix.M21;
+                    x -= y * this._matrix.M21 / this._matrix.M11;
                     x = Convert.ToInt32(x * 1000) / 1000f;
                     y = Convert.ToInt32(y * 1000) / 1000f;
 
