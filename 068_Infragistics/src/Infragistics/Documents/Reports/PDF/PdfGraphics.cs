@@ -1875,7 +1875,9 @@ namespace Infragistics.Documents.Reports.PDF
 
 			// Opacity is applied as alpha by swapping the cached pen and brush opacities briefly,
 			// then putting the caller's values back.
-			if (alpha != _penOpacity || alpha != _brushOpacity)
+			float savedStrokeOpacity = _strokeOpacity;
+			float savedFillOpacity = _fillOpacity;
+			if (alpha != _strokeOpacity || alpha != _fillOpacity)
 			{
 				float tempPenOpacity = _penOpacity;
 				float tempBrushOpacity = _brushOpacity;
@@ -1902,6 +1904,8 @@ namespace Infragistics.Documents.Reports.PDF
 
 			_semaphore.Select(_stateOperator);
 			_stateOperator.Restore();
+			_strokeOpacity = savedStrokeOpacity;
+			_fillOpacity = savedFillOpacity;
 
 			_semaphore.Select(null);
 			_textOperator.ForceApplyMatrix();
@@ -2960,9 +2964,9 @@ namespace Infragistics.Documents.Reports.PDF
 
 			FlushText();
 
-			// The matrix is appended to the tracked matrix and also emitted to the page, keeping
+			// The matrix is prepended to the tracked matrix and also emitted to the page, keeping
 			// both in step.
-			_matrix.Multiply(matrix, MatrixOrder.Append);
+			_matrix.Multiply(matrix, MatrixOrder.Prepend);
 
 			_semaphore.Select(_stateOperator);
 			_stateOperator.Transform(matrix);
