@@ -1649,11 +1649,12 @@ namespace Infragistics.Documents.Reports.Report
 						if (_margins != null) height += _margins.Top + _margins.Bottom;
 						// If the canvas does not fit in the space left, it asks for a break before
 						// itself and resumes at FreshBreak on the next page.
-						if (composition.ResidualHeight < oldHeight)
+						if (composition.ResidualHeight < height)
 						{
 							_state = MeasureState.FreshBreak;
 							return MeasureResult.BreakBefore;
 						}
+						height = oldHeight;
 						_state = MeasureState.Create;
 						break;
 					case MeasureState.Create:
