@@ -1400,7 +1400,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
 									if (!_freshBreak)
 									{
 										int i = _marker;
-										for (; i <= marker; i++)
+										for (; i <= marker && i < _content.Count; i++)
 										{
 											var element = _content[i];
 											element.Reset();
