@@ -790,6 +790,9 @@ namespace Infragistics.Documents.Reports.Report.Grid
 									_state = MeasureState.FreshBreak;
 									return MeasureResult.BreakBefore;
 								}
+								composition.SaveScene();
+								composition.Scene.Top += composition.ActiveHeight + MarginsResolved.Top;
+								composition.Scene.Height = composition.ResidualHeight - MarginsResolved.Top - MarginsResolved.Bottom;
 								_state = MeasureState.Flush;
 							}
 							else
