@@ -328,6 +328,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			// Polylines read a pen but no brush, because an open line has no fill.
 			LoadPen("Pen", properties, Utils.Converter.Split(GetAttribute("Pen", null)));
+			LoadPen("Pen", "Pen", properties);
 
 			// Elements
 			if (!_reader.IsEmptyElement)
