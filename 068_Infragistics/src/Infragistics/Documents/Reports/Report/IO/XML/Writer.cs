@@ -2259,6 +2259,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 						{
 							_writer.WriteEndElement();
 							spanOpened = false;
+							restartSpan = true;
 						}
 
 						_writer.WriteStartElement("Link");
