@@ -66,7 +66,7 @@ namespace Infragistics.Documents.Reports.Report.Index
         
         if (aChar != bChar) 
         {
-          if (aChar < bChar || aChar == ':')
+          if ((aChar < bChar || aChar == ':') && bChar != ':')
             return -1;
 
           return 1;
