@@ -143,13 +143,13 @@ namespace Infragistics.Documents.Reports.Report
                      String.Format("Unable to parse text '{0}' into a PageSize. Expected format is 'Width, Height'", text));
                }
                
-               TypeConverter converter = TypeDescriptor.GetConverter(typeof(int));
-               int[] pair = new int[2];
+               TypeConverter converter = TypeDescriptor.GetConverter(typeof(float));
+               float[] pair = new float[2];
                for (int i = 0; i < pair.Length; i++)
                {
-                  // Each part goes through the int converter, so a part that is not an integer
+                  // Each part goes through the float converter, so a part that is not a number
                   // makes the conversion throw.
-                  pair[i] = (int)converter.ConvertFromString(strs[i]);
+                  pair[i] = (float)converter.ConvertFromString(strs[i]);
                }
                return new PageSize(pair[0], pair[1]);
             }
