@@ -57,7 +57,7 @@ namespace Infragistics.Documents.Reports.Report.Projection.Index
 				float a =  graphics.GetStringWidth(number);
 				// A number that would pass the scene width wraps to the next line and is indented
 				// by the width of five spaces.
-				if (graphics.TextPosition.X + a > Scene.Width)
+				if (graphics.TextPosition.X + a > x + Scene.Width)
 				{
 					float h = graphics.FontMetrics.Height;
 					float y2 = graphics.TextPosition.Y + h;
