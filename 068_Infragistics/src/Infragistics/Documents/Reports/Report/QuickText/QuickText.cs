@@ -591,6 +591,7 @@ namespace Infragistics.Documents.Reports.Report.QuickText
 						activeWidth -= unit.Width;
 
 						bool recover = false;
+						bool tail = false;
 
 						// A word is split only if it starts the line or is wider than the whole
 						// line. Otherwise it moves to the next line whole.
@@ -621,6 +622,7 @@ namespace Infragistics.Documents.Reports.Report.QuickText
 							{
 								units.Insert(i + 1, wordEnd);
 								count++;
+								tail = true;
 							}
 
 							recover = true;
@@ -636,6 +638,12 @@ namespace Infragistics.Documents.Reports.Report.QuickText
 							{
 								units.RemoveAt(i);
 								units.Insert(i, unit);
+
+								if (tail)
+								{
+									units.RemoveAt(i + 1);
+									count--;
+								}
 							}
 
 							// If no line was placed yet, the whole body moves to the next page.
@@ -754,9 +762,16 @@ namespace Infragistics.Documents.Reports.Report.QuickText
 			UnitCollection units = new UnitCollection();
 
 			Word word = null;
+			char previous = '\0';
 
 			foreach (char c in content)
 			{
+				bool pair = (c == '\n' && previous == '\r');
+				previous = c;
+
+				if (pair)
+					continue;
+
 				float width = graphics.GetCharWidth(c);
 
 				switch (c)
