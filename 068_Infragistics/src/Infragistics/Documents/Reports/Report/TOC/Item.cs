@@ -80,9 +80,9 @@ namespace Infragistics.Documents.Reports.Report.TOC
 							case MeasureMode.Flush:
 							case MeasureMode.MasterFlush:
 							{
-								// A flush places the entry only while some height is left.
-								// Otherwise the entry is skipped.
-								if ( composition.ResidualHeight > 0.0F )
+								// A flush places the entry only while some height is left, and a
+								// master flush always places it. Otherwise the entry is skipped.
+								if ( mode == MeasureMode.MasterFlush || composition.ResidualHeight > 0.0F )
 									this._state = MeasureState.Create;
 								else
 									this._state = MeasureState.End;
