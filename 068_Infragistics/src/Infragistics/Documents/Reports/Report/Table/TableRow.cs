@@ -414,6 +414,9 @@ namespace Infragistics.Documents.Reports.Report.Table
 							}
 							else
 							{
+								composition.SaveScene();
+								composition.Scene.Top += composition.ActiveHeight + MarginsResolved.Top;
+								composition.Scene.Height = composition.ResidualHeight - MarginsResolved.Top - MarginsResolved.Bottom;
 								_state = MeasureState.Flush;
 							}
 						}
