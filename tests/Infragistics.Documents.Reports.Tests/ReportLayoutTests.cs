@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.QuickText;
+using Infragistics.Documents.Reports.Report.Text;
 using Xunit;
 using Font = Infragistics.Documents.Reports.Graphics.Font;
 
@@ -67,5 +68,15 @@ public class ReportLayoutTests
         string lines = string.Concat(Enumerable.Repeat("line\r\n", 80));
         Assert.Equal(Regex.Matches(QuickText(lines.Replace("\r\n", "\n")), @"/Type /Page\b").Count,
             Regex.Matches(QuickText(lines), @"/Type /Page\b").Count);
+    }
+
+    [Fact]
+    public void TextPrintsALongWordOnceAcrossPages()
+    {
+        Report report = new Report();
+        IText text = report.AddSection().AddText();
+        text.Style = new Style(BodyFont(), Brushes.Black);
+        text.AddContent(LongWord);
+        Assert.Equal(LongWord.Length, Glyphs(Publish(report)));
     }
 }

@@ -483,6 +483,7 @@ namespace Infragistics.Documents.Reports.Report.Text
                         {
                             line.Width -= unit.Width;
                             bool wordCutted = false;
+                            bool tailInserted = false;
                             // A word is cut only when it is alone on the line (no earlier units)
                             // or is wider than the full width on its own; otherwise it moves whole
                             // to the next line.
@@ -537,6 +538,7 @@ namespace Infragistics.Documents.Reports.Report.Text
                                         firstWord.Ascent = word.Ascent;
                                         units.Insert(i + 1, firstWord);
                                         unitsCount++;
+                                        tailInserted = true;
                                     }
 
                                     wordCutted = true;
@@ -552,6 +554,11 @@ namespace Infragistics.Documents.Reports.Report.Text
                             {
                                 if (wordCutted)
                                 {
+                                    if (tailInserted)
+                                    {
+                                        units.RemoveAt(i + 1);
+                                        unitsCount--;
+                                    }
                                     units.RemoveAt(i);
                                     units.Insert(i, unit);
                                 }
