@@ -543,10 +543,9 @@ namespace Infragistics.Documents.Reports.TTF
             Reader reader = new Reader(_stream);
             _stream.Position = offset;
 
-            int glyphCount = glyphIndexes.Count;
-            // glyphCount is captured before the loop, so component ids appended during it are not
-            // themselves scanned. Only one level of compound nesting is followed.
-            for (int i = 0; i < glyphCount; i++)
+            // The count is read on every pass, so component ids appended during the loop are
+            // themselves scanned and nested compound glyphs are followed to any depth.
+            for (int i = 0; i < glyphIndexes.Count; i++)
             {
                 index = glyphIndexes[i];
                 uint glyphOffset = _tableLoca.Offsets[index];
