@@ -46,7 +46,6 @@ internal class Post {
 		_italicAngle = reader.ReadInt();
 		// Skips underlinePosition and underlineThickness.
 		reader.ReadInt();
-		reader.ReadInt();
 		_isFixedPitch = reader.ReadUInt();
 	}
 
