@@ -30,6 +30,7 @@ namespace Infragistics.Documents.Reports.Utils
         {
             // A fresh unsignalled event for each call, so the wait below starts unset.
             _mre = new ManualResetEvent(false);
+            _errorOccur = false;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(address));
             
             // The request is started through the dispatcher while the calling thread blocks on the
