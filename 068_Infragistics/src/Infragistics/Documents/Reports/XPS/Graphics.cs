@@ -2298,7 +2298,11 @@ namespace Infragistics.Documents.Reports.XPS
 					this.AddHyperlinkArea(x, y, w, _fontHeight);
 				} // if
 
-				if (_brush == null) return;
+				if (_brush == null)
+				{
+					_textState.Reset();
+					return;
+				} // if
 
 				Brush tmpBrush = _brush;
 				if (_indirectBrush != null)
