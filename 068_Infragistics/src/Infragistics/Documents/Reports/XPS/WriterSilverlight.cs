@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -156,7 +157,7 @@ namespace Infragistics.Documents.Reports.XPS
 
         public override void WriteContent(DateTime value)
         {
-            _writer.WriteString(value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ"));
+            _writer.WriteString(value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture));
         }
 
         public override void WriteComment(string value)
