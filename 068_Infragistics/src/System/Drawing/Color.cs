@@ -14,9 +14,9 @@ namespace System.Drawing
         internal static Color Red = new Color { A = 0xFF, R = 0xFF, G = 0x00, B = 0x00 };
         internal static Color Black = new Color { A = 0xFF, R = 0x00, G = 0x00, B = 0x00 };
         /// <summary>
-        /// Its alpha is 0xFF, so it is the same value as Black, not a see-through color.
+        /// Its alpha is zero, so it is a see-through color.
         /// </summary>
-        internal static Color Transparent = new Color { A = 0xFF, R = 0, G = 0, B = 0 };
+        internal static Color Transparent = new Color { A = 0x00, R = 0, G = 0, B = 0 };
         internal static Color White = new Color { A = 0xFF, R = 0xFF, G = 0xFF, B = 0xFF };
 
         internal byte A { get; set; }
