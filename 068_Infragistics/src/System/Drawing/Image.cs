@@ -79,8 +79,8 @@ namespace System.Drawing
         {
             get
             {
-                // The lock is held while waiting on the UI thread. A second thread asking for the
-                // same image blocks here until the first one returns.
+                // The lock is released while waiting on the UI thread. A second thread asking for
+                // the same image otherwise blocks here until the first one returns.
                 lock (_padlock)
                 {
                     // If the factory returns null, the code falls through and creates a blank
@@ -103,10 +103,21 @@ namespace System.Drawing
                             var mre = new ManualResetEvent(false);
                             Deployment.Current.Dispatcher.BeginInvoke(() =>
                             {
-                                _internalBitmap = new WriteableBitmap(Width, Height);
+                                if (_internalBitmap == null)
+                                {
+                                    _internalBitmap = new WriteableBitmap(Width, Height);
+                                }
                                 mre.Set();
                             });
-                            mre.WaitOne();
+                            Monitor.Exit(_padlock);
+                            try
+                            {
+                                mre.WaitOne();
+                            }
+                            finally
+                            {
+                                Monitor.Enter(_padlock);
+                            }
                         }
                     }
 
