@@ -309,8 +309,9 @@ namespace Infragistics.Olap
         /// </summary>
         public override object CompareKey
         {
-            // Members that share the same parent compare as equal under CompareTo.
-            get { return this.Parent; }
+            // Member returns this instance, so two calculated members compare equal only when
+            // they are the same object.
+            get { return this.Member; }
         }
         #endregion // CompareKey
 
