@@ -12,6 +12,7 @@ namespace Infragistics.Olap.Core
     /// <typeparam name="TSortKey">The sort key type.</typeparam>
     public class PositionResolver<TKey, TSortKey> where TKey : class
     {
+        private readonly object _asyncLookupLock = new object();
         private int _registeredPositionsCount;
         private PositionItemInfo<TKey, TSortKey> _rootPositionInfo;
         private TKey _rootTupleInfoKey;
@@ -327,8 +328,8 @@ namespace Infragistics.Olap.Core
         /// <param name="position">The position.</param>
         public void GetPositionIndexAsync(IPosition<TKey, TSortKey> position)
         {
-            // Each call uses its own worker, but every worker calls the same non-locking
-            // registration code, so overlapping calls share _registeredPositionsCount and the
+            // Each call uses its own worker, but every worker runs the registration code under a
+            // shared lock, so overlapping calls take turns with _registeredPositionsCount and the
             // tree.
             BackgroundWorker bgw = new BackgroundWorker();
             bgw.DoWork += new DoWorkEventHandler(DoWork);
@@ -365,7 +366,9 @@ namespace Infragistics.Olap.Core
         private void DoWork(object sender, DoWorkEventArgs e)
         {
             IPosition<TKey, TSortKey> position = (IPosition<TKey, TSortKey>)e.Argument;
-            int index = GetPositionIndex(position);
+            int index;
+            lock (_asyncLookupLock)
+                index = GetPositionIndex(position);
             e.Result = index;
         }
 
