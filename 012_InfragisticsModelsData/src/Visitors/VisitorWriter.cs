@@ -309,9 +309,9 @@ namespace Infragistics.Models.Data.Visitors
                 DataSerializer.Write(this, dataObject);
                 this._visitedObject = lastObject;
             }
-            // This is the writer's running action: Continue unless a result was found, possibly
-            // during the nested write.
-            return this._action;
+            // Continue unless a result was found, possibly during the nested write; a Skip left
+            // in the running action by a value visit is not passed on.
+            return this._action.IsResult ? this._action : VisitorAction.Continue;
         }
 
         /// <summary>
@@ -333,7 +333,7 @@ namespace Infragistics.Models.Data.Visitors
             {
                 object item = collection[i];
                 this.WriteObject(property, item);
-                if (!this._action.IsContinue)
+                if (this._action.IsResult)
                 {
                     break;
                 }
