@@ -197,9 +197,11 @@ namespace Infragistics.Models.Data.Adapters {
 					throw new NoAvailableAdapterException(SR.AdapterRegistryNoAvailableAdapter(target.FullName));
 				}
 				TypeAdapters typeAdapters;
-				if (!_adapters.TryGetValue(target, out typeAdapters)) {
-					typeAdapters = TypeAdapters.ForType(target);
-					_adapters.Add(target, typeAdapters);
+				lock (_sync) {
+					if (!_adapters.TryGetValue(target, out typeAdapters)) {
+						typeAdapters = TypeAdapters.ForType(target);
+						_adapters.Add(target, typeAdapters);
+					}
 				}
 				// Stored with the same true flag used for lookup-derived entries. The next Require
 				// for this type then finds it through Get.
@@ -331,11 +333,11 @@ namespace Infragistics.Models.Data.Adapters {
 					if (kv.Value.Create(adaptedObject, out result)) {
                         // add exact match for next 
                         if (typeAdapters != null) { 
-                            typeAdapters.Add(adaptedObject.GetType(), typeAdapters.Get(adaptedObject.GetType()), true);
+                            typeAdapters.Add(adaptedObject.GetType(), kv.Value.Get(adaptedObject.GetType()), true);
                         } else {
-                            // The subtype's entry object is stored under the target as well, so
-                            // both keys share one entry and its caches.
-                            _adapters[targetType] = kv.Value;
+                            // An entry derived from the subtype's entry is stored under the target,
+                            // so adds for the target do not alter the subtype's.
+                            _adapters[targetType] = TypeAdapters.InferredFromSubtype(kv.Value);
                         }
                         // _adapters was just written inside its own foreach. Returning here keeps
                         // the enumerator from advancing over the changed dictionary.
