@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Infragistics.Models.Injection;
@@ -406,21 +407,19 @@ namespace Infragistics.Models.Data.Adapters
             }
 
             ConstructorEntry constructorEntry;
-            // The constructor chosen for the first call's arguments is cached per type and reused
-            // for later calls even if their arguments differ in count or type.
-            if (!this._constructorCache.TryGetValue(type, out constructorEntry))
+            ConstructorInfo constructorInfo = FindConstructorForFirstArguments(type, firstArguments);
+            if (constructorInfo == null)
             {
-                ConstructorInfo constructorInfo = FindConstructorForFirstArguments(type, firstArguments);
+                throw new FactoryException(SR.DependenciesFactoryNoValidConstructorFound(type.FullName));
+            }
 
-                if (constructorInfo != null)
-                {
-                    constructorEntry = new ConstructorEntry(constructorInfo);
-                    this._constructorCache.Add(type, constructorEntry);
-                }
-                else
-                {
-                    throw new FactoryException(SR.DependenciesFactoryNoValidConstructorFound(type.FullName));
-                }
+            // The constructor is cached per type and reused only while it is the one chosen for
+            // these arguments; otherwise it is replaced.
+            if (!this._constructorCache.TryGetValue(type, out constructorEntry)
+                || !constructorEntry.Parameters.SequenceEqual(constructorInfo.GetParameters().Select(p => p.ParameterType)))
+            {
+                constructorEntry = new ConstructorEntry(constructorInfo);
+                this._constructorCache[type] = constructorEntry;
             }
 
             return this.CreateWith(constructorEntry, firstArguments);
