@@ -114,7 +114,7 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
 
     private Tuple<int, string, string> GetTreeItem(string item)
     {
-      // Columns are scanned left to right, and the marker must be followed by at least one
+      // Columns are scanned left to right up to the first non-space character, and the marker must be followed by at least one
       // character. Example: "  f Docs" gives (2, "f", " Docs").
       for (var i = 0; i < item.Length; i++)
       {
@@ -124,6 +124,10 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
           {
             return new Tuple<int, string, string>(i, j, item.Substring(i + j.Length));
           }
+        }
+        if (!char.IsWhiteSpace(item[i]))
+        {
+          break;
         }
       }
       // Without a marker the line is at depth 0 with a document icon, and its first character is
