@@ -125,6 +125,8 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
                             return new Tuple<int, string, string>(i, symbol, item.Substring(i + symbol.Length));
                     }
                 }
+                if (!char.IsWhiteSpace(item[i]))
+                    break;
             }
 
             // Lines with no symbol become a document item at level 0 with the first character
