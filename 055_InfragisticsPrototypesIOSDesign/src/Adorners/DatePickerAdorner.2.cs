@@ -118,6 +118,11 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners
 
 			if (_model != adornedModel)
 			{
+				if (_model != null)
+				{
+					_model.PropertyChanged -= ModelPropertyChanged;
+				}
+
 				// Unsubscribing before subscribing keeps the handler from being attached twice
 				// when the same model is configured again.
 				adornedModel.PropertyChanged -= ModelPropertyChanged;
