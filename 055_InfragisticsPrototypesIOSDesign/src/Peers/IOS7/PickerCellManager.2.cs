@@ -257,8 +257,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
 
         /// <summary>
         /// While editing, the "EditItemText" block is shown and the "ItemText" display block is
-        /// hidden; both are swapped back on end. Both text blocks must be non-null when editing
-        /// starts.
+        /// hidden; both are swapped back on end. A text block that was not found is left alone.
         /// </summary>
         class PickerItemTextEditor : TextPropertyEditor
         {
@@ -275,15 +274,19 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
             protected override void OnBeginEdit()
             {
                 base.OnBeginEdit();
-                _editTextBlock.Visibility = Visibility.Visible;
-                _displayTextBlock.Visibility = Visibility.Collapsed;
+                if (_editTextBlock != null)
+                    _editTextBlock.Visibility = Visibility.Visible;
+                if (_displayTextBlock != null)
+                    _displayTextBlock.Visibility = Visibility.Collapsed;
             }
 
             protected override void OnEndEdit()
             {
                 base.OnEndEdit();
-                _editTextBlock.Visibility = Visibility.Collapsed;
-                _displayTextBlock.Visibility = Visibility.Visible;
+                if (_editTextBlock != null)
+                    _editTextBlock.Visibility = Visibility.Collapsed;
+                if (_displayTextBlock != null)
+                    _displayTextBlock.Visibility = Visibility.Visible;
             }
         }
 
