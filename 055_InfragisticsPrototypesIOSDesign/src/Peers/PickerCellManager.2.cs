@@ -292,7 +292,7 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
 
         /// <summary>
         /// Text editor that swaps the item's display text block for its edit text block while
-        /// editing, and swaps them back afterwards. Both blocks must be non-null.
+        /// editing, and swaps them back afterwards. A block that was not found is left alone.
         /// </summary>
         private class PickerItemTextEditor : TextPropertyEditor
         {
@@ -321,16 +321,20 @@ namespace Infragistics.Prototypes.IOS.Design.Peers
             {
                 base.OnBeginEdit();
 
-                this._editTextBlock.Visibility = Visibility.Visible;
-                this._displayTextBlock.Visibility = Visibility.Collapsed;
+                if (this._editTextBlock != null)
+                    this._editTextBlock.Visibility = Visibility.Visible;
+                if (this._displayTextBlock != null)
+                    this._displayTextBlock.Visibility = Visibility.Collapsed;
             }
 
             protected override void OnEndEdit()
             {
                 base.OnEndEdit();
 
-                this._editTextBlock.Visibility = Visibility.Collapsed;
-                this._displayTextBlock.Visibility = Visibility.Visible;
+                if (this._editTextBlock != null)
+                    this._editTextBlock.Visibility = Visibility.Collapsed;
+                if (this._displayTextBlock != null)
+                    this._displayTextBlock.Visibility = Visibility.Visible;
             }
 
             #endregion  
