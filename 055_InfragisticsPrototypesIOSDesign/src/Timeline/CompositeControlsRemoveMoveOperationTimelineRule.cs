@@ -80,9 +80,9 @@ namespace Infragistics.Prototypes.IOS.Design.Timeline
 
             if (moveOperation.ChangesParent)
             {
-                // The partner is the first move on the same key that targets another element in
-                // the current key frame.
-                var opToRemove = moveOperations.FirstOrDefault(move => move.Target != element.Id && move.KeyFrame == this._services.SceneEditorServices.CurrentKeyFrame);
+                // The partner is the first parent-changing move on the same key that targets another
+                // element in the current key frame.
+                var opToRemove = moveOperations.FirstOrDefault(move => move.ChangesParent && move.Target != element.Id && move.KeyFrame == this._services.SceneEditorServices.CurrentKeyFrame);
 
                 if (opToRemove == null)
                 {
