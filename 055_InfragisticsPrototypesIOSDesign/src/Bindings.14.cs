@@ -332,7 +332,7 @@ namespace Infragistics.Prototypes.IOS.Design
 								// parent's ContentType. Both are registered, so switching the
 								// toggle's content type recomputes PathData for every button even
 								// when no Icon changed.
-								return GetSegmentedControlItemIcon(e.RegisterDependency(o, "Icon").Icon, e.RegisterDependency(e.RegisterDependency(o, "SegmentedToggle").SegmentedToggle, "ContentType").ContentType);
+								return e.Validate(o != null && e.RegisterDependency(o, "SegmentedToggle").SegmentedToggle != null, o, (Infragistics.Prototypes.IOS.Model.SegmentedToggleItem o2, Infragistics.Models.Data.Bindings.IConvertContext e2) => { return GetSegmentedControlItemIcon(e2.RegisterDependency(o2, "Icon").Icon, e2.RegisterDependency(o2.SegmentedToggle, "ContentType").ContentType); });
                             },
                             (Infragistics.Prototypes.IOS.Design.Controls.SegmentedControlButton o) =>
                             { 
