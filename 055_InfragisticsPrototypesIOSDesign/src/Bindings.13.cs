@@ -146,7 +146,10 @@ namespace Infragistics.Prototypes.IOS.Design {
 								)
 								, DataBindingDefinition.SourceToTarget<Infragistics.Prototypes.IOS.Model.SegmentedToggleItem, SegmentedControlButton, string, string>(
 									o: null, t: null,
-									s2t: (o, e) => GetSegmentedControlItemIcon(e.RegisterDependency(o, (o2) => o2.Icon).Icon, e.RegisterDependency(e.RegisterDependency(o, (o2) => o2.SegmentedToggle).SegmentedToggle, (o3) => o3.ContentType).ContentType),
+									s2t: (o, e) => e.Validate(o != null && e.RegisterDependency(o, (o2) => o2.SegmentedToggle).SegmentedToggle != null,
+										o,
+										(o2, e2) => GetSegmentedControlItemIcon(e2.RegisterDependency(o2, (o3) => o3.Icon).Icon, e2.RegisterDependency(o2.SegmentedToggle, (o3) => o3.ContentType).ContentType)
+									),
 									t2s: (o) => o.PathData,
 									apply: (o, e, v) => e.RegisterBoundProperty(o, null, (o2) => o2.PathData).PathData = v
 								)
