@@ -181,7 +181,7 @@ namespace Infragistics.Prototypes.IOS.Design
 					DataBindingDefinition.SourceToTarget<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, Prototypes.IOS.Design.Controls.SegmentedControlButton, string, string>(
 						null,
 						null,
-						new Func<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, DataEvaluation, string>((o, e) => GetSegmentedControlItemIcon(e.RegisterDependency(o, r => r.Icon).Icon, e.RegisterDependency(e.RegisterDependency(o, dr => dr.SegmentedToggle).SegmentedToggle, r => r.ContentType).ContentType)),
+						new Func<Prototypes.IOS.Model.IOS7.SegmentedToggleItem, DataEvaluation, string>((o, e) => e.RegisterDependency(o, dr => dr.SegmentedToggle).SegmentedToggle == null ? null : GetSegmentedControlItemIcon(e.RegisterDependency(o, r => r.Icon).Icon, e.RegisterDependency(o.SegmentedToggle, r => r.ContentType).ContentType)),
 						new Func<Prototypes.IOS.Design.Controls.SegmentedControlButton, string>(o => o.PathData),
 						new Action<Prototypes.IOS.Design.Controls.SegmentedControlButton, DataEvaluation, string>((o, e, v) => e.RegisterBoundProperty(o, null, o2 => o2.PathData).PathData = v)
 					  )
