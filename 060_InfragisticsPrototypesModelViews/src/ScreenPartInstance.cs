@@ -326,7 +326,7 @@ namespace Infragistics.Prototypes.Model.Views
                         if (contextView != null)
                         {
                             var viewObj = contextView.BindScope.ToViewObject(sceneObject);
-                            if (viewObj == sceneObject)
+                            if (viewObj != null)
                             {
                                 return viewObj;
                             }
