@@ -213,6 +213,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 
                 if (newDataType.Serializer != null)
                     newValues[i] = newDataType.Serializer.ObjectFromString(newDataType, newDataType.Serializer.ObjectToString(newDataType, oldValue));
+                else
+                    newValues[i] = oldValue;
             }
 
             return newValues;
