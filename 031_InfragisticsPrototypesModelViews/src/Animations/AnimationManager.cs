@@ -50,7 +50,7 @@ namespace Infragistics.Prototypes.Model.Views.Animations {
         #region Host related members
 
         /// <summary>
-        /// Lazily reads the host clock once and keeps it until UpdateActiveAnimations resets it;
+        /// Lazily reads the host clock once and keeps it until UpdateActiveAnimations or AttachHost resets it;
         /// with no host the time is 0, so begin offsets are then measured from 0.
         /// </summary>
         private long Now {
@@ -395,6 +395,7 @@ namespace Infragistics.Prototypes.Model.Views.Animations {
         /// </summary>
         private void AttachHost(IAnimationHost host) {
             _host = host;
+            _now = -1;
             if (_activeAnimations.Count > 0) {
                 var now = _host.CurrentTicks;
                 var i = 0;
