@@ -297,6 +297,15 @@ namespace   Infragistics.Prototypes.Model.Views.Controls
 
         private void OnItemsCollectionChanged(object sender, DataCollectionChangedEventArgs e)
         {
+            foreach (var oldItem in e.OldItems)
+            {
+                var item = oldItem as TItem;
+                if (item != null)
+                {
+                    this.OnItemRemoved(item);
+                }
+            }
+
             foreach (var newItem in e.NewItems)
             {
                 var item = newItem as TItem;
