@@ -361,10 +361,10 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 				return branch2path[branch2path.Count - branch1path.Count];
 			}
 
-			// Path 2 is no longer than path 1, so the common point is scene2's root and no child
+			// Path 2 is no longer than path 1, so scene2 itself is the common point and no child
 			// instance is reported.
 			immediateScene1Child = null;
-			return branch2path[branch2path.Count - 1];
+			return branch2path[0];
 		}
 
 		#endregion
