@@ -144,9 +144,9 @@ namespace Infragistics.Prototypes.Model.Views.Migration
 						if (targetAttribute != null && targetAttribute.Value == contentLayerId)
 						{
 							addInstance.SetAttributeValue("Target", annotationsId);
-							// This records the annotations layer id, which is the same for every
-							// match, so the Move pass only clears At on moves into that layer.
-							annotationsLayerIds.Add(element.Attribute("Id").Value);
+							// This records the reparented annotation's id, so the Move pass clears
+							// At on the moves of that annotation.
+							annotationsLayerIds.Add(element2.Attribute("Id").Value);
 						}
 					}
 				}
