@@ -24,16 +24,14 @@ namespace Infragistics.Prototypes.Updater.Dialogs
                 _IsInstanceOpen = true;
                 UpdateMessedUp dialog = new UpdateMessedUp();
 
-                if (callback != null)
+                // The open flag is cleared as the window closes, so the next call can show a
+                // dialog again.
+                dialog.Closing += (sender, args) =>
                 {
-                    // The open flag is cleared only inside this handler, so with a null callback
-                    // it stays set and later calls never show the dialog again.
-                    dialog.Closing += (sender, args) =>
-                    {
-                        _IsInstanceOpen = false;
+                    _IsInstanceOpen = false;
+                    if (callback != null)
                         callback();
-                    };
-                }
+                };
 
                 dialog.UpdateLayout();
                 dialog.Show();
