@@ -292,9 +292,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             DataContract.NotNull(sourceScene, "sourceScene");
             var sceneInstance = GetSceneInstance(sourceScene);
 
-            // The recurse argument is ignored here; the dependent scenes are always gathered
-            // recursively.
-            return sceneInstance.GetDependentScenes(recurse: true).Select(s => s.Scene);
+            return sceneInstance.GetDependentScenes(recurse).Select(s => s.Scene);
         }
 
         /// <summary>
