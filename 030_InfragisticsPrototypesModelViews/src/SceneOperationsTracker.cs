@@ -72,7 +72,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 					}
 					else
 					{
-						result = ToViewObject(templateObject, true);
+						result = ToViewObject(templateObject, throwIfNotFound);
 					}
 				}
 			}
