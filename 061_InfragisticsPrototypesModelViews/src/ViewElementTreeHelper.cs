@@ -232,8 +232,8 @@ namespace Infragistics.Prototypes.Model.Views
             var parent = elements.First().ParentElement;
             // A two-argument call binds to the overload without a root, which defers to
             // IsAncestorOf.
-            while (elements.Any(e => !ViewElementTreeHelper.IsAncestor(parent, e))
-                && parent != null)
+            while (parent != null
+                && elements.Any(e => !ViewElementTreeHelper.IsAncestor(parent, e)))
             {
                 parent = parent.ParentElement;
             }
