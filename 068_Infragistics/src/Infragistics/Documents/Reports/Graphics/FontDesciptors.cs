@@ -494,11 +494,10 @@ namespace Infragistics.Documents.Reports.Graphics
 			// reject size <= 0.
 			if (size <= 0.0f)
 				size = 1.0f;
-			// Passing the data along keeps the embedded font and sets Embed, Subset and CID
-			// rendering on the new preferences; other preference values are not copied.
-			if (this._data != null)
-				return new Font(this.Name, size, this._style, this._data);
-			return new Font(this.Name, size, this._style);
+			// The copy keeps the font data and preference values, as Clone does.
+			Font font = Clone();
+			font.Size = size;
+			return font;
 		}
 
 		/// <summary>
