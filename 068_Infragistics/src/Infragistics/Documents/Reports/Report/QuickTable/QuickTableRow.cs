@@ -314,6 +314,9 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
 
                             // Already on a fresh page: force the row through Flush instead of
                             // breaking again.
+                            composition.SaveScene();
+                            composition.Scene.Top += composition.ActiveHeight;
+                            composition.Scene.Height = composition.ResidualHeight;
                             _state = MeasureState.Flush;
                         }
                         else
