@@ -2060,7 +2060,7 @@ namespace Infragistics.Documents.Reports.XPS
 
 			this.FlushText();
 
-			_matrix.Multiply(matrix, MatrixOrder.Append);
+			_matrix.Multiply(matrix, MatrixOrder.Prepend);
 
 			// A Canvas just opened by PushState carries no attributes yet, so the transform can go
 			// straight onto it. Otherwise a nested Canvas is opened and a DummyState is pushed so
