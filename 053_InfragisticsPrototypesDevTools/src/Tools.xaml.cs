@@ -132,8 +132,8 @@ namespace Infragistics.Prototypes.DevTools
 
 		private void UpdateThumbOptions( object sender, RoutedEventArgs e )
 		{
-			// Checked and Unchecked also fire when RefreshThumbOptions sets IsChecked. Until the
-			// first profile has been applied, nothing is written back to it.
+			// Checked and Unchecked also fire when RefreshThumbOptions sets IsChecked. While it
+			// applies a profile, nothing is written back to it.
 			if ( _profileLoaded )
 				_services.UpdateProfile( profile =>
 				{

@@ -241,7 +241,7 @@ namespace Infragistics.Prototypes.Model.Files
         /// </summary>
         public string RelativeFolder
         {
-            get { return (RelativePath.EndsWith(Name, StringComparison.Ordinal) ? RelativePath.Substring(0, RelativePath.Length - Name.Length) : RelativePath).TrimStart(Convert.ToChar(FileExtensions.Separator)); }
+            get { return RelativePath.ReplaceLastOccurrence(Name, string.Empty).TrimStart(Convert.ToChar(FileExtensions.Separator)); }
         }
         /// <summary>
         /// Gets a user friendly tooltip for the file;

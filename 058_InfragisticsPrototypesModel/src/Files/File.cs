@@ -257,13 +257,7 @@ namespace Infragistics.Prototypes.Model.Files
             get
             {
                 // This removes the trailing Name text, then any leading separators.
-                var relativePath = RelativePath;
-                if (relativePath.EndsWith(Name, StringComparison.Ordinal))
-                {
-                    relativePath = relativePath.Substring(0, relativePath.Length - Name.Length);
-                }
-
-                return relativePath.TrimStart(Path.Separator);
+                return RelativePath.ReplaceLastOccurrence(Name, string.Empty).TrimStart(Path.Separator);
             }
         }
 

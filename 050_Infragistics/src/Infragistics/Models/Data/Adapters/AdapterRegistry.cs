@@ -365,8 +365,8 @@ namespace Infragistics.Models.Data.Adapters {
                         if (typeAdapters != null) { 
                             typeAdapters.Add(sourceType, result, true);
                         } else {
-                            // Unlike FindAdapter, this stores a new entry derived from the
-                            // subtype's entry rather than the same object.
+                            // Like FindAdapter, this stores a new entry derived from the
+                            // subtype's entry.
                             _adapters[targetType] = TypeAdapters.InferredFromSubtype(value);
                         }
                         // Returns right after writing _adapters, so the enumeration never

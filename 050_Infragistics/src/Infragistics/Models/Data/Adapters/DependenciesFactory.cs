@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Infragistics.Models.Injection;
 using Infragistics.Models.Injection.Adapters;
@@ -1051,7 +1052,7 @@ namespace Infragistics.Models.Data.Adapters
 
 			// The cache is keyed by type only, so the cached entry is reused only when it wraps
 			// the constructor chosen for these arguments; otherwise it is replaced.
-			if (constructor != null && _constructorCache.TryGetValue(type, out constructorEntry) && HasParameterTypes(constructorEntry, constructor))
+			if (constructor != null && _constructorCache.TryGetValue(type, out constructorEntry) && constructorEntry.Parameters.SequenceEqual(constructor.GetParameters().Select(p => p.ParameterType)))
 			{
 				return CreateWith(constructorEntry, firstArguments);
 			}
@@ -1220,27 +1221,6 @@ namespace Infragistics.Models.Data.Adapters
                 || typeDef == typeof(Func<,,,>)
                 || typeDef == typeof(Func<,,,,>);
         }
-
-		private static bool HasParameterTypes(ConstructorEntry entry, ConstructorInfo constructor)
-		{
-			var parameters = constructor.GetParameters();
-			var types = entry.Parameters;
-
-			if (parameters.Length != types.Length)
-			{
-				return false;
-			}
-
-			for (int i = 0; i < parameters.Length; i++)
-			{
-				if (parameters[i].ParameterType != types[i])
-				{
-					return false;
-				}
-			}
-
-			return true;
-		}
 
 		private static ConstructorInfo FindConstructorForFirstArguments(Type type, object[] firstArguments)
 		{

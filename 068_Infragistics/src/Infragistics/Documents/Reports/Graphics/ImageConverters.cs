@@ -532,13 +532,6 @@ namespace Infragistics.Documents.Reports.Graphics
 		{
 			if (image == null)
 				throw new ArgumentNullException("image");
-			// Uses the image's own bitmap, converted to grayscale, when it can supply one; pixel
-			// data is converted only when it returns null.
-			System.Drawing.Bitmap converted = image.ToBitmap();
-			if (converted != null)
-			{
-				return ToGrey(converted);
-			}
 			return ToNative(image.Width, image.Height, image.Data);
 		}
 
@@ -643,23 +636,6 @@ namespace Infragistics.Documents.Reports.Graphics
 					byte gray = (byte)((colorR * 3 + colorG * 6 + colorB)
 						/ 10);
 					bitmap.SetPixel(i, j, System.Drawing.Color.FromArgb(gray, gray, gray));
-				}
-			}
-
-			return bitmap;
-		}
-
-		private static System.Drawing.Bitmap ToGrey(System.Drawing.Bitmap source)
-		{
-			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(source.Width, source.Height);
-			for (int j = 0; j < source.Height; j++)
-			{
-				for (int i = 0; i < source.Width; i++)
-				{
-					System.Drawing.Color color = source.GetPixel(i, j);
-					byte gray = (byte)((color.R * 3 + color.G * 6 + color.B)
-						/ 10);
-					bitmap.SetPixel(i, j, System.Drawing.Color.FromArgb(color.A, gray, gray, gray));
 				}
 			}
 

@@ -134,7 +134,7 @@ namespace Infragistics.Documents.Reports.XPS
             // Converted to UTC first so the literal Z suffix is accurate, and fractions of a
             // second are dropped. For example, 14:30:05.7 local time at UTC+2 is written as
             // ...T12:30:05Z.
-            _writer.WriteString(value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", System.Globalization.CultureInfo.InvariantCulture));
+            _writer.WriteString(value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", Converter.DateTimeFormatInfo));
         }
         #endregion //Public Methods
     }

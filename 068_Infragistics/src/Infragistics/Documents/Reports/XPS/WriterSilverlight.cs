@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -157,7 +156,7 @@ namespace Infragistics.Documents.Reports.XPS
 
         public override void WriteContent(DateTime value)
         {
-            _writer.WriteString(value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture));
+            _writer.WriteString(value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", Converter.DateTimeFormatInfo));
         }
 
         public override void WriteComment(string value)

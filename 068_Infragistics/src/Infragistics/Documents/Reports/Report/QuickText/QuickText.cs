@@ -762,16 +762,9 @@ namespace Infragistics.Documents.Reports.Report.QuickText
 			UnitCollection units = new UnitCollection();
 
 			Word word = null;
-			char previous = '\0';
 
-			foreach (char c in content)
+			foreach (char c in content.Replace("\r\n", "\r"))
 			{
-				bool pair = (c == '\n' && previous == '\r');
-				previous = c;
-
-				if (pair)
-					continue;
-
 				float width = graphics.GetCharWidth(c);
 
 				switch (c)
