@@ -295,7 +295,7 @@ using System.Linq;
             {
                 foreach (var downloadedFile in downloadedFiles)
                 {
-                    var targetPath = Path.Combine(targetFolder, downloadedFile.RelativeFolder, downloadedFile.Name);
+                    var targetPath = Path.Combine(targetFolder, downloadedFile.RelativePath);
                     if (File.Exists(downloadedFile.FinalPath))
                     {
                         if (File.Exists(targetPath))

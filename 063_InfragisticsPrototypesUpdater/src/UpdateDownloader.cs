@@ -132,11 +132,7 @@ namespace Infragistics.Prototypes.Updater
                 {
                     _applicationUpdater.LogError(e, "[Update] - Connection error while downloading file " + downloadedFile.Name);
                     downloadedFile.Status = UpdateDownloadStatus.ConnectionError;
-                    lock (_downloadLock)
-                    {
-                        _downloadedFiles.Add(downloadedFile);
-                        SendDownloadResult(callback);
-                    }
+                    SendDownloadResult(downloadedFile, callback);
                     return;
                 }
 
@@ -144,23 +140,24 @@ namespace Infragistics.Prototypes.Updater
                 {
                     _updaterCore.WriteDownloadedFile(webResponse.GetResponseStream(), _updateFolder, _updateBackupFolder, ref downloadedFile);
 
-                    lock (_downloadLock)
-                    {
-                        _downloadedFiles.Add(downloadedFile);
-                        SendDownloadResult(callback);
-                    }
+                    SendDownloadResult(downloadedFile, callback);
                 }
                 catch (Exception e)
                 {
                     _applicationUpdater.LogError(e, "[Update] - Error while downloading file " + downloadedFile.Name);
                     downloadedFile.Status = UpdateDownloadStatus.InvalidHash;
-                    lock (_downloadLock)
-                    {
-                        _downloadedFiles.Add(downloadedFile);
-                        SendDownloadResult(callback);
-                    }
+                    SendDownloadResult(downloadedFile, callback);
                 }
             }, null);
+        }
+
+        private void SendDownloadResult(DownloadedFile downloadedFile, Action<UpdateDownloadResult> callback)
+        {
+            lock (_downloadLock)
+            {
+                _downloadedFiles.Add(downloadedFile);
+                SendDownloadResult(callback);
+            }
         }
 
         private void SendDownloadResult(Action<UpdateDownloadResult> callback)

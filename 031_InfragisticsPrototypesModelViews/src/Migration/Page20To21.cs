@@ -152,7 +152,7 @@ namespace Infragistics.Prototypes.Model.Views.Migration
 				}
 			}
 
-			// Now all the move operations that target an annotation layer need to remove the {At} attribute.
+			// Now all the move operations that target a reparented annotation need to remove the {At} attribute.
 			elements = source.Descendants(potypel + "Move").ToArray();
 			foreach (var element3 in elements)
 			{

@@ -67,8 +67,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls
                 return false;
             }
 
-            var metadata = model.GetDataType().GetMetadata<DesignMetadata>(true);
-            if (metadata == null || !metadata.CanBeGrouped)
+            if (!CanBeGroupedMetadata(model))
             {
                 return false;
             }

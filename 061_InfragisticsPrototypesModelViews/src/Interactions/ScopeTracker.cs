@@ -425,8 +425,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             foreach ( KeyValuePair<DataObject, ScopeInfo> entry in _scopeInfoByObject.ToList() )
             {
                 string scope = entry.Value.Scope;
-                if ( scope != null && scope.StartsWith( oldScope ) &&
-                     ( scope.Length == oldScope.Length || scope[ oldScope.Length ] == '.' ) )
+                if ( scope != null && ObjectReference.IsInnerScope( scope, oldScope ) )
                     entry.Value.Scope = newScope + scope.Substring( oldScope.Length );
             }
 
