@@ -551,13 +551,9 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             // The scroll bar is looked up in the template, so setup only runs once and only after
             // it exists. The mouse-wheel hook is registered on every load because Unloaded removes
             // it.
-            if (_registeredScrolls)
-            {
-                Application.Current.RootVisual.AddHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(this.SurfaceMouseDown), true);
-                return;
-            }
-
-            if (ElementsTreeHorizontalScrollBar == null)
+            // Unloaded and Dispose remove this same handler, so it is added again on each load.
+            Application.Current.RootVisual.AddHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(this.SurfaceMouseDown), true);
+            if (_registeredScrolls || ElementsTreeHorizontalScrollBar == null)
                 return;
 
             this.UpdateHorizontalScrollProperties();
@@ -575,10 +571,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
             this.ElementsTreeHorizontalScrollBar.ValueChanged += this.HorizontalScrollBarValueChanged;
 
             this._registeredScrolls = true;
-
-            // Unloaded and Dispose remove this same handler, so it must be added again on each
-            // load that reaches this point.
-            Application.Current.RootVisual.AddHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(this.SurfaceMouseDown), true);
         }
 
         private void ScrollViewerContentMouseWheel(object sender, System.Windows.Input.MouseWheelEventArgs e)

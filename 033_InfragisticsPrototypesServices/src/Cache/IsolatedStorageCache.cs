@@ -175,7 +175,7 @@ namespace Infragistics.Prototypes.Services.Cache
                     }
                     catch
                     {
-                        store.DeleteFile(filename);
+                        Remove(sourceId, childId);
                         throw;
                     }
                 }

@@ -1415,8 +1415,7 @@ namespace Infragistics.Prototypes.Services.Impl
 
         /// <summary>
         /// Identical device, orientation and viewport return true without writing. A change is
-        /// saved for existing projects and rolled back if the write throws. The method then returns
-        /// false even after a successful change.
+        /// saved for existing projects and rolled back if the write throws.
         /// </summary>
         public bool SetDefaultViewport(DeviceInfo deviceInfo, Dimensions size, Project project)
         {

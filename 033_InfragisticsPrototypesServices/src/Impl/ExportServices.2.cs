@@ -240,11 +240,12 @@ namespace Infragistics.Prototypes.Services.Impl
 							if (res.Succeeded)
 								result.MarkSuccess(reference);
 							else
+							{
 								result.MarkFailure(reference);
-								
-							if (!res.Succeeded)
 								callback.Error(res);
-							else if (result.Succeeded)
+							}
+								
+							if (result.Succeeded)
 								callback.Ok(res.Data);
 						}, otherExportedFiles, fileContainer, preventExistingFileNameCollision);
 					}

@@ -121,7 +121,6 @@ namespace Infragistics.Prototypes.Services.UrlThumbnail
             // or fetch from web and cache
             if (requestStream != null)
                 requestStream.Dispose();
-            requestStream = null;
             try
             {
                 // The data is keyed by data.Url but downloaded from data.ThumbnailUrl.

@@ -129,8 +129,6 @@ namespace Infragistics.Prototypes.Shell.Controls
             ToggleButton button = sender as ToggleButton;
             if (button != null)
             {
-                // The old root's nodes are cleared before switching to the chosen root.
-                if (DataContext != GetViewModel(button)) FolderPickerTree.Nodes.Clear();
                 SetDataContext(button);
             }
         }
@@ -295,6 +293,8 @@ namespace Infragistics.Prototypes.Shell.Controls
             FolderPickerRootViewModel viewModel = GetViewModel(button);
             if (DataContext != viewModel)
             {
+                // The old root's nodes are cleared before switching to the chosen root.
+                FolderPickerTree.Nodes.Clear();
                 DataContext = viewModel;
                 // Passing false avoids re-checking the button the user just clicked.
                 NavigateTo(viewModel.CurrentFolderViewModel.FolderPath, false);

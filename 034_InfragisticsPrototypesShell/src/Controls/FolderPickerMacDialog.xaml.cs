@@ -148,9 +148,6 @@ namespace Infragistics.Prototypes.Shell.Controls
             var button = sender as ToggleButton;
             if (button != null)
             {
-                // Nodes are cleared before the data context changes, so the tree rebuilds from the
-                // new root.
-                if (DataContext != GetViewModel(button)) FolderPickerTree.Nodes.Clear();
                 SetDataContext(button);
             }
         }
@@ -373,6 +370,9 @@ namespace Infragistics.Prototypes.Shell.Controls
             FolderPickerRootViewModel viewModel = GetViewModel(button);
             if (DataContext != viewModel)
             {
+                // Nodes are cleared before the data context changes, so the tree rebuilds from the
+                // new root.
+                FolderPickerTree.Nodes.Clear();
                 DataContext = viewModel;
                 // The button state is left alone because the user's click already checked it.
                 NavigateTo(viewModel.CurrentFolderViewModel.FolderPath, false);

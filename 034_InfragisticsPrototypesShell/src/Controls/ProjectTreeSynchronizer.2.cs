@@ -157,23 +157,12 @@ namespace Infragistics.Prototypes.Shell.Controls
                         // An add cancels a pending remove of the same file, so a move within one
                         // batch leaves no net change. Folder handlers are attached when the file is
                         // newly pending, or reattached when its pending remove is cancelled.
-                        if (!this._removed.Remove(added))
+                        if (this._removed.Remove(added) || this._added.Add(added))
                         {
-                            if (this._added.Add(added))
+                            var folder = added as IFolder;
+                            if (folder != null)
                             {
-                                var folder = added as IFolder;
-                                if (folder != null)
-                                {
-                                    this.AddFolderHandlers(folder);
-                                }
-                            }
-                        }
-                        else
-                        {
-                            var movedFolder = added as IFolder;
-                            if (movedFolder != null)
-                            {
-                                this.AddFolderHandlers(movedFolder);
+                                this.AddFolderHandlers(folder);
                             }
                         }
                     }

@@ -106,8 +106,11 @@ namespace Infragistics.Prototypes.Shell.Controls
     {
       if (this._projectTreeSynchronizer != null)
       {
+        // The old synchronizer's Unbind also unbinds this tree, which stays bound.
+        var isBound = this.IsBound;
         this._projectTreeSynchronizer.Unbind();
         this._projectTreeSynchronizer = null;
+        this.IsBound = isBound;
       }
 
       this.Project = project;

@@ -88,7 +88,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
         public async Task LoadUserData()
         {
-            LoadUserTags();
+            await LoadUserTags();
             // Every entry in this list, favorites included, gets the signed-in user's avatar
             // below.
             _userScreenpartLibraries = (await _services.GetUserSharedLibrariesAndFavorites()).Select(share => new RemoteShareInfoViewModel(this, share, _services)).OrderByDescending(viewModel => viewModel.SharedOn).ToList();
@@ -105,11 +105,9 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
             UserDataLoaded = true;
         }
 
-        private async void LoadUserTags()
+        private async Task LoadUserTags()
         {
             _userTags = await _services.GetUserTags();
-            RaisePropertyChanged("UserTags");
-            RaisePropertyChanged("HasPrivateTags");
         }
 
         private void SignedOut(object sender, EventArgs e)

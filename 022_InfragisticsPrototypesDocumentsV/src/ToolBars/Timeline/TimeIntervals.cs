@@ -110,7 +110,6 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline {
 				// under the pointer is selected only when nothing was selected.
 				if(SelectedInterval != null) {
 					SelectedInterval.IsSelected = false;
-					SelectedInterval = null;
 				} else {
 					activeInterval.IsSelected = true;
 					SelectedInterval = activeInterval;

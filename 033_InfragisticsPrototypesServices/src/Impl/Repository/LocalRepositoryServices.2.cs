@@ -381,7 +381,7 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
             // example, Home.xml becomes Home_1.xml.
             while (FileSystem.FileExists(destinationFilePath))
             {
-                destinationFilePath = Path.Combine(archivesFolderPath, Path.GetFileNameWithoutExtension(file.Name) + "_" + index + Path.GetExtension(file.Name));
+                destinationFilePath = Path.Combine(archivesFolderPath, file.NameWithoutExtension + "_" + index + file.Extension);
                 ++index;
             }
 
@@ -638,7 +638,7 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
                         try
                         {
                             Save(refDocumentRef, content);
-                            if (!string.Equals(originalFile.Content.FullName, refDocumentRef.FullName, StringComparison.OrdinalIgnoreCase))
+                            if (originalFile.Content != refDocumentRef)
                                 Delete(originalFile.Content);
                              
                             renamed.IsNew = false;
