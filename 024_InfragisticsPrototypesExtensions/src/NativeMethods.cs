@@ -174,14 +174,8 @@ namespace Infragistics.Prototypes.Extensions
         /// This overload passes a pointer in lParam; the string overload below is used for messages
         /// that take text.
         /// </summary>
-        public static IntPtr SendMessage(IntPtr hWnd, uint Msg, long wParam, IntPtr lParam)
-        {
-            IntPtr nativeWParam = IntPtr.Size == 4 ? new IntPtr(unchecked((int)wParam)) : new IntPtr(wParam);
-            return SendMessagePointer(hWnd, Msg, nativeWParam, lParam);
-        }
-
-        [DllImport("user32.dll", EntryPoint = "SendMessage")]
-        private static extern IntPtr SendMessagePointer(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
+        [DllImport("user32.dll")]
+        public static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
 
         /// <summary>
         /// With CharSet.Auto the string is marshalled as Unicode on NT systems, which is what the W

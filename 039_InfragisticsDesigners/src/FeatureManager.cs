@@ -422,13 +422,8 @@ namespace Infragistics.Designers
                 {
                     // Only the removed item's key under this policy is unloaded; its other keys,
                     // including those it holds as a model in the view, stay in place.
-                    var key = new PairKey<DataObject, ItemPolicy>(item, policy);
-                    List<FeatureProvider> providers;
-                    if (_policyFeatureProviders.TryGetValue(key, out providers))
-                    {
-                        foreach (FeatureProvider provider in providers) { UnloadProvider(provider, item); }
-                        _policyFeatureProviders.Remove(key);
-                    }
+                    ProcessPolicy(policy, null, new[] { item });
+                    _policyFeatureProviders.Remove(new PairKey<DataObject, ItemPolicy>(item, policy));
                 }
             }
         }

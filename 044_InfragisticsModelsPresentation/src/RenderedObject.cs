@@ -357,20 +357,16 @@ namespace Infragistics.Models.Presentation
             {
                 // The values are copied first so that the loop does not depend on the dictionary
                 // staying unchanged while elements are detached.
-                foreach (object uiObject in _objectToUIElement.Values.ToArray())
+                foreach (object value in _objectToUIElement.Values.ToArray())
+                foreach (object uiObject in value as UIElement[] ?? new[] { value })
                 {
-                    UIElement[] uiElementArray = uiObject as UIElement[];
-                    object[] uiObjects = uiElementArray != null ? uiElementArray.ToArray() : new[] { uiObject };
-                    foreach (object item in uiObjects)
+                    DependencyObject depObject = uiObject as DependencyObject;
+                    if (depObject != null)
                     {
-                        DependencyObject depObject = item as DependencyObject;
-                        if (depObject != null)
+                        SourceDataObject uiElementSourceDataObjectSecondary = DataRenderer.GetSourceDataObject(depObject) as SourceDataObject;
+                        if (uiElementSourceDataObjectSecondary != null)
                         {
-                            SourceDataObject uiElementSourceDataObjectSecondary = DataRenderer.GetSourceDataObject(depObject) as SourceDataObject;
-                            if (uiElementSourceDataObjectSecondary != null)
-                            {
-                                uiElementSourceDataObjectSecondary.Detach();
-                            }
+                            uiElementSourceDataObjectSecondary.Detach();
                         }
                     }
                 }

@@ -24,7 +24,7 @@ namespace CustomComboEditorColumn
 
         private void OnTextBoxTextChanged(object sender, TextChangedEventArgs e)
         {
-            Text = (string)((TextBox)sender).GetValue(TextBox.TextProperty);
+            SetCurrentValue(TextProperty, ((TextBox)sender).GetValue(TextBox.TextProperty));
         }
 
         public override void OnApplyTemplate()

@@ -372,7 +372,6 @@ namespace Infragistics.Models.Data
                 if (value.Hour == 0 &&
                     value.Minute == 0 &&
                     value.Second == 0 &&
-                    value.Millisecond == 0 &&
                     value.Ticks % TimeSpan.TicksPerSecond == 0)
                 {
                     return value.ToString("d", CultureInfo.InvariantCulture);

@@ -25,7 +25,7 @@ namespace Infragistics.Prototypes.Extensions
 
         public object Convert(object value, System.Type targetType, object parameter, CultureInfo culture)
         {
-            // A null ValueWhenNull means no override, so null input goes on to the map lookup.
+            // A null ValueWhenNull means no override, so null input skips the map and falls through to the default value.
             if (value == null && ValueWhenNull != null)
             {
                 return ValueWhenNull;

@@ -217,15 +217,9 @@ namespace Infragistics.Prototypes.Extensions
 		/// <param name="wParam">Extra parameter</param>
 		/// <param name="lParam">Extra parameter</param>
 		/// <returns>Result value of message processing</returns>
+		[DllImport("user32.dll")]
 		[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Parameter may be string, but reference decl is object")]
-		public static IntPtr SendMessage(IntPtr hWnd, uint Msg, long wParam, IntPtr lParam)
-		{
-			IntPtr nativeWParam = IntPtr.Size == 4 ? new IntPtr(unchecked((int)wParam)) : new IntPtr(wParam);
-			return SendMessagePointer(hWnd, Msg, nativeWParam, lParam);
-		}
-
-		[DllImport("user32.dll", EntryPoint = "SendMessage")]
-		private static extern IntPtr SendMessagePointer(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
+		public static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
 
 		/// <summary>
 		/// Sends a window message to a window
