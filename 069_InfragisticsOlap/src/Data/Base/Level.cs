@@ -122,7 +122,10 @@ namespace Infragistics.Olap.Data.Base
         public bool TryGetMember(string memberName, out IMember member)
         {
             // Unique names are matched exactly, using the dictionary's default string comparison.
-            return this._memberNames.TryGetValue(memberName, out member);
+            lock (this.MembersCollection)
+            {
+                return this._memberNames.TryGetValue(memberName, out member);
+            }
         }
 	}
 }
