@@ -1120,6 +1120,10 @@ namespace Infragistics.Olap
             object[] parms = (object[])work.UserData;
             SwitchAxisMemberResult switchResult = (SwitchAxisMemberResult)parms[1];
 
+            // A member found on neither axis has no switch result; the work ends so the queue moves on.
+            if (switchResult == null)
+                return FinishWork(work);
+
             // A Cache action waits for its data; the work is marked start-waiting so a later
             // QueryContinueCurrentWork can restart it.
             if (switchResult.SwitchAction == SwitchAxisMemberAction.Cache)
