@@ -345,19 +345,24 @@ namespace Infragistics.Olap
 		{
 			if (filterMember.FilterMembers != null && filterMember.FilterMembers.Count > 0)
 			{
-				// Only the first child is followed at each depth, so listeners on later siblings
-				// are not found by this check.
-				Data.IFilterMember firstChild = filterMember.FilterMembers[0];
-				Data.IFilterSource source = firstChild.FilterSource;
-				
-				// If there are listeners directly on this child's member, there's no need to unregister its children.
-				if (source.FilterSourceListeners.Count > 0)
+				// Every child is followed at each depth, so listeners on later siblings are found
+				// by this check too.
+				foreach (Data.IFilterMember childMember in filterMember.FilterMembers)
 				{
-					return true;
-				}
+					Data.IFilterSource source = childMember.FilterSource;
 				
-				// If there are listeners directly ON one of this child's children, there's no need to unregister its children either.
-				return this.HasChildrenFilterSourceListeners(firstChild);
+					// If there are listeners directly on this child's member, there's no need to unregister its children.
+					if (source.FilterSourceListeners.Count > 0)
+					{
+						return true;
+					}
+				
+					// If there are listeners directly ON one of this child's children, there's no need to unregister its children either.
+					if (this.HasChildrenFilterSourceListeners(childMember))
+					{
+						return true;
+					}
+				}
 			}
 			return false;
 		}
