@@ -452,7 +452,7 @@ namespace Infragistics.Olap
                             this.SkipRefreshGrid = false;
                             // The index is clamped after removal. With 3 row items including the
                             // measure list, 2 remain, so a requested 5 inserts at 2, the end.
-                            index = value < this.Rows.Count ? value : this.Rows.Count;
+                            index = value >= 0 && value < this.Rows.Count ? value : this.Rows.Count;
                             this.Rows.Insert(index, measureList);
                             IsSwitchingAreaItemLocation = false;
                         }
@@ -465,7 +465,7 @@ namespace Infragistics.Olap
                         this.SkipRefreshGrid = true;
                         this.Columns.Remove(measureList);
                         this.SkipRefreshGrid = false;
-                        index = value < this.Columns.Count ? value : this.Columns.Count;
+                        index = value >= 0 && value < this.Columns.Count ? value : this.Columns.Count;
                         this.Columns.Insert(index, measureList);
 
                         IsSwitchingAreaItemLocation = false;
