@@ -599,6 +599,7 @@ namespace Infragistics.Olap
                     // unsubscribes.
                     if (prop.GetValue(this.datasource, null) == null)
                     {
+                        mre = new ManualResetEvent(false);
                         PropertyChangedEventHandler dataSourcePropertyChanged = null;
 
                         dataSourcePropertyChanged = new PropertyChangedEventHandler((s1, e1) =>
@@ -610,11 +611,15 @@ namespace Infragistics.Olap
                             }
                         });
 
-                        this.datasource.PropertyChanged += dataSourcePropertyChanged;
-
                         // WaitOne below blocks this background thread, not the calling thread,
                         // until the Databases notification arrives.
-                        mre = new ManualResetEvent(false);
+                        this.datasource.PropertyChanged += dataSourcePropertyChanged;
+
+                        if (prop.GetValue(this.datasource, null) != null)
+                        {
+                            this.datasource.PropertyChanged -= dataSourcePropertyChanged;
+                            mre.Set();
+                        }
                     }
                 }
                 else
@@ -669,14 +674,13 @@ namespace Infragistics.Olap
                         // message and leaves mre null, so the worker does not wait and restore
                         // goes on to the cube.
                         var databaseToLoad = databases.First(element => element.UniqueName == DatabaseUniqueName);
+                        mre = new ManualResetEvent(false);
+                        this.datasource.LoadCubesCompleted += loadCubesCompleted;
                         // Setting Database goes through ReportProgress so the ProgressChanged
                         // handler does it on the thread that started the worker, not on the DoWork
                         // thread. The DoWork thread then waits for LoadCubesCompleted, which
                         // follows the database change.
                         databaseWorker.ReportProgress(100, new object[] { databaseProperty, databaseToLoad });
-
-                        this.datasource.LoadCubesCompleted += loadCubesCompleted;
-                        mre = new ManualResetEvent(false);
                     }
                     catch (Exception ex)
                     {
@@ -1149,7 +1153,13 @@ namespace Infragistics.Olap
 					newFilterExpression.Group = newGroup;
 					// Level is found by first matching the saved hierarchy by unique name, then
 					// the level inside it.
-					newFilterExpression.Level = allHierarchies.FirstOrDefault(h => h.UniqueName == savedLabelFilterExpression.HierarchyUniqueName).Levels.FirstOrDefault(l => l.UniqueName == savedLabelFilterExpression.LevelUniqueName);
+					var labelHierarchy = allHierarchies.FirstOrDefault(h => h.UniqueName == savedLabelFilterExpression.HierarchyUniqueName);
+					if (labelHierarchy == null)
+					{
+						this.restoreErrors.AppendLine(string.Format(SR.GetString("HierarchyNotFound"), savedLabelFilterExpression.HierarchyUniqueName));
+						continue;
+					}
+					newFilterExpression.Level = labelHierarchy.Levels.FirstOrDefault(l => l.UniqueName == savedLabelFilterExpression.LevelUniqueName);
 					newFilterExpression.Values = new List<string>() { savedLabelFilterExpression.Value };
 					newGroup.Expressions.Add(newFilterExpression);
 				}
@@ -1164,6 +1174,12 @@ namespace Infragistics.Olap
 				{
 					foreach (SavedFilterExpressionBase filterExpression in savedGroup.Expressions)
 					{
+						var valueHierarchy = allHierarchies.FirstOrDefault(h => h.UniqueName == filterExpression.HierarchyUniqueName);
+						if (valueHierarchy == null)
+						{
+							this.restoreErrors.AppendLine(string.Format(SR.GetString("HierarchyNotFound"), filterExpression.HierarchyUniqueName));
+							continue;
+						}
 						if (filterExpression is SavedTopValueConditionExpression)
 						{
 							TopValueConditionExpression newFilterExpression = new TopValueConditionExpression();
@@ -1171,7 +1187,7 @@ namespace Infragistics.Olap
 							newFilterExpression.Condition = (TopValueFilterCondition)Enum.Parse(typeof(TopValueFilterCondition), savedTopValueFilterExpression.Condition, true);
 							newFilterExpression.Group = newGroup;
 							newFilterExpression.IsTop = savedTopValueFilterExpression.IsTop;
-							newFilterExpression.Level = newFilterExpression.Level = allHierarchies.FirstOrDefault(h => h.UniqueName == savedTopValueFilterExpression.HierarchyUniqueName).Levels.FirstOrDefault(l => l.UniqueName == savedTopValueFilterExpression.LevelUniqueName);
+							newFilterExpression.Level = newFilterExpression.Level = valueHierarchy.Levels.FirstOrDefault(l => l.UniqueName == savedTopValueFilterExpression.LevelUniqueName);
 							// First throws when the cube no longer has a measure with the saved
 							// name.
 							newFilterExpression.Measure = measures.First(m => m.UniqueName == savedTopValueFilterExpression.MeasureName);
@@ -1184,7 +1200,7 @@ namespace Infragistics.Olap
 							SavedValueConditionExpression savedValueFilterExpression = filterExpression as SavedValueConditionExpression;
 							newFilterExpression.Condition = (ValueFilterCondition)Enum.Parse(typeof(ValueFilterCondition), savedValueFilterExpression.Condition, true);
 							newFilterExpression.Group = newGroup;
-							newFilterExpression.Level = newFilterExpression.Level = allHierarchies.FirstOrDefault(h => h.UniqueName == savedValueFilterExpression.HierarchyUniqueName).Levels.FirstOrDefault(l => l.UniqueName == savedValueFilterExpression.LevelUniqueName);
+							newFilterExpression.Level = newFilterExpression.Level = valueHierarchy.Levels.FirstOrDefault(l => l.UniqueName == savedValueFilterExpression.LevelUniqueName);
 							newFilterExpression.Measure = measures.First(m => m.UniqueName == savedValueFilterExpression.MeasureName);
 							newFilterExpression.Values = new List<double>() { savedValueFilterExpression.Value };
 							newGroup.Expressions.Add(newFilterExpression);
