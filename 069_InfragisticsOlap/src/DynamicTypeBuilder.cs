@@ -7,8 +7,8 @@ namespace Infragistics.Olap
 {
     /// <summary>
     /// Builds one runtime type in a run-only dynamic assembly. The assembly, module and type
-    /// builders are created once per instance, so a second GenerateType call reuses the TypeBuilder
-    /// that the first call has already sealed.
+    /// builders are created again once a type has been generated, so each GenerateType call
+    /// gets a TypeBuilder that is not yet sealed.
     /// </summary>
     public class DynamicTypeBuilder 
     {
@@ -28,7 +28,7 @@ namespace Infragistics.Olap
         }
 
         /// <summary>
-        /// Must be set before the first GenerateType call, because Initialize reads it only once.
+        /// Must be set before GenerateType is called, because Initialize reads it when it creates the type.
         /// </summary>
         public TypeAttributes Attributes
         {
@@ -69,11 +69,11 @@ namespace Infragistics.Olap
 
         /// <summary>
         /// DynamicAssemblyName and DynamicTypeName must be set before this runs. The assembly,
-        /// module and type are created on the first call only.
+        /// module and type are created on the first call and again after the type has been created.
         /// </summary>
         private void Initialize()
         {
-            if (!_initialized)
+            if (!_initialized || this.TypeBuilder.IsCreated())
             {
                 this.AssemblyName = new AssemblyName(this.DynamicAssemblyName);
                 this.AssemblyBuilder = AppDomain.CurrentDomain.DefineDynamicAssembly(this.AssemblyName, AssemblyBuilderAccess.Run);
