@@ -268,10 +268,9 @@ namespace Infragistics.Olap
 		/// </summary>
 		public void WaitToLoad()
 		{
-			// Reset runs before WaitOne, so a signal raised before this call is discarded, and the
-			// caller blocks until the next completion finds loading finished. Calling this on the
-			// thread that delivers LoadMembersCompleted blocks that thread.
-			this._waitToLoad.Reset();
+			// AttachToProvider resets the signal when a load starts, so a finished load returns at
+			// once; otherwise the caller blocks until a completion finds loading finished. Calling
+			// this on the thread that delivers LoadMembersCompleted blocks that thread.
 			this._waitToLoad.WaitOne();
 		}
 
@@ -302,6 +301,7 @@ namespace Infragistics.Olap
 			// is never hooked twice.
 			if (this._providerSimultaneouslyCalls == 0)
 			{
+				this._waitToLoad.Reset();
 				this.IsLoadingMembers = true;
 				this.DataProvider.LoadMembersCompleted += new EventHandler<AsyncCompletedEventArgs>(
 					ProviderLoadMembersCompleted);
@@ -469,6 +469,7 @@ namespace Infragistics.Olap
 
                         if (e.Cancelled)
                         {
+                            this._hierarchyIsLoading = false;
                             this.ClearSelect();
                             return;
                         }
