@@ -75,9 +75,9 @@ namespace Infragistics.Olap.Xmla
             var condition = labelConditionExpression.Condition;
             switch (condition)
             {
-                // Between and NotBetween give only the bare keyword, with no operands.
+                // Between and NotBetween compare the caption against the first and second values as bounds.
                 case LabelFilterCondition.Between:
-                    return "BETWEEN";
+                    return string.Format("({0} >= \"{1}\" AND {0} <= \"{2}\")", levelCaptionExpression, literalValue, EscapeStringLiteral(labelConditionExpression.Values[1]));
                 case LabelFilterCondition.NotEqual:
                     return string.Format("{0} {2} \"{1}\"", levelCaptionExpression, literalValue, "<>");
                 case LabelFilterCondition.Equal:
@@ -105,7 +105,7 @@ namespace Infragistics.Olap.Xmla
                 case LabelFilterCondition.LessThanOrEqualTo:
                     return string.Format("{0} {2} \"{1}\"", levelCaptionExpression, literalValue, "<=");
                 case LabelFilterCondition.NotBetween:
-                    return "NOT BETWEEN";
+                    return string.Format("({0} < \"{1}\" OR {0} > \"{2}\")", levelCaptionExpression, literalValue, EscapeStringLiteral(labelConditionExpression.Values[1]));
                 case LabelFilterCondition.Contains:
                     // Instr returns 0 when the text is not found, so "> 0" means the caption
                     // contains the value and "= 0" means it does not.
