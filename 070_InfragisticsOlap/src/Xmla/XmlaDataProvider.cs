@@ -590,11 +590,10 @@ namespace Infragistics.Olap.Xmla
 
         private void XmlaServiceDiscoverDimensionsCompleted(Task<IEnumerable<CoreData.Dimension>> task, XmlaData.SqlAnalysisServices2008.Cube cube)
         {
-            // On failure the event reports a null error, so callers see only the cancel flag and
-            // the exception is dropped.
+            // On failure the event reports the task's error and the cancel flag.
             if (task.IsFaulted || task.IsCanceled)
             {
-                base.OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(null, task.IsCanceled, cube));
+                base.OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(task.Exception, task.IsCanceled, cube));
                 return;
             }
 
@@ -695,8 +694,8 @@ namespace Infragistics.Olap.Xmla
             if (task.IsFaulted || task.IsCanceled)
             {
                 // Errors at this step close the dimension load with the same event as success,
-                // again with a null error.
-                base.OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(null, task.IsCanceled, cube));
+                // carrying the task's error.
+                base.OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(task.Exception, task.IsCanceled, cube));
                 return;
             }
 
