@@ -516,9 +516,9 @@ namespace Infragistics.Olap.Xmla
 					if (backgroundWorker.CancellationPending)
 					{
 						_buildDataWorking = false;
-						// A cancelled build is reported as not cancelled, with no result and no
+						// A cancelled build is reported as cancelled, with no result and no
 						// error.
-						e.Cancel = false;
+						e.Cancel = true;
 						command.ExecuteCommandCancelAsync();
 						command.InitXmlaMethod -= InitXmlaSoapMethod;
 						command.ExecuteCommandCompleted -= XmlaCommandExecuteCommandCompleted;
@@ -529,7 +529,7 @@ namespace Infragistics.Olap.Xmla
 				if (backgroundWorker.CancellationPending)
 				{
 					_buildDataWorking = false;
-					e.Cancel = false;
+					e.Cancel = true;
 					command.ExecuteCommandCancelAsync();
 					command.InitXmlaMethod -= InitXmlaSoapMethod;
 					command.ExecuteCommandCompleted -= XmlaCommandExecuteCommandCompleted;
