@@ -193,9 +193,8 @@ namespace Infragistics.Olap.Xmla
         object System.Collections.IList.this[int index]
         {
             get { return _items[index]; }
-            // This setter writes only the list, so the name lookup is not updated, unlike the
-            // typed indexer.
-            set { _items[index] = (XmlaQueryProperty)value; }
+            // This setter goes through the typed indexer, so the name lookup stays in step.
+            set { this[index] = (XmlaQueryProperty)value; }
         }
 
         void System.Collections.ICollection.CopyTo(System.Array array, int index)
