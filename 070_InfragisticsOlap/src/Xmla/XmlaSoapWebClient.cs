@@ -161,8 +161,7 @@ namespace Infragistics.Olap.Xmla
         /// </value>
         public bool IsCompleted
         {
-            // This is set when the first request completes and is never reset, so it stays true
-            // for any later requests.
+            // This is set when a request completes and cleared when a new request is issued.
             get { return _requestCompleted; }
         }
 
@@ -234,6 +233,9 @@ namespace Infragistics.Olap.Xmla
 
                 // Set the content-type
                 _webClient.Headers["Content-Type"] = "text/xml";
+
+                // A new request is in flight until its completion arrives.
+                _requestCompleted = false;
 
                 // Initiate network communication here.
                 // NOTE: We pass using in userData to this method so that it's not
