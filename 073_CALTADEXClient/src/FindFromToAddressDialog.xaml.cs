@@ -60,9 +60,14 @@ namespace CALTADEX.Client
 				if ( !Application.Current.IsRunningOutOfBrowser )
 				{
 					// Only read inside the browser. Out of browser the ref stays empty and the map
-					// is shown without pre-caching. Inside, the query string must carry a valid
-					// GUID under "Id" or Guid.Parse throws.
-					RouteRef.Id = Guid.Parse( HtmlPage.Document.QueryString[ "Id" ] );
+					// is shown without pre-caching. Inside, a missing or non-GUID "Id" in the
+					// query string also leaves the ref empty.
+					string IdText;
+					Guid ParsedId;
+					if ( HtmlPage.Document.QueryString.TryGetValue( "Id", out IdText ) && Guid.TryParse( IdText, out ParsedId ) )
+					{
+						RouteRef.Id = ParsedId;
+					}
 				}
 
 				if ( RouteRef.IsEmpty )
