@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Navigation;
 using CALTADEX.Data;
+using CALTADEX.GUI;
 using CALTADEX.Maps;
 using CALTADEX.Storage;
 
@@ -184,7 +185,7 @@ namespace CALTADEX.Client
                 Button button = new Button();
                 button.Click += (sender, args) =>
                 {
-                    DataGrid grid = button.Tag as DataGrid;
+                    DataGrid grid = button.FindParentOfType<DataGrid>();
                     List<Item> items = new List<Item>();
                     for (int i = 0; i < 100; i++)
                     {
