@@ -142,8 +142,8 @@ namespace CALTADEX.Client
 		}
 
 		/// <summary>
-		/// Column whose cells are buttons showing the bound value; clicking one fills the grid held
-		/// in the button's Tag with 100 generated items. Editing is not supported.
+		/// Column whose cells are buttons showing the bound value; clicking one fills the grid that
+		/// contains the button with 100 generated items. Editing is not supported.
 		/// </summary>
 		public class DataGridCustomColumn : DataGridBoundColumn
 		{
@@ -157,9 +157,9 @@ namespace CALTADEX.Client
 				Button bt = new Button();
 				bt.Click += delegate (object Sender, System.Windows.RoutedEventArgs Args) {
 
-					// The Tag is bound to the column itself, which is not a DataGrid, so this cast
-					// gives null.
-					DataGrid dgr = bt.Tag as DataGrid;
+					// The Tag is bound to the column itself, which is not a DataGrid, so the grid
+					// is found among the button's visual parents.
+					DataGrid dgr = bt.FindParentOfType<DataGrid>();
 
 					List<Item> il = new List<Item>();
 					for (int i = 0; i < 100; i++){
