@@ -35,7 +35,7 @@ namespace CALTADEX.Client {
       protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem) {
         var b = new Button();
         b.Click+=delegate(object Sender, RoutedEventArgs Args) {
-          var grid = b.Tag as DataGrid;
+          var grid = b.FindParentOfType<DataGrid>();
           var itms = new List<Item>();
           for (int i = 0; i < 100; i++) {
             itms.Add(new Item() { Folder = false, Name = b.Content + "_itm"+i.ToString() });
