@@ -103,6 +103,7 @@ namespace CALTADEX.Data
             // compatible types.
             var s = (GuidDataObj)Source;
             Id = s.Id;
+            Active = s.Active;
         }
         public override void CopyFrom(DataRef Source)
         {
@@ -229,6 +230,8 @@ namespace CALTADEX.Data
             this.Password = s.Password;
             this.Domain = s.Domain;
             this.IsActivated = s.IsActivated;
+            this.ActivationId = s.ActivationId;
+            this.TestAccount = s.TestAccount;
         }
         [DataMember]
         [DatabaseField(250, DatabaseField.Properties.Unique)]

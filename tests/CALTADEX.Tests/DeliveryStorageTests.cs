@@ -64,6 +64,16 @@ public class DeliveryStorageTests : IDisposable
     }
 
     [Fact]
+    public void CopySentForAnInactiveVehicleStaysInactive()
+    {
+        // StorageCache.Save sends a copy made this way.
+        var Inactive = new Vehicle { Id = Guid.NewGuid(), Name = "A 123 BC", Active = false };
+        var Sent = Inactive.NewObj();
+        Sent.CopyFrom(Inactive);
+        Assert.False(((Vehicle)Sent).Active);
+    }
+
+    [Fact]
     public void SavedOrderIsListedOnTheOrdersPageAndLoadedBackAfterARestart()
     {
         var Key = Login("secret").APIKey;
