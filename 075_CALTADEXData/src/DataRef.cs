@@ -156,7 +156,7 @@ namespace CALTADEX.Data
             {
                 Data.ImportedFields = "";
             }
-            if (Data.ImportedFields.Contains(f))
+            if ((";" + Data.ImportedFields).Contains(";" + f))
             {
                 return;
             }

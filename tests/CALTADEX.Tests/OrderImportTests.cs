@@ -31,6 +31,16 @@ public class OrderImportTests
         Assert.Equal(FromXls.Select(Describe), FromXlsx.Select(Describe));
     }
 
+    [Fact]
+    public void DriverColumnMarksTheNameAsImportedBesideTheLastName()
+    {
+        var Row = new ImportDataRow();
+        Row.CreateData();
+        new DriverImporter().Set(Row, "Petrov");
+        Assert.Equal("PDIsNull;PDLastName;Name;", Row.Driver.Data.ImportedFields);
+        Assert.Contains("Name", Row.Driver.Data.ModifiedFields);
+    }
+
     static string Describe(DeliveryOrderExRef Order)
     {
         return string.Join("|", Order.ExternalId, Order.Date, Order.Weight, Order.ArrivalTask.ADR.Raw, Order.ArrivalTask.StartTime.TimeOfDay);
