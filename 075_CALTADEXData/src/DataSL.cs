@@ -197,7 +197,7 @@ namespace CALTADEX.Data
                 return true;
             ValidateProperty(Property);
             Dictionary<Func<object>, object> E = null;
-            if (!Errors.TryGetValue(Property, out E))
+            if (Errors == null || !Errors.TryGetValue(Property, out E))
                 return true;
             return E.Count == 0;
         }
