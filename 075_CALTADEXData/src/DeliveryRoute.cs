@@ -368,6 +368,17 @@ namespace CALTADEX.Data
             get { return StartTime.ToString("HH:mm") + "-" + EndTime.ToString("HH:mm"); }
         }
 
+        // The start and the end of the window, as the route's delivery window column shows them.
+        public string StartTimeStr
+        {
+            get { return StartTime.ToString("HH:mm"); }
+        }
+
+        public string EndTimeStr
+        {
+            get { return EndTime.ToString("HH:mm"); }
+        }
+
         #endregion
 
         /// <summary>Кисть времени вхождения в доставочное окно</summary>
