@@ -72,10 +72,10 @@ namespace CALTADEX.Data
         /// </summary>
         public static Int64 ПолучитьХэшКоординат(double Широта, double Долгота)
         {            
-            // Cells are a hundredth of a degree. Lat 55.75, Lon 37.61 gives 23575 * 10000 + 21761
-            // = 235750021761. The +180 shift keeps both parts non-negative, and the longitude part
-            // stays below 10000.
-            return 10000 * (Int64)(Math.Floor((Широта + 180) * 100)) + (Int64)(Math.Floor((Долгота + 180) * 100));
+            // Cells are a hundredth of a degree. Lat 55.75, Lon 37.61 gives 23575 * 100000 + 21761
+            // = 2357521761. The +180 shift keeps both parts non-negative, and the longitude part
+            // stays below 100000.
+            return 100000 * (Int64)(Math.Floor((Широта + 180) * 100)) + (Int64)(Math.Floor((Долгота + 180) * 100));
         }
 
         public static double Alpha = 0.003352810664781205;
@@ -97,7 +97,7 @@ namespace CALTADEX.Data
             Int64 t_Широта_Основная = (Int64)(Math.Floor(t_Широта * 100));
             Int64 t_Долгота_Основная = (Int64)(Math.Floor(t_Долгота * 100));
 
-            Результат.Add(10000 * t_Широта_Основная + t_Долгота_Основная);
+            Результат.Add(100000 * t_Широта_Основная + t_Долгота_Основная);
 
             t_Широты.Add(t_Широта_Основная);
 
@@ -107,12 +107,12 @@ namespace CALTADEX.Data
             if (t_Дробная < 0.3)
             {
                 t_Широты.Add(t_Широта_Основная - 1);
-                Результат.Add(10000 * (t_Широта_Основная - 1) + t_Долгота_Основная);
+                Результат.Add(100000 * (t_Широта_Основная - 1) + t_Долгота_Основная);
             }
             else if (t_Дробная > 0.7)
             {
                 t_Широты.Add(t_Широта_Основная + 1);
-                Результат.Add(10000 * (t_Широта_Основная + 1) + t_Долгота_Основная);
+                Результат.Add(100000 * (t_Широта_Основная + 1) + t_Долгота_Основная);
             }
 
             // определить надо ли добавлять смежную долготу
@@ -123,14 +123,14 @@ namespace CALTADEX.Data
                 // the diagonal cell too: at most four hashes in all.
                 foreach (Int64 t_Широта_Смежная in t_Широты)
                 {
-                    Результат.Add(10000 * t_Широта_Смежная + t_Долгота_Основная - 1);
+                    Результат.Add(100000 * t_Широта_Смежная + t_Долгота_Основная - 1);
                 }
             }
             else if (t_Дробная > 0.7)
             {
                 foreach (Int64 t_Широта_Смежная in t_Широты)
                 {
-                    Результат.Add(10000 * t_Широта_Смежная + t_Долгота_Основная + 1);
+                    Результат.Add(100000 * t_Широта_Смежная + t_Долгота_Основная + 1);
                 }
             }
 
