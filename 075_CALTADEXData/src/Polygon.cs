@@ -71,7 +71,7 @@ namespace CALTADEX.Data
                         {
                             if (pt1.Lon != lnx)
                                 np++;
-                            lnx = y;
+                            lnx = pt1.Lon;
                         }
                     }
                     if (pt2.Lat == x)
@@ -80,7 +80,7 @@ namespace CALTADEX.Data
                         {
                             if (pt2.Lon != lnx)
                                 np++;
-                            lnx = y;
+                            lnx = pt2.Lon;
                         }
                     }
                     if (pt1.Lat < x)
