@@ -47,6 +47,7 @@ namespace CALTADEX.Data
             {
                 TrackPoint t_Pt = new TrackPoint();
                 t_Pt.CopyFrom(t_Source_Pt);
+                t_Pt.Time = t_Source_Pt.Time;
                 Points.Add(t_Pt);
             }
 
