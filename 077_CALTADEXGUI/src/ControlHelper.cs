@@ -14,11 +14,12 @@ namespace CALTADEX.GUI
             if (control.Parent is Panel)
             {
                 var parentPanel = control.Parent as Panel;
-                // A control that is not a tab stop starts the search from TabIndex 0.
-                int index = control.IsTabStop ? control.TabIndex : 0;
-                // Takes the first match in Children order, which is not necessarily the lowest
-                // TabIndex above the current one.
-                var nextControl = parentPanel.Children.OfType<Control>().Where(c => c.IsEnabled && c.IsTabStop && c.TabIndex > index).FirstOrDefault();
+                var ordered = parentPanel.Children.OfType<Control>().OrderBy(c => c.TabIndex).ToList();
+                // A control that is not a tab stop starts the search from the first control.
+                int index = control.IsTabStop ? ordered.IndexOf(control) : -1;
+                // Takes the first match after the current control in TabIndex order, with
+                // Children order breaking ties between equal TabIndex values.
+                var nextControl = ordered.Skip(index + 1).Where(c => c.IsEnabled && c.IsTabStop).FirstOrDefault();
                 if (null != nextControl)
                 {
                     nextControl.Focus();
