@@ -25,8 +25,8 @@ namespace CALTADEX.GUI
 			Grid Grid = (Grid)Page.Content;
             Grid.Children.Add(Msg);
             // Spans every row and column so the message covers the whole page.
-            Grid.SetRowSpan(Msg, Grid.RowDefinitions.Count);
-            Grid.SetColumnSpan(Msg, Grid.ColumnDefinitions.Count);
+            Grid.SetRowSpan(Msg, Math.Max(1, Grid.RowDefinitions.Count));
+            Grid.SetColumnSpan(Msg, Math.Max(1, Grid.ColumnDefinitions.Count));
             Msg.OnComplete = Btn =>
             {
                 Grid.Children.Remove(Msg);
