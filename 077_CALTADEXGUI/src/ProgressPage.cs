@@ -41,8 +41,8 @@ namespace CALTADEX.GUI
             Set(Page, LPP);
             Grid Content = (Grid)Page.Content;
             Content.Children.Add(LPP);
-            Grid.SetRowSpan(LPP, Content.RowDefinitions.Count);
-            Grid.SetColumnSpan(LPP, Content.ColumnDefinitions.Count);
+            Grid.SetRowSpan(LPP, Math.Max(1, Content.RowDefinitions.Count));
+            Grid.SetColumnSpan(LPP, Math.Max(1, Content.ColumnDefinitions.Count));
         }
 
         public static void EndLoading(this Page Page)
