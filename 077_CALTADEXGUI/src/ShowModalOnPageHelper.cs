@@ -17,10 +17,10 @@ namespace CALTADEX.GUI
             AcceptPage.Set(Modal, () =>
                 {
                     var owner = (Grid)P.Content;
-                    // Reads the stored modal when closing, so a later ShowModalOnPage on the same
-                    // page replaces which child gets removed.
-                    owner.Children.Remove((Page)P.GetValue(ModalPage));
-                    P.SetValue(ModalPage, null);
+                    // Removes the modal this callback was installed for, and clears the stored
+                    // value only if it still refers to that modal.
+                    owner.Children.Remove(Modal);
+                    if (P.GetValue(ModalPage) == Modal) P.SetValue(ModalPage, null);
                     if (OnCompleted != null) OnCompleted();
                 });
             // The page content must be a Grid; the modal spans all rows and columns so it covers
