@@ -258,7 +258,17 @@ namespace CALTADEX.GUI
 
     private void Tabs_Loaded(object sender, System.Windows.RoutedEventArgs e)
     {
+      System.Windows.UIElement SelectedPage = null;
+      foreach (var Header in this.HeadersPanel.Children)
+      {
+        if ((Header as TabHeader).Selected)
+          SelectedPage = (Header as TabHeader).Tag as System.Windows.UIElement;
+      }
       this.UpdateHeaders();
+      foreach (var Header in this.HeadersPanel.Children)
+      {
+        (Header as TabHeader).Selected = SelectedPage != null && (Header as TabHeader).Tag == SelectedPage;
+      }
       this.UpdateHeadersPosition();
     }
 
