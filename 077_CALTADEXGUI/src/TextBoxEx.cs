@@ -12,8 +12,7 @@ using System.ComponentModel;
 namespace CALTADEX.GUI
 {
  #region style naming conventions
-    // The template must supply these visual states and parts; missing buttons are tolerated only
-    // until OnApplyTemplate sets their Visibility.
+    // The template must supply these visual states and parts; missing buttons are tolerated.
     [TemplateVisualState(Name = "WatermarkHidden", GroupName = "WatermarkStates")]
     [TemplateVisualState(Name = "WatermarkVisible", GroupName = "WatermarkStates")]
     [TemplatePart(Name = "Watermark", Type = typeof(TextBlock))]
@@ -193,10 +192,9 @@ namespace CALTADEX.GUI
             {
                 OpenButton.Click += new RoutedEventHandler(OpenButtonClick);
             }
-            // Both template parts are dereferenced here without a null check, so a template
-            // lacking either button throws.
-            ChooseButton.Visibility = HasChooseButton ? Visibility.Visible : Visibility.Collapsed;
-            OpenButton.Visibility = HasOpenButton ? Visibility.Visible : Visibility.Collapsed;
+            // A template lacking either button simply skips that button here.
+            if (null != ChooseButton) ChooseButton.Visibility = HasChooseButton ? Visibility.Visible : Visibility.Collapsed;
+            if (null != OpenButton) OpenButton.Visibility = HasOpenButton ? Visibility.Visible : Visibility.Collapsed;
 
             // Padding is computed after the Visibility is set, because it counts only visible
             // buttons.
