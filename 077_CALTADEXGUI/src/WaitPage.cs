@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 namespace CALTADEX.GUI
@@ -48,9 +49,9 @@ namespace CALTADEX.GUI
             var parent = (Grid)Page.Content;
             parent.Children.Add(waitPage);
             // Spanning every row and column makes the overlay cover the whole grid; with no
-            // definitions the count is zero.
-            Grid.SetRowSpan(waitPage, parent.RowDefinitions.Count);
-            Grid.SetColumnSpan(waitPage, parent.ColumnDefinitions.Count);
+            // definitions a span of one is used.
+            Grid.SetRowSpan(waitPage, Math.Max(1, parent.RowDefinitions.Count));
+            Grid.SetColumnSpan(waitPage, Math.Max(1, parent.ColumnDefinitions.Count));
 
         }
 
