@@ -99,12 +99,12 @@ namespace CALTADEX.Maps
         }
         
         /// <summary>
-        /// No-op without a callout. Leaving the marker and then the callout can start a second
-        /// fade. Its Completed handler runs after Detalization is already null.
+        /// No-op without a callout or while a fade-out is already running, so only one
+        /// Completed handler clears Detalization.
         /// </summary>
         void RemoveDetalization()
         {
-            if (this.Detalization == null) return;
+            if (this.Detalization == null || this.RemovingAnimation != null) return;
 
             RemovingAnimation = new Storyboard();
             DoubleAnimation detalization_animation = new DoubleAnimation();
