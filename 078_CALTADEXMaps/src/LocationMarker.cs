@@ -60,6 +60,7 @@ namespace CALTADEX.Maps
             // The image is shifted 30 pixels up, and its left edge is placed at the point.
             Marker.RenderTransform = new TranslateTransform { X = (int)ScreenPoint.X, Y = (int)ScreenPoint.Y - 30 };
             Projection.Element = Marker;
+            Projection.SelectionPosition = ScreenPoint;
 
             return Projection;
         }
