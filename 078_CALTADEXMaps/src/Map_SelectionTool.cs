@@ -61,10 +61,10 @@ namespace CALTADEX.Maps
 		public override void ChangeSelection(Point Point)
 		{
 			SelectedArea.Points.Add(Point);
-			if (Point.X < Left) Left = (int)Point.X;
-			if (Point.Y < Top) Top = (int)Point.Y;
+			if (Point.X < Left) { Width += Left - (int)Point.X; Left = (int)Point.X; }
+			if (Point.Y < Top) { Height += Top - (int)Point.Y; Top = (int)Point.Y; }
 			// Compares against the right and bottom edges after Left or Top may have moved;
-			// shrinking Left does not widen Width, so the frame can fall short on the right.
+			// shrinking Left widens Width by the same amount, so the right edge stays put.
 			if (Point.X > Left + Width) Width = (int)Point.X - Left;
 			if (Point.Y > Top + Height) Height = (int)Point.Y - Top;
 		}
@@ -112,9 +112,9 @@ namespace CALTADEX.Maps
 
 		public override bool PointIntoSelectionRegion(Point Point)
 		{
-			// Takes the point relative to the rectangle's top-left, which base then treats as a
+			// Takes the point in the parent's coordinates, which base then treats as a
 			// point in the parent's coordinates.
-			return base.PointIntoSelectionRegion(new Point(Point.X - Left, Point.Y - Top));
+			return base.PointIntoSelectionRegion(Point);
 		}
 
 		public override void GetSelectionFrame(out Point TopLeft, out Point BottomRight)
