@@ -203,6 +203,10 @@ namespace CALTADEX.Maps
                     }
                     catch (Exception е)
                     {
+                        if (е is WebException && ((WebException)е).Response != null)
+                            ((WebException)е).Response.Close();
+                        if (Зарчпрос.ПотокЗагрузки != null)
+                            Зарчпрос.ПотокЗагрузки.Close();
                         Служба.ОкончитьЗагрузку(this);
                         Служба.СинхронизаторПолученияРастра.Set();
 
@@ -269,6 +273,8 @@ namespace CALTADEX.Maps
                 }
                 catch (Exception ex)
                 {
+                    if (Зарчпрос.ПотокЗагрузки != null)
+                        Зарчпрос.ПотокЗагрузки.Close();
                     // Failed downloads, including bad signatures, release the slot and requeue the
                     // tile.
                     Служба.ОкончитьЗагрузку(this);
