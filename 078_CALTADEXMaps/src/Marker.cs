@@ -116,13 +116,20 @@ namespace CALTADEX.Maps
 			
 			Projection.Content.Children.Add(NewMarker);
 			
-			// With text set, the rounded background rectangle is only as wide as the dot, so the
-			// label text itself is never drawn.
+			// With text set, the label is drawn right of the dot and the rounded background
+			// rectangle spans both.
 			Projection.TotalWidth = (int)РазмерМаркера;
 
 			if (!string.IsNullOrEmpty(Text))
 			{
-				Projection.TotalWidth = Projection.TotalWidth;
+				TextBlock Label = new TextBlock();
+				Label.Text = Text;
+				Label.IsHitTestVisible = false;
+				Label.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+				Projection.Content.Children.Add(Label);
+				Canvas.SetLeft(Label, РазмерМаркера + 2);
+				Canvas.SetTop(Label, -2);
+				Projection.TotalWidth = (int)(РазмерМаркера + 6 + Label.DesiredSize.Width);
 				Rectangle Rect = new Rectangle();
 				Rect.Height = РазмерМаркера + 4;
 				Rect.Width = Projection.TotalWidth;
@@ -134,7 +141,7 @@ namespace CALTADEX.Maps
 			}
 
 			// Places the content at the unmoved screen point. UpdateLocation uses a 4 px shift
-			// only while TotalWidth equals the dot size, which is always the case in this method.
+			// only while TotalWidth equals the dot size, that is, when no text is set.
 			Projection.UpdateLocation(0,0);
 			
 			Projection.Element = Projection.Panel;
