@@ -155,11 +155,11 @@ namespace CALTADEX.Maps
 
             Grid Table = new Grid() { VerticalAlignment = VerticalAlignment.Center, HorizontalAlignment = HorizontalAlignment.Center };
             //Добавим колонки не чтобы их через конструктор, тупо нет под silverlight.
-            Table.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(0) });
-            Table.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(0) });
+            Table.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Auto });
+            Table.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Auto });
 
-            Table.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(0) });
-            Table.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(0) });
+            Table.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
+            Table.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
 
             StackPanel UpperRowPanel = new StackPanel() { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Center, Margin = new Thickness(Padding, Padding, Padding, 0) };
             Grid.SetColumn(UpperRowPanel, 0);
@@ -177,6 +177,7 @@ namespace CALTADEX.Maps
                 else FirstGrouping = true;
                 UpperRowPanel.Children.Add(CStat);
             }
+            Table.Children.Add(UpperRowPanel);
 
             TextBlock BlockWeight = new TextBlock() { Text = TotalWeight.ToString(), Margin = new Thickness(Padding, 0, Padding, 0), Foreground = Application.Current.Resources["WeightBrush"] as Brush, FontWeight = FontWeights.Bold, FontSize = 13, HorizontalAlignment = HorizontalAlignment.Left };
             Grid.SetColumn(BlockWeight, 0);
@@ -187,6 +188,7 @@ namespace CALTADEX.Maps
             Grid.SetColumn(BlockVolume, 1);
             Grid.SetRow(BlockVolume, 1);
             Table.Children.Add(BlockVolume);
+            RG.Children.Add(Table);
             
             return RG;
         }
