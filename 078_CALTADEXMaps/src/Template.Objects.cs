@@ -100,12 +100,12 @@ namespace CALTADEX.Maps
             ZoomLevel ZoomLevel = null;
             var Width = (int)Panel.ActualWidth;
             var Height = (int)Panel.ActualHeight;
-            // With zero size the frame is kept for the resize handler, but the fit below still
-            // runs with this size.
+            // With zero size the frame is kept for the resize handler and the fit is deferred.
             if (Width == 0 || Height == 0)
             {
                 РамкаОтложенногоОптимальногоМасштаба = Frame;
                 OperationBegin();
+                return;
                 #region Отложенный режим
                 // Если вызвать сразу же SetZoomLevel, то карта устанавливается в определенное
                 // положение с неправильным Width и Height контейнера
@@ -179,7 +179,7 @@ namespace CALTADEX.Maps
                     var p = ZoomLevelsObjectsPresenters[CurrentZoomLevelPresentation.ZoomLevel.Index];
                     p.ShowObject(Om);
                     // Adding an always visible object refits the view to all of them.
-                    ПоказатьВсегдаОтображаемыеОбъекты();
+                    if (Om.IMapObject.AlwaysVisible) ПоказатьВсегдаОтображаемыеОбъекты();
                 }
             }
             else
