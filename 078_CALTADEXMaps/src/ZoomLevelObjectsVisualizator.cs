@@ -153,6 +153,11 @@ namespace CALTADEX.Maps
                     if (P != null)
                     {
                         Panel.Children.Remove(P.Element);
+                        if (P.Particles != null)
+                        {
+                            Panel.Children.Remove(P.Particles.Panel);
+                            ParticlesSystems.Remove(P.Particles);
+                        }
                     }
                     ObjectsOnPanel.Remove(Obj);
                 }
