@@ -35,11 +35,14 @@ namespace CALTADEX.Optimizer
                     // The candidate count is asked for again for each parent, so the algorithm can
                     // prepare per generation.
                     CandidateCount = Algorithm.PrepareGeneration(BestSolution, Generation);
+                    if (CandidateCount < 0) break;
                     for (int Candidate = 0; Candidate < CandidateCount; Candidate++)
                     {
                         Candidates.Add(Algorithm.GenerateSolution(PreviousSolution, Candidate, Generation));
                     }
                 }
+
+                if (CandidateCount < 0) break;
 
                 var DoubleComparer = Comparer<double>.Default;
                 // Sorts by ascending cost so index 0 is the best candidate.
