@@ -40,6 +40,10 @@ namespace CALTADEX.Registrator
 					{
 						Desktop.ShowException(this, Ex, () => { });
 					}
+					else if (Response.APIKey.Equals(Guid.Empty))
+					{
+						Desktop.ShowException(this, new Exception("Не удалось активировать учетную запись."), () => { });
+					}
 					else
 					{
                         if (RegistratorCache.Current.OnEnter != null)
