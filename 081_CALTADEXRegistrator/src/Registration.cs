@@ -301,7 +301,7 @@ namespace CALTADEX.Registrator
 			AddValidationRule("Login", () => { if (LoginInUse) return "E-mail занят"; else return null; });
 			AddValidationRule("Login", () => { if (Login.Trim().Length == 0) return "Не заполнен е-mail"; else return null; });
 			AddValidationRule("Login", () => { if (Login.Length > 100) return "E-mail слишком длинный"; else return null; });
-			AddValidationRule("Login", () => { if (EmailRegex.Match(Login).Length != Login.Length) return "Введенный e-mail не является корректным"; else return null; });
+			AddValidationRule("Login", () => { if (EmailRegex.Match(Login.ToLower()).Length != Login.Length) return "Введенный e-mail не является корректным"; else return null; });
 
 			// Password
 			AddValidationRule("Password", () => { if (Password.Length > 50) return "Пароль слишком длинный"; else return null; });
