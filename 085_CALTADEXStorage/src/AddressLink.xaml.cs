@@ -158,8 +158,10 @@ namespace CALTADEX.Storage
                 if( value )
                 {
                     // A snapshot of the address taken when editing starts. Escape, or a selection
-                    // with a null address, restores this copy. CopyFrom is used so that later
-                    // in-place edits to Raw do not alter the snapshot.
+                    // with a null address, restores this copy. A new copy is made each time, since
+                    // a restore makes the previous one the live address; CopyFrom is used so that
+                    // later in-place edits to Raw do not alter the snapshot.
+                    InitialAddressInfo = new AddressInfo();
                     InitialAddressInfo.CopyFrom( AddressInfo );
                     
                     Editor.IsHitTestVisible = true;
@@ -315,6 +317,9 @@ namespace CALTADEX.Storage
             });
 
             InitializeComponent();
+
+            // Each control gets its own address instance, so in-place edits stay local.
+            AddressInfo = new AddressInfo();
 
             LayoutRoot.DataContext = this;
 
