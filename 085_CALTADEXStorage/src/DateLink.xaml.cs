@@ -438,7 +438,13 @@ namespace CALTADEX.Storage
                 CalendarPopup.HorizontalOffset = Location.X;
                 CalendarPopup.VerticalOffset = Location.Y + Editor.DesiredSize.Height;
 
-                Calendar.SelectedDate = this.Date;
+                if (this.Date == DateTime.MinValue)
+                {
+                    Calendar.SelectedDate = null;
+                    Calendar.DisplayDate = DateTime.Today;
+                }
+                else
+                    Calendar.SelectedDate = this.Date;
 
                 this.CalendarPopup.IsOpen = true;
             }
