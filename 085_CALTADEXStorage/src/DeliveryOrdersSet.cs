@@ -124,11 +124,13 @@ namespace CALTADEX.Storage
             // change.
             ordersByCustomer = new List<GroupByCustomer>(hash.Values.Count);
             ordersByCustomer.AddRange(hash.Values);
-            // These names differ from the properties OrdersCountStr, OrdersWeightStr and
-            // OrdersVolume1Str.
-            NotifyPropertyChanged("strOrdersCount");
-            NotifyPropertyChanged("strOrdersWeight");
-            NotifyPropertyChanged("strOrdersVolume");
+            // These names match the properties OrdersCountStr, OrdersWeightStr,
+            // OrdersVolume1Str, OrdersVolume2Str and OrdersVisibility.
+            NotifyPropertyChanged("OrdersCountStr");
+            NotifyPropertyChanged("OrdersWeightStr");
+            NotifyPropertyChanged("OrdersVolume1Str");
+            NotifyPropertyChanged("OrdersVolume2Str");
+            NotifyPropertyChanged("OrdersVisibility");
             NotifyPropertyChanged("OrdersByCustomer");
 
         }
