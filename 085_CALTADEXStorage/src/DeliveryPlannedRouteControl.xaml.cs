@@ -87,7 +87,7 @@ namespace CALTADEX.Storage {
                     Points.Add((PlannedRoutePoint)Obj);
                 DeliveryPlanner.RemovePointsFromDeliveryRoute(Editor.DR.Ref, Points);
                 });
-            CreateRouteButton.IsEnabled = false;
+            UpdateSelectedDeliveryOrders();
             // The button stays disabled until the editor calls back, which keeps a second
             // recalculation from starting while one is running. The optimize button below follows
             // the same rule.
