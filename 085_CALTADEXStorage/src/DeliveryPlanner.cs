@@ -618,9 +618,9 @@ namespace CALTADEX.Storage
             BasicDeliveryRoutes.Remove(DR);
             foreach (var L in DR.Orders)
             {
-                // The indexer throws if the route holds an order that is outside the loaded
-                // period's order set.
-                BasicDeliveryOrders[L.Order].Route = null;
+                // An order that is outside the loaded period's order set is skipped.
+                if (BasicDeliveryOrders.ContainsKey(L.Order))
+                    BasicDeliveryOrders[L.Order].Route = null;
             }
             UpdateCurrentDeliveryOrders();
             UpdateCurrentDeliveryRoutes();
@@ -659,8 +659,8 @@ namespace CALTADEX.Storage
             foreach (var O in Uncleared)
             {
                 var OO = O;
-                // Unlike the other methods, an order that is not in the loaded set is skipped here
-                // instead of throwing.
+                // As in DeleteDeliveryRoute, and unlike the methods that add orders, an order that
+                // is not in the loaded set is skipped here instead of throwing.
                 if (BasicDeliveryOrders.ContainsKey(OO))
                 {
                     BasicDeliveryOrders[OO].Route = null;
