@@ -57,12 +57,13 @@ namespace CALTADEX.Storage
                 ProgressPage.BeginLoading(this, Localization.Localize("Loading"));
                 Planner.SetPeriod(Scope, (Exception) =>
                 {
-                    // A failed load closes the progress page and starts again with the same scope;
-                    // there is no retry limit, so a lasting failure keeps repeating.
+                    // A failed load closes the progress page and shows the startup dialog again,
+                    // filled with the same scope, so the user decides whether to load it again.
                     if (Exception != null)
                     {
                         ProgressPage.EndLoading(this);
-                        StartPlanning(Scope);
+                        ScopeInitialValue = Scope;
+                        DeliveryPlanningForm2_Loaded(this, null);
                     }
                     else
                     {
