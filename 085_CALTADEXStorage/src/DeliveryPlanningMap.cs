@@ -92,6 +92,7 @@ namespace CALTADEX.Storage
                 {
                     // Orders are added to the route currently in the editor; this needs Editor to
                     // hold a DeliveryRouteEditor, otherwise Editor is null.
+                    if (Editor == null) return;
                     DeliveryPlanner.AddOrdersToDeliveryRoute(Editor.DR.Ref, SelectedDeliveryOrdersSet.Orders);
                     SelectedDeliveryOrders = new List<DeliveryOrderExRef>();
                     SelectedDeliveryOrdersSet = new DeliveryOrdersSet();
@@ -180,10 +181,12 @@ namespace CALTADEX.Storage
                 Map.AddGroupingObjects(DeliveryOrdersMapKey, IMOListBuffer);
 
                 List<DeliveryOrderExRef> ListBuffer = new List<DeliveryOrderExRef>();
-                // SelectedDeliveryOrdersSet is not reset here, so it can still hold orders from
+                // SelectedDeliveryOrdersSet is reset here as well, so it holds no orders from
                 // before the refresh.
                 SelectedDeliveryOrders = ListBuffer;
+                SelectedDeliveryOrdersSet = new DeliveryOrdersSet();
                 NotifyPropertyChanged("SelectedDeliveryOrders");
+                NotifyPropertyChanged("SelectedDeliveryOrdersSet");
             }
 
         }
