@@ -53,7 +53,7 @@ namespace CALTADEX.Storage
 			StartButton.IsEnabled = any && PlanningDate.Date != DateTime.MinValue;
 
 			// Every filter change sends a new statistics request; the box stays waiting until a
-			// reply succeeds.
+			// reply arrives.
 			OrdersBox.Waiting = true;
 			new GetPlanningOrdersStatistics()
 			{
@@ -68,11 +68,11 @@ namespace CALTADEX.Storage
 			{
 				this.Dispatcher.BeginInvoke(() =>
 				{
-					// On failure the whole refresh, request included, runs again with no limit or
-					// delay, so a lasting error keeps retrying.
+					// On failure the request is not resent here; the next filter change or
+					// navigation to the page sends it again.
 					if (Exception != null)
 					{
-						DateChanged();
+						OrdersBox.Waiting = false;
 						return;
 					}
 					TotalOrders = Response.TotalOrders.ToString();
