@@ -59,9 +59,9 @@ public class DeliveryPlanningVehicles : UserControl
 			if (ContentGrid.SelectedItem == null) return;
 			DeliveryPlanner.CreateDeliveryRoute((VehicleRef)ContentGrid.SelectedItem, SelectedDeliveryOrders);
 		});
-		// Starts disabled; only UpdateSelectedDeliveryOrders enables it, when at least one order
-		// is selected.
-		CreateRouteButton.IsEnabled = false;
+		// State follows the current order selection; UpdateSelectedDeliveryOrders enables it only
+		// when at least one order is selected.
+		UpdateSelectedDeliveryOrders();
 	}
 
 	public DeliveryPlanningVehicles()
@@ -211,8 +211,7 @@ public class DeliveryPlanningVehicles : UserControl
 	private void UpdateSelectedDeliveryOrders()
 	{
 		// The button exists only after Loaded has run MakeCommands, so order changes arriving
-		// before that are ignored here; MakeCommands then leaves it disabled until the next
-		// change.
+		// before that are ignored here; MakeCommands then applies the current selection.
 		if (CreateRouteButton == null) return;
 		if (SelectedDeliveryOrders == null)
 		{
