@@ -34,6 +34,11 @@ namespace CALTADEX.Storage
         static string LastQuery;
 
         /// <summary>
+        /// Incremented on every Update so that pages requested for an earlier query are ignored.
+        /// </summary>
+        int QueryGeneration;
+
+        /// <summary>
         /// Stores the query and reloads the virtual list; pages are fetched lazily through
         /// DS_ItemDataRequested. Returns without touching the grid when no request URL is
         /// configured.
@@ -44,6 +49,7 @@ namespace CALTADEX.Storage
                 return;
 
             LastQuery = Query;
+            QueryGeneration++;
 
             // First call binds the collection to the grid; later calls refresh and restore the
             // anticipated count, which a short page may have shrunk to the real total.
@@ -223,6 +229,7 @@ namespace CALTADEX.Storage
             }
             Request.Filter.Add("CustomerId", FilterOperand.Operators.Equals, Customer.Id);
             Request.Sorting["Name"] = SortingField.SortingDirection.Asc;
+            var RequestGeneration = QueryGeneration;
 
             ResultBox.Waiting = true;
             Request.Send((Response, Exception) =>
@@ -236,6 +243,7 @@ namespace CALTADEX.Storage
                     }
                     else
                     {
+                        if (RequestGeneration != QueryGeneration) return;
                         DS.LoadItems(Request.Offset, Response.Records);
                         // A page shorter than requested marks the end: with Offset 60 and 12
                         // records, the count becomes 72.
@@ -319,7 +327,8 @@ namespace CALTADEX.Storage
 
                 case System.Windows.Input.Key.Enter:
                 {
-                    SelectRef((ResultGrid.ActiveCell.Row.Data as IGuidReferenceContainer).GuidDataRef);
+                    if (ResultGrid.ActiveCell != null)
+                        SelectRef((ResultGrid.ActiveCell.Row.Data as IGuidReferenceContainer).GuidDataRef);
                     break;
                 }
 
