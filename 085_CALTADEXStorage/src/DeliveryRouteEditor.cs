@@ -110,6 +110,8 @@ namespace CALTADEX.Storage
         // end.
         SearchOffset = DR.PlannedRoute.Count;
       }
+      else
+        SearchOffset = DR.PlannedRoute.IndexOf(PRP) + 1;
       PRP.Tasks.Add(Order.DepartureTask);
       PRP.Calculate();
 
@@ -314,16 +316,16 @@ namespace CALTADEX.Storage
     {
       RecalcStarted = DateTime.Now;
       // Finds the first stop with no track or an empty track. If every stop has one, the loop runs
-      // to the last index and the method returns early.
-      int RqIndex = -1;
+      // past the last index and the method returns early.
+      int RqIndex = 0;
       foreach (PlannedRoutePoint PRP in PlannedRoute)
       {
-        RqIndex++;
         if (PRP.DepartureTrack == null) { break; }
         if (PRP.DepartureTrack.Points.Count == 0) { break; }
+        RqIndex++;
       }
 
-      if (RqIndex == PlannedRoute.Count - 1) 
+      if (RqIndex == PlannedRoute.Count) 
       {
         if (OnComplete != null) OnComplete();
         return;
