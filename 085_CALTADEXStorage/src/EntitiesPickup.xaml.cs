@@ -33,10 +33,13 @@ namespace CALTADEX.Storage
         /// </summary>
         private static String LastQuery;
 
+        private int QueryVersion;
+
         public void Update(String Query)
         {
             if (StorageRequest.DefaultUrl == null) return;
             LastQuery = Query;
+            QueryVersion++;
 
             // The first call only binds the collection; later calls refresh and reset the
             // anticipated count, since an earlier short page may have shrunk it.
@@ -167,6 +170,7 @@ namespace CALTADEX.Storage
 
         void DS_ItemDataRequested(object sender, ItemDataRequestedEventArgs e)
         {
+            int RequestVersion = QueryVersion;
             GetEntitiesRequest Request = new GetEntitiesRequest()
             {
                 APIKey = StorageCache.Current.APIKey,
@@ -189,6 +193,7 @@ namespace CALTADEX.Storage
                 if (Exception != null) return;
                 this.Dispatcher.BeginInvoke(delegate()
                 {
+                    if (RequestVersion != QueryVersion) return;
                     DS.LoadItems(Request.Offset, Response.Records);
                     // A page shorter than requested marks the end, e.g. offset 60 with 12 records
                     // sets the count to 72.
