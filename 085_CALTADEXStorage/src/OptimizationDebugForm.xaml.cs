@@ -333,14 +333,18 @@ namespace CALTADEX.Storage
                     }
                     else
                     {
-                        // The list from the response is only reused as a container. It is cleared
-                        // and refilled with the Ids of the planner's current routes, so those are
-                        // the routes deleted.
+                        // With route optimization on, the list from the response is only reused
+                        // as a container. It is cleared and refilled with the Ids of the planner's
+                        // current routes, so those are the routes deleted. Otherwise the server's
+                        // list is used as returned.
                         RoutesToDelete = Resp.Routes;
-                        RoutesToDelete.Clear();
-                        foreach (DeliveryRouteRef dr in Planner.CurrentDeliveryRoutes)
+                        if (OptimizeRoutes)
                         {
-                            RoutesToDelete.Add(dr.Id);
+                            RoutesToDelete.Clear();
+                            foreach (DeliveryRouteRef dr in Planner.CurrentDeliveryRoutes)
+                            {
+                                RoutesToDelete.Add(dr.Id);
+                            }
                         }
                         CurrentDeletedRouteIndex = 0;
                         DeleteNextRoute();
@@ -711,11 +715,11 @@ namespace CALTADEX.Storage
         void SaveRoutes()
         {
             if (Messages.Count == 0) return;
-            ProgressPage.BeginLoading(this, "Запись рейсов...");
             // Only the last message is used, and only when it holds a PlanningState. UpdateLog
             // sets this for Complete, Iteration and NewSolution.
             PlanningState st = Messages[Messages.Count - 1].State as PlanningState;
             if (st == null) return;
+            ProgressPage.BeginLoading(this, "Запись рейсов...");
             st.SaveRoutes(Planner, this, (Exception Ex2) =>
             {
                 ProgressPage.EndLoading(this);
