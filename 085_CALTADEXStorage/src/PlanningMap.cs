@@ -381,13 +381,14 @@ namespace CALTADEX.Storage
 		public void SaveRoutes(DeliveryPlanner Planner, Page Panel, Action<Exception> OnComplete)
 		{
 			// Only the first solution that holds fixed routes is saved; if none has any,
-			// OnComplete is never called.
+			// completion is reported at once.
 			foreach(PlanningSolution Sol in Solutions.Values)
 				if (Sol.FixedRoutes.Count > 0)
 				{
 					Sol.SaveRoutes(Planner, Panel, OnComplete);
-					break;
+					return;
 				}
+			OnComplete(null);
 		}
 	}
 
