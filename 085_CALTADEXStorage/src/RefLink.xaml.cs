@@ -242,8 +242,8 @@ namespace CALTADEX.Storage
         {
           Dispatcher.BeginInvoke(() =>
           {
-            // The cast requires the current Ref to be an EntityRef.
-            Ref = (EntityRef)NewRef;
+            // The cast relies on NewRef having the same type as the current Ref.
+            Ref = (GuidDataRef)NewRef;
             IsEditing = false;
           });
         });
