@@ -122,12 +122,12 @@ namespace CALTADEX.Storage
           if (List.IndexOf(DR) < 0)
           {
             List.Add(DR);
-            // Setting List to null and back forces the property-changed callback to reassign
-            // ItemsSource, so the grid shows the change even when the list raises no
+            // Setting ItemsSource to null and back forces the grid to reload the items, so the
+            // grid shows the change even when the list raises no
             // notifications.
             IList L = List;
-            List = null;
-            List = L;
+            ContentGrid.ItemsSource = null;
+            ContentGrid.ItemsSource = L;
           } // if
         });
       });
@@ -142,8 +142,8 @@ namespace CALTADEX.Storage
           {
             List.Remove(CurrentElement);
             IList L = List;
-            List = null;
-            List = L;
+            ContentGrid.ItemsSource = null;
+            ContentGrid.ItemsSource = L;
           }
         }
       });
