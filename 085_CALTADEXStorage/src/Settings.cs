@@ -95,10 +95,17 @@ namespace CALTADEX.Storage
             // Only constants set through a property since the last Load or Save are sent.
             foreach (ConstantRef Ref in Modified.Keys)
             { Objects.Add(Ref.Object); }
-            // Edits are forgotten before the save result is known; after a failure they are not
-            // sent again unless set once more.
-            Modified.Clear();
-            StorageCache.Current.Save(Objects, OnComplete, ExPanel);
+            // Edits are forgotten only after a successful save; after a failure they are sent again.
+            List<ConstantRef> Saved = new List<ConstantRef>(Modified.Keys);
+            StorageCache.Current.Save(Objects, (Ex) =>
+            {
+                if (Ex == null)
+                {
+                    foreach (ConstantRef Ref in Saved)
+                    { Modified.Remove(Ref); }
+                }
+                OnComplete(Ex);
+            }, ExPanel);
         }
 
 
