@@ -51,6 +51,8 @@ namespace CALTADEX.Storage
             if (be == null)
                 return new List<string>();
             INotifyDataErrorInfo ErrItm = be.DataItem as INotifyDataErrorInfo;
+            if (ErrItm == null)
+                return new List<string>();
             return ErrItm.GetErrors(be.ParentBinding.Path.Path);
         }
 
@@ -82,11 +84,14 @@ namespace CALTADEX.Storage
                         }
                     };
 
-                    ErrItm.ErrorsChanged += ErrorsChangedHandler;
+                    if (ErrItm != null)
+                    {
+                        ErrItm.ErrorsChanged += ErrorsChangedHandler;
+                    }
 
                     LastErrorInfo = ErrItm;
                 }
-                return ErrItm.HasErrors;
+                return ErrItm != null && ErrItm.HasErrors;
             }
         }
         #endregion
