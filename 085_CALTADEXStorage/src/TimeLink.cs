@@ -126,8 +126,9 @@ namespace CALTADEX.Storage
         {
             get
             {
-                // An unset time (MinValue) formats as "00:00", so it cannot be told apart from
-                // midnight here.
+                // An unset time (MinValue) gives an empty string, so it is not shown as midnight.
+                if (Time == DateTime.MinValue)
+                    return string.Empty;
                 return Time.ToString("HH:mm");
             }
             set
