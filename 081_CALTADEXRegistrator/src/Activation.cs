@@ -24,9 +24,14 @@ namespace CALTADEX.Registrator
 			LoginBox.Waiting = true;
 
 			LoginRequest Rq = new LoginRequest();
-			// Guid.Parse throws if the "activate" query parameter is missing or malformed; the
-			// handler does not catch it.
-			Rq.ActivationId = Guid.Parse(HtmlPage.Document.QueryString["activate"]);
+			// The page is shown only when the "activate" query parameter is present; a value that
+			// is not a GUID fails the activation without a request.
+			if (!Guid.TryParse(HtmlPage.Document.QueryString["activate"], out Rq.ActivationId))
+			{
+				LoginBox.Waiting = false;
+				Desktop.ShowException(this, new Exception("Не удалось активировать учетную запись."), () => { });
+				return;
+			}
 			Rq.ExceptionsPanel = this;
 			Rq.Send((Response, Ex) =>
 			{
