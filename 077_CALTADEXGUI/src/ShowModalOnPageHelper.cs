@@ -27,8 +27,8 @@ namespace CALTADEX.GUI
             // the page.
             var parent = (Grid)P.Content;
             parent.Children.Add(Modal);
-            Grid.SetRowSpan(Modal, parent.RowDefinitions.Count);
-            Grid.SetColumnSpan(Modal, parent.ColumnDefinitions.Count);
+            Grid.SetRowSpan(Modal, Math.Max(1, parent.RowDefinitions.Count));
+            Grid.SetColumnSpan(Modal, Math.Max(1, parent.ColumnDefinitions.Count));
         }
     }
 }
