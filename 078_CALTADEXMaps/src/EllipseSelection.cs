@@ -50,9 +50,8 @@ namespace CALTADEX.Maps
         }
         public override bool PointIntoSelectionRegion(Point Point)
         {
-            // The hit test is moved into the ellipse's own coordinates, so the base check works
-            // relative to the box's top-left corner.
-            return base.PointIntoSelectionRegion(new Point(Point.X - Left, Point.Y - Top));
+            // The point is in the parent's coordinates, which is what base expects.
+            return base.PointIntoSelectionRegion(Point);
         }
         public override void GetSelectionFrame(out Point TopLeft, out Point BottomRight)
         {
