@@ -73,6 +73,7 @@ namespace CALTADEX.Maps
 				};
 			
 			Projection.Element = DownArrowCallout;
+			Projection.SelectionPosition = ScreenPoint;
 			return Projection;
 		}
 
