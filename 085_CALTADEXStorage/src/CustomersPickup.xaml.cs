@@ -175,10 +175,10 @@ namespace CALTADEX.Storage
                             }
                     break;
                 case Key.Enter:
-                    if (OnSelectionComplete != null)
+                    if (OnSelectionComplete != null && ResultGrid.ActiveCell != null)
                     {
-                        // Enter needs an active cell; SetFocusOnFirstResult and
-                        // SetFocusOnLastResult set one before the grid gets keys.
+                        // Enter with no active cell, as when the grid got focus without
+                        // SetFocusOnFirstResult or SetFocusOnLastResult, selects nothing.
                         OnSelectionComplete((this.ResultGrid.ActiveCell.Row.Data as IGuidReferenceContainer).GuidDataRef);
                     }
                     break;
