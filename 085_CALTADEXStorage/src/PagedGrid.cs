@@ -22,6 +22,7 @@ namespace CALTADEX.Storage
         private Grid LayoutGrid;
         private XamGrid ContentGrid;
         private AsyncBox ContentBox;
+        private int QueryVersion;
 
         public GuidDataRef Kind { get; set; }
         public Object KindEx
@@ -326,6 +327,7 @@ namespace CALTADEX.Storage
                 DS = ContentGrid.ItemsSource;
                 // Refresh drops the loaded pages, and the count guess is reset because a previous
                 // short page may have lowered it.
+                QueryVersion++;
                 DS.Refresh();
                 DS.AnticipatedCount = 100000;
             }
@@ -349,6 +351,7 @@ namespace CALTADEX.Storage
             // may overwrite them before this response arrives.
             Int32 Limit = Request.Limit;
             Int32 Offset = Request.Offset;
+            int RequestVersion = QueryVersion;
 
             ContentBox.Waiting = true;
 
@@ -359,6 +362,7 @@ namespace CALTADEX.Storage
                 Dispatcher.BeginInvoke(delegate
                 {
                     ContentBox.Waiting = false;
+                    if (RequestVersion != QueryVersion) return;
 
                     // On failure the page is left unloaded and the wait indicator is already
                     // cleared.
