@@ -65,7 +65,7 @@ namespace Infragistics.Olap
 
                             // The desired index is clamped to the target count, so an index past
                             // the end appends; for example, index 3 into 2 rows inserts at 2.
-                            int index = (MeasureListIndex < Rows.Count) ? MeasureListIndex : Rows.Count;
+                            int index = (MeasureListIndex >= 0 && MeasureListIndex < Rows.Count) ? MeasureListIndex : Rows.Count;
                             
                             Columns.Remove(m_rowsListViewModel);
                             Rows.Insert(index, m_rowsListViewModel);
@@ -80,7 +80,7 @@ namespace Infragistics.Olap
                             Rows.Where(item => item is IMeasureListViewModel).Cast<IMeasureListViewModel>()
                             .FirstOrDefault();
 
-                            int index = (MeasureListIndex < Columns.Count) ? MeasureListIndex : Columns.Count;
+                            int index = (MeasureListIndex >= 0 && MeasureListIndex < Columns.Count) ? MeasureListIndex : Columns.Count;
 
                             Rows.Remove(m_columnsListViewModel);
                             Columns.Insert(index, m_columnsListViewModel);
