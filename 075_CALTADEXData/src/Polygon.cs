@@ -52,8 +52,7 @@ namespace CALTADEX.Data
                 return false;
             bool res = false;
             int np = 0;
-            // The Lon of the last crossing counted; a crossing at the same Lon, such as a shared
-            // vertex of two edges, is not counted twice.
+            // The Lon of the last crossing counted; a crossing at the same Lon is not counted twice.
             double lnx = -10000;
 
             try
@@ -65,15 +64,7 @@ namespace CALTADEX.Data
                 {
                     pt1 = Points[i];
                     pt2 = Points[j];
-                    if (pt1.Lat == x)
-                    {
-                        if (pt1.Lon >= y)
-                        {
-                            if (pt1.Lon != lnx)
-                                np++;
-                            lnx = pt1.Lon;
-                        }
-                    }
+                    // Each vertex is the end of exactly one edge, so it is looked at only as pt2.
                     if (pt2.Lat == x)
                     {
                         if (pt2.Lon >= y)

@@ -186,15 +186,14 @@ namespace CALTADEX.GUI
             if (null != ChooseButton)
             {
                 ChooseButton.Click += new RoutedEventHandler(ChooseButtonClick);
+                ChooseButton.Visibility = HasChooseButton ? Visibility.Visible : Visibility.Collapsed;
             }
             OpenButton = GetTemplateChild("OpenButton") as Button;
             if (null != OpenButton)
             {
                 OpenButton.Click += new RoutedEventHandler(OpenButtonClick);
+                OpenButton.Visibility = HasOpenButton ? Visibility.Visible : Visibility.Collapsed;
             }
-            // A template lacking either button simply skips that button here.
-            if (null != ChooseButton) ChooseButton.Visibility = HasChooseButton ? Visibility.Visible : Visibility.Collapsed;
-            if (null != OpenButton) OpenButton.Visibility = HasOpenButton ? Visibility.Visible : Visibility.Collapsed;
 
             // Padding is computed after the Visibility is set, because it counts only visible
             // buttons.

@@ -94,17 +94,20 @@ namespace CALTADEX.Maps
             };
             this.Marker.MouseLeave += (Source, MouseParameters) =>
             {
-                RemoveDetalization();
+                // Skipped while a fade-out is already running, as the callout's MouseLeave does.
+                if (this.RemovingAnimation == null)
+                {
+                    RemoveDetalization();
+                }
             };
         }
         
         /// <summary>
-        /// No-op without a callout or while a fade-out is already running, so only one
-        /// Completed handler clears Detalization.
+        /// No-op without a callout.
         /// </summary>
         void RemoveDetalization()
         {
-            if (this.Detalization == null || this.RemovingAnimation != null) return;
+            if (this.Detalization == null) return;
 
             RemovingAnimation = new Storyboard();
             DoubleAnimation detalization_animation = new DoubleAnimation();

@@ -48,11 +48,6 @@ namespace CALTADEX.Maps
             Canvas.SetLeft(SelectedArea, Left);
             Canvas.SetTop(SelectedArea, Top);
         }
-        public override bool PointIntoSelectionRegion(Point Point)
-        {
-            // The point is in the parent's coordinates, which is what base expects.
-            return base.PointIntoSelectionRegion(Point);
-        }
         public override void GetSelectionFrame(out Point TopLeft, out Point BottomRight)
         {
             TopLeft = new Point(Left, Top);

@@ -47,15 +47,15 @@ namespace CALTADEX.Maps
                 }
                 // One objects presenter per zoom level; every other method indexes this array by
                 // zoom level index, so it must always match ZoomLevelsCount.
-                ZoomLevelsObjectsPresenters = new ZoomLevelObjectsVisualizator[MapRenderService == null ? 0 : MapRenderService.Service.ZoomLevelsCount];
-                for (int i = 0; i < ZoomLevelsObjectsPresenters.Length; i++)
+                ZoomLevelsObjectsPresenters = new ZoomLevelObjectsVisualizator[MapRenderService.Service.ZoomLevelsCount];
+                for (int i = 0; i < MapRenderService.Service.ZoomLevelsCount; i++)
                 {
                     ZoomLevelsObjectsPresenters[i] = new ZoomLevelObjectsVisualizator(this, i);
                     ObjectsPanel.Children.Add(ZoomLevelsObjectsPresenters[i].Panel);
                 }
                 // With a known previous frame the view is refitted to the same area; otherwise it
                 // starts at zoom 0 at the origin.
-                if (CurrentFrame != null && _MapRenderService != null)
+                if (CurrentFrame != null)
                 {
                     Position.X = 0;
                     Position.Y = 0;

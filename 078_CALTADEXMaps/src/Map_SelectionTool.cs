@@ -110,13 +110,6 @@ namespace CALTADEX.Maps
 			Canvas.SetTop(SelectedArea, Top);
 		}
 
-		public override bool PointIntoSelectionRegion(Point Point)
-		{
-			// Takes the point in the parent's coordinates, which base then treats as a
-			// point in the parent's coordinates.
-			return base.PointIntoSelectionRegion(Point);
-		}
-
 		public override void GetSelectionFrame(out Point TopLeft, out Point BottomRight)
 		{
 			TopLeft = new Point(Left, Top);

@@ -147,20 +147,7 @@ namespace CALTADEX.Maps
             }
             else
             {
-                P = null;
-                if (ObjectsOnPanel.TryGetValue(Obj, out P))
-                {
-                    if (P != null)
-                    {
-                        Panel.Children.Remove(P.Element);
-                        if (P.Particles != null)
-                        {
-                            Panel.Children.Remove(P.Particles.Panel);
-                            ParticlesSystems.Remove(P.Particles);
-                        }
-                    }
-                    ObjectsOnPanel.Remove(Obj);
-                }
+                DeleteObjectVisuals(Obj);
             }
         }
 

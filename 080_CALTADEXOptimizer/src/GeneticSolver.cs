@@ -20,6 +20,7 @@ namespace CALTADEX.Optimizer
             int Generation = 0;
             List<IGeneticSolution> PreviousGeneration = new List<IGeneticSolution>();
             var CandidateCount = Algorithm.PrepareGeneration(BestSolution, Generation);
+            if (CandidateCount < 0) return BestSolution;
             for (int Candidate = 0; Candidate < CandidateCount; Candidate++)
             {
                 PreviousGeneration.Add(Algorithm.GenerateSolution(BestSolution, Candidate, Generation));

@@ -29,8 +29,12 @@ namespace CALTADEX.Storage
         /// A blank or whitespace query only hides the grid; the previous items stay bound and no
         /// request is sent.
         /// </summary>
+        private int QueryVersion;
+
         public void Update(string Query)
         {
+            QueryVersion++;
+            int RequestVersion = QueryVersion;
             if (string.IsNullOrWhiteSpace(Query))
             {
                 this.ResultGrid.Visibility = System.Windows.Visibility.Collapsed;
@@ -54,6 +58,7 @@ namespace CALTADEX.Storage
                     {
                         Dispatcher.BeginInvoke(() =>
                         {
+                            if (RequestVersion != QueryVersion) return;
                             if (Response.Records.Count == 0)
                             {
                                 this.ResultGrid.ItemsSource = null;

@@ -13,7 +13,7 @@ namespace CALTADEX.Storage
     {
         /// <summary>
         /// A static set of changed constants shared by all Settings instances; Save writes only
-        /// these and then empties it.
+        /// these and removes them once the save succeeds.
         /// </summary>
         static private Dictionary<ConstantRef, Boolean> Modified = new Dictionary<ConstantRef, Boolean>();
 

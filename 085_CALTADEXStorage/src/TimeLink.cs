@@ -126,9 +126,8 @@ namespace CALTADEX.Storage
         {
             get
             {
-                // An unset time (MinValue) gives an empty string, so it is not shown as midnight.
-                if (Time == DateTime.MinValue)
-                    return string.Empty;
+                // An unset time (MinValue) formats as "00:00", so it cannot be told apart from
+                // midnight here.
                 return Time.ToString("HH:mm");
             }
             set
@@ -230,9 +229,10 @@ namespace CALTADEX.Storage
                 NotifyPropertyChanged("EditorVisibility");
                 NotifyPropertyChanged("HighlightRectVisibility");
                 // Every switch into or out of edit mode turns partial validation back on and loads
-                // the committed time into the editor. This is why Escape discards what was typed.
+                // the committed time into the editor (an unset time as empty text, not midnight).
+                // This is why Escape discards what was typed.
                 CurrentData.UsePartialValidation = true;
-                CurrentData.TimeStr = TimeStr;
+                CurrentData.TimeStr = Time == DateTime.MinValue ? string.Empty : TimeStr;
                 if (value==true)
                 {
                     Editor.IsHitTestVisible = true;
