@@ -464,13 +464,10 @@ namespace Infragistics.Documents.Reports.Graphics
 			// Name, size, style, font data and preference values are copied; the clone is not sealed.
 			Font clone = new Font(Name, Size, Style);
 			clone._data = _data;
-			if (_preferences != null)
-			{
-				clone._preferences.Location = _preferences.Location;
-				clone._preferences.Embed = _preferences.Embed;
-				clone._preferences.Subset = _preferences.Subset;
-				clone._preferences.EnableCIDFontRendering = _preferences.EnableCIDFontRendering;
-			}
+			clone._preferences.Location = _preferences.Location;
+			clone._preferences.Embed = _preferences.Embed;
+			clone._preferences.Subset = _preferences.Subset;
+			clone._preferences.EnableCIDFontRendering = _preferences.EnableCIDFontRendering;
 			return clone;
 		}
 

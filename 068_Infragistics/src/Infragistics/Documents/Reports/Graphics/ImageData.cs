@@ -77,15 +77,6 @@ namespace Infragistics.Documents.Reports.Graphics
 			{
 				int color = ((Bitmap)this._image).GetPixel(i % this.Width, i / this.Width).ToArgb();
 				byte a = (byte)((color >> 24) & 0xff);
-				byte r = (byte)((color >> 16) & 0xff);
-				byte g = (byte)((color >> 8) & 0xff);
-				byte b = (byte)((color >> 0) & 0xff);
-
-				// Writes the pixel back with its alpha kept, so the bitmap keeps its colors;
-				// this runs only once, because the buffer is then cached.
-				int newCol = (a << 24) | (r << 16) | (g << 8) | b;
-
-				((Bitmap)this._image).SetPixel(i % this.Width, i / this.Width, System.Drawing.Color.FromArgb(newCol));
 				this.AlphaChannel[idx++] = a;
 			}
 		}

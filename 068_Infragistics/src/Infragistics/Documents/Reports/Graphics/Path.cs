@@ -553,15 +553,11 @@ namespace Infragistics.Documents.Reports.Graphics
 
 							// Every MoveTo reaches graphics and starts a new figure, so the next
 							// segment starts there.
-							contour = false;
-							if (!contour)
-							{
-								sfx = cmd.X;
-								sfy = cmd.Y;
+							sfx = cmd.X;
+							sfy = cmd.Y;
 
-								graphics.MoveTo(sfx, sfy);
-								contour = true;
-							}
+							graphics.MoveTo(sfx, sfy);
+							contour = true;
 
 							lfx = cmd.X;
 							lfy = cmd.Y;
@@ -645,15 +641,11 @@ namespace Infragistics.Documents.Reports.Graphics
 						{
 							MoveToCommand cmd = (MoveToCommand)command;
 
-							contour = false;
-							if (!contour)
-							{
-								sfx = cmd.X;
-								sfy = cmd.Y;
+							sfx = cmd.X;
+							sfy = cmd.Y;
 
-								path.StartFigure();
-								contour = true;
-							}
+							path.StartFigure();
+							contour = true;
 
 							lfx = cmd.X;
 							lfy = cmd.Y;

@@ -187,8 +187,8 @@ namespace Infragistics.Documents.Reports.Graphics
 		public override Brush Clone()
 		{
 			RadialGradientBrush clone = new RadialGradientBrush(Blend, Angle);
-			clone._center = _center;
-			clone._focus = _focus;
+			clone._center = _center.Clone();
+			clone._focus = _focus.Clone();
 			clone._radiusX = _radiusX;
 			clone._radiusY = _radiusY;
 			clone._circular = _circular;

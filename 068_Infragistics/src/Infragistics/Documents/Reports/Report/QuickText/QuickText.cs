@@ -642,7 +642,6 @@ namespace Infragistics.Documents.Reports.Report.QuickText
 								if (tail)
 								{
 									units.RemoveAt(i + 1);
-									count--;
 								}
 							}
 

@@ -557,7 +557,6 @@ namespace Infragistics.Documents.Reports.Report.Text
                                     if (tailInserted)
                                     {
                                         units.RemoveAt(i + 1);
-                                        unitsCount--;
                                     }
                                     units.RemoveAt(i);
                                     units.Insert(i, unit);
