@@ -199,7 +199,7 @@ namespace Infragistics.Prototypes.Documents.Views
         public override void TakeSnapshot(string defaultFolder, bool forceUseOfDefaultFolder, Action<string, byte[]> callback, bool includeAnnotations = true)
         {
             // Every path invokes the callback exactly once, with (null, null) when the designer is
-            // disposed or no document is active.
+            // disposed, no document is active or the export fails.
             if (IsDesignerDisposed)
             {
                 callback(null, null);

@@ -134,7 +134,7 @@ namespace Infragistics.Reports.Engine
 			TabularRow tabularRow = _table.RowsDefinition.Items[processingRow];
 			Group group;
 			// Rows whose group name matches no planned group use the table-level scheme.
-			if (tabularRow.GroupName != null && _groups.TryGetValue(tabularRow.GroupName, out group))
+			if (_groups.TryGetValue(tabularRow.GroupName, out group))
 				return _groupProcessingSchemes[group];
 			return _tableDataProcessingScheme;
 		}

@@ -105,7 +105,7 @@ namespace Infragistics.Models.Data
                     case DataCollectionChangedAction.ReplaceAll:
                         // Each new item is paired with the old item at the same position and
                         // reported at NewStartingIndex + i. Unpaired items are reported as Reset.
-                        if (args.NewItems == null || args.OldItems == null || args.NewItems.Length != args.OldItems.Length)
+                        if (args.NewItems.Length != args.OldItems.Length)
                         {
                             handler(sender, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
                             break;

@@ -25,12 +25,12 @@ namespace CALTADEX.Storage
 
         public event RefPickupKeyDownEventHandler OnKeyPressed;
 
+        private int QueryVersion;
+
         /// <summary>
         /// A blank or whitespace query only hides the grid; the previous items stay bound and no
         /// request is sent.
         /// </summary>
-        private int QueryVersion;
-
         public void Update(string Query)
         {
             QueryVersion++;

@@ -78,7 +78,6 @@ namespace CALTADEX.Storage {
                 () => {
                     DeliveryPlanner.AddOrdersToDeliveryRoute(Editor.DR.Ref, SelectedDeliveryOrders);
                 });
-            CreateRouteButton.IsEnabled = false;
             // The selection is copied into a typed list first, because removal changes the grid's
             // items and with them its SelectedItems.
             AddCommand(Application.Current.Resources["Cancel"] as System.Windows.Media.ImageSource, " Удалить", () => {

@@ -309,7 +309,8 @@ namespace CALTADEX.Storage
         int CurrentRouteIndex = 0;
         int NRoutesToSave = 0;
         /// <summary>
-        /// Release mode save: fetch, delete the planner's current routes, then fetch and save each
+        /// Release mode save: fetch, delete the routes to be replaced (the planner's current routes
+        /// when OptimizeRoutes is set, otherwise the server's list), then fetch and save each
         /// of the NRoutes optimized routes in order. With zero routes nothing is done and the
         /// progress page stays as it was.
         /// </summary>

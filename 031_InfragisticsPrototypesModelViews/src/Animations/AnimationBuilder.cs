@@ -253,6 +253,10 @@ namespace Infragistics.Prototypes.Model.Views.Animations
                     // Nothing has been started or recorded at this point.
                     return false;
                 }
+                catch (FormatException)
+                {
+                    return false;
+                }
 
                 animation = animationManager.StartPropertyAnimation<Double>(
                     _target,

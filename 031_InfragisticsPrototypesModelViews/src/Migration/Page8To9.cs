@@ -56,7 +56,7 @@ namespace Infragistics.Prototypes.Model.Views.Migration
                 string innerId = shallowContainer.Attribute("Id").Value;
 
                 // This walks the ancestors of this container, so each enclosing container id maps
-                // to this innerId. An outer id shared by two lifted containers keeps the last mapping.
+                // to this innerId.
                 foreach (XElement ancestor in shallowContainer.Ancestors())
                 {
                     // Is this a container
@@ -66,7 +66,7 @@ namespace Infragistics.Prototypes.Model.Views.Migration
                         string outerId = ancestor.Attribute("Id").Value;
 
                         // Remember this association.
-                        shellContainerids[outerId] = innerId;
+                        shellContainerids.Add(outerId, innerId);
                     }
                     else
                     {

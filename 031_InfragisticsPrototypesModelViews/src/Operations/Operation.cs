@@ -301,9 +301,11 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                         lastType = item.GetType();
                         dataType = DataTypeCatalog.GetDataType(lastType);
                     }
-                    // An item whose type has no serializer leaves its slot null in the result.
+                    // An item whose type has no serializer is kept as it is.
                     if (dataType.Serializer != null)
                         newValues[i] = dataType.Serializer.ObjectFromString(dataType, dataType.Serializer.ObjectToString(dataType, item));
+                    else
+                        newValues[i] = item;
                 }
             }
             return newValues;

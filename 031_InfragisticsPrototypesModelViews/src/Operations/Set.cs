@@ -191,7 +191,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                     }
                     else
                     {
-                        _parsedValue = null; 
+                        _parsedValue = this.Value; 
                     }
                 }
             }

@@ -56,7 +56,7 @@ namespace Infragistics.Prototypes.Services.Export
                 {
                     ExportView(null, view, selectedItems, pdfModel, false, viewContext);
                 }
-                else // is Flow obj
+                else // a Flow is exported; anything else is skipped
                 {
                     Flow flow = dataObject as Flow;
                     if (flow != null)

@@ -94,15 +94,11 @@ namespace Infragistics.Prototypes.Services.Export
             var unmatched = two.RecursiveNestedEntries.OfType<PdfExportTableOfContentsSceneEntry>().ToList();
             foreach (var node1 in one.RecursiveNestedEntries.OfType<PdfExportTableOfContentsSceneEntry>())
             {
-                for (int j = 0; j < unmatched.Count; j++)
+                int k = unmatched.FindIndex(node2 => node1.Scene.Id == node2.Scene.Id && node1.DisplayName == node2.DisplayName);
+                if (k >= 0)
                 {
-                    var node2 = unmatched[j];
-                    if (node1.Scene.Id == node2.Scene.Id && node1.DisplayName == node2.DisplayName)
-                    {
-                        count++;
-                        unmatched.RemoveAt(j);
-                        break;
-                    }
+                    unmatched.RemoveAt(k);
+                    count++;
                 }
             }
 

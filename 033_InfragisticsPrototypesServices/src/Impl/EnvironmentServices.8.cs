@@ -105,7 +105,7 @@ namespace Infragistics.Prototypes.Services.Impl
 						if (this.actionCount == this.totalActionCount && this.failedCount == 0)
 						{
 							// NotSaved is reported only when every action was a discard.
-							if (!this.result.DocumentActions.All(x=>x.Discard))
+							if (!this.allDiscarded)
 							{
 								this.afterSaveAction();
 							}

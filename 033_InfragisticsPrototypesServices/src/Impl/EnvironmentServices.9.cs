@@ -553,7 +553,7 @@ namespace Infragistics.Prototypes.Services.Impl
                         // and saves completes once.
                         if (actionCount == totalActionCount && failedCount == 0)
                         {
-                            if (!result.DocumentActions.All(x => x.Discard))
+                            if (!allDiscarded)
                             {
                                 afterSaveAction();
                             }

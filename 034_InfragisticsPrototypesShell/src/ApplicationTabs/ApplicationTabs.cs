@@ -684,10 +684,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
         private void OnShortcutsInitialized(object sender, ShortcutInitializedEventArgs e)
 		{
 			this.ShortcutManager = e.ShortcutManager;
-			if (this.ShortcutManager != null)
-			{
-				Combo.Tag = this.ShortcutManager.ShortcutActionToString( ShortcutAction.ShowHome );
-			}
+			Combo.Tag = this.ShortcutManager.ShortcutActionToString( ShortcutAction.ShowHome );
 
 			_app.ShortcutsInitialized -= this.OnShortcutsInitialized;                
 		} 

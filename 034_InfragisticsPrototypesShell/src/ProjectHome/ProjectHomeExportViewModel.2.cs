@@ -434,13 +434,9 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                         {
                             if (_lastViewsSelection.ContainsKey(projectFileViewModel.File.Content))
                             {
-                                // Restores the remembered state choices unless they are all
-                                // ticked already; with none remembered, the states keep their
-                                // current selection.
-                                if (!projectFileViewModel.States.Where(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)).All(s => s.IsSelected))
-                                {
-                                    projectFileViewModel.States.Where(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)).ForEach(s => s.IsSelected = true);
-                                }
+                                // Restores the remembered state choices; with none remembered,
+                                // the states keep their current selection.
+                                projectFileViewModel.States.Where(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)).ForEach(s => s.IsSelected = true);
                             }
                         }
                         else

@@ -632,12 +632,9 @@ public class ProjectHomeExportViewModel : ViewModelBase
                     }
                     else if (_lastViewsSelection.ContainsKey(projectFileViewModel.File.Content))
                     {
-						if (!projectFileViewModel.States.Where(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)).All(s => s.IsSelected))
-						{
-                            // Reselects the states whose ids were saved for this view when Files
-                            // was chosen.
-                            projectFileViewModel.States.Where(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)).ForEach(s => s.IsSelected = true);
-						}
+                        // Reselects the states whose ids were saved for this view when Files
+                        // was chosen.
+                        projectFileViewModel.States.Where(s => _lastViewsSelection[projectFileViewModel.File.Content].Contains(s.StateId)).ForEach(s => s.IsSelected = true);
                     }
                 }
                 else if (_exportType == ExportTypes.Files)

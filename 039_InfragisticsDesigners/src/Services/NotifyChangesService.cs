@@ -809,8 +809,9 @@ namespace Infragistics.Designers.Services
                     }
                     finally
                     {
-                        // The notified nodes are removed even when a listener throws, so a failing
-                        // node is not retried on every layout pass.
+                        // Every node of the snapshot is removed even when a listener throws, so a
+                        // failing node is not retried on every layout pass; nodes first marked
+                        // during the pass stay.
                         _dirties.ExceptWith(dirtyNodes);
                     }
                 }

@@ -98,22 +98,9 @@ namespace Infragistics.Reports.Engine.Controls
         private DataSource GetSerieDataSource(IDataRegion serie)
         {
             string dataSourceName = serie.DataSourceName;
+            // A series with no own name takes its chart's data source.
             if (string.IsNullOrEmpty(dataSourceName))
-            {
-                // The series walks up from the chart's containers, not its own, because series sit
-                // inside the chart.
-                dataSourceName = _chart.DataSourceName;
-                ModelItem container = _chart.Parent;
-                while (container != null && string.IsNullOrEmpty(dataSourceName))
-                {
-                    if (container is IDataRegion)
-                    {
-                        dataSourceName = ((IDataRegion)container).DataSourceName;
-                        break;
-                    }
-                    container = container.Parent;
-                }
-            }
+                return GetDataSource();
             return ((IServiceModelFacade)_controlModel).ReportModel.GetDataSourceByName(dataSourceName);
         }
 

@@ -647,7 +647,8 @@ namespace Infragistics.Prototypes.Services.Impl.Repository
                         catch (Exception ex)
                         {
                             // A failure while deleting or saving is reported and the rename
-                            // stops here.
+                            // stops here; the File made for the new name leaves its folder again.
+                            renamed.ParentFolder.Files.Remove(renamed);
                             callback.Error(ex);
                             return;
                         }

@@ -36,10 +36,7 @@ namespace Infragistics.Prototypes.Updater
 				var dialog=new ConnectivityError();
 				if (callback != null)
 				{
-					var invoked = false;
-					Action once = () => { if (!invoked) { invoked = true; callback(); } };
-					dialog.DialogClosed += (sender, args) => once();
-					dialog.Closing += (sender, args) => once();
+					dialog.Closing += (sender, args) => callback();
 				}
 				dialog.UpdateLayout();
 				dialog.Show();

@@ -28,15 +28,9 @@ namespace Infragistics.Prototypes.Updater
                 var notification = new ConnectivityError();
                 if(callback != null)
                 {
-                    var invoked = false;
-                    Action once = () => { if (!invoked) { invoked = true; callback(); } };
-                    notification.DialogClosed += (sender, args) =>
-                        {
-                            once();
-                        };
                     notification.Closing += (object sender, CancelEventArgs args) =>
                         {
-                            once();
+                            callback();
                         };
                 }
                 notification.UpdateLayout();

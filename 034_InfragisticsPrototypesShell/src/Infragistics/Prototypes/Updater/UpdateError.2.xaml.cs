@@ -33,10 +33,7 @@ namespace Infragistics.Prototypes.Updater
 				var dialog=new UpdateError();
 				if (callback != null)
 				{
-					var invoked = false;
-					Action once = () => { if (!invoked) { invoked = true; callback(); } };
-					dialog.DialogClosed += (sender, args) => once();
-					dialog.Closing += (sender, args) => once();
+					dialog.Closing += (sender, args) => callback();
 				}
 				dialog.UpdateLayout();
 				dialog.Show();

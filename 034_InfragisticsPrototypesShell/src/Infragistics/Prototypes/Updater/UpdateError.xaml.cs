@@ -27,10 +27,10 @@ namespace Infragistics.Prototypes.Updater
                 var notification = new UpdateError();
                 if(callback != null)
                 {
-                    var invoked = false;
-                    Action once = () => { if (!invoked) { invoked = true; callback(); } };
-                    notification.DialogClosed += (sender, args) => once();
-                    notification.Closing += (object sender, CancelEventArgs args) => once();
+                    notification.Closing += (object sender, CancelEventArgs args) =>
+                        {
+                            callback();
+                        };
                 }
 
                 notification.UpdateLayout();
