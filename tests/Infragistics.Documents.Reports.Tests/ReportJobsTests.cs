@@ -49,7 +49,7 @@ public class ReportJobsTests
         return report;
     }
 
-    private static string FindFont()
+    internal static string FindFont()
     {
         foreach (string dir in new[] { "/usr/share/fonts", Environment.GetFolderPath(Environment.SpecialFolder.Fonts) })
         {

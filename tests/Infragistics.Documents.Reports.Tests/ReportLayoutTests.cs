@@ -20,8 +20,7 @@ public class ReportLayoutTests
 
     private static Font BodyFont()
     {
-        string[] fonts = Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories);
-        return new Font("Body", 12, fonts.FirstOrDefault(f => System.IO.Path.GetFileName(f) == "DejaVuSans.ttf") ?? fonts.First());
+        return new Font("Body", 12, ReportJobsTests.FindFont());
     }
 
     private static string Publish(Report report)

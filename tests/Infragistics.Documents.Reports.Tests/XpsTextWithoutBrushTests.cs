@@ -14,7 +14,7 @@ public class XpsTextWithoutBrushTests
         XpsDocument document = new XpsDocument();
         IXpsGraphics graphics = document.AddPage().Graphics;
         // The font carries its TrueType data (README: fonts-dejavu-core), as in ReportJobsTests.
-        graphics.Font = new Font("Body", 12, Directory.GetFiles("/usr/share/fonts", "DejaVuSans.ttf", SearchOption.AllDirectories)[0]);
+        graphics.Font = new Font("Body", 12, ReportJobsTests.FindFont());
         graphics.DrawString(10, 10, "Unbrushed");
         graphics.Brush = Brushes.Black;
         graphics.DrawString(10, 50, "Shown");
