@@ -1,8 +1,8 @@
 using System.Runtime.CompilerServices;
 using System.Windows;
 
-// 053 DevServices reaches the active designer's services through ViewDesigner.DesignerControl (internal);
-// 034 ShellServices reads 022's resource strings (SR, internal members).
+// The dev tools' DevServices reach the active designer's services through ViewDesigner.DesignerControl (internal);
+// the shell's ShellServices reads the view designer's resource strings (SR, internal members).
 [assembly: InternalsVisibleTo("Infragistics.Prototypes.DevTools")]
 [assembly: InternalsVisibleTo("Infragistics.Prototypes.Shell")]
 

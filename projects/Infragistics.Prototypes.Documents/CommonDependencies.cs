@@ -11,7 +11,7 @@ using Infragistics.Prototypes.Services;
 namespace Infragistics.Prototypes.Documents
 {
     /// <summary>
-    /// The dependencies every document designer shares: the design-time services of 020, its
+    /// The dependencies every document designer shares: the design-time services of this assembly, its
     /// adorner providers and policies, one instance each per designer. The flow and view
     /// designers add their own on top.
     /// </summary>

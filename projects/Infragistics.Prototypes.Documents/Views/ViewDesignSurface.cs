@@ -50,7 +50,7 @@ namespace Infragistics.Prototypes.Documents.Views
 			ImageFromStoryboard,
 			Click,
 			Draw,
-			// Kinds under which 055's initializers keep the size they are given: a control swapped,
+			// Kinds under which the iOS design initializers keep the size they are given: a control swapped,
 			// replaced or moved in place, and New (a freshly created control, not a pasted one).
 			Swap,
 			Replace,

@@ -3,7 +3,7 @@ using Infragistics.Prototypes.Model.Views.Platforms;
 
 namespace Infragistics.Prototypes.Documents.Views.ToolBars.ContextualPropertyEditor
 {
-    /// <summary>A canvas or viewport size offered by the viewport properties (ViewportPropertiesViewModel.cs uses it; only its older copy, .2, held it).</summary>
+    /// <summary>A canvas or viewport size offered by the viewport properties.</summary>
     public class SizePreset : ViewModelBase
     {
         private readonly Device _device;
