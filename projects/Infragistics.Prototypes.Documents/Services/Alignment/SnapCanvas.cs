@@ -84,7 +84,7 @@ namespace Infragistics.Prototypes.Documents.Services.Alignment
 
             var rect = new ContentControl
             {
-                Style = Application.Current.Resources[(object)(includeCorners ? "DropAreaWithCorners" : "DropArea")] as Style,
+                Style = Application.Current.Resources[includeCorners ? "DropAreaWithCorners" : "DropArea"] as Style,
                 Width = w * _zoom,
                 Height = h * _zoom,
                 Opacity = .35

@@ -11,7 +11,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
     {
         public AnimationGroupBoundViewModel(KeyFrame keyFrame)
         {
-            DataContract.NotNull((object)keyFrame, "keyFrame");
+            DataContract.NotNull(keyFrame, "keyFrame");
             KeyFrame = keyFrame;
 			UpdateViewModelProperties();
         }

@@ -654,7 +654,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
 			this.TimelineActionBarTooltip.Start = this.InitialTimeMilliseconds / 1000.0;
 			this.TimelineActionBarTooltip.Duration = this.DurationMilliseconds / 1000.0;
 			this.TimelineActionBarTooltip.Stop = this.TimelineActionBarTooltip.Start + this.TimelineActionBarTooltip.Duration;
-			ToolTipService.SetToolTip(this, SR.TimelineActionBarTooltip(this.DescriptionText, (object)this.TimelineActionBarTooltip.Start, (object)this.TimelineActionBarTooltip.Stop, (object)this.TimelineActionBarTooltip.Duration));
+			ToolTipService.SetToolTip(this, SR.TimelineActionBarTooltip(this.DescriptionText, this.TimelineActionBarTooltip.Start, this.TimelineActionBarTooltip.Stop, this.TimelineActionBarTooltip.Duration));
 			if (resizing)
 			{
 				// During a resize, the tooltip is offset by the indicator width so it follows the

@@ -107,7 +107,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
 		{
 			get
 			{
-				return (object)GetValue(ControlProperty);
+				return GetValue(ControlProperty);
 			}
 			set
 			{
