@@ -42,7 +42,7 @@ namespace Infragistics.Prototypes.Documents
 
         public IEnumerable<IInternalLayer> AllLayers
         {
-            get { return new IInternalLayer[] { (IInternalLayer)_modelViewLayer, _adornerLayer, _inputLayer }; }
+            get { return new IInternalLayer[] { _modelViewLayer, _adornerLayer, _inputLayer }; }
         }
 
         public bool IsActive

@@ -201,7 +201,7 @@ namespace Infragistics.Prototypes.Documents.Services
             // parent.
             RemoveFromInternalStructures(removedNode);
             _notifyChangeServices.UnregisterElement(model, this);
-            var parentsAsNode = removedNode.Parent as DataObjectTreeNode;
+            var parentsAsNode = removedNode.Parent;
             if (parentsAsNode != null)
             {
                 parentsAsNode.RemoveChild(removedNode);
@@ -254,7 +254,7 @@ namespace Infragistics.Prototypes.Documents.Services
             // it. Passing the top-level node itself returns null.
             while (node.Parent != null && node.Parent.Model != null)
             {
-                node = (DataObjectTreeNode)node.Parent;
+                node = node.Parent;
             }
             return node.Model;
         }

@@ -241,7 +241,7 @@ namespace Infragistics.Prototypes.Documents.Views
             DataContract.NotNull(document, "document");
 
             var content = ((View)document.Content).Content;
-            return new Size(options.Width == -1 ? (int)content.Width : options.Width, options.Height == -1 ? (int)content.Height : options.Height);
+            return new Size(options.Width == -1 ? content.Width : options.Width, options.Height == -1 ? content.Height : options.Height);
         }
 
 		#endregion // GetRenderedElementSize

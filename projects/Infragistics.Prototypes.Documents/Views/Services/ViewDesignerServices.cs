@@ -186,10 +186,10 @@ namespace Infragistics.Prototypes.Documents.Views.Services
 		public ControlInitServices ControlInitializingServices { get { return this._controlInitializingServices ?? (this._controlInitializingServices = this.ContainerServices.GetExportedValue<ControlInitServices>()); } }
 
 		public override DataObject ModelRoot { get { return this.ModelRootContent; } }
-		public ViewElement ModelRootContent { get { return ((ModelLayerManager)LayerManager).ActiveContent; } }
-		public override DataObject ModelTargetRoot { get { return ((ModelLayerManager)LayerManager).ActiveLayer; } }
+		public ViewElement ModelRootContent { get { return LayerManager.ActiveContent; } }
+		public override DataObject ModelTargetRoot { get { return LayerManager.ActiveLayer; } }
 
-		public override UIElement ModelTargetRootVisual { get { return ((ModelLayerManager)LayerManager).ActiveLayerView; } }
+		public override UIElement ModelTargetRootVisual { get { return LayerManager.ActiveLayerView; } }
 
 		public Page CurrentPage { get { return this.EnvironmentServices.ActiveDocument.Content as Page; } }
 		public List<DataObject> SelectedOnlyOnElementsAndLayers { get { return this._selectedOnlyOnElementsAndLayers; } }

@@ -1007,7 +1007,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
         /// </summary>
         private void NodeExpanded(object sender, RoutedEventArgs e)
         {
-            var node = (DataObjectTreeNode)((FrameworkElement)((ToggleButton)sender)).DataContext;
+            var node = (DataObjectTreeNode)((ToggleButton)sender).DataContext;
             if (node != null)
             {
                 this._userCollapsedNodeIds.Remove(((ViewElement)node.Model).Id);
@@ -1122,7 +1122,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars
 
         private void NodeCollapsed(object sender, RoutedEventArgs e)
         {
-            var node = (DataObjectTreeNode)((FrameworkElement)((ToggleButton)sender)).DataContext;
+            var node = (DataObjectTreeNode)((ToggleButton)sender).DataContext;
             if (node != null)
             {
                 this._userCollapsedNodeIds.Add(((ViewElement)node.Model).Id);
