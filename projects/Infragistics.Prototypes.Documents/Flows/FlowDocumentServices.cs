@@ -198,10 +198,10 @@ namespace Infragistics.Prototypes.Documents.Flows
                     return new Tuple<RenderedObject, Size, Rect>(renderedObject, Size.Empty, bounds);
 
                 // Set the width. 
-                var width = options.Width == -1 ? (int)bounds.Width : options.Width;
+                var width = options.Width == ThumbnailRenderOptions.NaturalSize ? (int)bounds.Width : options.Width;
 
                 // Set the height
-                var height = options.Height == -1 ? (int)bounds.Height : options.Height;
+                var height = options.Height == ThumbnailRenderOptions.NaturalSize ? (int)bounds.Height : options.Height;
 
                 // Check if max bitmap size would be exceeded, and proportionally reduce the output rendered size.
                 if (options.MaxSize > 0 && ((width * height) > options.MaxSize))

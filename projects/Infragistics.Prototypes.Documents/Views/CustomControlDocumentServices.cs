@@ -201,8 +201,8 @@ namespace Infragistics.Prototypes.Documents.Views
 
             // A requested width or height of -1 means the canvas size, so a 1024 x 768 canvas with
             // both set to -1 gives a 1024 x 768 bitmap.
-            var targetWidth = options.Width == -1 ? (int)contentBounds.Width : options.Width;
-            var targetHeight = options.Height == -1 ? (int)contentBounds.Height : options.Height;
+            var targetWidth = options.Width == ThumbnailRenderOptions.NaturalSize ? (int)contentBounds.Width : options.Width;
+            var targetHeight = options.Height == ThumbnailRenderOptions.NaturalSize ? (int)contentBounds.Height : options.Height;
 
             var bitmap = targetBitmap ?? new WriteableBitmap(targetWidth, targetHeight, 96, 96, PixelFormats.Pbgra32, null);
 
@@ -241,7 +241,7 @@ namespace Infragistics.Prototypes.Documents.Views
             DataContract.NotNull(document, "document");
 
             var content = ((View)document.Content).Content;
-            return new Size(options.Width == -1 ? content.Width : options.Width, options.Height == -1 ? content.Height : options.Height);
+            return new Size(options.Width == ThumbnailRenderOptions.NaturalSize ? content.Width : options.Width, options.Height == ThumbnailRenderOptions.NaturalSize ? content.Height : options.Height);
         }
 
 		#endregion // GetRenderedElementSize

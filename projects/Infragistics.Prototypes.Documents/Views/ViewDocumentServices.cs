@@ -454,8 +454,8 @@ namespace Infragistics.Prototypes.Documents.Views
                     HideAnnotations(renderedObject);
                 }
 
-                var width = options.Width == -1 ? (int)bounds.Width : options.Width;
-                var height = options.Height == -1 ? (int)bounds.Height : options.Height;
+                var width = options.Width == ThumbnailRenderOptions.NaturalSize ? (int)bounds.Width : options.Width;
+                var height = options.Height == ThumbnailRenderOptions.NaturalSize ? (int)bounds.Height : options.Height;
 
                 if (reuseLastState)
                 {

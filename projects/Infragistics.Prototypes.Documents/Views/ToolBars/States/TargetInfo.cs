@@ -255,10 +255,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
                                 // For example, screen "Login" with state "Error" gives the label
                                 // "Login | Error".
                                 info.Label = info.Title + " | " + scene.Title;
-                                // Passing -1 for both sizes leaves the preview size to the
+                                // Passing NaturalSize for both sizes leaves the preview size to the
                                 // thumbnail service rather than fixing it as the same-screen
                                 // preview does.
-                                info.Thumbnail = thumbnailServices == null ? null : thumbnailServices.GetThumbnail(target.Screen, new ViewThumbnailRenderOptions(target.ScreenScene, null, -1, -1)
+                                info.Thumbnail = thumbnailServices == null ? null : thumbnailServices.GetThumbnail(target.Screen, new ViewThumbnailRenderOptions(target.ScreenScene, null, ThumbnailRenderOptions.NaturalSize, ThumbnailRenderOptions.NaturalSize)
                                                                                           {
                                                                                               UseOldThumbnailIfAvailable = true, 
                                                                                               UpdateDiskCache = !fileIsOpen
