@@ -316,20 +316,20 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 
             private bool IntersectX(double x, double y1, double y2, out double y)
             {
-                double num;
-                double num2;
+                double minX;
+                double maxX;
                 if (this._x1 < this._x2)
                 {
-                    num = this._x1;
-                    num2 = this._x2;
+                    minX = this._x1;
+                    maxX = this._x2;
                 }
                 else
                 {
-                    num = this._x2;
-                    num2 = this._x1;
+                    minX = this._x2;
+                    maxX = this._x1;
                 }
                 // Only the segment's own x range counts, not the infinite line.
-                if (x > num2 || x < num)
+                if (x > maxX || x < minX)
                 {
                     y = double.NaN;
                     return false;
@@ -346,19 +346,19 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
 
             private bool IntersectY(double y, double x1, double x2, out double x)
             {
-                double num;
-                double num2;
+                double minY;
+                double maxY;
                 if (this._y1 < this._y2)
                 {
-                    num = this._y1;
-                    num2 = this._y2;
+                    minY = this._y1;
+                    maxY = this._y2;
                 }
                 else
                 {
-                    num = this._y2;
-                    num2 = this._y1;
+                    minY = this._y2;
+                    maxY = this._y1;
                 }
-                if (y > num2 || y < num)
+                if (y > maxY || y < minY)
                 {
                     x = double.NaN;
                     return false;
