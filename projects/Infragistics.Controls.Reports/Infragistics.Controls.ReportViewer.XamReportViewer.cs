@@ -1269,8 +1269,7 @@ namespace Infragistics.Controls.Reports
             // The page is rendered with the print flag set and no parent. Render for display below
             // passes false.
             _renderer.Report = report;
-            RenderedObject renderObject = _renderer.Render(page, null, true);
-            return renderObject;
+            return _renderer.Render(page, null, true);
         }
 
         internal void LoadErrorState(ErrorState errorState)

@@ -322,8 +322,7 @@ namespace Infragistics.Reports.Engine
 
 		private Expression GenerateFilterExpression(Filter filter)
 		{
-			var expression = this.ParseExpression(filter, filter.FilterExpression);
-			return expression;
+			return this.ParseExpression(filter, filter.FilterExpression);
 		}
 	}
 }

@@ -46,8 +46,7 @@ namespace Infragistics.Prototypes.Shell.Win.Server {
                while (true) {
                     try {
                          tryCount++;
-                         int portUsed = openPort(port);
-                         return portUsed;
+                         return openPort(port);
                     } catch (Exception) {
                          if (tryCount < 5) {
                               _Log.Debug("Retrying to use port {0}", port);

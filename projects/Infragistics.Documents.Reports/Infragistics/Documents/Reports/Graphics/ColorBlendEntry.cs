@@ -77,8 +77,7 @@ namespace Infragistics.Documents.Reports.Graphics
         {
             // Built through the constructor, so the copy starts unsealed even when this entry is
             // sealed.
-            ColorBlendEntry copy = new ColorBlendEntry( this._color, this._position );
-            return copy;
+            return new ColorBlendEntry( this._color, this._position );
         }
 
         /// <summary>

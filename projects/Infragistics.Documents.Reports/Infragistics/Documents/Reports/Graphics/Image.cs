@@ -362,9 +362,7 @@ namespace Infragistics.Documents.Reports.Graphics
 		private static byte[] GetAlphaChannelData(System.Drawing.Image image)
 		{
 			Bitmap bitmap = new Bitmap(image);
-			byte[] result = new byte[bitmap.Width * bitmap.Height];
-
-			return result;
+			return new byte[bitmap.Width * bitmap.Height];
 		}
 
 		/// <summary>

@@ -213,8 +213,7 @@ namespace Infragistics.Documents.Reports.Graphics
             {
                 // A new instance is built on every call. Callers may change or seal it without
                 // affecting other users of Identity.
-                var matrix = new Matrix(1f, 0f, 0f, 1f, 0f, 0f);
-                return matrix;
+                return new Matrix(1f, 0f, 0f, 1f, 0f, 0f);
             }
         }
 
@@ -230,8 +229,7 @@ namespace Infragistics.Documents.Reports.Graphics
         {
             // The six values are passed in the native constructor's own element order, so ToNative
             // followed by the native constructor gives back the same values.
-            var matrix = new System.Drawing.Drawing2D.Matrix(_m11, _m12, _m21, _m22, _offsetX, _offsetY);
-            return matrix;
+            return new System.Drawing.Drawing2D.Matrix(_m11, _m12, _m21, _m22, _offsetX, _offsetY);
         }
 
         /// <summary>
@@ -242,8 +240,7 @@ namespace Infragistics.Documents.Reports.Graphics
         {
             // The copy is built through the constructor, so it is never sealed, even when this
             // matrix is.
-            var matrix = new Matrix(_m11, _m12, _m21, _m22, _offsetX, _offsetY);
-            return matrix;
+            return new Matrix(_m11, _m12, _m21, _m22, _offsetX, _offsetY);
         }
 
         /// <summary>

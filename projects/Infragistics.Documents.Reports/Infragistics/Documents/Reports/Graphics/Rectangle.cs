@@ -324,9 +324,7 @@ namespace Infragistics.Documents.Reports.Graphics
 
 
                 // The result is a new, unsealed rectangle. Neither input is changed.
-                var result = new Rectangle(minNewRectangleCorner1X, minNewRectangleCorner1Y, minNewRectangleCorner2X - minNewRectangleCorner1X, minNewRectangleCorner2Y - minNewRectangleCorner1Y);
-
-                return result;
+                return new Rectangle(minNewRectangleCorner1X, minNewRectangleCorner1Y, minNewRectangleCorner2X - minNewRectangleCorner1X, minNewRectangleCorner2Y - minNewRectangleCorner1Y);
             }
             else
                 return null;
@@ -457,9 +455,7 @@ namespace Infragistics.Documents.Reports.Graphics
             var minNewRectangleCorner2X = Math.Max(this._x + this._width, x + width);
             var minNewRectangleCorner2Y = Math.Max(this._y + this._height, y + height);
 
-            var result = new Rectangle(minNewRectangleCorner1X, minNewRectangleCorner1Y, minNewRectangleCorner2X - minNewRectangleCorner1X, minNewRectangleCorner2Y - minNewRectangleCorner1Y);
-
-            return result;
+            return new Rectangle(minNewRectangleCorner1X, minNewRectangleCorner1Y, minNewRectangleCorner2X - minNewRectangleCorner1X, minNewRectangleCorner2Y - minNewRectangleCorner1Y);
 
         }
 
@@ -493,9 +489,7 @@ namespace Infragistics.Documents.Reports.Graphics
             var minNewRectangleCorner2X = Math.Max(this._x + this._width, x);
             var minNewRectangleCorner2Y = Math.Max(this._y + this._height, y);
 
-            var result = new Rectangle(minNewRectangleCorner1X, minNewRectangleCorner1Y, minNewRectangleCorner2X - minNewRectangleCorner1X, minNewRectangleCorner2Y - minNewRectangleCorner1Y);
-
-            return result;
+            return new Rectangle(minNewRectangleCorner1X, minNewRectangleCorner1Y, minNewRectangleCorner2X - minNewRectangleCorner1X, minNewRectangleCorner2Y - minNewRectangleCorner1Y);
         }
 
         /// <summary>

@@ -35,8 +35,7 @@ namespace Infragistics.Documents.Reports.XPS
                     {
                         ms.WriteByte((byte)b);
                     }
-                    Font retVal = new Font(index, relationId, ms);
-                    return retVal;
+                    return new Font(index, relationId, ms);
                 }
             }
             else

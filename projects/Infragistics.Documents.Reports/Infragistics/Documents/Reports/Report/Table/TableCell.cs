@@ -570,9 +570,7 @@ namespace Infragistics.Documents.Reports.Report.Table
 					break;
 			}
 
-			Bounds r = new Bounds(l + m, u + m);
-
-			return r;
+			return new Bounds(l + m, u + m);
 		}
 		
 		/// <summary>
