@@ -526,7 +526,7 @@ namespace Infragistics.Documents.Reports.Report
 
                         foreach( Element element in _content ) {
 
-                            Element e = (Element)element;
+                            Element e = element;
 
                             Bounds bounds = e.GetBounds( composition, graphics );
 
@@ -541,7 +541,7 @@ namespace Infragistics.Documents.Reports.Report
 
                         foreach( Element element in _content ) {
 
-                            Element e = (Element)element;
+                            Element e = element;
 
                             Bounds bounds = e.GetBounds( composition, graphics );
 

@@ -186,10 +186,10 @@ namespace Infragistics.Documents.Reports.TTF
             _Writer.Write((double)base.Height);
 
             // Beside Descriptor it is necessary to copy all font names (style)
-			_Writer.Write((string)_nameNormal ?? (string)this.Descriptor.FontName);
-			_Writer.Write((string)_nameBold ?? (string)this.Descriptor.FontName);
-			_Writer.Write((string)_nameItalic ?? (string)this.Descriptor.FontName);
-			_Writer.Write((string)_nameItalicBold ?? (string)this.Descriptor.FontName);
+			_Writer.Write(_nameNormal ?? this.Descriptor.FontName);
+			_Writer.Write(_nameBold ?? this.Descriptor.FontName);
+			_Writer.Write(_nameItalic ?? this.Descriptor.FontName);
+			_Writer.Write(_nameItalicBold ?? this.Descriptor.FontName);
 			
 			// Descriptor serialization
 			_Writer.Write(this.Descriptor.FontAscent);

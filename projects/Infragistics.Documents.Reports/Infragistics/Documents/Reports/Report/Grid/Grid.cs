@@ -566,7 +566,7 @@ namespace Infragistics.Documents.Reports.Report.Grid {
 						// the whole page's rows to the next page.
 						if (_keepSolid) {
 							while (!exit && i < count) {
-								GridRow row = (GridRow)_rows[i];
+								GridRow row = _rows[i];
 
 								//Last row, layout footer if it is displayed.
 								if (i == count - 1)
@@ -610,7 +610,7 @@ namespace Infragistics.Documents.Reports.Report.Grid {
 									if (!_freshBreak) {
 										//Reset all measured rows.
 										for (int j = _marker; j <= i; j++) {
-											row = (GridRow)_rows[j];
+											row = _rows[j];
 											row.Reset();
 										}
 										//Reset spanmanager to the row state it was during the mark.
@@ -739,7 +739,7 @@ namespace Infragistics.Documents.Reports.Report.Grid {
 							//Mark 0.
 							int mark = -1;
 							while (!exit && i < count) {
-								GridRow row = (GridRow)_rows[i];
+								GridRow row = _rows[i];
 
 								//Last row, layout footer if it is displayed.
 								if (i == count - 1)
@@ -814,7 +814,7 @@ namespace Infragistics.Documents.Reports.Report.Grid {
 													rollback = true;
 													//Reset all measured rows.
 													for (int j = mark; j <= i; j++) {
-														row = (GridRow)_rows[j];
+														row = _rows[j];
 														row.Reset();
 													}
 													i = mark;

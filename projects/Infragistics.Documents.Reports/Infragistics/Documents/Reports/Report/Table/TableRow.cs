@@ -318,7 +318,7 @@ namespace Infragistics.Documents.Reports.Report.Table
 						int cellCount = _cells.Count;
 						while (!b0 && j < cellCount)
 						{
-							cell = (TableCell)_cells[j];
+							cell = _cells[j];
 							//Determine the width of the cell
 							if (!cell.Measured)
 							{
@@ -434,7 +434,7 @@ namespace Infragistics.Documents.Reports.Report.Table
 								cellCount = composition.Content.Count;
 								while (j < cellCount)
 								{
-									cell = (TableCell)_cells[j - x];
+									cell = _cells[j - x];
 									Area s = composition.Content[j];
 									// All cells are set to the tallest cell's height so that their
 									// borders and backgrounds line up.
@@ -547,8 +547,8 @@ namespace Infragistics.Documents.Reports.Report.Table
 
 							for (; j < cellCount; j++)
 							{
-								cell = (TableCell)_cells[j - x];
-								Area s = (Area)composition.Content[j];
+								cell = _cells[j - x];
+								Area s = composition.Content[j];
 								s.Height = m;
 								if (s is Composition)
 								{

@@ -42,35 +42,35 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			PropertyCollection properties = new PropertyCollection();
 
 			// Alignment attribute
-			Reader.LoadAlignment("Alignment", properties, Converter.Split((string)this.GetAttribute("Alignment", null)));
+			Reader.LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", null)));
 
 			// Alignment element
 			this.LoadAlignment("Alignment", "Alignment", properties);
 
 
 			// Borders attribute
-			this.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
+			this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", null)));
 
 			// Borders element
 			this.LoadBorders("Borders", "Borders", properties);
 
 
 			// Margins attribute
-			Reader.LoadMargins("Margins", properties, Converter.Split((string)this.GetAttribute("Margins", null)));
+			Reader.LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", null)));
 
 			// Margins element
 			this.LoadMargins("Margins", "Margins", properties);
 
 
 			// Paddings attribute
-			Reader.LoadPaddings("Paddings", properties, Converter.Split((string)this.GetAttribute("Paddings", null)));
+			Reader.LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", null)));
 
 			// Paddings element
 			this.LoadPaddings("Paddings", "Paddings", properties);
 
 
 			// Background attribute
-			this.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
+			this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", null)));
 
 			// Background element
 			this.LoadBackground("Background", "Background", properties);
@@ -142,8 +142,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                             // Converter and Compressor are comma-style lists split
                                             // into parts. An absent attribute passes the split of
                                             // null.
-                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split((string)this.GetAttribute("Converter", null)));
-                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split((string)this.GetAttribute("Compressor", null)));
+                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split(this.GetAttribute("Converter", null)));
+                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", null)));
                                             Image image = this.GetImage(source, converter, compressor);
                                             this.LoadQuickImage(segment.AddQuickImage(image));
                                         }
@@ -160,8 +160,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     case 14: // Image
                                         {
                                             string source = this.GetAttribute("Source", null);
-                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split((string)this.GetAttribute("Converter", null)));
-                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split((string)this.GetAttribute("Compressor", null)));
+                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split(this.GetAttribute("Converter", null)));
+                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", null)));
                                             Image image = this.GetImage(source, converter, compressor);
                                             this.LoadImage(segment.AddImage(image));
                                         }
@@ -291,35 +291,35 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			PropertyCollection properties = new PropertyCollection();
 
 			// Alignment attribute
-			Reader.LoadAlignment("Alignment", properties, Converter.Split((string)this.GetAttribute("Alignment", null)));
+			Reader.LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", null)));
 
 			// Alignment element
 			this.LoadAlignment("Alignment", "Alignment", properties);
 
 
 			// Borders attribute
-			this.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
+			this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", null)));
 
 			// Borders element
 			this.LoadBorders("Borders", "Borders", properties);
 
 
 			// Margins attribute
-			Reader.LoadMargins("Margins", properties, Converter.Split((string)this.GetAttribute("Margins", null)));
+			Reader.LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", null)));
 
 			// Margins element
 			this.LoadMargins("Margins", "Margins", properties);
 
 
 			// Paddings attribute
-			Reader.LoadPaddings("Paddings", properties, Converter.Split((string)this.GetAttribute("Paddings", null)));
+			Reader.LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", null)));
 
 			// Paddings element
 			this.LoadPaddings("Paddings", "Paddings", properties);
 
 
 			// Background attribute
-			this.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
+			this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", null)));
 
 			// Background element
 			this.LoadBackground("Background", "Background", properties);
@@ -365,8 +365,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     case 8: // QuickImage
                                         {
                                             string source = this.GetAttribute("Source", null);
-                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split((string)this.GetAttribute("Converter", null)));
-                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split((string)this.GetAttribute("Compressor", null)));
+                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split(this.GetAttribute("Converter", null)));
+                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", null)));
                                             Image image = this.GetImage(source, converter, compressor);
                                             this.LoadQuickImage(footer.AddQuickImage(image));
                                         }
@@ -383,8 +383,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     case 12: // Image
                                         {
                                             string source = this.GetAttribute("Source", null);
-                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split((string)this.GetAttribute("Converter", null)));
-                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split((string)this.GetAttribute("Compressor", null)));
+                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split(this.GetAttribute("Converter", null)));
+                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", null)));
                                             Image image = this.GetImage(source, converter, compressor);
                                             this.LoadImage(footer.AddImage(image));
                                         }
@@ -483,35 +483,35 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			PropertyCollection properties = new PropertyCollection();
 
 			// Alignment attribute 
-			Reader.LoadAlignment("Alignment", properties, Converter.Split((string)this.GetAttribute("Alignment", null)));
+			Reader.LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", null)));
 
 			// Alignment element
 			this.LoadAlignment("Alignment", "Alignment", properties);
 
 
 			// Borders attribute 
-			this.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
+			this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", null)));
 
 			// Borders element
 			this.LoadBorders("Borders", "Borders", properties);
 
 
 			// Margins attribute 
-			Reader.LoadMargins("Margins", properties, Converter.Split((string)this.GetAttribute("Margins", null)));
+			Reader.LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", null)));
 
 			// Margins element
 			this.LoadMargins("Margins", "Margins", properties);
 
 
 			// Paddings attribute 
-			Reader.LoadPaddings("Paddings", properties, Converter.Split((string)this.GetAttribute("Paddings", null)));
+			Reader.LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", null)));
 
 			// Paddings element
 			this.LoadPaddings("Paddings", "Paddings", properties);
 
 
 			// Background attribute 
-			this.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
+			this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", null)));
 
 			// Background element
 			this.LoadBackground("Background", "Background", properties);
@@ -555,8 +555,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     case 8: // QuickImage
                                         {
                                             string source = this.GetAttribute("Source", null);
-                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split((string)this.GetAttribute("Converter", null)));
-                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split((string)this.GetAttribute("Compressor", null)));
+                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split(this.GetAttribute("Converter", null)));
+                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", null)));
                                             Image image = this.GetImage(source, converter, compressor);
                                             this.LoadQuickImage(header.AddQuickImage(image));
                                         }
@@ -573,8 +573,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     case 12: // Image
                                         {
                                             string source = this.GetAttribute("Source", null);
-                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split((string)this.GetAttribute("Converter", null)));
-                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split((string)this.GetAttribute("Compressor", null)));
+                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split(this.GetAttribute("Converter", null)));
+                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", null)));
                                             Image image = this.GetImage(source, converter, compressor);
                                             this.LoadImage(header.AddImage(image));
                                         }
@@ -671,28 +671,28 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			PropertyCollection properties = new PropertyCollection();
 
 			// Borders attribute
-			this.LoadBorders("Borders", properties, Converter.Split((string)this.GetAttribute("Borders", null)));
+			this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", null)));
 
 			// Borders element
 			this.LoadBorders("Borders", "Borders", properties);
 
 
 			// Margins attribute
-			Reader.LoadMargins("Margins", properties, Converter.Split((string)this.GetAttribute("Margins", null)));
+			Reader.LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", null)));
 
 			// Margins element
 			this.LoadMargins("Margins", "Margins", properties);
 
 
 			// Paddings attribute
-			Reader.LoadPaddings("Paddings", properties, Converter.Split((string)this.GetAttribute("Paddings", null)));
+			Reader.LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", null)));
 
 			// Paddings element
 			this.LoadPaddings("Paddings", "Paddings", properties);
 
 
 			// Background attribute
-			this.LoadBackground("Background", properties, Converter.Split((string)this.GetAttribute("Background", null)));
+			this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", null)));
 
 			// Background element
 			this.LoadBackground("Background", "Background", properties);
@@ -739,8 +739,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     case 7: // Image
                                         {
                                             string source = this.GetAttribute("Source", null);
-                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split((string)this.GetAttribute("Converter", null)));
-                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split((string)this.GetAttribute("Compressor", null)));
+                                            ImageConverter converter = Reader.LoadImageConverter(Converter.Split(this.GetAttribute("Converter", null)));
+                                            ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", null)));
                                             Image image = this.GetImage(source, converter, compressor);
                                             this.LoadImage(site.AddImage(image, this.GetAttribute("Left", 0f), this.GetAttribute("Top", 0f), this.GetAttribute("Angle", 0f)));
                                         }
@@ -1002,8 +1002,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                 case 3: // Image
                                     {
                                         string source = this.GetAttribute("Source", null);
-                                        ImageConverter converter = Reader.LoadImageConverter(Converter.Split((string)this.GetAttribute("Converter", null)));
-                                        ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split((string)this.GetAttribute("Compressor", null)));
+                                        ImageConverter converter = Reader.LoadImageConverter(Converter.Split(this.GetAttribute("Converter", null)));
+                                        ImageCompressor compressor = Reader.LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", null)));
                                         Image image = this.GetImage(source, converter, compressor);
                                         this.LoadImage(stationery.AddImage(image, this.GetAttribute("Left", 0f), this.GetAttribute("Top", 0f), this.GetAttribute("Angle", 0f)));
                                     }
