@@ -32,15 +32,15 @@ namespace Infragistics.Reports.Engine
 			var errors = new List<EngineError>();
 
 			DataSource chartDataSource = null;
-			DataSource reportDataSource = ((IServiceModelFacade)this._controlModel)
+			DataSource reportDataSource = this._controlModel
 				.ReportModel
-				.GetDataSourceByName(((IServiceModelFacade)this._controlModel).ReportModel.ReportDataSourceName);
+				.GetDataSourceByName(this._controlModel.ReportModel.ReportDataSourceName);
 
 			// An explicit data source name must resolve; with no name the chart falls back to the
 			// report's data source, and a missing report source is reported instead.
 			if (!string.IsNullOrEmpty(chart.DataSourceName))
 			{
-				chartDataSource = ((IServiceModelFacade)this._controlModel).ReportModel.GetDataSourceByName(chart.DataSourceName);
+				chartDataSource = this._controlModel.ReportModel.GetDataSourceByName(chart.DataSourceName);
 				if (chartDataSource == null)
 				{
 					errors.Add(
@@ -65,8 +65,8 @@ namespace Infragistics.Reports.Engine
 			// ORs the saved value back in, so a chart inside an aggregating context still gets
 			// aggregates. The flag is restored once series are checked.
 			bool previousReplaceMembersWithAggregates =
-				((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates;
-			((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates = false;
+				this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates;
+			this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates = false;
 			// Must run while the flag is cleared; otherwise the saved value could never be turned
 			// off for the chart's own bindings.
 			errors.AddRange(this.ValidateBindings(chart, previousReplaceMembersWithAggregates));
@@ -74,7 +74,7 @@ namespace Infragistics.Reports.Engine
 			// validate series
 			errors.AddRange(ValidateSeries(chart, invoiceMode));
 
-			((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates =
+			this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates =
 				previousReplaceMembersWithAggregates;
 
 			return errors;
@@ -146,12 +146,12 @@ namespace Infragistics.Reports.Engine
 		{
 			var errors = new List<EngineError>();
 			bool previousReplaceMembersWithAggregates =
-				((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates;
-			((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates |=
+				this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates;
+			this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates |=
 				membersToAggregates;
 			foreach (Binding binding in reportItem.Bindings)
 			{
-				ParseResult parseResult = ((IServiceModelFacade)this._controlModel).Parser.ParseExpression(binding.Source, false);
+				ParseResult parseResult = this._controlModel.Parser.ParseExpression(binding.Source, false);
 				errors.AddRange(from error in parseResult.Errors
 								select new ParseExpressionEngineError(binding.Source, error.Message, reportItem,
 									ErrorSeverity.Error));
@@ -159,7 +159,7 @@ namespace Infragistics.Reports.Engine
 				Binding.SetExpression(binding, parseResult);
 			}
 
-			((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates =
+			this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates =
 				previousReplaceMembersWithAggregates;
 
 			return errors;

@@ -42,7 +42,7 @@ namespace Infragistics.Reports.Engine
                         foreach (FunctionCallExpression aggregateExpression in expression.AggregateExpressions)
                         {
 
-                            var scopeResolver = new ScopeResolver(((IServiceModelFacade)_controlModel).ReportModel.ReportDataSources);
+                            var scopeResolver = new ScopeResolver(_controlModel.ReportModel.ReportDataSources);
                             var dataSource = scopeResolver.Resolve(aggregateExpression.Scope) as DataSource;
                             // An unresolved scope, including an empty one, sends the aggregate to
                             // the item's own data instead of an external source.

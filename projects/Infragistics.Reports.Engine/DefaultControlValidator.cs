@@ -28,7 +28,7 @@ namespace Infragistics.Reports.Engine
 			// left in the parse context applies.
 			foreach (Binding binding in this._item.Bindings)
 			{
-				ParseResult parseResult = ((IServiceModelFacade)this._controlModel).Parser.ParseExpression(binding.Source, false);
+				ParseResult parseResult = this._controlModel.Parser.ParseExpression(binding.Source, false);
 				errors.AddRange(from error in parseResult.Errors
 								select new ParseExpressionEngineError(binding.Source, error.Message, this._item,
 									ErrorSeverity.Error));

@@ -33,9 +33,9 @@ namespace Infragistics.Reports.Engine
 
 			DataSource tableDataSource = null;
 
-			DataSource reportDataSource = ((IServiceModelFacade)this._controlModel)
+			DataSource reportDataSource = this._controlModel
 				.ReportModel
-				.GetDataSourceByName(((IServiceModelFacade)this._controlModel).ReportModel.ReportDataSourceName);
+				.GetDataSourceByName(this._controlModel.ReportModel.ReportDataSourceName);
 
 			// Valid cell contents in invoice mode, when in DetailSection or GroupSection
 			// and table's DataSource is the same as report's datasource
@@ -44,7 +44,7 @@ namespace Infragistics.Reports.Engine
 			// we use report's data source as the control's data source and check for invoice mode
 			if (!string.IsNullOrEmpty(table.DataSourceName))
 			{
-				tableDataSource = ((IServiceModelFacade)this._controlModel).ReportModel.GetDataSourceByName(table.DataSourceName);
+				tableDataSource = this._controlModel.ReportModel.GetDataSourceByName(table.DataSourceName);
 				if (tableDataSource == null)
 				{
 					errors.Add(
@@ -69,11 +69,11 @@ namespace Infragistics.Reports.Engine
 				// Both context values are saved and restored at the end so sibling items are
 				// parsed against their own source.
 				bool previousReplaceMembersWithAggregates =
-					((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates;
-				DataSource previousActiveDataSource = ((IServiceModelFacade)this._controlModel).Parser.ParseContext.ActiveDataSource;
+					this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates;
+				DataSource previousActiveDataSource = this._controlModel.Parser.ParseContext.ActiveDataSource;
 
-				((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates = false;
-				((IServiceModelFacade)this._controlModel).Parser.ParseContext.ActiveDataSource = tableDataSource;
+				this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates = false;
+				this._controlModel.Parser.ParseContext.ActiveDataSource = tableDataSource;
 
 				this.ParseFilters(table.Filters);
 				this.ParseSortExpressions(table.SortExpressions);
@@ -92,8 +92,8 @@ namespace Infragistics.Reports.Engine
 				errors.AddRange(this.ValidateBindings(table, previousReplaceMembersWithAggregates));
 				errors.AddRange(this.ValidateCells(table));
 
-				((IServiceModelFacade)this._controlModel).Parser.ParseContext.ActiveDataSource = previousActiveDataSource;
-				((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates =
+				this._controlModel.Parser.ParseContext.ActiveDataSource = previousActiveDataSource;
+				this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates =
 					previousReplaceMembersWithAggregates;
 			}
 
@@ -110,12 +110,12 @@ namespace Infragistics.Reports.Engine
 		{
 			var errors = new List<EngineError>();
 			bool previousReplaceMembersWithAggregates =
-				((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates;
-			((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates |=
+				this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates;
+			this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates |=
 				membersToAggregates;
 			foreach (Binding binding in reportItem.Bindings)
 			{
-				ParseResult parseResult = ((IServiceModelFacade)this._controlModel).Parser.ParseExpression(binding.Source, false);
+				ParseResult parseResult = this._controlModel.Parser.ParseExpression(binding.Source, false);
 				errors.AddRange(from error in parseResult.Errors
 								select new ParseExpressionEngineError(binding.Source, error.Message, reportItem,
 									ErrorSeverity.Error));
@@ -123,7 +123,7 @@ namespace Infragistics.Reports.Engine
 				Binding.SetExpression(binding, parseResult);
 			}
 
-			((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates =
+			this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates =
 				previousReplaceMembersWithAggregates;
 
 			return errors;
@@ -143,7 +143,7 @@ namespace Infragistics.Reports.Engine
 
 				bool replaceMembersOnAggregates = false;
 				bool previousReplaceMembersWithAggregates =
-					((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates;
+					this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates;
 				// A cell whose row index is past the row definitions keeps the inherited flag
 				// only.
 				if (row < table.RowsDefinition.Items.Count)
@@ -152,10 +152,10 @@ namespace Infragistics.Reports.Engine
 					replaceMembersOnAggregates = tableRow is GroupHeaderRow || tableRow is GroupFooterRow;
 				}
 
-				((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates |=
+				this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates |=
 					replaceMembersOnAggregates;
-				errors.AddRange(((IServiceModelFacade)this._controlModel).ControlModel.GetValidator(control).Validate());
-				((IServiceModelFacade)this._controlModel).Parser.ParseContext.ReplaceMembersWithAggregates =
+				errors.AddRange(this._controlModel.ControlModel.GetValidator(control).Validate());
+				this._controlModel.Parser.ParseContext.ReplaceMembersWithAggregates =
 					previousReplaceMembersWithAggregates;
 			}
 

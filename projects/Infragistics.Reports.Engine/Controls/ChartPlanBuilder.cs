@@ -92,7 +92,7 @@ namespace Infragistics.Reports.Engine.Controls
                     }
                 }
             }
-            return ((IServiceModelFacade)_controlModel).ReportModel.GetDataSourceByName(dataSourceName);
+            return _controlModel.ReportModel.GetDataSourceByName(dataSourceName);
         }
 
         private DataSource GetSerieDataSource(IDataRegion serie)
@@ -101,7 +101,7 @@ namespace Infragistics.Reports.Engine.Controls
             // A series with no own name takes its chart's data source.
             if (string.IsNullOrEmpty(dataSourceName))
                 return GetDataSource();
-            return ((IServiceModelFacade)_controlModel).ReportModel.GetDataSourceByName(dataSourceName);
+            return _controlModel.ReportModel.GetDataSourceByName(dataSourceName);
         }
 
         #endregion
