@@ -114,8 +114,8 @@ namespace Infragistics.Reports.Engine
         public void RemoveDataSourceById(Guid dataSourceId)
         {
             var item = this._processedDataSourcesByLocation
-                .Where(item1 => item1.Value != null && item1.Value.ReportDataSourceId == dataSourceId)
-                .Select(item1 => item1.Key)
+                .Where(entry => entry.Value != null && entry.Value.ReportDataSourceId == dataSourceId)
+                .Select(entry => entry.Key)
                 .FirstOrDefault();
             // No matching id is a no-op rather than an error.
             if (item != null)
