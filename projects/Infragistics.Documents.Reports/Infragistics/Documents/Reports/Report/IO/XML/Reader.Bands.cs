@@ -225,9 +225,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
             if (!this._reader.IsEmptyElement)
             {
-                bool flag = true;
+                bool inside = true;
 
-                while (flag)
+                while (inside)
                 {
                     // Next returning false means the input ended before the closing tag. The
                     // method returns early, leaving arc.Pen unset.
@@ -247,7 +247,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                 break;
                             case XmlNodeType.EndElement:
                                 if (symbol == 1)
-                                    flag = false;
+                                    inside = false;
 
                                 break;
                         }
@@ -375,9 +375,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             // is skipped and the attribute values are applied straight away.
             if (!this._reader.IsEmptyElement)
             {
-                bool flag = true;
+                bool inside = true;
 
-                while (flag)
+                while (inside)
                 {
                     // Reaching end of input before this element's end tag returns without applying
                     // alignment, borders, margins, paddings or background to the band.
@@ -561,7 +561,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             case XmlNodeType.EndElement:
                                 if (num == 1)
                                 {
-                                    flag = false;
+                                    inside = false;
                                 }
                                 break;
                         }
@@ -629,9 +629,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             // closing Divider tag, and symbol 17 nests a band inside the divider.
             if (!this._reader.IsEmptyElement)
             {
-                bool flag = true;
+                bool inside = true;
 
-                while (flag)
+                while (inside)
                 {
                     if (!this.Next())
                     {
@@ -737,7 +737,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             case XmlNodeType.EndElement:
                                 if (num == 1)
                                 {
-                                    flag = false;
+                                    inside = false;
                                 }
                                 break;
                         }
@@ -791,9 +791,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             this.LoadBackground("Background", "Background", properties);
             if (!this._reader.IsEmptyElement)
             {
-                bool flag = true;
+                bool inside = true;
 
-                while (flag)
+                while (inside)
                 {
                     if (!this.Next())
                     {
@@ -899,7 +899,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             case XmlNodeType.EndElement:
                                 if (num == 1)
                                 {
-                                    flag = false;
+                                    inside = false;
                                 }
                                 break;
                         }
@@ -953,9 +953,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             this.LoadBackground("Background", "Background", properties);
             if (!this._reader.IsEmptyElement)
             {
-                bool flag = true;
+                bool inside = true;
 
-                while (flag)
+                while (inside)
                 {
                     if (!this.Next())
                     {
@@ -1063,7 +1063,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             case XmlNodeType.EndElement:
                                 if (num == 1)
                                 {
-                                    flag = false;
+                                    inside = false;
                                 }
                                 break;
                         }

@@ -457,8 +457,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             // content.
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     // If the input ends before the grid's closing tag, the method returns here.
                     // None of the collected borders, margins, paddings or background are then
@@ -516,7 +516,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             // Only the grid's own end tag, symbol 1, stops the loop. Nested grids
                             // in cells consume their own end tags inside LoadGrid.
                             if (_gridSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -568,8 +568,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             // being read as cell content.
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     // Input that ends inside the cell returns early, so alignment, borders,
                     // paddings and background are not applied.
@@ -788,7 +788,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             // The cell ends only on its own end tag, symbol 1. End tags of nested
                             // content are consumed by their loaders.
                             if (_gridCellSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
 
                         default:
@@ -833,8 +833,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             // A self-closing pattern cell skips the loop, since no end tag will follow.
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     if (!Next())
                         return;
@@ -862,7 +862,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             }
                         case XmlNodeType.EndElement:
                             if (_gridCellPatternSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -901,8 +901,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             // A self-closing column has no end tag to wait for.
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     if (!Next())
                         return;
@@ -917,7 +917,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             continue;
                         case XmlNodeType.EndElement:
                             if (_gridColumnSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -942,8 +942,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             LoadHorizontalMargins("Margins", "Margins", propertyCollection);
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     // Input ending before the column's end tag leaves the pattern's margins
                     // unchanged.
@@ -959,7 +959,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             continue;
                         case XmlNodeType.EndElement:
                             if (_gridColumnPatternSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -991,8 +991,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             LoadVerticalMargins("Margins", "Margins", propertyCollection);
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     if (!Next())
                         return;
@@ -1015,7 +1015,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             }
                         case XmlNodeType.EndElement:
                             if (_gridDividerSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -1042,8 +1042,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             LoadVerticalMargins("Margins", "Margins", propertyCollection);
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     if (!Next())
                         return;
@@ -1067,7 +1067,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             }
                         case XmlNodeType.EndElement:
                             if (_gridDividerPatternSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -1097,8 +1097,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             LoadVerticalMargins("Margins", "Margins", propertyCollection);
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     if (!Next())
                         return;
@@ -1121,7 +1121,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             }
                         case XmlNodeType.EndElement:
                             if (_gridFooterSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -1146,8 +1146,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             LoadVerticalMargins("Margins", "Margins", propertyCollection);
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     if (!Next())
                         return;
@@ -1171,7 +1171,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             }
                         case XmlNodeType.EndElement:
                             if (_gridFooterPatternSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -1201,8 +1201,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             LoadVerticalMargins("Margins", "Margins", propertyCollection);
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     if (!Next())
                         return;
@@ -1225,7 +1225,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             }
                         case XmlNodeType.EndElement:
                             if (_gridHeaderSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -1249,8 +1249,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             LoadVerticalMargins("Margins", "Margins", propertyCollection);
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     if (!Next())
                         return;
@@ -1274,7 +1274,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             }
                         case XmlNodeType.EndElement:
                             if (_gridHeaderPatternSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -1310,8 +1310,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             LoadBackground("Background", "Background", propertyCollection);
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     // If the input ends before the closing tag, the method returns and the pattern
                     // is never registered.
@@ -1359,7 +1359,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             }
                         case XmlNodeType.EndElement:
                             if (_gridPatternSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -1403,8 +1403,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             LoadVerticalMargins("Margins", "Margins", propertyCollection);
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     if (!Next())
                         return;
@@ -1428,7 +1428,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             }
                         case XmlNodeType.EndElement:
                             if (_gridRowSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;
@@ -1453,8 +1453,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             LoadVerticalMargins("Margins", "Margins", propertyCollection);
             if (!_reader.IsEmptyElement)
             {
-                var flag = true;
-                while (flag)
+                var inside = true;
+                while (inside)
                 {
                     // Input that ends early leaves the row style's margins unchanged.
                     if (!Next())
@@ -1477,7 +1477,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                             }
                         case XmlNodeType.EndElement:
                             if (_gridRowPatternSymbols[_reader.Name] == 1)
-                                flag = false;
+                                inside = false;
                             continue;
                         default:
                             continue;

@@ -47,8 +47,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			LoadBackground("Background", "Background", properties);
 
 			if (!_reader.IsEmptyElement) {
-				bool t = true;
-				while (t) {
+				bool inside = true;
+				while (inside) {
 					// If the input runs out before the closing tag, the method returns here and
 					// the properties collected above are never applied to the cell.
 					if (!Next()) return;
@@ -68,7 +68,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 							}
 							case XmlNodeType.EndElement: {
-								if (s == 1) t = false;
+								if (s == 1) inside = false;
 								break;
 							}
 						}
@@ -103,8 +103,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			row.KeepWithNext = GetAttribute("KeepWithNext", row.KeepWithNext);
 
 			if (!_reader.IsEmptyElement) {
-				bool t = true;
-				while (t) {
+				bool inside = true;
+				while (inside) {
 					if (!Next()) return;
 					if (_quickTableRowSymbols.ContainsKey(_reader.Name)) {
 						short s = _quickTableRowSymbols[_reader.Name];
@@ -130,7 +130,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 							}
 							case XmlNodeType.EndElement: {
-								if (s == 1) t = false;
+								if (s == 1) inside = false;
 								break;
 							}
 						}
@@ -169,8 +169,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (!_reader.IsEmptyElement) 
 			{
-				bool t = true;
-				while (t) 
+				bool inside = true;
+				while (inside) 
 				{
 					if (!Next()) return;
 					if (_quickTableTextCellSymbols.ContainsKey(_reader.Name)) 
@@ -194,7 +194,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 							}
 							case XmlNodeType.EndElement: 
 							{
-								if (s == 1) t = false;
+								if (s == 1) inside = false;
 								break;
 							}
 						}
@@ -242,8 +242,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (!_reader.IsEmptyElement) 
 			{
-				bool t = true;
-				while (t) 
+				bool inside = true;
+				while (inside) 
 				{
 					if (!Next()) return;
 					if (_quickTextSymbols.ContainsKey(_reader.Name)) 
@@ -264,7 +264,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 							}
 							case XmlNodeType.EndElement: 
 							{
-								if (s == 1) t = false;
+								if (s == 1) inside = false;
 								break;
 							}
 						}
@@ -316,8 +316,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			LoadBrush("Brush", "Brush", properties);
 
 			if (!_reader.IsEmptyElement) {
-				bool t = true;
-				while (t) {
+				bool inside = true;
+				while (inside) {
 					if (!Next()) return;
 					if (_rectangleSymbols.ContainsKey(_reader.Name)) {
 						short s = _rectangleSymbols[_reader.Name];
@@ -330,7 +330,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 							}
 							case XmlNodeType.EndElement: {
-								if (s == 1) t = false;
+								if (s == 1) inside = false;
 								break;
 							}
 						}
@@ -477,8 +477,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			LoadBackground("Background", "Background", properties);
 
 			if (!_reader.IsEmptyElement) {
-				bool t = true;
-				while (t) {
+				bool inside = true;
+				while (inside) {
 					if (!Next()) return;
 					if (_rotatorSymbols.ContainsKey(_reader.Name)) {
 						short s = _rotatorSymbols[_reader.Name];
@@ -536,7 +536,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 							}
 							case XmlNodeType.EndElement: {
-								if (s == 1) t = false;
+								if (s == 1) inside = false;
 								break;
 							}
 						}
@@ -570,8 +570,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			LoadVerticalMargins("Margins", "Margins", properties);
 
 			if (!_reader.IsEmptyElement) {
-				bool t = true;
-				while (t) {
+				bool inside = true;
+				while (inside) {
 					if (!Next()) return;
 					if (_ruleSymbols.ContainsKey(_reader.Name)) {
 						short s = _ruleSymbols[_reader.Name];
@@ -583,7 +583,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 							}
 							case XmlNodeType.EndElement: {
-								if (s == 1) t = false;
+								if (s == 1) inside = false;
 								break;
 							}
 						}
@@ -625,8 +625,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			LoadBackground("PageBackground", "PageBackground", properties);
 
             if (!_reader.IsEmptyElement) {
-				bool t = true;
-				while (t) {
+				bool inside = true;
+				while (inside) {
 					if (!Next()) return;
 					if (_sectionSymbols.ContainsKey(_reader.Name)) {
 						short s = _sectionSymbols[_reader.Name];
@@ -704,7 +704,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 							}
 							case XmlNodeType.EndElement: {
-								if (s == 1) t = false;
+								if (s == 1) inside = false;
 								break;
 							}
 						}
