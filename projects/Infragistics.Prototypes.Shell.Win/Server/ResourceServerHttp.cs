@@ -44,7 +44,7 @@ namespace Infragistics.Prototypes.Shell.Win.Server {
 						// 7890 is tried only when the first call gets 0, that is, when no port is
 						// stored. Later calls with 0 draw from 7891 to 65534, because the upper
 						// bound of Random.Next is exclusive.
-						openPort = tries == 0 ? 7890 : random.Next(7891, 65535);
+						openPort = tries == 0 ? AppConfig.DefaultPort : random.Next(7891, 65535);
 					}
 
 					tries++;
