@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 
 // Document, IReportExporterEventsNotifier and the engine's other internals are used by its Excel and PDF exporters, the
-// viewer's local processing mode and the report server stand-in.
+// viewer's local processing mode and the report server.
 [assembly: InternalsVisibleTo("Infragistics.Reports.Excel")]
 [assembly: InternalsVisibleTo("Infragistics.Reports.Pdf")]
 [assembly: InternalsVisibleTo("Infragistics.Controls.Reports")]
