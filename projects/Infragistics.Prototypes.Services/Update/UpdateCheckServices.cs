@@ -129,7 +129,7 @@ namespace Infragistics.Prototypes.Services.Update
         }
 
         /// <summary>
-        /// The updater tracks the start of its download (063 AnalyticsTrackingConstants.ADownloadUpdateStart, the same action):
+        /// The updater tracks the start of its download (the updater's AnalyticsTrackingConstants.ADownloadUpdateStart, the same action):
         /// that is where the shell learns of it.
         /// </summary>
         private void TrackUpdater(string category, string action, string label, int? value)

@@ -1,7 +1,7 @@
 namespace Infragistics.Prototypes.Services.Update
 {
     /// <summary>
-    /// The integer statuses that the updater (063 ApplicationUpdater) answers its CheckForUpdate callback with: its own
+    /// The integer statuses that the updater (Infragistics.Prototypes.Updater.ApplicationUpdater) answers its CheckForUpdate callback with: its own
     /// UpdateDownloadStatus (1001 succeeded: an update was downloaded, 1002 connection error, 1003 invalid hash, 1004
     /// canceled: no newer version or the user declined it, 1005 error). 1006 is the maintenance release that the shell's
     /// UpdateServices and HelpAboutPanel read; the top notification's names stand for the same values.
