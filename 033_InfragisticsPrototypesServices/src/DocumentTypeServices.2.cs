@@ -120,8 +120,7 @@ namespace Infragistics.Prototypes.Services
         {
             IDocumentServices docServices = this.GetDocumentServices(documentType);
             // Both creation arguments are passed as null.
-            IDocument result = docServices.CreateNewContent(null, null);
-            return result;
+            return docServices.CreateNewContent(null, null);
         }
 
         public IDocumentEditor CreateEditor(OpenItem item, FrameworkElement renderOwner)

@@ -149,9 +149,7 @@ namespace Infragistics.Prototypes.Services
         {
             IDocumentServices documentServices = GetDocumentServices(documentType);
 
-            var content = documentServices.CreateNewContent(null, null);
-
-            return content;
+            return documentServices.CreateNewContent(null, null);
         }
 
         public IDocumentEditor CreateEditor(OpenItem item, FrameworkElement renderOwner)

@@ -690,31 +690,24 @@ namespace Infragistics.Prototypes.Services.Impl
 
         internal ProjectToBackup ResolveProjectFromDocument(DocRef docRef)
         {
-            var projectToBackup =
-                Items.FirstOrDefault(
+            return Items.FirstOrDefault(
                     item => item.Documents.Any(
                         document => document.File.Content == docRef || document.File.AutoRecoverPath == docRef.FullName));
-            return projectToBackup;
         }
 
         internal ProjectToBackup ResolveProject(DocRef projectDocRef)
         {
-            var projectToBackup =
-                Items.FirstOrDefault(
+            return Items.FirstOrDefault(
                     item => item.Project.ProjectFile.Content == projectDocRef);
-
-            return projectToBackup;
         }
 
         internal OpenItem ResolveDocument(DocRef docRef)
         {
-            var openItem =
-                Items.Select(
+            return Items.Select(
                     projectToBackup =>
                     projectToBackup.Documents.FirstOrDefault(
                         x => x.File.Content == docRef || x.File.AutoRecoverPath == docRef.FullName))
                                                         .FirstOrDefault(item => item != null);
-            return openItem;
         }
 
         internal void RemoveProject(ProjectToBackup projectToBackup)

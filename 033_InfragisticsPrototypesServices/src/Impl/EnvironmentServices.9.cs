@@ -1931,8 +1931,7 @@ namespace Infragistics.Prototypes.Services.Impl
         public FileExtension GetFileExtension(DocumentType documentType)
         {
             var documentServices = _documentTypeServices.GetDocumentServices(documentType);
-            var fileExtension = documentServices.FileExtension;
-            return fileExtension;
+            return documentServices.FileExtension;
         }
 
         public DateTime GetLocalModificationTime(File file)

@@ -15,9 +15,7 @@ namespace Infragistics.Prototypes.Services.Impl
         {
             // Exact, case-sensitive string compare, so a file whose extension is ".PART" is not
             // returned.
-            var r = project.GetFiles(@file => @file.Extension == ".part");
-
-            return r;
+            return project.GetFiles(@file => @file.Extension == ".part");
         }
     }
 }

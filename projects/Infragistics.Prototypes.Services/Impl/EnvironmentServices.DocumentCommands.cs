@@ -927,8 +927,7 @@ namespace Infragistics.Prototypes.Services.Impl
         public FileExtension GetFileExtension(DocumentType documentType)
         {
             var services = _documentTypeServices.GetDocumentServices(documentType);
-            var fileExtension = services.FileExtension;
-            return fileExtension;
+            return services.FileExtension;
         }
 
         /// <summary>

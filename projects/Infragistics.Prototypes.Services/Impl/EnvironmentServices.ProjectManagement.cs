@@ -83,8 +83,7 @@ namespace Infragistics.Prototypes.Services.Impl
         {
             // Post-increment means a NextProjectNumber of 3 yields "Project3" and leaves 4 for the
             // next call.
-            var result = "Project" + NextProjectNumber++;
-            return result;
+            return "Project" + NextProjectNumber++;
         }
     
         void UpdateProfileRecentlyUsedInfo(Project project, DateTime? lastOpened = null)
@@ -609,8 +608,7 @@ namespace Infragistics.Prototypes.Services.Impl
             }
 
             // This counts files returned by auto-recover, whether or not they opened.
-            var numberOfProjectsRecovered = newProjectsToRecover.Count();
-            return numberOfProjectsRecovered;
+            return newProjectsToRecover.Count();
         }
     
         #endregion

@@ -599,8 +599,7 @@ namespace Infragistics.Prototypes.Services.Impl
         {
             // Drops the leading character of RelativePath. Path.Combine would otherwise treat a
             // rooted second part as the whole result and ignore folder.
-            var fileName = Path.Combine(folder, file.RelativePath.Substring(1));
-            return fileName;
+            return Path.Combine(folder, file.RelativePath.Substring(1));
         }
 
         private void ExportAsImage(DocRef reference, string folder, Scene scene, string animationSegment, bool includeAnnotations, AsyncCallback<byte[]> callback, List<DocRef> otherExportedFiles, FileContainerWrapper zipFile, bool preventExistingFileNameCollision = false)

@@ -396,8 +396,7 @@ namespace Infragistics.Prototypes.Services.Impl
 
         private static int[] GetPixels(WriteableBitmap bitmap)
         {
-            int[] pixels = bitmap.Pixels;
-            return pixels;
+            return bitmap.Pixels;
         }
 
         private static int GetPixelCount(WriteableBitmap bitmap)

@@ -58,8 +58,7 @@ namespace Infragistics.Prototypes.Services.Share
 
             // The caller owns the returned stream and must dispose it.
             var response = await request.GetReponseAsync();
-            var stream = response.GetResponseStream();
-            return stream;
+            return response.GetResponseStream();
         }
         public async Task<ISignInResult> SignIn(string username, string password)
         {

@@ -204,8 +204,7 @@ namespace Infragistics.Prototypes.Services.Share
                         if (userId != null)
                         {
                             var xml = File.ReadAllText(path);
-                            var refactorHistory = DataXmlReader.LoadFromString<ShareHistory>(xml, _ReaderSettings);
-                            return refactorHistory;
+                            return DataXmlReader.LoadFromString<ShareHistory>(xml, _ReaderSettings);
                         }
                     }
                     catch (Exception ex)
@@ -323,8 +322,7 @@ namespace Infragistics.Prototypes.Services.Share
                         var xml = File.ReadAllText(path);
                         // A file that exists but fails to load falls to the outer catch and yields
                         // null.
-                        var shareUserInfo = DataXmlReader.LoadFromString<ShareUserInfo>(xml, _ReaderSettings);
-                        return shareUserInfo;
+                        return DataXmlReader.LoadFromString<ShareUserInfo>(xml, _ReaderSettings);
                     }
                     else
                     {

@@ -190,44 +190,37 @@ namespace Infragistics.Prototypes.Services.Share
         public async Task<IEnumerable<string>> GetUserTags()
         {
             var client = this.CreateShareClient();
-            var result = await client.GetUserTags();
-
-            return result;
+            return await client.GetUserTags();
         }
 
         public async Task<IUserInfo> GetUserInfo(string username)
         {
             var client = this.CreateShareClient();
-            var result = await client.GetUserInfo(username);
-            return result;
+            return await client.GetUserInfo(username);
         }
 
         public async Task<IEnumerable<string>> GetCommunityTags()
         {
             var client = this.CreateShareClient();
-            var result = await client.GetCommunityTags();
-            return result;
+            return await client.GetCommunityTags();
         }
 
         public async Task<IEnumerable<IRemoteShare>> GetScreenpartLibraryCommunityShares()
         {
             var client = this.CreateShareClient();
-            var result = await client.GetAllScreenpartLibraryCommunityShares();
-            return result;
+            return await client.GetAllScreenpartLibraryCommunityShares();
         }
 
         public async Task<IEnumerable<IRemoteShare>> GetUserShares()
         {
             var client = this.CreateShareClient();
-            var result = await client.GetUserShares();
-            return result;
+            return await client.GetUserShares();
         }
 
         public async Task<IEnumerable<IRemoteShare>> GetUserSharedLibrariesAndFavorites()
         {
             var client = this.CreateShareClient();
-            var result = await client.GetUserSharedLibrariesAndFavorites();
-            return result;
+            return await client.GetUserSharedLibrariesAndFavorites();
         }
 
         /// <summary>
@@ -421,14 +414,12 @@ namespace Infragistics.Prototypes.Services.Share
         /// </summary>
         private List<SharedAsset> GetShareAssets(Project project, IEnumerable<SharedItem> sharedItems)
         {
-            var assets = this._environmentServices.ImageServices.GetImages(project, sharedItems.Select(s => s.Content))
+            return this._environmentServices.ImageServices.GetImages(project, sharedItems.Select(s => s.Content))
                 .Where(System.IO.File.Exists).Select(image => new SharedAsset
                 {
                     FileName = Path.GetFileName(image),
                     OpenAsset = () => System.IO.File.OpenRead(image)
                 }).ToList();
-
-            return assets;
         }
 
         /// <summary>
