@@ -597,8 +597,7 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
 			var tab = ProjectsTabControl.Items.FirstOrDefault(x => ((x as ExtendedTabItem).DataContext as ProjectTabViewModel).Project == activeProject) as ExtendedTabItem;
 			if (tab != null)
 			{
-				var tabsControl = tab.Content as ExtendedTabControl;
-				return tabsControl;
+				return tab.Content as ExtendedTabControl;
 			}
 
 			return null;

@@ -402,8 +402,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
         public static IEnumerable<ProjectFileViewModel> GetFileViewModels(bool shareAll, ProjectHomepageViewModel homepageViewModel)
         {
-            var fileViewModels = shareAll ? homepageViewModel.AllDocuments : homepageViewModel.SelectedViews;
-            return fileViewModels;
+            return shareAll ? homepageViewModel.AllDocuments : homepageViewModel.SelectedViews;
         }
 
         /// <summary>

@@ -114,12 +114,10 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
     {
       get
       {
-        var result = (this.ScreensFacetViewModel.IsSelected
+        return (this.ScreensFacetViewModel.IsSelected
           || (!this.ScreensFacetViewModel.IsSelected
             && !this.StoryboardsFacetViewModel.IsSelected
             && !this.ScreenPartsFacetViewModel.IsSelected));
-
-        return result;
       }
     }
 

@@ -229,8 +229,7 @@ namespace Infragistics.Prototypes.Shell.Services
                     // The stream is rewound after flushing so the reader sees everything the
                     // writer produced.
                     contentStream.Position = 0;
-                    var result = new StreamReader(contentStream).ReadToEnd();
-                    return result;
+                    return new StreamReader(contentStream).ReadToEnd();
                 }
             }
 

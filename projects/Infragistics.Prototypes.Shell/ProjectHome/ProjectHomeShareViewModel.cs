@@ -1184,7 +1184,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
         {
             // The third SharedItem argument is true for screens and for explicitly selected files.
             // Screen parts pulled in only by reference get false.
-            IList<SharedItem> sharedItems = this.GetSharedFiles(true, true)
+            return this.GetSharedFiles(true, true)
                 .Select(f => new
                 {
                     File = f,
@@ -1192,7 +1192,6 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                 }).Where(pair => pair.View != null)
                 .Select(t => new SharedItem(t.File, t.View, t.File.IsScreen || _graph.SelectedScreens.Contains(t.File)))
                 .ToList();
-            return sharedItems;
         }
 
         /// <summary>

@@ -164,8 +164,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
             {
                 // Selecting no facet counts as showing screens, so this is true when Screens is
                 // selected or when all three facets are deselected.
-                bool value = this.ScreensFacetViewModel.IsSelected || (!this.ScreensFacetViewModel.IsSelected && !this.StoryboardsFacetViewModel.IsSelected && !this.ScreenPartsFacetViewModel.IsSelected);
-                return value;
+                return this.ScreensFacetViewModel.IsSelected || (!this.ScreensFacetViewModel.IsSelected && !this.StoryboardsFacetViewModel.IsSelected && !this.ScreenPartsFacetViewModel.IsSelected);
             }
         }
 
