@@ -13,9 +13,7 @@ namespace Infragistics.Prototypes.Updater.Extensions
             {
                 SHA1Managed sha1 = new SHA1Managed();
                 byte[] hash = sha1.ComputeHash(fs);
-                string strHashData = BitConverter.ToString(hash).Replace("-", String.Empty);
-
-                return strHashData;
+                return BitConverter.ToString(hash).Replace("-", String.Empty);
             }
         }
 
@@ -23,9 +21,7 @@ namespace Infragistics.Prototypes.Updater.Extensions
         {
             var sha1 = new SHA1Managed();
             var hash = sha1.ComputeHash(stream);
-            var strHashData = BitConverter.ToString(hash).Replace("-", String.Empty);
-
-            return strHashData;
+            return BitConverter.ToString(hash).Replace("-", String.Empty);
         }
 
         public static readonly string Separator = EnvironmentHelper.IsMac ? "/" : "\\";
