@@ -779,7 +779,7 @@ public class ProjectHomeExportViewModel : ViewModelBase
 					.Select(t => t.Content);
 
                 var fileNames = GetFileNames(
-					((object)_project.ProjectFile.ParentFolder).ToString(),
+					_project.ProjectFile.ParentFolder.ToString(),
                     selectedItems,
 					WillCreateSingleExportFile ? _fileName + FileExtension : string.Empty,
 					dataObjects,

@@ -393,7 +393,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 			_currentSortBy = sortType;
 
 			foreach (ProjectFileViewModel projectFile in _allProjectFiles)
-				projectFile.ShowModificationDateOnHeader = (bool)(sortType == SortType.ByRecentlyChanged);
+				projectFile.ShowModificationDateOnHeader = sortType == SortType.ByRecentlyChanged;
 
 			List<ProjectFileViewModel> projectFiles = new List<ProjectFileViewModel>();
 			foreach (ProjectFileViewModel projectFile in SearchedProjectFiles)

@@ -17,7 +17,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
         public object SelectedItem
         {
-            get { return (object)GetValue(SelectedItemProperty); }
+            get { return GetValue(SelectedItemProperty); }
             set { SetValue(SelectedItemProperty, value); }
         }
 
