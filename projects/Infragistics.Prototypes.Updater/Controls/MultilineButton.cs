@@ -88,7 +88,7 @@ namespace Infragistics.Prototypes.Updater.Controls
         /// <value>The title.</value>
         public object Title
         {
-            get { return (object)this.GetValue(TitleProperty); }
+            get { return this.GetValue(TitleProperty); }
             set { this.SetValue(TitleProperty, value); }
         }
 
