@@ -28,7 +28,9 @@ namespace Infragistics.Prototypes.Services
         {
             // Wraps the callback-based RenderBitmap in a task; this call is not serialized through
             // the render queue.
-            return await AsyncCallbackExtensions.Adapt<WriteableBitmap>(callback => documentServices.RenderBitmap(document, options, targetBitmap, callback)).Task;
+            var result = await AsyncCallbackExtensions.Adapt<WriteableBitmap>(callback => documentServices.RenderBitmap(document, options, targetBitmap, callback)).Task;
+
+            return result;
         }
         public static Task<Size> GetRenderedElementSizeAsync(this IDocumentServices documentServices, IDocument document, ThumbnailRenderOptions options)
         {

@@ -120,7 +120,8 @@ namespace Infragistics.Prototypes.Services
         {
             IDocumentServices docServices = this.GetDocumentServices(documentType);
             // Both creation arguments are passed as null.
-            return docServices.CreateNewContent(null, null);
+            IDocument result = docServices.CreateNewContent(null, null);
+            return result;
         }
 
         public IDocumentEditor CreateEditor(OpenItem item, FrameworkElement renderOwner)

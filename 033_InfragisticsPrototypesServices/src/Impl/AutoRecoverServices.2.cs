@@ -690,24 +690,31 @@ namespace Infragistics.Prototypes.Services.Impl
 
         internal ProjectToBackup ResolveProjectFromDocument(DocRef docRef)
         {
-            return Items.FirstOrDefault(
+            var projectToBackup =
+                Items.FirstOrDefault(
                     item => item.Documents.Any(
                         document => document.File.Content == docRef || document.File.AutoRecoverPath == docRef.FullName));
+            return projectToBackup;
         }
 
         internal ProjectToBackup ResolveProject(DocRef projectDocRef)
         {
-            return Items.FirstOrDefault(
+            var projectToBackup =
+                Items.FirstOrDefault(
                     item => item.Project.ProjectFile.Content == projectDocRef);
+
+            return projectToBackup;
         }
 
         internal OpenItem ResolveDocument(DocRef docRef)
         {
-            return Items.Select(
+            var openItem =
+                Items.Select(
                     projectToBackup =>
                     projectToBackup.Documents.FirstOrDefault(
                         x => x.File.Content == docRef || x.File.AutoRecoverPath == docRef.FullName))
                                                         .FirstOrDefault(item => item != null);
+            return openItem;
         }
 
         internal void RemoveProject(ProjectToBackup projectToBackup)

@@ -271,12 +271,14 @@ namespace Infragistics.Prototypes.Services.Impl
 			// "/x/b/c".
 			var intPath = destinationFolder.Path + lastPartOfSource + source.Path.Substring(sourceFolder.Path.Length);
 
-			return new File
+			var target = new File
 			{
 				Name = source.Name,
 				Parent = intPath.RelativeTo(ActiveProject.RootFolder),
 				FileType = source.FileType
 			};
+
+			return target;
 		}
 
 		public Task<MoveFolderResult> MoveFolder(Folder sourceFolder, IFolder destinationFolder)

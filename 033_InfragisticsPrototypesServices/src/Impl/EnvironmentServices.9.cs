@@ -1931,7 +1931,8 @@ namespace Infragistics.Prototypes.Services.Impl
         public FileExtension GetFileExtension(DocumentType documentType)
         {
             var documentServices = _documentTypeServices.GetDocumentServices(documentType);
-            return documentServices.FileExtension;
+            var fileExtension = documentServices.FileExtension;
+            return fileExtension;
         }
 
         public DateTime GetLocalModificationTime(File file)

@@ -597,7 +597,8 @@ namespace Infragistics.Prototypes.Shell.ApplicationTabs
 			var tab = ProjectsTabControl.Items.FirstOrDefault(x => ((x as ExtendedTabItem).DataContext as ProjectTabViewModel).Project == activeProject) as ExtendedTabItem;
 			if (tab != null)
 			{
-				return tab.Content as ExtendedTabControl;
+				var tabsControl = tab.Content as ExtendedTabControl;
+				return tabsControl;
 			}
 
 			return null;

@@ -402,7 +402,8 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
 
         public static IEnumerable<ProjectFileViewModel> GetFileViewModels(bool shareAll, ProjectHomepageViewModel homepageViewModel)
         {
-            return shareAll ? homepageViewModel.AllDocuments : homepageViewModel.SelectedViews;
+            var fileViewModels = shareAll ? homepageViewModel.AllDocuments : homepageViewModel.SelectedViews;
+            return fileViewModels;
         }
 
         /// <summary>

@@ -114,10 +114,12 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
     {
       get
       {
-        return (this.ScreensFacetViewModel.IsSelected
+        var result = (this.ScreensFacetViewModel.IsSelected
           || (!this.ScreensFacetViewModel.IsSelected
             && !this.StoryboardsFacetViewModel.IsSelected
             && !this.ScreenPartsFacetViewModel.IsSelected));
+
+        return result;
       }
     }
 

@@ -229,7 +229,8 @@ namespace Infragistics.Prototypes.Shell.Services
                     // The stream is rewound after flushing so the reader sees everything the
                     // writer produced.
                     contentStream.Position = 0;
-                    return new StreamReader(contentStream).ReadToEnd();
+                    var result = new StreamReader(contentStream).ReadToEnd();
+                    return result;
                 }
             }
 
