@@ -427,8 +427,8 @@ namespace Infragistics.Prototypes.Services.Export
             foreach (PdfExportTableOfContentsEntry m in tocEntryList)
             {
                 this.AddStateHeader(section, m);
-                ISectionPage page2 = section.AddPage();
-                this.AddStateScreenshot(m, section, page2);
+                ISectionPage page = section.AddPage();
+                this.AddStateScreenshot(m, section, page);
                 exportProgressReport.ReportLoadScreenshot(index, tocEntryList.Count);
                 index++;
             }
@@ -459,9 +459,9 @@ namespace Infragistics.Prototypes.Services.Export
             // after centering, so the image sits slightly below true center.
             float horizontalMargin = 10 + Converter.PixelsToPoints((float) ((usablePageSize.Width - screenshotSize.Height) / 2));
 
-            IImage image2 = page.AddImage(image, verticalMargin, horizontalMargin, 0);
-            image2.Height = new FixedHeight(Converter.PixelsToPoints((float) screenshotSize.Height));
-            image2.Width = new FixedWidth(Converter.PixelsToPoints((float) screenshotSize.Width));
+            IImage pageImage = page.AddImage(image, verticalMargin, horizontalMargin, 0);
+            pageImage.Height = new FixedHeight(Converter.PixelsToPoints((float) screenshotSize.Height));
+            pageImage.Width = new FixedWidth(Converter.PixelsToPoints((float) screenshotSize.Width));
         }
 
         // The report library takes a GDI+ image: the rendered screenshot goes through PNG.

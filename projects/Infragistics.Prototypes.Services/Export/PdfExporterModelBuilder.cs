@@ -324,15 +324,15 @@ namespace Infragistics.Prototypes.Services.Export
         void AddChildrenScenesForTableOfContents(PdfExportTableOfContentsSceneEntry parent, DocRef docRef, ICollection<PdfExportTableOfContentsEntry> listOfEntries, SceneGraph sceneGraph, SceneTreeItem treeItem, ICollection<string> selectedScenes, bool forceIncludeRootScene, IViewContext viewContext)
         {
             Scene scene = treeItem.Item;
-            SceneInstance inst1 = sceneGraph.GetSceneInstance(scene, true);
+            SceneInstance sceneInstance = sceneGraph.GetSceneInstance(scene, true);
             PdfExportTableOfContentsSceneEntry rootSceneEntry;
             foreach (SceneTreeItem childTreeItem in treeItem.Children)
             {
-                rootSceneEntry = CreateEntry(parent, docRef, listOfEntries, scene, treeItem.Transition, inst1, treeItem.Children.Count > 1 && !scene.IsRootScene, ShouldIncludeScene(scene, selectedScenes, forceIncludeRootScene));
+                rootSceneEntry = CreateEntry(parent, docRef, listOfEntries, scene, treeItem.Transition, sceneInstance, treeItem.Children.Count > 1 && !scene.IsRootScene, ShouldIncludeScene(scene, selectedScenes, forceIncludeRootScene));
                 listOfEntries.Add(rootSceneEntry);
                 // Branches, root instances and disconnected transitions nest the child under the
                 // new entry; a single-child chain stays flat in the same list.
-                if (1 < treeItem.Children.Count || inst1.Parent == null || treeItem.Transition != null && treeItem.Transition.IsDisconnected)
+                if (1 < treeItem.Children.Count || sceneInstance.Parent == null || treeItem.Transition != null && treeItem.Transition.IsDisconnected)
                 {
                     AddScenesForTableOfContents(rootSceneEntry, docRef, rootSceneEntry.NestedEntries, childTreeItem, selectedScenes, forceIncludeRootScene, viewContext);
                 }
