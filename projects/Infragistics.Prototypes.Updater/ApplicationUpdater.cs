@@ -104,7 +104,7 @@ namespace Infragistics.Prototypes.Updater
             if (_downloadedUpdateFiles != null && _downloadedUpdateFiles.Count > 0)
             {
                 ApplyUpdate();
-                callback(1001);
+                callback((int)UpdateDownloadStatus.Succeeded);
                 return;
             }
 
@@ -121,7 +121,7 @@ namespace Infragistics.Prototypes.Updater
                     {
                         _updateDialogsManager.ShowConnectionErrorDialog();
                     }
-                    callback(1002);
+                    callback((int)UpdateDownloadStatus.ConnectionError);
                     return;
                 }
 
@@ -131,7 +131,7 @@ namespace Infragistics.Prototypes.Updater
                     {
                         _updateDialogsManager.ShowNoUpdateAvailableDialog();
                     }
-                    callback(1004);
+                    callback((int)UpdateDownloadStatus.Canceled);
                     return;
                 }
 
@@ -142,7 +142,7 @@ namespace Infragistics.Prototypes.Updater
                         DownloadUpdate(callback);
                         return;
                     }
-                    callback(1004);
+                    callback((int)UpdateDownloadStatus.Canceled);
                 });
             });
         }
