@@ -765,8 +765,7 @@ namespace Infragistics
             value = tempTextPresentation;
 
             // Validity comes from the manager's IsValid, not from whether any mask holds a value.
-            bool result = this.IsValid;
-            return result;
+            return this.IsValid;
         }
         #endregion ValuePresentation
 

@@ -144,8 +144,7 @@ namespace Infragistics
                     case 's':
                         continue;
                     default:
-                        result = c.ToString();
-                        return result;
+                        return c.ToString();
                 }
             }
 
@@ -175,8 +174,7 @@ namespace Infragistics
                     case 'y':
                         continue;
                     default:
-                        result = c.ToString();
-                        return result;
+                        return c.ToString();
                 }
             }
 

@@ -1546,8 +1546,7 @@ namespace Infragistics.Prototypes.Controls
                 x += -content.Width;
             }
 
-            Point pt = new Point(x, y);
-            return pt;
+            return new Point(x, y);
         }
 
         /// <summary>

@@ -159,8 +159,7 @@ namespace Infragistics.Prototypes.Controls
         {
             // Every container, nested ones included, is created here, so each one gets the Tree
             // reference and the tree's ItemContainerStyle.
-            var item = new ExtendedTreeViewItem() { Tree = this, Style = this.ItemContainerStyle };
-            return item;
+            return new ExtendedTreeViewItem() { Tree = this, Style = this.ItemContainerStyle };
         }
 
         /// <summary>

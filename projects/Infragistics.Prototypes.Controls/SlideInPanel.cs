@@ -107,8 +107,7 @@ namespace Infragistics.Prototypes.Controls
                     MeasureContent(content, infinity);
 
                 Size contentSize = GetContentDesiredSize();
-                Size measureSize = GetFitToContentsSize(contentSize, availableSize);
-                return measureSize;
+                return GetFitToContentsSize(contentSize, availableSize);
             }
             else
             {

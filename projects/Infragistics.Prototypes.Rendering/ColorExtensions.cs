@@ -13,8 +13,7 @@ namespace Infragistics.Prototypes.Rendering
             // Multiplying by A + 1 and shifting right by 8 stands in for dividing by 255; e.g. A =
             // 128, R = 255 gives 255 * 129 >> 8 = 128.
             int x = color.A + 1;
-            int premulit32int = (color.A << 24) | (((byte)((color.R * x) >> 8)) << 16) | (((byte)((color.G * x) >> 8)) << 8) | ((byte)((color.B * x) >> 8));
-            return premulit32int;
+            return (color.A << 24) | (((byte)((color.R * x) >> 8)) << 16) | (((byte)((color.G * x) >> 8)) << 8) | ((byte)((color.B * x) >> 8));
         }
 
         /// <summary>

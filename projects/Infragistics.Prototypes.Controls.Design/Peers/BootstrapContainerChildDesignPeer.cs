@@ -176,8 +176,7 @@ namespace Infragistics.Prototypes.Controls.Design.Peers
             // New width is the original span's width plus the pixel change, e.g. 300 wide
             // originally and 360 now gives a span estimated for 360 pixels.
             var newOuterWidth = this.Visual.CalculateWidth(_originalActualColspan, this._considerContainerPadding, this._considerContainerGutter) + (newBounds.Width - this._originalVisualWidth);
-            var colspan = Visual.EstimateColumnSpan(newOuterWidth, this._considerContainerPadding, this._considerContainerGutter);            
-            return colspan;
+            return Visual.EstimateColumnSpan(newOuterWidth, this._considerContainerPadding, this._considerContainerGutter);
         }
 
         private void SetProperties(int colspan, int? offset = null)

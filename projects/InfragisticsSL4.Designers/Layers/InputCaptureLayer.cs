@@ -130,8 +130,7 @@ namespace Infragistics.Designers.Layers
         /// <returns>The transform</returns>
         public GeneralTransform GetTransformTo(UIElement element)
         {
-            var transform = TransformToVisual(element);
-            return transform;
+            return TransformToVisual(element);
         }
 
         /// <summary>
@@ -147,8 +146,7 @@ namespace Infragistics.Designers.Layers
                 return null;
             }
 
-            var transform = element.TransformToVisual(this);
-            return transform;
+            return element.TransformToVisual(this);
         }
 
         /// <summary>

@@ -90,8 +90,7 @@ namespace Infragistics.Prototypes.Extensions.Events
                 {
                     try
                     {
-                        var head = _action(target, payload);
-                        return head;
+                        return _action(target, payload);
                     }
                     catch (MethodAccessException m)
                     {
