@@ -342,7 +342,7 @@ namespace Infragistics.Prototypes.Controls
         {
             get
             {
-                return (object)GetValue(TitleProperty);
+                return GetValue(TitleProperty);
             }
             set
             {

@@ -18,13 +18,13 @@ namespace Infragistics.Prototypes.Controls
         /// Identifies the Source dependency property.
         /// </summary>
         /// <returns>The identifier for the <see cref="P:Infragistics.Prototypes.Controls.DoubleBufferedImage.Source"/> dependency property.</returns>
-        public static readonly DependencyProperty SourceProperty = DependencyProperty.Register("Source", typeof(ImageSource), typeof(DoubleBufferedImage), new PropertyMetadata((object)null, new PropertyChangedCallback(OnSourceChanged)));
+        public static readonly DependencyProperty SourceProperty = DependencyProperty.Register("Source", typeof(ImageSource), typeof(DoubleBufferedImage), new PropertyMetadata(null, new PropertyChangedCallback(OnSourceChanged)));
 
         /// <summary>
         /// Identifies the Stretch dependency property.
         /// </summary>
         /// <returns>The identifier for the <see cref="P:Infragistics.Prototypes.Controls.DoubleBufferedImage.Stretch"/> dependency property.</returns>
-        public static readonly DependencyProperty StretchProperty = DependencyProperty.Register("Stretch", typeof(Stretch), typeof(DoubleBufferedImage), new PropertyMetadata((object)Stretch.Uniform, new PropertyChangedCallback(OnStretchChanged)));
+        public static readonly DependencyProperty StretchProperty = DependencyProperty.Register("Stretch", typeof(Stretch), typeof(DoubleBufferedImage), new PropertyMetadata(Stretch.Uniform, new PropertyChangedCallback(OnStretchChanged)));
         private static readonly ILog _Log = LogFactory.GetLogger(typeof(DoubleBufferedImage));
         /// <summary>
         /// Buffer1 and Buffer2 take turns: _activeImage is the one shown, and _bufferImage receives
@@ -52,7 +52,7 @@ namespace Infragistics.Prototypes.Controls
             }
             set
             {
-                this.SetValue(SourceProperty, (object)value);
+                this.SetValue(SourceProperty, value);
             }
         }
 
@@ -72,7 +72,7 @@ namespace Infragistics.Prototypes.Controls
             }
             set
             {
-                this.SetValue(StretchProperty, (object)value);
+                this.SetValue(StretchProperty, value);
             }
         }
         #endregion
@@ -82,7 +82,7 @@ namespace Infragistics.Prototypes.Controls
         /// </summary>
         public DoubleBufferedImage()
         {
-            this.DefaultStyleKey = (object)typeof(DoubleBufferedImage);
+            this.DefaultStyleKey = typeof(DoubleBufferedImage);
             this.Unloaded += new RoutedEventHandler(OnUnloaded);
             this.Loaded += new RoutedEventHandler(OnLoaded);
         }

@@ -53,7 +53,7 @@ namespace Infragistics.Prototypes.Controls
         {
             // No change callback is registered, so setting ActiveItem triggers nothing in this
             // class. Any reaction has to come from the template or from bindings.
-            get { return (object)GetValue(ActiveItemProperty); }
+            get { return GetValue(ActiveItemProperty); }
             set { SetValue(ActiveItemProperty, value); }
         }
 
