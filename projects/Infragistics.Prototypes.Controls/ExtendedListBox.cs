@@ -345,9 +345,9 @@ namespace Infragistics.Prototypes.Controls
                             if (frameworkElement.Name == "VerticalScrollBar")
                                 return scrollBar;
                     }
-                    var element2 = FindBar(uiElement);
-                    if (element2 != null)
-                        return element2;
+                    var nestedBar = FindBar(uiElement);
+                    if (nestedBar != null)
+                        return nestedBar;
                 }
             }
             return null;

@@ -36,18 +36,18 @@ namespace Infragistics.Prototypes
                 return string.Empty;
             }
 
-            int str = start + count;
+            int end = start + count;
             // Each byte becomes two characters, so 3 bytes give 6 characters.
             char[] chArray = new char[count * 2];
-            int num = start;
-            int num1 = 0;
-            while (num < str)
+            int byteIndex = start;
+            int charIndex = 0;
+            while (byteIndex < end)
             {
                 // High nibble first, in uppercase: 0x3C becomes "3C".
-                chArray[num1] = ByteArrayExtensions._HexChars[bytes[num] >> 4];
-                chArray[num1 + 1] = ByteArrayExtensions._HexChars[bytes[num] & 15];
-                num++;
-                num1 = num1 + 2;
+                chArray[charIndex] = ByteArrayExtensions._HexChars[bytes[byteIndex] >> 4];
+                chArray[charIndex + 1] = ByteArrayExtensions._HexChars[bytes[byteIndex] & 15];
+                byteIndex++;
+                charIndex = charIndex + 2;
             }
 
             return new string(chArray);

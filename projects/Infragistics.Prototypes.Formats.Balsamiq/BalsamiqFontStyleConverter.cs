@@ -12,13 +12,13 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
         /// </summary>
         public override void ConvertAndAssign(DataObject targetObject, DataProperty targetProperty, string sourcePropertyName, object sourcePropertyValue)
         {
-            var flag = false;
+            var isSet = false;
             // Non-boolean values and false are ignored, which means a style flag is never cleared
             // here.
-            if (Boolean.TryParse(sourcePropertyValue.ToString(), out flag))
+            if (Boolean.TryParse(sourcePropertyValue.ToString(), out isSet))
             {
                 FontStyle valueNewStyle;
-                if (flag && Enum.TryParse(sourcePropertyName, true, out valueNewStyle))
+                if (isSet && Enum.TryParse(sourcePropertyName, true, out valueNewStyle))
                 {
                     FontStyle oldStyle;
                     // If the current value does not parse as a FontStyle, nothing is assigned.

@@ -16,11 +16,11 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
     {
         public Size Measure(string str, string family, FontStyle style, double size)
         {
-            var size1 = new Size();
+            var textSize = new Size();
             var textBlock = new TextBlock{ FontFamily = new System.Windows.Media.FontFamily(family), FontSize = size, FontStyle = new FontStyleConverter().Convert(style, null), Text = str};
-            size1.Height = textBlock.ActualHeight;
-            size1.Width = textBlock.ActualWidth;
-            return size1;
+            textSize.Height = textBlock.ActualHeight;
+            textSize.Width = textBlock.ActualWidth;
+            return textSize;
         }
     }
 }

@@ -28,9 +28,9 @@ namespace Infragistics.Prototypes.Rendering
         {
             foreach (var item in this._canvases)
             {
-                foreach (var item2 in item.Value)
+                foreach (var animation in item.Value)
                 {
-                    item2.Complete();
+                    animation.Complete();
                 }
                 // Each renderer is refreshed once, after all its animations have been completed.
                 item.Key.Update();
