@@ -247,15 +247,15 @@ namespace Infragistics.Prototypes.Controls.Design.Editors
                 case Key.Up:
                     // Up and Down move by a full row of 9. For example, index 12 goes up to 3,
                     // while indexes 0 to 8 stay put.
-                    if(listBox.SelectedIndex > 8)
-                        listBox.SelectedIndex -= 9;
+                    if(listBox.SelectedIndex > ColumnsCount - 1)
+                        listBox.SelectedIndex -= ColumnsCount;
                     return;
 
                 case Key.Down:
                     // With 20 items, index 10 goes down to 19, but index 11 stays because no item
                     // sits below it.
-                    if(listBox.SelectedIndex < listBox.Items.Count - 9)
-                        listBox.SelectedIndex += 9;
+                    if(listBox.SelectedIndex < listBox.Items.Count - ColumnsCount)
+                        listBox.SelectedIndex += ColumnsCount;
                     return;
 
                 case Key.Enter:

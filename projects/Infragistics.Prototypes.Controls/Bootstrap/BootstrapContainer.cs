@@ -716,11 +716,11 @@ namespace Infragistics.Prototypes.Controls.Bootstrap
             if (!double.IsNaN(Height))
                 return new Size(size.Width, Height);
 
-            if (size.Height < 100 && Children.Count == 0)
-                return new Size(size.Width, 100);
+            if (size.Height < MinHeightNoContent && Children.Count == 0)
+                return new Size(size.Width, MinHeightNoContent);
 
-            if (size.Height < 10)
-                return new Size(size.Width, 10);
+            if (size.Height < MinHeightContent)
+                return new Size(size.Width, MinHeightContent);
 
             return size;
         }
