@@ -8,14 +8,14 @@ namespace Infragistics.Prototypes.Controls
 	/// <summary>
 	/// A Textbox with Support for a Watermark/Hint value.
 	/// </summary>
-	[TemplateVisualState(Name = "Unfocused", GroupName = WatermarkedTextBox.GroupFocus)]
-	[TemplateVisualState(Name = "Normal", GroupName = WatermarkedTextBox.GroupCommon)]
-	[TemplateVisualState(Name = "MouseOver", GroupName = WatermarkedTextBox.GroupCommon)]
-	[TemplateVisualState(Name = "Unwatermarked", GroupName = WatermarkedTextBox.GroupWatermark)]
+	[TemplateVisualState(Name = WatermarkedTextBox.StateUnfocused, GroupName = WatermarkedTextBox.GroupFocus)]
+	[TemplateVisualState(Name = WatermarkedTextBox.StateNormal, GroupName = WatermarkedTextBox.GroupCommon)]
+	[TemplateVisualState(Name = WatermarkedTextBox.StateMouseOver, GroupName = WatermarkedTextBox.GroupCommon)]
+	[TemplateVisualState(Name = WatermarkedTextBox.StateUnwatermarked, GroupName = WatermarkedTextBox.GroupWatermark)]
 	[TemplatePart(Name = WatermarkedTextBox.ElementContentName, Type = typeof(FrameworkElement))]
-	[TemplateVisualState(Name = "Watermarked", GroupName = WatermarkedTextBox.GroupWatermark)]
-	[TemplateVisualState(Name = "Disabled", GroupName = WatermarkedTextBox.GroupCommon)]
-	[TemplateVisualState(Name = "Focused", GroupName = WatermarkedTextBox.GroupFocus)]
+	[TemplateVisualState(Name = WatermarkedTextBox.StateWatermarked, GroupName = WatermarkedTextBox.GroupWatermark)]
+	[TemplateVisualState(Name = WatermarkedTextBox.StateDisabled, GroupName = WatermarkedTextBox.GroupCommon)]
+	[TemplateVisualState(Name = WatermarkedTextBox.StateFocused, GroupName = WatermarkedTextBox.GroupFocus)]
 	public class WatermarkedTextBox : ExtendedTextBox
 	{
 		/// <summary>
