@@ -47,74 +47,72 @@ namespace Infragistics.Prototypes
 
 		public static Dock ToNative(this System.Windows.Controls.Dock dock)
 		{
-			// An enum cast maps by underlying integer value, not by name. Both enums must keep the
-			// same numbers for every member; otherwise this maps silently to a different member.
-			return (Dock)dock; //same string representation
+			return dock;
 		}
 
 		public static System.Windows.Controls.Dock ToModel(this Dock dock)
 		{
-			return (System.Windows.Controls.Dock)dock; //same string representation
+			return dock;
 		}
 
 		public static VerticalAlignment ToNative(this System.Windows.VerticalAlignment verticalAlignment)
 		{
-			return (VerticalAlignment)verticalAlignment; //same string representation
+			return verticalAlignment;
 		}
 
 		public static System.Windows.VerticalAlignment ToModel(this VerticalAlignment verticalAlignment)
 		{
-			return (System.Windows.VerticalAlignment)verticalAlignment; //same string representation
+			return verticalAlignment;
 		}
 
 		public static HorizontalAlignment ToNative(this System.Windows.HorizontalAlignment horizontalAlignment)
 		{
-			return (HorizontalAlignment)horizontalAlignment; //same string representation
+			return horizontalAlignment;
 		}
 
 		public static System.Windows.HorizontalAlignment ToModel(this HorizontalAlignment horizontalAlignment)
 		{
-			return (System.Windows.HorizontalAlignment)horizontalAlignment; //same string representation
+			return horizontalAlignment;
 		}
 
 		public static TextAlignment ToNative(this System.Windows.TextAlignment textAlignment)
 		{
-			return (TextAlignment)textAlignment; //same string representation
+			return textAlignment;
 		}
 
 		public static System.Windows.TextAlignment ToModel(this TextAlignment textAlignment)
 		{
-			return (System.Windows.TextAlignment)textAlignment; //same string representation
+			return textAlignment;
 		}
 
 		public static Orientation ToNative(this System.Windows.Controls.Orientation orientation)
 		{
-			return (Orientation)orientation; //same string representation
+			return orientation;
 		}
 
 		public static System.Windows.Controls.Orientation ToModel(this Orientation orientation)
 		{
-			return (System.Windows.Controls.Orientation)orientation; //same string representation
+			return orientation;
 		}
 
 		public static Key ToNative(this System.Windows.Input.Key key)
 		{
-			return (Key)key; //same string representation
+			return key;
 		}
 
 		public static System.Windows.Input.Key ToModel(this Key key)
 		{
-			return (System.Windows.Input.Key)key; //same string representation
+			return key;
 		}
 
 		public static ModifierKeys ToNative(this System.Windows.Input.ModifierKeys modifierKeys)
 		{
-			return (ModifierKeys)modifierKeys; //same string representation
+			return modifierKeys;
 		}
 
 		public static System.Windows.Input.ModifierKeys ToModel(this ModifierKeys modifierKeys)
 		{
-			return (System.Windows.Input.ModifierKeys)modifierKeys; //same string representation
+			return modifierKeys;
 		}
         /// <summary>
         /// Negative dimensions become Size.Empty, because the Silverlight Size constructor throws
