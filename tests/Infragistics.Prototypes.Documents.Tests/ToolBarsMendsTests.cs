@@ -5,7 +5,7 @@ using Xunit;
 namespace Infragistics.Prototypes.Documents.Tests
 {
     // A screen part group (022 ToolBars/ScreenpartToolboxGroupViewModel) renamed in place.
-    public class ToolBarsMendsTests
+    public class ScreenpartToolboxGroupTests
     {
         private sealed class Toolbox : ScreenpartToolboxViewModel
         {
