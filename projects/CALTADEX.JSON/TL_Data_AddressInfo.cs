@@ -77,7 +77,7 @@ namespace CALTADEX.JSON
 					// Location is read with the GeoPoint serializer and replaces any value set by
 					// the constructor.
 					case "Location":
-						_Obj.Location = (CALTADEX.Data.GeoPoint)(object)TypeResolver.GetSerializer(typeof(CALTADEX.Data.GeoPoint)).Deserialize(Reader, TypeResolver);
+						_Obj.Location = (CALTADEX.Data.GeoPoint)TypeResolver.GetSerializer(typeof(CALTADEX.Data.GeoPoint)).Deserialize(Reader, TypeResolver);
 						break;
 					case "LocSetManually":
 						_Obj.LocSetManually = Reader.GetBool();

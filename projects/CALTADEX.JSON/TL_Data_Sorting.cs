@@ -52,7 +52,7 @@ namespace CALTADEX.JSON
 								// present.
 								if (cs == null)
 									cs = TypeResolver.GetSerializer(typeof(CALTADEX.Data.SortingField));
-								_Obj.Fields.Add((CALTADEX.Data.SortingField)(object)cs.Deserialize(Reader, TypeResolver));
+								_Obj.Fields.Add((CALTADEX.Data.SortingField)cs.Deserialize(Reader, TypeResolver));
 							} while (Reader.FindNextArrayValue());
 						}
 						break;

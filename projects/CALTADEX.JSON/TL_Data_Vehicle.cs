@@ -98,13 +98,13 @@ namespace CALTADEX.JSON
 					case "State":
 						// The name is mapped back through the resolver, so it must match what
 						// GetEnumName wrote.
-						_Obj.State = (CALTADEX.Data.VehicleState)(object)TypeResolver.GetEnumValue(typeof(CALTADEX.Data.VehicleState), Reader.GetString());
+						_Obj.State = (CALTADEX.Data.VehicleState)TypeResolver.GetEnumValue(typeof(CALTADEX.Data.VehicleState), Reader.GetString());
 						break;
 					case "RegistrationId":
 						_Obj.RegistrationId = Reader.GetString();
 						break;
 					case "Mark":
-						_Obj.Mark = (CALTADEX.Data.VehicleMarkRef)(object)TypeResolver.GetSerializer(typeof(CALTADEX.Data.VehicleMarkRef)).Deserialize(Reader, TypeResolver);
+						_Obj.Mark = (CALTADEX.Data.VehicleMarkRef)TypeResolver.GetSerializer(typeof(CALTADEX.Data.VehicleMarkRef)).Deserialize(Reader, TypeResolver);
 						break;
 					case "Tags":
 						// Tags are added to the collection the constructor made; Tags is never
@@ -120,7 +120,7 @@ namespace CALTADEX.JSON
 								// element is known to exist.
 								if (cs == null)
 									cs = TypeResolver.GetSerializer(typeof(CALTADEX.Data.Vehicle.TagLink));
-								_Obj.Tags.Add((CALTADEX.Data.Vehicle.TagLink)(object)cs.Deserialize(Reader, TypeResolver));
+								_Obj.Tags.Add((CALTADEX.Data.Vehicle.TagLink)cs.Deserialize(Reader, TypeResolver));
 							} while (Reader.FindNextArrayValue());
 						}
 						break;
@@ -137,13 +137,13 @@ namespace CALTADEX.JSON
 						_Obj.RunningTime = Reader.GetTimeSpan();
 						break;
 					case "Driver":
-						_Obj.Driver = (CALTADEX.Data.DriverRef)(object)TypeResolver.GetSerializer(typeof(CALTADEX.Data.DriverRef)).Deserialize(Reader, TypeResolver);
+						_Obj.Driver = (CALTADEX.Data.DriverRef)TypeResolver.GetSerializer(typeof(CALTADEX.Data.DriverRef)).Deserialize(Reader, TypeResolver);
 						break;
 					case "TrackColor":
 						_Obj.TrackColor = Reader.GetString();
 						break;
 					case "ParentRef":
-						_Obj.ParentRef = (CALTADEX.Data.EntityRef)(object)TypeResolver.GetSerializer(typeof(CALTADEX.Data.EntityRef)).Deserialize(Reader, TypeResolver);
+						_Obj.ParentRef = (CALTADEX.Data.EntityRef)TypeResolver.GetSerializer(typeof(CALTADEX.Data.EntityRef)).Deserialize(Reader, TypeResolver);
 						break;
 					case "IsFolder":
 						_Obj.IsFolder = Reader.GetBool();

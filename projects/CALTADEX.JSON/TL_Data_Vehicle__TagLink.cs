@@ -44,10 +44,10 @@ namespace CALTADEX.JSON
 				switch (key)
 				{
 					case "Vehicle":
-						_Obj.Vehicle = (CALTADEX.Data.VehicleRef)(object)TypeResolver.GetSerializer(typeof(CALTADEX.Data.VehicleRef)).Deserialize(Reader, TypeResolver);
+						_Obj.Vehicle = (CALTADEX.Data.VehicleRef)TypeResolver.GetSerializer(typeof(CALTADEX.Data.VehicleRef)).Deserialize(Reader, TypeResolver);
 						break;
 					case "Tag":
-						_Obj.Tag = (CALTADEX.Data.TagRef)(object)TypeResolver.GetSerializer(typeof(CALTADEX.Data.TagRef)).Deserialize(Reader, TypeResolver);
+						_Obj.Tag = (CALTADEX.Data.TagRef)TypeResolver.GetSerializer(typeof(CALTADEX.Data.TagRef)).Deserialize(Reader, TypeResolver);
 						break;
 					case "Id":
 						_Obj.Id = Reader.GetGuid();

@@ -228,9 +228,7 @@ namespace CALTADEX.Storage
             Popup.VerticalOffset = offset.Y;
             Popup.HorizontalOffset = offset.X;
             DeliveryOrderContextMenu control = new DeliveryOrderContextMenu();
-            // GuidDataRef is cast through object, so a cast that does not fit fails at runtime
-            // rather than at compile time.
-            control.Order = (DeliveryOrderExRef)(object)order.GuidDataRef;
+            control.Order = (DeliveryOrderExRef)order.GuidDataRef;
             control.State = order.State;
             // While an action runs, the grid shows its waiting state. When the action finishes,
             // the grid reloads from the first page so the order's changed state appears.

@@ -20,7 +20,7 @@ namespace CALTADEX.Storage
              ( "TagEditor", typeof(object), typeof(DeliveryRouteOverlay), new PropertyMetadata(null,
                (Object, Args) => {  DeliveryRouteOverlay self = (DeliveryRouteOverlay)Object;  self.UpdateEditor();  } ) );
         public object TagEditor
-        { get { return (object)GetValue(TagEditorProperty); }  set { SetValue(TagEditorProperty, value); } }
+        { get { return GetValue(TagEditorProperty); }  set { SetValue(TagEditorProperty, value); } }
 
         public DeliveryRouteEditor Editor
         { get { return GetValue(TagEditorProperty) as DeliveryRouteEditor; } set { SetValue(TagEditorProperty, value); } }

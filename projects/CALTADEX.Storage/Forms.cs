@@ -34,7 +34,7 @@ namespace CALTADEX.Storage
             // A folder ref always gets FolderForm and skips the type map.
             if (Ref is HierarchicalEntityRef)
             {
-                if (((EntityRef)(HierarchicalEntityRef)Ref).IsFolder)
+                if (((HierarchicalEntityRef)Ref).IsFolder)
                 {
                    Form = new FolderForm();
                 }
