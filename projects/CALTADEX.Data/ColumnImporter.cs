@@ -73,8 +73,7 @@ namespace CALTADEX.Data
                 // The type is looked up only in the CALTADEX.Data namespace. An unknown name gives
                 // a null type, and CreateInstance throws on it, so null is returned.
                 t_TypeObj = Type.GetType("CALTADEX.Data." + Id);
-                ColumnImporter t_Result = (ColumnImporter)Activator.CreateInstance(t_TypeObj);
-                return t_Result;
+                return (ColumnImporter)Activator.CreateInstance(t_TypeObj);
             }
             catch
             {

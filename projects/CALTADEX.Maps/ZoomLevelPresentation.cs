@@ -162,8 +162,7 @@ namespace CALTADEX.Maps
                 MapCanvas.Children.Add(Tile.Presentation);
                 return Tile;
             } else {
-                TilePresentation Tile = FreeTilePresentations.Dequeue();
-                return Tile;
+                return FreeTilePresentations.Dequeue();
             }
 
         }

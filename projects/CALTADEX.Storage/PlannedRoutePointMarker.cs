@@ -134,8 +134,7 @@ namespace CALTADEX.Storage
 
         public ProjectionOnMap MakeProjectionOnMap(MapProjection MapProjection)
         {
-            var Result = new MarkerProjection(this, MapProjection);
-            return Result;
+            return new MarkerProjection(this, MapProjection);
         }
 
         public void AdjustOptimalZoomFrame(GeoFrame OptimalZoomFrame)

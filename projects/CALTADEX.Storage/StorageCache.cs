@@ -252,8 +252,7 @@ namespace CALTADEX.Storage
                 if (DBObject.Value == null)
                     return null;
 
-                DataObj Result = (DataObj)Serializer.Deserialize(DBObject.Value);
-                return Result;
+                return (DataObj)Serializer.Deserialize(DBObject.Value);
             }
             catch (IsolatedStorageException)
             {

@@ -71,8 +71,7 @@ namespace Client
                 ИмяБазы = "tsrv";
             }
 
-            string result = "http://" + ИмяСервера + ":" + Порт + "/" + ИмяБазы + "/" + ServiceName;
-            return result;
+            return "http://" + ИмяСервера + ":" + Порт + "/" + ИмяБазы + "/" + ServiceName;
         }
 
         private void InitStorage()

@@ -262,8 +262,7 @@ public class JSONReader
 			if(Cur == '"')
 			{
 				Pos++;
-				string Result1 = StringBuilder.ToString();
-				return Result1;
+				return StringBuilder.ToString();
 			}
 			if(Cur == '\\')
 			{
