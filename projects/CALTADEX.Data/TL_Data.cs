@@ -405,21 +405,21 @@ namespace CALTADEX.Data
         public override void CopyFrom(DataObj Source)
         {
             base.CopyFrom(Source);
-            DeliveryTask obj1 = (DeliveryTask)Source;
-            this.Order.CopyFrom(obj1.Order);
-            this.Index = obj1.Index;
-            this.Parent.CopyFrom(obj1.Parent);
-            this.Customer.CopyFrom(obj1.Customer);
-            this.DeliveryPoint.CopyFrom(obj1.DeliveryPoint);
-            this.ADR.CopyFrom(obj1.ADR);
-            this.Type.CopyFrom(obj1.Type);
-            this.StartDate = obj1.StartDate;
-            this.EndDate = obj1.EndDate;
-            this.StartTime = obj1.StartTime;
-            this.EndTime = obj1.EndTime;
-            this.StayTime = obj1.StayTime;
+            DeliveryTask Other = (DeliveryTask)Source;
+            this.Order.CopyFrom(Other.Order);
+            this.Index = Other.Index;
+            this.Parent.CopyFrom(Other.Parent);
+            this.Customer.CopyFrom(Other.Customer);
+            this.DeliveryPoint.CopyFrom(Other.DeliveryPoint);
+            this.ADR.CopyFrom(Other.ADR);
+            this.Type.CopyFrom(Other.Type);
+            this.StartDate = Other.StartDate;
+            this.EndDate = Other.EndDate;
+            this.StartTime = Other.StartTime;
+            this.EndTime = Other.EndTime;
+            this.StayTime = Other.StayTime;
             this.Tasks.Clear();
-            foreach (var t in obj1.Tasks)
+            foreach (var t in Other.Tasks)
             {
                 var nt = new DeliveryTask();
                 nt.CopyFrom(t);
@@ -741,13 +741,13 @@ namespace CALTADEX.Data
         public override void CopyFrom(DataObj Source)
         {
             base.CopyFrom(Source);
-            InvoiceLine obj1 = (InvoiceLine)Source;
-            this.Order.CopyFrom(obj1.Order);
-            this.Index = obj1.Index;
-            this.GoodDesc = obj1.GoodDesc;
-            this.Weight = obj1.Weight;
-            this.Volume1 = obj1.Volume1;
-            this.Volume2 = obj1.Volume2;
+            InvoiceLine Other = (InvoiceLine)Source;
+            this.Order.CopyFrom(Other.Order);
+            this.Index = Other.Index;
+            this.GoodDesc = Other.GoodDesc;
+            this.Weight = Other.Weight;
+            this.Volume1 = Other.Volume1;
+            this.Volume2 = Other.Volume2;
         }
 
         [DataMember]

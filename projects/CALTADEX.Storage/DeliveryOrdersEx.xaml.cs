@@ -57,14 +57,14 @@ namespace CALTADEX.Storage
                 // Matches on Tag, because the items are FilterContainer instances and not enum
                 // values. The "all" item has a null Tag and so never matches. A value with no
                 // matching item leaves the current selection unchanged.
-                foreach (object obj1 in GeoCombo.ItemsSource)
+                foreach (object item in GeoCombo.ItemsSource)
                 {
-                    FilterContainer fc = (FilterContainer)obj1;
+                    FilterContainer fc = (FilterContainer)item;
                     object tag = fc.Tag;
                     if (tag is DeliveryOrderGeoState)
                         if ((DeliveryOrderGeoState)tag == GeoStateFilterInitialValue.Value)
                         {
-                            GeoCombo.SelectedItem = obj1;
+                            GeoCombo.SelectedItem = item;
                             break;
                         }
                     
@@ -72,14 +72,14 @@ namespace CALTADEX.Storage
             }
             if (StateFilterInitialValue.HasValue)
             {
-                foreach (object obj2 in StateCombo.ItemsSource)
+                foreach (object item in StateCombo.ItemsSource)
                 {
-                    FilterContainer fc = (FilterContainer)obj2;
+                    FilterContainer fc = (FilterContainer)item;
                     object tag = fc.Tag;
                     if (tag is DeliveryOrderState)
                         if ((DeliveryOrderState)tag == StateFilterInitialValue.Value)
                         {
-                            StateCombo.SelectedItem = obj2;
+                            StateCombo.SelectedItem = item;
                             break;
                         }
                     
