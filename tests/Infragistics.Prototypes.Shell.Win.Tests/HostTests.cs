@@ -38,10 +38,10 @@ namespace Infragistics.Prototypes.Shell.Win.Tests
             string key = @"Software\HostTests\" + Guid.NewGuid().ToString("N");
             try
             {
-                Assert.Equal(7890, Ports.SelectOpenPort(key, "Port", port => port == 0 ? 7890 : port));
+                Assert.Equal(AppConfig.DefaultPort, Ports.SelectOpenPort(key, "Port", port => port == 0 ? AppConfig.DefaultPort : port));
                 int asked = -1;
-                Assert.Equal(7890, Ports.SelectOpenPort(key, "Port", port => asked = port));
-                Assert.Equal(7890, asked);
+                Assert.Equal(AppConfig.DefaultPort, Ports.SelectOpenPort(key, "Port", port => asked = port));
+                Assert.Equal(AppConfig.DefaultPort, asked);
             }
             finally
             {
