@@ -160,7 +160,7 @@ namespace CALTADEX.Data
         [Display(Name = "Начало работы, мин:", Description = "Время начала работы транспорта (минуты)")]
         public string StartTimeMinutes
         {
-            get { return ((int)((Vehicle)Object).StartTime.Minutes).ToString("D2", CultureInfo.InvariantCulture); }
+            get { return ((Vehicle)Object).StartTime.Minutes.ToString("D2", CultureInfo.InvariantCulture); }
             set
             {
                 double doubleVal = 0;

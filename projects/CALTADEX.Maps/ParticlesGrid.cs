@@ -76,7 +76,7 @@ namespace CALTADEX.Maps
 			{
 				for (ulong x = X; x <= dX; x += GridCellSize)
 				{
-					ulong Key = (Y << 32) | (ulong)x;
+					ulong Key = (Y << 32) | x;
 					Cell Element = null;
 					if (Grid.TryGetValue(Key, out Element))
 					{

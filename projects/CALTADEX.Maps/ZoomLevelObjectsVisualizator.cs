@@ -265,7 +265,7 @@ namespace CALTADEX.Maps
                     // the lower 32 bits; it must match GetGridCellKey exactly or visible cells are
                     // never found. Example: X=130, Y=70 snaps to 128 and 64, giving key (64 << 32)
                     // | 128.
-                    var R = ((UInt64)Y << 32) | X;
+                    var R = (Y << 32) | X;
                     MapObjectsGridCell GridCell = null;
                     if (this.ObjectsGridOnMap.TryGetValue(R, out GridCell))
                     {

@@ -18,7 +18,7 @@ namespace CALTADEX.Storage
         public EntityRef Kind
         {
             get { return _Kind; }
-            set { _Kind = (EntityRef)value; }
+            set { _Kind = value; }
         }
 
         public event RefPickupCompleteEventHandler OnSelectionComplete;

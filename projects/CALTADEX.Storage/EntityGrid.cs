@@ -108,7 +108,7 @@ namespace CALTADEX.Storage
                     var New = (HierarchicalEntityRef)CurrentFolder.NewRef();
                     New.Id = Guid.NewGuid();
                     New.CreateData();
-                    ((HierarchicalEntityRef)New).IsFolder = true;
+                    New.IsFolder = true;
                     New.Parent.CopyFrom(CurrentFolder);
                     Forms.OpenForm(New, this, delegate { this.Update(); });
                 };

@@ -740,7 +740,7 @@ namespace CALTADEX.Storage
             }
             #endregion
             #region Добавление "пустых" значений.
-            var Data = (ImportedDataGrid.Rows[CurrentImportLine] as Infragistics.Controls.Grids.Row).Data as ImportDataRow;
+            var Data = ImportedDataGrid.Rows[CurrentImportLine].Data as ImportDataRow;
             // Importer instances are shared between the column headers and AllImporters. Their
             // values are cleared first so that nothing from the previous row leaks into this one.
             foreach (var cl in ImporterSelector.AllImporters)

@@ -617,7 +617,7 @@ namespace CALTADEX.Storage
 						// The first id in the allocation map is skipped (Index starts at -1), so
 						// the second id is bound to Statement.Orders[0], the third to
 						// Statement.Orders[1], and so on.
-						Ord.Order = (TSPOrder)Statement.Orders[Index];
+						Ord.Order = Statement.Orders[Index];
 						Orders.Add(OrId, Ord);
 					}
 					Index++;
