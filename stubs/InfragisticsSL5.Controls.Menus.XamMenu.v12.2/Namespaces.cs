@@ -13,7 +13,7 @@ namespace Infragistics.Controls.Menus.Primitives
 	}
 }
 
-// The dock manager's namespaces (part 008, built by no project yet), which binding files import without using a type of them.
+// The dock manager's namespaces (its part, 008, is built by no project), which binding files import without using a type of them.
 namespace Infragistics.Controls.Layouts.Primitives
 {
 	internal static class NamespaceMarker
