@@ -1,4 +1,4 @@
 using System.Runtime.CompilerServices;
 
-// 022 Module.cs registers SR.ResourceManager (internal) with its ResourceManagerRegistry.
+// The Documents assembly's Module registers SR.ResourceManager (internal) with its ResourceManagerRegistry.
 [assembly: InternalsVisibleTo("Infragistics.Prototypes.Documents")]

@@ -69,7 +69,7 @@ namespace Infragistics.Prototypes.Model.Views
 		public static readonly global::Infragistics.Models.Data.DataProperty LayoutGridProperty;
 		
 		/// <summary>
-		/// The data property definition for the <see cref="GuidesInfo"/> property (060's Content).
+		/// The data property definition for the <see cref="GuidesInfo"/> property.
 		/// </summary>
 		public static readonly global::Infragistics.Models.Data.DataProperty GuidesInfoProperty;
 		
@@ -515,7 +515,7 @@ namespace Infragistics.Prototypes.Model.Views
 		}
 		
 		/// <summary>
-		/// The guides of the content (060's Content).
+		/// The guides of the content.
 		/// </summary>
 		public GuidesInfo GuidesInfo
 		{
@@ -530,7 +530,7 @@ namespace Infragistics.Prototypes.Model.Views
 		}
 		
 		/// <summary>
-		/// The width of the viewport: the viewbox's actual width, or the content's Width without a viewbox (060's Content).
+		/// The width of the viewport: the viewbox's actual width, or the content's Width without a viewbox.
 		/// </summary>
 		public int ViewportWidth
 		{

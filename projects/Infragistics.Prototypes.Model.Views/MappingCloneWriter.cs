@@ -176,7 +176,7 @@ namespace Infragistics.Prototypes.Model.Views
 		}
 
 		/// <summary>
-		/// Sets the new mapped id of a scene (060's form); this writer keeps scene ids in the one id map.
+		/// Sets the new mapped id of a scene; this writer keeps scene ids in the one id map.
 		/// </summary>
 		public void SetSceneId(string originalId, string newId)
 		{

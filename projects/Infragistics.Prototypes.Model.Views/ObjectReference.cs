@@ -215,11 +215,11 @@ namespace Infragistics.Prototypes.Model.Views
 		}
 
 		/// <summary>
-		/// Gets the parent scope of the specified view element (060's form).
+		/// Gets the parent scope of the specified view element.
 		/// </summary>
 		public static string GetScope(ViewElement target, ViewElement relativeTo = null)
 		{
-			// 031's Build takes (relativeTo, target).
+			// Build takes (relativeTo, target).
 			return GetScope(Build(relativeTo, target));
 		}
 

@@ -228,7 +228,7 @@ using global::Infragistics.Prototypes.Model.Views.Interactions;
         #endregion // Data Methods
 
         /// <summary>
-        /// The key frame that owns the object (060's key-frame form, beside <see cref="Scene"/>).
+        /// The key frame that owns the object (the key-frame form, beside <see cref="Scene"/>).
         /// </summary>
         public IKeyFrameInstance KeyFrame
         {

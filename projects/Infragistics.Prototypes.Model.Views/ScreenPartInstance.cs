@@ -82,7 +82,7 @@ namespace Infragistics.Prototypes.Model.Views {
 		}
 
 		/// <summary>
-		/// Shows the part's State over its default scene (as 060's SetState): the default scene's children are
+		/// Shows the part's State over its default scene: the default scene's children are
 		/// rolled back, then the state is entered along its BasedOn path; an empty or unknown id shows the default.
 		/// </summary>
 		internal void GoToState() {

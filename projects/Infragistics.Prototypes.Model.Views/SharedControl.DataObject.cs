@@ -58,14 +58,14 @@ namespace Infragistics.Prototypes.Model.Views {
 		);
 
 		/// <summary>
-		/// The identifier of the current state (060's newer core); a Set of this property is how a scene
+		/// The identifier of the current state; a Set of this property is how a scene
 		/// switches a shared control's state.
 		/// </summary>
 		public static readonly DataProperty StateProperty = DataProperty.Create(DataTypeInstance, "State", typeof(string), string.Empty, DataPropertyFlags.None);
 		string _state = string.Empty;
 
 		static SharedControl() {
-			// 060: a State set is applied first and does not merge into the earlier set.
+			// A State set is applied first and does not merge into the earlier set.
 			DataObjectImpl.SetMetadataCapacity(StateProperty, 1);
 			DataObjectImpl.AddMetadata(StateProperty, new SetMetadata() { MergeOldValue = false, Order = SetOrder.First });
 		}

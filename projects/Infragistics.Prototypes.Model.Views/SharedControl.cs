@@ -110,7 +110,7 @@ namespace Infragistics.Prototypes.Model.Views {
 		internal virtual void TemplateReapplied() {
 		}
 
-		// 060's newer core: invalid customizations, MoveAppliedCustomization, the key-frame form and TemplateApplied
+		// Invalid customizations, MoveAppliedCustomization, the key-frame form and TemplateApplied
 
 		/// <summary>
 		/// Gets the customizations that could not be applied.

@@ -165,7 +165,7 @@ namespace Infragistics.Prototypes.Model.Views
         }
 
         /// <summary>
-        /// The element itself (when a TElement) and its ancestors (060's ViewElement).
+        /// The element itself (when a TElement) and its ancestors.
         /// </summary>
         public IEnumerable<TElement> AncestorsAndSelf<TElement>() where TElement : class
         {

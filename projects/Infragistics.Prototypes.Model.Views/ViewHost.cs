@@ -349,7 +349,7 @@ namespace Infragistics.Prototypes.Model.Views
 
         IOS7 = 2,
 
-        // Names 022's toolboxes use: the default (essentials) pack and the iOS packs.
+        // Names the toolboxes use: the default (essentials) pack and the iOS packs.
         Default = Essentials,
         iOS = IOS,
         iOS7 = IOS7

@@ -68,7 +68,7 @@ namespace Infragistics.Prototypes.Model.Views
         }
 
         /// <summary>
-        /// Whether the viewport spans the content's width from its left edge (060's newer core).
+        /// Whether the viewport spans the content's width from its left edge.
         /// </summary>
         public bool FitWidth
         {
@@ -98,7 +98,7 @@ namespace Infragistics.Prototypes.Model.Views
         }
 
         /// <summary>
-        /// The width an element's content is sized to inside a viewport; NaN when the content fills it (060's newer core).
+        /// The width an element's content is sized to inside a viewport; NaN when the content fills it.
         /// </summary>
         public static readonly DataProperty ContentWidthExtensionProperty = DataProperty.Create(DataTypeInstance, "ContentWidth", typeof(double), double.NaN, DataPropertyFlags.Extension);
 

@@ -49,7 +49,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
         Common = CommonContent, Content = CommonContent, ControlContent = CommonContent, BasicControls = CommonContent,
         Buttons = CommonContent, Input = CommonContent, Base = CommonContent, Pickers = ListsPickers,
         Containers = Layout, Navigation = Layout, Misc = Widgets, Controls = CommonContent, iOS = CommonContent, Container = Layout, DataPresentation = CommonContent, Lists = ListsPickers, Data = ListsPickers, ContentContainers = Layout, Menus = Layout, AllControls = CommonContent, Card = Layout, NavigationFilter = Layout,
-        // Names 022 ControlToolbox uses for its seven headings (LISTS & PICKERS, STENCILS, ANNOTATIONS / MARKUP).
+        // Names ControlToolbox uses for its seven headings (LISTS & PICKERS, STENCILS, ANNOTATIONS / MARKUP).
         ListAndPickers = ListsPickers, Stencils = Mockups, Annotations = AnnotationsMarkup
     }
 }

@@ -12,7 +12,7 @@ namespace Infragistics.Prototypes.Model.Views.Design
     [GeneratedCode("Infragistics.Models.Data.Language", "1.0.0.0")]
     public partial class ControlDesignMetadata : Infragistics.Prototypes.Model.Design.DesignMetadata
     {
-        // DataTypeInstance and GetDataType stand in 031 Design/ControlDesignMetadata.cs.
+        // DataTypeInstance and GetDataType are in the other part of this class, Design/ControlDesignMetadata.cs.
     }
 
     #endregion // ControlDesignMetadata

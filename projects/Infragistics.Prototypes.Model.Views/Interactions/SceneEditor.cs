@@ -639,7 +639,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         /// <summary>
         /// The default name of a scene reached from sourceScene by the trigger's event, worded for the device
-        /// (the static form 022 StateBoundViewModel calls without an editor).
+        /// (the static form StateBoundViewModel calls without an editor).
         /// </summary>
         public static string GetDefaultSceneName(Infragistics.Prototypes.Model.Views.Platforms.Device device, Scene sourceScene, DataEvent dataEvent, ViewElement trigger, string triggerName)
         {
@@ -2826,7 +2826,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
             }
         }
 
-        // Members the CopyPasteEditor chain (061 Views.Editors.cs, ViewportEditor.cs) calls.
+        // Members the CopyPasteEditor chain (Views.Editors.cs, ViewportEditor.cs) calls.
 
         /// <summary>
         /// The operation context of the key frame being edited.
@@ -2846,7 +2846,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         /// <summary>
         /// Updates the view object when the first key frame of a root scene is edited; otherwise
-        /// sets the value on the element directly (the copy stands in 022 ViewDesignerServices.2.cs).
+        /// sets the value on the element directly (ViewDesignerServices holds a copy of this method).
         /// </summary>
         public void SetValueOrUpdateViewObjectIfFirstSceneAndKeyframe<T>(T element, Action<T> setter) where T : DataObject
         {

@@ -17,10 +17,10 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 		Disconnected,
 		Next,
 		Forward,
-		// 022 StatesMiniExplorer's kind for a transition that dismisses the view (it shows the Close popup, while its
+		// StatesMiniExplorer's kind for a transition that dismisses the view (it shows the Close popup, while its
 		// Close shows the Back one); no command of the model makes it yet.
 		Dismiss,
-		// Names 022 StatesPreview/StatesMiniExplorer use for the same kinds.
+		// Names StatesPreview/StatesMiniExplorer use for the same kinds.
 		NavigateTo = Navigate,
 		OpenUrl = Url,
 		Switch = SwitchTo

@@ -69,7 +69,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		}
 
 		/// <summary>
-		/// Gets the objects of the item this operation adds (060's newer core).
+		/// Gets the objects of the item this operation adds.
 		/// </summary>
 		public IEnumerable<DataObject> GetAddedObjects()
 		{

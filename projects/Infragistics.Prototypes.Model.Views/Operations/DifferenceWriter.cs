@@ -370,8 +370,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		}
 
 		/// <summary>
-		/// Gets the view element that a shared control's customizations are the differences from
-		/// (060's newer core).
+		/// Gets the view element that a shared control's customizations are the differences from.
 		/// </summary>
 		protected virtual ViewElement GetSharedControlTemplate(SharedControl control)
 		{

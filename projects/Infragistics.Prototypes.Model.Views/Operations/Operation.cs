@@ -312,7 +312,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
         }
 
         /// <summary>
-        /// 060's name for <see cref="PerformExecute"/>.
+        /// Another name for <see cref="PerformExecute"/>.
         /// </summary>
         internal IAppliedOperation Perform(OperationContext context)
         {

@@ -296,7 +296,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		}
 
 		/// <summary>
-		/// The key-frame form (060's newer core): clones are mapped and cached through the key frame
+		/// The key-frame form: clones are mapped and cached through the key frame
 		/// instance instead of a scene instance; there is no target element.
 		/// </summary>
 		protected OperationContext(IBindScope bindScope, IKeyFrameInstance keyFrameInstance, Boolean applyEffects)

@@ -14,7 +14,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		Delete,
 		Invalidate,
 		TargetKeyFrame,
-		// A change of a control's style, which 022's timeline (StatePhaseEditorBoundViewModel) keeps out of the
+		// A change of a control's style, which the timeline (StatePhaseEditorBoundViewModel) keeps out of the
 		// selection; no operation of the model is of this type yet.
 		Style
 	}

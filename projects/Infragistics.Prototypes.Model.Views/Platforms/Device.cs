@@ -87,7 +87,7 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 		}
 
 		/// <summary>
-		/// The device pixel ratio of the device model with this viewport, or DefaultDevicePixelRatio (060's Device).
+		/// The device pixel ratio of the device model with this viewport, or DefaultDevicePixelRatio.
 		/// </summary>
 		public double GetDevicePixelRatioForViewport(Infragistics.Prototypes.Model.Primitives.Dimensions viewportDimension)
 		{
@@ -655,7 +655,7 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 			}
 		}
 
-		// 060's newer core: the chrome, grid and canvas defaults of the device
+		// The chrome, grid and canvas defaults of the device
 		private int _defaultGridLayoutColumns;
 		public static readonly DataProperty DefaultGridLayoutColumnsProperty = DataProperty.Create(DataTypeInstance, "DefaultGridLayoutColumns", typeof(int), 0, DataPropertyFlags.None);
 		public int DefaultGridLayoutColumns
@@ -758,7 +758,7 @@ namespace Infragistics.Prototypes.Model.Views.Platforms
 		private double _defaultDevicePixelRatio = 1;
 		public static readonly DataProperty DefaultDevicePixelRatioProperty = DataProperty.Create(DataTypeInstance, "DefaultDevicePixelRatio", typeof(double), (double)1, DataPropertyFlags.None);
 		/// <summary>
-		/// The device pixel ratio of viewports that have no description of their own (060's Device).
+		/// The device pixel ratio of viewports that have no description of their own.
 		/// </summary>
 		public double DefaultDevicePixelRatio
 		{

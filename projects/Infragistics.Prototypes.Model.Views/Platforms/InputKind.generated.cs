@@ -12,7 +12,7 @@ public enum InputKind
 	Keyboard,
 	Mouse,
 	Touch,
-	// the name 061's PlatformInfo uses for an event that any input raises
+	// the name PlatformInfo uses for an event that any input raises
 	None = Any,
 }
 }

@@ -35,7 +35,7 @@ namespace Infragistics.Prototypes.Model.Views.Primitives
 
 
         /// <summary>
-        /// Reads "#AARRGGBB" hex or a colour name (060's static form of <see cref="ValueFromString"/>).
+        /// Reads "#AARRGGBB" hex or a colour name (the static form of <see cref="ValueFromString"/>).
         /// </summary>
         public static Color GetColor(string str)
         {

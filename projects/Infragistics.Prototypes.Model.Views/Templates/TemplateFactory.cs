@@ -71,7 +71,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 
 			public bool IsApplyingTemplate
 			{
-				// Also while the customizations are applied (060's newer core), so that the scene editor doesn't take
+				// Also while the customizations are applied, so that the scene editor doesn't take
 				// what they add for changes of its own.
 				get { return this._isApplyingTemplate || this._isApplyingCustomizations; }
 			}

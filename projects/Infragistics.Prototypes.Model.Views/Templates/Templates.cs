@@ -9,7 +9,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 	public static class Templates
 	{
 		/// <summary>
-		/// Applies the templates of the shared controls in the specified object's tree (060's newer core).
+		/// Applies the templates of the shared controls in the specified object's tree.
 		/// </summary>
 		public static void ApplyTemplates( DataObject dataObject, bool reapply = false )
 		{

@@ -26,7 +26,7 @@ namespace Infragistics.Prototypes.Model.Platforms
         /// </summary>
         Plain = None,
 
-        // The name 022 ViewportPropertiesViewModel uses for "no orientation chosen".
+        // The name ViewportPropertiesViewModel uses for "no orientation chosen".
         Unknown = None,
     }
 }

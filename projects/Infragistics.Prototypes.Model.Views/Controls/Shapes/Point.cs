@@ -44,7 +44,7 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes
             Y = y;
         }
 
-        /// <summary>A point at the same place with an Id of its own (022 PolylineEditAdornerTask's copies of points
+        /// <summary>A point at the same place with an Id of its own (PolylineEditAdornerTask's copies of points
         /// that stay in the shape; the generic copy would keep the source's Id, as Point is a ViewElement).</summary>
         public Point Clone()
         {

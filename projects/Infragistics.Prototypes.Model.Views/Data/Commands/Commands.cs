@@ -18,7 +18,7 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
 
         /// <summary>
         /// Removes the commands of every event of the object that the selector picks; entries that
-        /// are not a Command are always removed (060's newer core).
+        /// are not a Command are always removed.
         /// </summary>
         public static void RemoveCommands(DataObject obj, Func<Command, bool> selector)
         {

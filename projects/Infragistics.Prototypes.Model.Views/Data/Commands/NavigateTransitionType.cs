@@ -36,13 +36,13 @@ namespace Infragistics.Prototypes.Model.Views.Data.Commands
         /// Gets the value 'Crossfade'.
         /// </summary>
         Crossfade,
-        // Names 022 AddInteraction uses: a cut (no animation) and the horizontal slide (Direction picks the side).
+        // Names AddInteraction uses: a cut (no animation) and the horizontal slide (Direction picks the side).
         Cut = None,
         SlideHorizontal = Slide,
-        // 022 EditInteraction's fourth preview, after Push, Slide and Flip (the model's fourth type); matched by position
-        // only: its storyboard is the same fade as Push's and Slide's, and 022's newer EditInteractionViewModel also has a Fade.
+        // EditInteraction's fourth preview, after Push, Slide and Flip (the model's fourth type); matched by position
+        // only: its storyboard is the same fade as Push's and Slide's, and EditInteractionViewModel also has a Fade.
         Pop = Crossfade,
-        // Names 022 EditInteractionViewModel uses: Fade has neither duration nor direction (the bound view model gives
+        // Names EditInteractionViewModel uses: Fade has neither duration nor direction (the bound view model gives
         // None a zero duration and no direction), Failed keeps a duration but no direction (the cross-fade).
         Fade = None,
         Failed = Crossfade
