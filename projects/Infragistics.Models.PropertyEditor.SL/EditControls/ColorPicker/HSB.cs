@@ -20,20 +20,20 @@ HSB(System.Windows.Media.Color c)
     : this(0.0, 0.0, 0.0, 0)
 {
 _alpha = c.A;
-double r = (double)((double)((byte)c.R) / (double)255);
-double b = (double)((double)((byte)c.B) / (double)255);
-double g = (double)((double)((byte)c.G) / (double)255);
-double max = (double)Math.Max(r, Math.Max(g, b));
-double min = (double)Math.Min(r, Math.Min(g, b));
-double d = (double)(max - min);
+double r = (double)c.R / 255;
+double b = (double)c.B / 255;
+double g = (double)c.G / 255;
+double max = Math.Max(r, Math.Max(g, b));
+double min = Math.Min(r, Math.Min(g, b));
+double d = max - min;
 // Brightness is the largest channel, and saturation is the channel spread relative to it.
-_b = (double)max;
+_b = max;
 // Determine hue
 if (d == 0)
 {
 // When all channels are equal the color is a grey, so hue and saturation are zero.
-_h = (double)0.0;
-_s = (double)0.0;
+_h = 0.0;
+_s = 0.0;
 }
 else
 {
@@ -137,7 +137,7 @@ double B = _b / 100.0;
 if (S == 0)
 {
 // Grey: every channel is brightness times 255, truncated by the byte cast rather than rounded.
-return System.Windows.Media.Color.FromArgb(_alpha, (byte)((double)(B) * (double)255),(byte)((double)(B) * (double)255),(byte)((double)(B) * (double)255));
+return System.Windows.Media.Color.FromArgb(_alpha, (byte)(B * 255),(byte)(B * 255),(byte)(B * 255));
 }
 // Find out which "sector" H resides in (an integer between 0 and 5).
 double h6 = H * 6;
@@ -150,9 +150,9 @@ h6 = 0;
 int sector = (int)Math.Floor(h6);
 // For H = 30°, S = 100, B = 100: h6 = 0.5, sector 0, b1 = 0 and b3 = 0.5, giving red 255, green
 // 127 (127.5 truncated), blue 0.
-double b1 = (double)(B * (1 - S));
-double b2 = (double)(B * (1 - S * (h6 - sector)));
-double b3 = (double)(B * (1 - S * (1 - (h6 - sector))));
+double b1 = B * (1 - S);
+double b2 = B * (1 - S * (h6 - sector));
+double b3 = B * (1 - S * (1 - (h6 - sector)));
 double redBuffer = 0.0;
 double greenBuffer = 0.0;
 double blueBuffer = 0.0;
@@ -161,33 +161,33 @@ switch (sector)
 {
 case 0:
 redBuffer = B;
-greenBuffer = (double)(b3);
-blueBuffer = (double)(b1);
+greenBuffer = b3;
+blueBuffer = b1;
 break;
 case 1:
-redBuffer = (double)(b2);
+redBuffer = b2;
 greenBuffer = B;
-blueBuffer = (double)(b1);
+blueBuffer = b1;
 break;
 case 2:
-redBuffer = (double)(b1);
+redBuffer = b1;
 greenBuffer = B;
-blueBuffer = (double)(b3);
+blueBuffer = b3;
 break;
 case 3:
-redBuffer = (double)(b1);
-greenBuffer = (double)(b2);
+redBuffer = b1;
+greenBuffer = b2;
 blueBuffer = B;
 break;
 case 4:
-redBuffer = (double)(b3);
-greenBuffer = (double)(b1);
+redBuffer = b3;
+greenBuffer = b1;
 blueBuffer = B;
 break;
 case 5:
 redBuffer = B;
-greenBuffer = (double)(b1);
-blueBuffer = (double)(b2);
+greenBuffer = b1;
+blueBuffer = b2;
 break;
 }
 val = System.Windows.Media.Color.FromArgb(this.Alpha, (byte)(255.0 * redBuffer), (byte)(255.0 * greenBuffer), (byte)(255.0 * blueBuffer));
