@@ -155,7 +155,7 @@ namespace Infragistics.Prototypes.IOS.Model
             {
                 // Assumes Content is non-null and a Panel; a null or other Content throws here and
                 // in the container methods below.
-                return ( (Panel)Content ).Count;
+                return Content.Count;
             }
         }
 		#endregion // Count
@@ -208,7 +208,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// </summary>
 		public void Clear()
 		{
-			( (Panel)Content ).Children.Clear();
+			Content.Children.Clear();
 		}
 		#endregion // Clear
 
@@ -220,7 +220,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <returns>True if the container contains the control, otherwise false.</returns>
 		public bool Contains( Control control )
 		{
-			return ( (Panel)Content ).Contains( control );
+			return Content.Contains( control );
 		}
 		#endregion // Contains
 
@@ -231,7 +231,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <param name="control">The control to add.</param>
 		public void Add( Control control )
 		{
-			( (Panel)Content ).Add( control );
+			Content.Add( control );
 		}
 		#endregion // Add
 
@@ -243,7 +243,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		/// <returns>true if the control is successfully removed; otherwise, false. This method also returns false if the control is not found in the container.</returns>
 		public bool Remove( Control control )
 		{
-			return ( (Panel)Content ).Remove( control );
+			return Content.Remove( control );
 		}
 		#endregion // Remove
 
@@ -258,7 +258,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		double IContainer.OffsetX { get { return Viewbox.GetHorizontalOffset( this ); } }
 		double IContainer.OffsetY { get { return Viewbox.GetVerticalOffset( this ); } }
 		bool IContainer.ClipsChildren { get { return true; } }
-		Control IContainer.ControlAt( int index ) { return ( (Panel)Content ).Children[index]; }
+		Control IContainer.ControlAt( int index ) { return Content.Children[index]; }
 
 		#region IContainer.Control
 		Control IContainer.Control
@@ -273,7 +273,7 @@ namespace Infragistics.Prototypes.IOS.Model
 		#region IContainer.Children
 		IDataCollection IContainer.Children
 		{
-			get { return ( (Panel)Content ).Children; }
+			get { return Content.Children; }
 		}
 		#endregion // IContainer.Children
 

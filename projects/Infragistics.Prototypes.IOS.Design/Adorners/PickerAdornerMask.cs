@@ -186,12 +186,12 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners
             _wheelsWindowHeight = this.ActualHeight - (WheelsCornerRadius * 4);
 
             double lightShadowHorizontalMargin = ((double)this.ActualWidth - (double)this.WheelsWindowWidth) / 2 - 1;
-            double lightShadowVerticalMargin = ((double)this.ActualHeight - (double)_wheelsWindowHeight) / 2 - 1;
+            double lightShadowVerticalMargin = (this.ActualHeight - _wheelsWindowHeight) / 2 - 1;
 
             this.LightShadowMargin = new System.Windows.Thickness(lightShadowHorizontalMargin, lightShadowVerticalMargin , lightShadowHorizontalMargin, lightShadowVerticalMargin);
 
             double wheelsWindowLeftCornerX = ((double)this.ActualWidth - (double)this.WheelsWindowWidth) / 2;
-            double wheelsWindowTopCornerY = ((double)this.ActualHeight - (double)_wheelsWindowHeight) / 2;
+            double wheelsWindowTopCornerY = (this.ActualHeight - _wheelsWindowHeight) / 2;
 
             // The Replace turns comma decimal separators from the current culture into points, so
             // the path stays parseable in every culture.

@@ -119,8 +119,8 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
                     // The resized bar is shifted by the gap between the container's origin, made
                     // relative, and the snapped left and top, so it lands at the content origin.
                     Bounds newBounds = resizedBounds.Move(
-						(int)_container.MakeRelativeX(0) - (int)computedNewBounds.Left, 
-						(int)_container.MakeRelativeY(0) - (int)computedNewBounds.Top);
+						(int)_container.MakeRelativeX(0) - computedNewBounds.Left, 
+						(int)_container.MakeRelativeY(0) - computedNewBounds.Top);
                     tabBar.SetBounds(newBounds);
 
                     // now migrate all other items into the tabbar's selected content that are in the possible area
@@ -136,7 +136,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
                         Control child = container.Children[i];
                         if (child == tabBar)
                             continue;
-                        DataObjectTreeNode node = nodeResolver((child as Infragistics.Models.Data.DataObject));
+                        DataObjectTreeNode node = nodeResolver(child);
                         Rect childRect = node.Bounds;
                         // test containment
                         if (childRect.Left >= otherAreaRect.Left &&
@@ -151,7 +151,7 @@ namespace Infragistics.Prototypes.IOS.Design.Alignment
                             i--;
 
                             // append to current content
-                            ((Panel)tabBar.SelectedItem.Content).Add((Control)node.Model);
+                            tabBar.SelectedItem.Content.Add((Control)node.Model);
                         }
                     }
 

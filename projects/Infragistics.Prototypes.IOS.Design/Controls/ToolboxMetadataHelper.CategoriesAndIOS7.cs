@@ -235,10 +235,9 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
             });
             metadataService.AddPropertyMetadata(new ElementAssignmentsEditableProperty(delegate(object obj)
             {
-                // The inner cast throws InvalidCastException for anything that is not the IOS7
-                // action sheet button; the outer cast then reads ButtonType through the base
-                // ActionSheetButton member.
-                var desc = ((ActionSheetButton)(IOS.Model.IOS7.ActionSheetButton)obj).ButtonType;
+                // The cast throws InvalidCastException for anything that is not the IOS7
+                // action sheet button; ButtonType is the base ActionSheetButton member.
+                var desc = ((IOS.Model.IOS7.ActionSheetButton)obj).ButtonType;
                 return desc;
             })
             {
@@ -271,7 +270,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
                 // Unlike the button pickers, which return the raw ButtonType, the badge property
                 // returns a description looked up from its Type in the same ElementList the picker
                 // is given.
-                var desc = IOS.Model.IOS7.Badge.GetTypeDescription(((IOS.Model.Badge)(IOS.Model.IOS7.Badge)obj).Type, IOS.Model.IOS7.Badge.ElementList);
+                var desc = IOS.Model.IOS7.Badge.GetTypeDescription(((IOS.Model.IOS7.Badge)obj).Type, IOS.Model.IOS7.Badge.ElementList);
                 return desc;
             })
             {
@@ -300,7 +299,7 @@ namespace Infragistics.Prototypes.IOS.Design.Controls
             {
                 // The cast to the IOS7 icon button throws InvalidCastException for any other
                 // object before ButtonType is read through IconButton.
-                return ((IconButton)(IOS.Model.IOS7.IconButton)obj).ButtonType;
+                return ((IOS.Model.IOS7.IconButton)obj).ButtonType;
             })
             {
                 // Row 3, one below the badge and action sheet pickers, with the same ten-column

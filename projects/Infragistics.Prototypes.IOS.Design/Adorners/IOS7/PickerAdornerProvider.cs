@@ -10,7 +10,7 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners.IOS7
     {
         private readonly DesignerServices _services;
 
-        public PickerAdornerProvider(DesignerServices services) : base((DesignerServices)services)
+        public PickerAdornerProvider(DesignerServices services) : base(services)
         {
             _services = services;
         }

@@ -197,9 +197,9 @@ namespace Infragistics.Prototypes.IOS.Design.Peers.IOS7
                 // UpdateLayout makes the list box generate item containers before scrolling; the
                 // second scroll is queued on the dispatcher to run after layout has settled.
                 listbox.UpdateLayout();
-                ((ListBox)listbox).ScrollIntoView(cell);
+                listbox.ScrollIntoView(cell);
 
-                Action finalScroll = () => ((ListBox)listbox).ScrollIntoView(cell);
+                Action finalScroll = () => listbox.ScrollIntoView(cell);
                 Deployment.Current.Dispatcher.BeginInvoke(finalScroll);
 
                 return true;
