@@ -126,8 +126,8 @@ namespace Infragistics.Prototypes.Model.Flows
 			var meta = DataTypeInstance.GetMetadata<DesignMetadata>(true);
 			return Bounds.Create(this.X, this.Y,
 				this.Width, this.Height,
-				(int)meta.MinWidth, int.MaxValue,
-				(int)meta.MinHeight, int.MaxValue,
+				meta.MinWidth, int.MaxValue,
+				meta.MinHeight, int.MaxValue,
 				false, false);
 		}
 

@@ -236,7 +236,7 @@ namespace Infragistics.Models.Data.Transactions
                     !Matches(ctx))
                 {
                     throw new InvalidOperationException(
-                        SR.ObjectAlreadyAssociatedWithAContext(((MemberInfo) obj.GetType()).Name,
+                        SR.ObjectAlreadyAssociatedWithAContext(obj.GetType().Name,
                                                                 property != null ? property.Name : "<root>"));
                 }
 

@@ -82,14 +82,13 @@ namespace Infragistics.Prototypes.Model.Views.Animations
         {
             public override double GetValue(Object obj)
             {
-                // The object must be a Control; the second cast goes to DataObject so the data
-                // property can be read.
-                return (Double)Control.OpacityProperty.GetValue((DataObject)(Control)obj);
+                // The object must be a Control.
+                return (Double)Control.OpacityProperty.GetValue((Control)obj);
             }
 
             public override void SetValue(Object obj, Double value)
             {
-                Control.OpacityProperty.SetValue((DataObject)(Control)obj, value);
+                Control.OpacityProperty.SetValue((Control)obj, value);
             }
 
             /// <summary>

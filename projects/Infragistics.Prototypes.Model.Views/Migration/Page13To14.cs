@@ -82,7 +82,7 @@ namespace Infragistics.Prototypes.Model.Views.Migration
             Xml.XElement page = source.Element(ns + "Page");
             // Scenes may be serialized either as the property element Page.Scenes or as a plain
             // Scenes element.
-            Xml.XElement scenes = (Xml.XElement)page.Element(ns + "Page.Scenes") ?? (Xml.XElement)page.Element(ns + "Scenes");
+            Xml.XElement scenes = page.Element(ns + "Page.Scenes") ?? page.Element(ns + "Scenes");
 
              foreach (Xml.XElement scene in scenes.Elements(ns + "Scene"))
              {
@@ -154,7 +154,7 @@ namespace Infragistics.Prototypes.Model.Views.Migration
 
             Xml.XElement page = source.Element(ns + "Page");
 
-            Xml.XElement scenes = (Xml.XElement)page.Element(ns + "Page.Scenes") ?? (Xml.XElement)page.Element(ns + "Scenes");
+            Xml.XElement scenes = page.Element(ns + "Page.Scenes") ?? page.Element(ns + "Scenes");
             foreach (Xml.XElement scene in scenes.Elements(ns + "Scene"))
             {
                 foreach (Xml.XElement keyFrame in scene.Elements(ns + "KeyFrame"))
@@ -173,7 +173,7 @@ namespace Infragistics.Prototypes.Model.Views.Migration
                             
                             // The value is looked up in order: Set.Value, then Value, then the
                             // Set's first child. Only the first child found is used.
-                            Xml.XElement value = (Xml.XElement)element.Element(ns + "Set.Value") ?? (Xml.XElement)element.Element(ns + "Value");
+                            Xml.XElement value = element.Element(ns + "Set.Value") ?? element.Element(ns + "Value");
                             if (value == null)
                             {
                                 value = element.Elements().FirstOrDefault();

@@ -806,7 +806,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		private Move AddMove(IDataCollection oldPanel, ViewElement sourceControl, ViewElement targetControl, bool top = true)
 		{
 			string oldScope = this.GetScope((ViewElement)oldPanel.OwnerObject);
-			string newScope = this.GetScope((ViewElement)targetControl);
+			string newScope = this.GetScope(targetControl);
 
 			Bounds sourceBounds = BoundsHelper.GetBounds(sourceControl);
 			Bounds targetBounds = BoundsHelper.GetBounds(targetControl);

@@ -309,7 +309,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
 		{
 			DataContract.NotNull(bindScope, "bindScope");
 
-			return new OperationContext(bindScope, (IKeyFrameInstance)null, applyEffects);
+			return new OperationContext(bindScope, null, applyEffects);
 		}
 
 		public static OperationContext CreateOperationContext(IBindScope bindScope, IKeyFrameInstance keyFrameInstance, Boolean applyEffects)

@@ -272,7 +272,7 @@ namespace Infragistics.Prototypes.Model.Views.Operations
         /// <param name="value">Value to set for the <see cref="DataProperty"/>.</param>
         public static void SetRelativeBounds(DataObject obj, global::Infragistics.Prototypes.Model.Primitives.Bounds value)
         {
-            RelativeBoundsExtensionProperty.SetValue(obj, (object)value);
+            RelativeBoundsExtensionProperty.SetValue(obj, value);
         }
 
         #endregion // Extension Property

@@ -551,7 +551,7 @@ namespace Infragistics.Prototypes.Model.Views.Templates
 				this._isApplyingTemplate = true;
 				try
 				{
-					this._value = ( ViewElement )this._template.Content.Clone( this );
+					this._value = this._template.Content.Clone( this );
 				}
 				finally
 				{

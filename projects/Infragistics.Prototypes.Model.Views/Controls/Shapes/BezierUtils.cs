@@ -364,8 +364,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls.Shapes {
 
                 // These limits keep j within the cubic's indices and k − j within the hodograph's
                 // three rows.
-                var lowerBorder = (int)Math.Max(0, k - (WDEGREE - DEGREE));
-                var upperBorder = (int)Math.Min(k, DEGREE);
+                var lowerBorder = Math.Max(0, k - (WDEGREE - DEGREE));
+                var upperBorder = Math.Min(k, DEGREE);
 
                 // Sum along the diagonals of Info[i][j] times z[k-j][j].
                 for (var j = lowerBorder; j <= upperBorder; j++)
