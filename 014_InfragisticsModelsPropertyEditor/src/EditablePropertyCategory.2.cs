@@ -8,11 +8,11 @@ namespace Infragistics.Models.PropertyEditor
  	    /// Equal to Int32.MinValue, so categories left at the default order before every explicitly
  	    /// indexed category.
  	    /// </summary>
- 	    public const Int32 DefaultIndex = (-2147483647 - 1);
+ 	    public const Int32 DefaultIndex = Int32.MinValue;
         /// <summary>
         /// Equal to Int32.MaxValue, so a category with this index orders after all others.
         /// </summary>
-        public const Int32 LastIndex = (2147483647);
+        public const Int32 LastIndex = Int32.MaxValue;
 
         public EditablePropertyCategory()
         {

@@ -78,7 +78,7 @@ new 		public static readonly DataType DataTypeInstance;
 				};
 				Layout layout2 = (Layout)264U;
 				Panel.LayoutExtensionProperty.SetValue(listItemContent1, layout2);
-				BoundsHelper.SetBounds(listItemContent1, Bounds.Create(0, 0, 0, 44, 0, 2147483647, 0, 2147483647, true, false));
+				BoundsHelper.SetBounds(listItemContent1, Bounds.Create(0, 0, 0, 44, 0, int.MaxValue, 0, int.MaxValue, true, false));
 				instance.Template = new Template() 
 				{ 
 					Content = listItemContent1
@@ -105,7 +105,7 @@ new 		public static readonly DataType DataTypeInstance;
 					Content = part2
 				});
 				SharedPart part3 = new SharedPart();
-				part3.Customizations.Add(OperationFactory.Set(instance, listItemContent1, Panel.BoundsExtensionProperty, Bounds.Create(0, 0, 0, 42, 0, 2147483647, 0, 2147483647, true, false)));
+				part3.Customizations.Add(OperationFactory.Set(instance, listItemContent1, Panel.BoundsExtensionProperty, Bounds.Create(0, 0, 0, 42, 0, int.MaxValue, 0, int.MaxValue, true, false)));
 				part3.Customizations.Add(OperationFactory.Set(instance, label1, Label.TextProperty, SR.Item3));
 				instance.Items.Add(new ListItem() 
 				{ 
