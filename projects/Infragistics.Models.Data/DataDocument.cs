@@ -418,11 +418,11 @@ namespace Infragistics.Models.Data
                 }
                 else
                 {
-                    var obj2 = data as IDataCollection;
+                    var collection = data as IDataCollection;
 
-                    if (null != obj2)
+                    if (null != collection)
                     {
-                        data = obj2.OwnerObject ?? (DataObject)data;
+                        data = collection.OwnerObject ?? (DataObject)data;
                     }
                     // The root's null entry gives null here.
                     return data as T;

@@ -974,12 +974,12 @@ namespace Infragistics.Models.Data.Serialization
                     contentObject = obj;
                 }
                 var objectToUpdate = GetValueToUpdate(contentObject, contentProperty, collectionState);
-                object obj2;
+                object value;
                 string refId;
                 var ot = contentProperty == null ? ownerDataType : contentProperty.OwnerDataType;
-                if ( ReadObject(ot, objectToUpdate, out obj2, out refId) )
+                if ( ReadObject(ot, objectToUpdate, out value, out refId) )
                 {
-                    LoadValue(contentObject, contentProperty, collectionState, obj2, refId);
+                    LoadValue(contentObject, contentProperty, collectionState, value, refId);
                 }
                 return true;
             }

@@ -372,9 +372,9 @@ namespace Infragistics.Models.Data.Serialization
                 int j = 2;
                 while (true)
                 {
-                    string str2 = prefix + j;
-                    if (!this.ContainsPrefix(str2))
-                        return str2;
+                    string candidate = prefix + j;
+                    if (!this.ContainsPrefix(candidate))
+                        return candidate;
 
                     j++;
                 }
@@ -410,14 +410,14 @@ namespace Infragistics.Models.Data.Serialization
                     prefix = "m";
                 }
 
-                int num2 = 2;
+                int suffix = 2;
                 while (true)
                 {
-                    string str2 = prefix + num2;
-                    if (!this.ContainsPrefix(str2))
-                        return str2;
+                    string candidate = prefix + suffix;
+                    if (!this.ContainsPrefix(candidate))
+                        return candidate;
 
-                    num2++;
+                    suffix++;
                 }
             }
         }
