@@ -322,19 +322,19 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 		{
 			// default values
 			//
-			Container local1 = new Container();
-			local1.ClipToContainer = true;
+			Container content = new Container();
+			content.ClipToContainer = true;
 			this.Header = string.Empty;
-			this.Content = local1;
+			this.Content = content;
 			this.Foreground = Colors.Black;
 		}
 
 
 		private static Container CreateContentPropertyDefaultValue()
 		{
-			Container local1 = new Container();
-			local1.ClipToContainer = true;
-			return local1;
+			Container content = new Container();
+			content.ClipToContainer = true;
+			return content;
 
 		}
 

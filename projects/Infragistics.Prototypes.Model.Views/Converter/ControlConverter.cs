@@ -299,9 +299,9 @@ namespace Infragistics.Prototypes.Model.Views.Converter
                         {
                             // The array is sized to the full source count, so any item a converter
                             // ignores leaves a default slot in the array.
-                            var array1 = Array.CreateInstance(propertyMapping.TargetProperty.Type.ItemType.InstanceType, sourceValueList.Count);
-                            this.ConvertCollection(source, sourceValueList, target, array1, propertyMapping);
-                            propertyMapping.TargetProperty.SetValue(target, array1);
+                            var targetArray = Array.CreateInstance(propertyMapping.TargetProperty.Type.ItemType.InstanceType, sourceValueList.Count);
+                            this.ConvertCollection(source, sourceValueList, target, targetArray, propertyMapping);
+                            propertyMapping.TargetProperty.SetValue(target, targetArray);
                         }
                         else
                         {
