@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Infragistics.Prototypes.Documents.Tests
 {
-    // A screen part group (022 ToolBars/ScreenpartToolboxGroupViewModel) renamed in place.
+    // A screen part group (ScreenpartToolboxGroupViewModel, Views/ToolBars) renamed in place.
     public class ScreenpartToolboxGroupTests
     {
         private sealed class Toolbox : ScreenpartToolboxViewModel

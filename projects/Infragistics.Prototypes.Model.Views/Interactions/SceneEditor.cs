@@ -2846,7 +2846,7 @@ namespace Infragistics.Prototypes.Model.Views.Interactions
 
         /// <summary>
         /// Updates the view object when the first key frame of a root scene is edited; otherwise
-        /// sets the value on the element directly (ViewDesignerServices holds a copy of this method).
+        /// sets the value on the element directly (a copy stands in the kept-out 022 ViewDesignerServices.2.cs).
         /// </summary>
         public void SetValueOrUpdateViewObjectIfFirstSceneAndKeyframe<T>(T element, Action<T> setter) where T : DataObject
         {
