@@ -1617,19 +1617,19 @@ namespace Infragistics.Controls.Layouts
 				}
 
 				_indicator.IsOpen = false;
+			}
 
-				// Without a drop, a cancelled drag returns to maximized if it started maximized;
-				// otherwise it returns to the position recorded on the first drag step.
-				if (!docked && cancel)
+			// Without a drop, a cancelled drag returns to maximized if it started maximized;
+			// otherwise it returns to the position recorded on the first drag step.
+			if (!docked && cancel)
+			{
+				if (_wasMaximized)
+					this.IsMaximized = true;
+				else
 				{
-					if (_wasMaximized)
-						this.IsMaximized = true;
-					else
-					{
 
-						this.FloatLeft = _startFloatLeft;
-						this.FloatTop = _startFloatTop;
-					}
+					this.FloatLeft = _startFloatLeft;
+					this.FloatTop = _startFloatTop;
 				}
 			}
 		}
