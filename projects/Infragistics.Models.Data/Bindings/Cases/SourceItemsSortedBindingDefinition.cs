@@ -252,11 +252,6 @@ namespace Infragistics.Models.Data.Bindings.Cases
                 return searchIndex;
             }
 
-            if (index > sortedSource.Count) // Trust that our sorted source is always the target of these bindings where there's always count parity, or this is inaccurate
-            {
-                index = sortedSource.Count;
-            }
-
             // Because sorting could not be applied we need to position the item based on the original collection order
             {
                 IList normalList = sourceCollection as IList;
@@ -282,12 +277,15 @@ namespace Infragistics.Models.Data.Bindings.Cases
                 }
 
                 // Walks back through the earlier source items until one is found in the mirror. If
-                // none is, the item goes at the front.
+                // none is, the item goes at the front. The mirror keeps the source order, so an
+                // earlier item sits in it at most at that item's source index.
+                index = Math.Min(index, normalList.Count);
+
                 while (index > 0)
                 {
                     object search = normalList[index - 1];
 
-                    for (int sortedSourceIndex = index - 1; sortedSourceIndex >= 0; sortedSourceIndex--)
+                    for (int sortedSourceIndex = Math.Min(index, sortedSource.Count) - 1; sortedSourceIndex >= 0; sortedSourceIndex--)
                     {
                         if (search.Equals(sortedSource[sortedSourceIndex]))
                         {
@@ -341,14 +339,14 @@ namespace Infragistics.Models.Data.Bindings.Cases
 
         /// <summary>
         /// Every accepted item is placed one by one, so its position comes from the current state
-        /// of the mirror, not from index.
+        /// of the mirror and, without a comparison, from the item's own source index.
         /// </summary>
         private void AddItemsSortedInTargetCollection(  Func<TSourceItem, TSourceItem, int> sortComparison
                                                       , Func<TSourceItem, DataEvaluation, bool> matchFilter
                                                       , IEnumerable                     sourceCollection
                                                       , IList                           targetCollection
                                                       , DataEvaluation                  evaluation
-                                                      , int                             index // this is the index in the target collection where we should start inserting the new items
+                                                      , int                             index // this is the index in the source collection of the first new item
                                                       , IEnumerable                     sourceItems // this is the new added source items
                                                       , IDataCollection                 sortedSource
                                                       , ref IDataUnbindable[][] itemBindings)
@@ -368,6 +366,8 @@ namespace Infragistics.Models.Data.Bindings.Cases
                     {
                         AddSortedItem(sortComparison, sourceItem, index, evaluation, sortedSourceT, sourceCollection, targetCollection, ref itemBindings);
                     }
+
+                    index++;
                 }
             }
         }
