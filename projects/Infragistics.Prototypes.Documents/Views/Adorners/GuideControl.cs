@@ -306,6 +306,9 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners {
 				_invalidText = !isValid;
 				if (_invalidText) {
 					RejectChanges();
+					// RejectChanges clears the flag; it stays set so that the next invalid commit
+					// is the second.
+					_invalidText = true;
 					GoToInvalidTextInput();
 				}
 				else {
