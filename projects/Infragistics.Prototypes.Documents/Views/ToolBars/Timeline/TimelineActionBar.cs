@@ -808,10 +808,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
 		{
 			this.Timeline.StopTimer();
 			this._resizingBar = false;
-			this._resizeIndicator.ReleaseMouseCapture();
 			this._resizeIndicator.MouseLeftButtonUp -= this.ResizeIndicatorMouseLeftButtonUp;
 			this._resizeIndicator.LostMouseCapture -= this.ResizeIndicatorLostMouseCapture;
 			this._resizeIndicator.MouseMove -= this.ResizeIndicatorMouseMove;
+			this._resizeIndicator.ReleaseMouseCapture();
 
 			this.TimelineActionBarTooltip.IsOpen = false;
 
