@@ -391,8 +391,8 @@ namespace Infragistics.Prototypes.Documents.Views
 				}
 
 				// The after-drop notification is only for nested containers, not the root or the
-				// annotations layer.
-				if( targetContainer != Services.GetRootContainer().Control 
+				// annotations layer (nor none, left by an empty composite with nothing hovered).
+				if( targetContainer != null && targetContainer != Services.GetRootContainer().Control 
 					&& targetContainer != Services.LayerManager.AnnotationsLayer )
 				{
 					ContainerAfterDropNotificationPolicy.ActivateOnItem( targetContainer.Owner );
