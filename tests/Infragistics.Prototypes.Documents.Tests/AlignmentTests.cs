@@ -43,5 +43,19 @@ namespace Infragistics.Prototypes.Documents.Tests
             Assert.Equal(10, leftEdge.Left);
             Assert.Equal(70, leftEdge.Right);
         }
+
+        [Fact]
+        public void AStoreAfterReadingTheGroupsStillKeepsTheOperation()
+        {
+            var repository = new SnapOperationRepository();
+            ISnap sides = new Rule();
+            Assert.Null(repository.GetAtomicOperationsGroupedByTarget()[(int)SnapOperation.Target.Left]);
+
+            repository.StoreOperation(sides, new SnapOperation(SnapOperation.Target.Left, 100, 1));
+
+            Assert.False(repository.IsEmpty);
+            Assert.Single(repository.GetOperationsOfSnap(sides));
+            Assert.Single(repository.GetAtomicOperationsGroupedByTarget()[(int)SnapOperation.Target.Left]);
+        }
     }
 }

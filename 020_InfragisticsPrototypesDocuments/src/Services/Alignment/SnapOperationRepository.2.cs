@@ -152,10 +152,11 @@ namespace Infragistics.Prototypes.Documents.Services.Alignment
             if (_operationByTarget == null)
             {
                 _operationByTarget = new Collection<SnapOperation>[SnapOperation.TargetCount];
-                // Needed when only blocks were stored before: the array can be null even after the
-                // dictionaries exist.
-                this.Initialize();
             }
+
+            // Runs on every store: GetAtomicOperationsGroupedByTarget may have made the array
+            // before the dictionaries exist.
+            this.Initialize();
 
             // TargetType is used as an array index, so its values must be below
             // SnapOperation.TargetCount.

@@ -117,10 +117,9 @@ namespace Infragistics.Prototypes.Documents.Services.Alignment
 				Clear();
 			}
 			if (_operationByTarget == null)
-			{
 				_operationByTarget = new Collection<SnapOperation>[SnapOperation.TargetCount];
-				Initialize();
-			}
+			// A read may have made the array before any store, so Initialize runs on every store.
+			Initialize();
 			// TargetType is used as an array index and must be below SnapOperation.TargetCount.
 			var targets = _operationByTarget[(int)operation.TargetType] ?? (_operationByTarget[(int)operation.TargetType] = new Collection<SnapOperation>());
 			targets.Add(operation);
