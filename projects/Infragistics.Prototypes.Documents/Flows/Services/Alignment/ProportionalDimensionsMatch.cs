@@ -135,14 +135,14 @@ namespace Infragistics.Prototypes.Documents.Flows.Services.Alignment
                     {
                         var snappedTo = _data.HeightsCollection[i];
                         Operation heightOperation = (_targetUpdatedBoundParts & BoundParts.Top) != BoundParts.None
-                            ? new Operation(SnapOperation.Target.Left, (int) (UnconstrainedBounds.Top + snappedTo.Bounds.Height), _data.Height, snappedTo).PlotHeight()
-                            : new Operation(SnapOperation.Target.Right, (int)(UnconstrainedBounds.Bottom - snappedTo.Bounds.Height), _data.Height, snappedTo).PlotHeight();
+                            ? new Operation(SnapOperation.Target.Top, (int) (UnconstrainedBounds.Bottom - snappedTo.Bounds.Height), _data.Height, snappedTo).PlotHeight()
+                            : new Operation(SnapOperation.Target.Bottom, (int)(UnconstrainedBounds.Top + snappedTo.Bounds.Height), _data.Height, snappedTo).PlotHeight();
 
                         StoreOperation(heightOperation);
 
                         var widthOperation = (_targetUpdatedBoundParts & BoundParts.Left) != BoundParts.None                            
-                            ? new Operation(SnapOperation.Target.Top, (int)(UnconstrainedBounds.Left + snappedTo.Bounds.Width), _data.Height, snappedTo)
-                            : new Operation(SnapOperation.Target.Bottom, (int)(UnconstrainedBounds.Right - snappedTo.Bounds.Width), _data.Height, snappedTo);
+                            ? new Operation(SnapOperation.Target.Left, (int)(UnconstrainedBounds.Right - snappedTo.Bounds.Width), _data.Height, snappedTo)
+                            : new Operation(SnapOperation.Target.Right, (int)(UnconstrainedBounds.Left + snappedTo.Bounds.Width), _data.Height, snappedTo);
 
                         StoreOperation(widthOperation);
                     }
