@@ -36,10 +36,10 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
 
         private void SetSelectedIndex(Tabs tab, string selectedIndex)
         {
-            // Parsed with the invariant culture, and a non-numeric value throws. A negative index
-            // leaves no tab selected.
+            // Parsed with the invariant culture, and a non-numeric value throws. A negative index,
+            // or one at or beyond the tab count, leaves no tab selected.
             int selectedIndexInt = int.Parse(selectedIndex, CultureInfo.InvariantCulture);
-            if (selectedIndexInt >= 0)
+            if (selectedIndexInt >= 0 && selectedIndexInt < tab.Items.Count)
             {
                 tab.SelectItem(tab.Items[selectedIndexInt]);
             }

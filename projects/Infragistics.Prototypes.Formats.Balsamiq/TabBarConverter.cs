@@ -38,10 +38,10 @@ namespace Infragistics.Prototypes.Formats.Balsamiq
 
         private void SetSelectedIndex(Tabs tab, string selectedIndex)
         {
-            // "selectedIndex" must parse as an integer. A negative value selects nothing, and any
-            // other value must be within the tab count.
+            // "selectedIndex" must parse as an integer. A negative value, or one at or beyond the
+            // tab count, selects nothing.
             var selectedItemIndex = int.Parse(selectedIndex, System.Globalization.CultureInfo.InvariantCulture);
-            if (selectedItemIndex >= 0)
+            if (selectedItemIndex >= 0 && selectedItemIndex < tab.Items.Count)
             {
                 tab.SelectItem(tab.Items[selectedItemIndex]);
             }
