@@ -143,8 +143,8 @@ namespace Infragistics.Prototypes.Extensions {
         /// <summary>
         ///   Looks up a localized string similar to No key &quot;{0}&quot; was found in the manager of type: {1} under resource name: {2}.
         /// </summary>
-        internal static string NoKeyInResourceManagerUnderResourceName(object arg0, object arg1) {
-            return string.Format(_resourceCulture, ResourceManager.GetString("NoKeyInResourceManagerUnderResourceName", _resourceCulture), arg0, arg1);
+        internal static string NoKeyInResourceManagerUnderResourceName(object arg0, object arg1, object arg2) {
+            return string.Format(_resourceCulture, ResourceManager.GetString("NoKeyInResourceManagerUnderResourceName", _resourceCulture), arg0, arg1, arg2);
         }
         
         /// <summary>

@@ -115,8 +115,8 @@ namespace Infragistics.Prototypes.Extensions {
             return string.Format(_resourceCulture, ResourceManager.GetString("NoKeyInResourceManager", _resourceCulture), arg0, arg1);
         }
         
-        internal static string NoKeyInResourceManagerUnderResourceName(object arg0, object arg1) {
-            return string.Format(_resourceCulture, ResourceManager.GetString("NoKeyInResourceManagerUnderResourceName", _resourceCulture), arg0, arg1);
+        internal static string NoKeyInResourceManagerUnderResourceName(object arg0, object arg1, object arg2) {
+            return string.Format(_resourceCulture, ResourceManager.GetString("NoKeyInResourceManagerUnderResourceName", _resourceCulture), arg0, arg1, arg2);
         }
         
         internal static string NoResourceManagerPropertyOnType(object arg0) {

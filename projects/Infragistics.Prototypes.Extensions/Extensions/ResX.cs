@@ -128,7 +128,7 @@ namespace Infragistics.Prototypes.Extensions
                     if (UIElementExtensions.IsInDesignMode)
                         result = Key;
                     else
-                        throw new InvalidOperationException(EX.NoKeyInResourceManagerUnderResourceName(tag, resourceName));
+                        throw new InvalidOperationException(EX.NoKeyInResourceManagerUnderResourceName(tag, resourceManager.GetType(), resourceName));
                 }
             }
 
