@@ -68,6 +68,24 @@ namespace Infragistics.Prototypes.Model.Tests
 		}
 
 		[Fact]
+		public void ARowsCellDataReplacedByNewDataForTheSameColumnShowsTheNewValue()
+		{
+			// A grid as the toolbox makes it, with a row whose first cell holds a typed value.
+			var grid = (Grid)Grid.DataTypeInstance.CreateInstance();
+			Grid.DataTypeInstance.GetMetadata<DesignMetadata>(true).LoadDefault(grid);
+			var row = new GridRow();
+			grid.Rows.Add(row);
+			var columnId = grid.Columns[0].ColumnId;
+			row.Data.Add(new GridCellData { ColumnId = columnId, Value = "Old" });
+			Assert.Equal("Old", row.GetCell(columnId).Value);
+
+			// The record is replaced by another one for the same column.
+			row.Data[0] = new GridCellData { ColumnId = columnId, Value = "New" };
+
+			Assert.Equal("New", row.GetCell(columnId).Value);
+		}
+
+		[Fact]
 		public void TheIOSPacksOfferTheRectangleAndThePolyline()
 		{
 			// 055's Module hands its generic controls, the shapes among them, to both iOS packs of PackManager; 022's

@@ -445,16 +445,8 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			if (_creatingData)
 				return;
 
-			foreach (GridCellData data in e.NewItems)
-			{
-				GridCell cell = this.GetCell(data.ColumnId);
-
-				if (cell != null)
-				{
-					cell.UpdatePropertyValues(data);
-				}
-			}
-
+			// Removed data is reset first, so a record replaced by one for the same column leaves
+			// its cell with the new record's values.
 			foreach (GridCellData data in e.OldItems)
 			{
 				GridCell cell = this.GetCell(data.ColumnId);
@@ -462,6 +454,16 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 				if (cell != null)
 				{
 					cell.ResetPropertValues();
+				}
+			}
+
+			foreach (GridCellData data in e.NewItems)
+			{
+				GridCell cell = this.GetCell(data.ColumnId);
+
+				if (cell != null)
+				{
+					cell.UpdatePropertyValues(data);
 				}
 			}
 		}

@@ -173,22 +173,24 @@ namespace Infragistics.Prototypes.Model.Views.Controls
 			if (_creatingData)
 				return;
 
-			foreach (GridCellData gridCellData in e.NewItems)
-			{
-				GridCell gridCell = this.GetCell(gridCellData.ColumnId);
-				if (gridCell != null)
-				{
-					gridCell.UpdatePropertyValues(gridCellData);
-				}
-			}
-
 			// Removed data resets the matching cell; data whose column has no cell is ignored.
+			// Removal runs first, so a record replaced by one for the same column leaves its cell
+			// with the new record's values.
 			foreach (GridCellData gridCellData in e.OldItems)
 			{
 				GridCell gridCell = this.GetCell(gridCellData.ColumnId);
 				if (gridCell != null)
 				{
 					gridCell.ResetPropertValues();
+				}
+			}
+
+			foreach (GridCellData gridCellData in e.NewItems)
+			{
+				GridCell gridCell = this.GetCell(gridCellData.ColumnId);
+				if (gridCell != null)
+				{
+					gridCell.UpdatePropertyValues(gridCellData);
 				}
 			}
 		}
