@@ -22,6 +22,28 @@ namespace Infragistics.Prototypes.Model.Tests
 		}
 
 		[Fact]
+		public void AVersion13ClickSetHoldingACommandListKeepsEveryCommand()
+		{
+			// A version 13 screen with a button whose Click, set in a state, runs a list of two commands.
+			var ns = (XNamespace)"http://prototypes.infragistics.com/";
+			var document = new XDocument(new XElement(ns + "Page",
+				new XElement(ns + "Button", new XAttribute("Id", "button1")),
+				new XElement(ns + "Page.Scenes", new XElement(ns + "Scene", new XElement(ns + "KeyFrame",
+					new XElement(ns + "Set", new XAttribute("Target", "button1"), new XAttribute("Property", "Click"),
+						new XElement(ns + "Set.Value", new XElement(ns + "CommandList",
+							new XElement(ns + "CommandNextScene", new XAttribute("Scene", "Two")),
+							new XElement(ns + "CommandNextScene", new XAttribute("Scene", "Three"))))))))));
+
+			var migrated = new Page13To14().Migrate(document, null);
+
+			// Each command becomes an Add of its own on the button's Click, in the list's order.
+			var adds = migrated.Descendants(ns + "Add").ToArray();
+			Assert.Equal(new[] { "Button.Click", "Button.Click" }, adds.Select(a => (string)a.Attribute("Property")));
+			Assert.Equal(new[] { "Two", "Three" }, adds.Select(a => (string)a.Element(ns + "Add.Item").Elements().Single().Attribute("Scene")));
+			Assert.Empty(migrated.Descendants(ns + "Set"));
+		}
+
+		[Fact]
 		public void AVersion8PageWithTwoNestedContainersPointsItsStatesAtBothLiftedContainers()
 		{
 			// A version 8 screen with two layers, each holding a container nested in another one, and a state that

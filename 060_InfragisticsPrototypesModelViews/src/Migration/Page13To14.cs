@@ -193,23 +193,27 @@ namespace Infragistics.Prototypes.Model.Views.Migration
                             else
                                 el = el.Elements().FirstOrDefault();
 
-                            // A CommandList is unwrapped to its first command only; any other
-                            // commands in it are dropped.
+                            // A CommandList is unwrapped; each of its commands gets an Add of its own.
+                            var commands = new[] { el };
                             if (el != null && el.Name == ns + "CommandList")//For some reason -- WebService generates a command list
-                                el = el.Elements().FirstOrDefault();
+                                el = (commands = el.Elements().ToArray()).FirstOrDefault();
 
                             //command exists -- working with old version or new
                             if (el != null)
                             {
-                                el.Remove();//Removed CommandNextScene from Set property
-                                
-                                XElement add = new XElement(ns + "Add");
-                                add.SetAttributeValue("Property", att.Value);
-                                add.SetAttributeValue("Target", target.Value);
-                                add.AddFirst(new XElement(ns + "Add.Item", el));
-                                // AddFirst puts the Add at the start of the keyframe. When several
-                                // are replaced, the last one processed ends up first.
-                                keyFrame.AddFirst(add);
+                                foreach (var command in commands.Reverse())
+                                {
+                                    command.Remove();//Removed CommandNextScene from Set property
+
+                                    XElement add = new XElement(ns + "Add");
+                                    add.SetAttributeValue("Property", att.Value);
+                                    add.SetAttributeValue("Target", target.Value);
+                                    add.AddFirst(new XElement(ns + "Add.Item", command));
+                                    // AddFirst puts the Add at the start of the keyframe, last command
+                                    // first, so one list's Adds keep its order. When several Sets
+                                    // are replaced, the last one processed ends up first.
+                                    keyFrame.AddFirst(add);
+                                }
                             }
                             else
                             {

@@ -183,23 +183,28 @@ namespace Infragistics.Prototypes.Model.Views.Migration
                                 value = value.Elements().FirstOrDefault();
                             }
 
-                            // A CommandList is unwrapped to its first command. Any later commands
-                            // in the list are not carried over.
+                            // A CommandList is unwrapped: each of its commands gets an Add of its own.
+                            Xml.XElement[] commands = { value };
                             if (value != null && value.Name == ns + "CommandList")
                             {
-                                value = value.Elements().FirstOrDefault();
+                                commands = value.Elements().ToArray();
+                                value = commands.FirstOrDefault();
                             }
 
                             if (value != null)
                             {
-                                value.Remove();
-                                Xml.XElement addElement = new Xml.XElement(ns + "Add");
-                                addElement.SetAttributeValue("Property", propertyAttr.Value);
-                                addElement.SetAttributeValue("Target", targetAttr.Value);
-                                addElement.AddFirst(new Xml.XElement(ns + "Add.Item", value));
-                                // The new Add is inserted at the front of the keyframe. The loop
-                                // works on a snapshot, so the new element is not visited again.
-                                keyFrame.AddFirst(addElement);
+                                // Each new Add is inserted at the front of the keyframe, last command
+                                // first, so the Adds keep the list's order. The loop works on a
+                                // snapshot, so the new elements are not visited again.
+                                foreach (Xml.XElement command in commands.Reverse())
+                                {
+                                    command.Remove();
+                                    Xml.XElement addElement = new Xml.XElement(ns + "Add");
+                                    addElement.SetAttributeValue("Property", propertyAttr.Value);
+                                    addElement.SetAttributeValue("Target", targetAttr.Value);
+                                    addElement.AddFirst(new Xml.XElement(ns + "Add.Item", command));
+                                    keyFrame.AddFirst(addElement);
+                                }
                             }
                             else
                             {
