@@ -80,5 +80,20 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal((string)migrated.Descendants(ns + "AnnotationsLayer").Single().Attribute("Id"), (string)migrated.Descendants(ns + "Add").Single().Attribute("Target"));
 			Assert.Null(migrated.Descendants(ns + "Move").Single().Attribute("At"));
 		}
+
+		[Fact]
+		public void AVersion22RefreshIconAndAStateSettingItBothShowTheRenamedRefreshIcon()
+		{
+			// A version 22 screen with the refresh icon, and a state that sets an icon to it, both by the stored catalog id.
+			var ns = (XNamespace)"http://prototypes.infragistics.com/";
+			var document = new XDocument(new XElement(ns + "Page",
+				new XElement(ns + "Icon", new XAttribute("CatalogId", "refresh")),
+				new XElement(ns + "KeyFrame", new XElement(ns + "Set", new XAttribute("Property", "Icon.CatalogId"), new XAttribute("Value", "refresh")))));
+
+			var migrated = new Page22To23().Migrate(document, null);
+
+			Assert.Equal("Refresh2", (string)migrated.Descendants(ns + "Icon").Single().Attribute("CatalogId"));
+			Assert.Equal("Refresh2", (string)migrated.Descendants(ns + "Set").Single().Attribute("Value"));
+		}
 	}
 }

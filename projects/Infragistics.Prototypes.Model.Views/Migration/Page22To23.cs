@@ -285,9 +285,9 @@ namespace Infragistics.Prototypes.Model.Views.Migration
             if (_BalsamiqIconMapping.TryGetValue(attribute.Value, out iconLabelAssociatedWithCatalogId))
                 attribute.Value = iconLabelAssociatedWithCatalogId;
 
-            // "Refresh" is not a mapping key, so this rename applies only when the value is
-            // already stored in that exact casing.
-            if (attribute.Value == "Refresh")
+            // "refresh" is not a mapping key; like the two below it is renamed here, from the
+            // lowercase form that catalog ids are stored in.
+            if (attribute.Value == "refresh")
             {
                 attribute.Value = "Refresh2";
                 return;
