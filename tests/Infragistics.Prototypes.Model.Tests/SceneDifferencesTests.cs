@@ -6,6 +6,7 @@ using Infragistics.Models.Data.Transactions;
 using Infragistics.Prototypes.Model.Views;
 using Infragistics.Prototypes.Model.Views.Controls;
 using Infragistics.Prototypes.Model.Views.Interactions;
+using Infragistics.Prototypes.Model.Views.Operations;
 using Xunit;
 
 namespace Infragistics.Prototypes.Model.Tests
@@ -148,6 +149,21 @@ namespace Infragistics.Prototypes.Model.Tests
 			var click = graph.GetTransition(copy.Scenes[0], button().Id, Control.ClickEvent);
 			Assert.True(click.TargetScene == copy.Scenes[1] && click.AutoRevertEvent == null);
 			Assert.Equal(new[] { "Start", "One", "Two" }, copy.Scenes.Select(s => labelIn(graph.GetViewAtScene(s)).Text));
+		}
+
+		[Fact]
+		public void AStatesNewChangeOfALabelsTextIsKeptWithTheTimingOfItsStoredChange()
+		{
+			// A state's stored change sets a label's text from 200 ms over 300 ms; its new differences set that text again.
+			var stored = new Operation[] { new Set { Target = "label", Property = Label.TextProperty, Value = "Old", StartTimeMilliseconds = 200, Duration = 300 } };
+			var actual = new Operation[] { new Set { Target = "label", Property = Label.TextProperty, Value = "New" } };
+
+			var merged = Differences.MergeAnimations(stored, actual).Cast<Set>().Single();
+
+			// The new text stays, animated as the stored change was.
+			Assert.Equal("New", merged.Value);
+			Assert.Equal(200, merged.StartTimeMilliseconds);
+			Assert.Equal(300, merged.Duration);
 		}
 	}
 }

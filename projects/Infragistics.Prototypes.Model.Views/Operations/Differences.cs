@@ -8,9 +8,8 @@ namespace Infragistics.Prototypes.Model.Views.Operations
     public class Differences
     {
         /// <summary>
-        /// Returns the actual operations, dropping change operations that match a stored one after
-        /// copying its easing, duration and start time onto them; other operations pass through
-        /// unchanged.
+        /// Returns the actual operations; change operations that match a stored one first take its
+        /// easing, duration and start time, and other operations pass through unchanged.
         /// </summary>
         public static IEnumerable<Operation> MergeAnimations(IList<Operation> stored, IList<Operation> actual)
         {
@@ -28,13 +27,12 @@ namespace Infragistics.Prototypes.Model.Views.Operations
                 if (change != null)
                 {
                     ChangeOperation storedChange;
-                    // A matched change takes the stored timing and is left out of the result.
+                    // A matched change takes the stored timing and is returned with it.
                     if (changesDictionary.TryGetValue(change, out storedChange))
                     {
                         change.Easing = storedChange.Easing;
                         change.Duration = storedChange.Duration;
                         change.StartTimeMilliseconds = storedChange.StartTimeMilliseconds;
-                        continue;
                     }
                     yield return change;
                     continue;
