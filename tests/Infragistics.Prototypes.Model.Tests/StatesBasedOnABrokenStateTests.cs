@@ -23,5 +23,23 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal(FixResult.Fixed, result.FixResult);
 			Assert.Equal(new[] { "Initial" }, page.Scenes.Select(s => s.Title));
 		}
+
+		[Fact]
+		public void FixingAScreenWhoseTwoStatesAreBasedOnEachOtherReportsThatItCannotBeFixed()
+		{
+			// A screen whose state "Hover" is based on the initial one, and whose states "Open" and "Closed" are based on each other.
+			var page = NewPage();
+			page.Scenes.Add(new Scene { Id = "Hover", Title = "Hover", BasedOn = page.Scenes[0].Id, KeyFrames = { new KeyFrame() } });
+			page.Scenes.Add(new Scene { Id = "Open", Title = "Open", BasedOn = "Closed", KeyFrames = { new KeyFrame() } });
+			page.Scenes.Add(new Scene { Id = "Closed", Title = "Closed", BasedOn = "Open", KeyFrames = { new KeyFrame() } });
+
+			var report = new FixReport();
+			var result = new DocumentFixer().Fix(page, report);
+
+			// The circle is reported, and no state is taken away.
+			Assert.Equal(FixResult.CannotFix, result.FixResult);
+			Assert.Equal(Views.Recovery.ErrorKind.BasedOnCycle, report.UnfixedErrors.Single().Kind);
+			Assert.Equal(new[] { "Initial", "Hover", "Open", "Closed" }, page.Scenes.Select(s => s.Title));
+		}
 	}
 }

@@ -81,6 +81,21 @@ namespace Infragistics.Prototypes.Model.Views.Recovery
         }
 
         /// <summary>
+        /// Gets all the edges of this graph.
+        /// </summary>
+        /// <returns>The edges.</returns>
+        public IEnumerable<TEdge> GetEdges()
+        {
+            foreach (ICollection<TEdge> edges in _outVertex.Values)
+            {
+                foreach (TEdge edge in edges)
+                {
+                    yield return edge;
+                }
+            }
+        }
+
+        /// <summary>
         /// Gets the edges originating from the specified vertex.
         /// </summary>
         /// <param name="vertex">The vertex.</param>
@@ -154,9 +169,8 @@ namespace Infragistics.Prototypes.Model.Views.Recovery
         public static bool IsAcyclic<TVertex, TEdge>(this Graph<TVertex, TEdge> graph) where TEdge : Edge<TVertex>
         {
             bool hasEdges = false;
-            // Starting from roots only means a cycle with no root leading into it is never walked;
-            // such a graph has no roots.
-            foreach (TEdge edge in graph.GetRootEdges())
+            // The walk starts from every edge, so a cycle that no root leads into is walked too.
+            foreach (TEdge edge in graph.GetEdges())
             {
                 hasEdges = true;
                 if (!IsAcyclic(graph, edge.From))
@@ -164,8 +178,7 @@ namespace Infragistics.Prototypes.Model.Views.Recovery
                     return false;
                 }
             }
-            // A non-empty graph with no root edges has every vertex on an incoming edge, so it
-            // must contain a cycle and reports false.
+            // A graph with no edges is empty, and so acyclic.
             return hasEdges || graph.IsEmpty;
         }
 
