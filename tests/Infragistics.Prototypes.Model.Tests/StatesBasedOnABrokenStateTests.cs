@@ -41,5 +41,21 @@ namespace Infragistics.Prototypes.Model.Tests
 			Assert.Equal(Views.Recovery.ErrorKind.BasedOnCycle, report.UnfixedErrors.Single().Kind);
 			Assert.Equal(new[] { "Initial", "Hover", "Open", "Closed" }, page.Scenes.Select(s => s.Title));
 		}
+
+		[Fact]
+		public void FixingAScreenWhoseStatesAreBasedOnEachOtherAndOneHasAMissingParentReportsThatItCannotBeFixed()
+		{
+			// A screen whose states "Open" and "Closed" are based on each other, and "Open" is reached from a state that is gone.
+			var page = NewPage();
+			page.Scenes.Add(new Scene { Id = "Open", Title = "Open", ParentScene = "Gone", BasedOn = "Closed", KeyFrames = { new KeyFrame() } });
+			page.Scenes.Add(new Scene { Id = "Closed", Title = "Closed", BasedOn = "Open", KeyFrames = { new KeyFrame() } });
+
+			var report = new FixReport();
+			var result = new DocumentFixer().Fix(page, report);
+
+			// The circle is reported, and no state is taken away.
+			Assert.Equal(FixResult.CannotFix, result.FixResult);
+			Assert.Equal(new[] { "Initial", "Open", "Closed" }, page.Scenes.Select(s => s.Title));
+		}
 	}
 }

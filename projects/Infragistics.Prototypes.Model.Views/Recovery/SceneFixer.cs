@@ -144,10 +144,12 @@ namespace Infragistics.Prototypes.Model.Views.Recovery
                 }
             }
 
-            // Checked before the reachability walk below, which would not terminate on a cycle.
+            // Checked before the reachability walk below, which would not terminate on a cycle; a
+            // cycle stops the fix, so the walk is skipped.
             if (!basedOnGraph.IsAcyclic())
             {
                 report.ReportUnfixedError(new ErrorDescription(ErrorKind.BasedOnCycle, SR.ErrorDescriptionBasedOnCycle));
+                return sceneRefs;
             }
 
             // Scenes based on a removed scene are removed too; the walk runs over a snapshot
