@@ -33,6 +33,7 @@ namespace Infragistics.Prototypes.Rendering
         public WriteableBitmapDrawingCanvas(int width, int height)
         {
             this._bitmap = WriteableBitmap.Create(width, height);
+            this.Scale = 1.0;
         }
 
         private readonly Image _image;
