@@ -650,12 +650,11 @@ namespace Infragistics.Prototypes.Model.Views.Templates
                 if (this._hideTemplateAnnotations)
                 {
                     // Any type whose metadata marks it as an annotation must be a Control, or the
-                    // casts below throw. Both the copy and the template object are hidden.
+                    // cast below throws. Only the copy is hidden, not the template object.
                     var metadata = target.GetDataType().GetMetadata<DesignMetadata>(true);
                     if (metadata != null && metadata.IsAnnotation)
                     {
                         ((Control)target).IsVisible = false;
-                        ((Control)source).IsVisible = false;
                     }
                 }
             }
