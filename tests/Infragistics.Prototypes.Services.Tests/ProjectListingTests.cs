@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Infragistics.Prototypes.Model.Files;
+using Infragistics.Prototypes.Shell.ProjectHome;
+using Infragistics.Prototypes.Shell.Services;
 using Xunit;
 
 namespace Infragistics.Prototypes.Services.Tests
@@ -37,6 +39,25 @@ namespace Infragistics.Prototypes.Services.Tests
             var undone = env.UndoDelete(env.FileUndoService.GetDeletedFiles(project));
             session.Run(() => undone.IsCompleted);
             Assert.Equal(names, listing());
+        }
+
+        [Fact]
+        public void AScreensTileBoundAgainShowsItsThumbnailOnceMore()
+        {
+            // A saved screen's tile in the project home (ProjectHomeFilesViewModel's ProjectFileViewModel), unbound as the
+            // home unbinds its files, then bound again with the screen unchanged.
+            var session = ShellSession.Start();
+            var env = session.Environment;
+            var project = session.NewSavedProject(out _);
+            var shell = new ShellServices(null, env, null, null, null, env.EventAggregator, null, null, null, null, null, null, null);
+            var tile = new ProjectFileViewModel(project.GetAllFiles().First(f => f.IsScreen), project, shell);
+            tile.Bind();
+            Assert.Single(tile.States);
+
+            tile.Unbind();
+            tile.Bind();
+            Assert.Single(tile.States);
+            Assert.NotNull(tile.DefaultStateViewModel);
         }
     }
 }

@@ -657,8 +657,8 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                 this._services.EventAggregator.GetEvent<DocumentRenamedEvent>().Subscribe(this.OnDocumentRenamed);
             }
 
-            // Not forced, so a tile that is re-bound keeps its states when the file's modification
-            // time is unchanged.
+            // Not forced, so states are built only when the file's modification time differs from
+            // the one they were last built for, which an unbind forgets along with the states.
             this.UpdateStates(false);
         }
 
@@ -685,6 +685,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
             }
 
             this.States.Clear();
+            this._recentlyChangedTime = default(DateTime);
         }
 
         private void UpdateScreenRootState(File file)

@@ -784,8 +784,8 @@ namespace Infragistics.Prototypes.Shell.ProjectHome {
             }
 
             File.PropertyChanged += OnFilePropertyChanged;
-            // Not forced, so a rebind rebuilds states only when the file changed since the last
-            // build.
+            // Not forced, so states are built only when the file's modification time differs from
+            // the one they were last built for, which an unbind forgets along with the states.
             UpdateStates();
         }
 
@@ -810,6 +810,7 @@ namespace Infragistics.Prototypes.Shell.ProjectHome {
             }
 
             States.Clear();
+            _recentlyChangedTime = default(DateTime);
         }
 
         private void OnFilePropertyChanged(object sender, DataPropertyChangedEventArgs e) {
