@@ -493,10 +493,10 @@ namespace Infragistics.Prototypes.Shell.ProjectHome
                 {
                    
                     this.DeletedCount = eventArgs.DeleteCount;
-                    // File deletes show the undo panel straight away and clear the undo service's
-                    // deleted-file list. Folder deletes show it only if that list still holds
-                    // files.
-                    if (eventArgs.DeleteType == DeleteType.File)
+                    // Folder deletes show the undo panel straight away and clear the undo service's
+                    // deleted-file list, so its undo restores the folder. File deletes show it only
+                    // if that list holds files.
+                    if (eventArgs.DeleteType == DeleteType.Folders)
                     {
                         this.IsFinishedDeleting = true;
 
