@@ -225,9 +225,9 @@ namespace Infragistics.Designers
             else
             {
                 double angle = (Math.Atan2(y, x)) * 180 / Math.PI;
-                // Atan2 falls in (-180,180]; adding 450 when x is negative keeps the result in 0
-                // to 360, so (-1,0) goes 180 to 630 minus 360, which is 270.
-                if (x < 0)
+                // Atan2 falls in (-180,180]; adding 450 when x and y are both negative keeps the
+                // result in 0 to 360, so (-1,-1) goes -135 to 315 and (-1,0) goes 180 to 270.
+                if (x < 0 && y < 0)
                     angle += 450;
                 else
                     angle += 90;
