@@ -32,17 +32,17 @@ namespace Infragistics.Designers.Services
         { }
 
         /// <summary>
-        /// Creates a new <see cref="MissingServiceException"/> for specified type.
+        /// Creates a new <see cref="UnableToRegisterServiceException"/> for specified type.
         /// </summary>
         /// <typeparam name="T">The type for which exception will be created.</typeparam>
-        /// <returns>The <see cref="MissingServiceException"/> instance.</returns>
-        public static MissingServiceException CreateException<T>()
+        /// <returns>The <see cref="UnableToRegisterServiceException"/> instance.</returns>
+        public static UnableToRegisterServiceException CreateException<T>()
         {
             // Resolved from the type argument, so no instance of T is needed.
             Type type = typeof(T);
             // The message receives the short name and full name of T, formatted with the current
             // culture.
-            return new MissingServiceException(string.Format(CultureInfo.CurrentCulture, CoreR.EX_UnableToRegisterService, type.Name, type.FullName));
+            return new UnableToRegisterServiceException(string.Format(CultureInfo.CurrentCulture, CoreR.EX_UnableToRegisterService, type.Name, type.FullName));
         }
 
     }
