@@ -299,7 +299,7 @@ namespace Infragistics.Reports.Engine
                 if ( processedValue == null )
                     SetDefaultValue( target, propertyInfo );
                 else
-                    propertyInfo.SetValue( target, processedValue, isIndexedProperty ? new object[] { arrayElements.Skip( 1 ).Cast<object>().ToArray() } : null );
+                    propertyInfo.SetValue( target, processedValue, isIndexedProperty ? arrayElements.Skip( 1 ).Cast<object>().ToArray() : null );
             }
         }
 

@@ -1,0 +1,42 @@
+namespace Infragistics.Reports.Engine.Tests
+{
+    using System.Collections.Generic;
+    using Infragistics.Reports.Expressions;
+    using Xunit;
+
+    public class BindingManagerTests
+    {
+        private sealed class Captions : IBindable
+        {
+            private readonly Dictionary<string, string> _texts = new Dictionary<string, string>();
+            private readonly List<Binding> _bindings = new List<Binding>();
+
+            public string this[string key]
+            {
+                get { return _texts[key]; }
+                set { _texts[key] = value; }
+            }
+
+            public IEnumerable<Binding> Bindings
+            {
+                get { return _bindings; }
+            }
+
+            public void Add(Binding binding)
+            {
+                _bindings.Add(binding);
+            }
+        }
+
+        [Fact]
+        public void ABindingToAnIndexedPropertySetsTheValueAtItsIndex()
+        {
+            var captions = new Captions();
+            captions.Add(new Binding { Target = "Item[Title]", Source = "=\"Orders\"" });
+
+            new BindingManager(new EvaluationContext()).ResolveBindings(captions);
+
+            Assert.Equal("Orders", captions["Title"]);
+        }
+    }
+}
