@@ -347,6 +347,7 @@ namespace Infragistics.Reports.Engine
 		protected void MeasureAndLayout(Infragistics.Reports.Instance.Fragment fragment)
 		{
 			double fragmentHeight = 0;
+			_lastProcessedSection = null;
 
 			foreach (var section in fragment.Items.OfType<Infragistics.Reports.Instance.Section>())
 			{
@@ -361,8 +362,7 @@ namespace Infragistics.Reports.Engine
 				_lastProcessedSection = section;
 			}
 
-			// The last section is kept across calls. An empty fragment measured after an earlier
-			// one still passes this check, but its heights are left unchanged.
+			// An empty fragment has no last section, so its heights are left unchanged.
 			if (_lastProcessedSection != null)
 			{
 				fragment.HeightInPx = fragmentHeight;
