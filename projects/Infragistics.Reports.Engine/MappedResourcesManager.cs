@@ -50,12 +50,12 @@ namespace Infragistics.Reports.Engine
 			{
 				return string.Empty;
 			}
-			if(!_fileToId.ContainsKey(resourceFilePath))
+			lock (_fileToId)
 			{
-				lock (_fileToId)
+				if(!_fileToId.ContainsKey(resourceFilePath))
 					_fileToId[resourceFilePath] = MappedUrlFromResource(File.ReadAllBytes(resourceFilePath), format, asAttachment);
+				return _fileToId[resourceFilePath];
 			}
-			return _fileToId[resourceFilePath];
 		}
 
 		public byte[] ResourceFromMappedUrl(string mappedUrl)
