@@ -12,14 +12,12 @@ namespace Infragistics.Reports
     {
         #region Constructor
 
-        /// <summary>
-        /// This constructor sets no Message, unlike the one that also takes an exception.
-        /// </summary>
         public BindingEngineError(String binding, ReportItem reportItem, ErrorSeverity errorSeverity)
             : base(reportItem, errorSeverity)
         {
             DataContract.NotNull(binding, "binding");
             this.Binding = binding;
+            this.Message = SR.BindingErrorMsg;
         }
 
         public BindingEngineError(String binding, ReportItem reportItem, Exception exception, ErrorSeverity errorSeverity)
