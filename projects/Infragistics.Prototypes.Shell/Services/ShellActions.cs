@@ -536,9 +536,9 @@ namespace Infragistics.Prototypes.Shell.Services
         }
 
         /// <summary>
-        /// Keyboard.Modifiers is read when the action runs. Alone gives isAutoRun true, isInline
-        /// false. Shift alone gives true, true. Ctrl alone gives false, true. Ctrl+Shift gives
-        /// true, true. A call through MacMenuAction with no keys held behaves like plain F5.
+        /// Keyboard.Modifiers is read when the action runs. Alone gives fromStart true,
+        /// tryToUseActiveDocument false. Shift alone gives true, true. Ctrl alone gives false, true.
+        /// Ctrl+Shift gives true, true. A call through MacMenuAction with no keys held behaves like plain F5.
         /// </summary>
         public void Run()
         {
