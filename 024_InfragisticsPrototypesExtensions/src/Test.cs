@@ -120,8 +120,8 @@ namespace Infragistics.Prototypes.Extensions
         }
 
         /// <summary>
-        /// Each segment collects matches under every current match. [n] drops the first n and keeps
-        /// the rest: "Row[1]" over three rows gives rows two and three.
+        /// Each segment collects matches under every current match. [n] keeps only the match at n:
+        /// "Row[1]" over three rows gives row two.
         /// </summary>
         public static IEnumerable<T> GetElements<T>(UIElement root, string label = null, bool throwIfNotFound = true) where T : UIElement
         {
@@ -151,7 +151,7 @@ namespace Infragistics.Prototypes.Extensions
                 ret = ret.SelectMany(e => e.FindVisualChildrenByType<UIElement>().Where(child => GetLabel(child) == itemLabel)).ToList();
                 if (parameter != -1)
                 {
-                    ret = ret.Skip(parameter).ToList();
+                    ret = ret.Skip(parameter).Take(1).ToList();
                 }
 
                 if (ret.Count == 0)

@@ -226,8 +226,8 @@ namespace Infragistics.Prototypes.Extensions
 				if (index != -1)
 				{
 
-					// An index skips that many matches and keeps all the rest, not just one.
-					elements = elements.Skip(index).ToList();
+					// An index keeps only the match at that index, as GetElement does.
+					elements = elements.Skip(index).Take(1).ToList();
 				}
 
 				if (elements.Count == 0)
