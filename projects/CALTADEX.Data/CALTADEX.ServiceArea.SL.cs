@@ -12,7 +12,7 @@ namespace CALTADEX.Data;
 
 	UPDATE !ServiceAreasToVehicles
 	SET !Active = false
-	WHERE !Area = NEW.!Id;
+	WHERE !Area = NEW.!Id AND NEW.!Active = false;
 
 	RETURN NEW;
 
