@@ -394,6 +394,10 @@ namespace Infragistics.Prototypes.IOS.Design.Adorners
             this._services.View.Device.PropertyChanged -= DevicePropertyChanged;
             this._services.InteractiveOperationsServices.OperationBegan -= InteractiveOperationsServicesOperationBegan;
             this._services.InteractiveOperationsServices.OperationEnded -= InteractiveOperationsServicesOperationEnded;
+            if (this._viewBox != null)
+            {
+                this._viewBox.PropertyChanged -= this.ViewboxPropertyChanged;
+            }
             this.AdornedModel.PropertyChanged -= AdornedModelPropertyChanged;
             this.AdornedVisual.Unloaded -= VisualUnloaded;
             this.AdornedVisual.Loaded -= VisualLoaded;
