@@ -340,6 +340,8 @@ namespace Infragistics.Models.PropertyEditor.EditControls.ColorPicker
         private void EyeDropperBrushSelected(object sender, BrushSelectedEventArgs e)
         {
             base.SelectedColor = e.SelectedBrush.Color;
+            // A pick is what hover previews revert to, so leaving a swatch keeps it.
+            LastUserSelectedColor = SelectedColor;
 
             if (_advancedMode)
             {
