@@ -273,8 +273,8 @@ namespace Infragistics.Prototypes.Documents.Views.Adorners {
 				e.Handled = true;
 			}
 			// Checked against the text before this key applies, so once it holds MaxDigits
-			// characters the key is swallowed.
-			if (_positionText.Text.Length >= MaxDigits) {
+			// characters any key but Backspace and Tab is swallowed.
+			if (_positionText.Text.Length >= MaxDigits && e.Key != Key.Back && e.Key != Key.Tab) {
 				e.Handled = true;
 			}
 		}
