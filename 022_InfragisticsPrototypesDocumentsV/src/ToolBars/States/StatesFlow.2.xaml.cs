@@ -566,7 +566,7 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.States
                 this.UnselectAll();
                 this.Select(vm);
 
-                if (e.ClickCount % 1 == 0)
+                if (e.ClickCount % 2 != 0)
                 {
                     if (this.StateClicked != null)
                     {
