@@ -87,8 +87,7 @@ namespace Infragistics.Prototypes.Extensions
                 case TypeCode.SByte:
                 {
                     sbyte v;
-                    // With no sign allowed, only 0 through 127 parse for sbyte.
-                    if (sbyte.TryParse(source, NumberStyles.None, info, out v))
+                    if (sbyte.TryParse(source, NumberStyles.Integer, info, out v))
                     {
                         value = v;
                         return true;
@@ -98,9 +97,9 @@ namespace Infragistics.Prototypes.Extensions
                 case TypeCode.Decimal:
                 {
                     decimal v;
-                    // Decimal, double and float also reject a decimal point here, so "1.5" fails
-                    // and only whole-digit text succeeds.
-                    if (decimal.TryParse(source, NumberStyles.None, info, out v))
+                    // Decimal, double and float accept a sign, a decimal point and group
+                    // separators, so "-1.5" parses; double and float also take an exponent.
+                    if (decimal.TryParse(source, NumberStyles.Number, info, out v))
                     {
                         value = v;
                         return true;
@@ -110,7 +109,7 @@ namespace Infragistics.Prototypes.Extensions
                 case TypeCode.Double:
                 {
                     double v;
-                    if (double.TryParse(source, NumberStyles.None, info, out v))
+                    if (double.TryParse(source, NumberStyles.Float | NumberStyles.AllowThousands, info, out v))
                     {
                         value = v;
                         return true;
@@ -120,7 +119,7 @@ namespace Infragistics.Prototypes.Extensions
                 case TypeCode.Single:
                 {
                     float v;
-                    if (float.TryParse(source, NumberStyles.None, info, out v))
+                    if (float.TryParse(source, NumberStyles.Float | NumberStyles.AllowThousands, info, out v))
                     {
                         value = v;
                         return true;

@@ -35,8 +35,8 @@ namespace Infragistics.Prototypes.Extensions
                 case TypeCode.Byte:
                     byte byteResult;
                     // NumberStyles.None allows digits only: no sign, whitespace, thousands
-                    // separator, decimal point or exponent. So "-5" and " 5" fail for every
-                    // numeric type but int, short and long, and "300" fails for byte by overflow.
+                    // separator, decimal point or exponent. So "-5" and " 5" fail for byte, and
+                    // "300" fails by overflow.
                     if (byte.TryParse(source, System.Globalization.NumberStyles.None, info, out byteResult))
                     {
                         value = byteResult;
@@ -69,7 +69,7 @@ namespace Infragistics.Prototypes.Extensions
                     return false;
                 case TypeCode.SByte:
                     sbyte sbyteResult;
-                    if (sbyte.TryParse(source, System.Globalization.NumberStyles.None, info, out sbyteResult))
+                    if (sbyte.TryParse(source, System.Globalization.NumberStyles.Integer, info, out sbyteResult))
                     {
                         value = sbyteResult;
                         return true;
@@ -77,7 +77,7 @@ namespace Infragistics.Prototypes.Extensions
                     return false;
                 case TypeCode.Decimal:
                     decimal decimalResult;
-                    if (decimal.TryParse(source, System.Globalization.NumberStyles.None, info, out decimalResult))
+                    if (decimal.TryParse(source, System.Globalization.NumberStyles.Number, info, out decimalResult))
                     {
                         value = decimalResult;
                         return true;
@@ -85,9 +85,9 @@ namespace Infragistics.Prototypes.Extensions
                     return false;
                 case TypeCode.Double:
                     double doubleResult;
-                    // With NumberStyles.None, the floating and decimal parses also accept only
-                    // whole digit strings: "15" parses, "1.5" fails.
-                    if (double.TryParse(source, System.Globalization.NumberStyles.None, info, out doubleResult))
+                    // The floating and decimal parses accept a sign, a decimal point and group
+                    // separators, so "-1.5" parses; double and float also take an exponent.
+                    if (double.TryParse(source, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, info, out doubleResult))
                     {
                         value = doubleResult;
                         return true;
@@ -95,7 +95,7 @@ namespace Infragistics.Prototypes.Extensions
                     return false;
                 case TypeCode.Single:
                     float floatResult;
-                    if (float.TryParse(source, System.Globalization.NumberStyles.None, info, out floatResult))
+                    if (float.TryParse(source, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, info, out floatResult))
                     {
                         value = floatResult;
                         return true;
