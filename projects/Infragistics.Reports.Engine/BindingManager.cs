@@ -89,9 +89,9 @@ namespace Infragistics.Reports.Engine
                     for ( int i = 0; i < members.Length; i++ )
                     {
                         var member = members[ i ];
-                        // Target "Values[3]" splits into ["Values", "3"], so "Values" is looked up
+                        // Segment "Values[3]" splits into ["Values", "3"], so "Values" is looked up
                         // and "3" becomes the index argument.
-                        var arrayElements = binding.Target.Split( new[] { '[', ']' }, StringSplitOptions.RemoveEmptyEntries );
+                        var arrayElements = member.Split( new[] { '[', ']' }, StringSplitOptions.RemoveEmptyEntries );
                         var isIndexedProperty = arrayElements.Length > 1;
                         member = isIndexedProperty ? arrayElements[ 0 ] : member;
 
@@ -286,7 +286,7 @@ namespace Infragistics.Reports.Engine
 
             // Index values come out of the split as strings and are passed to reflection without
             // conversion. "Items[a]" gives the index argument "a".
-            var arrayElements = binding.Target.Split( new[] { '[', ']' }, StringSplitOptions.RemoveEmptyEntries );
+            var arrayElements = ParseMembers( binding )[ i ].Split( new[] { '[', ']' }, StringSplitOptions.RemoveEmptyEntries );
             var isIndexedProperty = arrayElements.Length > 1;
 
             if ( i < count - 1 )

@@ -17,6 +17,8 @@ namespace Infragistics.Reports.Engine.Tests
                 set { _texts[key] = value; }
             }
 
+            public Captions Nested { get; set; }
+
             public IEnumerable<Binding> Bindings
             {
                 get { return _bindings; }
@@ -37,6 +39,17 @@ namespace Infragistics.Reports.Engine.Tests
             new BindingManager(new EvaluationContext()).ResolveBindings(captions);
 
             Assert.Equal("Orders", captions["Title"]);
+        }
+
+        [Fact]
+        public void ADottedBindingEndingInAnIndexedPropertySetsTheValueAtItsIndex()
+        {
+            var captions = new Captions { Nested = new Captions() };
+            captions.Add(new Binding { Target = "Nested.Item[Title]", Source = "=\"Orders\"" });
+
+            new BindingManager(new EvaluationContext()).ResolveBindings(captions);
+
+            Assert.Equal("Orders", captions.Nested["Title"]);
         }
     }
 }
