@@ -79,9 +79,8 @@ namespace Infragistics.Designers
             if (region.Width == 0 || region.Height == 0 || vertices.Length == 0)
                 return false;
 
-            // Point is a struct, but the array itself is the caller's, so this shift changes the
-            // caller's array in place; the three-argument to five-argument overloads pass a fresh
-            // array and are not affected.
+            // The shift works on a copy, so the caller's array keeps its points.
+            vertices = (Point[])vertices.Clone();
             for (int i = 0; i < vertices.Length; i++)
             {
                 vertices[i].X -= region.X;

@@ -1,3 +1,4 @@
+using System.Windows;
 using Infragistics.Designers;
 using Xunit;
 
@@ -11,6 +12,15 @@ namespace Infragistics.Prototypes.Documents.Tests
         {
             Assert.Equal(270, MathHelper.CalculateAngle(-1, 0));
             Assert.Equal(225, MathHelper.CalculateAngle(-1, 1), 9);
+        }
+
+        [Fact]
+        public void IntersectingVerticesWithARegionAwayFromTheOriginLeavesTheCallersPoints()
+        {
+            var vertices = new[] { new Point(15, 15), new Point(25, 25) };
+
+            Assert.True(MathHelper.DoIntersect(vertices, new Rect(10, 10, 20, 20)));
+            Assert.Equal(new Point(15, 15), vertices[0]);
         }
     }
 }
