@@ -60,8 +60,8 @@ namespace Infragistics.Olap.Xmla
 
             
             // Each call to Build runs Construct again on the same method, and the shown Construct
-            // overrides append to ParametersList, so building twice from one method repeats the
-            // parameters.
+            // overrides replace what ParametersList held, so building twice from one method gives
+            // the same parameters.
             XElement envelope = this.CreateEnvelope();
             // The envelope is serialized with no XML declaration, so the declaration is left to
             // the transport encoding.

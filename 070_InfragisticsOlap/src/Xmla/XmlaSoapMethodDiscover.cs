@@ -163,6 +163,7 @@ namespace Infragistics.Olap.Xmla
 
             // ############# Add parameters to the method #################
 
+            this.ParametersList.Clear();
             this.ParametersList.Add(requestType);
             // The order RequestType, Restrictions, Properties is the order the elements appear in
             // the Discover body.

@@ -93,9 +93,10 @@ namespace Infragistics.Olap.Xmla
 
             // ############# Add parameters to the method #################
 
+            this.ParametersList.Clear();
             this.ParametersList.Add(command);  
-            // Command comes before Properties in the Execute body; calling Construct again appends
-            // both a second time.
+            // Command comes before Properties in the Execute body; calling Construct again replaces
+            // both.
             this.ParametersList.Add(properties);
         }
     }
