@@ -2,7 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading.Tasks;
+using Infragistics.Prototypes.Extensions.Events;
 using Infragistics.Prototypes.Model.Files;
+using Infragistics.Prototypes.Services.FileSystem;
+using Infragistics.Prototypes.Services.Impl;
 using Infragistics.Prototypes.Shell.ProjectHome;
 using Infragistics.Prototypes.Shell.Services;
 using Xunit;
@@ -39,6 +45,34 @@ namespace Infragistics.Prototypes.Services.Tests
             var undone = env.UndoDelete(env.FileUndoService.GetDeletedFiles(project));
             session.Run(() => undone.IsCompleted);
             Assert.Equal(names, listing());
+        }
+
+        [Fact]
+        public void AnUndoOfADeleteWhoseRestoreFailsEndsFaulted()
+        {
+            // The undo panel's undo (OnUndoDelete) over a repository whose restore from the archive fails.
+            var session = ShellSession.Start();
+            var events = new EventAggregator();
+            var env = new EnvironmentServices(null, (IRepositoryServices)new FailingRestore(session.Environment.RepositoryServices).GetTransparentProxy(),
+                null, null, null, new ImageServices(() => null, new MemorySystemMonitor(), events), events, null, null, new FileUndoServices(events));
+            var undone = env.UndoDelete(new[] { Tuple.Create(Path.DirectorySeparatorChar + "Ideas", "Harvest.screen") });
+            session.Run(() => undone.IsCompleted);
+            Assert.True(undone.IsFaulted);
+        }
+
+        private sealed class FailingRestore : RealProxy
+        {
+            private readonly IRepositoryServices _repository;
+            public FailingRestore(IRepositoryServices repository) : base(typeof(IRepositoryServices)) { _repository = repository; }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                var result = call.MethodName == nameof(IRepositoryServices.UndoArchive)
+                    ? Task.Factory.StartNew<UndoArchiveResult>(() => throw new IOException("The archive cannot be read."))
+                    : call.MethodBase.Invoke(_repository, call.Args);
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
         }
 
         [Fact]

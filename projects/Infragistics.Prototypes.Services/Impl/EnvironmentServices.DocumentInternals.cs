@@ -62,6 +62,17 @@ namespace Infragistics.Prototypes.Services.Impl
                 {
                     this.NotifyUndoDeleteEnded();
 
+                    if (undoDeleteResult.IsFaulted)
+                    {
+                        completion.SetException(undoDeleteResult.Exception);
+                        return;
+                    }
+                    if (undoDeleteResult.IsCanceled)
+                    {
+                        completion.SetCanceled();
+                        return;
+                    }
+
                     //This will be redundant but will update the files tree after the restore is complete
                     if (undoDeleteResult.Result.Success)
                     {
