@@ -73,11 +73,11 @@ namespace Infragistics.Documents.Reports.Graphics
 			float cos = (float)System.Math.Cos(rad);
 			float sin = (float)System.Math.Sin(rad);
 
-			// Each matrix is prepended, so points are scaled first, then rotated, then moved to (x
+			// Each matrix is appended, so points are scaled first, then rotated, then moved to (x
 			// + OffsetX, y + OffsetY). Reordering these calls changes the result.
-			transform.Multiply(new Matrix(_scaleX, 0, 0, _scaleY, 0, 0), MatrixOrder.Prepend);
-			transform.Multiply(new Matrix(cos, sin, -sin, cos, 0, 0), MatrixOrder.Prepend);
-			transform.Multiply(new Matrix(1, 0, 0, 1, x + _offsetX, y + _offsetY), MatrixOrder.Prepend);
+			transform.Multiply(new Matrix(_scaleX, 0, 0, _scaleY, 0, 0), MatrixOrder.Append);
+			transform.Multiply(new Matrix(cos, sin, -sin, cos, 0, 0), MatrixOrder.Append);
+			transform.Multiply(new Matrix(1, 0, 0, 1, x + _offsetX, y + _offsetY), MatrixOrder.Append);
 
 			return new TextureDirectBrush(_image, transform);
 		}
