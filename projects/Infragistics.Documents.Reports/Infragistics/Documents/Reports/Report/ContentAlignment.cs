@@ -9,8 +9,8 @@ namespace Infragistics.Documents.Reports.Report
   public class ContentAlignment : SealableBase
   {
     /// <summary>
-    /// Shared instances returned by the static properties. Their setters go through VerifyNotSealed
-    /// like any other instance.
+    /// Shared instances returned by the static properties. They are sealed in the static
+    /// constructor, so their setters throw instead of changing every user's alignment.
     /// </summary>
     private static ContentAlignment _alignmentLeft = new ContentAlignment(Alignment.Left);
     private static ContentAlignment _alignmentCenter = new ContentAlignment(Alignment.Center);
@@ -19,6 +19,14 @@ namespace Infragistics.Documents.Reports.Report
 
     private Alignment _h;
     private Alignment _v;
+
+    static ContentAlignment()
+    {
+      _alignmentLeft.Seal();
+      _alignmentCenter.Seal();
+      _alignmentRight.Seal();
+      _alignmentJustify.Seal();
+    }
 
     public ContentAlignment()
       : this(Alignment.Left, Alignment.Top)
