@@ -107,7 +107,7 @@ namespace Infragistics.Documents.Reports.XPS
         private int _index;
         private int _relationId;
         protected Reports.Graphics.Image _image;
-        private Reports.Graphics.Color _transparentColor;
+        protected Reports.Graphics.Color _transparentColor;
 
         /// <summary>
         /// An image is required. A null transparentColor means no colour is made transparent.

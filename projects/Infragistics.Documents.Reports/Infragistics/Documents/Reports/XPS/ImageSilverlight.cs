@@ -19,7 +19,8 @@ namespace Infragistics.Documents.Reports.XPS
         public override MemoryStream GetData()
         {
             // Fast way out. Silverlight supports JPGs, so just give it the data if it is JPG.
-            if (_image.Preferences.Compressor.Type == CompressorType.JPEG)
+            // A transparent colour needs PNG, as GetExtension says.
+            if (_transparentColor == null && _image.Preferences.Compressor.Type == CompressorType.JPEG)
             {
                 // With a JPEG compressor the stored bytes are returned as they are, without
                 // re-encoding.
@@ -38,6 +39,10 @@ namespace Infragistics.Documents.Reports.XPS
                     byte r = pixel.R;
                     byte g = pixel.G;
                     byte b = pixel.B;
+
+                    // The transparent colour is knocked out, as the base class does with MakeTransparent.
+                    if (_transparentColor != null && _transparentColor.Equals(pixel))
+                        a = 0;
 
                     // note: silverlight does not do alpha chanel correctly, so I need to set decoded colors and awpha chanel separate
                     if (_image.AlphaChannel != null && a != 0 && a != 255)
