@@ -73,7 +73,7 @@ namespace Infragistics.Prototypes.Controls
 			set { SetValue(ContentHeightProperty, value); }
 		}
 
-		public Color ColumnsBackround
+		public Color ColumnsBackground
 		{
 			get { return (Color) GetValue(ColumnsBackgroundProperty); }
 			set { SetValue(ColumnsBackgroundProperty, value); }
@@ -121,7 +121,7 @@ namespace Infragistics.Prototypes.Controls
 					Width = columnWidth,
 					Height = ContentHeight,
 					Stroke = new SolidColorBrush(ColumnsStroke),
-					Fill = new SolidColorBrush(ColumnsBackround),
+					Fill = new SolidColorBrush(ColumnsBackground),
 					StrokeThickness = ColumnsStrokeThickness
 				};
 
