@@ -55,12 +55,12 @@ namespace Infragistics.Prototypes.Controls
 				if (double.IsInfinity(availableSize.Height) && !double.IsInfinity(availableSize.Width))
 				{
 					// Used only when height is unbounded. Example: width 200 and ratio 0.5 measure
-					// as 200 by 100.
-					return new Size(availableSize.Width, availableSize.Width*WidthToHeightRatio.Value);
+					// as 200 by 400.
+					return new Size(availableSize.Width, availableSize.Width/WidthToHeightRatio.Value);
 				}
 				if (double.IsInfinity(availableSize.Width) && !double.IsInfinity(availableSize.Height))
 				{
-					return new Size(availableSize.Height/WidthToHeightRatio.Value, availableSize.Height);
+					return new Size(availableSize.Height*WidthToHeightRatio.Value, availableSize.Height);
 				}
 			}
 			return base.MeasureOverride(availableSize);
