@@ -338,9 +338,9 @@ namespace Infragistics.Prototypes.Controls
         }
 
         /// <summary>
-        /// Position is the point position of the segment's end. An existing BezierSegment gets only
-        /// its control points, because its end is moved by UpdatePoint. A LineSegment in that slot
-        /// is replaced by a BezierSegment at the same index.
+        /// Position is the point position of the segment's end. An existing BezierSegment gets its
+        /// control points and end, which may be a replaced point. A LineSegment in that slot is
+        /// replaced by a BezierSegment at the same index.
         /// </summary>
         private static void UpdateSegment(PathFigure figure, CubicBezierSegment segment, int position)
         {
@@ -354,6 +354,7 @@ namespace Infragistics.Prototypes.Controls
             {
                 seg.Point1 = segment.ControlPoint1.ToNative();
                 seg.Point2 = segment.ControlPoint2.ToNative();
+                seg.Point3 = segment.EndPoint.ToNative();
             }
             else
             {
@@ -494,7 +495,11 @@ namespace Infragistics.Prototypes.Controls
                 return;
             }
 
-            // The end point must already be in the map; the indexer throws otherwise.
+            // A replaced end point is mapped and hooked first, so the indexer finds it.
+            if (dataPropertyChangedEventArgs.Property == Segment.EndPointProperty)
+            {
+                RefreshPointsBindings();
+            }
             int position = _pointPositions[segment.EndPoint];
 
             PathGeometry geometry = (PathGeometry)_path.Data;
