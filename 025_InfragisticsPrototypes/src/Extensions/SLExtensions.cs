@@ -159,12 +159,13 @@ namespace Infragistics.Prototypes.Extensions
         }
 
         /// <summary>
-        /// Unlike the other getters, this throws: int.Parse fails on a null or non-numeric reply
-        /// rather than yielding 0.
+        /// Like the other getters, a null or non-numeric reply yields 0.
         /// </summary>
         public static int GetMainWindowHandle()
         {
-            return int.Parse((string)TryHtmlPageInvoke("MainWindowHandle"));
+            int handle;
+            int.TryParse(TryHtmlPageInvoke("MainWindowHandle") as string, out handle);
+            return handle;
         }
 
         public static void FocusMainWindow()

@@ -146,9 +146,10 @@ namespace Infragistics.Prototypes.Extensions
 
         public static int GetMainWindowHandle()
         {
-            // Requires the host to return a numeric string. Unlike the other getters, there is no
-            // default value here.
-            return int.Parse((string)TryHtmlPageInvoke("MainWindowHandle"));
+            // The host reports the handle as a string. An empty or unparsable result gives 0.
+            int handle;
+            int.TryParse(TryHtmlPageInvoke("MainWindowHandle") as string, out handle);
+            return handle;
             
         }
 
