@@ -5,10 +5,10 @@ namespace Infragistics.Prototypes.Extensions
 	[Flags]
 	public enum Side
 	{
-		All = 0,
+		All = Top | Left | Right | Bottom,
 		Top = 1,
 		Left = 2,
-		Right = 3,
-		Bottom = 4
+		Right = 4,
+		Bottom = 8
 	}
 }
