@@ -110,6 +110,11 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline
         #region Internal Methods
         internal void OnIntervalSelected( TimeInterval interval )
         {
+            if ( null != this.SelectedInterval && this.SelectedInterval != interval )
+            {
+                this.SelectedInterval.IsSelected = false;
+            }
+
             this.SelectedInterval = interval;
 
             if ( null != this._intervalsSelector )

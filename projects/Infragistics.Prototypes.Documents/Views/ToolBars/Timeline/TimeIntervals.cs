@@ -58,6 +58,10 @@ namespace Infragistics.Prototypes.Documents.Views.ToolBars.Timeline {
 		}
 
 		internal void OnIntervalSelected(TimeInterval interval) {
+			if(SelectedInterval != null && SelectedInterval != interval) {
+				SelectedInterval.IsSelected = false;
+			}
+
 			SelectedInterval = interval;
 
 			if(_intervalsSelector != null) {
