@@ -123,7 +123,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
             }
             set
             {
-                this.Width = value - this.X;
+                this.Width = value - this._x;
             }
         }
 
@@ -135,7 +135,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
             }
             set
             {
-                this.Height = value - this.Y;
+                this.Height = value - this._y;
             }
         }
 

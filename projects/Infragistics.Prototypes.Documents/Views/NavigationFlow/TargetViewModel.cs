@@ -88,18 +88,18 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
 
         /// <summary>
         /// Derived from the scaled X and Width, so X 10 and Width 40 give 60. Setting it changes
-        /// only Width.
+        /// only Width and, like the other setters, takes an unscaled value.
         /// </summary>
         public int EndX
         {
             get { return X + Width; }
-            set { Width = value - X; }
+            set { Width = value - _x; }
         }
 
         public int EndY
         {
             get { return Y + Height; }
-            set { Height = value - Y; }
+            set { Height = value - _y; }
         }
 
         public Rect Bounds
