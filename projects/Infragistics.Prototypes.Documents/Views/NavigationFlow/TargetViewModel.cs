@@ -87,7 +87,7 @@ namespace Infragistics.Prototypes.Documents.Views.NavigationFlow
         }
 
         /// <summary>
-        /// Derived from the scaled X and Width, so X 10 and Width 40 give 60. Setting it changes
+        /// Derived from the scaled X and Width, so X 10 and Width 40 give 50. Setting it changes
         /// only Width and, like the other setters, takes an unscaled value.
         /// </summary>
         public int EndX
