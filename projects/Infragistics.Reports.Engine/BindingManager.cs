@@ -313,8 +313,10 @@ namespace Infragistics.Reports.Engine
         /// <summary>
         /// Converts a value to the target member type. Enums parse case-insensitively. Strings are
         /// formatted with the report culture. Boolean, Color, Measure and Thickness are parsed from
-        /// the value's string form. Any other type is returned unchanged. Parse failures return
-        /// null, and the caller then writes the default value.
+        /// the value's string form. Any other type is returned unchanged when the value is already
+        /// of it, and otherwise changed to it, so a double bound to an integer member becomes an
+        /// integer. Parse and change failures return null, and the caller then writes the default
+        /// value.
         /// </summary>
         object Convert( Type type, object value, string formatString )
         {
@@ -373,12 +375,23 @@ namespace Infragistics.Reports.Engine
                     case "Thickness":
                         return new Thickness( value.ToString() );
                 }
+
+                if ( !type.IsInstanceOfType( value ) )
+                    return System.Convert.ChangeType( value, Nullable.GetUnderlyingType( type ) ?? type, culture );
             }
             catch ( ArgumentException )
             {
                 return null;
             }
             catch ( FormatException )
+            {
+                return null;
+            }
+            catch ( InvalidCastException )
+            {
+                return null;
+            }
+            catch ( OverflowException )
             {
                 return null;
             }

@@ -19,6 +19,8 @@ namespace Infragistics.Reports.Engine.Tests
 
             public Captions Nested { get; set; }
 
+            public int Count { get; set; }
+
             public IEnumerable<Binding> Bindings
             {
                 get { return _bindings; }
@@ -50,6 +52,17 @@ namespace Infragistics.Reports.Engine.Tests
             new BindingManager(new EvaluationContext()).ResolveBindings(captions);
 
             Assert.Equal("Orders", captions.Nested["Title"]);
+        }
+
+        [Fact]
+        public void ANumberBoundToAnIntegerPropertySetsItsValue()
+        {
+            var captions = new Captions();
+            captions.Add(new Binding { Target = "Count", Source = "=3" });
+
+            new BindingManager(new EvaluationContext()).ResolveBindings(captions);
+
+            Assert.Equal(3, captions.Count);
         }
     }
 }
