@@ -103,7 +103,7 @@ namespace Infragistics.Documents.Reports.Graphics
 		/// <returns>A copy of the current <see cref="LinearGradientBrush"/> instance.</returns>
 		public override Brush Clone()
 		{
-			return new LinearGradientBrush(Blend, Angle);
+			return new LinearGradientBrush(Blend.Clone(), Angle);
 		}
 
 		public override void Seal()

@@ -186,7 +186,7 @@ namespace Infragistics.Documents.Reports.Graphics
 		/// <returns>A copy of the current <see cref="RadialGradientBrush"/> instance.</returns>
 		public override Brush Clone()
 		{
-			RadialGradientBrush clone = new RadialGradientBrush(Blend, Angle);
+			RadialGradientBrush clone = new RadialGradientBrush(Blend.Clone(), Angle);
 			clone._center = _center.Clone();
 			clone._focus = _focus.Clone();
 			clone._radiusX = _radiusX;

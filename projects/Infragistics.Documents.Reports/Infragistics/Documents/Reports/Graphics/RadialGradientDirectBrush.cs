@@ -98,12 +98,12 @@ namespace Infragistics.Documents.Reports.Graphics
 		}
 
 		/// <summary>
-		/// The clone shares the same Blend, Center, Focus and Transform instances rather than
-		/// copying them. Circular is copied explicitly because the constructor does not take it.
+		/// The clone gets its own copies of the Blend, Center, Focus and Transform. Circular is
+		/// copied explicitly because the constructor does not take it.
 		/// </summary>
 		public override Brush Clone()
 		{
-			return new RadialGradientDirectBrush(Blend, Center, RadiusX, RadiusY, Focus, Transform)
+			return new RadialGradientDirectBrush(Blend.Clone(), Center.Clone(), RadiusX, RadiusY, Focus.Clone(), Transform.Clone())
 			{
 				Circular = Circular
 			};
