@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using Infragistics.Compression;
 using Infragistics.Models.Data;
 using Infragistics.Models.Data.Serialization;
@@ -151,7 +152,16 @@ namespace Infragistics.Prototypes.Player
 							else
 							{
 								//here thumbnails and other content can appear, filter them out
-								var dataObject = DataXmlReader.Load<DataObject>( new StringReader( reader.ReadToEnd() ), _readerSettings ) as View;
+								View dataObject;
+								try
+								{
+									dataObject = DataXmlReader.Load<DataObject>( new StringReader( reader.ReadToEnd() ), _readerSettings ) as View;
+								}
+								catch( XmlException )
+								{
+									// Not XML (a thumbnail image or other binary content).
+									dataObject = null;
+								}
 								if(dataObject!=null)
 								{
 									if( parentFolder != null )

@@ -52,5 +52,27 @@ namespace Infragistics.Prototypes.Model.Tests
 			SceneManager.GoTo(played.DefaultScene.Id, played, false, true);
 			Assert.Equal("3 items", played.Content.GetObjects().OfType<ScreenPartInstance>().Single().Instance.GetObjects().OfType<Label>().Single().Text);
 		}
+
+		[Fact]
+		public void PlayASharedScreenBesideItsThumbnail()
+		{
+			// The archive holds the screen's thumbnail (a PNG's first bytes) in the screen's folder beside the screen.
+			var zip = new ZipFile();
+			zip.Entries.Add(ZipEntry.CreateFile("Demo.proj", "", DataXmlWriter.SaveToString(new Project { StartScreens = { new DocRef("/Screens/Home.screen") } }, new DataXmlWriterSettings())));
+			zip.Entries.Add(ZipEntry.CreateFile("Home.screen", "Screens", DataXmlWriter.SaveToString(NewPage(), new DataXmlWriterSettings())));
+			zip.Entries.Add(ZipEntry.CreateFile("thumb.png", "Screens", new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 0x0D }));
+			var archive = new MemoryStream();
+			zip.Save(archive);
+			archive.Position = 0;
+
+			var repository = new MemoryRepositoryServices(null);
+			var workspace = new Workspace();
+			var environment = new ServiceCalls<IEnvironmentServices>(call => call.MethodName == "get_Workspace" ? workspace : null).Services;
+			DocRef home;
+			new PlayerProjectLoader(environment, repository).OpenProject(archive, "", out home);
+			Page played = null;
+			repository.Load(home, RepositoryOptions.Detached, result => played = (Page)result.Data.DataObject);
+			Assert.NotNull(played);
+		}
 	}
 }
