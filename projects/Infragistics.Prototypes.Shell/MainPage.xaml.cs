@@ -270,17 +270,17 @@ namespace Infragistics.Prototypes.Shell
         }
 
         /// <summary>
-        /// Runs when the refresh overlay closes. With an active project it clears the home page
-        /// refresh flag, re-enables the keyboard and publishes RefreshProgressEndedEvent.
+        /// Runs when the refresh overlay closes. It re-enables the keyboard; with an active project
+        /// it also clears the home page refresh flag and publishes RefreshProgressEndedEvent.
         /// </summary>
         public void OnRefreshOverlayClosed(object sender, EventArgs e)
         {
+            _services.EnvironmentServices.ActionManager.IsKeyboardDisabled = () => false;
             if (_services.ActiveProject != null)
             {
                 var homePage = ApplicationTabs.GetCurrentHomePage();
                 homePage.ProjectHomepageViewModel.IsRefreshing = false;
 
-                _services.EnvironmentServices.ActionManager.IsKeyboardDisabled = () => false;
                 _services.EventAggregator.GetEvent<RefreshProgressEndedEvent>().Publish(new EventArgs());
             }
         }
