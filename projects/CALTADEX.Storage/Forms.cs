@@ -57,7 +57,7 @@ namespace CALTADEX.Storage
             {
                 BeforeOpen(Form);
             }
-            if (Ref.Object.IsNew)
+            if (Ref.Object.IsNew && Ref is DeliveryOrderExRef)
             {
                 PageDescription.Set(Form, Localization.Localize("NewDeliveryOrder"));
             }
