@@ -21,7 +21,7 @@ namespace Infragistics.Designers
     /// A private asserrtion uses this kind of attribute:
     /// <code>
     /// [Export(typeof(MyPrivateInterface))]
-    /// [PartMetadata(&quot;SurfaceTypeId&quot;, &quot;Spreadsheet&quot;)]
+    /// [PartMetadata(&quot;SurfaceId&quot;, &quot;Spreadsheet&quot;)]
     /// [PartMetadata(&quot;Accessibility&quot;, &quot;Private&quot;)]
     /// class MyPrivateClass : MyPrivateInterface {...}
     /// </code>
@@ -36,7 +36,7 @@ namespace Infragistics.Designers
     /// Public exports look like this:
     /// <code>
     /// [Export(typeof(MyPublicInterface))]
-    /// [PartMetadata(&quot;SurfaceTypeId&quot;, &quot;Spreadsheet&quot;)]
+    /// [PartMetadata(&quot;SurfaceId&quot;, &quot;Spreadsheet&quot;)]
     /// class MyPublicClass : MyPublicInterface {...}
     /// </code>
     /// 
@@ -49,14 +49,14 @@ namespace Infragistics.Designers
     /// For example, this pair is declared in the infrastructure assembly:
     ///  <code>
     /// [Export(typeof(IPrimitiveServices))]
-    /// [PartMetadata(&quot;SurfaceTypeId&quot;, &quot;Spreadsheet&quot;)]
+    /// [PartMetadata(&quot;SurfaceId&quot;, &quot;Spreadsheet&quot;)]
     /// [PartMetadata(&quot;Accessibility&quot;, &quot;Private&quot;)]
     /// class PrimitiveId
     ///    : IPrimitiveServices, ISettableControllerIdentifier
     /// {}
     /// 
     /// [Export(typeof(IPrimitiveServices))]
-    /// [PartMetadata(&quot;SurfaceTypeId&quot;, &quot;Spreadsheet&quot;)]
+    /// [PartMetadata(&quot;SurfaceId&quot;, &quot;Spreadsheet&quot;)]
     /// [PartMetadata(&quot;Accessibility&quot;, &quot;Private&quot;)]
     /// [PartMetadata(&quot;Accessibility&quot;, &quot;PrivateAsPublicPart&quot;)]
     /// class PrimitiveId : IPrimitiveServices {}
