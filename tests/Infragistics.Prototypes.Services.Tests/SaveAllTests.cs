@@ -1,4 +1,10 @@
+using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Infragistics.Prototypes.Model;
+using Infragistics.Prototypes.Model.Ide;
+using Infragistics.Prototypes.Shell;
 using Xunit;
 
 namespace Infragistics.Prototypes.Services.Tests
@@ -21,6 +27,48 @@ namespace Infragistics.Prototypes.Services.Tests
             // A navigation row's and a flow screen's thumbnails, as NavigateViewModel and ScreenViewModel ask for them.
             Assert.Equal(ThumbnailRenderOptions.MediumWidth, new ViewThumbnailRenderOptions("s", null, ThumbnailSize.Large).Width);
             Assert.Equal(ThumbnailRenderOptions.MediumWidth, new ViewThumbnailRenderOptions("s", null, ThumbnailSize.Normal, ImageFormat.Png).Width);
+        }
+
+        [Fact]
+        public void SavingANewScreenIntoAFolderWhoseProjectFileDoesNotOpenReportsAnError()
+        {
+            // A folder whose project file is not a project.
+            var session = ShellSession.Start();
+            var folder = Path.Combine(AppConfig.DefaultProjectsFolder, "Broken");
+            Directory.CreateDirectory(folder);
+            System.IO.File.WriteAllText(Path.Combine(folder, "Broken" + Project.FileExtension), "not a project");
+            Assert.False(SaveNewScreenInto(session, folder, out _).Succeeded);
+        }
+
+        /// <summary>
+        /// A new project's new screen in its folder Ideas, saved with the unsaved-documents window answered with the
+        /// folder given. The save waits for a project there to open, so it runs off the thread that pumps the UI's posts.
+        /// </summary>
+        private static AsyncResult<SaveResult> SaveNewScreenInto(ShellSession session, string folder, out OpenItem item)
+        {
+            AsyncResult<SaveResult> saved = null;
+            lock (session.SaveInto)
+            {
+                var project = session.Environment.CreateNewProject();
+                session.Environment.OpenAndActivate(project.ProjectFile, null);
+                var file = session.NewDocument(session.Environment.CreateNewFolder(project, Path.DirectorySeparatorChar + "Ideas"), DocumentType.View);
+                var screen = item = session.Environment.OpenDocuments.Single(o => o.File == file);
+                session.SaveInto[project] = folder;
+                try
+                {
+                    Task.Run(() =>
+                    {
+                        SynchronizationContext.SetSynchronizationContext(session);
+                        session.Environment.Save(screen, r => saved = r);
+                    });
+                    session.Run(() => saved != null);
+                }
+                finally
+                {
+                    session.SaveInto.Remove(project);
+                }
+            }
+            return saved;
         }
     }
 }

@@ -38,6 +38,11 @@ namespace Infragistics.Prototypes.Services.Tests
         private readonly Queue<Action> _posts = new Queue<Action>();
         public readonly EnvironmentServices Environment;
         public readonly IEventAggregator Events = new EventAggregator();
+        /// <summary>
+        /// A project's answer in the unsaved-documents window: save it into this folder instead. Save All waits while
+        /// a test that sets one holds it.
+        /// </summary>
+        public readonly Dictionary<Project, string> SaveInto = new Dictionary<Project, string>();
 
         private ShellSession()
         {
@@ -137,8 +142,11 @@ namespace Infragistics.Prototypes.Services.Tests
         public List<AsyncResult<SaveResult>> SaveAll()
         {
             var saved = new List<AsyncResult<SaveResult>>();
-            Environment.SaveAllProjects(saved.Add);
-            Run(() => saved.Count > 0);
+            lock (SaveInto)
+            {
+                Environment.SaveAllProjects(saved.Add);
+                Run(() => saved.Count > 0);
+            }
             return saved;
         }
 
@@ -170,7 +178,7 @@ namespace Infragistics.Prototypes.Services.Tests
         /// <summary>
         /// The Shell's dialogs, answered as a user would: the unsaved-documents window saves every document where it
         /// stands, a new project under Projects in its name, or one not taken yet (as UnsavedDocumentsViewModel.Save
-        /// builds its answer).
+        /// builds its answer), or a project into the folder that SaveInto gives it.
         /// </summary>
         private sealed class Dialogs : RealProxy
         {
@@ -184,6 +192,7 @@ namespace Infragistics.Prototypes.Services.Tests
                 var projects = AppConfig.DefaultProjectsFolder;
                 var name = project.IsNew ? projects.BuildNonConflictingName(project.Name, string.Empty) : project.Name;
                 var folder = project.IsNew ? Path.Combine(projects, name) : project.ProjectFile.ParentFolder.ToString();
+                if (_Current.SaveInto.TryGetValue(project, out var into)) name = Path.GetFileName(folder = into);
                 var projectAction = new UnsavedProjectResultAction { FullSavePath = folder, Name = name };
                 projectAction.File = File.Create(folder, string.Empty, name, Project.FileExtension);
                 var documents = new Collection<UnsavedDocumentResultAction>();

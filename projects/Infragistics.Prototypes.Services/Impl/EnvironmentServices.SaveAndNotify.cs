@@ -267,7 +267,10 @@ namespace Infragistics.Prototypes.Services.Impl
                             Infragistics.Prototypes.Model.Project openedProject = null;
                             this.OpenProjectInternal(targetProjectFile, (AsyncResult<Infragistics.Prototypes.Model.Project> r) =>
                             {
-                                openedProject = r.Data;
+                                if (r.Succeeded)
+                                    openedProject = r.Data;
+                                else
+                                    callback.Error(r);
                                 waitHandler.Set();
                             }, false, false, false);
                             // Waits until OpenProjectInternal reports back: the target project has
@@ -276,6 +279,7 @@ namespace Infragistics.Prototypes.Services.Impl
                             WaitKeepingUiRunning(waitHandler);
                             if (openedProject == default)
                             {
+                                // The error opening it has been reported already.
                                 return;
                             }
                             finalProject = openedProject;
