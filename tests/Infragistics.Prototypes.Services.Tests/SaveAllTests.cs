@@ -40,6 +40,16 @@ namespace Infragistics.Prototypes.Services.Tests
             Assert.False(SaveNewScreenInto(session, folder, out _).Succeeded);
         }
 
+        [Fact]
+        public void ANewScreenSavedIntoAnotherProjectIsClosedAndListedInThatProject()
+        {
+            var session = ShellSession.Start();
+            var other = session.NewSavedProject(out _);
+            Assert.True(SaveNewScreenInto(session, other.ProjectFile.ParentFolder.ToString(), out var item).Succeeded);
+            Assert.DoesNotContain(item, session.Environment.OpenDocuments);
+            Assert.Contains(item.File, other.GetAllFiles());
+        }
+
         /// <summary>
         /// A new project's new screen in its folder Ideas, saved with the unsaved-documents window answered with the
         /// folder given. The save waits for a project there to open, so it runs off the thread that pumps the UI's posts.

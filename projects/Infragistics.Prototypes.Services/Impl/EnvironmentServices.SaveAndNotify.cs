@@ -385,8 +385,8 @@ namespace Infragistics.Prototypes.Services.Impl
                             }
                             var updatedItemFile = documentAction.File as Infragistics.Prototypes.Model.Files.File;
                             var updatedContent = documentAction.Item.Content;
-                            // The target passed is the project given to this method, not
-                            // finalProject, so the move test in Save compares against it.
+                            // The target passed is finalProject, so Save closes a document
+                            // moved into another project and re-homes it there.
                             this.Save(item, updatedContent, updatedItemFile, (AsyncResult<SaveResult> saveFileResult) =>
                             {
                                 if (saveFileResult.Succeeded)
@@ -405,7 +405,7 @@ namespace Infragistics.Prototypes.Services.Impl
                                     failedCount = Interlocked.Increment(ref failedCount);
                                     afterSaveAction();
                                 }
-                            }, project);
+                            }, finalProject);
                         }
                     });
                 }
