@@ -9,6 +9,7 @@ using Infragistics.Prototypes.Extensions.Events;
 using Infragistics.Prototypes.Model.Files;
 using Infragistics.Prototypes.Services.FileSystem;
 using Infragistics.Prototypes.Services.Impl;
+using Infragistics.Prototypes.Shell;
 using Infragistics.Prototypes.Shell.ProjectHome;
 using Infragistics.Prototypes.Shell.Services;
 using Xunit;
@@ -58,6 +59,33 @@ namespace Infragistics.Prototypes.Services.Tests
             var undone = env.UndoDelete(new[] { Tuple.Create(Path.DirectorySeparatorChar + "Ideas", "Harvest.screen") });
             session.Run(() => undone.IsCompleted);
             Assert.True(undone.IsFaulted);
+        }
+
+        [Fact]
+        public void ADeleteOfAScreenPartWhoseReferencesCannotBeCountedEndsFaulted()
+        {
+            // The screen part toolbox's delete (ScreenpartToolboxBoundViewModel.OnDelete) while counting its references fails.
+            var session = ShellSession.Start();
+            var events = new EventAggregator();
+            var refactor = (IReferenceRefactorServices)new FailingCount().GetTransparentProxy();
+            var env = new EnvironmentServices(null, session.Environment.RepositoryServices, null, null, null,
+                new ImageServices(() => null, new MemorySystemMonitor(), events), events, () => refactor, null, new FileUndoServices(events));
+            var deleted = env.Delete(new[] { Model.Files.File.Create(AppConfig.DefaultProjectsFolder, "Header", Model.Files.File.ScreenPartExtension) });
+            session.Run(() => deleted.IsCompleted);
+            Assert.True(deleted.IsFaulted);
+        }
+
+        private sealed class FailingCount : RealProxy
+        {
+            public FailingCount() : base(typeof(IReferenceRefactorServices)) { }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                Assert.Equal(nameof(IReferenceRefactorServices.CountReferences), call.MethodName);
+                var result = Task.Factory.StartNew<ReferenceCountResult>(() => throw new IOException("A screen cannot be read."));
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
         }
 
         private sealed class FailingRestore : RealProxy

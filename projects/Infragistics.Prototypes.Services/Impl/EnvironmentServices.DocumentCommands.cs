@@ -442,6 +442,18 @@ namespace Infragistics.Prototypes.Services.Impl
             ReferenceRefactorServices.CountReferences( screenparts.Select( x => x.Content ).ToList() )
                 .ContinueWith( referenceCountResult =>
                                    {
+                                       // A count that failed or was canceled ends the task the
+                                       // same way, and nothing is deleted.
+                                       if ( referenceCountResult.IsFaulted )
+                                       {
+                                           completionSource.SetException( referenceCountResult.Exception.InnerExceptions );
+                                           return;
+                                       }
+                                       if ( referenceCountResult.IsCanceled )
+                                       {
+                                           completionSource.SetCanceled();
+                                           return;
+                                       }
                                        // Screens that are deleted in this same call are left out
                                        // of the reference counts. A screen part referenced only by
                                        // screens that are also being deleted therefore causes no
@@ -457,9 +469,9 @@ namespace Infragistics.Prototypes.Services.Impl
                                                referenceCountResult.Result,
                                                deleteScreenpartsDialogResult =>
                                                    {
-                                                       // The task is canceled only when the user declines
-                                                       // to delete referenced screen parts; in every other
-                                                       // case it takes the result of DeleteFiles.
+                                                       // Past the count, the task is canceled only when the
+                                                       // user declines to delete referenced screen parts; in
+                                                       // every other case it takes the result of DeleteFiles.
                                                        if (
                                                            deleteScreenpartsDialogResult.
                                                                IsDeleteAllScreenparts )
