@@ -299,6 +299,18 @@ namespace Infragistics.Prototypes.Services.Impl
 			// Only files are moved one by one; subfolders are skipped here.
 			var allFolderFiles = sourceFolder.GetIncludedFiles().Where(f => !f.IsFolder).ToList();
 
+			// A folder with no files needs no moves: its folders are made under the destination
+			// and the source is removed straight away.
+			if (allFolderFiles.Count == 0)
+			{
+				CreateSubFolders(destinationFolder, sourceFolder);
+				_repositoryServices.Delete(originalFolderReference);
+				ActiveProject.RemoveFolder(sourceFolder);
+				NotifyHomeOperationEnded();
+				completionSource.SetResult(renameFolderResult);
+				return completionSource.Task;
+			}
+
 			Action<Task<MoveResult>> nextRenameFolderTask = null;
 			int currentFileIndex = 0;
 
